@@ -1,0 +1,26 @@
+using System;
+
+namespace PrideLor.Client.Network.Activity
+{
+    public class GameMsg_S2C_GetCumulativeRechargeRewardFail : GameMsgBase
+    {
+        public String m_strError = String.Empty;
+
+        public GameMsg_S2C_GetCumulativeRechargeRewardFail() : base((UInt16)EMsgTypeSvr2CWorld.EMTSvr2CWorld_GetCumulativeRechargeRewardFail)
+        {
+
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            // The failure text is the only field.
+            m_strError = DataIn.GetPerfixString();
+            return true;
+        }
+
+        new public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_GetCumulativeRechargeRewardFail();
+        }
+    }
+}

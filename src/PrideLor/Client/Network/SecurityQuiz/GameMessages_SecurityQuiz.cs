@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+
+namespace PrideLor.Client.Network.SecurityQuiz
+{
+    // 密保问答
+    public class GameMsg_C2S_SetSecurityQuiz : GameMsgBase
+    {
+        public List<PrideLor.Client.Common.SecurityQuizInfo> mSecurityQuizInfo = new List<PrideLor.Client.Common.SecurityQuizInfo>();
+        
+        public GameMsg_C2S_SetSecurityQuiz():base(1400)
+        { }
+    
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            // The count is cast to ushort before the loop. If there were more than 65535 entries,
+            // both the written count and the loop would use the wrapped value, so the excess
+            // entries would be dropped without any error.
+            ushort nQuestionNum = (ushort)mSecurityQuizInfo.Count;
+            DataOut.PutUShort(nQuestionNum);
+            for (int i = 0; i < nQuestionNum; ++i)
+            {
+                DataOut.PutByte(mSecurityQuizInfo[i].m_QuizId);
+                // Each quiz entry is written as its id byte followed by its content string, which
+                // is the order the server reads them in.
+                DataOut.PutString(mSecurityQuizInfo[i].m_QuizContent);
+            }
+            return true;
+        }
+    }
+    public class GameMsg_S2C_SetSecurityQuizSuc : GameMsgBase
+    {
+        public int m_Money = 0;
+        public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
+    
+        public GameMsg_S2C_SetSecurityQuizSuc()
+            : base(1401)
+        { }
+    
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            // The reward items come first and the money int comes after them. Swapping these two
+            // reads would misalign the stream.
+            ushort nInfoCount = DataIn.GetUShort();
+            for (int i = 0; i < nInfoCount; ++i)
+            {
+                RewardItemElem rewardItem = new RewardItemElem();
+                rewardItem.doDecode(DataIn);
+                m_RewardList.Add(rewardItem);
+            }
+            m_Money = DataIn.GetInt();
+    
+            return true;
+        }
+    
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_SetSecurityQuizSuc();
+        }
+    }
+    public class GameMsg_S2C_SetSecurityQuizFail : GameMsgBase
+    {
+        public string m_ErrorString = string.Empty;
+    
+        public GameMsg_S2C_SetSecurityQuizFail()
+            : base(1402)
+        { }
+    
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            // On failure, the only payload is the error text.
+            m_ErrorString = DataIn.GetPerfixString();
+    
+            return true;
+        }
+    
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_SetSecurityQuizFail();
+        }
+    }
+}

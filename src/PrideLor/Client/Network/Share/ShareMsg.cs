@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+
+namespace PrideLor.Client.Network.Share
+{
+    /// <summary>
+    /// Base for activity-specific share data. The default doEncode writes nothing, so sending this
+    /// base type adds no bytes after the UI flag.
+    /// </summary>
+    public class CActivitySocialShareDataBase
+    {
+        public CActivitySocialShareDataBase()
+		{
+
+		}
+
+        public virtual void doEncode(NetWriteBuffer DataOut)
+        {
+
+        }
+    }
+
+    public class GameMsg_C2S_SocialShare : GameMsgBase
+    {
+        public GameMsg_C2S_SocialShare()
+            : base(6746)
+        {
+        }
+
+        /// <summary>
+        /// The message id alone is the request; the body is empty.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+    }
+
+    public class GameMsg_S2C_SocialShare : GameMsgBase
+    {
+        public string m_strTip = string.Empty;
+
+        public GameMsg_S2C_SocialShare()
+            : base(6747)
+        {
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strTip = DataIn.GetPerfixString();
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_SocialShare();
+        }
+    }
+
+    public class GameMsg_C2S_ActivitySocialShare : GameMsgBase
+    {
+        public byte m_nUIFlag;
+        public CActivitySocialShareDataBase m_SocialData;
+        public GameMsg_C2S_ActivitySocialShare()
+            : base(6748)
+        {
+        }
+
+        /// <summary>
+        /// The wire order is the flag byte first, then the payload. The server reads the payload
+        /// only after the flag.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUIFlag);
+            // With no social data, the message is just the one flag byte.
+            if( m_SocialData != null )
+            {
+                m_SocialData.doEncode( DataOut );
+            }
+
+            return true;
+        }
+    }
+
+    public class GameMsg_S2C_ActivitySocialShare : GameMsgBase
+    {
+        public byte m_nUIFlag;
+        public List<RewardItemAndMoney> m_ListStudioReward
+            = new List<RewardItemAndMoney>();
+
+        public GameMsg_S2C_ActivitySocialShare()
+            : base(6749)
+        {
+        }
+
+        /// <summary>
+        /// Read order is flag, then a ushort reward count, then that many rewards. A count of 0
+        /// leaves the list empty.
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUIFlag = DataIn.GetByte();
+            ushort nCount = DataIn.GetUShort();
+            for (int i = 0; i < nCount; i++)
+            {
+                RewardItemAndMoney reward = new RewardItemAndMoney();
+                reward.doDecode(DataIn);
+                m_ListStudioReward.Add(reward);
+            }
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_ActivitySocialShare();
+        }
+    }
+
+    public class GameMsg_S2C_CanSocialShareFirst : GameMsgBase
+    {
+        public byte m_nUIFlag;
+        public bool m_bCanDoFirstShare;
+
+        public GameMsg_S2C_CanSocialShareFirst()
+            : base(6750)
+        {
+        }
+
+        /// <summary>
+        /// Read order is the UI flag byte, then the first-share bool.
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUIFlag = DataIn.GetByte();
+            m_bCanDoFirstShare = DataIn.GetBool();
+            return true;
+        }
+
+        public static GameMsgBase CreateMsg()
+        {
+            return new GameMsg_S2C_CanSocialShareFirst();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using ProtocolBuffer;
+using PrideLor.Client.Network;
+
+namespace PrideLor.Client.Network.SwitchLine
+{
+    /// <summary>
+    /// Invalid comes first, so a default ServerType is Invalid.
+    /// </summary>
+    public enum ServerType
+    {
+        Invalid,
+
+        New,
+
+        All,
+    }
+}
