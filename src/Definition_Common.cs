@@ -332,15 +332,6 @@ public enum ERankingDetailType : byte
     Active,
 }
 
-public enum ESUPEROSU_OPERATOR_TYPE
-{
-    CLICK = 0,
-    SHORTSLIDE,
-    LONGPRESS,
-    ROUNDTAG,
-    BROKENSLIDE,
-}
-
 public enum ESwitchDanceRoomTeamModeRes
 {
     Suc = 0,

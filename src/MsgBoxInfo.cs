@@ -1,21 +1,5 @@
 using System;
 
-public enum MsgBoxInfoType
-{
-	/// <summary>
-	/// Mail starts at 1, so a zero-valued m_Type matches no declared kind.
-	/// </summary>
-	MsgBoxInfoType_Mail = 1,
-	MsgBoxInfoType_Quest,
-	MsgBoxInfoType_Reminder,
-}
-public enum UIFlag
-{
-    UIFlag_None,
-    UIFlag_NoticeBox,
-    UIFlag_MsgBox,
-}
-
 /// <summary>
 /// 這個對象里存的是一條消息相關的資訊 可以按需求存放資訊
 /// </summary>
@@ -30,7 +14,7 @@ public class MsgBoxInfo
     //消息是否被阅读过
     public bool m_bRead = false;
 
-    public UIFlag m_UIFlag = UIFlag.UIFlag_None;
+    public UIFlag m_UIFlag = UIFlag.None;
 
 	//存的数据 如果为邮件 那就是邮件对象（OBLocalMail） 如果是任务则是任务Id
 	public object m_WndData;
