@@ -1,5 +1,4 @@
 using System.Net.Sockets;
-using ProtocolBuffer;
 
 namespace PrideLor.Client.Network
 {

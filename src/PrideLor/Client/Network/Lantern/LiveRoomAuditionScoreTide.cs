@@ -1,5 +1,4 @@
 using PrideLor.Client.Network;
-using ProtocolBuffer;
 
 namespace PrideLor.Client.Network.Lantern
 {

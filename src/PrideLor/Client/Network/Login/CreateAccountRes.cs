@@ -1,4 +1,3 @@
-using ProtocolBuffer;
 
 namespace PrideLor.Client.Network.Login
 {

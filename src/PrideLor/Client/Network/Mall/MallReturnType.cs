@@ -1,4 +1,3 @@
-using ProtocolBuffer;
 using PrideLor.Client.Network;
 
 namespace PrideLor.Client.Network.Mall

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtocolBuffer;
 using PrideLor.Client.Network;
 
 namespace PrideLor.Client.Network.SwitchLine

@@ -1,4 +1,3 @@
-using ProtocolBuffer;
 using PrideLor.database;
 
 namespace PrideLor.Client.Network.TimeEgg
