@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Common.Json;
-using PrideLor.Client.Main;
 using PrideLor.Client;
 using PrideLor.Client.Bonus;
 

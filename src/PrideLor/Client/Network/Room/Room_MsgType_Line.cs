@@ -1,0 +1,37 @@
+namespace PrideLor.Client.Network.Room
+{
+    /// <summary>
+    /// Message ids under the names its users give them; a name that stands for the same message
+    /// as a name in another table has the same value.
+    /// </summary>
+    public enum Room_MsgType_Line
+    {
+        MSG_S2C_QUITROOMSUC = 5136,
+        MSG_S2C_PREPAREROOM = 5140,
+        MSG_S2C_ENTERPLAYER = 5147,
+        MSG_S2C_QUITPLAYER = 5148,
+        MSG_S2C_LIVEROOM_ENTERPLAYER = 7691,
+        MSG_S2C_LIVEROOM_ENTERAUDIENCE = 7692,
+        MSG_S2C_LIVEROOM_QUITSUC = 7694,
+        MSG_S2C_LIVEROOM_CLOSESUC = 7697,
+        MSG_S2C_SETDEFAULTCLOTHRES = 7700,
+        MSG_S2C_LIVEROOM_GETSCORELIST_RES = 7702,
+        MSG_S2C_LIVEROOM_UPDATEDANCER_RES = 7704,
+        MSG_S2C_LIVEROOM_OPENVOTESUCCESS = 7709,
+        MSG_S2C_LIVEROOM_VOTE_SUCCESS = 7716,
+        MSG_S2C_LIVEROOM_DANCER_HOTSVALUE = 7718,
+        MSG_S2C_LIVEROOM_SEND_AUDITIONSCORE = 7725,
+        MSG_C2S_ENDROOM = 10141,
+        MSG_C2S_LIVEROOM_CLOSE = 10142,
+        MSG_C2S_LIVEROOM_GETSCORELIST = 10143,
+        MSG_C2S_LIVEROOM_OPENVOTE = 10144,
+        MSG_C2S_LIVEROOM_QUIT = 10145,
+        MSG_C2S_LIVEROOM_SETDANCER = 10146,
+        MSG_C2S_LIVEROOM_UPDATEDANCER = 10147,
+        MSG_C2S_LIVEROOM_VOTE = 10148,
+        MSG_C2S_QUITROOM = 10149,
+        MSG_C2S_READYROOM = 10150,
+        MSG_C2S_SETDEFAULTCLOTH = 10151,
+        MSG_C2S_STARTROOM = 10152,
+    }
+}

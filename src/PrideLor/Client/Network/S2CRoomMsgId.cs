@@ -1,0 +1,14 @@
+namespace PrideLor.Client.Network
+{
+    /// <summary>
+    /// Message ids under the names its users give them; a name that stands for the same message
+    /// as a name in another table has the same value.
+    /// </summary>
+    public enum S2CRoomMsgId
+    {
+        RoomEnd = 5144,
+        SyncRoundMark = 5177,
+        SyncEffectState = 5183,
+        RoomEnd_Lantern = 8226,
+    }
+}
