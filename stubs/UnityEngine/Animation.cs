@@ -1,0 +1,158 @@
+// Stand-in for the Unity engine: animation. Nothing moves here; an Animation keeps its clips and states, and a
+// state plays for its clip's length (blank clips have none) or, looping, until stopped. Events do not fire.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AnimationClip : Object
+    {
+        public float length { get; internal set; }
+        public WrapMode wrapMode { get; set; }
+
+        public void AddEvent(AnimationEvent evt) { }
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; } = "";
+        public float time { get; set; }
+        public int intParameter { get; set; }
+        public string stringParameter { get; set; } = "";
+        public float floatParameter { get; set; }
+    }
+
+    public sealed class AnimationState
+    {
+        internal Animation m_Owner;
+        internal float m_fStartedAt = -1f;
+
+        public AnimationClip clip { get; internal set; }
+        public string name { get; internal set; }
+        public float speed { get; set; } = 1f;
+        public float time { get; set; }
+        public WrapMode wrapMode { get; set; }
+        public float length { get { return clip != null ? clip.length : 0f; } }
+        public bool enabled { get; set; }
+        public float weight { get; set; }
+        public int layer { get; set; }
+
+        internal bool playing
+        {
+            get
+            {
+                if (m_fStartedAt < 0f) return false;
+                WrapMode w = wrapMode != WrapMode.Default ? wrapMode : m_Owner.wrapMode;
+                return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever
+                    || (Time.time - m_fStartedAt) * System.Math.Abs(speed) < length;
+            }
+        }
+    }
+
+    public sealed class Animation : Behaviour, IEnumerable
+    {
+        readonly List<AnimationState> m_States = new List<AnimationState>();
+        AnimationClip m_Clip;
+
+        public WrapMode wrapMode { get; set; }
+        public bool playAutomatically { get; set; } = true;
+
+        public AnimationClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; if (value != null && State(value.name) == null) AddClip(value, value.name); }
+        }
+
+        public AnimationState this[string name] { get { return State(name); } }
+
+        AnimationState State(string name)
+        {
+            foreach (AnimationState s in m_States)
+                if (s.name == name) return s;
+            return null;
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            if (clip == null) return;
+            AnimationState s = State(newName);
+            if (s == null) m_States.Add(s = new AnimationState { m_Owner = this, name = newName });
+            s.clip = clip;
+            s.wrapMode = clip.wrapMode;
+        }
+
+        public AnimationClip GetClip(string name)
+        {
+            AnimationState s = State(name);
+            return s != null ? s.clip : null;
+        }
+
+        public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
+
+        public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
+
+        public bool Play() { return m_Clip != null && Play(m_Clip.name); }
+
+        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+
+        public bool Play(PlayMode mode) { return m_Clip != null && Play(m_Clip.name, mode); }
+
+        public bool Play(string animation, PlayMode mode)
+        {
+            AnimationState s = State(animation);
+            if (s == null) return false;
+            foreach (AnimationState o in m_States) o.m_fStartedAt = -1f;
+            s.m_fStartedAt = Time.time;
+            s.time = 0f;
+            return true;
+        }
+
+        public void CrossFade(string animation) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+
+        public void Stop()
+        {
+            foreach (AnimationState s in m_States) s.m_fStartedAt = -1f;
+        }
+
+        public void Stop(string name)
+        {
+            AnimationState s = State(name);
+            if (s != null) s.m_fStartedAt = -1f;
+        }
+
+        public void Rewind()
+        {
+            foreach (AnimationState s in m_States) if (s.m_fStartedAt >= 0f) s.m_fStartedAt = Time.time;
+        }
+
+        public void Rewind(string name)
+        {
+            AnimationState s = State(name);
+            if (s != null && s.m_fStartedAt >= 0f) s.m_fStartedAt = Time.time;
+        }
+
+        // Blending weighs a state in without stopping the others.
+        public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
+        public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
+
+        public void Blend(string animation, float targetWeight, float fadeLength)
+        {
+            AnimationState s = State(animation);
+            if (s == null) return;
+            s.weight = targetWeight;
+            if (s.m_fStartedAt < 0f) s.m_fStartedAt = Time.time;
+        }
+
+        public bool isPlaying { get { return m_States.Exists(s => s.playing); } }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState s = State(name);
+            return s != null && s.playing;
+        }
+
+        public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+    }
+}

@@ -1,0 +1,131 @@
+// Stand-in for the Unity engine: placeholders for what is missing here (prefabs, asset bundles, art). A placeholder
+// object answers GetComponent<T>() with a blank T and Find(name) with a blank child; a component made for it gets
+// its serialized fields as the engine's loader leaves them (strings empty, lists and arrays made) and each null
+// field of an engine object type a blank object (a few for an array).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Blanks
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        const int ArrayBlanks = 3;
+        const int MaxDepth = 4;
+        static int s_nDepth;
+
+        // A blank placeholder object: what a prefab or an asset bundle that is not here stands for.
+        internal static GameObject Prefab(string name)
+        {
+            GameObject go = new GameObject(name, true);
+            go.m_bPlaceholder = true;
+            return go;
+        }
+
+        internal static GameObject BlankChild(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name, parent.m_bAsset);
+            go.m_bPlaceholder = true;
+            Scene.RemoveRoot(go);
+            go.m_Transform.m_Parent = parent.m_Transform;
+            parent.m_Transform.m_Children.Add(go.m_Transform);
+            return go;
+        }
+
+        static Type Concrete(Type type)
+        {
+            if (type == typeof(Renderer)) return typeof(MeshRenderer);
+            if (type == typeof(Collider)) return typeof(BoxCollider);
+            if (type == typeof(Texture)) return typeof(Texture2D);
+            if (type == typeof(Transform)) return type;
+            if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
+            return type;
+        }
+
+        internal static Component BlankComponent(GameObject go, Type type)
+        {
+            Type t = Concrete(type);
+            if (t == null || !typeof(Component).IsAssignableFrom(t)) return null;
+            if (t == typeof(Transform)) return go.m_Transform;
+            return Scene.AddComponent(go, t, true);
+        }
+
+        internal static Object BlankAsset(Type type, string name)
+        {
+            Type t = Concrete(type);
+            if (t == null) return null;
+            if (t == typeof(Texture2D)) return new Texture2D(2, 2) { name = name };
+            Object o = Object.MakeBlank(t, name);
+            Material m = o as Material;
+            if (m != null) m.mainTexture = new Texture2D(2, 2) { name = name };
+            return o;
+        }
+
+        // A blank engine object of the field's type: a child object for a GameObject or a component.
+        static Object Blank(GameObject owner, Type type, string name)
+        {
+            if (type == typeof(GameObject)) return BlankChild(owner, name);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (Concrete(type) == null) return null;
+                return BlankComponent(BlankChild(owner, name), type);
+            }
+            if (type == typeof(Object)) return null;
+            return BlankAsset(type, name);
+        }
+
+        internal static void FillFields(Component c)
+        {
+            if (s_nDepth >= MaxDepth) return;
+            s_nDepth++;
+            try
+            {
+                for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(Fields))
+                        if (Copier.IsSerialized(f)) Fill(c, f);
+            }
+            finally { s_nDepth--; }
+        }
+
+        static void Fill(Component c, FieldInfo f)
+        {
+            Type ft = f.FieldType;
+            object v = f.GetValue(c);
+            string name = f.Name;
+            if (typeof(Object).IsAssignableFrom(ft))
+            {
+                if ((Object)v == null) f.SetValue(c, Blank(c.gameObject, ft, name));
+                return;
+            }
+            if (ft.IsArray)
+            {
+                Type et = ft.GetElementType();
+                Array a = (Array)v;
+                if (typeof(Object).IsAssignableFrom(et))
+                {
+                    if (a == null) a = Array.CreateInstance(et, ArrayBlanks);
+                    for (int i = 0; i < a.Length; i++)
+                        if ((Object)a.GetValue(i) == null) a.SetValue(Blank(c.gameObject, et, name + i), i);
+                }
+                else if (a == null) a = Array.CreateInstance(et, 0);
+                f.SetValue(c, a);
+                return;
+            }
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type et = ft.GetGenericArguments()[0];
+                if (v != null) return;
+                IList l = (IList)Activator.CreateInstance(ft);
+                if (typeof(Object).IsAssignableFrom(et))
+                    for (int i = 0; i < ArrayBlanks; i++) l.Add(Blank(c.gameObject, et, name + i));
+                f.SetValue(c, l);
+                return;
+            }
+            if (v != null) return;
+            if (ft == typeof(string)) f.SetValue(c, "");
+            else if (ft.IsClass && s_nDepth < MaxDepth) f.SetValue(c, Copier.New(ft));
+        }
+    }
+}
