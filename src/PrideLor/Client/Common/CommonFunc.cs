@@ -42,9 +42,13 @@ namespace PrideLor.Client.Common
             return list;
         }
 
+        /// <summary>
+        /// Seconds since 1970-01-01 as the game's local time, seven hours ahead: the same
+        /// conversion as GlobalFunc's.
+        /// </summary>
         public static DateTime GetDateTimeByInt32From1970(int nConvertTime)
         {
-            return GlobalFunc.GetDateTimeByInt32From1970(nConvertTime);
+            return new DateTime(1970, 1, 1, 0, 0, 0) + new TimeSpan(0, 0, nConvertTime) + new TimeSpan(7, 0, 0);
         }
     }
 }

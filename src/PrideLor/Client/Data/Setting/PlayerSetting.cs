@@ -99,6 +99,6 @@ namespace PrideLor.Client.Data.Setting
     /// </summary>
     public class SomePlayerSettingType
     {
-        public const byte 位置开关 = (byte)GameSettingType.LBS;
+        public const byte 位置开关 = 2;   // GameSettingType.LBS
     }
 }
