@@ -175,7 +175,7 @@ public class Pet_PetInfoUnit : UIOverlappedCell
             }
         }
 
-        if (listType == PetListType.Bag)
+        if (listType == PetListType.FromMyPet)
         {
             bool tempNeedShowUnlockBtn = false;
 
