@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using PrideLor.Client.Protocol;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Lantern;

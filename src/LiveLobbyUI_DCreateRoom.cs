@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PrideLor.Client.Protocol;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Lantern;
