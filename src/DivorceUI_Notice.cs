@@ -76,7 +76,7 @@ public class DivorceUI_Notice : MonoBehaviour
         m_NoticePanel.position = trans.position;
         // Every method here puts the panel back to the same 0.8 scale.
         m_NoticePanel.localScale = new Vector3(0.8f, 0.8f, 1.0f);
-        if (DivorceData.m_DivorceState != DivorceState.DST_NULL)
+        if (DivorceData.m_DivorceState != (int)DivorceState.None)
         {
             m_NoticePanel.gameObject.SetActive(true);
         }
@@ -97,7 +97,7 @@ public class DivorceUI_Notice : MonoBehaviour
     {
         // The sprite shows and the tween runs only while a separation is active. Otherwise the
         // whole panel hides.
-        if (DivorceData.m_DivorceState != DivorceState.DST_NULL)
+        if (DivorceData.m_DivorceState != (int)DivorceState.None)
         {
             m_NoticePanel.gameObject.SetActive(true);
             m_NoticePanel.localScale = new Vector3(0.8f, 0.8f, 1.0f);
