@@ -333,12 +333,19 @@ public class UIInput : MonoBehaviour
 	}
 }
 
-// Hands the press of an object to delegates.
+// Hands the click and press of an object to delegates.
 public class UIEventListener : MonoBehaviour
 {
+	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 
+	public VoidDelegate onClick;
 	public BoolDelegate onPress;
+
+	void OnClick()
+	{
+		if (onClick != null) onClick(gameObject);
+	}
 
 	void OnPress(bool isPressed)
 	{

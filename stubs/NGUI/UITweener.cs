@@ -159,7 +159,11 @@ public class TweenColor : UITweener
 	protected override void Sample(float factor)
 	{
 		UIWidget widget = GetComponent<UIWidget>();
-		if (widget != null) widget.color = Color.Lerp(from, to, factor);
+		if (widget != null)
+		{
+			widget.color = new Color(Mathf.Lerp(from.r, to.r, factor), Mathf.Lerp(from.g, to.g, factor),
+				Mathf.Lerp(from.b, to.b, factor), Mathf.Lerp(from.a, to.a, factor));
+		}
 	}
 
 	public static TweenColor Begin(GameObject go, float duration, Color color)
