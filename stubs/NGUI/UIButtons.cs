@@ -25,7 +25,7 @@ public class UIButtonMessage : MonoBehaviour
 // A button whose enabled state also switches its collider, so a disabled one takes no tap.
 public class UIButton : MonoBehaviour
 {
-	bool mEnabled = true;
+	[SerializeField] bool mEnabled = true;
 
 	public bool isEnabled
 	{
@@ -48,7 +48,7 @@ public class UIImageButton : MonoBehaviour
 	public string pressedSprite;
 	public string disabledSprite;
 
-	bool mEnabled = true;
+	[SerializeField] bool mEnabled = true;
 
 	public bool isEnabled
 	{
@@ -219,7 +219,7 @@ public class UIInput : MonoBehaviour
 	public string functionName = "OnSubmit";
 	public OnSubmit onSubmit;
 
-	string mText = "";
+	[SerializeField] string mText = "";
 	string mDefaultText;
 	bool mSelected;
 	bool mInit;

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UICamera: there is no touch screen here; the player delivers a tap or a key as
-// NGUI's event camera does, through Notify, and the touch it names is kept as the current one.
+// NGUI's event camera does, setting the current touch and sending the events through Notify.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,7 +8,9 @@ public class UICamera : MonoBehaviour
 	public class MouseOrTouch
 	{
 		public Vector2 pos;
+		public Vector2 delta;
 		public GameObject current;
+		public GameObject pressed;
 	}
 
 	public static MouseOrTouch currentTouch;
@@ -17,9 +19,10 @@ public class UICamera : MonoBehaviour
 
 	static Dictionary<int, MouseOrTouch> mTouches = new Dictionary<int, MouseOrTouch>();
 
-	// The touch of that finger id, made on first use.
+	// The touch of that finger id (the current one for the current id), made on first use.
 	public static MouseOrTouch GetTouch(int id)
 	{
+		if (id == currentTouchID && currentTouch != null) return currentTouch;
 		MouseOrTouch touch;
 		if (!mTouches.TryGetValue(id, out touch))
 		{
@@ -29,25 +32,17 @@ public class UICamera : MonoBehaviour
 		return touch;
 	}
 
-	// An object is highlighted while a touch is on it.
+	// An object is highlighted while the current touch presses it.
 	public static bool IsHighlighted(GameObject go)
 	{
-		foreach (MouseOrTouch touch in mTouches.Values)
-		{
-			if (touch.current == go) return true;
-		}
-		return false;
+		return go != null && currentTouch != null && currentTouch.pressed == go;
 	}
 
-	// Sends an event (OnPress, OnClick, OnSelect, OnInput, OnDrag, ...) to go, as a touch on it.
+	// Sends an event (OnPress, OnClick, OnSelect, OnInput, OnDrag, ...) to go.
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
 		if (go == null) return;
-		currentTouchID = 0;
-		currentTouch = GetTouch(0);
-		currentTouch.current = go;
-		lastTouchPosition = currentTouch.pos;
+		if (currentTouch != null) lastTouchPosition = currentTouch.pos;
 		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-		if (funcName == "OnPress" && obj is bool && !(bool)obj) currentTouch.current = null;
 	}
 }
