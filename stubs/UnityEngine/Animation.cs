@@ -108,6 +108,13 @@ namespace UnityEngine
         }
 
         public void CrossFade(string animation) { Play(animation); }
+
+        // Plays after what plays now; nothing plays for long here, so it starts at once.
+        public AnimationState CrossFadeQueued(string animation)
+        {
+            Play(animation);
+            return State(animation);
+        }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 

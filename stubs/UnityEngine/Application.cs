@@ -94,3 +94,11 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    public sealed class QualitySettings
+    {
+        public static int vSyncCount { get; set; }
+    }
+}

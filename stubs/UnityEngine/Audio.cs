@@ -5,6 +5,7 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length { get; internal set; }
+        public bool isReadyToPlay { get { return true; } }
     }
 
     public sealed class AudioSource : Behaviour

@@ -40,6 +40,7 @@ namespace UnityEngine
             if (type == typeof(Collider)) return typeof(BoxCollider);
             if (type == typeof(Texture)) return typeof(Texture2D);
             if (type == typeof(Transform)) return type;
+            if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
             if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             return type;
         }
@@ -96,7 +97,8 @@ namespace UnityEngine
             string name = f.Name;
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                if ((Object)v == null) f.SetValue(c, Blank(c.gameObject, ft, name));
+                // A field that could hold its own owner is a link to another object, not a part of this one.
+                if ((Object)v == null && !ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
                 return;
             }
             if (ft.IsArray)

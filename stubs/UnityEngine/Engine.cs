@@ -59,6 +59,13 @@ namespace UnityEngine.StandIn
             Frames(Math.Max(1, (int)Math.Ceiling(seconds / FrameTime)));
         }
 
+        // Reports one touch (finger 0) in the given phase at the given screen position; null lifts it.
+        public static void SetTouch(TouchPhase? phase, Vector2 position)
+        {
+            Input.s_Touches = phase == null ? new Touch[0]
+                : new Touch[] { new Touch { fingerId = 0, phase = phase.Value, position = position } };
+        }
+
         // The scene's root objects, in the order they were made.
         public static IList<GameObject> Roots { get { return Scene.s_Roots.AsReadOnly(); } }
 

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: touch input. There is no screen to touch here (input comes from the player's
-// commands), so no touch is ever down.
+// Stand-in for the Unity engine: touch input. There is no screen to touch here: input comes from the player's
+// commands, which report the tap they deliver as one touch while they deliver it.
 namespace UnityEngine
 {
     public struct Touch
@@ -11,8 +11,15 @@ namespace UnityEngine
 
     public sealed class Input
     {
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static Touch GetTouch(int index) { throw new System.IndexOutOfRangeException("Index out of bounds."); }
+        internal static Touch[] s_Touches = new Touch[0];
+
+        public static int touchCount { get { return s_Touches.Length; } }
+        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= s_Touches.Length) throw new System.ArgumentException("Index out of bounds.");
+            return s_Touches[index];
+        }
     }
 }

@@ -44,6 +44,12 @@ namespace UnityEngine
             return new Vector3(Screen.width / 2f + local.x * unit, Screen.height / 2f + local.y * unit, local.z);
         }
 
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 s = WorldToScreenPoint(position);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+        }
+
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             float unit = Screen.height / (2f * orthographicSize);

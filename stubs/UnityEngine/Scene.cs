@@ -73,7 +73,7 @@ namespace UnityEngine
             finally { Component.s_PendingOwner = null; }
             c.m_GameObject = go;
             go.m_Components.Add(c);
-            if (fillBlanks) Blanks.FillFields(c);
+            if (fillBlanks || go.m_bPlaceholder) Blanks.FillFields(c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
