@@ -1,5 +1,7 @@
 // Stand-in for the engine player: what the player reads from and does to the screens, through the NGUI
 // stand-ins (labels' and inputs' text, buttons' and checkboxes' state, a tap as NGUI's event camera gives it).
+// Until the NGUI stand-ins are in the build, they are reached by name.
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -10,38 +12,42 @@ namespace UnityPlayer
         internal static string Describe(GameObject go)
         {
             StringBuilder sb = new StringBuilder();
-            UILabel label = Get<UILabel>(go);
-            if (label != null) sb.Append(" label=\"").Append(label.text).Append('"');
-            UIInput input = Get<UIInput>(go);
-            if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
-            UIButton button = Get<UIButton>(go);
-            if (button != null) sb.Append(" button=").Append(button.isEnabled ? "on" : "off");
-            UIImageButton image = Get<UIImageButton>(go);
-            if (image != null) sb.Append(" button=").Append(image.isEnabled ? "on" : "off");
-            UICheckbox check = Get<UICheckbox>(go);
-            if (check != null) sb.Append(" checkbox=").Append(check.isChecked ? "on" : "off");
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                switch (c.GetType().Name)
+                {
+                    case "UILabel": sb.Append(" label=\"").Append(Get(c, "text")).Append('"'); break;
+                    case "UIInput": sb.Append(" input=\"").Append(Get(c, "text")).Append('"'); break;
+                    case "UIButton":
+                    case "UIImageButton": sb.Append(" button=").Append(true.Equals(Get(c, "isEnabled")) ? "on" : "off"); break;
+                    case "UICheckbox": sb.Append(" checkbox=").Append(true.Equals(Get(c, "isChecked")) ? "on" : "off"); break;
+                }
+            }
             return sb.ToString();
         }
 
-        // Only what the object holds: a placeholder would answer with a blank.
-        static T Get<T>(GameObject go) where T : Component
+        static object Get(Component c, string property)
         {
-            foreach (Component c in go.GetComponents<Component>())
-                if (c is T) return (T)c;
-            return null;
+            PropertyInfo p = c.GetType().GetProperty(property);
+            return p != null ? p.GetValue(c) : null;
         }
 
         internal static void Notify(GameObject go, string funcName, object obj)
         {
-            UICamera.Notify(go, funcName, obj);
+            MethodInfo notify = System.Type.GetType("UICamera, Game")?.GetMethod("Notify", new[] { typeof(GameObject), typeof(string), typeof(object) });
+            if (notify != null) notify.Invoke(null, new object[] { go, funcName, obj });
+            else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
         }
 
         internal static bool SetInput(GameObject go, string text)
         {
-            UIInput input = Get<UIInput>(go);
-            if (input == null) return false;
-            input.text = text;
-            return true;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c.GetType().Name != "UIInput") continue;
+                c.GetType().GetProperty("text").SetValue(c, text);
+                return true;
+            }
+            return false;
         }
     }
 }
