@@ -30,7 +30,12 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) { Scene.s_PendingLevel = name; }
 
-        public static void Quit() { s_bQuit = true; }
+        // The player ends after this frame; what PlayerPrefs holds is written, as the engine does on quitting.
+        public static void Quit()
+        {
+            s_bQuit = true;
+            PlayerPrefs.Save();
+        }
 
         // No browser here: the address is written to the log.
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }

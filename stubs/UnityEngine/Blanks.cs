@@ -77,6 +77,14 @@ namespace UnityEngine
             return BlankAsset(type, name);
         }
 
+        static Component Above(Component c, Type type)
+        {
+            for (Transform t = c.transform; t != null; t = t.m_Parent)
+                foreach (Component o in t.m_GameObject.m_Components)
+                    if (o != c && type.IsInstanceOfType(o)) return o;
+            return null;
+        }
+
         internal static void FillFields(Component c)
         {
             if (s_nDepth >= MaxDepth) return;
@@ -97,8 +105,12 @@ namespace UnityEngine
             string name = f.Name;
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                // A field that could hold its own owner is a link to another object, not a part of this one.
-                if ((Object)v == null && !ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
+                if ((Object)v != null) return;
+                // A field of a kind the object or one above it carries points at that one, as in a prefab; one
+                // that could hold its own owner is a link to another object, not a part of this one.
+                Component owner = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? Above(c, ft) : null;
+                if (owner != null) f.SetValue(c, owner);
+                else if (!ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
                 return;
             }
             if (ft.IsArray)

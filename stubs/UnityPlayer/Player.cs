@@ -268,9 +268,11 @@ namespace UnityPlayer
         }
 
         // What a tap does: the object is pressed, released and clicked, as NGUI's event camera tells it, while
-        // one touch is reported down on it.
+        // one touch is reported down on it. The camera hits no disabled collider, so such an object takes no tap.
         void Click(GameObject go)
         {
+            foreach (Collider c in go.GetComponents<Collider>())
+                if (!c.enabled) throw new ArgumentException(go.name + " is disabled: it takes no tap");
             Vector2 pos = Vector2.zero;
             Engine.SetTouch(TouchPhase.Began, pos);
             Widgets.Notify(go, "OnPress", true);
