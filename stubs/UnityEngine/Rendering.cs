@@ -330,3 +330,12 @@ namespace UnityEngine
         public void Release() { }
     }
 }
+
+namespace UnityEngine
+{
+    // The immediate-mode GUI draws nothing here, so no button of it is ever pressed.
+    public sealed class GUI
+    {
+        public static bool Button(Rect position, string text) { return false; }
+    }
+}
