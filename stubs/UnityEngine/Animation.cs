@@ -18,8 +18,6 @@ namespace UnityEngine
         public string functionName { get; set; } = "";
         public float time { get; set; }
         public int intParameter { get; set; }
-        public string stringParameter { get; set; } = "";
-        public float floatParameter { get; set; }
     }
 
     public sealed class AnimationState
@@ -55,7 +53,6 @@ namespace UnityEngine
         AnimationClip m_Clip;
 
         public WrapMode wrapMode { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         public AnimationClip clip
         {

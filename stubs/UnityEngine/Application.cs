@@ -26,7 +26,6 @@ namespace UnityEngine
         public static string dataPath { get { return s_DataPath; } }
         public static string persistentDataPath { get { return s_PersistentDataPath; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
         public static void LoadLevel(string name) { Scene.s_PendingLevel = name; }
 

@@ -77,7 +77,6 @@ namespace UnityEngine
         internal bool m_bOnEnabled;      // OnEnable delivered and OnDisable not yet
         internal int m_nOrder;           // creation order, the order of Update calls
 
-        public bool useGUILayout { get; set; } = true;
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -99,20 +98,15 @@ namespace UnityEngine
             return Coroutines.Start(this, (IEnumerator)r, methodName);
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
 
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
 
-        public void Invoke(string methodName, float time) { Coroutines.Invoke(this, methodName, time, -1f); }
+        public void Invoke(string methodName, float time) { Coroutines.Invoke(this, methodName, time); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.Invoke(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { Coroutines.CancelInvoke(this, null); }
 
-        public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
 
-        public bool IsInvoking(string methodName) { return Coroutines.IsInvoking(this, methodName); }
     }
 }

@@ -43,7 +43,6 @@ namespace UnityEngine
             internal MonoBehaviour m_Owner;
             internal string m_Name;
             internal float m_fAt;
-            internal float m_fRepeat;
         }
 
         static readonly List<Invocation> s_Invokes = new List<Invocation>();
@@ -141,19 +140,9 @@ namespace UnityEngine
                 if (c.m_Owner == (object)mb) Finish(c);
         }
 
-        internal static void Invoke(MonoBehaviour mb, string name, float time, float repeat)
+        internal static void Invoke(MonoBehaviour mb, string name, float time)
         {
-            s_Invokes.Add(new Invocation { m_Owner = mb, m_Name = name, m_fAt = Time.time + time, m_fRepeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour mb, string name)
-        {
-            s_Invokes.RemoveAll(i => i.m_Owner == (object)mb && (name == null || i.m_Name == name));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return s_Invokes.Exists(i => i.m_Owner == (object)mb && i.m_Name == name);
+            s_Invokes.Add(new Invocation { m_Owner = mb, m_Name = name, m_fAt = Time.time + time });
         }
 
         static void RunInvokes()
@@ -162,8 +151,7 @@ namespace UnityEngine
             {
                 if (i.m_Owner.m_bDestroyed) { s_Invokes.Remove(i); continue; }
                 if (Time.time < i.m_fAt) continue;
-                if (i.m_fRepeat >= 0f) i.m_fAt += Math.Max(i.m_fRepeat, 0.0001f);
-                else s_Invokes.Remove(i);
+                s_Invokes.Remove(i);
                 object r;
                 Messages.Call(i.m_Owner, i.m_Name, null, out r);
             }

@@ -69,9 +69,6 @@ namespace UnityEngine.StandIn
         // The scene's root objects, in the order they were made.
         public static IList<GameObject> Roots { get { return Scene.s_Roots.AsReadOnly(); } }
 
-        // True for an object that stands for a missing prefab or asset.
-        public static bool IsPlaceholder(GameObject go) { return go.m_bPlaceholder; }
-
         internal static void Write(string text, string stack, LogType type)
         {
             if (EchoToConsole)

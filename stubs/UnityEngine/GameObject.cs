@@ -62,12 +62,6 @@ namespace UnityEngine
             if (was != now) Scene.ActivationChanged(this, now);
         }
 
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in m_Transform.m_Children.ToArray()) t.m_GameObject.SetActiveRecursively(state);
-            SetActive(state);
-        }
-
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }

@@ -5,16 +5,14 @@ namespace UnityEngine
 {
     public struct Mathf
     {
-        public const float PI = 3.14159274f;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-        public const float Epsilon = 1.401298E-45f;
+        internal const float PI = 3.14159274f;
+        internal const float Deg2Rad = PI / 180f;
+        internal const float Rad2Deg = 180f / PI;
+        const float Epsilon = 1.401298E-45f;
 
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Min(float a, float b) { return a < b ? a : b; }

@@ -18,7 +18,6 @@ namespace UnityEngine
         internal virtual string GetName() { return m_strName; }
         internal virtual void SetName(string value) { m_strName = value ?? ""; }
 
-        public int GetInstanceID() { return m_nInstanceId; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
@@ -47,7 +46,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { Scene.Destroy(obj, t); }
         public static void DestroyObject(Object obj) { Scene.Destroy(obj, 0f); }
         public static void DestroyObject(Object obj, float t) { Scene.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -63,12 +61,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Copier.Instantiate(original, position, rotation);
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
         }
 
         public static Object[] FindObjectsOfType(Type type)

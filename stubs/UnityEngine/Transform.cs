@@ -94,9 +94,7 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform parent) { SetParent(parent, true); }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == m_Parent) return;
             for (Transform t = newParent; t != null; t = t.m_Parent)
@@ -135,26 +133,12 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return m_Children[index]; }
 
-        public void DetachChildren()
-        {
-            foreach (Transform t in m_Children.ToArray()) t.parent = null;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (t == parent) return true;
-            return false;
-        }
-
         // Finds a child by name or by a path of names ("a/b/c"), active or not; a placeholder answers with a
         // blank child for a name it lacks.
         public Transform Find(string name)
         {
             return FindPath(name.Split('/'), 0, true);
         }
-
-        public Transform FindChild(string name) { return Find(name); }
 
         internal Transform FindPath(string[] parts, int start, bool blank)
         {

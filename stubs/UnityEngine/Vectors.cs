@@ -23,7 +23,7 @@ namespace UnityEngine
             get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
         }
 
-        public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
+        static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
         public static float Angle(Vector2 from, Vector2 to)
@@ -79,9 +79,9 @@ namespace UnityEngine
             get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
         }
 
-        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
-        public static Vector3 Cross(Vector3 a, Vector3 b)
+        internal static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
