@@ -26,11 +26,15 @@ namespace UnityEngine
         public static string dataPath { get { return s_DataPath; } }
         public static string persistentDataPath { get { return s_PersistentDataPath; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
         public static void LoadLevel(string name) { Scene.s_PendingLevel = name; }
 
-        public static void Quit() { s_bQuit = true; }
+        // The player ends after this frame; what PlayerPrefs holds is written, as the engine does on quitting.
+        public static void Quit()
+        {
+            s_bQuit = true;
+            PlayerPrefs.Save();
+        }
 
         // No browser here: the address is written to the log.
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
@@ -92,5 +96,13 @@ namespace UnityEngine
             StandIn.Engine.Write(text, stack, type);
             Application.CallLogCallbacks(text, stack, type);
         }
+    }
+}
+
+namespace UnityEngine
+{
+    public sealed class QualitySettings
+    {
+        public static int vSyncCount { get; set; }
     }
 }
