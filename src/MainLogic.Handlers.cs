@@ -3,6 +3,11 @@ using UnityEngine;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.AntiAddictionTip;
+using PrideLor.Client.Network.Constellation;
+using PrideLor.Client.Network.SystemSetting;
+using PrideLor.Client.Network.VIP;
+using PrideLor.Client.Data.Tips;
 
 /// <summary>
 /// The handlers _RegNetMsg binds that no other part of MainLogic holds.
@@ -44,5 +49,41 @@ public partial class MainLogic : NetMonoBehaviour
         }
         MyDanceGroupData.LoadOverMyDanceInfo++;
         hasRecMyDanceGroupData = true;
+    }
+
+    private void OnAntiAddictionTip(GameMsgBase msg)
+    {
+        GameMsg_S2C_AntiAddictionTip tip = (GameMsg_S2C_AntiAddictionTip)msg;
+        TipsBoxControl.ShowOKTipsBox(tip.m_strTipText);
+    }
+
+    private void OnGetRatingNotification(GameMsgBase msg)
+    {
+        GameMsg_S2C_PushRatingNotification rating = (GameMsg_S2C_PushRatingNotification)msg;
+        TipsBoxControl.ShowOKTipsBox(rating.m_Tips);
+    }
+
+    private void OnUpdateVIPInfo(GameMsgBase msg)
+    {
+        GameMsg_S2C_UpdateVIPInfo vip = (GameMsg_S2C_UpdateVIPInfo)msg;
+        VIPData.Instance.VIPInfo = vip.m_vipInfo;
+    }
+
+    private void OnGetUCVIPStateFail(GameMsgBase msg)
+    {
+        GameMsg_S2C_UCVIPStateFail fail = (GameMsg_S2C_UCVIPStateFail)msg;
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(fail.errorStr));
+    }
+
+    private void OnGetUCVIPDetailFail(GameMsgBase msg)
+    {
+        GameMsg_S2C_GetUCVIPRewardDetailFail fail = (GameMsg_S2C_GetUCVIPRewardDetailFail)msg;
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(fail.errorStr));
+    }
+
+    private void OnTryEnterConstellationFail(GameMsgBase msg)
+    {
+        GameMsg_S2C_EnterConstellationLobbyFail fail = (GameMsg_S2C_EnterConstellationLobbyFail)msg;
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(fail.m_strError));
     }
 }
