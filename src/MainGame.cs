@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 
 /// <summary>
@@ -93,8 +94,8 @@ public class MainGame : MonoBehaviour
     }
 
     /// <summary>
-    /// The screens that live for the whole run (tips, waiting, loading, switching, music, guide),
-    /// made once before the first login.
+    /// The tables login needs, and the screens that live for the whole run (tips, waiting,
+    /// loading, switching, music, guide), made once before the first login.
     /// </summary>
     public static IEnumerator LoadRequiredResource()
     {
@@ -102,6 +103,7 @@ public class MainGame : MonoBehaviour
         {
             yield break;
         }
+        StaticDataLoader.LoadRequiredData();
         for (int i = 0; i < s_RequiredUI.Length; i++)
         {
             IEnumerator itor = UIPrefabLoader.LoadPrefabAsync(s_RequiredUI[i]);
@@ -116,8 +118,8 @@ public class MainGame : MonoBehaviour
     }
 
     /// <summary>
-    /// What a role's world needs before its first scene: the default effects. Done once; later
-    /// calls end at once.
+    /// What a role's world needs before its first scene: the game's tables and the default
+    /// effects. Done once; later calls end at once.
     /// </summary>
     public static IEnumerator LoadClientResource()
     {
@@ -125,6 +127,7 @@ public class MainGame : MonoBehaviour
         {
             yield break;
         }
+        StaticDataLoader.LoadClientData();
         IEnumerator itor = EffectLoader.LoadDefaultEffectAsysnc();
         while (itor.MoveNext())
         {

@@ -7,6 +7,8 @@ using PrideLor.Client.Network.AntiAddictionTip;
 using PrideLor.Client.Network.Constellation;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Network.VIP;
+using PrideLor.Client.Network.Quest;
+using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>
@@ -85,5 +87,14 @@ public partial class MainLogic : NetMonoBehaviour
     {
         GameMsg_S2C_EnterConstellationLobbyFail fail = (GameMsg_S2C_EnterConstellationLobbyFail)msg;
         TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(fail.m_strError));
+    }
+
+    /// <summary>
+    /// The quests' table comes from the server after login.
+    /// </summary>
+    private void OnRcvQuestNewStaticBinData(GameMsgBase msg)
+    {
+        GameMsg_S2C_SendQuestNewStaticBinData binData = (GameMsg_S2C_SendQuestNewStaticBinData)msg;
+        QuestNewMgr.LoadQuest(binData.m_szQuestBinData);
     }
 }
