@@ -131,7 +131,7 @@ public partial class MainLogic : NetMonoBehaviour
 		if( t_msg == null )
 			return;
 
-		if( t_msg.m_nErrorCode != (int)ePetExchangeRes.ePetExchangeRes_OK ){
+		if( t_msg.m_nErrorCode != (int)ePetExchangeRes.ePetExchangeRes_Success ){
 			Debug.LogWarning( "[Warnning] OnMsg_ExchangeResult Error " + (ePetExchangeRes)t_msg.m_nErrorCode );
 			return;
 		}
@@ -194,7 +194,7 @@ public partial class MainLogic : NetMonoBehaviour
 	{
 		GameMsg_S2C_InfoCenterGetIDRes t_msg = (GameMsg_S2C_InfoCenterGetIDRes)msg;
 
-		if (t_msg.m_nError != (int)eGetInfoCenterRes.eGIC_OK)
+		if (t_msg.m_nError != (int)EInfoCenterErr.EInfoCenter_OK)
 		{
 			return;
 		}
@@ -203,11 +203,11 @@ public partial class MainLogic : NetMonoBehaviour
 		for (int i = 0; i<t_msg.m_listInfos.Count;i++ )
 		{
 			InfoCenterTranFull tempInfo = t_msg.m_listInfos[i];
-			if (tempInfo.m_type == (byte)InfoCenterType.NewsType)
+			if (tempInfo.m_type == (byte)MsgInfoType.News)
 			{
 				MsgBoxData.AddNewsInfo(MsgNewsInfo.CopyFromInfoCenterTranFull(tempInfo));
 			}
-			if (tempInfo.m_type == (byte)InfoCenterType.SnsType)
+			if (tempInfo.m_type == (byte)MsgInfoType.Sns)
 			{
 				MsgBoxData.AddSnsInfo(MsgSnsInfo.CopyFromInfoCenterTranFull(tempInfo));
 			}
@@ -224,7 +224,7 @@ public partial class MainLogic : NetMonoBehaviour
 	{
 		GameMsg_S2C_InfoCenterChange t_msg = (GameMsg_S2C_InfoCenterChange)msg;
 
-		if (t_msg.m_keyInfo.m_nType == (byte)InfoCenterType.NewsType)
+		if (t_msg.m_keyInfo.m_nType == (byte)MsgInfoType.News)
 		{
 			switch(t_msg.m_nMsgType)
 			{
@@ -240,7 +240,7 @@ public partial class MainLogic : NetMonoBehaviour
 			}
 			return;
 		}
-		if (t_msg.m_keyInfo.m_nType == (byte)InfoCenterType.SnsType)
+		if (t_msg.m_keyInfo.m_nType == (byte)MsgInfoType.Sns)
 		{
 			switch(t_msg.m_nMsgType)
 			{
@@ -443,7 +443,7 @@ public partial class MainLogic : NetMonoBehaviour
 	void OnEnterCeremonyRes( GameMsgBase msg )
 	{
 		GameMsg_S2C_EnterCeremonyRes t_msg = ( GameMsg_S2C_EnterCeremonyRes )msg;
-		if( t_msg.m_nErrorType == (int)eEnterCeremonyRes.ECT_OK )
+		if( t_msg.m_nErrorType == (int)CeremonyErrorTypr.ECeremonyErrType_OK )
 		{
 			DanceGroupCeremonyData.SerializeCeremonyRoom( t_msg.m_CeremonyRoomInfo );
 
@@ -461,7 +461,7 @@ public partial class MainLogic : NetMonoBehaviour
 	void OnQuitCeremonyRes( GameMsgBase msg )
 	{
 		GameMsg_S2C_QuitCeremonyRes t_msg = ( GameMsg_S2C_QuitCeremonyRes )msg;
-		if( t_msg.m_nErrorType ==( int)eQuitCeremonyRes.eQCT_OK )
+		if( t_msg.m_nErrorType ==( int)CeremonyErrorTypr.ECeremonyErrType_OK )
 		{
 			MainGame.maingame.StartCoroutine( DanceGroupCeremonyData.QuitCeremonyRoom( t_msg.m_nQuitType, t_msg.m_nKickerID ) );
 		}
@@ -470,7 +470,7 @@ public partial class MainLogic : NetMonoBehaviour
 	void OnRefreshCeremonyRes( GameMsgBase msg )
 	{
 		GameMsg_S2C_RefreshCeremonyRes t_msg = ( GameMsg_S2C_RefreshCeremonyRes )msg;
-		if( t_msg.m_nErrorType == (int)eRefreshCeremonyRes.eRESET_OK )
+		if( t_msg.m_nErrorType == (int)CeremonyErrorTypr.ECeremonyErrType_OK )
 		{
 			DanceGroupCeremonyData.SerializeCeremonyRoom( t_msg.m_CeremonyRoomInfo );
 			MainGame.maingame.StartCoroutine( RefreshCeremonyOutRoom() );
@@ -499,7 +499,7 @@ public partial class MainLogic : NetMonoBehaviour
 	void OnStartCeremonyRes( GameMsgBase msg )
 	{
 		GameMsg_S2C_StartCeremonyRes t_msg = ( GameMsg_S2C_StartCeremonyRes )msg;
-		if( t_msg.m_nErrorType == (int)eStartCeremonyRes.eSCT_OK )
+		if( t_msg.m_nErrorType == (int)CeremonyErrorTypr.ECeremonyErrType_OK )
 		{
 			DanceGroupCeremonyData.m_ListRookiePraiseInfos = t_msg.m_ListRookieInfos;
 			MainGame.maingame.StartCoroutine( SwitchToCeremonyInRoom() );
@@ -732,7 +732,7 @@ public partial class MainLogic : NetMonoBehaviour
 	{
 		GameMsg_S2C_Medal_Exchange t_msg = ( GameMsg_S2C_Medal_Exchange )msg;
 
-		if( t_msg.m_nErrorCode != (int)eMedalExchangeRusult.eMER_Success )
+		if( t_msg.m_nErrorCode != (int)eMedalExchangeRes.eMedalExchangeSuccess )
 		{
 			return;
 		}
@@ -768,7 +768,7 @@ public partial class MainLogic : NetMonoBehaviour
 	{
 		GameMsg_S2C_Medal_GetConditionReward t_msg = ( GameMsg_S2C_Medal_GetConditionReward )msg;
 
-		if( t_msg.m_nErrorCode != (int)eMedalGetRusult.eMGR_Success )
+		if( t_msg.m_nErrorCode != (int)eMedalGetConditionReward.eMedalGetConditionRewardSuccess )
 		{
 			return;
 		}

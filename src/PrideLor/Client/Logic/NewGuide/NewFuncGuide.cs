@@ -16,6 +16,8 @@ namespace PrideLor.Client.Logic.NewGuide
     public enum NewGuideStep
     {
         None = 0,
+        No = None,
+        Begin = None,
         GuideWelcome = 1,
         GuideDance = 2,
         GuideMall = 3,
