@@ -32,11 +32,11 @@ namespace PrideLor.Client.Loader
             // The screen config file sits in the Unity type's folder, both outside and inside the
             // package.
             uiprefabLoader.m_PrefabConfig.LoadConfig(assetDir + AssetBundleType.Unity + "/" + "uiprefabconfig.txt", inAssetDir + AssetBundleType.Unity + "/" + "uiprefabconfig.txt");
-            // Every type from Texture up to but not including Count gets its own loader. Each
+            // Every type from Texture up to but not including Max gets its own loader. Each
             // reads from "<dir><type>/" with the lowercased type name as extension, so Texture
             // uses "Texture/" and ".texture". Calling this twice throws, because Dictionary.Add
             // rejects the duplicate keys.
-            for (AssetBundleType type = AssetBundleType.Texture; type < AssetBundleType.Count; type++)
+            for (AssetBundleType type = AssetBundleType.Texture; type < AssetBundleType.Max; type++)
             {
                 AssetLoader loader = new AssetLoader();
                 loader.InitLoader(assetWWWDir + type + "/", assetDir + type + "/", inAssetWWWDir + type + "/", inAssetDir + type + "/", "." + type.ToString().ToLower());
@@ -105,7 +105,7 @@ namespace PrideLor.Client.Loader
         private void ReleasePrefabAsset(string prefabName)
         {
             // Packages are freed type by type, and the screen goes last.
-            for (AssetBundleType type = AssetBundleType.Texture; type < AssetBundleType.Count; type++)
+            for (AssetBundleType type = AssetBundleType.Texture; type < AssetBundleType.Max; type++)
             {
                 SortedDictionary<int, List<DependencyAsset>> assets = m_PrefabConfig.GetConfig(prefabName, type);
                 if (assets != null && m_PrefabLoaderMap.ContainsKey(type))

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of every window that UIMgr shows. UIMgr sets UIID when it creates the window, then calls
+/// OnShowWnd and OnHideWnd as the window is shown and hidden, and OnDestroyWnd before it is destroyed.
+/// </summary>
+public class UIWnd : NetMonoBehaviour
+{
+    private UIFlag m_UIID = UIFlag.None;
+
+    public UIFlag UIID
+    {
+        get { return m_UIID; }
+        set { m_UIID = value; }
+    }
+
+    private void Awake()
+    {
+        OnAwake();
+    }
+
+    public virtual void OnAwake() { }
+
+    /// <summary>
+    /// Shows the window. Overrides set their fields from wndData before calling the base.
+    /// </summary>
+    public virtual void OnShowWnd(WndData wndData)
+    {
+        gameObject.SetActive(true);
+    }
+
+    public virtual void OnHideWnd()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public virtual void OnDestroyWnd() { }
+
+    public override void OnDestroyEx()
+    {
+        OnDestroyWnd();
+        UIMgr.OnWndDestroyed(this);
+        base.OnDestroyEx();
+    }
+}
