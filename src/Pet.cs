@@ -18,7 +18,7 @@ public class Pet : MonoBehaviour
 
     private EffectElemPetUpgrade m_EffectPetUpgrade = null;
 
-    private PlayerMoveType m_PetMoveType = PlayerMoveType.Stand;
+    private PlayerMoveType m_PetMoveType = PlayerMoveType.None;
     private MovementMotor m_MovementMotor = null;
 
     private string m_BoneName = string.Empty;
