@@ -16,7 +16,7 @@ using PrideLor.Client.Network.Friend;
 /// <summary>
 /// 全局功能库
 /// </summary>
-public class GlobalFunc
+public partial class GlobalFunc
 {
     /// <summary>
     /// Builds the display text for an item reward. Count 0 with duration 0 gives the bare name. An

@@ -1,0 +1,100 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves its object over the ground: to a point (AutoMove) or after a target (SetFollowTarget),
+/// at MoveSpeed, and calls back when it arrives.
+/// </summary>
+public class MovementMotor : MonoBehaviour
+{
+    public delegate void OnFinished();
+
+    public float MoveSpeed = 2.5f;
+
+    private Vector3 m_TargetPos;
+    private Transform m_FollowTarget = null;
+    private float m_fStopDistance = 0f;
+    private float m_fStartDistance = 0f;
+    private bool m_bMoving = false;
+    private OnFinished m_OnFinished = null;
+
+    public bool IsMoving
+    {
+        get { return m_bMoving; }
+    }
+
+    public void AutoMove(Vector3 targetPos, float fStopDistance, OnFinished onFinished)
+    {
+        m_FollowTarget = null;
+        m_TargetPos = targetPos;
+        m_fStopDistance = fStopDistance;
+        m_OnFinished = onFinished;
+        m_bMoving = true;
+    }
+
+    public void SetFollowTarget(Transform target, float fStartDistance, float fStopDistance)
+    {
+        SetFollowTarget(target, fStartDistance, fStopDistance, null);
+    }
+
+    /// <summary>
+    /// Follows target: sets off when farther than fStartDistance, stops within fStopDistance.
+    /// </summary>
+    public void SetFollowTarget(Transform target, float fStartDistance, float fStopDistance, OnFinished onFinished)
+    {
+        m_FollowTarget = target;
+        m_fStartDistance = fStartDistance;
+        m_fStopDistance = fStopDistance;
+        m_OnFinished = onFinished;
+    }
+
+    public void StopAutoMove()
+    {
+        m_bMoving = false;
+        m_FollowTarget = null;
+        m_OnFinished = null;
+    }
+
+    protected virtual void Update()
+    {
+        if (m_FollowTarget != null)
+        {
+            m_TargetPos = m_FollowTarget.position;
+            if (!m_bMoving && FlatDistance(m_TargetPos) > m_fStartDistance)
+            {
+                m_bMoving = true;
+            }
+        }
+        if (!m_bMoving)
+        {
+            return;
+        }
+
+        Vector3 offset = m_TargetPos - transform.position;
+        offset.y = 0f;
+        float fDistance = offset.magnitude;
+        if (fDistance <= m_fStopDistance)
+        {
+            m_bMoving = false;
+            OnFinished onFinished = m_OnFinished;
+            if (m_FollowTarget == null)
+            {
+                m_OnFinished = null;
+            }
+            if (onFinished != null)
+            {
+                onFinished();
+            }
+            return;
+        }
+        float fStep = Mathf.Min(MoveSpeed * Time.deltaTime, fDistance - m_fStopDistance);
+        transform.position += offset / fDistance * fStep;
+        transform.rotation = Quaternion.LookRotation(offset);
+    }
+
+    private float FlatDistance(Vector3 pos)
+    {
+        Vector3 offset = pos - transform.position;
+        offset.y = 0f;
+        return offset.magnitude;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The motor that walks a player.
+/// </summary>
+public class PlayerMovementMotor : MovementMotor
+{
+}
