@@ -1,4 +1,5 @@
 using UnityEngine;
+using PrideLor.Client.Common.Messenger;
 
 /// <summary>
 /// Base of every window that UIMgr shows. UIMgr sets UIID when it creates the window, then calls
@@ -7,6 +8,7 @@ using UnityEngine;
 public class UIWnd : NetMonoBehaviour
 {
     private UIFlag m_UIID = UIFlag.None;
+    private Callback m_HideWndHandler = null;
 
     public UIFlag UIID
     {
@@ -31,7 +33,19 @@ public class UIWnd : NetMonoBehaviour
 
     public virtual void OnHideWnd()
     {
+        if (m_HideWndHandler != null)
+        {
+            m_HideWndHandler();
+        }
         gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// A part of the window that must know when the window hides.
+    /// </summary>
+    public void AddHideWndHanlder(Callback handler)
+    {
+        m_HideWndHandler += handler;
     }
 
     public virtual void OnDestroyWnd() { }
