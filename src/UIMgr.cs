@@ -139,6 +139,14 @@ public class UIMgr
         }
     }
 
+    /// <summary>
+    /// Loads the match a room starts: the stage and the match window of the song's mode.
+    /// </summary>
+    public static IEnumerator LoadMatch(byte[] stageInfo)
+    {
+        return CMatchBase.LoadMatch(stageInfo);
+    }
+
     public static bool IsUIShowing(UIFlag uiFlag)
     {
         return s_ShowingWnds.Contains(uiFlag) && GetWnd(uiFlag) != null;
