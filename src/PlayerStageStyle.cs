@@ -21,11 +21,94 @@ public class PlayerStageStyle : PlayerStyle
         get { return false; }
     }
 
+    private const string Dance = "Dance";
+    private const string Win = "Win";
+    private const string Lose = "Lose";
+
+    private float m_fDanceSpeed = 1f;
+    private bool m_bShowTime = false;
+
     public override void OnAwake()
     {
         if (OwnerPlayer.BodyCreated)
         {
             OnBodyCreated();
+        }
+    }
+
+    // The match's timeline sends these to each dancer.
+
+    private void OnPrepareDance()
+    {
+        PlayMoveAnimation(AniMoveState.Stand);
+    }
+
+    private void OnStartDance()
+    {
+        PlayState(Dance, WrapMode.Loop);
+    }
+
+    private void OnMatchBegin()
+    {
+        m_bShowTime = false;
+    }
+
+    /// <summary>
+    /// Param 0 is the dance speed: the song's BPM over DefaultBpm.
+    /// </summary>
+    private void OnPlayAnimation(TimeLineElement tle)
+    {
+        object speed = tle.GetParamByIndex(0);
+        if (speed is float)
+        {
+            m_fDanceSpeed = (float)speed;
+        }
+        PlayState(Dance, WrapMode.Loop);
+    }
+
+    private void OnRankAction(BeatResultRank rank)
+    {
+    }
+
+    private void OnBonusEffect(ContinuousBeatBonus bonus)
+    {
+    }
+
+    private void OnShowTimeBegin(bool bIsTop)
+    {
+        m_bShowTime = true;
+    }
+
+    private void OnEndShowTime()
+    {
+        m_bShowTime = false;
+    }
+
+    private void OnEndAction(bool bWin)
+    {
+        PlayState(bWin ? Win : Lose, WrapMode.Once);
+    }
+
+    private void OnEndCheer(AudioClip clip)
+    {
+        if (clip != null)
+        {
+            AudioSource source = gameObject.GetComponent<AudioSource>();
+            if (source == null)
+            {
+                source = gameObject.AddComponent<AudioSource>();
+            }
+            source.PlayOneShot(clip);
+        }
+    }
+
+    private void PlayState(string stateName, WrapMode wrapMode)
+    {
+        if (OwnerAni != null && OwnerAni.GetClip(stateName) != null)
+        {
+            OwnerAni[stateName].wrapMode = wrapMode;
+            OwnerAni[stateName].speed = m_fDanceSpeed;
+            OwnerAni.CrossFade(stateName);
         }
     }
 }
