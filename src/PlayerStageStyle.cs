@@ -26,7 +26,6 @@ public class PlayerStageStyle : PlayerStyle
     private const string Lose = "Lose";
 
     private float m_fDanceSpeed = 1f;
-    private bool m_bShowTime = false;
 
     public override void OnAwake()
     {
@@ -48,11 +47,6 @@ public class PlayerStageStyle : PlayerStyle
         PlayState(Dance, WrapMode.Loop);
     }
 
-    private void OnMatchBegin()
-    {
-        m_bShowTime = false;
-    }
-
     /// <summary>
     /// Param 0 is the dance speed: the song's BPM over DefaultBpm.
     /// </summary>
@@ -66,22 +60,12 @@ public class PlayerStageStyle : PlayerStyle
         PlayState(Dance, WrapMode.Loop);
     }
 
-    private void OnRankAction(BeatResultRank rank)
-    {
-    }
-
-    private void OnBonusEffect(ContinuousBeatBonus bonus)
-    {
-    }
-
-    private void OnShowTimeBegin(bool bIsTop)
-    {
-        m_bShowTime = true;
-    }
-
+    /// <summary>
+    /// After the show time the dancer goes back to the dance.
+    /// </summary>
     private void OnEndShowTime()
     {
-        m_bShowTime = false;
+        PlayState(Dance, WrapMode.Loop);
     }
 
     private void OnEndAction(bool bWin)
