@@ -642,7 +642,7 @@ public class NewPlayer : MonoBehaviour
             yield break;
         }
 
-        string effectName = "clotheffect_" + nEffectId + "_" + nColor;
+        string effectName = GetClothEffectName(nEffectId, nColor);
         itor = EffectLoader.LoadEffectAsync(effectName);
         while (itor.MoveNext())
         {
@@ -655,6 +655,14 @@ public class NewPlayer : MonoBehaviour
         effect.transform.parent = m_BodyParts.TryGetValue(clothType, out part) && part != null ? part.transform : m_RoleBody.transform;
         effect.transform.localPosition = Vector3.zero;
         m_ClothEffects[clothType] = effect;
+    }
+
+    /// <summary>
+    /// The effect bundle of a cloth effect in a cloth colour.
+    /// </summary>
+    public static string GetClothEffectName(uint nEffectId, uint nColor)
+    {
+        return "clotheffect_" + nEffectId + "_" + nColor;
     }
 
     public IEnumerator UnloadClothEffect(ItemCloth_Type clothType)
