@@ -1,5 +1,6 @@
-// Stand-in for NGUI's UICamera: there is no touch screen here; the player delivers a tap or a key as
-// NGUI's event camera does, setting the current touch and sending the events through Notify.
+// Stand-in for NGUI's UICamera: there is no touch screen here; the player delivers a tap, a drag or a
+// key as NGUI's event camera does, through Notify. A touch the player has not set itself is made for the
+// event at the object's screen point (through the UI camera, else the screen centre) and dropped after.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,6 +19,17 @@ public class UICamera : MonoBehaviour
 	public static Vector2 lastTouchPosition = Vector2.zero;
 
 	static Dictionary<int, MouseOrTouch> mTouches = new Dictionary<int, MouseOrTouch>();
+	static List<UICamera> mList = new List<UICamera>();
+
+	void OnEnable()
+	{
+		mList.Add(this);
+	}
+
+	void OnDisable()
+	{
+		mList.Remove(this);
+	}
 
 	// The touch of that finger id (the current one for the current id), made on first use.
 	public static MouseOrTouch GetTouch(int id)
@@ -38,11 +50,51 @@ public class UICamera : MonoBehaviour
 		return go != null && currentTouch != null && currentTouch.pressed == go;
 	}
 
-	// Sends an event (OnPress, OnClick, OnSelect, OnInput, OnDrag, ...) to go.
+	// Sends an event (OnPress, OnClick, OnSelect, OnInput, OnDrag, ...) to go, as a touch on it.
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
 		if (go == null) return;
-		if (currentTouch != null) lastTouchPosition = currentTouch.pos;
-		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		bool made = currentTouch == null;
+		if (made)
+		{
+			currentTouchID = 0;
+			currentTouch = new MouseOrTouch();
+			currentTouch.pos = ScreenPoint(go);
+			currentTouch.pressed = go;
+		}
+		currentTouch.current = go;
+		if (funcName == "OnPress" && obj is bool && (bool)obj) currentTouch.pressed = go;
+		if (funcName == "OnDrag" && obj is Vector2)
+		{
+			currentTouch.delta = (Vector2)obj;
+			currentTouch.pos += currentTouch.delta;
+		}
+		lastTouchPosition = currentTouch.pos;
+		try
+		{
+			go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		}
+		finally
+		{
+			if (made)
+			{
+				currentTouch = null;
+				currentTouchID = -1;
+			}
+		}
+	}
+
+	static Vector2 ScreenPoint(GameObject go)
+	{
+		for (int i = 0; i < mList.Count; ++i)
+		{
+			Camera cam = mList[i].GetComponent<Camera>();
+			if (cam != null)
+			{
+				Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+				return new Vector2(p.x, p.y);
+			}
+		}
+		return new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 	}
 }
