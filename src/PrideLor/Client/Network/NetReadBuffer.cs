@@ -24,6 +24,14 @@ namespace PrideLor.Client.Network
             return m_Buffer.Length;
         }
 
+        /// <summary>
+        /// The whole underlying array (what a message that carries this buffer writes back).
+        /// </summary>
+        public byte[] getBuffer()
+        {
+            return m_Buffer;
+        }
+
         public void setMaxDataPostion(int nPos)
         {
             m_nMaxDataPos = Math.Min(Math.Max(nPos, 0), m_Buffer.Length);

@@ -1,5 +1,4 @@
 using PrideLor.Client.Network;
-using PrideLor.Client.Utils;
 
 namespace PrideLor.Client.Network.Achieve
 {

@@ -54,5 +54,13 @@ namespace PrideLor.Client.Network.Activity
             ActivenessValue = dataIn.GetUInt();
             Detail = dataIn.GetPerfixString();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte((byte)Condition);
+            DataOut.PutUInt(MinValue);
+            DataOut.PutUInt(CurrentValue);
+            DataOut.PutUInt(ActivenessValue);
+            DataOut.PutString(Detail);
+        }
     }
 }

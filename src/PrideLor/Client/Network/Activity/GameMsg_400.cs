@@ -29,6 +29,11 @@ namespace PrideLor.Client.Network.Activity
             n_nLevel = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(n_nLevel);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -64,6 +69,11 @@ namespace PrideLor.Client.Network.Activity
             m_FreeGift.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_FreeGift.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalFreeGiftInfoSuc();
@@ -92,6 +102,11 @@ namespace PrideLor.Client.Network.Activity
             m_Wish.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Wish.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalWishInfoSuc();
@@ -118,6 +133,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Bless.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Bless.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -166,6 +186,17 @@ namespace PrideLor.Client.Network.Activity
             m_GiftMoney = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Index);
+            DataOut.PutUShort((ushort)m_GiftList.Count);
+            for (int i = 0; i < m_GiftList.Count; ++i)
+            {
+                m_GiftList[i].doEncode(DataOut);
+            }
+            DataOut.PutInt(m_GiftMoney);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalGiftSuc();
@@ -182,6 +213,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -262,6 +298,11 @@ namespace PrideLor.Client.Network.Activity
             m_ErrorType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_FestivalWishFail();
@@ -296,6 +337,11 @@ namespace PrideLor.Client.Network.Activity
             m_Index = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Index);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalBlessRewardSuc();
@@ -309,6 +355,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -336,6 +387,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_AmuseSceneID = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_AmuseSceneID);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -382,6 +438,16 @@ namespace PrideLor.Client.Network.Activity
             m_RewardMoney = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RewardList.Count);
+            for (int i = 0; i < m_RewardList.Count; ++i)
+            {
+                m_RewardList[i].doEncode(DataOut);
+            }
+            DataOut.PutInt(m_RewardMoney);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_BlessFriendSuc();
@@ -395,6 +461,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -417,6 +488,12 @@ namespace PrideLor.Client.Network.Activity
             // this order to match the wire.
             m_FriendName = DataIn.GetPerfixString();
             m_BlessType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_FriendName);
+            DataOut.PutByte(m_BlessType);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -447,6 +524,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_S2C_BindInvitationCodeSuc() : base(6717) { }
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -504,6 +585,19 @@ namespace PrideLor.Client.Network.Activity
             m_AniName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strInvitationCode);
+            DataOut.PutInt(m_nCumulation);
+            DataOut.PutString(m_strInviteRule);
+            DataOut.PutUShort((ushort)m_AccumulateRewardList.Count);
+            for (int i = 0; i < m_AccumulateRewardList.Count; ++i)
+            {
+                m_AccumulateRewardList[i].doEncode(DataOut);
+            }
+            DataOut.PutString(m_AniName);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetInvitationInviterInfoSuc();
@@ -543,6 +637,13 @@ namespace PrideLor.Client.Network.Activity
             m_Cmulation = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nType);
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutInt(m_Cmulation);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetInvitationInviterRewardSuc();
@@ -574,6 +675,11 @@ namespace PrideLor.Client.Network.Activity
             m_nID = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nID);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFresherRewardSuc();
@@ -590,6 +696,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFresherAllSignReward();
@@ -603,6 +713,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_S2C_SyncRecompenstateData() : base(6731) { }
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -645,6 +759,18 @@ namespace PrideLor.Client.Network.Activity
                 RewardItemElem reward = new RewardItemElem();
                 reward.doDecode(DataIn);
                 mListReward.Add(reward);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strTitle);
+            DataOut.PutString(m_strContent);
+            DataOut.PutInt(m_nMoney);
+            DataOut.PutUShort((ushort)mListReward.Count);
+            for (int i = 0; i < mListReward.Count; ++i)
+            {
+                mListReward[i].doEncode(DataOut);
             }
             return true;
         }
@@ -699,6 +825,17 @@ namespace PrideLor.Client.Network.Activity
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutByte(m_nVipRewardType);
+            DataOut.PutUShort((ushort)m_ListStudioReward.Count);
+            for (int i = 0; i < m_ListStudioReward.Count; ++i)
+            {
+                m_ListStudioReward[i].doEncode(DataOut);
+            }
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_RequestVipExtraRewardRes();
@@ -730,6 +867,18 @@ namespace PrideLor.Client.Network.Activity
                 m_listReward.Add(itemType);
             }
             m_bHasReceived = DataIn.GetBool();
+            return true;
+        }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutInt(m_nRequiredNum);
+            DataOut.PutUShort((ushort)m_listReward.Count);
+            for (int i = 0; i < m_listReward.Count; ++i)
+            {
+                DataOut.PutInt(m_listReward[i]);
+            }
+            DataOut.PutBool(m_bHasReceived);
             return true;
         }
     }
@@ -816,6 +965,20 @@ namespace PrideLor.Client.Network.Activity
             m_bHasReceived = DataIn.GetBool();
             return true;
         }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutUInt(m_nItemType);
+            DataOut.PutUShort(m_nItemCount);
+            DataOut.PutUShort(m_nCurrentCount);
+            DataOut.PutUShort((ushort)m_listReward.Count);
+            for (int i = 0; i < m_listReward.Count; ++i)
+            {
+                DataOut.PutInt(m_listReward[i]);
+            }
+            DataOut.PutBool(m_bHasReceived);
+            return true;
+        }
     }
     public class BuyItemGotMedalActivityData : CActivityCommonInfo
     {
@@ -884,6 +1047,11 @@ namespace PrideLor.Client.Network.Activity
             m_nIndex = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_RequestBuyItemGotMedalRewardSuc();
@@ -903,6 +1071,12 @@ namespace PrideLor.Client.Network.Activity
         {
             m_nIndex = DataIn.GetByte();
             m_nCurrentCount = DataIn.GetUShort();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
+            DataOut.PutUShort(m_nCurrentCount);
             return true;
         }
         public static GameMsgBase CreateMsg()

@@ -15,6 +15,11 @@ namespace PrideLor.Client.Network.Activity
             this.m_nIndex = DataIn.GetUShort();
             this.m_nRemainTime = DataIn.GetUInt();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(this.m_nIndex);
+            DataOut.PutUInt(this.m_nRemainTime);
+        }
     }
     public class GameMsg_C2S_GetOnlineReward : GameMsgBase
     {

@@ -46,6 +46,13 @@ namespace PrideLor.Client.Network.Activity
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(Index);
+            DataOut.PutBool(Result);
+            DataOut.PutString(Error);
+            return true;
+        }
 
         /// <summary>
         /// 创建 GameMsg_S2C_GetActivenessRewardRes

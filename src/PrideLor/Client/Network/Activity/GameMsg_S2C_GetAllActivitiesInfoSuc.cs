@@ -1,5 +1,4 @@
 using System;
-using PrideLor.Client.Network.Activity.MedalChange;
 
 namespace PrideLor.Client.Network.Activity
 {
@@ -41,6 +40,22 @@ namespace PrideLor.Client.Network.Activity
             // order of the fields does not set the wire order.
             m_proprietaryInfo.doDecode(DataIn);
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_ChargeReward.doEncode(DataOut);
+            m_ItemReward.doEncode(DataOut);
+            m_HourlyOnline.doEncode(DataOut);
+            m_PlainText.doEncode(DataOut);
+            m_OnLineTime.doEncode(DataOut);
+            m_FresherRewardDataInfo.doEncode(DataOut);
+            m_SpendReward.doEncode(DataOut);
+            m_MallShareActivityInfo.doEncode(DataOut);
+            m_StudioShareActivitiInfo.doEncode(DataOut);
+            m_MedalSpendActivitiInfo.doEncode(DataOut);
+            m_MedalBuyItemActivitiInfo.doEncode(DataOut);
+            m_proprietaryInfo.doEncode(DataOut);
             return true;
         }
 

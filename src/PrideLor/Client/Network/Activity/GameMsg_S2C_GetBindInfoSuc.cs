@@ -16,6 +16,11 @@ namespace PrideLor.Client.Network.Activity
             m_BindInvitationCode.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_BindInvitationCode.doEncode(DataOut);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             m_CDKey.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_CDKey.doEncode(DataOut);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             n_nLevel = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(n_nLevel);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

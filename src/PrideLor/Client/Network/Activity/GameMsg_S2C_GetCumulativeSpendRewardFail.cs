@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             m_strError = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -29,6 +29,12 @@ namespace PrideLor.Client.Network.Activity
             m_nResult = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nIndexID);
+            DataOut.PutInt(m_nResult);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

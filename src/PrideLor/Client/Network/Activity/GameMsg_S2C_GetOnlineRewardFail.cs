@@ -16,6 +16,11 @@ namespace PrideLor.Client.Network.Activity
             this.m_strErr = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(this.m_strErr);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -19,6 +19,12 @@ namespace PrideLor.Client.Network.Activity
             this.m_NextInfo.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_CurIndex);
+            this.m_NextInfo.doEncode(DataOut);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -18,6 +18,11 @@ namespace PrideLor.Client.Network.Activity
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         public new static GameMsgBase CreateMsg()
         {

@@ -20,6 +20,12 @@ namespace PrideLor.Client.Network.Activity
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nItemID);
+            DataOut.PutInt(m_nItemCount);
+            return true;
+        }
 
         public new static GameMsgBase CreateMsg()
         {

@@ -96,6 +96,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         public new static GameMsgBase CreateMsg()
         {

@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             m_ChargeReward.doDecode(DataIn);
 	        return true;
         }
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	    	m_ChargeReward.doEncode(DataOut);
+	    	return true;
+	    }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             n_nRechargeCount = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(n_nRechargeCount);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

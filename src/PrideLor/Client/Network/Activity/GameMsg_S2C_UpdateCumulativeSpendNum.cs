@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             n_nSpendCount = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(n_nSpendCount);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

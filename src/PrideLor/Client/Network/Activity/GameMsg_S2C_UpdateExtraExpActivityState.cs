@@ -63,6 +63,17 @@ namespace PrideLor.Client.Network.Activity
             m_nRewardExpRate = DataIn.GetUShort();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nActivityID);
+            DataOut.PutBool(m_bOpening);
+            DataOut.PutByte(m_nStartHour);
+            DataOut.PutByte(m_nStartMinute);
+            DataOut.PutByte(m_nStopHour);
+            DataOut.PutByte(m_nStopMinute);
+            DataOut.PutUShort(m_nRewardExpRate);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

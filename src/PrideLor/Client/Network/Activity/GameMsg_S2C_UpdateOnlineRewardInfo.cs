@@ -17,6 +17,11 @@ namespace PrideLor.Client.Network.Activity
             m_NewInfo.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_NewInfo.doEncode(DataOut);
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

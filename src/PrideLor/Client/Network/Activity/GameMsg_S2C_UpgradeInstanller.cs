@@ -15,6 +15,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -31,6 +31,9 @@ namespace PrideLor.Client.Network.Amusement
         public virtual void DoDecode(NetReadBuffer DataIn)
         {
         }
+        public virtual void DoEncode(NetWriteBuffer DataOut)
+        {
+        }
     }
 
     /// <summary>

@@ -144,6 +144,17 @@ namespace PrideLor.Client.Network.Amusement
             // Decode reports success unconditionally.
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nCurPage);
+            DataOut.PutUShort(m_nTotalCount);
+            DataOut.PutUShort((ushort)m_RoomInfoList.Count);
+            for (int i = 0; i < m_RoomInfoList.Count; ++i)
+            {
+                m_RoomInfoList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -230,6 +241,11 @@ namespace PrideLor.Client.Network.Amusement
             m_RoomInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_RoomInfo.DoEncode(DataOut);
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -293,6 +309,11 @@ namespace PrideLor.Client.Network.Amusement
         {
             // The reply names the room whose password is wanted.
             m_RoomId = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoomId);
             return true;
         }
 
@@ -399,6 +420,13 @@ namespace PrideLor.Client.Network.Amusement
             m_HallId = (PrideLor.Client.Common.RoomQuitToOther)DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_QuitType);
+            DataOut.PutUInt(m_KickerID);
+            DataOut.PutByte((byte)m_HallId);
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -434,6 +462,11 @@ namespace PrideLor.Client.Network.Amusement
         {
             // The player layout is the one read by AmusementPlayer.DoDecode.
             m_PlayerInfo.DoDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.DoEncode(DataOut);
             return true;
         }
 
@@ -488,6 +521,14 @@ namespace PrideLor.Client.Network.Amusement
             m_QuitPlayerId = DataIn.GetUInt();
             m_NewHostId = DataIn.GetUInt();
             m_Passward = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_QuitType);
+            DataOut.PutUInt(m_QuitPlayerId);
+            DataOut.PutUInt(m_NewHostId);
+            DataOut.PutString(m_Passward);
             return true;
         }
 
@@ -569,6 +610,13 @@ namespace PrideLor.Client.Network.Amusement
             m_NewName = DataIn.GetPerfixString();
             m_NewPwd = DataIn.GetPerfixString();
             m_HasPwd = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewName);
+            DataOut.PutString(m_NewPwd);
+            DataOut.PutBool(m_HasPwd);
             return true;
         }
 
@@ -672,6 +720,13 @@ namespace PrideLor.Client.Network.Amusement
             m_RoomPwd = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_OldHostID);
+            DataOut.PutUInt(m_NewHostID);
+            DataOut.PutString(m_RoomPwd);
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -731,6 +786,10 @@ namespace PrideLor.Client.Network.Amusement
         public override bool doDecode(NetReadBuffer DataIn)
         {
             // The success reply has no body.
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
             return true;
         }
 

@@ -23,6 +23,11 @@ namespace PrideLor.Client.Network.AntiAddictionTip
             m_strTipText = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strTipText);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

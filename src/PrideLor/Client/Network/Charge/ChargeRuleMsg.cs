@@ -25,5 +25,15 @@ namespace PrideLor.Client.Network.Charge
             m_nChargeMoneyQuota = dataIn.GetInt();
             return true;
         }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nChargeRangeLower);
+            DataOut.PutInt(m_nChargeRangeUpper);
+            DataOut.PutInt(m_nChargeMcoinRatio);
+            DataOut.PutInt(m_nChargeMcoinQuota);
+            DataOut.PutInt(m_nChargeMoneyRatio);
+            DataOut.PutInt(m_nChargeMoneyQuota);
+            return true;
+        }
     }
 }

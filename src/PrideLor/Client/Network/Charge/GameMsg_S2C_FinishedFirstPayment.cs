@@ -28,6 +28,17 @@ namespace PrideLor.Client.Network.Charge
             }            
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_Money);
+            DataOut.PutInt(m_Mcoin);
+            DataOut.PutUShort((ushort)m_listRewards.Count);
+            for (int i = 0; i < m_listRewards.Count; ++i)
+            {
+                m_listRewards[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -16,6 +16,11 @@ namespace PrideLor.Client.Network.Charge
             m_bFirstPaymentRewardsIsOpen = DataIn.GetBool();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bFirstPaymentRewardsIsOpen);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -36,6 +36,20 @@ namespace PrideLor.Client.Network.Charge
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RuleList.Count);
+            for (int i = 0; i < m_RuleList.Count; ++i)
+            {
+                m_RuleList[i].doEncode(DataOut);
+            }
+            DataOut.PutUShort((ushort)m_listRewards.Count);
+            for (int i = 0; i < m_listRewards.Count; ++i)
+            {
+                m_listRewards[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -199,6 +199,11 @@ namespace PrideLor.Client.Network.Charge
             m_ErrorID = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_ErrorID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -220,6 +225,10 @@ namespace PrideLor.Client.Network.Charge
         /// Success carries no payload, so nothing is read.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }

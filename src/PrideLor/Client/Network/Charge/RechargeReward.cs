@@ -36,6 +36,11 @@ namespace PrideLor.Client.Network.Charge
             m_bRewardOpenFlag = DataIn.GetBool();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bRewardOpenFlag);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -87,6 +92,15 @@ namespace PrideLor.Client.Network.Charge
                 ChargeRuleMsg rule = new ChargeRuleMsg();
                 rule.doDecode(DataIn);
                 m_RuleList.Add(rule);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RuleList.Count);
+            for (int i = 0; i < m_RuleList.Count; ++i)
+            {
+                m_RuleList[i].doEncode(DataOut);
             }
             return true;
         }

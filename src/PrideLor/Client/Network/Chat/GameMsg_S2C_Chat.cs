@@ -116,6 +116,21 @@ namespace PrideLor.Client.Network.Chat
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nSenderRoleID);
+            DataOut.PutByte(m_nColor);
+            DataOut.PutByte(m_nChannel);
+            DataOut.PutString(m_strSenderName);
+            DataOut.PutString(m_strText);
+            DataOut.PutByte(m_nClickSex);
+            DataOut.PutByte(m_nExtraType);
+            DataOut.PutBool(m_bIsVIP);
+            DataOut.PutUShort(m_nVIPLevel);
+            DataOut.PutBool(m_bIsVoice);
+            DataOut.PutByte(m_nHornType);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -48,6 +48,19 @@ namespace PrideLor.Client.Network.Chat
 			}
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoleID);
+			DataOut.PutString(m_strName);
+			DataOut.PutByte(m_nColor);
+			DataOut.PutString(m_strTxt);
+			DataOut.PutByte(m_nClickSex);
+			DataOut.PutBool(m_bIsVoice);
+			DataOut.PutByte(m_nHornType);
+			DataOut.PutBool(m_bIsVip);
+			DataOut.PutUShort(m_nVipLev);
+			return true;
+		}
 
 		public static GameMsgBase CreateMsg()
 		{

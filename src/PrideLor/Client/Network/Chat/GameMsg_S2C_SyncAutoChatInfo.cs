@@ -22,6 +22,12 @@ namespace PrideLor.Client.Network.Chat
             m_nAutoSpeechDoneSpace = DataIn.GetFloat();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutFloat(m_nAutoSpeechSendSpace);
+            DataOut.PutFloat(m_nAutoSpeechDoneSpace);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -47,6 +53,11 @@ namespace PrideLor.Client.Network.Chat
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_bSendSuc = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bSendSuc);
             return true;
         }
 

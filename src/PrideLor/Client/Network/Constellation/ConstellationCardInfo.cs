@@ -22,5 +22,11 @@ namespace PrideLor.Client.Network.Constellation
             m_nConstellation = DataIn.GetByte();
             m_nCoolDownTime = DataIn.GetInt();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nIndex);
+            DataOut.PutByte(m_nConstellation);
+            DataOut.PutInt(m_nCoolDownTime);
+        }
     }
 }

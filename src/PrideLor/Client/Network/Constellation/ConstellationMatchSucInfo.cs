@@ -27,5 +27,15 @@ namespace PrideLor.Client.Network.Constellation
             m_strWishWords = DataIn.GetPerfixString();
             m_nSceneID = DataIn.GetUShort();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strRoleName);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutByte(m_nConstellation);
+            DataOut.PutByte(m_nMatchRate);
+            DataOut.PutString(m_strWishWords);
+            DataOut.PutUShort(m_nSceneID);
+        }
     }
 }

@@ -24,5 +24,14 @@ namespace PrideLor.Client.Network.Constellation
                 answers.Add(DataIn.GetPerfixString());
             }
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(question);
+            DataOut.PutUShort((ushort)answers.Count);
+            for (int i = 0; i < answers.Count; ++i)
+            {
+                DataOut.PutString(answers[i]);
+            }
+        }
     }
 }

@@ -19,6 +19,11 @@ namespace PrideLor.Client.Network.Constellation
             m_strError = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -28,6 +28,16 @@ namespace PrideLor.Client.Network.Constellation
             }             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_cMatchSucInfo.DoEncode(DataOut);
+            DataOut.PutUShort((ushort)questionInfos.Count);
+            for (int i = 0; i < questionInfos.Count; ++i)
+            {
+                questionInfos[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

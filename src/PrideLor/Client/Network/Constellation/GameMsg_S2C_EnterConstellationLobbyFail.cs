@@ -24,6 +24,13 @@ namespace PrideLor.Client.Network.Constellation
             m_nWillOpenTime = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
+            DataOut.PutUShort(m_nMaxUseCount);
+            DataOut.PutInt(m_nWillOpenTime);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

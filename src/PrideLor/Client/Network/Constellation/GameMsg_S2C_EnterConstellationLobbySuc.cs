@@ -37,6 +37,20 @@ namespace PrideLor.Client.Network.Constellation
             m_tip = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bFirstEnter);
+            DataOut.PutString(m_strFirstEnterTip);
+            DataOut.PutUShort(m_nMaxUseCount);
+            DataOut.PutUShort(m_nLeftUseCount);
+            DataOut.PutUShort((ushort)m_listCard.Count);
+            for (int i = 0; i < m_listCard.Count; ++i)
+            {
+                m_listCard[i].DoEncode(DataOut);
+            }
+            DataOut.PutString(m_tip);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

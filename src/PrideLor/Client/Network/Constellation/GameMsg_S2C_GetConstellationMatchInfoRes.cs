@@ -24,6 +24,13 @@ namespace PrideLor.Client.Network.Constellation
             m_nLeftOpenTime = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nMinRoleLevel);
+            DataOut.PutBool(m_bIsOpen);
+            DataOut.PutInt(m_nLeftOpenTime);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

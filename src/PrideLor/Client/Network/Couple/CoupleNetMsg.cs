@@ -53,6 +53,15 @@ namespace PrideLor.Client.Network.Couple
             m_nSmallRoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_PairId);
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            DataOut.PutUInt(m_CoupleDate);
+            DataOut.PutUInt(m_nSmallRoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -73,6 +82,11 @@ namespace PrideLor.Client.Network.Couple
         {
             m_strError = DataIn.GetPerfixString();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -135,6 +149,17 @@ namespace PrideLor.Client.Network.Couple
          m_nSmallRoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_PairId);
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            DataOut.PutUInt(m_CoupleDate);
+            DataOut.PutBool(m_Agree);
+            DataOut.PutString(m_Reason);
+            DataOut.PutUInt(m_nSmallRoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -174,6 +199,10 @@ namespace PrideLor.Client.Network.Couple
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -193,6 +222,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -219,6 +253,12 @@ namespace PrideLor.Client.Network.Couple
         {
             m_RoleId = DataIn.GetUInt();
             m_RoleName = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
             return true;
         }
 
@@ -262,6 +302,11 @@ namespace PrideLor.Client.Network.Couple
                       m_bSmallRoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_bSmallRoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -286,6 +331,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
 
@@ -313,6 +363,12 @@ namespace PrideLor.Client.Network.Couple
             m_RoleName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -331,6 +387,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewIntimacy = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_NewIntimacy);
             return true;
         }
 
@@ -358,6 +419,12 @@ namespace PrideLor.Client.Network.Couple
             m_NewIntimacy = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_NewTitle);
+            DataOut.PutUInt(m_NewIntimacy);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -376,6 +443,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewName = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewName);
             return true;
         }
 
@@ -418,6 +490,11 @@ namespace PrideLor.Client.Network.Couple
             m_NewDeclaration = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewDeclaration);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -437,6 +514,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -461,6 +543,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewDeclaration = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewDeclaration);
             return true;
         }
 

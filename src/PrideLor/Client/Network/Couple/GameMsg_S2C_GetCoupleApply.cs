@@ -24,6 +24,12 @@ namespace PrideLor.Client.Network.Couple
             m_RoleName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

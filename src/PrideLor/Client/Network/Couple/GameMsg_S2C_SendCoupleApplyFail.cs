@@ -24,6 +24,12 @@ namespace PrideLor.Client.Network.Couple
             m_Error = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -19,6 +19,10 @@ namespace PrideLor.Client.Network.Couple
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

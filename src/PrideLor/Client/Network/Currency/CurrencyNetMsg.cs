@@ -31,6 +31,15 @@ namespace PrideLor.Client.Network.Currency
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_ListCurrency.Count);
+            for (int i = 0; i < m_ListCurrency.Count; ++i)
+            {
+                DataOut.PutByte(m_ListCurrency[i]);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -85,6 +94,11 @@ namespace PrideLor.Client.Network.Currency
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_RechargeBlacklist = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_RechargeBlacklist);
             return true;
         }
 

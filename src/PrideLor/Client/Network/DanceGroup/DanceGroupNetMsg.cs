@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Common.Json;
 using PrideLor.Client;
-using PrideLor.Client.Bonus;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -152,6 +151,15 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nExchangeCount = DataIn.GetUShort();
             m_nNeedContributionValue = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nId);
+            DataOut.PutUInt(m_itemId);
+            DataOut.PutUShort(m_nCount);
+            DataOut.PutInt(m_nMatune);
+            DataOut.PutUShort(m_nExchangeCount);
+            DataOut.PutUShort(m_nNeedContributionValue);
+        }
     }
 
     /// <summary>
@@ -171,6 +179,14 @@ namespace PrideLor.Client.Network.DanceGroup
             m_strContent = DataIn.GetPerfixString();
             m_nRecordTime = DataIn.GetUInt();
             m_nDay = DataIn.GetUShort();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nGroupId);
+            DataOut.PutUInt(m_nRoleId);
+            DataOut.PutString(m_strContent);
+            DataOut.PutUInt(m_nRecordTime);
+            DataOut.PutUShort(m_nDay);
         }
     }
 
@@ -259,6 +275,25 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nLeaderVIPLevel = DataIn.GetUShort(); 
             m_nEffectID = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nGroupID);
+            DataOut.PutString(m_strGroupName);
+            DataOut.PutUInt(m_nLeaderRoleID);
+            DataOut.PutString(m_strLeaderRoleName);
+            DataOut.PutUShort(m_nGroupLevel);
+            DataOut.PutUShort(m_nGroupLogoID);
+            DataOut.PutUInt(m_nHonor);
+            DataOut.PutString(m_strGroupIntro);
+            DataOut.PutUInt(m_strCreateDate);
+            DataOut.PutBool(m_bCanRequestEnter);
+            DataOut.PutBool(m_bHaveRequest);
+            DataOut.PutUShort(m_nMemberCount);
+            DataOut.PutUShort(m_nMaxMemberCount);
+            DataOut.PutBool(m_bLeaderIsVIP);
+            DataOut.PutUShort(m_nLeaderVIPLevel);
+            DataOut.PutUShort(m_nEffectID);
+        }
     }
 
     /// <summary>
@@ -291,6 +326,12 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nPacketDay = DataIn.GetUShort();
             m_nStarLevel = DataIn.GetUShort();
             m_nCurrentPowerValue = DataIn.GetUInt();
+        }
+        public void doEncodeBaseInfo(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nPacketDay);
+            DataOut.PutUShort(m_nStarLevel);
+            DataOut.PutUInt(m_nCurrentPowerValue);
         }
     }
 
@@ -327,6 +368,16 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nExpiredTime = DataIn.GetUInt();
             m_bIsVIP = DataIn.GetBool();
             m_nVIPLevel = DataIn.GetUShort();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strRoleName);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutUInt(m_nExpiredTime);
+            DataOut.PutBool(m_bIsVIP);
+            DataOut.PutUShort(m_nVIPLevel);
         }
     }
 

@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -20,6 +19,11 @@ namespace PrideLor.Client.Network.DanceGroup
 			// One member in the same layout as each member-list entry, with no count prefix before
 			// it.
 			m_MemberInfo.doDecode(DataIn);
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_MemberInfo.doEncode(DataOut);
 			return true;
 		}
 

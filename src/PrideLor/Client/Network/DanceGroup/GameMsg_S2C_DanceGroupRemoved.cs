@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -17,6 +16,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// This notice has no body; the message id alone says the group has been dismissed.
 		/// </summary>
 		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			return true;
 		}

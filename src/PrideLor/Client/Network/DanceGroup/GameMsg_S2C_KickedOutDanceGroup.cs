@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -16,6 +15,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// There is nothing to decode; receiving this message id is the whole notice.
 		/// </summary>
 		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			return true;
 		}

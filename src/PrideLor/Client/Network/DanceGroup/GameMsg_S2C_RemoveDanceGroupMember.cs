@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -18,6 +17,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_nRoleID = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoleID);
 			return true;
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -24,6 +23,12 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			m_nRoleID = DataIn.GetUInt();
 			m_nResult = DataIn.GetUShort();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoleID);
+			DataOut.PutUShort(m_nResult);
 			return true;
 		}
 

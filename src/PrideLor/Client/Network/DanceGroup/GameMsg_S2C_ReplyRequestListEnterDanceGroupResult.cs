@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -30,6 +29,14 @@ namespace PrideLor.Client.Network.DanceGroup
 			m_nResult = DataIn.GetUShort();
 			m_bAllow = DataIn.GetBool();
 
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoleId);
+			DataOut.PutUInt(m_nAllowCount);
+			DataOut.PutUShort(m_nResult);
+			DataOut.PutBool(m_bAllow);
 			return true;
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -27,6 +26,13 @@ namespace PrideLor.Client.Network.DanceGroup
 			m_strNewName = DataIn.GetPerfixString();
 			// This cooldown is a uint here, unlike the float cooldown in the apply reply.
 			m_nCdTime = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort(m_nResult);
+			DataOut.PutString(m_strNewName);
+			DataOut.PutUInt(m_nCdTime);
 			return true;
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -24,6 +23,12 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			m_nResult = DataIn.GetUShort();
 			m_nApplyCDTime = DataIn.GetFloat();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort(m_nResult);
+			DataOut.PutFloat(m_nApplyCDTime);
 			return true;
 		}
 

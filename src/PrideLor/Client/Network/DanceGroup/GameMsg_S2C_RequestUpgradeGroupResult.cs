@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -31,6 +30,15 @@ namespace PrideLor.Client.Network.DanceGroup
 			m_nNewMaxResA = DataIn.GetUInt();
 			m_nNewMaxResB = DataIn.GetUInt();
 			m_nNewMaxResC = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort(m_nResult);
+			DataOut.PutUShort(m_nCurLevel);
+			DataOut.PutUInt(m_nNewMaxResA);
+			DataOut.PutUInt(m_nNewMaxResB);
+			DataOut.PutUInt(m_nNewMaxResC);
 			return true;
 		}
 

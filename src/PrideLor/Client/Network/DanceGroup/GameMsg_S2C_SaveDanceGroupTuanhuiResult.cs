@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -30,6 +29,14 @@ namespace PrideLor.Client.Network.DanceGroup
 			m_nRoleId = DataIn.GetUInt();
 			m_nBadge = DataIn.GetUShort();
 			m_nEffect = DataIn.GetUShort();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort(m_nErrorCode);
+			DataOut.PutUInt(m_nRoleId);
+			DataOut.PutUShort(m_nBadge);
+			DataOut.PutUShort(m_nEffect);
 			return true;
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -54,6 +53,22 @@ namespace PrideLor.Client.Network.DanceGroup
 			//舞力活动星球信息
 			m_DGAcitivtyInfo.doDecodeBaseInfo(DataIn);
 
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_GroupInfo.doEncodeAll(DataOut);
+			DataOut.PutUShort((ushort)m_ApplyMemberList.Count);
+			for (int i = 0; i < m_ApplyMemberList.Count; ++i)
+			{
+			    m_ApplyMemberList[i].doEncode(DataOut);
+			}
+			DataOut.PutUShort((ushort)m_DanceGroupMemberList.Count);
+			for (int i = 0; i < m_DanceGroupMemberList.Count; ++i)
+			{
+			    m_DanceGroupMemberList[i].doEncode(DataOut);
+			}
+			m_DGAcitivtyInfo.doEncodeBaseInfo(DataOut);
 			return true;
 		}
 

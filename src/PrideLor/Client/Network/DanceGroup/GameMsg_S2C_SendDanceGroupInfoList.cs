@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {

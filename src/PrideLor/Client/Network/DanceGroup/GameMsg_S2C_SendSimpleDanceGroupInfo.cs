@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -21,6 +20,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_GroupInfo.doDecode(DataIn);
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_GroupInfo.doEncode(DataOut);
 			return true;
 		}
 

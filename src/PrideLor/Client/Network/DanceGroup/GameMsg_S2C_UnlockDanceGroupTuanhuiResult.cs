@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -28,6 +27,13 @@ namespace PrideLor.Client.Network.DanceGroup
 			m_nErrorCode = DataIn.GetUShort();
 			m_nType = DataIn.GetUShort();
 			m_nLockId = DataIn.GetUShort();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort(m_nErrorCode);
+			DataOut.PutUShort(m_nType);
+			DataOut.PutUShort(m_nLockId);
 			return true;
 		}
 

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -21,6 +20,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_NewAnnounce = DataIn.GetPerfixString();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutString(m_NewAnnounce);
 			return true;
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -22,6 +21,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_nResult = DataIn.GetUShort();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort(m_nResult);
 			return true;
 		}
 

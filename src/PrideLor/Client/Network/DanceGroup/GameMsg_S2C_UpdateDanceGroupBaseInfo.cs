@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -20,6 +19,11 @@ namespace PrideLor.Client.Network.DanceGroup
 			// Uses doDecodeData rather than the doDecodeAll called by the full group info
 			// messages.
 			m_MyGroupInfo.doDecodeData(DataIn);
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_MyGroupInfo.doEncodeData(DataOut);
 			return true;
 		}
 

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -18,6 +17,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			// Decodes a full DanceGroupMember, in the same layout as the add-member message body.
 			m_MemberInfo.doDecode(DataIn);
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_MemberInfo.doEncode(DataOut);
 			return true;
 		}
 

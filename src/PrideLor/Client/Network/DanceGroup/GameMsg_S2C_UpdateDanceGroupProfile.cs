@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -22,6 +21,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_NewProfile = DataIn.GetPerfixString();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutString(m_NewProfile);
 			return true;
 		}
 

@@ -53,6 +53,15 @@ namespace PrideLor.Client.Network.Friend
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)list.Count);
+            for (int i = 0; i < list.Count; ++i)
+            {
+                list[i].doEncode(DataOut);
+            }
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_FindPlayerResult();
@@ -73,6 +82,12 @@ namespace PrideLor.Client.Network.Friend
         {
             this.m_strError = DataIn.GetPerfixString();
             this.m_coolTime = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(this.m_strError);
+            DataOut.PutInt(this.m_coolTime);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -104,6 +119,15 @@ namespace PrideLor.Client.Network.Friend
             this.m_PartnerIsVIP = DataIn.GetBool();
             this.m_PartnerVIPLev = DataIn.GetUShort();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(this.m_PartnerID);
+            DataOut.PutString(this.m_PartnerName);
+            DataOut.PutByte(this.m_PartnerSex);
+            DataOut.PutBool(this.m_PartnerIsVIP);
+            DataOut.PutUShort(this.m_PartnerVIPLev);
             return true;
         }
         public static GameMsgBase CreateMsg()

@@ -58,6 +58,18 @@ namespace PrideLor.Client.Network.Friend
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutFloat(m_nRefreshCDTime);
+            DataOut.PutUShort(m_nRefreshChance);
+            DataOut.PutUShort((ushort)m_ListPlayerInfos.Count);
+            for (int i = 0; i < m_ListPlayerInfos.Count; ++i)
+            {
+                m_ListPlayerInfos[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -178,6 +178,19 @@ namespace PrideLor.Client.Network.Friend
             m_bIsVIP = DataIn.GetBool();
             m_nVIPLevel = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strName);
+            DataOut.PutString(m_strNotes);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutByte(m_nRelationType);
+            DataOut.PutByte(m_bCallBy);
+            DataOut.PutByte(m_bCallTo);
+            DataOut.PutBool(m_bIsVIP);
+            DataOut.PutUShort(m_nVIPLevel);
+        }
     }
     /// <summary>
     /// S2C,得到在线玩家更详细信息
@@ -228,6 +241,23 @@ namespace PrideLor.Client.Network.Friend
             m_bIsVIP = DataIn.GetBool();
             m_nVIPLevel = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strName);
+            DataOut.PutString(m_strNotes);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutInt(m_nLine);
+            DataOut.PutString(m_strLineName);
+            DataOut.PutUInt(m_nRoomID);
+            DataOut.PutByte(m_bState);
+            DataOut.PutByte(m_nRelationType);
+            DataOut.PutByte(m_bCallBy);
+            DataOut.PutByte(m_bCallTo);
+            DataOut.PutBool(m_bIsVIP);
+            DataOut.PutUShort(m_nVIPLevel);
+        }
     }
 
     public class PlayerInfo
@@ -257,6 +287,15 @@ namespace PrideLor.Client.Network.Friend
             m_nConstellation = DataIn.GetByte();
             m_nVIPLevel = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strName);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutByte(m_nConstellation);
+            DataOut.PutUShort(m_nVIPLevel);
+        }
     }
 
     public class SearchItemInfo
@@ -270,6 +309,11 @@ namespace PrideLor.Client.Network.Friend
         {
             m_nIndex = DataIn.GetByte();
             m_strDesc = DataIn.GetPerfixString();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
+            DataOut.PutString(m_strDesc);
         }
     }
 }

@@ -24,6 +24,12 @@ namespace PrideLor.Client.Network.Friend
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_FriendInfo.doEncode(DataOut);
+            DataOut.PutBool(m_bInsertMsgBox);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

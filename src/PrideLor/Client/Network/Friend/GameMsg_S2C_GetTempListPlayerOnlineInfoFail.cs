@@ -19,6 +19,12 @@ namespace PrideLor.Client.Network.Friend
             m_strError = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nListType);
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

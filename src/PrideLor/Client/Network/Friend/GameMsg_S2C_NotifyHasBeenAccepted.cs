@@ -20,6 +20,11 @@ namespace PrideLor.Client.Network.Friend
             m_FriendInfo.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_FriendInfo.doEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Friend
             m_nRoleID = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Friend
             m_nRoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

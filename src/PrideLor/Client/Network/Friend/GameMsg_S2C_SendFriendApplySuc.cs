@@ -20,6 +20,11 @@ namespace PrideLor.Client.Network.Friend
             m_strName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -18,6 +18,11 @@ namespace PrideLor.Client.Network.Friend
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -21,6 +21,12 @@ namespace PrideLor.Client.Network.Friend
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutUInt(m_nItemID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

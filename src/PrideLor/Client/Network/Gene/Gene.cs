@@ -24,6 +24,14 @@ namespace PrideLor.Client.Network.Gene
             nParam2 = DataIn.GetInt();
             strCmdParam = DataIn.GetPerfixString();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(nGeneID);
+            DataOut.PutByte(nType);
+            DataOut.PutInt(nParam1);
+            DataOut.PutInt(nParam2);
+            DataOut.PutString(strCmdParam);
+        }
     }
 
     //有加gene请求
@@ -48,6 +56,12 @@ namespace PrideLor.Client.Network.Gene
                 this.m_nRoleID = DataIn.GetUInt();
                 this.m_GeneData.doDecode(DataIn);
             }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(this.m_nRoleID);
+            this.m_GeneData.doEncode(DataOut);
             return true;
         }
 
@@ -78,6 +92,12 @@ namespace PrideLor.Client.Network.Gene
                 m_nRoleID = DataIn.GetUInt();
                 m_nGeneID = DataIn.GetUShort();
             }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutUShort(m_nGeneID);
             return true;
         }
 
@@ -111,6 +131,13 @@ namespace PrideLor.Client.Network.Gene
                 this.m_nGeneID = DataIn.GetUShort();
                 this.m_nParam2 = DataIn.GetInt();
             }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(this.m_nRoleID);
+            DataOut.PutUShort(this.m_nGeneID);
+            DataOut.PutInt(this.m_nParam2);
             return true;
         }
 

@@ -35,6 +35,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_CompleteTeachGuideSec();
@@ -71,6 +75,10 @@ namespace PrideLor.Client.Network.Guide
         /// There is no payload to read.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -165,6 +173,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_CompleteDanceAniSuc();
@@ -200,6 +212,11 @@ namespace PrideLor.Client.Network.Guide
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Res = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Res);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -245,6 +262,12 @@ namespace PrideLor.Client.Network.Guide
             m_nCountDownTime = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_ExperienceCardInfo.doEncode(DataOut);
+            DataOut.PutUInt(m_nCountDownTime);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_ExperienceCardInfoRes();
@@ -266,6 +289,12 @@ namespace PrideLor.Client.Network.Guide
         {
             m_ExperienceCardInfo.doDecode(DataIn);
             m_nCountDownTime = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_ExperienceCardInfo.doEncode(DataOut);
+            DataOut.PutUInt(m_nCountDownTime);
             return true;
         }
         public static GameMsgBase CreateMsg()

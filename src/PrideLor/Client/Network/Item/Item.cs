@@ -40,6 +40,16 @@ namespace PrideLor.Client.Network.Item
             m_strItemType = DataIn.GetUInt();
             m_bCanRemove = DataIn.GetBool();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nBuffType);
+            DataOut.PutByte(m_nBuffSrcType);
+            DataOut.PutUShort(m_nGeneID);
+            DataOut.PutInt(m_nPercent);
+            DataOut.PutInt(m_nLeftTime);
+            DataOut.PutUInt(m_strItemType);
+            DataOut.PutBool(m_bCanRemove);
+        }
 
         /// <summary>
         /// Every field is a value type. The copy shares nothing with the source and can be changed
@@ -79,6 +89,11 @@ namespace PrideLor.Client.Network.Item
         {
             m_nItemID = DataIn.GetUInt();
             m_strError = DataIn.GetPerfixString();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nItemID);
+            DataOut.PutString(m_strError);
         }
     }
     public class ClothGroupItemInfo
@@ -135,6 +150,17 @@ namespace PrideLor.Client.Network.Item
                 ClothGroupItemInfo item = new ClothGroupItemInfo();
                 item.DoDecode(DataIn);
                 this.m_listClothInfo.Add(item);
+            }
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(this.m_nGroupID);
+            DataOut.PutString(this.m_strGroupName);
+            DataOut.PutUShort(m_nVipLevReq);
+            DataOut.PutUShort((ushort)this.m_listClothInfo.Count);
+            for (int i = 0; i < this.m_listClothInfo.Count; ++i)
+            {
+                this.m_listClothInfo[i].DoEncode(DataOut);
             }
         }
     }

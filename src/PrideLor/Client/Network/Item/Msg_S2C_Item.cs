@@ -105,6 +105,11 @@ namespace PrideLor.Client.Network.Item
             this.m_nErrorCode = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(this.m_nErrorCode);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -322,6 +327,13 @@ namespace PrideLor.Client.Network.Item
             m_nError = DataIn.GetByte();
             m_nColumn = DataIn.GetUShort();
             m_nIndex = DataIn.GetUShort();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nError);
+            DataOut.PutUShort(m_nColumn);
+            DataOut.PutUShort(m_nIndex);
             return true;
         }
 

@@ -30,6 +30,14 @@ namespace PrideLor.Client.Network.Item
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutUShort(nColumn);
+            DataOut.PutUShort(nTotalGridNum);
+            DataOut.PutString(szError);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -57,6 +65,11 @@ namespace PrideLor.Client.Network.Item
             }
 
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nMoney);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -91,6 +104,12 @@ namespace PrideLor.Client.Network.Item
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nPt);
+            DataOut.PutUInt(m_nMCoinCount);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -117,6 +136,11 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nPtBind);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -146,6 +170,11 @@ namespace PrideLor.Client.Network.Item
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nExp);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -170,6 +199,11 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nChange);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -205,6 +239,13 @@ namespace PrideLor.Client.Network.Item
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(nLevel);
+            DataOut.PutUInt(nExp);
+            DataOut.PutInt(nFunID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -238,6 +279,11 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nHot);
+            return true;
         }
     }
 
@@ -414,6 +460,11 @@ namespace PrideLor.Client.Network.Item
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutFixLenBytes(m_szExtendItemBinData);
+            return true;
+        }
     }
 
     public class GameMsg_S2C_GetClothGroups : GameMsgBase
@@ -440,6 +491,16 @@ namespace PrideLor.Client.Network.Item
                 m_listClothGroup.Add(info);
             }
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nCurGroup);
+            DataOut.PutUShort((ushort)m_listClothGroup.Count);
+            for (int i = 0; i < m_listClothGroup.Count; ++i)
+            {
+                m_listClothGroup[i].DoEncode(DataOut);
+            }
             return true;
         }
 
@@ -491,6 +552,17 @@ namespace PrideLor.Client.Network.Item
                 ClothGroupErrorInfo info = new ClothGroupErrorInfo();
                 info.DoDecode(DataIn);
                 m_listClothError.Add(info);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nSelectGroup);
+            DataOut.PutString(m_strError);
+            DataOut.PutUShort((ushort)m_listClothError.Count);
+            for (int i = 0; i < m_listClothError.Count; ++i)
+            {
+                m_listClothError[i].DoEncode(DataOut);
             }
             return true;
         }
@@ -614,6 +686,13 @@ namespace PrideLor.Client.Network.Item
             m_strNewName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUpdateGroup);
+            DataOut.PutString(m_strError);
+            DataOut.PutString(m_strNewName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -638,6 +717,11 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_TransformID);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -731,6 +815,12 @@ namespace PrideLor.Client.Network.Item
             m_strError = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_GeneId);
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -775,6 +865,15 @@ namespace PrideLor.Client.Network.Item
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_ListCoolDownData.Count);
+            for (int i = 0; i < m_ListCoolDownData.Count; ++i)
+            {
+                m_ListCoolDownData[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -800,6 +899,11 @@ namespace PrideLor.Client.Network.Item
             m_ItemCoolDown.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_ItemCoolDown.doEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -816,6 +920,11 @@ namespace PrideLor.Client.Network.Item
         {
             m_nType = DataIn.GetUShort();
             m_nDuration = DataIn.GetInt();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nType);
+            DataOut.PutInt(m_nDuration);
         }
 
         /// <summary>
@@ -881,6 +990,13 @@ namespace PrideLor.Client.Network.Item
             nTypeId = DataIn.GetUInt();
             nCount = DataIn.GetInt();
             nStr = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nTypeId);
+            DataOut.PutInt(nCount);
+            DataOut.PutString(nStr);
             return true;
         }
 

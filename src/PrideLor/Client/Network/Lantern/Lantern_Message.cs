@@ -94,6 +94,13 @@ namespace PrideLor.Client.Network.Lantern
             m_ScoreAchieve = DataIn.GetPerfixString();
             m_ScoreRequest = DataIn.GetPerfixString();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_IsAchieve);
+            DataOut.PutString(m_TargetDes);
+            DataOut.PutString(m_ScoreAchieve);
+            DataOut.PutString(m_ScoreRequest);
+        }
     }
 
     public class LanternStroyInfo
@@ -108,6 +115,11 @@ namespace PrideLor.Client.Network.Lantern
         {
             m_NpcID = DataIn.GetByte();
             m_StroyLine = DataIn.GetPerfixString();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_NpcID);
+            DataOut.PutString(m_StroyLine);
         }
     }
 
@@ -142,6 +154,18 @@ namespace PrideLor.Client.Network.Lantern
             }
             m_Money = DataIn.GetInt();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_RewardIndex);
+            DataOut.PutBool(m_HasGained);
+            DataOut.PutUShort(m_StarDemanded);
+            DataOut.PutUShort((ushort)m_Reward.Count);
+            for (int i = 0; i < m_Reward.Count; ++i)
+            {
+                m_Reward[i].doEncode(DataOut);
+            }
+            DataOut.PutInt(m_Money);
+        }
     }
 
     public class LanternStageEndInfo
@@ -160,6 +184,12 @@ namespace PrideLor.Client.Network.Lantern
             m_Score = DataIn.GetUInt();
             m_Name = DataIn.GetPerfixString();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_Pos);
+            DataOut.PutUInt(m_Score);
+            DataOut.PutString(m_Name);
+        }
     }
 
     //碎片信息
@@ -176,6 +206,11 @@ namespace PrideLor.Client.Network.Lantern
         {
             m_PieceIndex = DataIn.GetUInt();
             m_PieceCount = DataIn.GetUInt();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_PieceIndex);
+            DataOut.PutUInt(m_PieceCount);
         }
     }
 
@@ -224,6 +259,22 @@ namespace PrideLor.Client.Network.Lantern
                 m_Dancer.Add(info);
             }
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_RoomType);
+            DataOut.PutByte(m_SceneID);
+            DataOut.PutShort(m_SongID);
+            DataOut.PutByte(m_Mode);
+            DataOut.PutByte(m_Level);
+            DataOut.PutByte(m_SelfRoomType);
+            DataOut.PutBool(m_IsHost);
+            DataOut.PutByte(m_DanceModeType);
+            DataOut.PutUShort((ushort)m_Dancer.Count);
+            for (int i = 0; i < m_Dancer.Count; ++i)
+            {
+                m_Dancer[i].doEncode_Lantern(DataOut);
+            }
+        }
     }
 
 
@@ -246,6 +297,11 @@ namespace PrideLor.Client.Network.Lantern
         {
             m_PictureSpriteName = DataIn.GetPerfixString();
             m_PictureAtlasName = DataIn.GetPerfixString();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_PictureSpriteName);
+            DataOut.PutString(m_PictureAtlasName);
         }
     }
 
@@ -361,6 +417,17 @@ namespace PrideLor.Client.Network.Lantern
             m_Pos_y = DataIn.GetFloat();
             m_HasStory = DataIn.GetBool();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_StageIndex);
+            DataOut.PutString(m_StageName);
+            DataOut.PutBool(m_IsBossStage);
+            DataOut.PutBool(m_IsActived);
+            DataOut.PutByte(m_StarGained);
+            DataOut.PutFloat(m_Pos_x);
+            DataOut.PutFloat(m_Pos_y);
+            DataOut.PutBool(m_HasStory);
+        }
     }
 
     public class LanternInstanceZoneBriefInfo
@@ -392,6 +459,17 @@ namespace PrideLor.Client.Network.Lantern
             m_HasActivated = DataIn.GetBool();
             m_HasStory = DataIn.GetBool();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ZoneIndex);
+            DataOut.PutString(m_ZoneName);
+            DataOut.PutString(m_ZonePicName);
+            DataOut.PutString(m_ZonePicAtlas);
+            DataOut.PutByte(m_ZoneState);
+            DataOut.PutFloat(m_ZoneRemindTime);
+            DataOut.PutBool(m_HasActivated);
+            DataOut.PutBool(m_HasStory);
+        }
     }
 
     public class LanternFriendRank
@@ -421,6 +499,15 @@ namespace PrideLor.Client.Network.Lantern
             m_FriendBestZone = DataIn.GetPerfixString();
             m_FriendBestStage = DataIn.GetPerfixString();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_FriendID);
+            DataOut.PutString(m_FriendName);
+            DataOut.PutUShort(m_FriendRank);
+            DataOut.PutUShort(m_FriendStar);
+            DataOut.PutString(m_FriendBestZone);
+            DataOut.PutString(m_FriendBestStage);
+        }
     }
 
     public class LanternCrystalTradeInfo
@@ -445,6 +532,13 @@ namespace PrideLor.Client.Network.Lantern
             m_IconName = DataIn.GetPerfixString();
             m_CrystalCount = DataIn.GetShort();
             m_Price = DataIn.GetUInt();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_TradeIndex);
+            DataOut.PutString(m_IconName);
+            DataOut.PutShort(m_CrystalCount);
+            DataOut.PutUInt(m_Price);
         }
     }
 
@@ -498,6 +592,17 @@ namespace PrideLor.Client.Network.Lantern
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RewardIndex);
+            DataOut.PutUInt(m_PieceCount);
+            DataOut.PutUShort((ushort)m_RewardList.Count);
+            for (int i = 0; i < m_RewardList.Count; ++i)
+            {
+                m_RewardList[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -522,6 +627,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
             return true;
         }
 

@@ -71,6 +71,14 @@ namespace PrideLor.Client.Network.Lantern
 			this.m_Hot = DataIn.GetUInt();
 			return true;
 		}
+		public bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(this.m_RoleID);
+			DataOut.PutString(this.m_RoleName);
+			DataOut.PutUShort(this.m_Place);
+			DataOut.PutUInt(this.m_Hot);
+			return true;
+		}
 	}
 
 	public class LiveRoomAuditionScoreInfo
@@ -94,6 +102,14 @@ namespace PrideLor.Client.Network.Lantern
 			// The byte is cast straight to the enum with no range check, so an unknown value is
 			// kept as an unnamed enum value.
 			this.m_bTide = (LiveRoomAuditionScoreTide)DataIn.GetByte();
+		}
+		public void doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(this.m_RoleID);
+			DataOut.PutString(this.m_RoleName);
+			DataOut.PutUShort(this.m_Place);
+			DataOut.PutUInt(this.m_Score);
+			DataOut.PutByte((byte)this.m_bTide);
 		}
 	}
 
@@ -261,6 +277,11 @@ namespace PrideLor.Client.Network.Lantern
             this.mErrorString = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(this.mErrorString);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -294,6 +315,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doDecode(NetReadBuffer DataIn)
         {
             this.mErrorString = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(this.mErrorString);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -444,6 +470,13 @@ namespace PrideLor.Client.Network.Lantern
             m_ScoreRefreshTime = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_Score);
+            DataOut.PutInt(m_Place);
+            DataOut.PutInt(m_ScoreRefreshTime);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetMyAuditionScore();
@@ -480,6 +513,12 @@ namespace PrideLor.Client.Network.Lantern
 		{
 			m_strError = DataIn.GetPerfixString();
 			m_WaitTime = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutString(m_strError);
+			DataOut.PutUInt(m_WaitTime);
 			return true;
 		}
 

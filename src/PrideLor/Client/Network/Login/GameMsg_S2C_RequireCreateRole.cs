@@ -21,6 +21,15 @@ namespace PrideLor.Client.Network.Login
 		    }
 		    return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUShort((ushort)m_LoadingAD.Count);
+			for (int i = 0; i < m_LoadingAD.Count; ++i)
+			{
+			    DataOut.PutString(m_LoadingAD[i]);
+			}
+			return true;
+		}
 
         public static GameMsgBase CreateMsg()
 		{

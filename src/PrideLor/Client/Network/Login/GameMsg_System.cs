@@ -50,6 +50,10 @@ namespace PrideLor.Client.Network.Login
 		{
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
 	}
 	public class GameMsg_C2S_CheckActivate : GameMsgBase
 	{
@@ -86,6 +90,11 @@ namespace PrideLor.Client.Network.Login
 			this.mRes = DataIn.GetByte();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(this.mRes);
+			return true;
+		}
 	}
 	public class GameMsg_QuickCreateAccount : GameMsgBase
 	{
@@ -112,6 +121,10 @@ namespace PrideLor.Client.Network.Login
 			if (DataIn != null)
 			{
 			}
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
 			return true;
 		}
 	}

@@ -16,6 +16,12 @@ namespace PrideLor.Client.Network.LuckDraw
             m_ErrorType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_FreeChance);
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -16,6 +16,10 @@ namespace PrideLor.Client.Network.LuckDraw
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

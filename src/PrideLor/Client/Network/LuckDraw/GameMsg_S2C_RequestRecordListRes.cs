@@ -25,6 +25,15 @@ namespace PrideLor.Client.Network.LuckDraw
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RecordList.Count);
+            for (int i = 0; i < m_RecordList.Count; ++i)
+            {
+                m_RecordList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

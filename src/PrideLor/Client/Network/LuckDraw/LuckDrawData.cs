@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.LuckDraw
             m_LuckExchangeItem.doDecode(DataIn);
             m_LwCoin = DataIn.GetUShort();
         }
+        public virtual void doEncode(NetWriteBuffer DataOut)
+        {
+            m_LuckExchangeItem.doEncode(DataOut);
+            DataOut.PutUShort(m_LwCoin);
+        }
 
         public int m_ItemIndex;
         public RewardItemElem m_LuckExchangeItem = new RewardItemElem();
@@ -75,6 +80,10 @@ namespace PrideLor.Client.Network.LuckDraw
         public virtual void doDecode(NetReadBuffer DataIn)
         {
             m_DrawItemType = (ELuckDrawItemType)DataIn.GetByte();     
+        }
+        public virtual void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte((byte)m_DrawItemType);
         }
 
     }

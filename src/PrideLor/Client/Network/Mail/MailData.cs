@@ -47,6 +47,19 @@ namespace PrideLor.Client.Network.Mail
 			}
 			return false;
 		}
+        public virtual bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt64(m_nMailID);
+            DataOut.PutString(m_strSenderName);
+            DataOut.PutString(m_strTitle);
+            DataOut.PutUInt(m_nSendTime);
+            DataOut.PutByte(m_bRead);
+            DataOut.PutByte(m_nHasItem);
+            DataOut.PutUInt(m_nMoney);
+            DataOut.PutUInt(m_nExpTime);
+            DataOut.PutUInt(m_nSenderID);
+            return true;
+        }
 	}
 
 	public class MailInfo : MailBaseInfo

@@ -245,6 +245,11 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -320,6 +325,11 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -386,6 +396,12 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strErr);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -417,6 +433,11 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt64(nMailID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -447,6 +468,11 @@ namespace PrideLor.Client.Network.Mail
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nMailCount);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()

@@ -140,6 +140,25 @@ namespace PrideLor.Client.Network.Mall
 			}
 			return false;
 		}
+		public bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nType);
+			DataOut.PutByte(m_nState);
+			DataOut.PutByte(m_nDiscount);
+			DataOut.PutByte(m_nIsVip);
+			DataOut.PutByte(m_nIsPrecious);
+			DataOut.PutByte(m_nIsNew);
+			DataOut.PutByte(m_nHot);
+			DataOut.PutByte(m_nRushBuy);
+			DataOut.PutByte(m_nOnlyM);
+			DataOut.PutByte(m_nPayType);
+			DataOut.PutByte(m_nUseChangePercent);
+			DataOut.PutUInt(m_nPrice);
+			DataOut.PutUInt(m_nPrice1);
+			DataOut.PutUInt(m_nPrice2);
+			DataOut.PutUInt(m_nPrice3);
+			return true;
+		}
 
 		/// <summary>
 		/// Copies every field, including the ones not read from the wire.

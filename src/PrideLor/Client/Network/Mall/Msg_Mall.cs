@@ -302,6 +302,13 @@ namespace PrideLor.Client.Network.Mall
 			}
 			return false;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(nBuyFromType);
+			DataOut.PutByte(nResult);
+			DataOut.PutString(strReturn);
+			return true;
+		}
 		public static GameMsgBase CreateMsg()
 		{
 			return new GameMsg_S2C_MallMallBuyResult();
@@ -397,6 +404,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallMallSendResult();
@@ -489,6 +502,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallRenewResult();
@@ -569,6 +588,12 @@ namespace PrideLor.Client.Network.Mall
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -686,6 +711,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallDesireResult();
@@ -731,6 +762,11 @@ namespace PrideLor.Client.Network.Mall
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strEorror);
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -826,6 +862,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMSG_S2C_MALL_BEASKED_SENDRESULT();
@@ -861,6 +903,13 @@ namespace PrideLor.Client.Network.Mall
             m_bNotify = DataIn.GetBool();
             m_strMallTipTitle = DataIn.GetPerfixString();
             m_strMallTip = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bNotify);
+            DataOut.PutString(m_strMallTipTitle);
+            DataOut.PutString(m_strMallTip);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -919,6 +968,17 @@ namespace PrideLor.Client.Network.Mall
             m_AuctionTitle = DataIn.GetPerfixString();
             m_AuctionRule = DataIn.GetPerfixString();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_GroupBuyingState);
+            DataOut.PutString(m_GroupBuyingTitle);
+            DataOut.PutByte(m_LimitedEditionState);
+            DataOut.PutString(m_LimitedEditionTitle);
+            DataOut.PutByte(m_AuctionState);
+            DataOut.PutString(m_AuctionTitle);
+            DataOut.PutString(m_AuctionRule);
             return true;
         }
 
@@ -989,6 +1049,21 @@ namespace PrideLor.Client.Network.Mall
             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_GroupBuyingState);
+            DataOut.PutFloat(m_GroupBuyingCD);
+            DataOut.PutBool(m_IsSearch);
+            DataOut.PutString(m_SearchKeyword);
+            DataOut.PutUShort(m_CurPage);
+            DataOut.PutUShort(m_TotalCount);
+            DataOut.PutUShort((ushort)m_GroupBuyingList.Count);
+            for (int i = 0; i < m_GroupBuyingList.Count; ++i)
+            {
+                m_GroupBuyingList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1027,6 +1102,12 @@ namespace PrideLor.Client.Network.Mall
         {
             m_ErrorType = DataIn.GetByte();
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1095,6 +1176,21 @@ namespace PrideLor.Client.Network.Mall
             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_LimitedEditionState);
+            DataOut.PutFloat(m_LimitedEditionCD);
+            DataOut.PutBool(m_IsSearch);
+            DataOut.PutString(m_SearchKeyword);
+            DataOut.PutUShort(m_CurPage);
+            DataOut.PutUShort(m_TotalCount);
+            DataOut.PutUShort((ushort)m_LimitedEditionList.Count);
+            for (int i = 0; i < m_LimitedEditionList.Count; ++i)
+            {
+                m_LimitedEditionList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1128,6 +1224,12 @@ namespace PrideLor.Client.Network.Mall
         {
             m_ErrorType = DataIn.GetByte();
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1189,6 +1291,21 @@ namespace PrideLor.Client.Network.Mall
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_AuctionState);
+            DataOut.PutFloat(m_AuctionCD);
+            DataOut.PutBool(m_IsSearch);
+            DataOut.PutString(m_SearchKeyword);
+            DataOut.PutUShort(m_CurPage);
+            DataOut.PutUShort(m_TotalCount);
+            DataOut.PutUShort((ushort)m_AuctionList.Count);
+            for (int i = 0; i < m_AuctionList.Count; ++i)
+            {
+                m_AuctionList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1231,6 +1348,13 @@ namespace PrideLor.Client.Network.Mall
             m_Item.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutUShort(m_ItemIndex);
+            m_Item.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_RequestAuctionBidRes();
@@ -1251,6 +1375,12 @@ namespace PrideLor.Client.Network.Mall
             m_Item.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_ItemIndex);
+            m_Item.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_NoticeAuctionBidSurpassed();
@@ -1267,6 +1397,11 @@ namespace PrideLor.Client.Network.Mall
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1322,6 +1457,17 @@ namespace PrideLor.Client.Network.Mall
 
             m_AlreadyBuy = DataIn.GetBool();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_Index);
+            m_Item.doEncode(DataOut);
+            DataOut.PutUInt(m_OrgPrice);
+            DataOut.PutByte(m_OrgPayType);
+            DataOut.PutUInt(m_SalePrice);
+            DataOut.PutByte(m_SalePayType);
+            DataOut.PutInt(m_Remainder);
+            DataOut.PutBool(m_AlreadyBuy);
+        }
     }
 
     /// <summary>
@@ -1365,6 +1511,17 @@ namespace PrideLor.Client.Network.Mall
 
             m_CustomCount = DataIn.GetInt();
             m_AlreadyBuy = DataIn.GetBool();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_Index);
+            m_Item.doEncode(DataOut);
+            DataOut.PutUInt(m_OrgPrice);
+            DataOut.PutByte(m_OrgPayType);
+            DataOut.PutUInt(m_SalePrice);
+            DataOut.PutByte(m_SalePayType);
+            DataOut.PutInt(m_CustomCount);
+            DataOut.PutBool(m_AlreadyBuy);
         }
     }
 

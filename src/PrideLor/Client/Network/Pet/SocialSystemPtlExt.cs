@@ -280,6 +280,21 @@ namespace PrideLor.Client.Network.Pet
             m_strNextDescription = DataIn.GetPerfixString();
             m_strActiveDescription = DataIn.GetPerfixString();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nSkillID);
+            DataOut.PutString(m_strSkillName);
+            DataOut.PutString(m_strSkillAtlasName);
+            DataOut.PutString(m_strSkillSpriteName);
+            DataOut.PutBool(m_bSkillActived);
+            DataOut.PutUShort(m_nSkillCurLevel);
+            DataOut.PutUShort(m_nSkillMaxLevel);
+            DataOut.PutByte(m_nUpdateMoneyType);
+            DataOut.PutUInt(m_nUpdateMoneyCount);
+            DataOut.PutString(m_strCurDescription);
+            DataOut.PutString(m_strNextDescription);
+            DataOut.PutString(m_strActiveDescription);
+        }
     }
 
     /// <summary>
@@ -786,6 +801,20 @@ namespace PrideLor.Client.Network.Pet
             m_nCanUnlockGrid = DataIn.GetBool();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nCurPage);
+            DataOut.PutInt(m_nPetCount);
+            DataOut.PutInt(m_nGridCount);
+            DataOut.PutInt(m_nEmptyCount);
+            DataOut.PutUShort((ushort)m_ListPetInfo.Count);
+            for (int i = 0; i < m_ListPetInfo.Count; ++i)
+            {
+                m_ListPetInfo[i].DoEncode(DataOut);
+            }
+            DataOut.PutBool(m_nCanUnlockGrid);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -828,6 +857,12 @@ namespace PrideLor.Client.Network.Pet
         {
             m_nErrorType = DataIn.GetByte();
             m_nGridCount = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutInt(m_nGridCount);
             return true;
         }
 
@@ -882,6 +917,13 @@ namespace PrideLor.Client.Network.Pet
             m_strNewPetName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutUInt(m_nChangeNamePetID);
+            DataOut.PutString(m_strNewPetName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -933,6 +975,13 @@ namespace PrideLor.Client.Network.Pet
             m_NewPetInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutByte(m_nSceneID);
+            m_NewPetInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -975,6 +1024,12 @@ namespace PrideLor.Client.Network.Pet
         {
             m_nErrorType = DataIn.GetByte();
             m_nSceneID = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutByte(m_nSceneID);
             return true;
         }
 
@@ -1028,6 +1083,15 @@ namespace PrideLor.Client.Network.Pet
             m_nImproveItemCount = DataIn.GetInt();
             m_nImproveMoneyType = DataIn.GetByte();
             m_nImproveMoneyCount = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nImprovePetID);
+            DataOut.PutUInt(m_nImproveItemID);
+            DataOut.PutInt(m_nImproveItemCount);
+            DataOut.PutByte(m_nImproveMoneyType);
+            DataOut.PutUInt(m_nImproveMoneyCount);
             return true;
         }
 
@@ -1150,6 +1214,18 @@ namespace PrideLor.Client.Network.Pet
             m_nUpgradeMoneyType = DataIn.GetByte();
             m_nUpgradeMoneyCount = DataIn.GetUInt();
             m_nUpgradeSucRate = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nUpgradePetID);
+            DataOut.PutUInt(m_nUpgradeItemID);
+            DataOut.PutInt(m_nUpgradeItemCount);
+            DataOut.PutUInt(m_nUpgradeMagicID);
+            DataOut.PutInt(m_nUpgradeMagicCount);
+            DataOut.PutByte(m_nUpgradeMoneyType);
+            DataOut.PutUInt(m_nUpgradeMoneyCount);
+            DataOut.PutInt(m_nUpgradeSucRate);
             return true;
         }
 

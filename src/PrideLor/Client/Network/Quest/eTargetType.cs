@@ -1,4 +1,3 @@
-using PrideLor.database;
 using PrideLor.Client.Network;
 
 namespace PrideLor.Client.Network.Quest

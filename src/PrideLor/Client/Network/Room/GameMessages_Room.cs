@@ -44,6 +44,21 @@ namespace PrideLor.Client.Network.Room
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_nRoleRoomType);
+            DataOut.PutUShort((ushort)m_lstRoleRoomPos.Count);
+            for (int i = 0; i < m_lstRoleRoomPos.Count; ++i)
+            {
+                DataOut.PutByte(m_lstRoleRoomPos[i]);
+            }
+            DataOut.PutByte(m_nHostRoomType);
+            DataOut.PutByte(m_nHostRoomPos);
+            DataOut.PutByte(m_nHostRoomState);
+            DataOut.PutString(m_strRoomPwd);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -185,6 +200,14 @@ namespace PrideLor.Client.Network.Room
             m_nLevel = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nScene);
+            DataOut.PutShort(m_nMusic);
+            DataOut.PutByte(m_nMode);
+            DataOut.PutByte(m_nLevel);
+            return true;
+        }
     
         public static GameMsgBase CreateMsg()
         {
@@ -230,6 +253,16 @@ namespace PrideLor.Client.Network.Room
             m_nDesRoleRoomPos = DataIn.GetByte();
             m_nRoleRoomState = DataIn.GetByte();
             m_nRoleTeamColor = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nSrcRoleRoomType);
+            DataOut.PutByte(m_nSrcRoleRoomPos);
+            DataOut.PutByte(m_nDesRoleRoomType);
+            DataOut.PutByte(m_nDesRoleRoomPos);
+            DataOut.PutByte(m_nRoleRoomState);
+            DataOut.PutByte(m_nRoleTeamColor);
             return true;
         }
     
@@ -382,6 +415,15 @@ namespace PrideLor.Client.Network.Room
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RewardList.Count);
+            for (int i = 0; i < m_RewardList.Count; ++i)
+            {
+                m_RewardList[i].doEncode(DataOut);
+            }
+            return true;
+        }
     
         public static GameMsgBase CreateMsg()
         {
@@ -427,6 +469,16 @@ namespace PrideLor.Client.Network.Room
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_RoomDanceMode);
+            DataOut.PutUShort((ushort)m_ListRoleRoomTeamInfo.Count);
+            for (int i = 0; i < m_ListRoleRoomTeamInfo.Count; ++i)
+            {
+                m_ListRoleRoomTeamInfo[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -452,6 +504,15 @@ namespace PrideLor.Client.Network.Room
                 HeartBeatTeamInfo teamInfo = new HeartBeatTeamInfo();
                 teamInfo.doDecode(DataIn);
                 m_HBTeamInfo.Add(teamInfo);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_HBTeamInfo.Count);
+            for (int i = 0; i < m_HBTeamInfo.Count; ++i)
+            {
+                m_HBTeamInfo[i].doEncode(DataOut);
             }
             return true;
         }
@@ -494,6 +555,15 @@ namespace PrideLor.Client.Network.Room
                 HeartBeatMarkInfo markInfo = new HeartBeatMarkInfo();
                 markInfo.doDecode(DataIn);
                 m_HeartBeatMarkInfo.Add(markInfo);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_HeartBeatMarkInfo.Count);
+            for (int i = 0; i < m_HeartBeatMarkInfo.Count; ++i)
+            {
+                m_HeartBeatMarkInfo[i].doEncode(DataOut);
             }
             return true;
         }

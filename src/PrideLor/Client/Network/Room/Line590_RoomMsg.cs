@@ -42,6 +42,21 @@ namespace PrideLor.Client.Network.Room
 
             return true;
         }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_RoleName);
+            DataOut.PutByte(m_Place);
+            DataOut.PutByte(m_Grade);
+            DataOut.PutUInt(m_Mark);
+            DataOut.PutUInt(m_Exp);
+            DataOut.PutInt(m_PerfectCount);
+            DataOut.PutInt(m_CoolCount);
+            DataOut.PutInt(m_GoodCount);
+            DataOut.PutInt(m_Bad);
+            DataOut.PutInt(m_Miss);
+            DataOut.PutInt(m_Special);
+            return true;
+        }
     }
 
     //进入直播间舞者
@@ -159,6 +174,16 @@ namespace PrideLor.Client.Network.Room
             m_nKickRoleID = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_RoleRoomType);
+            DataOut.PutByte(m_nRolePos);
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_bQuitTo);
+            DataOut.PutUInt(m_nKickRoleID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -198,6 +223,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nCountDownTime = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nCountDownTime);
             return true;
         }
 
@@ -240,6 +270,12 @@ namespace PrideLor.Client.Network.Room
         {
             m_bUseDefaultCloth = DataIn.GetBool();
             m_strError = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bUseDefaultCloth);
+            DataOut.PutString(m_strError);
             return true;
         }
 
@@ -444,6 +480,11 @@ namespace PrideLor.Client.Network.Room
             m_OpenVote = DataIn.GetBool();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_OpenVote);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -484,6 +525,10 @@ namespace PrideLor.Client.Network.Room
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -507,6 +552,12 @@ namespace PrideLor.Client.Network.Room
             m_PerScore = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_TotalScore);
+            DataOut.PutInt(m_PerScore);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -527,6 +578,11 @@ namespace PrideLor.Client.Network.Room
         {
             m_RoleId = DataIn.GetUInt();
             m_HotCount = DataIn.GetInt();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutInt(m_HotCount);
         }
     }
 
@@ -550,6 +606,15 @@ namespace PrideLor.Client.Network.Room
                 DancerHotInfo iInfo = new DancerHotInfo();
                 iInfo.doDecode(DataIn);
                 m_ListPlayerHotInfo.Add(iInfo);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_ListPlayerHotInfo.Count);
+            for (int i = 0; i < m_ListPlayerHotInfo.Count; ++i)
+            {
+                m_ListPlayerHotInfo[i].doEncode(DataOut);
             }
             return true;
         }
@@ -584,6 +649,16 @@ namespace PrideLor.Client.Network.Room
                 m_TeamMember.Add(iRoleID);
             }
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_HeartBeatTeam);
+            DataOut.PutBool(m_SelectEachOther);
+            DataOut.PutUShort((ushort)m_TeamMember.Count);
+            for (int i = 0; i < m_TeamMember.Count; ++i)
+            {
+                DataOut.PutUInt(m_TeamMember[i]);
+            }
+        }
     }
 
     //心动小队增益结构定义
@@ -596,6 +671,11 @@ namespace PrideLor.Client.Network.Room
         {
             m_EffectLev = DataIn.GetByte();
             m_HBPoint = DataIn.GetInt();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_EffectLev);
+            DataOut.PutInt(m_HBPoint);
         }
     };
 
@@ -660,6 +740,17 @@ namespace PrideLor.Client.Network.Room
             m_CountDownTime = DataIn.GetUShort();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nScene);
+            DataOut.PutShort(m_nMusic);
+            DataOut.PutByte(m_nMode);
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutString(m_strCheckKey);
+            DataOut.PutFixLenBytes(m_szStage);
+            DataOut.PutUShort(m_CountDownTime);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -721,6 +812,13 @@ namespace PrideLor.Client.Network.Room
             m_nRoleIDKicked = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_nQuitTo);
+            DataOut.PutUInt(m_nRoleIDKicked);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -740,6 +838,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_PlayerInfo.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.doEncode(DataOut);
             return true;
         }
 
@@ -776,6 +879,17 @@ namespace PrideLor.Client.Network.Room
             m_nHostRoomPos = DataIn.GetByte();
             m_nHostRoomState = DataIn.GetByte();
             m_strRoomPwd = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_nRoleRoomType);
+            DataOut.PutByte(m_nRoleRoomPos);
+            DataOut.PutByte(m_nHostRoomType);
+            DataOut.PutByte(m_nHostRoomPos);
+            DataOut.PutByte(m_nHostRoomState);
+            DataOut.PutString(m_strRoomPwd);
             return true;
         }
         public static GameMsgBase CreateMsg()

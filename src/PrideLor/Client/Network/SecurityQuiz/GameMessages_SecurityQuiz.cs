@@ -51,6 +51,16 @@ namespace PrideLor.Client.Network.SecurityQuiz
     
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RewardList.Count);
+            for (int i = 0; i < m_RewardList.Count; ++i)
+            {
+                m_RewardList[i].doEncode(DataOut);
+            }
+            DataOut.PutInt(m_Money);
+            return true;
+        }
     
         public static GameMsgBase CreateMsg()
         {
@@ -70,6 +80,11 @@ namespace PrideLor.Client.Network.SecurityQuiz
             // On failure, the only payload is the error text.
             m_ErrorString = DataIn.GetPerfixString();
     
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_ErrorString);
             return true;
         }
     

@@ -49,6 +49,11 @@ namespace PrideLor.Client.Network.Share
             m_strTip = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strTip);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -109,6 +114,16 @@ namespace PrideLor.Client.Network.Share
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUIFlag);
+            DataOut.PutUShort((ushort)m_ListStudioReward.Count);
+            for (int i = 0; i < m_ListStudioReward.Count; ++i)
+            {
+                m_ListStudioReward[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -133,6 +148,12 @@ namespace PrideLor.Client.Network.Share
         {
             m_nUIFlag = DataIn.GetByte();
             m_bCanDoFirstShare = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUIFlag);
+            DataOut.PutBool(m_bCanDoFirstShare);
             return true;
         }
 

@@ -134,6 +134,11 @@ namespace PrideLor.Client.Network.SignIn
             m_ErrorId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_ErrorId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -152,6 +157,10 @@ namespace PrideLor.Client.Network.SignIn
 		
 		
 		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			return true;
 		}

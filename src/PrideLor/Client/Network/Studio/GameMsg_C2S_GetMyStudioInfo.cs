@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 //获取当前玩家演播室信息 
 namespace PrideLor.Client.Network.Studio
 {

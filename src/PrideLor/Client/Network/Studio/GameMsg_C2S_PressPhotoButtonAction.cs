@@ -1,7 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
-using PrideLor.Client.Network.ChatMsgLib;
 
 namespace PrideLor.Client.Network.Studio
 {

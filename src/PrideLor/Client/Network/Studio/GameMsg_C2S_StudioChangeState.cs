@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 
 namespace PrideLor.Client.Network.Studio
 {

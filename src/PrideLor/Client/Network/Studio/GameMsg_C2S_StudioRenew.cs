@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 //玩家主动 续费
 namespace PrideLor.Client.Network.Studio
 {

@@ -25,6 +25,11 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_bMovementID);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{

@@ -30,6 +30,13 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_StudioID);
+			DataOut.PutByte(m_StudioThemeID);
+			DataOut.PutInt(m_StudioRemainTime);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{

@@ -24,6 +24,11 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_CurtainIndex);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{

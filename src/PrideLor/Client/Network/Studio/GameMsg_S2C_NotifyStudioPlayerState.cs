@@ -28,6 +28,12 @@ namespace PrideLor.Client.Network.Studio
             m_nRoleState = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutByte(m_nRoleState);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

@@ -25,6 +25,12 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutInt(m_Time);
+			DataOut.PutByte(m_NotifyType);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{

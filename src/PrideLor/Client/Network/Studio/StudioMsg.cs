@@ -161,6 +161,23 @@ namespace PrideLor.Client.Network.Studio
 			m_strSuit = DataIn.GetPerfixString();
 			m_strLeg = DataIn.GetPerfixString();
         }
+		public void DoEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_nSexType);
+			DataOut.PutByte(m_nSkin);
+			DataOut.PutString(m_strName);
+			DataOut.PutString(m_strHeadwear);
+			DataOut.PutString(m_strHair);
+			DataOut.PutString(m_strFace);
+			DataOut.PutString(m_strShoulders);
+			DataOut.PutString(m_strGloves);
+			DataOut.PutString(m_strRighthand);
+			DataOut.PutString(m_strLefthand);
+			DataOut.PutString(m_strCloth);
+			DataOut.PutString(m_strShoes);
+			DataOut.PutString(m_strSuit);
+			DataOut.PutString(m_strLeg);
+		}
 
 		/// <summary>
 		/// Only name, sex and skin are filled. The equipment strings and the role id keep their
@@ -282,6 +299,11 @@ namespace PrideLor.Client.Network.Studio
 			m_ErrorType = DataIn.GetByte();
 			return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
 		{
@@ -310,6 +332,11 @@ namespace PrideLor.Client.Network.Studio
         public override bool doDecode( NetReadBuffer DataIn )
         {
 			m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
 
@@ -350,6 +377,11 @@ namespace PrideLor.Client.Network.Studio
 			m_ErrorType = DataIn.GetByte();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -372,6 +404,11 @@ namespace PrideLor.Client.Network.Studio
 			m_StudioMsgInfo.DoDecode(DataIn);
 			return true;
         }
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_StudioMsgInfo.DoEncode(DataOut);
+			return true;
+		}
 
         public static GameMsgBase CreateMsg()
         {
@@ -395,6 +432,11 @@ namespace PrideLor.Client.Network.Studio
         public override bool doDecode( NetReadBuffer DataIn )
         {
 			m_PlayerInfo.DoDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.DoEncode(DataOut);
             return true;
         }
 
@@ -432,6 +474,11 @@ namespace PrideLor.Client.Network.Studio
 			m_nRoleID = DataIn.GetUInt();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoleID);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -449,6 +496,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -469,6 +521,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_QuitPlayerId = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_QuitPlayerId);
 			return true;
 		}
 		
@@ -511,6 +568,10 @@ namespace PrideLor.Client.Network.Studio
 		{
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -528,6 +589,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -558,6 +624,14 @@ namespace PrideLor.Client.Network.Studio
 			m_RoomType = DataIn.GetByte();
 			m_nInviterId = DataIn.GetUInt();
 			m_strInviterName = DataIn.GetPerfixString();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoomID);
+			DataOut.PutByte(m_RoomType);
+			DataOut.PutUInt(m_nInviterId);
+			DataOut.PutString(m_strInviterName);
 			return true;
 		}
 		
@@ -597,6 +671,11 @@ namespace PrideLor.Client.Network.Studio
 			m_ErrorType = DataIn.GetByte();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -634,6 +713,11 @@ namespace PrideLor.Client.Network.Studio
 			m_PlayerRoleId = DataIn.GetUInt();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_PlayerRoleId);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -651,6 +735,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -693,6 +782,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_State = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_State);
 			return true;
 		}
 		

@@ -125,6 +125,13 @@ namespace PrideLor.Client.Network.SwitchLine
             m_Location = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Res);
+            DataOut.PutInt(m_NewLineID);
+            DataOut.PutByte(m_Location);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

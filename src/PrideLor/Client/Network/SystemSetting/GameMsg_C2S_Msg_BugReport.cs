@@ -50,6 +50,11 @@ namespace PrideLor.Client.Network.SystemSetting
             m_Tips = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Tips);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {

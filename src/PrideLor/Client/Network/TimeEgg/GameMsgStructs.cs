@@ -13,7 +13,7 @@ namespace PrideLor.Client.Network.TimeEgg
 		public float                 	m_EndTime;
 		public UInt32                  	m_CoupleRoleID;		//异性ID
 		public string           		m_CoupleRoleName = string.Empty; //异性名字
-		public Common.TimeEggCallBK		OnFinish;
+		public TimeEggCallBK		OnFinish;
 
 		public TimeEggInfo()
 		{}
@@ -30,6 +30,14 @@ namespace PrideLor.Client.Network.TimeEgg
 			m_EndTime = DataIn.GetInt();
 			m_CoupleRoleID = DataIn.GetUInt();
 			m_CoupleRoleName = DataIn.GetPerfixString();
+		}
+		public void doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutInt(m_bEggID);
+			DataOut.PutInt(m_AmusementSceneID);
+			DataOut.PutInt(m_EndTime);
+			DataOut.PutUInt(m_CoupleRoleID);
+			DataOut.PutString(m_CoupleRoleName);
 		}
 	};
 

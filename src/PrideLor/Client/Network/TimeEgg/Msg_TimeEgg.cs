@@ -1,4 +1,3 @@
-using PrideLor.database;
 
 namespace PrideLor.Client.Network.TimeEgg
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
-using PrideLor.Utility;
 
 namespace PrideLor.Client.Network.VIP
 {
@@ -16,6 +15,12 @@ namespace PrideLor.Client.Network.VIP
         {
             mLevel = DataIn.GetInt();
             mStatus = DataIn.GetByte();
+            return true;
+        }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(mLevel);
+            DataOut.PutByte(mStatus);
             return true;
         }
     }
@@ -42,6 +47,15 @@ namespace PrideLor.Client.Network.VIP
             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt((int)ucvipMsgs.Count);
+            for (int i = 0; i < ucvipMsgs.Count; ++i)
+            {
+                ucvipMsgs[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -62,6 +76,11 @@ namespace PrideLor.Client.Network.VIP
             // The error text is the whole body, read with GetUTF8String.
             errorStr = DataIn.GetUTF8String();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUTF8String(errorStr);
             return true;
         }
 
@@ -109,6 +128,11 @@ namespace PrideLor.Client.Network.VIP
             mLevel = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(mLevel);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetUCVIPRewardSuc();
@@ -127,6 +151,11 @@ namespace PrideLor.Client.Network.VIP
             // The error text is the whole body, read with GetUTF8String.
             errorStr = DataIn.GetUTF8String();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUTF8String(errorStr);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -184,6 +213,17 @@ namespace PrideLor.Client.Network.VIP
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(mLevel);
+            DataOut.PutInt(lowLevel);
+            DataOut.PutUShort((ushort)rewardItems.Count);
+            for (int i = 0; i < rewardItems.Count; ++i)
+            {
+                rewardItems[i].doEncode(DataOut);
+            }
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetUCVIPRewardDetailSuc();
@@ -202,6 +242,11 @@ namespace PrideLor.Client.Network.VIP
             // The error text is the whole body, read with GetUTF8String.
             errorStr = DataIn.GetUTF8String();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUTF8String(errorStr);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -264,6 +309,11 @@ namespace PrideLor.Client.Network.VIP
             m_nResult = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nResult);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -304,6 +354,11 @@ namespace PrideLor.Client.Network.VIP
             m_nResult = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nResult);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -326,6 +381,11 @@ namespace PrideLor.Client.Network.VIP
             m_vipInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_vipInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -346,6 +406,11 @@ namespace PrideLor.Client.Network.VIP
         {
             // The new VIP level arrives as an unsigned 16-bit value.
             m_nVIPLevel = DataIn.GetUShort();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nVIPLevel);
             return true;
         }
 
@@ -389,6 +454,12 @@ namespace PrideLor.Client.Network.VIP
             // The bonus is read before the bound amount. Both are four-byte signed ints.
             m_nDailyExpBonus = DataIn.GetInt();
             m_nBindMB = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nDailyExpBonus);
+            DataOut.PutInt(m_nBindMB);
             return true;
         }
 

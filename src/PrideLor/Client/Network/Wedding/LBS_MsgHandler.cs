@@ -29,6 +29,12 @@ namespace PrideLor.Client.Network.Wedding
             m_Error = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
+            return true;
+        }
 
         /// <summary>
         /// Returns a fresh instance on every call, so decoded fields never carry over from one
@@ -58,6 +64,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             m_ErrorType = DataIn.GetByte();
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -95,6 +107,14 @@ namespace PrideLor.Client.Network.Wedding
             m_WeddingDate = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_BlessValue);
+            DataOut.PutUInt(m_GroomId);
+            DataOut.PutUInt(m_Brideid);
+            DataOut.PutUInt(m_WeddingDate);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -125,6 +145,14 @@ namespace PrideLor.Client.Network.Wedding
 		    m_strLineName = DataIn.GetPerfixString();
 		    m_RoomId = DataIn.GetUInt();
 		    m_Time = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_LineId);
+            DataOut.PutString(m_strLineName);
+            DataOut.PutUInt(m_RoomId);
+            DataOut.PutUInt(m_Time);
             return true;
         }
 
@@ -166,6 +194,10 @@ namespace PrideLor.Client.Network.Wedding
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -188,6 +220,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             m_ErrorType = DataIn.GetByte();
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -216,6 +254,11 @@ namespace PrideLor.Client.Network.Wedding
             m_PlayerInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -236,6 +279,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_QuitPlayerId = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_QuitPlayerId);
             return true;
         }
 
@@ -285,6 +333,11 @@ namespace PrideLor.Client.Network.Wedding
             m_NewPwd = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewPwd);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -309,6 +362,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -360,6 +418,12 @@ namespace PrideLor.Client.Network.Wedding
             m_PlayerType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutByte(m_PlayerType);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -383,6 +447,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -410,6 +479,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             m_RoleId = DataIn.GetUInt();
             m_PlayerType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutByte(m_PlayerType);
             return true;
         }
 
@@ -454,6 +529,11 @@ namespace PrideLor.Client.Network.Wedding
             m_RoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -481,6 +561,12 @@ namespace PrideLor.Client.Network.Wedding
             m_Error = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -504,6 +590,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_IsValid = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_IsValid);
             return true;
         }
 

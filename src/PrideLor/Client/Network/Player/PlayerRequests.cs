@@ -1,0 +1,134 @@
+namespace PrideLor.Client.Network.Player
+{
+    /// <summary>
+    /// 改名
+    /// </summary>
+    public class GameMsg_C2S_ChangeRoleName : GameMsgBase
+    {
+        public string m_strRoleName = string.Empty;
+
+        public GameMsg_C2S_ChangeRoleName() : base(1349)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strRoleName);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strRoleName = DataIn.GetPerfixString();
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// 改签名
+    /// </summary>
+    public class GameMsg_C2S_ChangeSignature : GameMsgBase
+    {
+        public string m_strChangeSignature = string.Empty;
+
+        public GameMsg_C2S_ChangeSignature() : base(1351)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strChangeSignature);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strChangeSignature = DataIn.GetPerfixString();
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// 改生日（星座随之改变）
+    /// </summary>
+    public class GameMsg_C2S_ChangeConstellation : GameMsgBase
+    {
+        public string m_szYear = string.Empty;
+        public string m_szMonth = string.Empty;
+        public string m_szDay = string.Empty;
+
+        public GameMsg_C2S_ChangeConstellation() : base(1428)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_szYear);
+            DataOut.PutString(m_szMonth);
+            DataOut.PutString(m_szDay);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_szYear = DataIn.GetPerfixString();
+            m_szMonth = DataIn.GetPerfixString();
+            m_szDay = DataIn.GetPerfixString();
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// 升级某件衣服的套装特效
+    /// </summary>
+    public class GameMsg_C2S_LevelUpEffect : GameMsgBase
+    {
+        public ushort m_nColumn = 0;
+        public ushort m_nSlot = 0;
+
+        public GameMsg_C2S_LevelUpEffect() : base(1435)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nColumn);
+            DataOut.PutUShort(m_nSlot);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nColumn = DataIn.GetUShort();
+            m_nSlot = DataIn.GetUShort();
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// 改变在场景中的移动方式
+    /// </summary>
+    public class GameMsg_C2S_PlayerMoveType : GameMsgBase
+    {
+        public ushort m_nSceneID = 0;
+        public byte m_nMoveType = 0;
+
+        public GameMsg_C2S_PlayerMoveType() : base(1378)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nSceneID);
+            DataOut.PutByte(m_nMoveType);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nSceneID = DataIn.GetUShort();
+            m_nMoveType = DataIn.GetByte();
+            return true;
+        }
+    }
+}
