@@ -116,7 +116,7 @@ namespace UnityPlayer
                     break;
                 case "send":
                     Need(args, 3, "send PATH METHOD [ARG]");
-                    Require(args[1]).SendMessage(args[2], args.Count > 3 ? ParseArg(args[3]) : null, SendMessageOptions.RequireReceiver);
+                    Send(Require(args[1]), args[2], args.Count > 3 ? ParseArg(args[3]) : null);
                     break;
                 case "type":
                     Need(args, 3, "type PATH TEXT");
@@ -280,6 +280,17 @@ namespace UnityPlayer
             Widgets.Notify(go, "OnPress", false);
             Widgets.Notify(go, "OnClick", null);
             Engine.SetTouch(null, pos);
+        }
+
+        // SendMessage; a press or a drag is reported as the touch it stands for while it is delivered.
+        static void Send(GameObject go, string method, object arg)
+        {
+            TouchPhase? phase = null;
+            if (method == "OnDrag") phase = TouchPhase.Moved;
+            else if (method == "OnPress" && arg is bool) phase = (bool)arg ? TouchPhase.Began : TouchPhase.Ended;
+            Engine.SetTouch(phase, Vector2.zero);
+            try { go.SendMessage(method, arg, SendMessageOptions.RequireReceiver); }
+            finally { Engine.SetTouch(null, Vector2.zero); }
         }
 
         void Type(GameObject go, string text)
