@@ -12,7 +12,7 @@ namespace UnityEngine
     internal static class Blanks
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        const int ArrayBlanks = 3;
+        const int ArrayBlanks = 8;
         const int MaxDepth = 4;
         static int s_nDepth;
 
@@ -64,14 +64,22 @@ namespace UnityEngine
             return o;
         }
 
-        // A blank engine object of the field's type: a child object for a GameObject or a component.
+        internal static readonly HashSet<Type> s_SharedTypes = new HashSet<Type>();
+        static readonly Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
+
+        // A blank engine object of the field's type: a child object for a GameObject or a component; for a kind
+        // of component that stands in prefabs as an asset, one shared blank kept outside the scene.
         static Object Blank(GameObject owner, Type type, string name)
         {
             if (type == typeof(GameObject)) return BlankChild(owner, name);
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (Concrete(type) == null) return null;
-                return BlankComponent(BlankChild(owner, name), type);
+                if (!s_SharedTypes.Contains(type)) return BlankComponent(BlankChild(owner, name), type);
+                Component shared;
+                if (!s_Shared.TryGetValue(type, out shared) || shared == null)
+                    s_Shared[type] = shared = BlankComponent(Prefab(type.Name), type);
+                return shared;
             }
             if (type == typeof(Object)) return null;
             return BlankAsset(type, name);

@@ -66,6 +66,10 @@ namespace UnityEngine.StandIn
                 : new Touch[] { new Touch { fingerId = 0, phase = phase.Value, position = position } };
         }
 
+        // Kinds of component that a prefab's field points at as an asset (a font, an atlas): a blank for such a
+        // field is one shared object kept outside the scene, not a part of the object.
+        public static void ShareBlanksOf(Type type) { Blanks.s_SharedTypes.Add(type); }
+
         // The scene's root objects, in the order they were made.
         public static IList<GameObject> Roots { get { return Scene.s_Roots.AsReadOnly(); } }
 

@@ -54,7 +54,7 @@ namespace UnityEngine
             if (arg == null) return new object[] { pt.IsValueType ? Activator.CreateInstance(pt) : null };
             if (!pt.IsInstanceOfType(arg))
             {
-                try { arg = Convert.ChangeType(arg, pt); }
+                try { arg = pt.IsEnum ? (arg is string ? Enum.Parse(pt, (string)arg, true) : Enum.ToObject(pt, arg)) : Convert.ChangeType(arg, pt); }
                 catch (Exception) { arg = pt.IsValueType ? Activator.CreateInstance(pt) : null; }
             }
             return new object[] { arg };

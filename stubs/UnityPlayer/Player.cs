@@ -45,6 +45,7 @@ namespace UnityPlayer
             Engine.EchoToConsole = echo;
             Engine.Logged += p.OnLogged;
             Assembly.Load("Game");
+            Widgets.Init();
             Engine.Init(dataFolder, persistentFolder);
             Engine.LoadLevel(firstScene);
             p.RunFrames(p.FramesPerCommand);
@@ -118,6 +119,10 @@ namespace UnityPlayer
                     Need(args, 3, "send PATH METHOD [ARG]");
                     Send(Require(args[1]), args[2], args.Count > 3 ? ParseArg(args[3]) : null);
                     break;
+                case "touch":
+                    Need(args, 2, "touch Began|Moved|Stationary|Ended|none [X Y]");
+                    Touch(args);
+                    return;
                 case "type":
                     Need(args, 3, "type PATH TEXT");
                     Type(Require(args[1]), Rest(line, 2));
@@ -267,30 +272,38 @@ namespace UnityPlayer
             }
         }
 
-        // What a tap does: the object is pressed, released and clicked, as NGUI's event camera tells it, while
-        // one touch is reported down on it. The camera hits no disabled collider, so such an object takes no tap.
+        // What a tap does: the object is pressed, released and clicked, as NGUI's event camera tells it. The
+        // camera hits no disabled collider, so such an object takes no tap.
         void Click(GameObject go)
         {
             foreach (Collider c in go.GetComponents<Collider>())
                 if (!c.enabled) throw new ArgumentException(go.name + " is disabled: it takes no tap");
-            Vector2 pos = Vector2.zero;
-            Engine.SetTouch(TouchPhase.Began, pos);
             Widgets.Notify(go, "OnPress", true);
-            Engine.SetTouch(TouchPhase.Ended, pos);
             Widgets.Notify(go, "OnPress", false);
             Widgets.Notify(go, "OnClick", null);
-            Engine.SetTouch(null, pos);
         }
 
-        // SendMessage; a press or a drag is reported as the touch it stands for while it is delivered.
+        // SendMessage; a press, a drag or a click goes as NGUI's event camera sends it.
         static void Send(GameObject go, string method, object arg)
         {
-            TouchPhase? phase = null;
-            if (method == "OnDrag") phase = TouchPhase.Moved;
-            else if (method == "OnPress" && arg is bool) phase = (bool)arg ? TouchPhase.Began : TouchPhase.Ended;
-            Engine.SetTouch(phase, Vector2.zero);
-            try { go.SendMessage(method, arg, SendMessageOptions.RequireReceiver); }
-            finally { Engine.SetTouch(null, Vector2.zero); }
+            if (method == "OnPress" || method == "OnDrag" || method == "OnClick") Widgets.Notify(go, method, arg);
+            else go.SendMessage(method, arg, SendMessageOptions.RequireReceiver);
+        }
+
+        // Reports one touch (finger 0) down in the given phase at X Y on the screen until the next touch command;
+        // "none" lifts it.
+        static void Touch(List<string> args)
+        {
+            if (args[1] == "none")
+            {
+                Engine.SetTouch(null, Vector2.zero);
+                return;
+            }
+            TouchPhase phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), args[1], true);
+            Vector2 pos = args.Count > 3
+                ? new Vector2(float.Parse(args[2], CultureInfo.InvariantCulture), float.Parse(args[3], CultureInfo.InvariantCulture))
+                : new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Engine.SetTouch(phase, pos);
         }
 
         void Type(GameObject go, string text)
