@@ -1,3 +1,4 @@
+using PrideLor.Client.Common;
 using PrideLor.Client.Network.Friend;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using PrideLor.Client.Common;
 /// <summary>
 /// An invitation into a dance room: the room, its mode and who invited.
 /// </summary>
