@@ -3,6 +3,7 @@ using UnityEngine;
 public enum SigninState
 {
     NeedSign = 0,
+    ToSign = NeedSign,
     FullSign,
     PartSign,
     NotYet,

@@ -212,6 +212,11 @@ public class TipsBoxControl : MonoBehaviour
 		s_TipsBoxControl = null;
 	}
 	
+	public static void ShowOKTipsBox(string strTips)
+	{
+		ShowOKTipsBox(strTips, (CallBKNoData)null);
+	}
+
 	public static void ShowOKTipsBox(string strTips, CallBKNoData okCallback)
 	{
 		if (null != s_TipsBoxControl)
