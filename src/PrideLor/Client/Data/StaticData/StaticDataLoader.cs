@@ -1,0 +1,85 @@
+using System;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Chat;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network.Music;
+using UnityEngine;
+
+namespace PrideLor.Client.Data.StaticData
+{
+    /// <summary>
+    /// Loads the static data folder (GlobalValue.s_StaDataDir) into the managers: the texts the
+    /// login screens need first, then the game's tables. Each file that fails is logged.
+    /// </summary>
+    public static class StaticDataLoader
+    {
+        // The files GlobalValue names, and the dance mode table.
+        public const string s_SDItemInfo = "iteminfo.bytes";
+        public const string s_SDMusicInfo = "musicinfo.bytes";
+        public const string s_SDEffectInfo = "EffectInfo.bytes";
+        public const string s_SDLevExpInfo = "LevExp.bytes";
+        public const string s_SDChatMotion = "chatmotion.bytes";
+        public const string s_SDChatDeny = "chatdeny.txt";
+        public const string s_SDLoadingTip = "loadingtip.txt";
+        public const string s_SDSystemTip = "systemtip.txt";
+        public const string s_SDShareTip = "share.txt";
+        public const string s_SDCoupleIntimacyInfo = "CoupleIntumacy.bytes";
+        public const string s_SDWeddingRoomInfo = "WeddingInfo.bytes";
+        public const string s_SDStudioInfo = "PhotoStudioInfo.bytes";
+        public const string s_SDLanternInfo = "MagicLamp.bytes";
+        public const string s_SDRoleName = "RandomRoleName.bytes";
+        public const string s_SDPetEggInfo = "PetEgg.bytes";
+        public const string s_SDPetInfo = "PetDisplay.bytes";
+        public const string s_SDModelInfo = "ModelInfo.bytes";
+
+        /// <summary>
+        /// The texts and names the login and create-role screens use.
+        /// </summary>
+        public static bool LoadRequiredData(string strDir)
+        {
+            bool bRet = SystemTipsMgr.LoadSysTips(strDir + s_SDSystemTip);
+            bRet &= LoadingTipsMgr.LoadTips(strDir + s_SDLoadingTip);
+            bRet &= ShareContentMgr.LoadShareContent(strDir + s_SDShareTip);
+            bRet &= CChatDenyMgr.LoadChatDeny(strDir + s_SDChatDeny);
+            bRet &= LoadTable(strDir, s_SDRoleName, RoleNameMgr.LoadRoleName);
+            return bRet;
+        }
+
+        /// <summary>
+        /// The game's tables.
+        /// </summary>
+        public static bool LoadClientData(string strDir)
+        {
+            bool bRet = LoadTable(strDir, s_SDItemInfo, ItemDataMgr.LoadItemInfo);
+            bRet &= LoadTable(strDir, s_SDMusicInfo, file => CMusicInfoManager.MusicDataMgr.LoadMusicInfo(file) && SceneDataMgr.LoadSceneInfo(file));
+            bRet &= LoadTable(strDir, s_SDModelInfo, ModelDataMgr.LoadModelInfo);
+            bRet &= LoadTable(strDir, s_SDEffectInfo, EffectInfoMgr.LoadEffectInfo);
+            bRet &= LoadTable(strDir, s_SDLevExpInfo, ExpDataMgr.LoadLevExp);
+            bRet &= LoadTable(strDir, s_SDChatMotion, ChatMotionMgr.LoadChatMotion);
+            bRet &= LoadTable(strDir, s_SDCoupleIntimacyInfo, CoupleIntiMgr.LoadCoupleIntimacy);
+            bRet &= LoadTable(strDir, s_SDWeddingRoomInfo, file => WeddingRoomMgr.LoadWeddingRoomInfo(file) && CoupleAnimationMgr.LoadCoupleAnimation(file));
+            bRet &= LoadTable(strDir, s_SDStudioInfo, StudioInfoMgr.LoadStudioInfo);
+            bRet &= LoadTable(strDir, s_SDLanternInfo, LanternMgr.LoadLanternInfo);
+            bRet &= LoadTable(strDir, s_SDPetEggInfo, PetMgr.LoadPetEggConfig);
+            bRet &= LoadTable(strDir, s_SDPetInfo, PetMgr.LoadPetConfig);
+            return bRet;
+        }
+
+        private static bool LoadTable(string strDir, string strFile, Func<XQFileStream, bool> load)
+        {
+            XQFileStream file = new XQFileStream();
+            if (!file.Open(strDir + strFile))
+            {
+                Debug.LogError("StaticDataLoader: cannot open " + strDir + strFile);
+                return false;
+            }
+            bool bRet = load(file);
+            if (!bRet)
+            {
+                Debug.LogError("StaticDataLoader: " + strFile + " failed to load");
+            }
+            file.Close();
+            return bRet;
+        }
+    }
+}
