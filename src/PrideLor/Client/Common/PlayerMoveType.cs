@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor;
-using PrideLor.Client.Ctl;
 
 namespace PrideLor.Client.Common
 {

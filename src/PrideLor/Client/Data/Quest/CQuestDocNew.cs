@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Data;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Quest.QuestCompleteProcess;
-using cmd = PrideLor.Client.Main.XQGameMessageID;
 
 namespace PrideLor.Client.Data.Quest
 {

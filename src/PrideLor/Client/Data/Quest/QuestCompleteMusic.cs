@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Musics;
 using PrideLor.Client.Data.Tips;
 namespace PrideLor.Client.Data.Quest
 {

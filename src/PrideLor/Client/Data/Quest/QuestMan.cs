@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client;
-using PrideLor.Client.Main;
 using PrideLor.Client.Common;
 namespace PrideLor.Client.Data.Quest
 {

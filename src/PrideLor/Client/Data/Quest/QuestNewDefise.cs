@@ -2,7 +2,6 @@ using PrideLor.Client.Common;
 using System;
 using UnityEngine;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Quest.QuestCompleteProcess;
 
 namespace PrideLor.Client.Data.Quest
 {

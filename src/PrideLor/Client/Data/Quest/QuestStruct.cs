@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PrideLor.Client.Main;
 using PrideLor.Client.Common;
 namespace PrideLor.Client.Data.Quest
 {

@@ -1,4 +1,3 @@
-using PrideLor.database;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 
