@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using PrideLor.Client.Common;
 
 namespace PrideLor.Client.Data.Item
@@ -25,12 +24,12 @@ namespace PrideLor.Client.Data.Item
         public Sex_Type m_SexNeed = Sex_Type.None;
         // Seconds the item lasts once received; -1 is for ever.
         public int m_nMatune;
-        public byte m_ClothColor;
+        public uint m_ClothColor;
         public ushort m_nClothEffect;
         public bool m_bIsNew;
         public bool m_bIsOldEffectCloth;
         // Slots a worn cloth hides, such as the leg under a long dress.
-        public List<ItemCloth_Type> ExcludeItems = new List<ItemCloth_Type>();
+        public ItemCloth_Type[] ExcludeItems = new ItemCloth_Type[0];
         // The item's genes (effects) by gene id.
         public XQHashtable m_aGeneMap = new XQHashtable();
 
@@ -61,11 +60,10 @@ namespace PrideLor.Client.Data.Item
             m_nClothEffect = file.ReadUShort();
             m_bIsNew = file.ReadBoolEx();
             m_bIsOldEffectCloth = file.ReadBoolEx();
-            ExcludeItems.Clear();
-            byte nExclude = file.ReadByte();
-            for (int i = 0; i < nExclude; ++i)
+            ExcludeItems = new ItemCloth_Type[file.ReadByte()];
+            for (int i = 0; i < ExcludeItems.Length; ++i)
             {
-                ExcludeItems.Add((ItemCloth_Type)file.ReadByte());
+                ExcludeItems[i] = (ItemCloth_Type)file.ReadByte();
             }
             m_aGeneMap.Clear();
             ushort nGene = file.ReadUShort();
