@@ -221,7 +221,7 @@ public class AuditionMatch : CMatchBase
                         RoomDanceMode danceMode = RoomData.DanceMode;
                         switch (danceMode)
                         {
-                            case RoomDanceMode.RDM_PersonMode:
+                            case RoomDanceMode.SINGLE:
                                 if (roomPlayer != null && roomPlayer.MarkInfo.Place == 1)
                                 {
                                     isWinner = true;

@@ -23,7 +23,7 @@ public class CMatchMarkBoard : MonoBehaviour
 
     private bool IsTeamBoard
     {
-        get { return RoomData.DanceMode == RoomDanceMode.Team; }
+        get { return RoomData.DanceMode == RoomDanceMode.TEAM; }
     }
 
     public void InitBoard()

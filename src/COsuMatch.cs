@@ -436,7 +436,7 @@ public class COsuMatch : CMatchBase
                         RoomPlayer dancerData = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
 
                         RoomDanceMode mode = RoomData.DanceMode;
-                        if (mode == RoomDanceMode.Single)
+                        if (mode == RoomDanceMode.SINGLE)
                         {
                             if(dancerData != null && dancerData.MarkInfo.Place == 1 )
                             {

@@ -191,7 +191,7 @@ public class CRhythmMatch : CMatchBase
                         bool bWinner = false;
                         RoomPlayer rp = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
                         RoomDanceMode crdMode = RoomData.DanceMode;
-                        if (crdMode == RoomDanceMode.Single)
+                        if (crdMode == RoomDanceMode.SINGLE)
                         {
                             // 单人只要玩家得第一名，就是胜利者
                             if (rp != null && rp.MarkInfo.Place == 1)

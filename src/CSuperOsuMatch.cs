@@ -429,7 +429,7 @@ public class CSuperOsuMatch : CMatchBase
                     bool win = false;
                     RoomPlayer rInfo = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
                     RoomDanceMode eDanceMode = RoomData.DanceMode;
-                    if (RoomDanceMode.SingleMode == eDanceMode)
+                    if (RoomDanceMode.SINGLE == eDanceMode)
                     {
                         if (null != rInfo && 1 == rInfo.MarkInfo.Place)
                         {

@@ -414,7 +414,7 @@ public class CTranditionalMatch : CMatchBase
                         RoomDanceMode dance_mode = RoomData.DanceMode;
                         // In EveryOne mode only first place wins. In other modes the winning team
                         // wins.
-                        if (dance_mode == RoomDanceMode.EveryOne)
+                        if (dance_mode == RoomDanceMode.SINGLE)
                         {
                             if (RoomInfo != null && RoomInfo.MarkInfo.Place == 1)
                             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MathLib;
 using System;
 
 public class TranditionalSubNote

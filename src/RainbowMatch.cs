@@ -182,7 +182,7 @@ public class RainbowMatch : CMatchBase
 					bool isWinner = false;
 					RoomPlayer playerInfo = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
 					RoomDanceMode danceMode = RoomData.DanceMode;
-					if(danceMode == RoomDanceMode.Individual)
+					if(danceMode == RoomDanceMode.SINGLE)
 					{
 						if(playerInfo != null && playerInfo.MarkInfo.Place == 1)
 							isWinner = true;

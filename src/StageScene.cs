@@ -115,7 +115,7 @@ public class StageScene : MonoBehaviour
         {
             switch (RoomData.DanceMode)
             {
-                case RoomDanceMode.Single:
+                case RoomDanceMode.SINGLE:
                     {
                         if (m_DancerCount > 0
                             && m_DancerCount <= m_StandPlayerPosition.Length)
@@ -216,7 +216,7 @@ public class StageScene : MonoBehaviour
                         }
                         break;
                     }
-                case RoomDanceMode.Team:
+                case RoomDanceMode.TEAM:
                 default:
                     {
                         SetTeamPlayerPos(bNewStyle);
@@ -444,7 +444,7 @@ public class StageScene : MonoBehaviour
         {
             switch (RoomData.DanceMode)
             {
-                case RoomDanceMode.Single:
+                case RoomDanceMode.SINGLE:
                     {
                         if (stagePos >= 0
                             && stagePos < m_DancerCount
@@ -455,7 +455,7 @@ public class StageScene : MonoBehaviour
                         }
                         break;
                     }
-                case RoomDanceMode.Team:
+                case RoomDanceMode.TEAM:
                 default:
                     {
                         // Only a lower bound is checked here; an index past the group's slots is
