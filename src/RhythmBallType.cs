@@ -4,6 +4,8 @@ using UnityEngine;
 public enum RhythmBallType
 {
     Begin = 0,
+    None = Begin,
+    NoBeatBall = Begin,
 
     Click = 1,
     DoubleClick = 2,
@@ -14,6 +16,7 @@ public enum RhythmBallType
     SlideByArc = 7,//划弧线
 	Batter=8,
     End,
+    Max = End,
 }
 
 // 点击特效
