@@ -20,7 +20,7 @@ public class COsuResult
 
     /// <summary>
     /// The row is the combo level in steps of 10 hits, capped at 10. The column is the good rank
-    /// counted above Poor.
+    /// counted above Bad.
     /// </summary>
     int[,] mBaseMark = { { 300, 400, 500 },
                          { 330, 440, 550 },
@@ -141,16 +141,16 @@ public class COsuResult
 
     public void AddRank(BeatResultRank eRank)
     {
-        // Any rank at or below Poor resets the combo. The score is 250 times the rank's distance
-        // from Poor plus one, so Poor itself gives 250.
-        if (eRank <= BeatResultRank.Poor)
+        // Any rank at or below Bad resets the combo. The score is 250 times the rank's distance
+        // from Bad plus one, so Bad itself gives 250.
+        if (eRank <= BeatResultRank.Bad)
         {
             mComboCount.Value = 0;
-            mLatestBeatMark.Value = m_BadBaseMark * ((int)eRank - (int)BeatResultRank.Poor + 1);
+            mLatestBeatMark.Value = m_BadBaseMark * ((int)eRank - (int)BeatResultRank.Bad + 1);
         }
         else
         {
-            // Ranks above Poor raise the combo before the level is found. The 25th consecutive hit
+            // Ranks above Bad raise the combo before the level is found. The 25th consecutive hit
             // is level 2, and 110 hits or more stay at level 10.
             int nCurrnetCount = mComboCount.Value + 1;
             mLatestRoundComboCount.Value += 1;
@@ -159,8 +159,8 @@ public class COsuResult
             {
                 level = 10;
             }
-            // Only ranks up to three above Poor fit the table columns.
-            mLatestBeatMark.Value = mBaseMark[level, (int)eRank - (int)BeatResultRank.Poor - 1];
+            // Only ranks up to three above Bad fit the table columns.
+            mLatestBeatMark.Value = mBaseMark[level, (int)eRank - (int)BeatResultRank.Bad - 1];
             mComboCount.Value = nCurrnetCount;
         }
         mLatestRoundMark.Value += mLatestBeatMark.Value;
