@@ -18,7 +18,7 @@ public class CSuperOsuResult
 
     /// <summary>
     /// The row is (combo after this hit) / 10, capped at 10. The column is the rank's offset from
-    /// PERFECT. For example, reaching combo 25 with PERFECT gives row 2, column 0, which is 360.
+    /// Good. For example, reaching combo 25 with Good gives row 2, column 0, which is 360.
     /// </summary>
     int[,] mBaseMark = new int[,]
         {
@@ -89,12 +89,12 @@ public class CSuperOsuResult
 
     public void AddRank(BeatResultRank eRank)
     {
-        // ERROR and any rank below it break the combo. The mark is 250 times (rank - PASS), taken
+        // Bad and any rank below it break the combo. The mark is 250 times (rank - Miss), taken
         // from the enum's numeric order.
-        if (BeatResultRank.ERROR >= eRank)
+        if (BeatResultRank.Bad >= eRank)
         {
             mComboCount.Value = 0;
-            mLatestBeatMark.Value = m_BadBaseMark * ((int)eRank - (int)BeatResultRank.PASS);
+            mLatestBeatMark.Value = m_BadBaseMark * ((int)eRank - (int)BeatResultRank.Miss);
         }
         else
         {
@@ -107,7 +107,7 @@ public class CSuperOsuResult
             {
                 i = 10;
             }
-            mLatestBeatMark.Value = mBaseMark[i, (int)eRank - (int)BeatResultRank.PERFECT];
+            mLatestBeatMark.Value = mBaseMark[i, (int)eRank - (int)BeatResultRank.Good];
 
             mComboCount.Value = g;
         }

@@ -32,6 +32,7 @@ public enum RhythmClickEffect
     Trail = 2,
 
     End,
+    Max = End,
 }
 
 public enum RhythmOperatorType
