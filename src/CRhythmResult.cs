@@ -30,8 +30,8 @@ public class CRhythmResult
 
         BeatResultRank rank = overInfo.m_ResultRank;
 
-        // Relies on enum order: Near and every lower rank break the combo.
-        if ((int)rank <= (int)BeatResultRank.Near)
+        // Relies on enum order: Bad and every lower rank break the combo.
+        if ((int)rank <= (int)BeatResultRank.Bad)
         {
             mComboCount.Value = 0;
         }

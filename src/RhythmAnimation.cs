@@ -597,7 +597,7 @@ public class RhythmAnimation : MonoBehaviour
         m_comboRhythm.ComboCount = m_RhythmResult.ComnoCount.Value;
 
         ContinuousBeatBonus bonus = CRhythmMatch.CalcComboBonus_RhythmMode(m_RhythmResult.ComnoCount.Value);
-        if (bonus >= ContinuousBeatBonus.Bonus_40)
+        if (bonus >= ContinuousBeatBonus.Lv4)
         {
             // The vertical line flag keeps the combo line lit after a release or beat end turns
             // the long-press effect off.
@@ -605,7 +605,7 @@ public class RhythmAnimation : MonoBehaviour
             m_EffectCombo.SetActive(true);
             m_NeedShowVerticalLine = true;
         }
-		else if ( bonus >= ContinuousBeatBonus.Bonus_30 )
+		else if ( bonus >= ContinuousBeatBonus.Lv3 )
 		{
 			m_effectLongPressLine.SetActive ( true ) ;
 			m_EffectCombo.SetActive ( false ) ;
