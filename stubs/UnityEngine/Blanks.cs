@@ -12,7 +12,7 @@ namespace UnityEngine
     internal static class Blanks
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        const int ArrayBlanks = 3;
+        const int ArrayBlanks = 8;
         const int MaxDepth = 4;
         static int s_nDepth;
 
@@ -40,6 +40,7 @@ namespace UnityEngine
             if (type == typeof(Collider)) return typeof(BoxCollider);
             if (type == typeof(Texture)) return typeof(Texture2D);
             if (type == typeof(Transform)) return type;
+            if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
             if (type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             return type;
         }
@@ -63,17 +64,33 @@ namespace UnityEngine
             return o;
         }
 
-        // A blank engine object of the field's type: a child object for a GameObject or a component.
+        internal static readonly HashSet<Type> s_SharedTypes = new HashSet<Type>();
+        static readonly Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
+
+        // A blank engine object of the field's type: a child object for a GameObject or a component; for a kind
+        // of component that stands in prefabs as an asset, one shared blank kept outside the scene.
         static Object Blank(GameObject owner, Type type, string name)
         {
             if (type == typeof(GameObject)) return BlankChild(owner, name);
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (Concrete(type) == null) return null;
-                return BlankComponent(BlankChild(owner, name), type);
+                if (!s_SharedTypes.Contains(type)) return BlankComponent(BlankChild(owner, name), type);
+                Component shared;
+                if (!s_Shared.TryGetValue(type, out shared) || shared == null)
+                    s_Shared[type] = shared = BlankComponent(Prefab(type.Name), type);
+                return shared;
             }
             if (type == typeof(Object)) return null;
             return BlankAsset(type, name);
+        }
+
+        static Component Above(Component c, Type type)
+        {
+            for (Transform t = c.transform; t != null; t = t.m_Parent)
+                foreach (Component o in t.m_GameObject.m_Components)
+                    if (o != c && type.IsInstanceOfType(o)) return o;
+            return null;
         }
 
         internal static void FillFields(Component c)
@@ -96,7 +113,12 @@ namespace UnityEngine
             string name = f.Name;
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                if ((Object)v == null) f.SetValue(c, Blank(c.gameObject, ft, name));
+                if ((Object)v != null) return;
+                // A field of a kind the object or one above it carries points at that one, as in a prefab; one
+                // that could hold its own owner is a link to another object, not a part of this one.
+                Component owner = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? Above(c, ft) : null;
+                if (owner != null) f.SetValue(c, owner);
+                else if (!ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
                 return;
             }
             if (ft.IsArray)

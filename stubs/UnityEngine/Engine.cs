@@ -59,11 +59,19 @@ namespace UnityEngine.StandIn
             Frames(Math.Max(1, (int)Math.Ceiling(seconds / FrameTime)));
         }
 
+        // Reports one touch (finger 0) in the given phase at the given screen position; null lifts it.
+        public static void SetTouch(TouchPhase? phase, Vector2 position)
+        {
+            Input.s_Touches = phase == null ? new Touch[0]
+                : new Touch[] { new Touch { fingerId = 0, phase = phase.Value, position = position } };
+        }
+
+        // Kinds of component that a prefab's field points at as an asset (a font, an atlas): a blank for such a
+        // field is one shared object kept outside the scene, not a part of the object.
+        public static void ShareBlanksOf(Type type) { Blanks.s_SharedTypes.Add(type); }
+
         // The scene's root objects, in the order they were made.
         public static IList<GameObject> Roots { get { return Scene.s_Roots.AsReadOnly(); } }
-
-        // True for an object that stands for a missing prefab or asset.
-        public static bool IsPlaceholder(GameObject go) { return go.m_bPlaceholder; }
 
         internal static void Write(string text, string stack, LogType type)
         {
