@@ -423,7 +423,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_PlayerMoveTo arrayMsg = (GameMsg_S2C_PlayerMoveTo)baseMsg;
         SceneMove sceneType = (SceneMove)arrayMsg.m_nSceneID;
         NewPlayer player = null;
-        if (sceneType == SceneMove.Wedding)
+        if (sceneType == SceneMove.WeddingOut)
         {
             player = MyWeddingRoomData.GetWeddingPlayerById(arrayMsg.m_nRoleID);
             player.RoleAttr.RolePosition = new Vector3(arrayMsg.m_fPosX, arrayMsg.m_fPosY, arrayMsg.m_fPosZ);
@@ -471,7 +471,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_PlayerMoveType arrayMsg = (GameMsg_S2C_PlayerMoveType)baseMsg;
         SceneMove sceneType = (SceneMove)arrayMsg.m_nSceneID;
         NewPlayer player = null;
-        if (sceneType == SceneMove.Wedding)
+        if (sceneType == SceneMove.WeddingOut)
         {
             player = MyWeddingRoomData.GetWeddingPlayerById(arrayMsg.m_nRoleID);            
         }
