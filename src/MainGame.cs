@@ -71,6 +71,8 @@ public class MainGame : MonoBehaviour
         // MainLogic builds on nearly every part of the game; it is found by name, as the scene
         // held it, so that this object stands even before it does.
         AddScript(gameObject, "MainLogic");
+        // Opens the guide's dialogs that NewGuideData asks for, for as long as the game runs.
+        gameObject.AddComponent<GuideDialogListener>();
         VSyncCount = GlobalValue.s_IdleVSync;
     }
 

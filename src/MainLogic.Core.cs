@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Chat;
@@ -318,7 +319,7 @@ public partial class MainLogic : NetMonoBehaviour
         {
             if (!string.IsNullOrEmpty(data.m_strTips))
             {
-                TipsBoxControl.ShowOKTipsBox(data.m_strTips);
+                TipsBoxControl.ShowOKTipsBox(data.m_strTips, null);
             }
             if (data.m_SecondFlagToWorld != null)
             {
@@ -558,9 +559,15 @@ public partial class MainLogic : NetMonoBehaviour
         {
             yield return null;
         }
+        itor = CreateGuideNpc();
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
         if (CSceneBehaviour.Current != null)
         {
             CSceneBehaviour.Current.gameObject.AddComponent<GuideScene>();
+            CSceneBehaviour.Current.gameObject.SendMessage("PlayerEnterScene");
         }
         UIFlag uiFlag = UIFlag.UI_Guide;
         switch (mode)
@@ -577,6 +584,28 @@ public partial class MainLogic : NetMonoBehaviour
             yield return null;
         }
         SwitchingControl.HideSwitching();
+    }
+
+    /// <summary>
+    /// The guide's teacher, who dances each step first: a role of the player's sex, kept in
+    /// MainGame.NpcPlayer until the guide's window sends the player back to the world.
+    /// </summary>
+    private static IEnumerator CreateGuideNpc()
+    {
+        if (MainGame.NpcPlayer != null)
+        {
+            yield break;
+        }
+        BriefAttr attr = new BriefAttr();
+        attr.m_strRoleName = SystemTips.GetTipsContent("Guide_NpcName");
+        attr.m_bIsBoy = NewPlayer.MainPlayer == null || NewPlayer.MainPlayer.RoleAttr.IsBoy;
+        NewPlayer npc = NewPlayer.CreateLogic(attr, true);
+        IEnumerator itor = npc.CreatePhysics(false, PhysicsType.NPCGuide);
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
+        MainGame.NpcPlayer = npc;
     }
     #endregion
 }
