@@ -105,7 +105,7 @@ public class MainGame : MonoBehaviour
         {
             yield break;
         }
-        StaticDataLoader.LoadRequiredData();
+        StaticDataLoader.LoadRequiredData(GlobalValue.s_StaDataDir);
         for (int i = 0; i < s_RequiredUI.Length; i++)
         {
             IEnumerator itor = UIPrefabLoader.LoadPrefabAsync(s_RequiredUI[i]);
@@ -129,7 +129,7 @@ public class MainGame : MonoBehaviour
         {
             yield break;
         }
-        StaticDataLoader.LoadClientData();
+        StaticDataLoader.LoadClientData(GlobalValue.s_StaDataDir);
         IEnumerator itor = EffectLoader.LoadDefaultEffectAsysnc();
         while (itor.MoveNext())
         {
