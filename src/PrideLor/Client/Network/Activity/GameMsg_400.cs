@@ -15,6 +15,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_nLevel);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nLevel = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -49,6 +54,10 @@ namespace PrideLor.Client.Network.Activity
         /// </summary>
         public GameMsg_C2S_GetFestivalFreeGiftInfo() : base(6693) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -88,6 +97,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -118,6 +131,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetFestivalBlessInfo() : base(6697) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -157,6 +174,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_Index);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Index = DataIn.GetByte();
             return true;
         }
     }
@@ -234,6 +256,10 @@ namespace PrideLor.Client.Network.Activity
         /// </summary>
         public GameMsg_C2S_FestivalWish() : base(6702) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -322,6 +348,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_Index);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Index = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -375,6 +406,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -414,6 +449,12 @@ namespace PrideLor.Client.Network.Activity
         {
             DataOut.PutUInt(m_FriendId);
             DataOut.PutByte(m_BlessWord);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_FriendId = DataIn.GetUInt();
+            m_BlessWord = DataIn.GetByte();
             return true;
         }
     }
@@ -515,6 +556,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutString(m_strInvitationCode);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strInvitationCode = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -541,6 +587,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetInvitationInviterInfo() : base(6719) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -618,6 +668,12 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_nLevel);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nType = DataIn.GetByte();
+            m_nLevel = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -661,6 +717,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nID = DataIn.GetByte();
             return true;
         }
     }
@@ -733,6 +794,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -793,6 +858,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nVipRewardType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nVipRewardType = DataIn.GetByte();
             return true;
         }
     }
@@ -1033,6 +1103,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nIndex);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nIndex = DataIn.GetByte();
             return true;
         }
     }

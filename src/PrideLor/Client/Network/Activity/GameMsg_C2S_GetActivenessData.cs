@@ -25,5 +25,9 @@ namespace PrideLor.Client.Network.Activity
             // 不需要任何参数
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

@@ -15,5 +15,9 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

@@ -17,5 +17,10 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_nLevel);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nLevel = DataIn.GetByte();
+            return true;
+        }
     }
 }

@@ -17,5 +17,10 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutInt(m_nIndex);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nIndex = DataIn.GetInt();
+            return true;
+        }
     }
 }

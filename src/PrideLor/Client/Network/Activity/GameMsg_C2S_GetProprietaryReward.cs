@@ -16,6 +16,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
 
         new public static GameMsgBase CreateMsg()
         {

@@ -19,5 +19,10 @@ namespace PrideLor.Client.Network.Activity
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strAwardCode = DataIn.GetPerfixString();
+            return true;
+        }
     };
 }

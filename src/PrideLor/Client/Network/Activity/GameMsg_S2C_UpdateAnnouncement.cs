@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Activity
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_AnnounceVersion = DataIn.GetInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_UpdateAnnouncement : GameMsgBase

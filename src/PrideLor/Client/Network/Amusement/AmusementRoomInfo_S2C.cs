@@ -98,6 +98,11 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutUShort(m_RequestPage);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RequestPage = DataIn.GetUShort();
+            return true;
+        }
     }
 
     /// <summary>
@@ -212,6 +217,14 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutByte(m_SceneID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomName = DataIn.GetPerfixString();
+            m_Password = DataIn.GetPerfixString();
+            m_TitleID = DataIn.GetByte();
+            m_SceneID = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -282,6 +295,11 @@ namespace PrideLor.Client.Network.Amusement
         {
             // Only the room ID is sent; there is no password field in this message.
             DataOut.PutUInt(m_RoomId);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomId = DataIn.GetUInt();
             return true;
         }
     }
@@ -358,6 +376,12 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutString(m_RoomPwd);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomId = DataIn.GetUInt();
+            m_RoomPwd = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -377,6 +401,10 @@ namespace PrideLor.Client.Network.Amusement
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             // The quit request has no body; the protocol ID alone carries it.
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }
@@ -573,6 +601,12 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutString(m_NewPwd);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewName = DataIn.GetPerfixString();
+            m_NewPwd = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -655,6 +689,11 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutUInt(m_RoleId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -679,6 +718,11 @@ namespace PrideLor.Client.Network.Amusement
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_NewHostID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewHostID = DataIn.GetUInt();
             return true;
         }
     }
@@ -832,6 +876,12 @@ namespace PrideLor.Client.Network.Amusement
             // The accept flag precedes the room ID.
             DataOut.PutBool(m_bAccept);
             DataOut.PutUInt(m_nRoomID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_bAccept = DataIn.GetBool();
+            m_nRoomID = DataIn.GetUInt();
             return true;
         }
     }

@@ -29,5 +29,13 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutByte(m_intSceneID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_bCreate = DataIn.GetBool();
+            m_strRoomName = DataIn.GetPerfixString();
+            m_intTitleID = DataIn.GetByte();
+            m_intSceneID = DataIn.GetByte();
+            return true;
+        }
     };
 }

@@ -21,5 +21,10 @@ namespace PrideLor.Client.Network.AntiAddictionTip
             DataOut.PutByte(m_nAdult);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nAdult = DataIn.GetByte();
+            return true;
+        }
     }
 }

@@ -19,6 +19,10 @@ namespace PrideLor.Client.Network.Charge
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -87,6 +91,10 @@ namespace PrideLor.Client.Network.Charge
         }
 
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }

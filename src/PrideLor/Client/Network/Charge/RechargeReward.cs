@@ -16,6 +16,10 @@ namespace PrideLor.Client.Network.Charge
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -64,6 +68,10 @@ namespace PrideLor.Client.Network.Charge
         /// Empty payload, and the rules come back in GameMsg_S2C_GetRechargeRewardsRulesSuc.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }

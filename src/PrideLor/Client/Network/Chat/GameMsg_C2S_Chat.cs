@@ -98,5 +98,17 @@ namespace PrideLor.Client.Network.Chat
             DataOut.PutBool(m_bIsAutoSpeech);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nSenderRoleID = DataIn.GetUInt();
+            m_nReceiverRoleID = DataIn.GetUInt();
+            m_nColor = DataIn.GetByte();
+            m_nChannel = DataIn.GetByte();
+            m_strText = DataIn.GetPerfixString();
+            m_bIsVoice = DataIn.GetBool();
+            m_nHornType = DataIn.GetByte();
+            m_bIsAutoSpeech = DataIn.GetBool();
+            return true;
+        }
     }
 }

@@ -18,5 +18,10 @@ namespace PrideLor.Client.Network.Constellation
             DataOut.PutUShort(m_nIndex);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nIndex = DataIn.GetUShort();
+            return true;
+        }
     }
 }

@@ -16,5 +16,9 @@ namespace PrideLor.Client.Network.Constellation
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Couple
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -113,6 +118,12 @@ namespace PrideLor.Client.Network.Couple
             DataOut.PutString(m_Reason);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            m_Reason = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -182,6 +193,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_TargetId);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TargetId = DataIn.GetUInt();
             return true;
         }
     }
@@ -283,6 +299,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_TargetId);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TargetId = DataIn.GetUInt();
             return true;
         }
     }
@@ -472,6 +493,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutString(m_NewDeclaration);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewDeclaration = DataIn.GetPerfixString();
             return true;
         }
     }

@@ -22,5 +22,10 @@ namespace PrideLor.Client.Network.Couple
             DataOut.PutUInt(m_TargetId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TargetId = DataIn.GetUInt();
+            return true;
+        }
     }
 }

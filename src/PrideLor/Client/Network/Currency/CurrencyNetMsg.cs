@@ -184,6 +184,15 @@ namespace PrideLor.Client.Network.Currency
             DataOut.PutInt(m_Money);
             DataOut.PutString(m_OrderId);
         }
+        public void doDecode(NetReadBuffer DataIn)
+        {
+            m_ChargeType = DataIn.GetByte();
+            m_nPhoneOS = DataIn.GetByte();
+            m_Puid = DataIn.GetPerfixString();
+            m_RoleId = DataIn.GetUInt();
+            m_Money = DataIn.GetInt();
+            m_OrderId = DataIn.GetPerfixString();
+        }
     }
 
     // 客户端请求验证充值
@@ -201,6 +210,11 @@ namespace PrideLor.Client.Network.Currency
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             m_UploadRechargeInfo.doEncode(DataOut);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_UploadRechargeInfo.doDecode(DataIn);
             return true;
         }
     }

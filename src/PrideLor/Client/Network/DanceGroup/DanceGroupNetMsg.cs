@@ -397,6 +397,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUShort(m_ClickPlace);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ClickPlace = DataIn.GetUShort();
+            return true;
+        }
     }
 
     //创建工会
@@ -420,6 +425,13 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutString(m_GroupIntro);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strGroupName = DataIn.GetPerfixString();
+            m_nGroupLogo = DataIn.GetUShort();
+            m_GroupIntro = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     //申请加入工会
@@ -433,6 +445,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nGroupID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nGroupID = DataIn.GetUInt();
             return true;
         }
     }
@@ -450,6 +467,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nGroupID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nGroupID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //处理工会申请要求
@@ -465,6 +487,12 @@ namespace PrideLor.Client.Network.DanceGroup
         {
             DataOut.PutUInt(m_nRoleID);
             DataOut.PutBool(m_bAllow);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            m_bAllow = DataIn.GetBool();
             return true;
         }
     }
@@ -512,6 +540,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nGroupID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nGroupID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //获取工会列表信息
@@ -533,6 +566,12 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUShort(m_nCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nBeginIndex = DataIn.GetUInt();
+            m_nCount = DataIn.GetUShort();
+            return true;
+        }
     }
 
     //退出公会
@@ -546,6 +585,10 @@ namespace PrideLor.Client.Network.DanceGroup
         {
         }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -565,6 +608,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nNewLeaderID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nNewLeaderID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //解散公会
@@ -582,6 +630,10 @@ namespace PrideLor.Client.Network.DanceGroup
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     //撤销解散公会
@@ -595,6 +647,10 @@ namespace PrideLor.Client.Network.DanceGroup
         {
         }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -618,6 +674,12 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nNewTitle);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTargetRoleID = DataIn.GetUInt();
+            m_nNewTitle = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //踢出工会成员
@@ -631,6 +693,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nTargetRoleID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTargetRoleID = DataIn.GetUInt();
             return true;
         }
     }
@@ -648,6 +715,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUShort(m_nColor);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nColor = DataIn.GetUShort();
+            return true;
+        }
     }
 
     //修改牌子徽章
@@ -661,6 +733,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(m_nBadge);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nBadge = DataIn.GetUShort();
             return true;
         }
     }
@@ -683,6 +760,12 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutString(m_strTitleName);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTitle = DataIn.GetUShort();
+            m_strTitleName = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     //修改简介
@@ -696,6 +779,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutString(m_strProfile);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strProfile = DataIn.GetPerfixString();
             return true;
         }
     }

@@ -19,6 +19,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 		
 	}
 }

@@ -22,6 +22,11 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUShort(m_nStarLevel);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nStarLevel = DataIn.GetUShort();
+			return true;
+		}
 		
 	}
 }

@@ -20,5 +20,9 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
 }

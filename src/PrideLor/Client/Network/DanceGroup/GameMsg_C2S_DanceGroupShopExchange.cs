@@ -21,5 +21,10 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUInt(m_nIndex);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nIndex = DataIn.GetUInt();
+			return true;
+		}
 	}
 }

@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutString(m_strNewName);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_strNewName = DataIn.GetPerfixString();
+			return true;
+		}
 		
 	}
 }

@@ -27,6 +27,13 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUInt(m_nResCCount);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nResACount = DataIn.GetUInt();
+			m_nResBCount = DataIn.GetUInt();
+			m_nResCCount = DataIn.GetUInt();
+			return true;
+		}
 		
 	}
 }

@@ -23,6 +23,12 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUShort(m_nEffectId);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nBadgeId = DataIn.GetUShort();
+			m_nEffectId = DataIn.GetUShort();
+			return true;
+		}
 		
 	}
 }

@@ -24,6 +24,11 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUShort(m_nType);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nType = DataIn.GetUShort();
+			return true;
+		}
 		
 	}
 }

@@ -25,6 +25,12 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUShort(m_nUnlockId);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nTye = DataIn.GetUShort();
+			m_nUnlockId = DataIn.GetUShort();
+			return true;
+		}
 		
 	}
 }

@@ -22,6 +22,11 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutString(m_strAnnouncement);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_strAnnouncement = DataIn.GetPerfixString();
+			return true;
+		}
 		
 	}
 }

@@ -25,6 +25,12 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutString(this.m_strNotes);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nSelectRoleID = DataIn.GetUInt();
+            this.m_strNotes = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /*******************      SC ********************/

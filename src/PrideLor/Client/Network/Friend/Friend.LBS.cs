@@ -19,6 +19,12 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutFloat(m_fY);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_fX = DataIn.GetFloat();
+            m_fY = DataIn.GetFloat();
+            return true;
+        }
     }
 
     // 请求附近的人
@@ -30,6 +36,11 @@ namespace PrideLor.Client.Network.Friend
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_LBSGetInfoType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_LBSGetInfoType = DataIn.GetByte();
             return true;
         }
     }

@@ -23,6 +23,12 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutInt(this.m_nRefreshCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nRefreshType = DataIn.GetByte();
+            this.m_nRefreshCount = DataIn.GetInt();
+            return true;
+        }
     }
 
     /// <summary>

@@ -20,5 +20,10 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutUInt(m_nRoleID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            return true;
+        }
     }
 }

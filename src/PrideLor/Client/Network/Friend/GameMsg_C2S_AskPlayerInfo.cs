@@ -25,5 +25,10 @@ namespace PrideLor.Client.Network.Friend
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            return true;
+        }
     }
 }

@@ -31,5 +31,16 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutByte(m_nFindConstellationIndex);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nFindFriendTypeIndex = DataIn.GetByte();
+            m_nFindRoleID = DataIn.GetUInt();
+            m_strFindRoleName = DataIn.GetPerfixString();
+            m_nFindLevelIndex = DataIn.GetByte();
+            m_nFindSexIndex = DataIn.GetByte();
+            m_nFindAgeIndex = DataIn.GetByte();
+            m_nFindConstellationIndex = DataIn.GetByte();
+            return true;
+        }
     }
 }

@@ -30,5 +30,13 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutBool(m_bInsertMsgBox);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            m_callTo = DataIn.GetByte();
+            m_callBy = DataIn.GetByte();
+            m_bInsertMsgBox = DataIn.GetBool();
+            return true;
+        }
     }
 }

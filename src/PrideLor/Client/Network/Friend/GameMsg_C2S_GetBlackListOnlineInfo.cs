@@ -17,5 +17,9 @@ namespace PrideLor.Client.Network.Friend
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

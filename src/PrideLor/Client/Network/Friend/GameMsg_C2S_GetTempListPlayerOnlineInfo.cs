@@ -17,5 +17,10 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutByte(m_nListType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nListType = DataIn.GetByte();
+            return true;
+        }
     }
 }

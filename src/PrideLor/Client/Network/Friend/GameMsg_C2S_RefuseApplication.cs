@@ -26,5 +26,12 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutByte(m_nCallTo);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleId = DataIn.GetUInt();
+            m_nCallBy = DataIn.GetByte();
+            m_nCallTo = DataIn.GetByte();
+            return true;
+        }
     }
 }

@@ -21,5 +21,10 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutUInt(m_nRoleId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleId = DataIn.GetUInt();
+            return true;
+        }
     }
 }

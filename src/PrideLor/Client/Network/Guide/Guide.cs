@@ -21,6 +21,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     public class GameMsg_S2C_CompleteTeachGuideSec : GameMsgBase
@@ -64,6 +68,11 @@ namespace PrideLor.Client.Network.Guide
             DataOut.PutByte(m_nProcGuideStep);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nProcGuideStep = DataIn.GetByte();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_CompleteProcGuideSec : GameMsgBase
@@ -101,6 +110,11 @@ namespace PrideLor.Client.Network.Guide
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_style);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_style = DataIn.GetByte();
             return true;
         }
     }
@@ -156,6 +170,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -198,6 +216,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     public class GameMsg_S2C_ReceiveGuideExperienceCard : GameMsgBase
@@ -237,6 +259,10 @@ namespace PrideLor.Client.Network.Guide
         /// The body is empty. The ID alone asks for the card data.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }

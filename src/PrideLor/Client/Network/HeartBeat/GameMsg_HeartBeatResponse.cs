@@ -13,5 +13,9 @@ namespace PrideLor.Client.Network.HeartBeat
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

@@ -208,6 +208,13 @@ namespace PrideLor.Client.Network.Item
                 return false;
             }
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nIndex = DataIn.GetUShort();
+            nDesRoleID = DataIn.GetUInt();
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -371,6 +378,12 @@ namespace PrideLor.Client.Network.Item
                 return false;
             }
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nIndex = DataIn.GetUShort();
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -405,6 +418,12 @@ namespace PrideLor.Client.Network.Item
             {
                 return false;
             }
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nAddIndex = DataIn.GetUShort();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()

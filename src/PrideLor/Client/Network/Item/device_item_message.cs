@@ -527,6 +527,11 @@ namespace PrideLor.Client.Network.Item
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nSelectGroup = DataIn.GetByte();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_SelectClothGroupRes : GameMsgBase
@@ -664,6 +669,12 @@ namespace PrideLor.Client.Network.Item
             DataOut.PutString(m_strNewName);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUpdateGroup = DataIn.GetByte();
+            m_strNewName = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_UpdateClothGroupNameRes : GameMsgBase
@@ -745,6 +756,10 @@ namespace PrideLor.Client.Network.Item
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     public class GameMsg_S2C_GetAllBuff : GameMsgBase
@@ -794,6 +809,11 @@ namespace PrideLor.Client.Network.Item
             DataOut.PutUShort(m_GeneId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_GeneId = DataIn.GetUShort();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_UnApplyBuff : GameMsgBase
@@ -840,6 +860,10 @@ namespace PrideLor.Client.Network.Item
         /// No body here either; only the message ID is sent.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -966,6 +990,14 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nIndex = DataIn.GetUShort();
+            nItemId = DataIn.GetUInt();
+            nCount = DataIn.GetInt();
+            return true;
         }
     }
 

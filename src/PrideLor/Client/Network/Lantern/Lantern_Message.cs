@@ -560,6 +560,11 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutUInt(m_RewardIndex);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RewardIndex = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -657,6 +662,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_RewardIndex);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RewardIndex = DataIn.GetByte();
             return true;
         }
     }

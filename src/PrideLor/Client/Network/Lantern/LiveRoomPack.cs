@@ -127,6 +127,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
             return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
 
     // 成功进入紫灯房
@@ -185,6 +189,10 @@ namespace PrideLor.Client.Network.Lantern
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     //获取房间列表
@@ -197,6 +205,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(this.m_nPage);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nPage = DataIn.GetUShort();
             return true;
         }
     }
@@ -303,6 +316,12 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutByte(this.m_nPhoneOS);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nRoomID = DataIn.GetUInt();
+            this.m_nPhoneOS = DataIn.GetByte();
+            return true;
+        }
     }
 
     // 进入房间失败
@@ -341,6 +360,12 @@ namespace PrideLor.Client.Network.Lantern
             // The enum is sent as a single byte.
             DataOut.PutByte((byte)m_HotType);
             DataOut.PutUShort(this.m_nPage);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_HotType = (HotType)DataIn.GetByte();
+            this.m_nPage = DataIn.GetUShort();
             return true;
         }
     }
@@ -398,6 +423,12 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutBool(m_bIsFirstOpen);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nPage = DataIn.GetUShort();
+            m_bIsFirstOpen = DataIn.GetBool();
+            return true;
+        }
     }
 
 	//获取海选结果
@@ -449,6 +480,10 @@ namespace PrideLor.Client.Network.Lantern
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     // 返回我的名次
@@ -495,6 +530,11 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutByte(m_nPhoneOS);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nPhoneOS = DataIn.GetByte();
+            return true;
+        }
     }
     
 	// 紫灯房 返回海选失败
@@ -538,6 +578,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
             return true;
         }
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
     
 	public class GameMsg_C2S_EnterLobby : GameMsgBase
@@ -552,6 +596,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
 
 	
@@ -561,6 +609,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
 		}
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}
@@ -585,6 +637,13 @@ namespace PrideLor.Client.Network.Lantern
 			DataOut.PutUShort(this.m_nPage);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.m_bAll = DataIn.GetBool();
+			this.m_nMode = DataIn.GetByte();
+			this.m_nPage = DataIn.GetUShort();
+			return true;
+		}
 	}
 
 	//取消匹配
@@ -594,6 +653,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
 		}
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}
@@ -616,6 +679,13 @@ namespace PrideLor.Client.Network.Lantern
 			DataOut.PutBool(this.m_bAccept);
 			DataOut.PutByte(m_nPhoneOS);
 			DataOut.PutUInt(this.m_nRoomID);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.m_bAccept = DataIn.GetBool();
+			m_nPhoneOS = DataIn.GetByte();
+			this.m_nRoomID = DataIn.GetUInt();
 			return true;
 		}
 	}

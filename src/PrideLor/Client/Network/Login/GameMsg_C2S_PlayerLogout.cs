@@ -18,5 +18,9 @@ namespace PrideLor.Client.Network.Login
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

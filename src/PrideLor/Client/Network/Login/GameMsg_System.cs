@@ -20,6 +20,11 @@ namespace PrideLor.Client.Network.Login
 			DataOut.PutInt(this.nConnCode);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.nConnCode = DataIn.GetInt();
+			return true;
+		}
 	}
 
 	
@@ -72,6 +77,12 @@ namespace PrideLor.Client.Network.Login
 			DataOut.PutInt(m_nLine);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.strCode = DataIn.GetPerfixString();
+			m_nLine = DataIn.GetInt();
+			return true;
+		}
 	}
 	public class GameMsg_S2C_CheckActiveRes : GameMsgBase
 	{
@@ -103,6 +114,10 @@ namespace PrideLor.Client.Network.Login
 		{
 		}
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

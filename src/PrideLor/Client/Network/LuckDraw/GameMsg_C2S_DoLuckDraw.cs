@@ -15,6 +15,12 @@ namespace PrideLor.Client.Network.LuckDraw
             DataOut.PutShort(m_LuckCounts);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_CurVersion = DataIn.GetShort();
+            m_LuckCounts = DataIn.GetShort();
+            return true;
+        }
 
         public short m_CurVersion;
         public short m_LuckCounts;

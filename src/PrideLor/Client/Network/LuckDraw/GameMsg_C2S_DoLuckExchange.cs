@@ -12,6 +12,11 @@ namespace PrideLor.Client.Network.LuckDraw
             DataOut.PutInt(m_Index);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Index = DataIn.GetInt();
+            return true;
+        }
 
         public int m_Index;
     }

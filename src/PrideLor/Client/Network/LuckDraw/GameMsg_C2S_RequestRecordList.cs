@@ -14,5 +14,9 @@ namespace PrideLor.Client.Network.LuckDraw
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 }

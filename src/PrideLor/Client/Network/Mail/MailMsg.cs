@@ -29,6 +29,11 @@ namespace PrideLor.Client.Network.Mail
 			}
 			return false;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			nPage = DataIn.GetUShort();
+			return true;
+		}
 
 		public static GameMsgBase CreateMsg()
 		{
@@ -126,6 +131,11 @@ namespace PrideLor.Client.Network.Mail
 			}
 			return false;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			nMailID = DataIn.GetInt64();
+			return true;
+		}
 
 		public static GameMsgBase CreateMsg()
 		{
@@ -215,6 +225,14 @@ namespace PrideLor.Client.Network.Mail
                 return true;
             }
             return false;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nReceiverID = DataIn.GetUInt();
+            strReceiverName = DataIn.GetPerfixString();
+            strTitle = DataIn.GetPerfixString();
+            strContent = DataIn.GetPerfixString();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -361,6 +379,11 @@ namespace PrideLor.Client.Network.Mail
                 return true;
             }
             return false;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nMailID = DataIn.GetInt64();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()

@@ -24,6 +24,11 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nGoodType = DataIn.GetByte();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_MallGoodsInfo();
@@ -684,6 +689,11 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nTypeID = DataIn.GetUInt();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_MallDesire();
@@ -742,6 +752,11 @@ namespace PrideLor.Client.Network.Mall
                 return true;
             }
             return false;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTypeID = DataIn.GetUInt();
+            return true;
         }
 
     }
@@ -884,6 +899,10 @@ namespace PrideLor.Client.Network.Mall
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     public class GameMsg_S2C_EnterMallRes : GameMsgBase
@@ -925,6 +944,10 @@ namespace PrideLor.Client.Network.Mall
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -934,6 +957,10 @@ namespace PrideLor.Client.Network.Mall
     {
         public GameMsg_C2S_RequestSpecialMallState() : base((int)MessageID.MSG_C2S_RequestSpecialMallState) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -1009,6 +1036,14 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutString(m_SearchKeyword);
             DataOut.PutUShort(m_RequestPage);
             DataOut.PutUShort(m_PerPageCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_IsSearch = DataIn.GetBool();
+            m_SearchKeyword = DataIn.GetPerfixString();
+            m_RequestPage = DataIn.GetUShort();
+            m_PerPageCount = DataIn.GetUShort();
             return true;
         }
     }
@@ -1087,6 +1122,12 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutUInt(m_ItemID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ItemIndex = DataIn.GetUShort();
+            m_ItemID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_RequestGroupBuyingBuyItemRes : GameMsgBase
@@ -1134,6 +1175,14 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutString(m_SearchKeyword);
             DataOut.PutUShort(m_RequestPage);
             DataOut.PutUShort(m_PerPageCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_IsSearch = DataIn.GetBool();
+            m_SearchKeyword = DataIn.GetPerfixString();
+            m_RequestPage = DataIn.GetUShort();
+            m_PerPageCount = DataIn.GetUShort();
             return true;
         }
     }
@@ -1213,6 +1262,12 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutUInt(m_ItemID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ItemIndex = DataIn.GetUShort();
+            m_ItemID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_RequestLimitedEditionBuyItemRes : GameMsgBase
@@ -1255,6 +1310,14 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutString(m_SearchKeyword);
             DataOut.PutUShort(m_RequestPage);
             DataOut.PutUShort(m_PerPageCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_IsSearch = DataIn.GetBool();
+            m_SearchKeyword = DataIn.GetPerfixString();
+            m_RequestPage = DataIn.GetUShort();
+            m_PerPageCount = DataIn.GetUShort();
             return true;
         }
     }
@@ -1328,6 +1391,13 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutUShort(m_ItemIndex);
             DataOut.PutUInt(m_ItemID);
             DataOut.PutUInt(m_BidPrice);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ItemIndex = DataIn.GetUShort();
+            m_ItemID = DataIn.GetUInt();
+            m_BidPrice = DataIn.GetUInt();
             return true;
         }
     }

@@ -377,6 +377,10 @@ namespace PrideLor.Client.Network.Pet
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
     /// <summary>
     /// (服务器->客户端)请求进入宠物孵化房间的回复
@@ -427,6 +431,10 @@ namespace PrideLor.Client.Network.Pet
         { }
 
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -763,6 +771,12 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nRequestCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRequestPage = DataIn.GetInt();
+            m_nRequestCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -839,6 +853,11 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nRequestCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRequestCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -895,6 +914,12 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutString(m_strNewPetName);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nChangeNamePetID = DataIn.GetUInt();
+            m_strNewPetName = DataIn.GetPerfixString();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -947,6 +972,12 @@ namespace PrideLor.Client.Network.Pet
         {
             DataOut.PutUInt(m_nNewPetID);
             DataOut.PutByte(m_nSceneID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nNewPetID = DataIn.GetUInt();
+            m_nSceneID = DataIn.GetByte();
             return true;
         }
     }
@@ -1008,6 +1039,11 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutByte(m_nSceneID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nSceneID = DataIn.GetByte();
+            return true;
+        }
     }
     /// <summary>
     /// 卸载携带中的宠物的回复
@@ -1054,6 +1090,11 @@ namespace PrideLor.Client.Network.Pet
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nImprovePetID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nImprovePetID = DataIn.GetUInt();
             return true;
         }
     }
@@ -1118,6 +1159,11 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutUInt(m_nImprovePetID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nImprovePetID = DataIn.GetUInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -1178,6 +1224,11 @@ namespace PrideLor.Client.Network.Pet
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nUpgradePetID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUpgradePetID = DataIn.GetUInt();
             return true;
         }
     }
@@ -1257,6 +1308,12 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nMagicUsedCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUpgradePetID = DataIn.GetUInt();
+            m_nMagicUsedCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -1333,6 +1390,13 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nFeedItemCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nFeedPetID = DataIn.GetUInt();
+            m_nFeedItemID = DataIn.GetUInt();
+            m_nFeedItemCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -1389,6 +1453,12 @@ namespace PrideLor.Client.Network.Pet
         {
             DataOut.PutUInt(m_nTrainingPetID);
             DataOut.PutUShort(m_nTrainingSkillID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTrainingPetID = DataIn.GetUInt();
+            m_nTrainingSkillID = DataIn.GetUShort();
             return true;
         }
     }

@@ -80,6 +80,10 @@ namespace PrideLor.Client.Network.Room
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
 
@@ -145,6 +149,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRoomType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            return true;
+        }
     }
     public class GameMsg_C2S_OutEquip : GameMsgBase
     {
@@ -155,6 +164,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nRoomType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
             return true;
         }
     }
@@ -179,6 +193,15 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutShort(m_nMusic);
             DataOut.PutByte(m_nMode);
             DataOut.PutByte(m_nLevel);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            m_nScene = DataIn.GetByte();
+            m_nMusic = DataIn.GetShort();
+            m_nMode = DataIn.GetByte();
+            m_nLevel = DataIn.GetByte();
             return true;
         }
     }
@@ -225,6 +248,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nRoleRoomType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleRoomType = DataIn.GetByte();
             return true;
         }
     }
@@ -374,6 +402,10 @@ namespace PrideLor.Client.Network.Room
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
     
     
@@ -388,6 +420,11 @@ namespace PrideLor.Client.Network.Room
         {
             // Loading progress is sent as a single byte, so values are limited to 0 through 255.
             DataOut.PutByte(m_nRate);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRate = DataIn.GetByte();
             return true;
         }
     }
@@ -443,6 +480,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_TeamType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TeamType = DataIn.GetByte();
             return true;
         }
     }
@@ -533,6 +575,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_PartnerID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_PartnerID = DataIn.GetUInt();
             return true;
         }
     }

@@ -141,6 +141,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nQuitTo);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nQuitTo = DataIn.GetByte();
+            return true;
+        }
     };
 
     //离开直播间成功消息同步
@@ -206,6 +211,10 @@ namespace PrideLor.Client.Network.Room
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     };
 
     //通知客户端关闭直播间成功
@@ -249,6 +258,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutBool(m_bUseDefaultCloth);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_bUseDefaultCloth = DataIn.GetBool();
             return true;
         }
     }
@@ -297,6 +311,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(m_nPage);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nPage = DataIn.GetUShort();
             return true;
         }
     }
@@ -448,6 +467,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutUInt(mDancerRoldId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            mDancerRoldId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //客户端通知邀请人的打开授票的消息
@@ -462,6 +486,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutBool(m_OpenVote);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_OpenVote = DataIn.GetBool();
             return true;
         }
     }
@@ -506,6 +535,12 @@ namespace PrideLor.Client.Network.Room
         {
             DataOut.PutUInt(m_RoleID);
             DataOut.PutUInt(m_VoteNum);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleID = DataIn.GetUInt();
+            m_VoteNum = DataIn.GetUInt();
             return true;
         }
     };
@@ -693,6 +728,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRoomType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            return true;
+        }
     }
 
     //派对房间准备(可能完成这个协议的时候客户端还没有准备，此协议是告诉服务器，该玩家没有准备状态的)
@@ -707,6 +747,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nRoomType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
             return true;
         }
     }
@@ -773,6 +818,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRoomType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            return true;
+        }
     }
 
     //派对房间退出
@@ -787,6 +837,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nQuitTo);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nQuitTo = DataIn.GetByte();
             return true;
         }
     }

@@ -17,6 +17,9 @@ namespace PrideLor.Client.Network.Share
         {
 
         }
+        public virtual void doDecode(NetReadBuffer DataIn)
+        {
+        }
     }
 
     public class GameMsg_C2S_SocialShare : GameMsgBase
@@ -30,6 +33,10 @@ namespace PrideLor.Client.Network.Share
         /// The message id alone is the request; the body is empty.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }

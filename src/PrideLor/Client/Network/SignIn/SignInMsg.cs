@@ -12,6 +12,10 @@ namespace PrideLor.Client.Network.SignIn
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
 
 
     }
@@ -31,6 +35,11 @@ namespace PrideLor.Client.Network.SignIn
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nDayId);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nDayId = DataIn.GetUInt();
             return true;
         }
     }

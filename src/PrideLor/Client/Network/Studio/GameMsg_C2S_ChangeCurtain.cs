@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_CurtainIndex = (ushort)DataIn.GetUInt();
+			return true;
+		}
 		
 	}
 }

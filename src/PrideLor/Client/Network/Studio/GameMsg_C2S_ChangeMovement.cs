@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_bMovementID = DataIn.GetByte();
+			return true;
+		}
 		
 	}
 }

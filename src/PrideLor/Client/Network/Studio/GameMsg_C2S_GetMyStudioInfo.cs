@@ -20,6 +20,10 @@ namespace PrideLor.Client.Network.Studio
 			
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 		
 	}
 }

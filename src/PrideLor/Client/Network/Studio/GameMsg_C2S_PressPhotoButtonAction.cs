@@ -18,6 +18,10 @@ namespace PrideLor.Client.Network.Studio
             // Defers to the base encoder, so the body is whatever GameMsgBase writes by default.
             return base.doEncode(DataOut);
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
 
     }
 }

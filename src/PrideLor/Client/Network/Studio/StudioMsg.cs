@@ -285,6 +285,11 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutByte(m_nStudioType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nStudioType = DataIn.GetByte();
+            return true;
+        }
     }
 
 	public class GameMsg_S2C_CreateStudioFail : GameMsgBase {
@@ -318,6 +323,10 @@ namespace PrideLor.Client.Network.Studio
         { }
 
         public override bool doEncode( NetWriteBuffer DataOut )
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -361,6 +370,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			DataOut.PutByte(m_StudioType);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_StudioType = DataIn.GetByte();
 			return true;
 		}
 	}
@@ -454,6 +468,10 @@ namespace PrideLor.Client.Network.Studio
 		{ }
 
 		public override bool doEncode( NetWriteBuffer DataOut )
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}
@@ -657,6 +675,12 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutUInt(m_nRoomID);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_bAccept = DataIn.GetBool();
+			m_nRoomID = DataIn.GetUInt();
+			return true;
+		}
 	}
 
 	public class GameMsg_S2C_InviteeStudioResponseFail : GameMsgBase {
@@ -697,6 +721,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			DataOut.PutUInt(m_PlayerRoleId);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_PlayerRoleId = DataIn.GetUInt();
 			return true;
 		}
 	}
@@ -764,6 +793,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			DataOut.PutByte(m_State);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_State = DataIn.GetByte();
 			return true;
 		}
 	}

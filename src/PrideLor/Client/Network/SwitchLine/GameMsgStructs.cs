@@ -33,6 +33,10 @@ namespace PrideLor.Client.Network.SwitchLine
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     //S->C 获取服务器列表返回
@@ -103,6 +107,12 @@ namespace PrideLor.Client.Network.SwitchLine
             // Writes the four-byte line ID first, then the one-byte location.
             DataOut.PutInt(m_LineId);
             DataOut.PutByte(m_Location);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_LineId = DataIn.GetInt();
+            m_Location = DataIn.GetByte();
             return true;
         }
     }

@@ -18,6 +18,11 @@ namespace PrideLor.Client.Network.SystemSetting
             DataOut.PutString(m_BugList);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_BugList = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -31,6 +36,10 @@ namespace PrideLor.Client.Network.SystemSetting
         }
 
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }

@@ -51,6 +51,10 @@ namespace PrideLor.Client.Network.TimeEgg
 		{
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
 
 	// 时光蛋奖励同步 S-C

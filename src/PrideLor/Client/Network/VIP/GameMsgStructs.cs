@@ -107,6 +107,11 @@ namespace PrideLor.Client.Network.VIP
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            level = DataIn.GetInt();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_GetUCVIPStatue();
@@ -179,6 +184,11 @@ namespace PrideLor.Client.Network.VIP
             // The level to claim is the whole body, sent as a four-byte signed int.
             DataOut.PutInt(UCVIPlevel);
 
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            UCVIPlevel = DataIn.GetInt();
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -270,6 +280,11 @@ namespace PrideLor.Client.Network.VIP
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            UCVIPlevel = DataIn.GetInt();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_GetUCVIPRewardDetail();
@@ -290,6 +305,10 @@ namespace PrideLor.Client.Network.VIP
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             // Empty body. The outcome, including ineligibility, comes back in the result byte.
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }
@@ -336,6 +355,10 @@ namespace PrideLor.Client.Network.VIP
         {
             // Empty body. The outcome comes back in the result byte of
             // GameMsg_S2C_GetYearVIPReward.
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }
@@ -435,6 +458,10 @@ namespace PrideLor.Client.Network.VIP
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             // Empty body. The message ID alone requests the reward.
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }

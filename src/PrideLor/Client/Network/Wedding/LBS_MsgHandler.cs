@@ -177,6 +177,10 @@ namespace PrideLor.Client.Network.Wedding
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -312,6 +316,11 @@ namespace PrideLor.Client.Network.Wedding
             DataOut.PutString(m_NewPwd);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewPwd = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -394,6 +403,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             DataOut.PutUInt(m_RoleId);
             DataOut.PutByte(m_PlayerType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            m_PlayerType = DataIn.GetByte();
             return true;
         }
     }
@@ -510,6 +525,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_RoleId);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
             return true;
         }
     }
