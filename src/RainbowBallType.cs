@@ -23,4 +23,7 @@ public enum RainbowBallType
     /// Max follows RYB (1 + 2 + 4 = 7), so it is 8.
     /// </summary>
     Max,
+    Empty = None,
+    RedInvalid = Max,
+    YellowInvalid = Max,
 };

@@ -5,6 +5,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Music;
 using PrideLor.Client.Network.Room;
+using PrideLor.Client.Network.Lantern;
 
 /// <summary>
 /// The room the player is in, as the server has told it: its dancers (seats 0-3) and audience,

@@ -74,7 +74,7 @@ public class SceneEvent_MerryGoRound : MonoBehaviour
 
     private void Awake()
     {
-        SceneEventItem eventItem = CSceneBehaviour.Current.GetSceneEventItemByID((byte)AmusementSceneEvent.MerryGoRound);
+        SceneEventItem eventItem = CSceneBehaviour.Current.GetSceneEventItemByID((byte)PrideLor.Client.Common.AmusementEvent.MerryGoRound);
         if (eventItem != null)
         {
             m_CarrouselAni = eventItem.gameObject.GetComponent<Animation>();

@@ -44,7 +44,7 @@ public class SceneEvent_PushSwing : MonoBehaviour
 
 	private void Awake()
 	{
-		SceneEventItem sceneEvent = CSceneBehaviour.Current.GetSceneEventItemByID((int)SceneEvent_Type.Swing);
+		SceneEventItem sceneEvent = CSceneBehaviour.Current.GetSceneEventItemByID((int)PrideLor.Client.Common.AmusementEvent.PushSwing);
 		if (sceneEvent != null)
 		{
 			// The idle clip loops on layer 1, so the push clip on layer 3 overrides it while

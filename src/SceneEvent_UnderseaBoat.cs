@@ -49,7 +49,7 @@ public class SceneEvent_UnderseaBoat : MonoBehaviour
 
 	private void Awake()
 	{
-		SceneEventItem sceneEvent = CSceneBehaviour.Current.GetSceneEventItemByID((int)SceneEvent_Type.UnderSeaBoat);
+		SceneEventItem sceneEvent = CSceneBehaviour.Current.GetSceneEventItemByID((int)PrideLor.Client.Common.AmusementEvent.UnderseaBoat);
 		if (sceneEvent != null)
 		{
 			m_UnderseaBoatAni = sceneEvent.gameObject.GetComponent<Animation>();

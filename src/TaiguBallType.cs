@@ -8,5 +8,6 @@ public enum TaiguBallType
     /// RBMix equals Red + Blue (1 + 2 = 3), though the enum is not marked Flags.
     /// </summary>
     RBMix=3, 
-    Max
+    Max,
+    Empty = None,
 };
