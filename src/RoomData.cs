@@ -85,7 +85,7 @@ public class RoomData
         get { return Me != null && Me.IsHost; }
     }
 
-    public static void Serialize(RoomInfo info)
+    public static void Serialize(RoomWholeInfo info)
     {
         ResetAll();
         s_nRoomID = info.m_nRoomID;
@@ -93,33 +93,29 @@ public class RoomData
         s_strRoomPwd = info.m_strRoomPwd;
         s_bHasPwd = info.m_bHasPwd;
         s_RoomType = (CreateRoomType)info.m_nRoomType;
-        s_DanceMode = (RoomDanceMode)info.m_nDanceMode;
+        s_DanceMode = (RoomDanceMode)info.m_nTeamMode;
         s_SelfRoomType = (RoleRoomType)info.m_nSelfRoomType;
-        ChangeChoosedMusic(info.m_nScene, info.m_nMusic, (SongMode)info.m_nMode, (SongLevel)info.m_nLevel);
-        for (int i = 0; i < MaxDancer && i < info.m_lstDancerPosState.Count; ++i)
+        ChangeChoosedMusic(info.m_nSceneID, info.m_nMusicID, (SongMode)info.m_nMode, (SongLevel)info.m_nLevel);
+        for (int i = 0; i < MaxDancer && i < info.m_DancerPosState.Count; ++i)
         {
-            s_DancerPosState[i] = (RoomPosState)info.m_lstDancerPosState[i];
+            s_DancerPosState[i] = (RoomPosState)info.m_DancerPosState[i];
         }
-        foreach (RoomPlayerInfo player in info.m_lstDancer)
+        foreach (RoomPlayerInfo player in info.m_Dancers)
         {
             AddPlayer(new RoomPlayer(player));
         }
-        foreach (RoomPlayerInfo player in info.m_lstAudience)
+        foreach (RoomPlayerInfo player in info.m_Audiences)
         {
             AddPlayer(new RoomPlayer(player));
         }
     }
 
-    public static void SerializeLiveRoom(RoomInfo info)
+    /// <summary>
+    /// A live room: its operators are those whose role type says so.
+    /// </summary>
+    public static void SerializeLiveRoom(RoomWholeInfo info)
     {
         Serialize(info);
-        foreach (RoomPlayerInfo player in info.m_lstOperator)
-        {
-            RoomPlayer op = new RoomPlayer(player);
-            op.RoleType = RoleRoomType.Operator;
-            AddPlayer(op);
-        }
-        s_nMainOperator = info.m_nMainOperator;
     }
 
     public static void SerializeLanternRoom(LanternRoomInfo info)
@@ -422,7 +418,7 @@ public class RoomData
         {
             yield break;
         }
-        NewPlayer player = NewPlayer.CreateLogic(info.Info.GetBriefAttr(), true, info.Info.m_ItemPacket, info.Info.m_GenePacket, true);
+        NewPlayer player = NewPlayer.CreateLogic(info.GetBriefAttr(), true, info.Info.m_ItemPacket, info.Info.m_GenePacket, true);
         if (player == null)
         {
             yield break;

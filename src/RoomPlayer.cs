@@ -87,17 +87,36 @@ public class RoomPlayer
         m_Info = info;
         RoleID = info.m_nRoleID;
         RoleName = info.m_strRoleName;
-        RoleSex = (Sex_Type)info.m_nRoleSex;
+        RoleSex = (Sex_Type)info.m_nSex;
         RoleType = (RoleRoomType)info.m_nRoleType;
         RolePos = info.m_nRolePos;
         RoleState = (RoleRoomState)info.m_nRoleState;
         IsHost = info.m_bIsHost;
-        IsBoss = info.m_bIsBoss;
-        TeamColor = (RoomTeamColor)info.m_eTeamColor;
+        TeamColor = (RoomTeamColor)info.m_nColor;
     }
 
     /// <summary>
     /// What the role looks like, to make its NewPlayer from.
+    /// </summary>
+    public BriefAttr GetBriefAttr()
+    {
+        BriefAttr attr = new BriefAttr();
+        attr.m_nRoleID = m_Info.m_nRoleID;
+        attr.m_strRoleName = m_Info.m_strRoleName;
+        attr.m_bIsBoy = m_Info.m_nSex == (byte)Sex_Type.Male;
+        attr.m_nSkinColor = m_Info.m_nSkin;
+        attr.m_strDanceGroup = m_Info.m_strDanceGroupName;
+        attr.m_nDanceGroupPos = m_Info.m_nDanceGroupPos;
+        attr.m_nBadgeId = (byte)m_Info.m_nDanceGroupBadgeId;
+        attr.m_nEffectId = (byte)m_Info.m_nDanceGroupEffectId;
+        attr.m_bIsVIP = m_Info.m_bIsVIP;
+        attr.m_nVIPLevel = m_Info.m_nVIPLevel;
+        attr.m_nTransformId = m_Info.m_nTransformId;
+        return attr;
+    }
+
+    /// <summary>
+    /// The record the server sent.
     /// </summary>
     public RoomPlayerInfo Info
     {

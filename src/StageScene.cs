@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
-using Noah;
 using UnityEngine;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Common;
