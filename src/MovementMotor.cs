@@ -2,13 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// Moves its object over the ground: to a point (AutoMove) or after a target (SetFollowTarget),
-/// at MoveSpeed, and calls back when it arrives.
+/// at m_WalkingSpeed, and calls back when it arrives.
 /// </summary>
 public class MovementMotor : MonoBehaviour
 {
     public delegate void OnFinished();
 
-    public float MoveSpeed = 2.5f;
+    public float m_WalkingSpeed = 1.5f;
 
     private Vector3 m_TargetPos;
     private Transform m_FollowTarget = null;
@@ -86,7 +86,7 @@ public class MovementMotor : MonoBehaviour
             }
             return;
         }
-        float fStep = Mathf.Min(MoveSpeed * Time.deltaTime, fDistance - m_fStopDistance);
+        float fStep = Mathf.Min(m_WalkingSpeed * Time.deltaTime, fDistance - m_fStopDistance);
         transform.position += offset / fDistance * fStep;
         transform.rotation = Quaternion.LookRotation(offset);
     }

@@ -7,14 +7,13 @@ using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Network.Login;
 
 /// <summary>
 /// One character: its logic (attributes, items, genes) made from what the server sends, and its
 /// physics (body, parts, title, style) made when a scene shows it. The main player is the one the
 /// server sent at login; it survives scene loads.
 /// </summary>
-public class NewPlayer : MonoBehaviour
+public partial class NewPlayer : MonoBehaviour
 {
     private static NewPlayer s_MainPlayer = null;
 
@@ -216,25 +215,6 @@ public class NewPlayer : MonoBehaviour
     #endregion
 
     #region Logic
-
-    /// <summary>
-    /// The main player from the create-role answer: its attributes, items and genes.
-    /// </summary>
-    public static void CreateMainPlayerLogic(GameMsg_S2C_CreateRoleSuc msg)
-    {
-        if (s_MainPlayer != null)
-        {
-            s_MainPlayer.DestroyPlayerImmediate();
-        }
-
-        NewPlayer player = CreatePlayerObject("MainPlayer", true);
-        player.m_bIsMainRole = true;
-        player.m_RoleAttr.SerializeAttr(msg.GetPacketBuffer("Attr"));
-        player.m_RoleItem.SerializeItem(msg.GetPacketBuffer("Item"));
-        player.m_RoleGene.SerializeGene(msg.GetPacketBuffer("Gene"));
-        player.gameObject.name = "MainPlayer_" + player.m_RoleAttr.RoleID;
-        s_MainPlayer = player;
-    }
 
     /// <summary>
     /// Creates the main player's body in the given style.

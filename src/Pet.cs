@@ -5,8 +5,6 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Pet;
 using PrideLor.Client.Network.Pet;
-using PrideLor.Client.Network.Receiver;
-using PrideLor.Client.Network.Sender;
 
 public class Pet : MonoBehaviour
 {
@@ -141,10 +139,10 @@ public class Pet : MonoBehaviour
     #region Private
 
     //人偶模型部件
-    private GameObject[] m_arBodyExtra = new GameObject[(int)PetCloth_Type.Max];
-    private GameObject[] m_arBodyExtraSpEffect = new GameObject[(int)PetCloth_Type.Max];
-    private PetBodyLoader[] m_arBodyLoader = new PetBodyLoader[(int)PetCloth_Type.Max];
-    private List<GameObject>[] m_arBodyRenderList = new List<GameObject>[(int)PetCloth_Type.Max];
+    private GameObject[] m_arBodyExtra = new GameObject[(int)PetCloth_Type.MaxNumber];
+    private GameObject[] m_arBodyExtraSpEffect = new GameObject[(int)PetCloth_Type.MaxNumber];
+    private PetBodyLoader[] m_arBodyLoader = new PetBodyLoader[(int)PetCloth_Type.MaxNumber];
+    private List<GameObject>[] m_arBodyRenderList = new List<GameObject>[(int)PetCloth_Type.MaxNumber];
 
     private PlayerStyleType m_CurStyle = PlayerStyleType.None;
 
@@ -759,7 +757,7 @@ public class Pet : MonoBehaviour
     public GameObject GetBodyExtra(PetCloth_Type itemClothType)
     {
         // Valid slots lie strictly between None and Max; anything else returns null.
-        if ((int)itemClothType < (int)PetCloth_Type.Max && (int)itemClothType > (int)PetCloth_Type.None)
+        if ((int)itemClothType < (int)PetCloth_Type.MaxNumber && (int)itemClothType > (int)PetCloth_Type.Begin)
         {
             return m_arBodyExtra[(int)itemClothType];
         }
@@ -1295,7 +1293,7 @@ public class Pet : MonoBehaviour
     {
         // The slot must lie strictly between None and Max and must be empty. Otherwise the loader
         // is not stored and false is returned.
-        if (bodyLoader != null && (int)Part > (int)PetCloth_Type.None && (int)Part < (int)PetCloth_Type.Max
+        if (bodyLoader != null && (int)Part > (int)PetCloth_Type.Begin && (int)Part < (int)PetCloth_Type.MaxNumber
             && m_arBodyLoader[(int)Part] == null)
         {
             int index = (int)Part;

@@ -6,14 +6,13 @@ using PrideLor.Client.Data.Pet;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Pet;
 
 /// <summary>
 /// The pets at run time: the pet each role carries (its logic and model), the main player's
 /// carried pet and pet settings from the server, and the pet items in the main player's bag.
 /// </summary>
-public static class PetData
+public static partial class PetData
 {
     /// <summary>
     /// The pet the main player carries, null for none.
@@ -43,33 +42,6 @@ public static class PetData
     public static int IncubatorMaxLevel
     {
         get { return PetMgr.DataMgr.IncubatorMaxLevel; }
-    }
-
-    /// <summary>
-    /// The pet settings in the create-role answer (the "Pet" buffer, laid out as
-    /// GameMsg_S2C_SyncPetCommonInfo).
-    /// </summary>
-    public static void SerializePetCommonInfo(GameMsg_S2C_CreateRoleSuc msg)
-    {
-        NetReadBuffer buffer = msg.GetPacketBuffer("Pet");
-        if (buffer == null)
-        {
-            return;
-        }
-
-        GameMsg_S2C_SyncPetCommonInfo info = new GameMsg_S2C_SyncPetCommonInfo();
-        info.doDecode(buffer);
-        m_nPetGridCount = info.m_nPetGridCount;
-        m_nPetGridMaxCount = info.m_nPetGridMaxCount;
-        m_nPetGridMaxUnlockCount = info.m_nPetGridMaxUnlockCount;
-        m_nPetGridUnlockMoneyType = info.m_nPetGridUnlockMoneyType;
-        m_nPetGridUnlockMoneyCount = info.m_nPetGridUnlockMoneyCount;
-        m_nPetChangeNameMoneyType = info.m_nPetChangeNameMoneyType;
-        m_nPetCHangeNameMoneyCount = info.m_nPetCHangeNameMoneyCount;
-        m_strPetSkillRule = info.m_strPetSkillRule;
-        s_ListFeedExpID = info.m_ListFeedExpID;
-        s_ListFeedEnduranceID = info.m_ListFeedEnduranceID;
-        m_PetInfoCurrentCarry = info.m_PetInfoCurrentCarry;
     }
 
     /// <summary>

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
 using PrideLor.Client.Common;
-using PrideLor.Client.Api;
-using PrideLor.Client.Data.Dress;
 using PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Data.Player;
 
 /// <summary>
 /// Name tag over the pet: a name label plus a VIP badge placed after the text.

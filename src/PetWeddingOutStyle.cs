@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Loader;
-using VelnoLixClient.Protocol;
 
 /// <summary>
 /// Wedding-room pet. While this style is active the pet sits on the Player layer and follows its

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Loader;
-using VelnoLixClient.Protocol;
 
 /// <summary>
 /// Open-world pet. It loops a stand clip, plays a random one-shot idle every 10 seconds, and can

@@ -6,11 +6,9 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.VIP;
 using PrideLor.Client.Common;
-using PrideLor.Client.Application;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.UI.Login;
 using PrideLor.Client.Network.Medal;
 
 /// <summary>

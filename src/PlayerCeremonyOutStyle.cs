@@ -1,8 +1,6 @@
 using UnityEngine;
-using PrideLor.Client.UI;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
-using PrideLor.Client.UI.Main;
 
 /// <summary>
 /// 仪式退场样式

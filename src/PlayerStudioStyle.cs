@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Access;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Studio;

@@ -10,7 +10,7 @@ using PrideLor.Client.Loader;
 /// script in the screen config (config/uiwnd.txt: flag, prefab, script). A window is created once,
 /// kept while hidden, and destroyed by DestoryAllUI.
 /// </summary>
-public class UIMgr
+public partial class UIMgr
 {
     private class WndConfig
     {
@@ -137,14 +137,6 @@ public class UIMgr
                 wnd.OnHideWnd();
             }
         }
-    }
-
-    /// <summary>
-    /// Loads the match a room starts: the stage and the match window of the song's mode.
-    /// </summary>
-    public static IEnumerator LoadMatch(byte[] stageInfo)
-    {
-        return CMatchBase.LoadMatch(stageInfo);
     }
 
     public static bool IsUIShowing(UIFlag uiFlag)
