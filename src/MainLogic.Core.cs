@@ -250,34 +250,25 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The world scene with the player in it and the given building's window.
+    /// The world scene with the player in it, opened at the given building's window (the world's
+    /// own window for UI_World).
     /// </summary>
-    private static IEnumerator EnterWorld(UIFlag uiFlag, object exData)
+    private static IEnumerator EnterWorld(UIFlag uiFlag)
     {
         IEnumerator itor = LoadScene(c_WorldScene);
         while (itor.MoveNext())
         {
             yield return null;
         }
-        WorldScene world = null;
         if (CSceneBehaviour.Current != null)
         {
-            world = CSceneBehaviour.Current.gameObject.AddComponent<WorldScene>();
+            WorldScene world = CSceneBehaviour.Current.gameObject.AddComponent<WorldScene>();
             world.gameObject.SendMessage("PlayerEnterScene", true);
-        }
-        if (uiFlag != UIFlag.UI_World)
-        {
-            itor = UIMgr.ShowUIAsync(UIFlag.UI_World, null);
+            itor = world.InBuilding(uiFlag);
             while (itor.MoveNext())
             {
                 yield return null;
             }
-            UIMgr.HideUI(UIFlag.UI_World);
-        }
-        itor = UIMgr.ShowUIAsync(uiFlag, exData);
-        while (itor.MoveNext())
-        {
-            yield return null;
         }
     }
 
@@ -291,7 +282,7 @@ public partial class MainLogic : NetMonoBehaviour
         {
             Destroy(loginUI);
         }
-        IEnumerator itor = EnterWorld(UIFlag.UI_World, null);
+        IEnumerator itor = EnterWorld(UIFlag.UI_World);
         while (itor.MoveNext())
         {
             yield return null;
@@ -310,7 +301,7 @@ public partial class MainLogic : NetMonoBehaviour
         {
             yield return null;
         }
-        itor = EnterWorld(uiFlag, data);
+        itor = EnterWorld(uiFlag);
         while (itor.MoveNext())
         {
             yield return null;
