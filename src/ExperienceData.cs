@@ -1,3 +1,4 @@
+using PrideLor.Client.Network.Experience;
 using PrideLor.Client.Network.Guide;
 
 /// <summary>

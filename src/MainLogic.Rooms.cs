@@ -301,9 +301,18 @@ public partial class MainLogic : NetMonoBehaviour
         TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(((GameMsg_S2C_AmusementInviteResponseFail)msg).m_strError), null);
     }
 
+    /// <summary>
+    /// An action done in the amusement room; the time egg's gift list is kept for the egg window.
+    /// </summary>
     private void OnDoActionSuc(GameMsgBase msg)
     {
-        AmusementData.OnDoActionSuc((GameMsg_S2C_DoAmusementActionSuc)msg);
+        GameMsg_S2C_DoAmusementActionSuc action = (GameMsg_S2C_DoAmusementActionSuc)msg;
+        AmusementActionParam_GetTimeEggGiftList giftList = action.m_Param as AmusementActionParam_GetTimeEggGiftList;
+        if (giftList != null)
+        {
+            TimeEggData.SetGiftList(giftList);
+        }
+        AmusementData.OnDoActionSuc(action);
     }
 
     private void OnAmusementEvent(GameMsgBase msg)

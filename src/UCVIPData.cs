@@ -3,8 +3,8 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.VIP;
 
 /// <summary>
-/// The role's levels of the platform's VIP: each level's reward state (1 can be taken, 2 not
-/// reached, 3 taken) and, once asked for, its rewards.
+/// The role's levels of the platform's VIP: each level's reward state and, once asked for, its
+/// rewards.
 /// </summary>
 public class UCVIPData
 {
@@ -32,7 +32,7 @@ public class UCVIPData
             int level = 0;
             foreach (UCVIPInfo info in m_UCVIPCacheDic.Values)
             {
-                if (info.mStatus != 2 && info.mLevel > level)
+                if (info.mStatus != UCVIPRewardStatus.CantReward && info.mLevel > level)
                 {
                     level = info.mLevel;
                 }
@@ -48,12 +48,20 @@ public class UCVIPData
         return info;
     }
 
+    /// <summary>
+    /// The server's states: 1 can be taken, 2 not reached, 3 taken.
+    /// </summary>
     public void SetUCVIPState(List<UCVIPInfoMsg> listState)
     {
         for (int i = 0; i < listState.Count; i++)
         {
             UCVIPInfo info = GetOrAdd(listState[i].mLevel);
-            info.mStatus = listState[i].mStatus;
+            switch (listState[i].mStatus)
+            {
+                case 1: info.mStatus = UCVIPRewardStatus.CanReward; break;
+                case 3: info.mStatus = UCVIPRewardStatus.HaveReward; break;
+                default: info.mStatus = UCVIPRewardStatus.CantReward; break;
+            }
         }
     }
 
@@ -66,7 +74,7 @@ public class UCVIPData
 
     public void SetRewardTaken(int level)
     {
-        GetOrAdd(level).mStatus = 3;
+        GetOrAdd(level).mStatus = UCVIPRewardStatus.HaveReward;
     }
 
     private UCVIPInfo GetOrAdd(int level)
