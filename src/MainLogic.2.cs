@@ -4,11 +4,7 @@ using UnityEngine;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;
-using PrideLor.Client.Data.New;
-using PrideLor.Client.Data.Ranking;
-using PrideLor.Client.Data.Room;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.Data.Task;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
@@ -19,7 +15,6 @@ using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.Network.Npc;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.SystemSetting;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Common.Messenger;
-using PrideLor.Client.Logic.Battle;
-using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Loader.Multithreading;
 using PrideLor.Client.Logic.NewGuide;
 
 public partial class MainLogic

@@ -5,6 +5,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Chat;
+using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Room;
 

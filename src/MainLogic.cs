@@ -1,54 +1,15 @@
 using UnityEngine;
-using com.nucleus.Client.protocal;
-using PrideLor.Client.Core;
 using PrideLor.Client.Network;
-using PrideLor.Client.Logic.Login;
-using PrideLor.Client.Logic.Lobby;
-using PrideLor.Client.Logic.Room;
-using PrideLor.Client.Logic.Friend;
-using PrideLor.Client.Logic.Chat;
-using PrideLor.Client.Logic.Signin;
-using PrideLor.Client.Logic.CoinCharge;
 using PrideLor.Client.Logic.Quest;
-using PrideLor.Client.Logic.GoldMall;
-using PrideLor.Client.Logic.GrepFaceToBring;
-using PrideLor.Client.Logic.CfgData;
-using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Logic.Mail;
 using PrideLor.Client.Logic.Activeness;
-using PrideLor.Client.Logic.Personalize;
-using PrideLor.Client.Logic.Levelinfo;
 
-using PrideLor.Client.Logic.Studio;
-using PrideLor.Client.Logic.Invite;
 using PrideLor.Client.Logic.Puzzle;
 using PrideLor.Client.Logic.LuckDraw;
-using PrideLor.Client.Logic.Bless;
-using PrideLor.Client.Logic.Amusement;
-using PrideLor.Client.Logic.Invitation;
-using PrideLor.Client.Logic.HeartBeat;
-using PrideLor.Client.Logic.NewInvitation;
-using PrideLor.Client.Logic.AntiAddiction;
-using PrideLor.Client.Logic.Audition;
-using PrideLor.Client.Logic.LiveRoom;
-using PrideLor.Client.Logic.HeartBeatMark;
 using PrideLor.Client.Logic.Announcement;
-using PrideLor.Client.Logic.UCVIP;
-using PrideLor.Client.Logic.Recompenstate;
-using PrideLor.Client.Logic.TimeEgg;
-using PrideLor.Client.Logic.LoveTips;
 
 
-using PrideLor.Client.Logic.Encounter;
-using PrideLor.Client.Logic.Constellation;
-using PrideLor.Client.Logic.WeddingModule;
 
-using PrideLor.Client.Logic.Medal;
-using PrideLor.Client.Logic.Lantern;
-using PrideLor.Client.Logic.Divorce;
-using PrideLor.Client.Logic.Pet;
-using PrideLor.Client.Logic.Zodiac;
-using PrideLor.Client.Logic.InfoCenter;
 using PrideLor.Client.Logic.MonthCard;
 
 public partial class MainLogic : NetMonoBehaviour
