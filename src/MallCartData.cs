@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PrideLor.Client.Network.Mall;
 
 /// <summary>
 /// The mall's shopping cart: the goods put in it, by item type, as the mall listed them then.
