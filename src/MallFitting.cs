@@ -98,7 +98,7 @@ public class MallFitting
 			return false;
 		}
 		CEquipItem equip = m_Player.RoleItem.GetCurrentEquip(part);
-		return equip != null && equip.m_nType == itemType;
+		return equip != null && equip.ItemInfo != null && equip.ItemInfo.m_nType == itemType;
 	}
 
 	/// <summary>

@@ -22,7 +22,7 @@ public class PetEggGlobItem : MonoBehaviour
 	public IEnumerator InitEgg(CItemBase item)
 	{
 		m_ItemBase = item;
-		IEnumerator itor = m_GoodsItem.InitGlobItem(item.m_nType, item.m_nCount, -1);
+		IEnumerator itor = m_GoodsItem.InitGlobItem(item.ItemInfo != null ? item.ItemInfo.m_nType : 0u, item.m_nCount, item.m_nValidTime);
 		while (itor.MoveNext())
 		{
 			yield return null;

@@ -21,7 +21,7 @@ public class PetScrutinizeControl : MonoBehaviour
 	{
 		if (m_Pet != null)
 		{
-			m_Pet.transform.Rotate(0f, -delta.x * m_fRotateSpeed, 0f);
+			m_Pet.transform.Rotate(new Vector3(0f, -delta.x * m_fRotateSpeed, 0f));
 		}
 	}
 }
