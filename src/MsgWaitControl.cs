@@ -53,6 +53,11 @@ public class MsgWaitControl : NetMonoBehaviour
     /// <summary>
     /// 开启一个等待
     /// </summary>
+    public static void StartWaiting(GameMsgType msgWaiting, GameMsgType msgWaiting2)
+    {
+        StartWaiting(new GameMsgType[] { msgWaiting, msgWaiting2 });
+    }
+
     public static void StartWaiting(GameMsgType[] arMsgWaiting)
     {
         if (s_MsgWaitControl != null)

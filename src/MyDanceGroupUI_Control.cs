@@ -195,7 +195,10 @@ public class MyDanceGroupUI_Control : UIWnd
 		MainLogic.SendMsg(msg);
 	}
 
-	public void RequestSaveDanceGroupTuanhui()
+	/// <summary>
+	/// The player confirmed the new badge and effect (a yes callback; data unused).
+	/// </summary>
+	public void RequestSaveDanceGroupTuanhui(object data)
 	{
 		GameMsg_C2S_SaveDanceGroupTuanhui msg = new GameMsg_C2S_SaveDanceGroupTuanhui();
 		msg.m_nBadgeId = m_ChangeTuanhui.m_selectBadgeId;

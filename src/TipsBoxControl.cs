@@ -253,6 +253,36 @@ public class TipsBoxControl : MonoBehaviour
 		}
 	}	
 	
+	public static void ShowYesNoTipsBox(string strTips, CallBKNoData yesCallback)
+	{
+		ShowYesNoTipsBox(strTips, yesCallback, (CallBKNoData)null);
+	}
+
+	public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKNoData yesCallback)
+	{
+		ShowYesNoTipsBox(strTips, strYes, yesCallback, (CallBKNoData)null);
+	}
+
+	public static void ShowYesNoTipsBox(string strTips, CallBKWithData yesCallback, object yesData)
+	{
+		ShowYesNoTipsBox(strTips, yesCallback, yesData, null, null);
+	}
+
+	public static void ShowYesNoTipsBox(string strTips, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback)
+	{
+		ShowYesNoTipsBox(strTips, yesCallback, yesData, noCallback, null);
+	}
+
+	public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKWithData yesCallback, object yesData)
+	{
+		ShowYesNoTipsBox(strTips, strYes, yesCallback, yesData, null, null);
+	}
+
+	public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback)
+	{
+		ShowYesNoTipsBox(strTips, strYes, yesCallback, yesData, noCallback, null);
+	}
+
 	public static void ShowYesNoTipsBox(string strTips, CallBKNoData yesCallback, CallBKNoData noCallback)
 	{
 		if (null != s_TipsBoxControl)
