@@ -156,7 +156,17 @@ public class CartControl : UIWnd {
 		MyWish,
 		InfoCard,
         Chat,
-        ItemBag
+        ItemBag,
+        // The carts other screens open, each by its own name.
+        WEDDING,
+        Couple,
+        EGG,
+        PAI_KIT,
+        ClothCreate,
+        TreasureCart,
+        AccessLimitUseCoupon,
+        MT_Lantern,
+        eCT_FestivalBless,
 	}
 
 	public override void OnShowWnd(WndData wndData)

@@ -341,7 +341,7 @@ public class ChatUI_BrushCtrl : NetMonoBehaviour
 
 	public void OnClickCancel()
 	{
-		if (ChatData.CurrentState != AutoSpeechState.None)
+		if (ChatData.CurrentState != AutoSpeechState.Stop)
 		{
             string msg = SystemTips.GetTipsContent("AutoChat_ConfirmCancel");
 			TipsBoxControl.ShowYesNoTipsBox(msg, ComfirmCancel, null);

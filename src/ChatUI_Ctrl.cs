@@ -1373,7 +1373,7 @@ public class ChatUI_Ctrl : UIWnd {
         // is read from file only while the state is still Invalid, then paused if it is available.
         if (boolVar.Value && int1Var.Value == 1)
         {
-            if (ChatData.CurrentState == ChatData.State.Invalid)
+            if (ChatData.CurrentState == AutoSpeechState.Stop)
             {
                 ChatData.ReadAutoSpeechFromFlie();
                 if (ChatData.AutoSpeechAvailable)

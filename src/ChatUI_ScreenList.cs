@@ -148,7 +148,7 @@ public class ChatUI_ScreenList : MonoBehaviour
                     float width = screenWidth;
                     // Horn and super messages wrap in a narrower width, reduced by
                     // ChatParam.BigHornScale.x.
-                    if (info.Channel == (short)ChatChannel.HORN || info.Channel == (short)ChatChannel.SUPER)
+                    if (info.Channel == (short)ChatChannel.Global || info.Channel == (short)ChatChannel.World)
                     {
                         width = width - ChatParam.BigHornScale.x;
                     }
@@ -193,7 +193,7 @@ public class ChatUI_ScreenList : MonoBehaviour
                     List<string> listVIP = list2[2];
                     AddVIP(item, lineContents, listVIP, fontScale);
 
-                    if (info.Channel == (int)ChatChannel.SUPER)
+                    if (info.Channel == (int)ChatChannel.World)
                     {
                         ChatHornInfo chatHornInfo = StaticData.EffectInfoMgr.GetChatHornInfoByType(info.HornType);
                         if (chatHornInfo != null && !string.IsNullOrEmpty(chatHornInfo.m_HornContentEffect))

@@ -23,7 +23,7 @@ public class FriendUI_ApplyRelList : MonoBehaviour
         HideAll();
 
         int itemY = 0;
-        for (FriendRelation mode = FriendRelation.Friend; mode < FriendRelation.RelationMax; mode++)
+        for (FriendRelation mode = FriendRelation.Friend; mode < FriendRelation.Max; mode++)
         {
             if (!FriendData.IsExitRelationship(mode, NewPlayer.MainPlayer.RoleAttr.IsBoy, friendApplyCtrl.FriendIsBoy))
             {

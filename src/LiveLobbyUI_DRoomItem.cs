@@ -76,7 +76,7 @@ public class LiveLobbyUI_DRoomItem : MonoBehaviour
     /// </summary>
     void SetStatus(LiveRoomStatus status)
     {
-        if (status >= LiveRoomStatus.PauseFinish)
+        if (status >= LiveRoomStatus.Ending)
         {
             m_RoomStatus.gameObject.SetActive(false);
             mEndBtn.gameObject.SetActive(true);

@@ -96,7 +96,7 @@ public class MsgBoxUI_OptionList : MonoBehaviour
 
             // UI_NULL with a target calls the named method by SendMessage. A missing receiver is
             // not an error.
-            if (tmpMsgInfo.m_UIFlag == UIFlag.UI_NULL && tmpMsgInfo.m_Target != null)
+            if (tmpMsgInfo.m_UIFlag == UIFlag.None && tmpMsgInfo.m_Target != null)
             {
                 tmpMsgInfo.m_Target.SendMessage(tmpMsgInfo.m_FunctionName, tmpMsgInfo.m_WndData, 
                     SendMessageOptions.DontRequireReceiver);

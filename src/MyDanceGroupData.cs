@@ -15,9 +15,9 @@ public static class MyDanceGroupData
 	public static List<ApplyMemberInfo> m_ApplyMemberList = new List<ApplyMemberInfo>();
 	public static ushort m_MyPosition = 0;
 	public static uint m_MyContribution = 0;
-	public static List<DanceGroupRecordInfo> m_firstDayRecords = new List<DanceGroupRecordInfo>();
-	public static List<DanceGroupRecordInfo> m_secondDayRecords = new List<DanceGroupRecordInfo>();
-	public static List<DanceGroupRecordInfo> m_thirdDayRecords = new List<DanceGroupRecordInfo>();
+	public static Dictionary<uint, DanceGroupRecordInfo> m_firstDayRecords = new Dictionary<uint, DanceGroupRecordInfo>();
+	public static Dictionary<uint, DanceGroupRecordInfo> m_secondDayRecords = new Dictionary<uint, DanceGroupRecordInfo>();
+	public static Dictionary<uint, DanceGroupRecordInfo> m_thirdDayRecords = new Dictionary<uint, DanceGroupRecordInfo>();
 
 	/// <summary>
 	/// Counts the full group infos received since the player joined; 0 means none yet.
@@ -193,11 +193,17 @@ public static class MyDanceGroupData
 
 	public static void AddRecord(DanceGroupRecordInfo record)
 	{
+		Dictionary<uint, DanceGroupRecordInfo> day = null;
 		switch (record.m_nDay)
 		{
-			case 1: m_firstDayRecords.Add(record); break;
-			case 2: m_secondDayRecords.Add(record); break;
-			case 3: m_thirdDayRecords.Add(record); break;
+			case 1: day = m_firstDayRecords; break;
+			case 2: day = m_secondDayRecords; break;
+			case 3: day = m_thirdDayRecords; break;
+		}
+		if (day != null)
+		{
+			// Keyed by arrival order within the day.
+			day[(uint)day.Count] = record;
 		}
 	}
 

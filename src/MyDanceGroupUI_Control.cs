@@ -247,7 +247,7 @@ public class MyDanceGroupUI_Control : UIWnd
 		MainLogic.SendMsg(new GameMsg_C2S_DanceGroupGetRecords());
 	}
 
-	public void RequestDanceGroupShopExchange(ushort id)
+	public void RequestDanceGroupShopExchange(uint id)
 	{
 		GameMsg_C2S_DanceGroupShopExchange msg = new GameMsg_C2S_DanceGroupShopExchange();
 		msg.m_nIndex = id;

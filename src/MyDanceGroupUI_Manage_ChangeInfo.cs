@@ -319,7 +319,7 @@ public class MyDanceGroupUI_Manage_ChangeInfo : MonoBehaviour
             bool isSuit = true;
             // Rejects any title that matches an existing one from 0 up to MaxTitleNum - 1 under
             // CompareTo. This includes the selected position's own current title.
-            for (int i = 0; i < (int)PositionLev.MaxTitleNum; ++i)
+            for (int i = 0; i < (int)PositionLev.Leader + 1; ++i)
             {
                 if (m_NewTitle.text.CompareTo(MyDanceGroupData.GetPositionTitle((byte)i)) == 0)
                 {

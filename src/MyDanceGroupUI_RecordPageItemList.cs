@@ -31,7 +31,7 @@ public class MyDanceGroupUI_RecordPageItemList : MonoBehaviour
     {
         HideAllItem();
         // Relies on the enum order: every value between Tod and Max gets a page.
-        for (RecordPageType i = RecordPageType.RecordPageType_Tod; i < RecordPageType.RecordPageType_Max; ++i)
+        for (RecordPageType i = RecordPageType.RecordPageType_Tod; i < RecordPageType.Max; ++i)
         {
             MyDanceGroupUI_RecordPageItem tmpItem = OccupyItem();
             if (tmpItem != null)

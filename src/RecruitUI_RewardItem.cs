@@ -68,7 +68,7 @@ public class RecruitUI_RewardItem : MonoBehaviour
 			m_RewardBtnLabel.text = SystemTips.GetTipsContent("Recruit_Reward_Button_Reward");
 			m_RewardBtn.isEnabled = false;
 		}
-		else if(flag == RecruitRewardFlag.CanBeRecived)
+		else if(flag == RecruitRewardFlag.UnRecivied)
 		{
 			m_RewardBtnLabel.text = SystemTips.GetTipsContent("Recruit_Reward_Button_Reward");
 			m_RewardBtn.isEnabled = true;
