@@ -3,6 +3,7 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.SystemSetting;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;

@@ -145,6 +145,11 @@ public class GameExitControl : MonoBehaviour
         }
     }
 
+    public static void ShowYesBox(string strTip)
+    {
+        ShowYesBox(strTip, null);
+    }
+
     public static void ShowYesBox(string strTip, GameExitCB yesCallback)
     {
         if (m_Instance != null)

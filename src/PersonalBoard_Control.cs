@@ -313,7 +313,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
 
     public void RequestShowBuff()
     {
-        if (SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.BuffBar))
+        if (PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.BuffBar))
         {
             UIMgr.ShowUISync(UIFlag.UI_PlayerBuff, null);
         }
@@ -402,7 +402,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
 
             // Married couples use the divorce window only when the NewDivorce switch is on;
             // otherwise they fall through to the separate window.
-            if (CoupleData.m_MyCoupleInfo.m_HasMarried && SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.NewDivorce))
+            if (CoupleData.m_MyCoupleInfo.m_HasMarried && PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.NewDivorce))
             {
                 // 新离婚
                 if (DivorceData.m_DivorceState == 1)
