@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
-using Noah;
 using UnityEngine;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Common;
@@ -115,7 +114,7 @@ public class StageScene : MonoBehaviour
         {
             switch (RoomData.DanceMode)
             {
-                case RoomDanceMode.Single:
+                case RoomDanceMode.SINGLE:
                     {
                         if (m_DancerCount > 0
                             && m_DancerCount <= m_StandPlayerPosition.Length)
@@ -216,7 +215,7 @@ public class StageScene : MonoBehaviour
                         }
                         break;
                     }
-                case RoomDanceMode.Team:
+                case RoomDanceMode.TEAM:
                 default:
                     {
                         SetTeamPlayerPos(bNewStyle);
@@ -444,7 +443,7 @@ public class StageScene : MonoBehaviour
         {
             switch (RoomData.DanceMode)
             {
-                case RoomDanceMode.Single:
+                case RoomDanceMode.SINGLE:
                     {
                         if (stagePos >= 0
                             && stagePos < m_DancerCount
@@ -455,7 +454,7 @@ public class StageScene : MonoBehaviour
                         }
                         break;
                     }
-                case RoomDanceMode.Team:
+                case RoomDanceMode.TEAM:
                 default:
                     {
                         // Only a lower bound is checked here; an index past the group's slots is

@@ -15,6 +15,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_nLevel);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nLevel = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -27,6 +32,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             n_nLevel = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(n_nLevel);
             return true;
         }
 
@@ -47,6 +57,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -64,6 +78,11 @@ namespace PrideLor.Client.Network.Activity
             m_FreeGift.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_FreeGift.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalFreeGiftInfoSuc();
@@ -75,6 +94,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetFestivalWishInfo() : base(6695) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -92,6 +115,11 @@ namespace PrideLor.Client.Network.Activity
             m_Wish.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Wish.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalWishInfoSuc();
@@ -103,6 +131,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetFestivalBlessInfo() : base(6697) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -118,6 +150,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Bless.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Bless.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -137,6 +174,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_Index);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Index = DataIn.GetByte();
             return true;
         }
     }
@@ -166,6 +208,17 @@ namespace PrideLor.Client.Network.Activity
             m_GiftMoney = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Index);
+            DataOut.PutUShort((ushort)m_GiftList.Count);
+            for (int i = 0; i < m_GiftList.Count; ++i)
+            {
+                m_GiftList[i].doEncode(DataOut);
+            }
+            DataOut.PutInt(m_GiftMoney);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalGiftSuc();
@@ -184,6 +237,11 @@ namespace PrideLor.Client.Network.Activity
             m_ErrorType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalGiftFail();
@@ -198,6 +256,10 @@ namespace PrideLor.Client.Network.Activity
         /// </summary>
         public GameMsg_C2S_FestivalWish() : base(6702) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -262,6 +324,11 @@ namespace PrideLor.Client.Network.Activity
             m_ErrorType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_FestivalWishFail();
@@ -281,6 +348,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_Index);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Index = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -294,6 +366,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Index = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Index);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -311,6 +388,11 @@ namespace PrideLor.Client.Network.Activity
             m_ErrorType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetFestivalBlessRewardFail();
@@ -321,6 +403,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetExtraActivityInfo() : base(6729) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -336,6 +422,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_AmuseSceneID = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_AmuseSceneID);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -360,6 +451,12 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_BlessWord);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_FriendId = DataIn.GetUInt();
+            m_BlessWord = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -382,6 +479,16 @@ namespace PrideLor.Client.Network.Activity
             m_RewardMoney = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RewardList.Count);
+            for (int i = 0; i < m_RewardList.Count; ++i)
+            {
+                m_RewardList[i].doEncode(DataOut);
+            }
+            DataOut.PutInt(m_RewardMoney);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_BlessFriendSuc();
@@ -395,6 +502,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -419,6 +531,12 @@ namespace PrideLor.Client.Network.Activity
             m_BlessType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_FriendName);
+            DataOut.PutByte(m_BlessType);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetBlessFromFriend();
@@ -438,6 +556,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutString(m_strInvitationCode);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strInvitationCode = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -447,6 +570,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_S2C_BindInvitationCodeSuc() : base(6717) { }
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -460,6 +587,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetInvitationInviterInfo() : base(6719) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -504,6 +635,19 @@ namespace PrideLor.Client.Network.Activity
             m_AniName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strInvitationCode);
+            DataOut.PutInt(m_nCumulation);
+            DataOut.PutString(m_strInviteRule);
+            DataOut.PutUShort((ushort)m_AccumulateRewardList.Count);
+            for (int i = 0; i < m_AccumulateRewardList.Count; ++i)
+            {
+                m_AccumulateRewardList[i].doEncode(DataOut);
+            }
+            DataOut.PutString(m_AniName);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetInvitationInviterInfoSuc();
@@ -522,6 +666,12 @@ namespace PrideLor.Client.Network.Activity
         {
             DataOut.PutByte(m_nType);
             DataOut.PutByte(m_nLevel);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nType = DataIn.GetByte();
+            m_nLevel = DataIn.GetByte();
             return true;
         }
     }
@@ -543,6 +693,13 @@ namespace PrideLor.Client.Network.Activity
             m_Cmulation = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nType);
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutInt(m_Cmulation);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetInvitationInviterRewardSuc();
@@ -562,6 +719,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_nID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nID = DataIn.GetByte();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_GetFresherRewardSuc : GameMsgBase
@@ -572,6 +734,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nID = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nID);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -587,6 +754,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_S2C_GetFresherAllSignReward() : base(6728) { }
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -606,6 +777,10 @@ namespace PrideLor.Client.Network.Activity
         {
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_SyncRecompenstateData();
@@ -616,6 +791,10 @@ namespace PrideLor.Client.Network.Activity
     {
         public GameMsg_C2S_GetRecompenstate() : base(6732) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -648,6 +827,18 @@ namespace PrideLor.Client.Network.Activity
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strTitle);
+            DataOut.PutString(m_strContent);
+            DataOut.PutInt(m_nMoney);
+            DataOut.PutUShort((ushort)mListReward.Count);
+            for (int i = 0; i < mListReward.Count; ++i)
+            {
+                mListReward[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -667,6 +858,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nVipRewardType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nVipRewardType = DataIn.GetByte();
             return true;
         }
     }
@@ -696,6 +892,17 @@ namespace PrideLor.Client.Network.Activity
                 RewardItemAndMoney reward = new RewardItemAndMoney();
                 reward.doDecode(DataIn);
                 m_ListStudioReward.Add(reward);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutByte(m_nVipRewardType);
+            DataOut.PutUShort((ushort)m_ListStudioReward.Count);
+            for (int i = 0; i < m_ListStudioReward.Count; ++i)
+            {
+                m_ListStudioReward[i].doEncode(DataOut);
             }
             return true;
         }
@@ -730,6 +937,18 @@ namespace PrideLor.Client.Network.Activity
                 m_listReward.Add(itemType);
             }
             m_bHasReceived = DataIn.GetBool();
+            return true;
+        }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutInt(m_nRequiredNum);
+            DataOut.PutUShort((ushort)m_listReward.Count);
+            for (int i = 0; i < m_listReward.Count; ++i)
+            {
+                DataOut.PutInt(m_listReward[i]);
+            }
+            DataOut.PutBool(m_bHasReceived);
             return true;
         }
     }
@@ -816,6 +1035,20 @@ namespace PrideLor.Client.Network.Activity
             m_bHasReceived = DataIn.GetBool();
             return true;
         }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutUInt(m_nItemType);
+            DataOut.PutUShort(m_nItemCount);
+            DataOut.PutUShort(m_nCurrentCount);
+            DataOut.PutUShort((ushort)m_listReward.Count);
+            for (int i = 0; i < m_listReward.Count; ++i)
+            {
+                DataOut.PutInt(m_listReward[i]);
+            }
+            DataOut.PutBool(m_bHasReceived);
+            return true;
+        }
     }
     public class BuyItemGotMedalActivityData : CActivityCommonInfo
     {
@@ -872,6 +1105,11 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutByte(m_nIndex);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nIndex = DataIn.GetByte();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_RequestBuyItemGotMedalRewardSuc : GameMsgBase
@@ -882,6 +1120,11 @@ namespace PrideLor.Client.Network.Activity
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nIndex = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -903,6 +1146,12 @@ namespace PrideLor.Client.Network.Activity
         {
             m_nIndex = DataIn.GetByte();
             m_nCurrentCount = DataIn.GetUShort();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
+            DataOut.PutUShort(m_nCurrentCount);
             return true;
         }
         public static GameMsgBase CreateMsg()

@@ -15,6 +15,11 @@ namespace PrideLor.Client.Network.Activity
             this.m_nIndex = DataIn.GetUShort();
             this.m_nRemainTime = DataIn.GetUInt();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(this.m_nIndex);
+            DataOut.PutUInt(this.m_nRemainTime);
+        }
     }
     public class GameMsg_C2S_GetOnlineReward : GameMsgBase
     {
@@ -27,6 +32,10 @@ namespace PrideLor.Client.Network.Activity
         /// The claim request carries no fields.
         /// </summary>
         override public Boolean doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }

@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Activity
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_AnnounceVersion = DataIn.GetInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_UpdateAnnouncement : GameMsgBase
@@ -93,6 +98,10 @@ namespace PrideLor.Client.Network.Activity
         /// This message has no payload; its arrival alone is the notification.
         /// </summary>
         override public bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }

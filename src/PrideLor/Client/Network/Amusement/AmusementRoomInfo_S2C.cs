@@ -98,6 +98,11 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutUShort(m_RequestPage);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RequestPage = DataIn.GetUShort();
+            return true;
+        }
     }
 
     /// <summary>
@@ -142,6 +147,17 @@ namespace PrideLor.Client.Network.Amusement
             }
 
             // Decode reports success unconditionally.
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nCurPage);
+            DataOut.PutUShort(m_nTotalCount);
+            DataOut.PutUShort((ushort)m_RoomInfoList.Count);
+            for (int i = 0; i < m_RoomInfoList.Count; ++i)
+            {
+                m_RoomInfoList[i].DoEncode(DataOut);
+            }
             return true;
         }
 
@@ -201,6 +217,14 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutByte(m_SceneID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomName = DataIn.GetPerfixString();
+            m_Password = DataIn.GetPerfixString();
+            m_TitleID = DataIn.GetByte();
+            m_SceneID = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -228,6 +252,11 @@ namespace PrideLor.Client.Network.Amusement
             // The whole room detail, including players, actions and events, is decoded into the
             // instance created with this message.
             m_RoomInfo.DoDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_RoomInfo.DoEncode(DataOut);
             return true;
         }
 
@@ -268,6 +297,11 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutUInt(m_RoomId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -293,6 +327,11 @@ namespace PrideLor.Client.Network.Amusement
         {
             // The reply names the room whose password is wanted.
             m_RoomId = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoomId);
             return true;
         }
 
@@ -337,6 +376,12 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutString(m_RoomPwd);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoomId = DataIn.GetUInt();
+            m_RoomPwd = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -356,6 +401,10 @@ namespace PrideLor.Client.Network.Amusement
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             // The quit request has no body; the protocol ID alone carries it.
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }
@@ -399,6 +448,13 @@ namespace PrideLor.Client.Network.Amusement
             m_HallId = (PrideLor.Client.Common.RoomQuitToOther)DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_QuitType);
+            DataOut.PutUInt(m_KickerID);
+            DataOut.PutByte((byte)m_HallId);
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -434,6 +490,11 @@ namespace PrideLor.Client.Network.Amusement
         {
             // The player layout is the one read by AmusementPlayer.DoDecode.
             m_PlayerInfo.DoDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.DoEncode(DataOut);
             return true;
         }
 
@@ -490,6 +551,14 @@ namespace PrideLor.Client.Network.Amusement
             m_Passward = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_QuitType);
+            DataOut.PutUInt(m_QuitPlayerId);
+            DataOut.PutUInt(m_NewHostId);
+            DataOut.PutString(m_Passward);
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -532,6 +601,12 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutString(m_NewPwd);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewName = DataIn.GetPerfixString();
+            m_NewPwd = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -571,6 +646,13 @@ namespace PrideLor.Client.Network.Amusement
             m_HasPwd = DataIn.GetBool();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewName);
+            DataOut.PutString(m_NewPwd);
+            DataOut.PutBool(m_HasPwd);
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -607,6 +689,11 @@ namespace PrideLor.Client.Network.Amusement
             DataOut.PutUInt(m_RoleId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -631,6 +718,11 @@ namespace PrideLor.Client.Network.Amusement
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_NewHostID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewHostID = DataIn.GetUInt();
             return true;
         }
     }
@@ -670,6 +762,13 @@ namespace PrideLor.Client.Network.Amusement
             m_OldHostID = DataIn.GetUInt();
             m_NewHostID = DataIn.GetUInt();
             m_RoomPwd = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_OldHostID);
+            DataOut.PutUInt(m_NewHostID);
+            DataOut.PutString(m_RoomPwd);
             return true;
         }
 
@@ -733,6 +832,10 @@ namespace PrideLor.Client.Network.Amusement
             // The success reply has no body.
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
 
         /// <summary>
         /// 创建消息体
@@ -773,6 +876,12 @@ namespace PrideLor.Client.Network.Amusement
             // The accept flag precedes the room ID.
             DataOut.PutBool(m_bAccept);
             DataOut.PutUInt(m_nRoomID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_bAccept = DataIn.GetBool();
+            m_nRoomID = DataIn.GetUInt();
             return true;
         }
     }

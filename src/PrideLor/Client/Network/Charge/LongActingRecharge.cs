@@ -19,6 +19,10 @@ namespace PrideLor.Client.Network.Charge
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -87,6 +91,10 @@ namespace PrideLor.Client.Network.Charge
         }
 
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -199,6 +207,11 @@ namespace PrideLor.Client.Network.Charge
             m_ErrorID = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_ErrorID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -220,6 +233,10 @@ namespace PrideLor.Client.Network.Charge
         /// Success carries no payload, so nothing is read.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }

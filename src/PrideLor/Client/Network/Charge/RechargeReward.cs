@@ -16,6 +16,10 @@ namespace PrideLor.Client.Network.Charge
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -34,6 +38,11 @@ namespace PrideLor.Client.Network.Charge
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_bRewardOpenFlag = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bRewardOpenFlag);
             return true;
         }
 
@@ -62,6 +71,10 @@ namespace PrideLor.Client.Network.Charge
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -87,6 +100,15 @@ namespace PrideLor.Client.Network.Charge
                 ChargeRuleMsg rule = new ChargeRuleMsg();
                 rule.doDecode(DataIn);
                 m_RuleList.Add(rule);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RuleList.Count);
+            for (int i = 0; i < m_RuleList.Count; ++i)
+            {
+                m_RuleList[i].doEncode(DataOut);
             }
             return true;
         }

@@ -21,6 +21,11 @@ namespace PrideLor.Client.Network.Couple
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -53,6 +58,15 @@ namespace PrideLor.Client.Network.Couple
             m_nSmallRoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_PairId);
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            DataOut.PutUInt(m_CoupleDate);
+            DataOut.PutUInt(m_nSmallRoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -73,6 +87,11 @@ namespace PrideLor.Client.Network.Couple
         {
             m_strError = DataIn.GetPerfixString();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strError);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -97,6 +116,12 @@ namespace PrideLor.Client.Network.Couple
         {
             DataOut.PutUInt(m_RoleId);
             DataOut.PutString(m_Reason);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            m_Reason = DataIn.GetPerfixString();
             return true;
         }
     }
@@ -135,6 +160,17 @@ namespace PrideLor.Client.Network.Couple
          m_nSmallRoleId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_PairId);
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            DataOut.PutUInt(m_CoupleDate);
+            DataOut.PutBool(m_Agree);
+            DataOut.PutString(m_Reason);
+            DataOut.PutUInt(m_nSmallRoleId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -159,6 +195,11 @@ namespace PrideLor.Client.Network.Couple
             DataOut.PutUInt(m_TargetId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TargetId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_RequestSeparateSuc : GameMsgBase
@@ -171,6 +212,10 @@ namespace PrideLor.Client.Network.Couple
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -193,6 +238,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -221,6 +271,12 @@ namespace PrideLor.Client.Network.Couple
             m_RoleName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -245,6 +301,11 @@ namespace PrideLor.Client.Network.Couple
             DataOut.PutUInt(m_TargetId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TargetId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -260,6 +321,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
                       m_bSmallRoleId = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_bSmallRoleId);
             return true;
         }
 
@@ -288,6 +354,11 @@ namespace PrideLor.Client.Network.Couple
             m_ErrorType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -313,6 +384,12 @@ namespace PrideLor.Client.Network.Couple
             m_RoleName = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -331,6 +408,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewIntimacy = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_NewIntimacy);
             return true;
         }
 
@@ -358,6 +440,12 @@ namespace PrideLor.Client.Network.Couple
             m_NewIntimacy = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_NewTitle);
+            DataOut.PutUInt(m_NewIntimacy);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -376,6 +464,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewName = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewName);
             return true;
         }
 
@@ -402,6 +495,11 @@ namespace PrideLor.Client.Network.Couple
             DataOut.PutString(m_NewDeclaration);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewDeclaration = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_ChangeLoveDeclarationSuc : GameMsgBase
@@ -416,6 +514,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewDeclaration = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewDeclaration);
             return true;
         }
 
@@ -437,6 +540,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -461,6 +569,11 @@ namespace PrideLor.Client.Network.Couple
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewDeclaration = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewDeclaration);
             return true;
         }
 

@@ -31,6 +31,15 @@ namespace PrideLor.Client.Network.Currency
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_ListCurrency.Count);
+            for (int i = 0; i < m_ListCurrency.Count; ++i)
+            {
+                DataOut.PutByte(m_ListCurrency[i]);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -85,6 +94,11 @@ namespace PrideLor.Client.Network.Currency
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_RechargeBlacklist = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_RechargeBlacklist);
             return true;
         }
 
@@ -170,6 +184,15 @@ namespace PrideLor.Client.Network.Currency
             DataOut.PutInt(m_Money);
             DataOut.PutString(m_OrderId);
         }
+        public void doDecode(NetReadBuffer DataIn)
+        {
+            m_ChargeType = DataIn.GetByte();
+            m_nPhoneOS = DataIn.GetByte();
+            m_Puid = DataIn.GetPerfixString();
+            m_RoleId = DataIn.GetUInt();
+            m_Money = DataIn.GetInt();
+            m_OrderId = DataIn.GetPerfixString();
+        }
     }
 
     // 客户端请求验证充值
@@ -187,6 +210,11 @@ namespace PrideLor.Client.Network.Currency
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             m_UploadRechargeInfo.doEncode(DataOut);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_UploadRechargeInfo.doDecode(DataIn);
             return true;
         }
     }

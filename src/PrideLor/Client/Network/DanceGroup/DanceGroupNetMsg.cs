@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Common.Json;
 using PrideLor.Client;
-using PrideLor.Client.Bonus;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -152,6 +151,15 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nExchangeCount = DataIn.GetUShort();
             m_nNeedContributionValue = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nId);
+            DataOut.PutUInt(m_itemId);
+            DataOut.PutUShort(m_nCount);
+            DataOut.PutInt(m_nMatune);
+            DataOut.PutUShort(m_nExchangeCount);
+            DataOut.PutUShort(m_nNeedContributionValue);
+        }
     }
 
     /// <summary>
@@ -171,6 +179,14 @@ namespace PrideLor.Client.Network.DanceGroup
             m_strContent = DataIn.GetPerfixString();
             m_nRecordTime = DataIn.GetUInt();
             m_nDay = DataIn.GetUShort();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nGroupId);
+            DataOut.PutUInt(m_nRoleId);
+            DataOut.PutString(m_strContent);
+            DataOut.PutUInt(m_nRecordTime);
+            DataOut.PutUShort(m_nDay);
         }
     }
 
@@ -259,6 +275,25 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nLeaderVIPLevel = DataIn.GetUShort(); 
             m_nEffectID = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nGroupID);
+            DataOut.PutString(m_strGroupName);
+            DataOut.PutUInt(m_nLeaderRoleID);
+            DataOut.PutString(m_strLeaderRoleName);
+            DataOut.PutUShort(m_nGroupLevel);
+            DataOut.PutUShort(m_nGroupLogoID);
+            DataOut.PutUInt(m_nHonor);
+            DataOut.PutString(m_strGroupIntro);
+            DataOut.PutUInt(m_strCreateDate);
+            DataOut.PutBool(m_bCanRequestEnter);
+            DataOut.PutBool(m_bHaveRequest);
+            DataOut.PutUShort(m_nMemberCount);
+            DataOut.PutUShort(m_nMaxMemberCount);
+            DataOut.PutBool(m_bLeaderIsVIP);
+            DataOut.PutUShort(m_nLeaderVIPLevel);
+            DataOut.PutUShort(m_nEffectID);
+        }
     }
 
     /// <summary>
@@ -291,6 +326,12 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nPacketDay = DataIn.GetUShort();
             m_nStarLevel = DataIn.GetUShort();
             m_nCurrentPowerValue = DataIn.GetUInt();
+        }
+        public void doEncodeBaseInfo(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nPacketDay);
+            DataOut.PutUShort(m_nStarLevel);
+            DataOut.PutUInt(m_nCurrentPowerValue);
         }
     }
 
@@ -328,6 +369,16 @@ namespace PrideLor.Client.Network.DanceGroup
             m_bIsVIP = DataIn.GetBool();
             m_nVIPLevel = DataIn.GetUShort();
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strRoleName);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutUInt(m_nExpiredTime);
+            DataOut.PutBool(m_bIsVIP);
+            DataOut.PutUShort(m_nVIPLevel);
+        }
     }
 
     //请求自己工会信息
@@ -344,6 +395,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(m_ClickPlace);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ClickPlace = DataIn.GetUShort();
             return true;
         }
     }
@@ -369,6 +425,13 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutString(m_GroupIntro);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strGroupName = DataIn.GetPerfixString();
+            m_nGroupLogo = DataIn.GetUShort();
+            m_GroupIntro = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     //申请加入工会
@@ -382,6 +445,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nGroupID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nGroupID = DataIn.GetUInt();
             return true;
         }
     }
@@ -399,6 +467,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nGroupID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nGroupID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //处理工会申请要求
@@ -414,6 +487,12 @@ namespace PrideLor.Client.Network.DanceGroup
         {
             DataOut.PutUInt(m_nRoleID);
             DataOut.PutBool(m_bAllow);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            m_bAllow = DataIn.GetBool();
             return true;
         }
     }
@@ -461,6 +540,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nGroupID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nGroupID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //获取工会列表信息
@@ -482,6 +566,12 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUShort(m_nCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nBeginIndex = DataIn.GetUInt();
+            m_nCount = DataIn.GetUShort();
+            return true;
+        }
     }
 
     //退出公会
@@ -495,6 +585,10 @@ namespace PrideLor.Client.Network.DanceGroup
         {
         }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -514,6 +608,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nNewLeaderID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nNewLeaderID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //解散公会
@@ -531,6 +630,10 @@ namespace PrideLor.Client.Network.DanceGroup
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     //撤销解散公会
@@ -544,6 +647,10 @@ namespace PrideLor.Client.Network.DanceGroup
         {
         }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -567,6 +674,12 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUInt(m_nNewTitle);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTargetRoleID = DataIn.GetUInt();
+            m_nNewTitle = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //踢出工会成员
@@ -580,6 +693,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nTargetRoleID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTargetRoleID = DataIn.GetUInt();
             return true;
         }
     }
@@ -597,6 +715,11 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutUShort(m_nColor);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nColor = DataIn.GetUShort();
+            return true;
+        }
     }
 
     //修改牌子徽章
@@ -610,6 +733,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(m_nBadge);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nBadge = DataIn.GetUShort();
             return true;
         }
     }
@@ -632,6 +760,12 @@ namespace PrideLor.Client.Network.DanceGroup
             DataOut.PutString(m_strTitleName);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTitle = DataIn.GetUShort();
+            m_strTitleName = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     //修改简介
@@ -645,6 +779,11 @@ namespace PrideLor.Client.Network.DanceGroup
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutString(m_strProfile);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strProfile = DataIn.GetPerfixString();
             return true;
         }
     }

@@ -1,4 +1,3 @@
-using Network;
 using UnityEngine;
 
 namespace PrideLor.Client.Network.DanceGroup
@@ -21,6 +20,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			DataOut.PutUShort(m_nType);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nType = DataIn.GetUShort();
 			return true;
 		}
 		

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -17,6 +16,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// The body is empty, so the message id is all this request sends.
 		/// </summary>
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

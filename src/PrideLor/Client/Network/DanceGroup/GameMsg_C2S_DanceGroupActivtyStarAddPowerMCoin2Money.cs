@@ -1,4 +1,3 @@
-using Network;
 using UnityEngine;
 
 namespace PrideLor.Client.Network.DanceGroup
@@ -18,6 +17,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// No payload is written; the conversion is requested by message id alone.
 		/// </summary>
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -18,6 +17,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// No fields are encoded; the request is identified only by its message id.
 		/// </summary>
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -20,6 +19,11 @@ namespace PrideLor.Client.Network.DanceGroup
 		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			DataOut.PutUInt(m_nIndex);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nIndex = DataIn.GetUInt();
 			return true;
 		}
 	}

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -17,6 +16,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// The body stays empty; the message id by itself asks for shop information.
 		/// </summary>
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

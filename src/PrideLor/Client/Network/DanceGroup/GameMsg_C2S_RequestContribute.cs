@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -26,6 +25,13 @@ namespace PrideLor.Client.Network.DanceGroup
 			DataOut.PutUInt(m_nResACount);
 			DataOut.PutUInt(m_nResBCount);
 			DataOut.PutUInt(m_nResCCount);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nResACount = DataIn.GetUInt();
+			m_nResBCount = DataIn.GetUInt();
+			m_nResCCount = DataIn.GetUInt();
 			return true;
 		}
 		

@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -16,6 +15,10 @@ namespace PrideLor.Client.Network.DanceGroup
 		/// The body is empty; the upgrade is requested by message id alone.
 		/// </summary>
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

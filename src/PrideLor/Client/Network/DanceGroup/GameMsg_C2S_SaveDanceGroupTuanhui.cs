@@ -1,4 +1,3 @@
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -22,6 +21,12 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			DataOut.PutUShort(m_nBadgeId);
 			DataOut.PutUShort(m_nEffectId);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nBadgeId = DataIn.GetUShort();
+			m_nEffectId = DataIn.GetUShort();
 			return true;
 		}
 		

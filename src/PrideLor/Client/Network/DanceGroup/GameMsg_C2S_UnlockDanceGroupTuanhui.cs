@@ -1,5 +1,4 @@
 using System;
-using Network;
 
 namespace PrideLor.Client.Network.DanceGroup
 {
@@ -24,6 +23,12 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			DataOut.PutUShort(m_nTye);
 			DataOut.PutUShort(m_nUnlockId);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_nTye = DataIn.GetUShort();
+			m_nUnlockId = DataIn.GetUShort();
 			return true;
 		}
 		

@@ -23,6 +23,12 @@ namespace PrideLor.Client.Network.Friend
             DataOut.PutInt(this.m_nRefreshCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nRefreshType = DataIn.GetByte();
+            this.m_nRefreshCount = DataIn.GetInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -55,6 +61,18 @@ namespace PrideLor.Client.Network.Friend
                 PlayerInfo info = new PlayerInfo();
                 info.doDecode(DataIn);
                 m_ListPlayerInfos.Add(info);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutFloat(m_nRefreshCDTime);
+            DataOut.PutUShort(m_nRefreshChance);
+            DataOut.PutUShort((ushort)m_ListPlayerInfos.Count);
+            for (int i = 0; i < m_ListPlayerInfos.Count; ++i)
+            {
+                m_ListPlayerInfos[i].doEncode(DataOut);
             }
             return true;
         }

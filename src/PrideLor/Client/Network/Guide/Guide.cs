@@ -21,6 +21,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     public class GameMsg_S2C_CompleteTeachGuideSec : GameMsgBase
@@ -32,6 +36,10 @@ namespace PrideLor.Client.Network.Guide
         /// There is no payload, so the arrival of this ID is the whole reply.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -60,6 +68,11 @@ namespace PrideLor.Client.Network.Guide
             DataOut.PutByte(m_nProcGuideStep);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nProcGuideStep = DataIn.GetByte();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_CompleteProcGuideSec : GameMsgBase
@@ -71,6 +84,10 @@ namespace PrideLor.Client.Network.Guide
         /// There is no payload to read.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -93,6 +110,11 @@ namespace PrideLor.Client.Network.Guide
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_style);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_style = DataIn.GetByte();
             return true;
         }
     }
@@ -148,6 +170,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -162,6 +188,10 @@ namespace PrideLor.Client.Network.Guide
         /// There is no payload to read.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -186,6 +216,10 @@ namespace PrideLor.Client.Network.Guide
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     public class GameMsg_S2C_ReceiveGuideExperienceCard : GameMsgBase
@@ -200,6 +234,11 @@ namespace PrideLor.Client.Network.Guide
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Res = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Res);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -220,6 +259,10 @@ namespace PrideLor.Client.Network.Guide
         /// The body is empty. The ID alone asks for the card data.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -245,6 +288,12 @@ namespace PrideLor.Client.Network.Guide
             m_nCountDownTime = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_ExperienceCardInfo.doEncode(DataOut);
+            DataOut.PutUInt(m_nCountDownTime);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_ExperienceCardInfoRes();
@@ -266,6 +315,12 @@ namespace PrideLor.Client.Network.Guide
         {
             m_ExperienceCardInfo.doDecode(DataIn);
             m_nCountDownTime = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_ExperienceCardInfo.doEncode(DataOut);
+            DataOut.PutUInt(m_nCountDownTime);
             return true;
         }
         public static GameMsgBase CreateMsg()

@@ -105,6 +105,11 @@ namespace PrideLor.Client.Network.Item
             this.m_nErrorCode = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(this.m_nErrorCode);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -202,6 +207,13 @@ namespace PrideLor.Client.Network.Item
             {
                 return false;
             }
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nIndex = DataIn.GetUShort();
+            nDesRoleID = DataIn.GetUInt();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -324,6 +336,13 @@ namespace PrideLor.Client.Network.Item
             m_nIndex = DataIn.GetUShort();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nError);
+            DataOut.PutUShort(m_nColumn);
+            DataOut.PutUShort(m_nIndex);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -359,6 +378,12 @@ namespace PrideLor.Client.Network.Item
                 return false;
             }
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nIndex = DataIn.GetUShort();
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -393,6 +418,12 @@ namespace PrideLor.Client.Network.Item
             {
                 return false;
             }
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nAddIndex = DataIn.GetUShort();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()

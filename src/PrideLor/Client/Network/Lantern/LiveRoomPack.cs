@@ -71,6 +71,14 @@ namespace PrideLor.Client.Network.Lantern
 			this.m_Hot = DataIn.GetUInt();
 			return true;
 		}
+		public bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(this.m_RoleID);
+			DataOut.PutString(this.m_RoleName);
+			DataOut.PutUShort(this.m_Place);
+			DataOut.PutUInt(this.m_Hot);
+			return true;
+		}
 	}
 
 	public class LiveRoomAuditionScoreInfo
@@ -95,6 +103,14 @@ namespace PrideLor.Client.Network.Lantern
 			// kept as an unnamed enum value.
 			this.m_bTide = (LiveRoomAuditionScoreTide)DataIn.GetByte();
 		}
+		public void doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(this.m_RoleID);
+			DataOut.PutString(this.m_RoleName);
+			DataOut.PutUShort(this.m_Place);
+			DataOut.PutUInt(this.m_Score);
+			DataOut.PutByte((byte)this.m_bTide);
+		}
 	}
 
 	// 进入紫灯房
@@ -110,6 +126,10 @@ namespace PrideLor.Client.Network.Lantern
 		public override bool doEncode(NetWriteBuffer DataOut)
 		{
             return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
 		}
 	}
 
@@ -169,6 +189,10 @@ namespace PrideLor.Client.Network.Lantern
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     //获取房间列表
@@ -181,6 +205,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(this.m_nPage);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nPage = DataIn.GetUShort();
             return true;
         }
     }
@@ -261,6 +290,11 @@ namespace PrideLor.Client.Network.Lantern
             this.mErrorString = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(this.mErrorString);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -282,6 +316,12 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutByte(this.m_nPhoneOS);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nRoomID = DataIn.GetUInt();
+            this.m_nPhoneOS = DataIn.GetByte();
+            return true;
+        }
     }
 
     // 进入房间失败
@@ -294,6 +334,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doDecode(NetReadBuffer DataIn)
         {
             this.mErrorString = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(this.mErrorString);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -315,6 +360,12 @@ namespace PrideLor.Client.Network.Lantern
             // The enum is sent as a single byte.
             DataOut.PutByte((byte)m_HotType);
             DataOut.PutUShort(this.m_nPage);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_HotType = (HotType)DataIn.GetByte();
+            this.m_nPage = DataIn.GetUShort();
             return true;
         }
     }
@@ -372,6 +423,12 @@ namespace PrideLor.Client.Network.Lantern
             DataOut.PutBool(m_bIsFirstOpen);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.m_nPage = DataIn.GetUShort();
+            m_bIsFirstOpen = DataIn.GetBool();
+            return true;
+        }
     }
 
 	//获取海选结果
@@ -423,6 +480,10 @@ namespace PrideLor.Client.Network.Lantern
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     // 返回我的名次
@@ -444,6 +505,13 @@ namespace PrideLor.Client.Network.Lantern
             m_ScoreRefreshTime = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_Score);
+            DataOut.PutInt(m_Place);
+            DataOut.PutInt(m_ScoreRefreshTime);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetMyAuditionScore();
@@ -460,6 +528,11 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nPhoneOS);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nPhoneOS = DataIn.GetByte();
             return true;
         }
     }
@@ -482,6 +555,12 @@ namespace PrideLor.Client.Network.Lantern
 			m_WaitTime = DataIn.GetUInt();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutString(m_strError);
+			DataOut.PutUInt(m_WaitTime);
+			return true;
+		}
 
 		public static GameMsgBase CreateMsg()
 		{
@@ -499,6 +578,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
             return true;
         }
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
     
 	public class GameMsg_C2S_EnterLobby : GameMsgBase
@@ -513,6 +596,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
 
 	
@@ -522,6 +609,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
 		}
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}
@@ -546,6 +637,13 @@ namespace PrideLor.Client.Network.Lantern
 			DataOut.PutUShort(this.m_nPage);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.m_bAll = DataIn.GetBool();
+			this.m_nMode = DataIn.GetByte();
+			this.m_nPage = DataIn.GetUShort();
+			return true;
+		}
 	}
 
 	//取消匹配
@@ -555,6 +653,10 @@ namespace PrideLor.Client.Network.Lantern
 		{
 		}
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}
@@ -577,6 +679,13 @@ namespace PrideLor.Client.Network.Lantern
 			DataOut.PutBool(this.m_bAccept);
 			DataOut.PutByte(m_nPhoneOS);
 			DataOut.PutUInt(this.m_nRoomID);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.m_bAccept = DataIn.GetBool();
+			m_nPhoneOS = DataIn.GetByte();
+			this.m_nRoomID = DataIn.GetUInt();
 			return true;
 		}
 	}

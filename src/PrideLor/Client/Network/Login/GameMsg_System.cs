@@ -20,6 +20,11 @@ namespace PrideLor.Client.Network.Login
 			DataOut.PutInt(this.nConnCode);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.nConnCode = DataIn.GetInt();
+			return true;
+		}
 	}
 
 	
@@ -50,6 +55,10 @@ namespace PrideLor.Client.Network.Login
 		{
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
 	}
 	public class GameMsg_C2S_CheckActivate : GameMsgBase
 	{
@@ -66,6 +75,12 @@ namespace PrideLor.Client.Network.Login
 		{
 			DataOut.PutString(this.strCode);
 			DataOut.PutInt(m_nLine);
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			this.strCode = DataIn.GetPerfixString();
+			m_nLine = DataIn.GetInt();
 			return true;
 		}
 	}
@@ -86,6 +101,11 @@ namespace PrideLor.Client.Network.Login
 			this.mRes = DataIn.GetByte();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(this.mRes);
+			return true;
+		}
 	}
 	public class GameMsg_QuickCreateAccount : GameMsgBase
 	{
@@ -94,6 +114,10 @@ namespace PrideLor.Client.Network.Login
 		{
 		}
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}
@@ -112,6 +136,10 @@ namespace PrideLor.Client.Network.Login
 			if (DataIn != null)
 			{
 			}
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
 			return true;
 		}
 	}

@@ -29,6 +29,11 @@ namespace PrideLor.Client.Network.Mail
 			}
 			return false;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			nPage = DataIn.GetUShort();
+			return true;
+		}
 
 		public static GameMsgBase CreateMsg()
 		{
@@ -126,6 +131,11 @@ namespace PrideLor.Client.Network.Mail
 			}
 			return false;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			nMailID = DataIn.GetInt64();
+			return true;
+		}
 
 		public static GameMsgBase CreateMsg()
 		{
@@ -216,6 +226,14 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nReceiverID = DataIn.GetUInt();
+            strReceiverName = DataIn.GetPerfixString();
+            strTitle = DataIn.GetPerfixString();
+            strContent = DataIn.GetPerfixString();
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -244,6 +262,11 @@ namespace PrideLor.Client.Network.Mail
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -320,6 +343,11 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -351,6 +379,11 @@ namespace PrideLor.Client.Network.Mail
                 return true;
             }
             return false;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nMailID = DataIn.GetInt64();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -386,6 +419,12 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strErr);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -417,6 +456,11 @@ namespace PrideLor.Client.Network.Mail
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt64(nMailID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -447,6 +491,11 @@ namespace PrideLor.Client.Network.Mail
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nMailCount);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()

@@ -24,6 +24,11 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nGoodType = DataIn.GetByte();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_MallGoodsInfo();
@@ -302,6 +307,13 @@ namespace PrideLor.Client.Network.Mall
 			}
 			return false;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(nBuyFromType);
+			DataOut.PutByte(nResult);
+			DataOut.PutString(strReturn);
+			return true;
+		}
 		public static GameMsgBase CreateMsg()
 		{
 			return new GameMsg_S2C_MallMallBuyResult();
@@ -397,6 +409,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallMallSendResult();
@@ -489,6 +507,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallRenewResult();
@@ -569,6 +593,12 @@ namespace PrideLor.Client.Network.Mall
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -659,6 +689,11 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nTypeID = DataIn.GetUInt();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_MallDesire();
@@ -686,6 +721,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallDesireResult();
@@ -712,6 +753,11 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTypeID = DataIn.GetUInt();
+            return true;
+        }
 
     }
 
@@ -731,6 +777,11 @@ namespace PrideLor.Client.Network.Mall
                 return true;
             }
             return false;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strEorror);
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -826,6 +877,12 @@ namespace PrideLor.Client.Network.Mall
             }
             return false;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(nResult);
+            DataOut.PutString(strReturn);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMSG_S2C_MALL_BEASKED_SENDRESULT();
@@ -839,6 +896,10 @@ namespace PrideLor.Client.Network.Mall
     {
         public GameMsg_C2S_EnterMall() : base((int)MessageID.MSG_C2S_EnterMall) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -863,6 +924,13 @@ namespace PrideLor.Client.Network.Mall
             m_strMallTip = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bNotify);
+            DataOut.PutString(m_strMallTipTitle);
+            DataOut.PutString(m_strMallTip);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_EnterMallRes();
@@ -876,6 +944,10 @@ namespace PrideLor.Client.Network.Mall
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -885,6 +957,10 @@ namespace PrideLor.Client.Network.Mall
     {
         public GameMsg_C2S_RequestSpecialMallState() : base((int)MessageID.MSG_C2S_RequestSpecialMallState) { }
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -921,6 +997,17 @@ namespace PrideLor.Client.Network.Mall
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_GroupBuyingState);
+            DataOut.PutString(m_GroupBuyingTitle);
+            DataOut.PutByte(m_LimitedEditionState);
+            DataOut.PutString(m_LimitedEditionTitle);
+            DataOut.PutByte(m_AuctionState);
+            DataOut.PutString(m_AuctionTitle);
+            DataOut.PutString(m_AuctionRule);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -949,6 +1036,14 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutString(m_SearchKeyword);
             DataOut.PutUShort(m_RequestPage);
             DataOut.PutUShort(m_PerPageCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_IsSearch = DataIn.GetBool();
+            m_SearchKeyword = DataIn.GetPerfixString();
+            m_RequestPage = DataIn.GetUShort();
+            m_PerPageCount = DataIn.GetUShort();
             return true;
         }
     }
@@ -989,6 +1084,21 @@ namespace PrideLor.Client.Network.Mall
             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_GroupBuyingState);
+            DataOut.PutFloat(m_GroupBuyingCD);
+            DataOut.PutBool(m_IsSearch);
+            DataOut.PutString(m_SearchKeyword);
+            DataOut.PutUShort(m_CurPage);
+            DataOut.PutUShort(m_TotalCount);
+            DataOut.PutUShort((ushort)m_GroupBuyingList.Count);
+            for (int i = 0; i < m_GroupBuyingList.Count; ++i)
+            {
+                m_GroupBuyingList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1012,6 +1122,12 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutUInt(m_ItemID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ItemIndex = DataIn.GetUShort();
+            m_ItemID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_RequestGroupBuyingBuyItemRes : GameMsgBase
@@ -1027,6 +1143,12 @@ namespace PrideLor.Client.Network.Mall
         {
             m_ErrorType = DataIn.GetByte();
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1053,6 +1175,14 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutString(m_SearchKeyword);
             DataOut.PutUShort(m_RequestPage);
             DataOut.PutUShort(m_PerPageCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_IsSearch = DataIn.GetBool();
+            m_SearchKeyword = DataIn.GetPerfixString();
+            m_RequestPage = DataIn.GetUShort();
+            m_PerPageCount = DataIn.GetUShort();
             return true;
         }
     }
@@ -1095,6 +1225,21 @@ namespace PrideLor.Client.Network.Mall
             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_LimitedEditionState);
+            DataOut.PutFloat(m_LimitedEditionCD);
+            DataOut.PutBool(m_IsSearch);
+            DataOut.PutString(m_SearchKeyword);
+            DataOut.PutUShort(m_CurPage);
+            DataOut.PutUShort(m_TotalCount);
+            DataOut.PutUShort((ushort)m_LimitedEditionList.Count);
+            for (int i = 0; i < m_LimitedEditionList.Count; ++i)
+            {
+                m_LimitedEditionList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1117,6 +1262,12 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutUInt(m_ItemID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ItemIndex = DataIn.GetUShort();
+            m_ItemID = DataIn.GetUInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_RequestLimitedEditionBuyItemRes : GameMsgBase
@@ -1128,6 +1279,12 @@ namespace PrideLor.Client.Network.Mall
         {
             m_ErrorType = DataIn.GetByte();
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1153,6 +1310,14 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutString(m_SearchKeyword);
             DataOut.PutUShort(m_RequestPage);
             DataOut.PutUShort(m_PerPageCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_IsSearch = DataIn.GetBool();
+            m_SearchKeyword = DataIn.GetPerfixString();
+            m_RequestPage = DataIn.GetUShort();
+            m_PerPageCount = DataIn.GetUShort();
             return true;
         }
     }
@@ -1189,6 +1354,21 @@ namespace PrideLor.Client.Network.Mall
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_AuctionState);
+            DataOut.PutFloat(m_AuctionCD);
+            DataOut.PutBool(m_IsSearch);
+            DataOut.PutString(m_SearchKeyword);
+            DataOut.PutUShort(m_CurPage);
+            DataOut.PutUShort(m_TotalCount);
+            DataOut.PutUShort((ushort)m_AuctionList.Count);
+            for (int i = 0; i < m_AuctionList.Count; ++i)
+            {
+                m_AuctionList[i].DoEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1213,6 +1393,13 @@ namespace PrideLor.Client.Network.Mall
             DataOut.PutUInt(m_BidPrice);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ItemIndex = DataIn.GetUShort();
+            m_ItemID = DataIn.GetUInt();
+            m_BidPrice = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -1229,6 +1416,13 @@ namespace PrideLor.Client.Network.Mall
             m_ErrorType = DataIn.GetByte();
             m_ItemIndex = DataIn.GetUShort();
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutUShort(m_ItemIndex);
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1251,6 +1445,12 @@ namespace PrideLor.Client.Network.Mall
             m_Item.doDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_ItemIndex);
+            m_Item.doEncode(DataOut);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_NoticeAuctionBidSurpassed();
@@ -1267,6 +1467,11 @@ namespace PrideLor.Client.Network.Mall
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Item.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Item.doEncode(DataOut);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -1322,6 +1527,17 @@ namespace PrideLor.Client.Network.Mall
 
             m_AlreadyBuy = DataIn.GetBool();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_Index);
+            m_Item.doEncode(DataOut);
+            DataOut.PutUInt(m_OrgPrice);
+            DataOut.PutByte(m_OrgPayType);
+            DataOut.PutUInt(m_SalePrice);
+            DataOut.PutByte(m_SalePayType);
+            DataOut.PutInt(m_Remainder);
+            DataOut.PutBool(m_AlreadyBuy);
+        }
     }
 
     /// <summary>
@@ -1365,6 +1581,17 @@ namespace PrideLor.Client.Network.Mall
 
             m_CustomCount = DataIn.GetInt();
             m_AlreadyBuy = DataIn.GetBool();
+        }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_Index);
+            m_Item.doEncode(DataOut);
+            DataOut.PutUInt(m_OrgPrice);
+            DataOut.PutByte(m_OrgPayType);
+            DataOut.PutUInt(m_SalePrice);
+            DataOut.PutByte(m_SalePayType);
+            DataOut.PutInt(m_CustomCount);
+            DataOut.PutBool(m_AlreadyBuy);
         }
     }
 

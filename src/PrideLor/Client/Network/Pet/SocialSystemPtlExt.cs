@@ -280,6 +280,21 @@ namespace PrideLor.Client.Network.Pet
             m_strNextDescription = DataIn.GetPerfixString();
             m_strActiveDescription = DataIn.GetPerfixString();
         }
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nSkillID);
+            DataOut.PutString(m_strSkillName);
+            DataOut.PutString(m_strSkillAtlasName);
+            DataOut.PutString(m_strSkillSpriteName);
+            DataOut.PutBool(m_bSkillActived);
+            DataOut.PutUShort(m_nSkillCurLevel);
+            DataOut.PutUShort(m_nSkillMaxLevel);
+            DataOut.PutByte(m_nUpdateMoneyType);
+            DataOut.PutUInt(m_nUpdateMoneyCount);
+            DataOut.PutString(m_strCurDescription);
+            DataOut.PutString(m_strNextDescription);
+            DataOut.PutString(m_strActiveDescription);
+        }
     }
 
     /// <summary>
@@ -362,6 +377,10 @@ namespace PrideLor.Client.Network.Pet
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
     /// <summary>
     /// (服务器->客户端)请求进入宠物孵化房间的回复
@@ -412,6 +431,10 @@ namespace PrideLor.Client.Network.Pet
         { }
 
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -748,6 +771,12 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nRequestCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRequestPage = DataIn.GetInt();
+            m_nRequestCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -786,6 +815,20 @@ namespace PrideLor.Client.Network.Pet
             m_nCanUnlockGrid = DataIn.GetBool();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nCurPage);
+            DataOut.PutInt(m_nPetCount);
+            DataOut.PutInt(m_nGridCount);
+            DataOut.PutInt(m_nEmptyCount);
+            DataOut.PutUShort((ushort)m_ListPetInfo.Count);
+            for (int i = 0; i < m_ListPetInfo.Count; ++i)
+            {
+                m_ListPetInfo[i].DoEncode(DataOut);
+            }
+            DataOut.PutBool(m_nCanUnlockGrid);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -810,6 +853,11 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nRequestCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRequestCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -828,6 +876,12 @@ namespace PrideLor.Client.Network.Pet
         {
             m_nErrorType = DataIn.GetByte();
             m_nGridCount = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutInt(m_nGridCount);
             return true;
         }
 
@@ -860,6 +914,12 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutString(m_strNewPetName);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nChangeNamePetID = DataIn.GetUInt();
+            m_strNewPetName = DataIn.GetPerfixString();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -880,6 +940,13 @@ namespace PrideLor.Client.Network.Pet
             m_nErrorType = DataIn.GetByte();
             m_nChangeNamePetID = DataIn.GetUInt();
             m_strNewPetName = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutUInt(m_nChangeNamePetID);
+            DataOut.PutString(m_strNewPetName);
             return true;
         }
 
@@ -905,6 +972,12 @@ namespace PrideLor.Client.Network.Pet
         {
             DataOut.PutUInt(m_nNewPetID);
             DataOut.PutByte(m_nSceneID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nNewPetID = DataIn.GetUInt();
+            m_nSceneID = DataIn.GetByte();
             return true;
         }
     }
@@ -933,6 +1006,13 @@ namespace PrideLor.Client.Network.Pet
             m_NewPetInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutByte(m_nSceneID);
+            m_NewPetInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -959,6 +1039,11 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutByte(m_nSceneID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nSceneID = DataIn.GetByte();
+            return true;
+        }
     }
     /// <summary>
     /// 卸载携带中的宠物的回复
@@ -975,6 +1060,12 @@ namespace PrideLor.Client.Network.Pet
         {
             m_nErrorType = DataIn.GetByte();
             m_nSceneID = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutByte(m_nSceneID);
             return true;
         }
 
@@ -999,6 +1090,11 @@ namespace PrideLor.Client.Network.Pet
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nImprovePetID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nImprovePetID = DataIn.GetUInt();
             return true;
         }
     }
@@ -1030,6 +1126,15 @@ namespace PrideLor.Client.Network.Pet
             m_nImproveMoneyCount = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nImprovePetID);
+            DataOut.PutUInt(m_nImproveItemID);
+            DataOut.PutInt(m_nImproveItemCount);
+            DataOut.PutByte(m_nImproveMoneyType);
+            DataOut.PutUInt(m_nImproveMoneyCount);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1052,6 +1157,11 @@ namespace PrideLor.Client.Network.Pet
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nImprovePetID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nImprovePetID = DataIn.GetUInt();
             return true;
         }
     }
@@ -1116,6 +1226,11 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutUInt(m_nUpgradePetID);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUpgradePetID = DataIn.GetUInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -1152,6 +1267,18 @@ namespace PrideLor.Client.Network.Pet
             m_nUpgradeSucRate = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nUpgradePetID);
+            DataOut.PutUInt(m_nUpgradeItemID);
+            DataOut.PutInt(m_nUpgradeItemCount);
+            DataOut.PutUInt(m_nUpgradeMagicID);
+            DataOut.PutInt(m_nUpgradeMagicCount);
+            DataOut.PutByte(m_nUpgradeMoneyType);
+            DataOut.PutUInt(m_nUpgradeMoneyCount);
+            DataOut.PutInt(m_nUpgradeSucRate);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -1179,6 +1306,12 @@ namespace PrideLor.Client.Network.Pet
         {
             DataOut.PutUInt(m_nUpgradePetID);
             DataOut.PutInt(m_nMagicUsedCount);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUpgradePetID = DataIn.GetUInt();
+            m_nMagicUsedCount = DataIn.GetInt();
             return true;
         }
     }
@@ -1257,6 +1390,13 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutInt(m_nFeedItemCount);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nFeedPetID = DataIn.GetUInt();
+            m_nFeedItemID = DataIn.GetUInt();
+            m_nFeedItemCount = DataIn.GetInt();
+            return true;
+        }
     }
     /// <summary>
     /// 服务器->客户端
@@ -1313,6 +1453,12 @@ namespace PrideLor.Client.Network.Pet
         {
             DataOut.PutUInt(m_nTrainingPetID);
             DataOut.PutUShort(m_nTrainingSkillID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nTrainingPetID = DataIn.GetUInt();
+            m_nTrainingSkillID = DataIn.GetUShort();
             return true;
         }
     }

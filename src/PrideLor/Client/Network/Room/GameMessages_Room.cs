@@ -44,6 +44,21 @@ namespace PrideLor.Client.Network.Room
 
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_nRoleRoomType);
+            DataOut.PutUShort((ushort)m_lstRoleRoomPos.Count);
+            for (int i = 0; i < m_lstRoleRoomPos.Count; ++i)
+            {
+                DataOut.PutByte(m_lstRoleRoomPos[i]);
+            }
+            DataOut.PutByte(m_nHostRoomType);
+            DataOut.PutByte(m_nHostRoomPos);
+            DataOut.PutByte(m_nHostRoomState);
+            DataOut.PutString(m_strRoomPwd);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -62,6 +77,10 @@ namespace PrideLor.Client.Network.Room
         /// The request carries no body. The message id alone asks the server for the list.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -130,6 +149,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRoomType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            return true;
+        }
     }
     public class GameMsg_C2S_OutEquip : GameMsgBase
     {
@@ -140,6 +164,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nRoomType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
             return true;
         }
     }
@@ -166,6 +195,15 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nLevel);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            m_nScene = DataIn.GetByte();
+            m_nMusic = DataIn.GetShort();
+            m_nMode = DataIn.GetByte();
+            m_nLevel = DataIn.GetByte();
+            return true;
+        }
     }
     public class GameMsg_S2C_ChangeMusicInfoSuc : GameMsgBase
     {
@@ -185,6 +223,14 @@ namespace PrideLor.Client.Network.Room
             m_nLevel = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nScene);
+            DataOut.PutShort(m_nMusic);
+            DataOut.PutByte(m_nMode);
+            DataOut.PutByte(m_nLevel);
+            return true;
+        }
     
         public static GameMsgBase CreateMsg()
         {
@@ -202,6 +248,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nRoleRoomType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleRoomType = DataIn.GetByte();
             return true;
         }
     }
@@ -230,6 +281,16 @@ namespace PrideLor.Client.Network.Room
             m_nDesRoleRoomPos = DataIn.GetByte();
             m_nRoleRoomState = DataIn.GetByte();
             m_nRoleTeamColor = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nSrcRoleRoomType);
+            DataOut.PutByte(m_nSrcRoleRoomPos);
+            DataOut.PutByte(m_nDesRoleRoomType);
+            DataOut.PutByte(m_nDesRoleRoomPos);
+            DataOut.PutByte(m_nRoleRoomState);
+            DataOut.PutByte(m_nRoleTeamColor);
             return true;
         }
     
@@ -341,6 +402,10 @@ namespace PrideLor.Client.Network.Room
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
     
     
@@ -355,6 +420,11 @@ namespace PrideLor.Client.Network.Room
         {
             // Loading progress is sent as a single byte, so values are limited to 0 through 255.
             DataOut.PutByte(m_nRate);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRate = DataIn.GetByte();
             return true;
         }
     }
@@ -382,6 +452,15 @@ namespace PrideLor.Client.Network.Room
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_RewardList.Count);
+            for (int i = 0; i < m_RewardList.Count; ++i)
+            {
+                m_RewardList[i].doEncode(DataOut);
+            }
+            return true;
+        }
     
         public static GameMsgBase CreateMsg()
         {
@@ -401,6 +480,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_TeamType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TeamType = DataIn.GetByte();
             return true;
         }
     }
@@ -424,6 +508,16 @@ namespace PrideLor.Client.Network.Room
                 RoleRoomTeamInfo roleInfo = new RoleRoomTeamInfo();
                 roleInfo.doDecode(DataIn);
                 m_ListRoleRoomTeamInfo.Add(roleInfo);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_RoomDanceMode);
+            DataOut.PutUShort((ushort)m_ListRoleRoomTeamInfo.Count);
+            for (int i = 0; i < m_ListRoleRoomTeamInfo.Count; ++i)
+            {
+                m_ListRoleRoomTeamInfo[i].doEncode(DataOut);
             }
             return true;
         }
@@ -455,6 +549,15 @@ namespace PrideLor.Client.Network.Room
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_HBTeamInfo.Count);
+            for (int i = 0; i < m_HBTeamInfo.Count; ++i)
+            {
+                m_HBTeamInfo[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -472,6 +575,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_PartnerID);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_PartnerID = DataIn.GetUInt();
             return true;
         }
     }
@@ -494,6 +602,15 @@ namespace PrideLor.Client.Network.Room
                 HeartBeatMarkInfo markInfo = new HeartBeatMarkInfo();
                 markInfo.doDecode(DataIn);
                 m_HeartBeatMarkInfo.Add(markInfo);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_HeartBeatMarkInfo.Count);
+            for (int i = 0; i < m_HeartBeatMarkInfo.Count; ++i)
+            {
+                m_HeartBeatMarkInfo[i].doEncode(DataOut);
             }
             return true;
         }

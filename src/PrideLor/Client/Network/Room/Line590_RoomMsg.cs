@@ -42,6 +42,21 @@ namespace PrideLor.Client.Network.Room
 
             return true;
         }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_RoleName);
+            DataOut.PutByte(m_Place);
+            DataOut.PutByte(m_Grade);
+            DataOut.PutUInt(m_Mark);
+            DataOut.PutUInt(m_Exp);
+            DataOut.PutInt(m_PerfectCount);
+            DataOut.PutInt(m_CoolCount);
+            DataOut.PutInt(m_GoodCount);
+            DataOut.PutInt(m_Bad);
+            DataOut.PutInt(m_Miss);
+            DataOut.PutInt(m_Special);
+            return true;
+        }
     }
 
     //进入直播间舞者
@@ -126,6 +141,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nQuitTo);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nQuitTo = DataIn.GetByte();
+            return true;
+        }
     };
 
     //离开直播间成功消息同步
@@ -159,6 +179,16 @@ namespace PrideLor.Client.Network.Room
             m_nKickRoleID = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_RoleRoomType);
+            DataOut.PutByte(m_nRolePos);
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_bQuitTo);
+            DataOut.PutUInt(m_nKickRoleID);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -181,6 +211,10 @@ namespace PrideLor.Client.Network.Room
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     };
 
     //通知客户端关闭直播间成功
@@ -198,6 +232,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nCountDownTime = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nCountDownTime);
             return true;
         }
 
@@ -221,6 +260,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutBool(m_bUseDefaultCloth);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_bUseDefaultCloth = DataIn.GetBool();
+            return true;
+        }
     }
 
     //设置使用默认服装标识返回
@@ -242,6 +286,12 @@ namespace PrideLor.Client.Network.Room
             m_strError = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_bUseDefaultCloth);
+            DataOut.PutString(m_strError);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -261,6 +311,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUShort(m_nPage);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nPage = DataIn.GetUShort();
             return true;
         }
     }
@@ -412,6 +467,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutUInt(mDancerRoldId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            mDancerRoldId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     //客户端通知邀请人的打开授票的消息
@@ -428,6 +488,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutBool(m_OpenVote);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_OpenVote = DataIn.GetBool();
+            return true;
+        }
     }
 
     //打开授票的成功的消息
@@ -442,6 +507,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_OpenVote = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_OpenVote);
             return true;
         }
 
@@ -467,6 +537,12 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutUInt(m_VoteNum);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleID = DataIn.GetUInt();
+            m_VoteNum = DataIn.GetUInt();
+            return true;
+        }
     };
 
     //服务器允许对某个角色授票
@@ -481,6 +557,10 @@ namespace PrideLor.Client.Network.Room
         /// This message carries no payload; receiving it is the whole signal.
         /// </summary>
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -507,6 +587,12 @@ namespace PrideLor.Client.Network.Room
             m_PerScore = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_TotalScore);
+            DataOut.PutInt(m_PerScore);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -527,6 +613,11 @@ namespace PrideLor.Client.Network.Room
         {
             m_RoleId = DataIn.GetUInt();
             m_HotCount = DataIn.GetInt();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutInt(m_HotCount);
         }
     }
 
@@ -550,6 +641,15 @@ namespace PrideLor.Client.Network.Room
                 DancerHotInfo iInfo = new DancerHotInfo();
                 iInfo.doDecode(DataIn);
                 m_ListPlayerHotInfo.Add(iInfo);
+            }
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort((ushort)m_ListPlayerHotInfo.Count);
+            for (int i = 0; i < m_ListPlayerHotInfo.Count; ++i)
+            {
+                m_ListPlayerHotInfo[i].doEncode(DataOut);
             }
             return true;
         }
@@ -584,6 +684,16 @@ namespace PrideLor.Client.Network.Room
                 m_TeamMember.Add(iRoleID);
             }
         }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_HeartBeatTeam);
+            DataOut.PutBool(m_SelectEachOther);
+            DataOut.PutUShort((ushort)m_TeamMember.Count);
+            for (int i = 0; i < m_TeamMember.Count; ++i)
+            {
+                DataOut.PutUInt(m_TeamMember[i]);
+            }
+        }
     }
 
     //心动小队增益结构定义
@@ -596,6 +706,11 @@ namespace PrideLor.Client.Network.Room
         {
             m_EffectLev = DataIn.GetByte();
             m_HBPoint = DataIn.GetInt();
+        }
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_EffectLev);
+            DataOut.PutInt(m_HBPoint);
         }
     };
 
@@ -613,6 +728,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRoomType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            return true;
+        }
     }
 
     //派对房间准备(可能完成这个协议的时候客户端还没有准备，此协议是告诉服务器，该玩家没有准备状态的)
@@ -627,6 +747,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nRoomType);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
             return true;
         }
     }
@@ -660,6 +785,17 @@ namespace PrideLor.Client.Network.Room
             m_CountDownTime = DataIn.GetUShort();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nScene);
+            DataOut.PutShort(m_nMusic);
+            DataOut.PutByte(m_nMode);
+            DataOut.PutByte(m_nLevel);
+            DataOut.PutString(m_strCheckKey);
+            DataOut.PutFixLenBytes(m_szStage);
+            DataOut.PutUShort(m_CountDownTime);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -682,6 +818,11 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRoomType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoomType = DataIn.GetByte();
+            return true;
+        }
     }
 
     //派对房间退出
@@ -696,6 +837,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nQuitTo);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nQuitTo = DataIn.GetByte();
             return true;
         }
     }
@@ -721,6 +867,13 @@ namespace PrideLor.Client.Network.Room
             m_nRoleIDKicked = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_nQuitTo);
+            DataOut.PutUInt(m_nRoleIDKicked);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -740,6 +893,11 @@ namespace PrideLor.Client.Network.Room
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_PlayerInfo.doDecode(DataIn);
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.doEncode(DataOut);
             return true;
         }
 
@@ -776,6 +934,17 @@ namespace PrideLor.Client.Network.Room
             m_nHostRoomPos = DataIn.GetByte();
             m_nHostRoomState = DataIn.GetByte();
             m_strRoomPwd = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nQuitType);
+            DataOut.PutByte(m_nRoleRoomType);
+            DataOut.PutByte(m_nRoleRoomPos);
+            DataOut.PutByte(m_nHostRoomType);
+            DataOut.PutByte(m_nHostRoomPos);
+            DataOut.PutByte(m_nHostRoomState);
+            DataOut.PutString(m_strRoomPwd);
             return true;
         }
         public static GameMsgBase CreateMsg()

@@ -17,6 +17,9 @@ namespace PrideLor.Client.Network.Share
         {
 
         }
+        public virtual void doDecode(NetReadBuffer DataIn)
+        {
+        }
     }
 
     public class GameMsg_C2S_SocialShare : GameMsgBase
@@ -30,6 +33,10 @@ namespace PrideLor.Client.Network.Share
         /// The message id alone is the request; the body is empty.
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
         }
@@ -47,6 +54,11 @@ namespace PrideLor.Client.Network.Share
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_strTip = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strTip);
             return true;
         }
 
@@ -109,6 +121,16 @@ namespace PrideLor.Client.Network.Share
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUIFlag);
+            DataOut.PutUShort((ushort)m_ListStudioReward.Count);
+            for (int i = 0; i < m_ListStudioReward.Count; ++i)
+            {
+                m_ListStudioReward[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -133,6 +155,12 @@ namespace PrideLor.Client.Network.Share
         {
             m_nUIFlag = DataIn.GetByte();
             m_bCanDoFirstShare = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUIFlag);
+            DataOut.PutBool(m_bCanDoFirstShare);
             return true;
         }
 

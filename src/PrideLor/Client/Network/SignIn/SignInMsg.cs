@@ -12,6 +12,10 @@ namespace PrideLor.Client.Network.SignIn
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
 
 
     }
@@ -31,6 +35,11 @@ namespace PrideLor.Client.Network.SignIn
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_nDayId);
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nDayId = DataIn.GetUInt();
             return true;
         }
     }
@@ -134,6 +143,11 @@ namespace PrideLor.Client.Network.SignIn
             m_ErrorId = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_ErrorId);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -152,6 +166,10 @@ namespace PrideLor.Client.Network.SignIn
 		
 		
 		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
 		{
 			return true;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 
 namespace PrideLor.Client.Network.Studio
 {
@@ -20,6 +19,11 @@ namespace PrideLor.Client.Network.Studio
 			// The ushort index is widened to a four-byte unsigned int on the wire.
 			DataOut.PutUInt(m_CurtainIndex);
 			
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_CurtainIndex = (ushort)DataIn.GetUInt();
 			return true;
 		}
 		

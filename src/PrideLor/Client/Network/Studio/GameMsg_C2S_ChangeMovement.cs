@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 
 namespace PrideLor.Client.Network.Studio
 {
@@ -20,6 +19,11 @@ namespace PrideLor.Client.Network.Studio
 			// The movement ID is sent as a single byte, so only IDs 0 to 255 can be expressed.
 			DataOut.PutByte(m_bMovementID);
 			
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_bMovementID = DataIn.GetByte();
 			return true;
 		}
 		

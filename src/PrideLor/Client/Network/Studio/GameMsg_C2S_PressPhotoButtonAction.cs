@@ -1,7 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
-using PrideLor.Client.Network.ChatMsgLib;
 
 namespace PrideLor.Client.Network.Studio
 {
@@ -19,6 +17,10 @@ namespace PrideLor.Client.Network.Studio
         {
             // Defers to the base encoder, so the body is whatever GameMsgBase writes by default.
             return base.doEncode(DataOut);
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
         }
 
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 
 namespace PrideLor.Client.Network.Studio
 {
@@ -20,6 +19,11 @@ namespace PrideLor.Client.Network.Studio
 			// The whole request body is this one byte. The server reads nothing more.
 			DataOut.PutByte(m_StudioState);
 			
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_StudioState = DataIn.GetByte();
 			return true;
 		}
 		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Utility;
 //玩家主动 续费
 namespace PrideLor.Client.Network.Studio
 {
@@ -17,6 +16,10 @@ namespace PrideLor.Client.Network.Studio
 		/// Empty body. Renewal takes no arguments beyond the message ID.
 		/// </summary>
 		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
+		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			return true;
 		}

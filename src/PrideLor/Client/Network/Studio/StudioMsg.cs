@@ -161,6 +161,23 @@ namespace PrideLor.Client.Network.Studio
 			m_strSuit = DataIn.GetPerfixString();
 			m_strLeg = DataIn.GetPerfixString();
         }
+		public void DoEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_nSexType);
+			DataOut.PutByte(m_nSkin);
+			DataOut.PutString(m_strName);
+			DataOut.PutString(m_strHeadwear);
+			DataOut.PutString(m_strHair);
+			DataOut.PutString(m_strFace);
+			DataOut.PutString(m_strShoulders);
+			DataOut.PutString(m_strGloves);
+			DataOut.PutString(m_strRighthand);
+			DataOut.PutString(m_strLefthand);
+			DataOut.PutString(m_strCloth);
+			DataOut.PutString(m_strShoes);
+			DataOut.PutString(m_strSuit);
+			DataOut.PutString(m_strLeg);
+		}
 
 		/// <summary>
 		/// Only name, sex and skin are filled. The equipment strings and the role id keep their
@@ -268,6 +285,11 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutByte(m_nStudioType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nStudioType = DataIn.GetByte();
+            return true;
+        }
     }
 
 	public class GameMsg_S2C_CreateStudioFail : GameMsgBase {
@@ -281,6 +303,11 @@ namespace PrideLor.Client.Network.Studio
 		{
 			m_ErrorType = DataIn.GetByte();
 			return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -299,6 +326,10 @@ namespace PrideLor.Client.Network.Studio
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
 	public class GameMsg_S2C_CloseStudioFail : GameMsgBase {
@@ -310,6 +341,11 @@ namespace PrideLor.Client.Network.Studio
         public override bool doDecode( NetReadBuffer DataIn )
         {
 			m_ErrorType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
             return true;
         }
 
@@ -336,6 +372,11 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutByte(m_StudioType);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_StudioType = DataIn.GetByte();
+			return true;
+		}
 	}
 
 	public class GameMsg_S2C_TryEnterMyStudioFail : GameMsgBase
@@ -348,6 +389,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -372,6 +418,11 @@ namespace PrideLor.Client.Network.Studio
 			m_StudioMsgInfo.DoDecode(DataIn);
 			return true;
         }
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			m_StudioMsgInfo.DoEncode(DataOut);
+			return true;
+		}
 
         public static GameMsgBase CreateMsg()
         {
@@ -397,6 +448,11 @@ namespace PrideLor.Client.Network.Studio
 			m_PlayerInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -415,6 +471,10 @@ namespace PrideLor.Client.Network.Studio
 		{
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			return true;
+		}
 	}
 
 	public class GameMsg_S2C_QuitStudioSuc : GameMsgBase
@@ -430,6 +490,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode( NetReadBuffer DataIn )
 		{
 			m_nRoleID = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoleID);
 			return true;
 		}
 		
@@ -451,6 +516,11 @@ namespace PrideLor.Client.Network.Studio
 			m_ErrorType = DataIn.GetByte();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -469,6 +539,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_QuitPlayerId = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_QuitPlayerId);
 			return true;
 		}
 		
@@ -511,6 +586,10 @@ namespace PrideLor.Client.Network.Studio
 		{
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -528,6 +607,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -560,6 +644,14 @@ namespace PrideLor.Client.Network.Studio
 			m_strInviterName = DataIn.GetPerfixString();
 			return true;
 		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_nRoomID);
+			DataOut.PutByte(m_RoomType);
+			DataOut.PutUInt(m_nInviterId);
+			DataOut.PutString(m_strInviterName);
+			return true;
+		}
 		
 		public static GameMsgBase CreateMsg()
 		{
@@ -583,6 +675,12 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutUInt(m_nRoomID);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_bAccept = DataIn.GetBool();
+			m_nRoomID = DataIn.GetUInt();
+			return true;
+		}
 	}
 
 	public class GameMsg_S2C_InviteeStudioResponseFail : GameMsgBase {
@@ -595,6 +693,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -620,6 +723,11 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutUInt(m_PlayerRoleId);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_PlayerRoleId = DataIn.GetUInt();
+			return true;
+		}
 	}
 
 	public class GameMsg_S2C_StudioKickOutPlayerSuc : GameMsgBase {
@@ -632,6 +740,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_PlayerRoleId = DataIn.GetUInt();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutUInt(m_PlayerRoleId);
 			return true;
 		}
 		
@@ -651,6 +764,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_ErrorType = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_ErrorType);
 			return true;
 		}
 		
@@ -677,6 +795,11 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutByte(m_State);
 			return true;
 		}
+		public override bool doDecode(NetReadBuffer DataIn)
+		{
+			m_State = DataIn.GetByte();
+			return true;
+		}
 	}
 
 	public class GameMsg_S2C_StudioChangePlayerStateSuc : GameMsgBase
@@ -693,6 +816,11 @@ namespace PrideLor.Client.Network.Studio
 		public override bool doDecode(NetReadBuffer DataIn)
 		{
 			m_State = DataIn.GetByte();
+			return true;
+		}
+		public override bool doEncode(NetWriteBuffer DataOut)
+		{
+			DataOut.PutByte(m_State);
 			return true;
 		}
 		

@@ -33,6 +33,10 @@ namespace PrideLor.Client.Network.SwitchLine
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     //S->C 获取服务器列表返回
@@ -105,6 +109,12 @@ namespace PrideLor.Client.Network.SwitchLine
             DataOut.PutByte(m_Location);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_LineId = DataIn.GetInt();
+            m_Location = DataIn.GetByte();
+            return true;
+        }
     }
     //S->C 修改玩家所在游戏服务器Id返回
     public class GameMsg_S2C_SwitchLineRes : GameMsgBase
@@ -123,6 +133,13 @@ namespace PrideLor.Client.Network.SwitchLine
             m_Res = DataIn.GetByte();
             m_NewLineID = DataIn.GetInt();
             m_Location = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_Res);
+            DataOut.PutInt(m_NewLineID);
+            DataOut.PutByte(m_Location);
             return true;
         }
 

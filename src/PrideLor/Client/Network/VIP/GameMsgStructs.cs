@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
-using PrideLor.Utility;
 
 namespace PrideLor.Client.Network.VIP
 {
@@ -16,6 +15,12 @@ namespace PrideLor.Client.Network.VIP
         {
             mLevel = DataIn.GetInt();
             mStatus = DataIn.GetByte();
+            return true;
+        }
+        public bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(mLevel);
+            DataOut.PutByte(mStatus);
             return true;
         }
     }
@@ -42,6 +47,15 @@ namespace PrideLor.Client.Network.VIP
             
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt((int)ucvipMsgs.Count);
+            for (int i = 0; i < ucvipMsgs.Count; ++i)
+            {
+                ucvipMsgs[i].doEncode(DataOut);
+            }
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -62,6 +76,11 @@ namespace PrideLor.Client.Network.VIP
             // The error text is the whole body, read with GetUTF8String.
             errorStr = DataIn.GetUTF8String();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUTF8String(errorStr);
             return true;
         }
 
@@ -88,6 +107,11 @@ namespace PrideLor.Client.Network.VIP
 
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            level = DataIn.GetInt();
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_GetUCVIPStatue();
@@ -109,6 +133,11 @@ namespace PrideLor.Client.Network.VIP
             mLevel = DataIn.GetInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(mLevel);
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetUCVIPRewardSuc();
@@ -127,6 +156,11 @@ namespace PrideLor.Client.Network.VIP
             // The error text is the whole body, read with GetUTF8String.
             errorStr = DataIn.GetUTF8String();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUTF8String(errorStr);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -150,6 +184,11 @@ namespace PrideLor.Client.Network.VIP
             // The level to claim is the whole body, sent as a four-byte signed int.
             DataOut.PutInt(UCVIPlevel);
 
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            UCVIPlevel = DataIn.GetInt();
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -184,6 +223,17 @@ namespace PrideLor.Client.Network.VIP
             }
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(mLevel);
+            DataOut.PutInt(lowLevel);
+            DataOut.PutUShort((ushort)rewardItems.Count);
+            for (int i = 0; i < rewardItems.Count; ++i)
+            {
+                rewardItems[i].doEncode(DataOut);
+            }
+            return true;
+        }
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetUCVIPRewardDetailSuc();
@@ -202,6 +252,11 @@ namespace PrideLor.Client.Network.VIP
             // The error text is the whole body, read with GetUTF8String.
             errorStr = DataIn.GetUTF8String();
 
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUTF8String(errorStr);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -223,6 +278,11 @@ namespace PrideLor.Client.Network.VIP
             // The level whose reward detail is wanted, sent as a four-byte signed int.
             DataOut.PutInt(UCVIPlevel);
 
+            return true;
+        }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            UCVIPlevel = DataIn.GetInt();
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -247,6 +307,10 @@ namespace PrideLor.Client.Network.VIP
             // Empty body. The outcome, including ineligibility, comes back in the result byte.
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     // 领取每日 VIP 奖励结果
@@ -262,6 +326,11 @@ namespace PrideLor.Client.Network.VIP
         {
             // The result byte is stored as received, including values outside the listed codes.
             m_nResult = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nResult);
             return true;
         }
 
@@ -288,6 +357,10 @@ namespace PrideLor.Client.Network.VIP
             // GameMsg_S2C_GetYearVIPReward.
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     // 领取年费 VIP 奖励结果
@@ -302,6 +375,11 @@ namespace PrideLor.Client.Network.VIP
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nResult = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nResult);
             return true;
         }
 
@@ -326,6 +404,11 @@ namespace PrideLor.Client.Network.VIP
             m_vipInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_vipInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -346,6 +429,11 @@ namespace PrideLor.Client.Network.VIP
         {
             // The new VIP level arrives as an unsigned 16-bit value.
             m_nVIPLevel = DataIn.GetUShort();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nVIPLevel);
             return true;
         }
 
@@ -372,6 +460,10 @@ namespace PrideLor.Client.Network.VIP
             // Empty body. The message ID alone requests the reward.
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     // 领取VIP经验奖励成功
@@ -389,6 +481,12 @@ namespace PrideLor.Client.Network.VIP
             // The bonus is read before the bound amount. Both are four-byte signed ints.
             m_nDailyExpBonus = DataIn.GetInt();
             m_nBindMB = DataIn.GetInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nDailyExpBonus);
+            DataOut.PutInt(m_nBindMB);
             return true;
         }
 

@@ -29,6 +29,12 @@ namespace PrideLor.Client.Network.Wedding
             m_Error = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
+            return true;
+        }
 
         /// <summary>
         /// Returns a fresh instance on every call, so decoded fields never carry over from one
@@ -58,6 +64,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             m_ErrorType = DataIn.GetByte();
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -95,6 +107,14 @@ namespace PrideLor.Client.Network.Wedding
             m_WeddingDate = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_BlessValue);
+            DataOut.PutUInt(m_GroomId);
+            DataOut.PutUInt(m_Brideid);
+            DataOut.PutUInt(m_WeddingDate);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -127,6 +147,14 @@ namespace PrideLor.Client.Network.Wedding
 		    m_Time = DataIn.GetUInt();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_LineId);
+            DataOut.PutString(m_strLineName);
+            DataOut.PutUInt(m_RoomId);
+            DataOut.PutUInt(m_Time);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -149,6 +177,10 @@ namespace PrideLor.Client.Network.Wedding
         {
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
     }
 
     /// <summary>
@@ -163,6 +195,10 @@ namespace PrideLor.Client.Network.Wedding
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
+        {
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
         {
             return true;
         }
@@ -188,6 +224,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             m_ErrorType = DataIn.GetByte();
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -216,6 +258,11 @@ namespace PrideLor.Client.Network.Wedding
             m_PlayerInfo.DoDecode(DataIn);
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_PlayerInfo.DoEncode(DataOut);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -236,6 +283,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_QuitPlayerId = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_QuitPlayerId);
             return true;
         }
 
@@ -264,6 +316,11 @@ namespace PrideLor.Client.Network.Wedding
             DataOut.PutString(m_NewPwd);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_NewPwd = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     /// <summary>
@@ -283,6 +340,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_NewPwd = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_NewPwd);
             return true;
         }
 
@@ -309,6 +371,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -338,6 +405,12 @@ namespace PrideLor.Client.Network.Wedding
             DataOut.PutByte(m_PlayerType);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            m_PlayerType = DataIn.GetByte();
+            return true;
+        }
     }
 
     /// <summary>
@@ -358,6 +431,12 @@ namespace PrideLor.Client.Network.Wedding
         {
             m_RoleId = DataIn.GetUInt();
             m_PlayerType = DataIn.GetByte();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutByte(m_PlayerType);
             return true;
         }
 
@@ -383,6 +462,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Error = DataIn.GetPerfixString();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_Error);
             return true;
         }
 
@@ -412,6 +496,12 @@ namespace PrideLor.Client.Network.Wedding
             m_PlayerType = DataIn.GetByte();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutByte(m_PlayerType);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -437,6 +527,11 @@ namespace PrideLor.Client.Network.Wedding
             DataOut.PutUInt(m_RoleId);
             return true;
         }
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_RoleId = DataIn.GetUInt();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_KickWeddingPlayerSuc : GameMsgBase
@@ -452,6 +547,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_RoleId = DataIn.GetUInt();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
             return true;
         }
 
@@ -481,6 +581,12 @@ namespace PrideLor.Client.Network.Wedding
             m_Error = DataIn.GetPerfixString();
             return true;
         }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ErrorType);
+            DataOut.PutString(m_Error);
+            return true;
+        }
 
         public static GameMsgBase CreateMsg()
         {
@@ -504,6 +610,11 @@ namespace PrideLor.Client.Network.Wedding
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_IsValid = DataIn.GetBool();
+            return true;
+        }
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_IsValid);
             return true;
         }
 
