@@ -1,5 +1,6 @@
 // Stand-in for the engine player: what the player reads from and does to the screens, through the NGUI
-// stand-ins (labels' and inputs' text, buttons' and checkboxes' state, a tap as NGUI's event camera gives it).
+// stand-ins (labels' and inputs' text, buttons' and checkboxes' state, a tap as NGUI's event camera gives it),
+// and each PlayMaker machine's state.
 using System.Text;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -25,6 +26,7 @@ namespace UnityPlayer
                 else if (c is UIButton) sb.Append(" button=").Append(((UIButton)c).isEnabled ? "on" : "off");
                 else if (c is UIImageButton) sb.Append(" button=").Append(((UIImageButton)c).isEnabled ? "on" : "off");
                 else if (c is UICheckbox) sb.Append(" checkbox=").Append(((UICheckbox)c).isChecked ? "on" : "off");
+                else if (c is PlayMakerFSM) sb.Append(" fsm=").Append(((PlayMakerFSM)c).ActiveStateName);
             }
             return sb.ToString();
         }
