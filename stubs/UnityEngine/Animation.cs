@@ -35,6 +35,13 @@ namespace UnityEngine
         public float weight { get; set; }
         public int layer { get; set; }
 
+        internal AnimationState CopyFor(Animation owner)
+        {
+            AnimationState s = (AnimationState)MemberwiseClone();
+            s.m_Owner = owner;
+            return s;
+        }
+
         internal bool playing
         {
             get

@@ -99,7 +99,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
                     if (f.IsStatic || f.IsLiteral) continue;
-                    if (engine) { f.SetValue(to, Remap(f.GetValue(from), map)); continue; }
+                    if (engine) { f.SetValue(to, CopyEngineValue(f.GetValue(from), map)); continue; }
                     if (!IsSerialized(f)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, 0));
                 }
@@ -111,6 +111,26 @@ namespace UnityEngine
             for (Type t = type; t != null && t != stop; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                     if (!f.IsStatic && !f.IsLiteral) f.SetValue(to, f.GetValue(from));
+        }
+
+        // An engine component's own state: its arrays are copied, its animation states made anew for the copy.
+        static object CopyEngineValue(object v, Dictionary<Object, Object> map)
+        {
+            Array a = v as Array;
+            if (a != null)
+            {
+                Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) n.SetValue(Remap(a.GetValue(i), map), i);
+                return n;
+            }
+            List<AnimationState> states = v as List<AnimationState>;
+            if (states != null)
+            {
+                List<AnimationState> n = new List<AnimationState>();
+                foreach (AnimationState s in states) n.Add(s.CopyFor((Animation)map[s.m_Owner]));
+                return n;
+            }
+            return Remap(v, map);
         }
 
         static object Remap(object v, Dictionary<Object, Object> map)
