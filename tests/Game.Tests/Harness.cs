@@ -33,6 +33,13 @@ namespace Game.Tests
             }
         }
 
+        // The player starts when the test assembly loads, so that the log holds everything the game says.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void StartFirst()
+        {
+            _ = Player;
+        }
+
         // Runs a command line and the frames after it; answers its output and what the game logged meanwhile.
         public static string Run(string command) { return Player.Run(command); }
 
