@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 
 using PrideLor.Client.Common;
-using PrideLor.Client.Effect;
 
 /// <summary>
 /// 全局变量
@@ -257,7 +256,7 @@ public class GlobalValue
             // setting Invalid forces detection again.
             if (sPackageType == Package_Type.Invalid)
             {
-                sPackageType = GlobalFunc.IsNewPackage() ? Package_Type.BASIC : Package_Type.EXTRA;
+                sPackageType = GlobalFunc.IsNewPackage() ? Package_Type.New : Package_Type.All;
             }
             return sPackageType;
         }

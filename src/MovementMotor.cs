@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves its object over the ground: to a point (AutoMove) or after a target (SetFollowTarget),
-/// at m_WalkingSpeed, and calls back when it arrives.
+/// Moves its object over the ground: along a direction (movementDirection), to a point (AutoMove)
+/// or after a target (SetFollowTarget), at m_WalkingSpeed, and calls back when it arrives.
 /// </summary>
 public class MovementMotor : MonoBehaviour
 {
@@ -17,9 +17,15 @@ public class MovementMotor : MonoBehaviour
     private bool m_bMoving = false;
     private OnFinished m_OnFinished = null;
 
+    /// <summary>
+    /// Walks the object along this direction (flat) until it is set to zero: how another player
+    /// moves as the server relays it.
+    /// </summary>
+    public Vector3 movementDirection = Vector3.zero;
+
     public bool IsMoving
     {
-        get { return m_bMoving; }
+        get { return m_bMoving || movementDirection != Vector3.zero; }
     }
 
     public void AutoMove(Vector3 targetPos, float fStopDistance, OnFinished onFinished)
@@ -56,6 +62,15 @@ public class MovementMotor : MonoBehaviour
 
     protected virtual void Update()
     {
+        if (movementDirection != Vector3.zero)
+        {
+            Vector3 direction = movementDirection;
+            direction.y = 0f;
+            direction = direction.normalized;
+            transform.position += direction * m_WalkingSpeed * Time.deltaTime;
+            transform.rotation = Quaternion.LookRotation(direction);
+            return;
+        }
         if (m_FollowTarget != null)
         {
             m_TargetPos = m_FollowTarget.position;

@@ -361,6 +361,29 @@ public partial class NewPlayer : MonoBehaviour
     #region Physics
 
     /// <summary>
+    /// A body dressed in the given parts (part resource names by cloth position), as an NPC is.
+    /// </summary>
+    public IEnumerator CreatePhysics(bool bTitled, Dictionary<ItemCloth_Type, string> cloths)
+    {
+        IEnumerator itor = CreatePhysics(bTitled, PhysicsType.Player);
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
+        if (cloths != null)
+        {
+            foreach (KeyValuePair<ItemCloth_Type, string> kvp in cloths)
+            {
+                itor = LoadBodyPartAsync(0, kvp.Key, kvp.Value, null, false);
+                while (itor.MoveNext())
+                {
+                    yield return null;
+                }
+            }
+        }
+    }
+
+    /// <summary>
     /// Builds the body: the skeleton, then a part for each cloth the player wears, the pivots and,
     /// when titled, the title over the head. Sends OnBodyCreated to the player's scripts at the end.
     /// </summary>

@@ -65,6 +65,30 @@ public class WeddingRoomPlayer
         }
     }
 
+    public void DoEncode(NetWriteBuffer DataOut)
+    {
+        DataOut.PutUInt(m_RoleId);
+        DataOut.PutString(m_RoleName);
+        DataOut.PutByte(m_PlayerType);
+        DataOut.PutByte(m_RoleSex);
+        DataOut.PutByte(m_RoleSkin);
+        DataOut.PutByte(m_DanceGroupPos);
+        DataOut.PutString(m_DanceGroupName);
+        DataOut.PutUShort(m_DanceGroupBadgeId);
+        DataOut.PutUShort(m_DanceGroupEffectId);
+        DataOut.PutBool(m_IsVIP);
+        DataOut.PutUShort(m_VIPLevel);
+        DataOut.PutByte(m_nMoveType);
+        DataOut.PutUShort(m_nTransformId);
+        DataOut.PutFixLenBytes(m_ItemPacket != null ? m_ItemPacket.getBuffer() : null);
+        DataOut.PutFixLenBytes(m_GenePacket != null ? m_GenePacket.getBuffer() : null);
+        DataOut.PutBool(m_PlayerPet != null);
+        if (m_PlayerPet != null)
+        {
+            m_PlayerPet.DoEncode(DataOut);
+        }
+    }
+
     public BriefAttr GetBriefAttr()
     {
         BriefAttr attr = new BriefAttr();

@@ -41,6 +41,24 @@ namespace PrideLor.Client.Network.Pet
             m_nEnduranceRecoveryTime = DataIn.GetFloat();
         }
 
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nPetID);
+            DataOut.PutString(m_strPetName);
+            DataOut.PutString(m_strPetOrgName);
+            DataOut.PutUShort(m_nPetType);
+            DataOut.PutByte(m_nPetQlt);
+            DataOut.PutByte(m_nEvolutionTimes);
+            DataOut.PutByte(m_nPotential);
+            DataOut.PutByte(m_nPetAttributeType);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutUInt(m_nPetCurExp);
+            DataOut.PutUInt(m_nMaxLevel);
+            DataOut.PutUShort(m_nEndurance);
+            DataOut.PutUShort(m_nMaxEndurance);
+            DataOut.PutFloat(m_nEnduranceRecoveryTime);
+        }
+
         /// <summary>
         /// The pet of a pet window's info, the reverse of PetBaseInfo.SetPetInfo; null for none.
         /// </summary>
