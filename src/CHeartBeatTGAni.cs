@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The heart beat's drum rounds: each ball comes from the begin point to the check point at the
+/// The drum (taigu) rounds of the heart beat match and of the taigu match, whichever it is part
+/// of: each ball comes from the begin point to the check point at the
 /// ball speed; a red ball wants the left drum, a blue one the right, a mixed one both. A ball is
 /// rated when its drums are hit, by its distance from the check point; a wrong drum, or a ball that
 /// passes the check area, is a Miss. The round's key ball closes the round.
@@ -19,8 +20,8 @@ public class CHeartBeatTGAni : MonoBehaviour
         public float m_fSpawnTime;
     }
 
-    [SerializeField]
     private CHeartBeatMatch m_Match = null;
+    private CTaiguMatch m_TaiguMatch = null;
     [SerializeField]
     private CHeartBeatSound m_Sound = null;
     [SerializeField]
@@ -61,6 +62,8 @@ public class CHeartBeatTGAni : MonoBehaviour
 
     void Awake()
     {
+        m_Match = GetComponentInParent<CHeartBeatMatch>();
+        m_TaiguMatch = GetComponentInParent<CTaiguMatch>();
         for (int i = 0; i < m_BeatBtn.Length && i < s_BeatFunction.Length; ++i)
         {
             if (m_BeatBtn[i] != null)
@@ -87,7 +90,7 @@ public class CHeartBeatTGAni : MonoBehaviour
         for (int i = 0; i < mBalls.Count; ++i)
         {
             TaiguBall ball = mBalls[i];
-            float moved = mBallSpeed * (m_Match.CurrentTime - ball.m_fSpawnTime);
+            float moved = mBallSpeed * (CurrentTime - ball.m_fSpawnTime);
             Vector3 pos = m_BeginPos.position;
             pos.x += Mathf.Sign(m_CheckPos.position.x - m_BeginPos.position.x) * moved;
             ball.m_Object.transform.position = pos;
@@ -99,10 +102,20 @@ public class CHeartBeatTGAni : MonoBehaviour
         }
     }
 
+    private float CurrentTime
+    {
+        get { return m_Match != null ? m_Match.CurrentTime : m_TaiguMatch.CurrentTime; }
+    }
+
+    private bool CanBeat
+    {
+        get { return m_Match != null ? (m_Match.IsDancer && m_Match.MatchOpen) : (m_TaiguMatch.IsDancer && m_TaiguMatch.MatchOpen); }
+    }
+
     private float Offset(TaiguBall ball)
     {
         float travel = Mathf.Abs(m_CheckPos.position.x - m_BeginPos.position.x);
-        return travel - mBallSpeed * (m_Match.CurrentTime - ball.m_fSpawnTime);
+        return travel - mBallSpeed * (CurrentTime - ball.m_fSpawnTime);
     }
 
     void OnRoundBall(TimeLineElement tle)
@@ -149,7 +162,7 @@ public class CHeartBeatTGAni : MonoBehaviour
 
     void OnHideUIEnd(TimeLineElement tle)
     {
-        m_OperatorUI.SetActive(m_Match.IsDancer && m_Match.MatchOpen);
+        m_OperatorUI.SetActive(CanBeat);
     }
 
     public void OnBeatLeft()
@@ -167,7 +180,7 @@ public class CHeartBeatTGAni : MonoBehaviour
     /// </summary>
     public void OnTaiguBeat(TaiguBeatType beat)
     {
-        if (!m_Match.IsDancer || !m_Match.MatchOpen || mBalls.Count == 0)
+        if (!CanBeat || mBalls.Count == 0)
         {
             return;
         }
@@ -211,10 +224,24 @@ public class CHeartBeatTGAni : MonoBehaviour
         mPool.Enqueue(ball.m_Object);
 
         mResult.AddBeat(rank);
-        m_Match.HandleBeatMark(ball.m_nRound, mResult.LatestBeatMark, mResult.ComboCount);
+        if (m_Match != null)
+        {
+            m_Match.HandleBeatMark(ball.m_nRound, mResult.LatestBeatMark, mResult.ComboCount);
+        }
+        else
+        {
+            m_TaiguMatch.HandleBeatMark(ball.m_nRound, mResult.LatestBeatMark, mResult.ComboCount);
+        }
         if (ball.m_bKey)
         {
-            m_Match.HandleRoundMarkTG(ball.m_nRound, mResult.LatestRoundMark, mResult.LatestBeatRank, mResult.LatestRoundRank);
+            if (m_Match != null)
+            {
+                m_Match.HandleRoundMarkTG(ball.m_nRound, mResult.LatestRoundMark, mResult.LatestBeatRank, mResult.LatestRoundRank);
+            }
+            else
+            {
+                m_TaiguMatch.HandleRoundMark(ball.m_nRound, mResult.LatestRoundMark, mResult.LatestBeatRank, mResult.LatestRoundRank);
+            }
             mResult.StartNewRound();
         }
 

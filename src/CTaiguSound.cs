@@ -25,7 +25,7 @@ public class CTaiguSound : MonoBehaviour{
 	void OnStartCountDown( TimeLineElement tle)
 	{
 		MatchCountDown count = (MatchCountDown)tle.GetParamByIndex(0);
-		if (count == MatchCountDown.READY)
+		if (count == MatchCountDown.Ready)
 		{
 			this.mRoundAudio.PlayOneShot(this.m_ReadyClip);
 		}
@@ -38,7 +38,7 @@ public class CTaiguSound : MonoBehaviour{
 	void OnBeatCombo( int comboCount)
 	{
 		ContinuousBeatBonus continuousBeatBonus = CTaiguMatch.CalcuTaiguComboStep(comboCount);
-		if (continuousBeatBonus > ContinuousBeatBonus.ONE_BEAT)
+		if (continuousBeatBonus > ContinuousBeatBonus.Lv1)
 		{
 			// Bonus value 2 plays m_ComboClip[1]; the array must cover the highest value, and null
 			// slots stay silent.

@@ -165,6 +165,30 @@ public class RoomData
         s_bHasPwd = bHasPwd;
     }
 
+    /// <summary>
+    /// A live room's dancers and audience, as its operator set them.
+    /// </summary>
+    public static void UpdateLiveRoomDancer(RoleRoomType selfRoomType, List<RoomPlayerInfo> dancers, bool isOperator, List<RoomPlayerInfo> audiences)
+    {
+        for (int i = 0; i < MaxDancer; ++i)
+        {
+            s_Dancer[i] = null;
+        }
+        foreach (RoomPlayerInfo info in dancers)
+        {
+            AddPlayer(new RoomPlayer(info));
+        }
+        if (isOperator)
+        {
+            s_Audience.Clear();
+            foreach (RoomPlayerInfo info in audiences)
+            {
+                AddPlayer(new RoomPlayer(info));
+            }
+        }
+        s_SelfRoomType = selfRoomType;
+    }
+
     public static void SetDanceMode(RoomDanceMode mode)
     {
         s_DanceMode = mode;
@@ -634,7 +658,7 @@ public class RoomData
     /// <summary>
     /// The settlement: each array is by dancer seat.
     /// </summary>
-    public static void SyncMark(RoleRoomType type, byte[] place, byte[] grade, uint[] mark, uint[] exp, int[] perfect, int[] cool, int[] good, int[] bad, int[] miss, int[] special)
+    public static void SyncMark(RoleRoomType type, byte[] place, byte[] grade, uint[] mark, uint[] exp, ushort[] perfect, ushort[] cool, ushort[] good, ushort[] bad, ushort[] miss, ushort[] special)
     {
         for (int pos = 0; pos < MaxDancer; ++pos)
         {
@@ -657,9 +681,19 @@ public class RoomData
         }
     }
 
-    public static void SyncTeamMark(List<RoleTeamMarkInfo> teamMark)
+    /// <summary>
+    /// The teams' marks, red first (element i is team colour i + 1).
+    /// </summary>
+    public static void SyncTeamMark(uint[] teamMark)
     {
-        s_TeamMarkInfo = new List<RoleTeamMarkInfo>(teamMark);
+        s_TeamMarkInfo = new List<RoleTeamMarkInfo>();
+        for (int i = 0; i < teamMark.Length; ++i)
+        {
+            RoleTeamMarkInfo info = new RoleTeamMarkInfo();
+            info.m_eRoomTeamColor = (byte)(i + 1);
+            info.m_TeamMark = teamMark[i];
+            s_TeamMarkInfo.Add(info);
+        }
     }
 
     public static void SyncHeartBeatMark(List<HeartBeatMarkInfo> markInfo)
