@@ -72,8 +72,9 @@ public class AuditionAnimation : MonoBehaviour
     void OnMatchPrepare(bool isDancer)
     {
         mResult.InitResult(Mathf.Abs(m_CheckEdgeRight.position.x - m_CheckLine.position.x));
+        // The bar waits at the check line; the match's timing counts from there.
         Vector3 pos = m_TimeLine.transform.position;
-        pos.x = m_TimeLineBegin.position.x;
+        pos.x = m_CheckLine.position.x;
         m_TimeLine.transform.position = pos;
         m_TimeLine.SetActive(isDancer);
     }

@@ -126,8 +126,9 @@ public class CTranditionalAnimation : MonoBehaviour
     {
         mResult.InitResult(Mathf.Abs(m_CheckEdgeRight.position.x - m_CheckLine.position.x));
 
+        // The bar waits at the check line; the match's timing counts from there.
         Vector3 begin = m_TimeLine.transform.position;
-        begin.x = m_TimeLineBegin.position.x;
+        begin.x = m_CheckLine.position.x;
         m_TimeLine.transform.position = begin;
         m_TimeLine.SetActive(false);
         m_TimeLineSharp.SetActive(false);
