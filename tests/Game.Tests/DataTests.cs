@@ -1,5 +1,6 @@
 // The data folder read through the game's own loaders, and the reader rules the tables rest on.
 using System.IO;
+using System.Linq;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Data.Item;
@@ -17,12 +18,15 @@ namespace Game.Tests
     {
         static readonly string s_DataDir = Player.FindDataFolder() + "/";
         static readonly string s_StaDir = s_DataDir + "res/StaticData/";
+        // The game loads its tables once (MainGame); so do the tests.
+        static readonly System.Lazy<bool> s_RequiredLoaded = new System.Lazy<bool>(() => StaticDataLoader.LoadRequiredData(s_StaDir));
+        static readonly System.Lazy<bool> s_ClientLoaded = new System.Lazy<bool>(() => StaticDataLoader.LoadClientData(s_StaDir));
 
         [Fact]
         public void EveryShippedTableLoadsWithItsRecords()
         {
-            Assert.True(StaticDataLoader.LoadRequiredData(s_StaDir));
-            Assert.True(StaticDataLoader.LoadClientData(s_StaDir));
+            Assert.True(s_RequiredLoaded.Value);
+            Assert.True(s_ClientLoaded.Value);
 
             Assert.Equal("Studio Card", ItemDataMgr.GetByID(31020).m_strName);
             Assert.Equal("M-Coin", ItemDataMgr.GetByNumType(ItemNumerical_Type.MCoin).m_strName);
@@ -31,8 +35,8 @@ namespace Game.Tests
             Assert.Equal((byte)ItemCloth_Type.ItemCloth_Type_Suit, suit.GetClothPos());
             Assert.Equal(new[] { ItemCloth_Type.ItemCloth_Type_Body, ItemCloth_Type.ItemCloth_Type_Leg }, suit.ExcludeItems);
             Assert.True(ItemDataMgr.GetByID(20001).IsWeddingRing());
-            Assert.True(ItemDataMgr.GetByID(32001).IsPetEggExpandable());
-            GeneInfo food = (GeneInfo)ItemDataMgr.GetByID(32101).m_aGeneMap[(ushort)20];
+            Assert.True(ItemDataMgr.GetByID(34001).IsPetEggExpandable());
+            GeneInfo food = (GeneInfo)ItemDataMgr.GetByID(34101).m_aGeneMap[(ushort)20];
             Assert.Equal(80, food.m_nParam2);
 
             Assert.Equal("City Lights", CMusicInfoManager.MusicDataMgr.GetMusicByID(101).m_strMusicName);
@@ -46,6 +50,14 @@ namespace Game.Tests
 
             Assert.Equal(3, EffectInfoMgr.GetTuanhuiBadgeInfoList().Count);
             Assert.Equal("fx_ring_silver", EffectInfoMgr.GetWeddingRingEffectInfoByItemId(20001).m_RingEffectName);
+            PrideLor.Client.Data.ClothEffect.ClothEffectStaticDataMgr clothEffects = EffectInfoMgr.m_ClothEffectStaticDataMgr;
+            Assert.Equal(3u, clothEffects.GetLevelUpInfo(clothEffects.GetClothEffectInfoByItemId(33001).m_EffectID).m_NextLevelEffectId);
+            Assert.Equal(4u, clothEffects.GetSuitCount(1));
+            Assert.Equal(2, clothEffects.GetClothEffectCombinationalEffectInfo(3)[0].m_ListCombinationaMember.Count);
+            Assert.Equal(11701u, clothEffects.GetClothEffectColorInfo(1).m_GirlCloth.m_ItemSuit);
+            Assert.Equal(32003u, EffectInfoMgr.GetChatHornInfoByType(1).m_HornItemID);
+            Assert.Null(EffectInfoMgr.GetChatHornInfoByType(0));
+            Assert.Equal(3, AmusementMgr.GetAmusementPoseTotalCount());
             Assert.Equal(400f, ExpDataMgr.GetExpByLev(2));
             Assert.Equal(4, ChatMotionMgr.GetMotionIDs().Count);
             Assert.Equal(1500u, CoupleIntiMgr.GetTotleIntimacyByLev(3));
@@ -68,7 +80,7 @@ namespace Game.Tests
         [Fact]
         public void QuestsTheServerSendsLoadAndRewardItemsThatExist()
         {
-            Assert.True(StaticDataLoader.LoadClientData(s_StaDir));
+            Assert.True(s_ClientLoaded.Value);
             Assert.True(QuestNewMgr.LoadQuest(File.ReadAllBytes(s_StaDir + "questnew.bytes")));
             Assert.Equal(2, QuestNewMgr.Header.Group.Count);
             CQuestDocNew first = QuestNewMgr.GetQuestByID(1);
@@ -100,6 +112,7 @@ namespace Game.Tests
         [Fact]
         public void FileStreamReadsWhatItWritesAndZerosPastTheEnd()
         {
+            int nLogStart = Harness.Log.Count;
             string path = Path.Combine(Path.GetTempPath(), "xqfs-" + System.Guid.NewGuid() + ".bytes");
             XQFileStream w = new XQFileStream();
             Assert.True(w.OpenOverWrite(path));
@@ -117,7 +130,7 @@ namespace Game.Tests
             Assert.Equal("Hé llo", r.ReadString());
             Assert.True(r.ReadBoolEx());
             Assert.Equal(0u, r.ReadUInt());
-            Assert.Contains(Harness.Log, l => l.Contains("XQFileStream read past the end of " + path));
+            Assert.Contains(Harness.Log.Skip(nLogStart), l => l.Contains("XQFileStream read past the end of " + path));
             File.Delete(path);
             Assert.False(new XQFileStream().Open(path));
         }
@@ -139,6 +152,7 @@ namespace Game.Tests
         [Fact]
         public void MessengerReachesListenersAndReportsABroadcastNobodyHears()
         {
+            int nLogStart = Harness.Log.Count;
             int got = 0;
             Callback<int> onAdd = n => got += n;
             Messenger<int>.AddListener("DataTests_Add", onAdd);
@@ -148,13 +162,13 @@ namespace Game.Tests
             Assert.Equal(3, got);
 
             Messenger.Broadcast("DataTests_Nobody");
-            Assert.Contains(Harness.Log, l => l.Contains("\"DataTests_Nobody\" but no listener"));
+            Assert.Contains(Harness.Log.Skip(nLogStart), l => l.Contains("\"DataTests_Nobody\" but no listener"));
         }
 
         [Fact]
         public void ChatDenyWordsAreMaskedWhateverTheirCase()
         {
-            Assert.True(StaticDataLoader.LoadRequiredData(s_StaDir));
+            Assert.True(s_RequiredLoaded.Value);
             Assert.Equal("no ***** here, ****!", PrideLor.Client.Data.Chat.CChatDenyMgr.FilterChatDeny("no Cheat here, scam!"));
         }
     }

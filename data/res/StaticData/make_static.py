@@ -37,12 +37,27 @@ ITEMS = [
     (11701, (1, 1, 17), "Stage Suit", "A sparkling suit for the stage.", "Icon_Cloth", "suit_11701", 0, 2592000, 3, 2, True, False, [2, 4], []),
     (20001, (1, 2, 1), "Silver Ring", "A wedding ring for two.", "Icon_Badge", "ring_20001", 0, -1, 0, 0, False, False, [], [(1, 100, 0, "")]),
     (20002, (1, 2, 3), "VIP Badge", "Shows the VIP mark.", "Icon_Badge", "badge_20002", 0, 2592000, 0, 0, False, False, [], [(2, 1, 0, "")]),
-    (30001, (2, 1, 0), "Horn", "Speaks to the whole server.", "Icon_Item", "item_30001", 0, 0, 0, 0, False, False, [], []),
+    # Ids the game's code names: 31003 rename card, 31012-31014 dance group resources, 31017 couple
+    # card, 31018 wedding card, 31019 divorce card, 31020/31021 studio cards, 31024/31025 festival
+    # wish and bless items, 32001/32002 the small and big speakers.
     (31003, (2, 1, 0), "Rename Card", "Changes your role name once.", "Icon_Item", "item_31003", 0, 0, 0, 0, False, False, [], []),
+    (31012, (2, 1, 0), "Group Brick", "Builds up a dance group.", "Icon_Item", "item_31012", 0, 0, 0, 0, False, False, [], []),
+    (31013, (2, 1, 0), "Group Lamp", "Lights up a dance group.", "Icon_Item", "item_31013", 0, 0, 0, 0, False, False, [], []),
+    (31014, (2, 1, 0), "Group Banner", "Shows off a dance group.", "Icon_Item", "item_31014", 0, 0, 0, 0, False, False, [], []),
+    (31017, (2, 1, 0), "Love Letter", "Asks someone to be your couple.", "Icon_Item", "item_31017", 0, 0, 0, 0, False, False, [], []),
+    (31018, (2, 1, 0), "Wedding Card", "Needed to hold a wedding.", "Icon_Item", "item_31018", 0, 0, 0, 0, False, False, [], []),
+    (31019, (2, 1, 0), "Parting Letter", "Ends a couple at once.", "Icon_Item", "item_31019", 0, 0, 0, 0, False, False, [], []),
     (31020, (2, 1, 0), "Studio Card", "Opens or renews a photo studio.", "Icon_Item", "item_31020", 0, 0, 0, 0, False, False, [], []),
-    (32001, (2, 2, 0), "Kitty Egg", "Hatches into a kitty.", "Icon_Pet", "egg_32001", 0, 0, 0, 0, False, False, [], []),
-    (32101, (2, 3, 0), "Fish Snack", "Pet food: more for water pets.", "Icon_Pet", "food_32101", 0, 0, 0, 0, False, False, [], [(20, 50, 80, "2")]),
+    (31021, (2, 1, 0), "Energy Card", "Plays a timed group pose in a studio.", "Icon_Item", "item_31021", 0, 0, 0, 0, False, False, [], []),
+    (31024, (2, 1, 0), "Wish Star", "Makes a festival wish.", "Icon_Item", "item_31024", 0, 0, 0, 0, False, False, [], []),
+    (31025, (2, 1, 0), "Bless Card", "Sends a festival blessing.", "Icon_Item", "item_31025", 0, 0, 0, 0, False, False, [], []),
+    (32001, (2, 1, 0), "Small Speaker", "Speaks on the global channel.", "Icon_Item", "item_32001", 0, 0, 0, 0, False, False, [], []),
+    (32002, (2, 1, 0), "Big Speaker", "Speaks to the whole server.", "Icon_Item", "item_32002", 0, 0, 0, 0, False, False, [], []),
+    (32003, (2, 1, 0), "Star Speaker", "A big speaker with a starry line.", "Icon_Item", "item_32003", 0, 0, 0, 0, False, False, [], []),
+    (34001, (2, 2, 0), "Kitty Egg", "Hatches into a kitty.", "Icon_Pet", "egg_34001", 0, 0, 0, 0, False, False, [], []),
+    (34101, (2, 3, 0), "Fish Snack", "Pet food: more for water pets.", "Icon_Pet", "food_34101", 0, 0, 0, 0, False, False, [], [(20, 50, 80, "2")]),
     (33001, (2, 4, 0), "Effect Seal", "Seals a cloth effect.", "Icon_Item", "seal_33001", 0, 0, 0, 0, False, False, [], []),
+    (33002, (2, 4, 0), "Suit Seal", "Seals a suit's cloth effect.", "Icon_Item", "seal_33002", 0, 0, 0, 0, False, False, [], []),
     (40001, (3, 1, 0), "Gold", "Money.", "Icon_Money", "money", 0, 0, 0, 0, False, False, [], []),
     (40002, (3, 2, 0), "M-Coin", "Bought coins.", "Icon_Money", "mcoin", 0, 0, 0, 0, False, False, [], []),
     (40003, (3, 3, 0), "Bound M-Coin", "Coins earned in the game.", "Icon_Money", "mbcoin", 0, 0, 0, 0, False, False, [], []),
@@ -87,7 +102,27 @@ w.table([(1, "Star Badge", 10, 0, 0), (2, "Heart Badge", 0, 10, 0), (3, "Crown B
 w.table([(1, "fx_tuanhui_sparkle", 8, 0, 2), (2, "fx_tuanhui_flame", 0, 8, 2)],
         lambda w, i, n, a, d, c: w.u16(i).s(n).s("Icon_Tuanhui").s("effect_%d" % i).i32(a).i32(d).i32(c))
 w.table([(20001, "fx_ring_silver")], lambda w, i, n: w.u32(i).s(n))
+# Cloth effects: id, name, level, seal item (0 none), cloth slot, suit.
+w.table([(1, "Starlight Body I", 1, 33001, 2, 1), (2, "Starlight Suit I", 1, 33002, 17, 1), (3, "Starlight Body II", 2, 0, 2, 1),
+         (4, "Starlight Suit II", 2, 0, 17, 1), (5, "Moonbeam Hair I", 1, 0, 0, 2)],
+        lambda w, i, n, lev, seal, slot, suit: w.u32(i).s(n).u16(lev).u32(seal).u16(slot).u32(suit))
+# Level-ups: effect, next effect, then the cost and the cost once the suit is complete
+# (money type 1 M-Coin / 2 gold / 3 bound M-Coin, amount, items).
+def cost(w, money, amount, items):
+    w.u8(money).u32(amount).u16(len(items)); [w.u32(i).u16(n) for i, n in items]
+w.table([(1, 3, 2000, 1000, 33001), (2, 4, 3000, 1500, 33002)],
+        lambda w, e, nxt, c, d, seal: (w.u32(e).u32(nxt), cost(w, 2, c, [(seal, 1)]), cost(w, 2, d, [(seal, 1)])))
+w.table([(1, "Starlight", "Shines on the stage."), (2, "Moonbeam", "A soft glow for the night.")],
+        lambda w, i, n, d: w.u32(i).s(n).s(d).s("Icon_ClothEffect").s("suit_%d" % i))
+w.table([(1, "Starlight Glow", [1, 2]), (2, "Starlight Shine", [3, 4])], lambda w, i, n, m: (w.u32(i).s(n).u16(len(m)), [w.u32(x) for x in m]))
+# Preview clothes of a colour (ClothEffectSevenColorType): boy's, then girl's hair, face, body, leg, shoes, skin, suit.
+w.table([(c,) for c in (1, 2)], lambda w, c: (w.u8(c), [w.u32(x) for x in (10101, 0, 10201, 10401, 11401, 0, 11701, 10102, 0, 10202, 10402, 11401, 0, 11701)]))
+# Horn styles of the world channel (0, the classic big speaker, has none): style, item, effect.
+w.table([(1, 32003, "horn_star"), (2, 32002, "horn_heart")], lambda w, t, i, e: w.u8(t).u32(i).s(e))
 w.save('EffectInfo.bytes')
+
+# Amusement park poses, in the order the action button walks them.
+W().table([(1,), (2,), (3,)], lambda w, p: w.u16(p)).save('Amusement.bytes')
 
 W().table([(lev, 100 * lev * lev) for lev in range(1, 31)], lambda w, l, e: w.u16(l).u32(e)).save('LevExp.bytes')
 W().table([(1, "smile"), (2, "laugh"), (3, "cry"), (4, "love")], lambda w, i, n: w.i16(i).s("Chat_Motion").s("motion_" + n)).save('chatmotion.bytes')
@@ -121,7 +156,7 @@ w.save('RandomRoleName.bytes')
 # Pets: incubator levels (level, money type, price), eggs (egg id = the egg item's id).
 w = W()
 w.table([(1, 1, 0), (2, 1, 5000), (3, 2, 50)], lambda w, l, t, v: w.u16(l).u8(t).u32(v))
-w.table([(32001, "egg_kitty", 600, 1, 1, 1000, 2, 10)], lambda w, i, m, t, lev, mt, mc, st, sc: w.u32(i).s(m).u32(t).u16(lev).u8(mt).u32(mc).u8(st).u32(sc))
+w.table([(34001, "egg_kitty", 600, 1, 1, 1000, 2, 10)], lambda w, i, m, t, lev, mt, mc, st, sc: w.u32(i).s(m).u32(t).u16(lev).u8(mt).u32(mc).u8(st).u32(sc))
 w.save('PetEgg.bytes')
 
 w = W()

@@ -1,18 +1,21 @@
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.ClothEffect;
 using PrideLor.Client.Data.GeneEffect;
 
 namespace PrideLor.Client.Data.StaticData
 {
     /// <summary>
-    /// The effects of EffectInfo.bytes: dance group badges, dance group stage effects and wedding
-    /// ring effects, in that order.
+    /// The effects of EffectInfo.bytes: dance group badges, dance group stage effects, wedding
+    /// ring effects, the cloth effect tables and the world channel's horn styles, in that order.
     /// </summary>
     public static class EffectInfoMgr
     {
         private static Dictionary<ushort, CTuanhuiBadgeInfo> s_TuanhuiBadges = new Dictionary<ushort, CTuanhuiBadgeInfo>();
         private static Dictionary<ushort, CTuanhuiEffectInfo> s_TuanhuiEffects = new Dictionary<ushort, CTuanhuiEffectInfo>();
         private static StaticDataTable<CWeddingRingEffectInfo> s_RingEffects = new StaticDataTable<CWeddingRingEffectInfo>();
+        public static ClothEffectStaticDataMgr m_ClothEffectStaticDataMgr = new ClothEffectStaticDataMgr();
+        private static StaticDataTable<ChatHornInfo> s_ChatHorns = new StaticDataTable<ChatHornInfo>();
 
         public static bool LoadEffectInfo(XQFileStream file)
         {
@@ -20,7 +23,9 @@ namespace PrideLor.Client.Data.StaticData
             StaticDataTable<CTuanhuiEffectInfo> effects = new StaticDataTable<CTuanhuiEffectInfo>();
             bool bRet = badges.Load(file, "EffectInfoMgr badges")
                 && effects.Load(file, "EffectInfoMgr effects")
-                && s_RingEffects.Load(file, "EffectInfoMgr rings");
+                && s_RingEffects.Load(file, "EffectInfoMgr rings")
+                && m_ClothEffectStaticDataMgr.Load(file)
+                && s_ChatHorns.Load(file, "EffectInfoMgr horns");
             s_TuanhuiBadges.Clear();
             foreach (CTuanhuiBadgeInfo info in badges.List)
             {
@@ -61,6 +66,14 @@ namespace PrideLor.Client.Data.StaticData
         public static CWeddingRingEffectInfo GetWeddingRingEffectInfoByItemId(uint nItemID)
         {
             return s_RingEffects.Get(nItemID);
+        }
+
+        /// <summary>
+        /// The horn style's item and effect; null for the classic horn (0).
+        /// </summary>
+        public static ChatHornInfo GetChatHornInfoByType(byte nHornType)
+        {
+            return s_ChatHorns.Get(nHornType);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace PrideLor.Client.Data.StaticData
     /// Loads the static data folder (GlobalValue.s_StaDataDir) into the managers: the texts the
     /// login screens need first, then the game's tables. Each file that fails is logged.
     /// </summary>
-    public static class StaticDataLoader
+    public static partial class StaticDataLoader
     {
         // The files GlobalValue names, and the dance mode table.
         public const string s_SDItemInfo = "iteminfo.bytes";
@@ -26,6 +26,7 @@ namespace PrideLor.Client.Data.StaticData
         public const string s_SDCoupleIntimacyInfo = "CoupleIntumacy.bytes";
         public const string s_SDWeddingRoomInfo = "WeddingInfo.bytes";
         public const string s_SDStudioInfo = "PhotoStudioInfo.bytes";
+        public const string s_SDAmusementInfo = "Amusement.bytes";
         public const string s_SDLanternInfo = "MagicLamp.bytes";
         public const string s_SDRoleName = "RandomRoleName.bytes";
         public const string s_SDPetEggInfo = "PetEgg.bytes";
@@ -59,6 +60,7 @@ namespace PrideLor.Client.Data.StaticData
             bRet &= LoadTable(strDir, s_SDCoupleIntimacyInfo, CoupleIntiMgr.LoadCoupleIntimacy);
             bRet &= LoadTable(strDir, s_SDWeddingRoomInfo, file => WeddingRoomMgr.LoadWeddingRoomInfo(file) && CoupleAnimationMgr.LoadCoupleAnimation(file));
             bRet &= LoadTable(strDir, s_SDStudioInfo, StudioInfoMgr.LoadStudioInfo);
+            bRet &= LoadTable(strDir, s_SDAmusementInfo, AmusementMgr.LoadAmusementInfo);
             bRet &= LoadTable(strDir, s_SDLanternInfo, LanternMgr.LoadLanternInfo);
             bRet &= LoadTable(strDir, s_SDPetEggInfo, PetMgr.LoadPetEggConfig);
             bRet &= LoadTable(strDir, s_SDPetInfo, PetMgr.LoadPetConfig);

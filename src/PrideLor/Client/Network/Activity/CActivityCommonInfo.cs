@@ -13,6 +13,11 @@ namespace PrideLor.Client.Network.Activity
             m_ActivityType = DataIn.GetByte();
         }
 
+        public virtual void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ActivityType);
+        }
+
         public virtual bool CheckSelfActivityType()
         {
             return false;
