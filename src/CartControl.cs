@@ -3,6 +3,7 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.SystemSetting;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text;
 
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;
@@ -156,7 +157,17 @@ public class CartControl : UIWnd {
 		MyWish,
 		InfoCard,
         Chat,
-        ItemBag
+        ItemBag,
+        // The carts other screens open, each by its own name.
+        WEDDING,
+        Couple,
+        EGG,
+        PAI_KIT,
+        ClothCreate,
+        TreasureCart,
+        AccessLimitUseCoupon,
+        MT_Lantern,
+        eCT_FestivalBless,
 	}
 
 	public override void OnShowWnd(WndData wndData)

@@ -71,6 +71,8 @@ public class MainGame : MonoBehaviour
         // MainLogic builds on nearly every part of the game; it is found by name, as the scene
         // held it, so that this object stands even before it does.
         AddScript(gameObject, "MainLogic");
+        // Opens the guide's dialogs that NewGuideData asks for, for as long as the game runs.
+        gameObject.AddComponent<GuideDialogListener>();
         VSyncCount = GlobalValue.s_IdleVSync;
     }
 
@@ -103,7 +105,7 @@ public class MainGame : MonoBehaviour
         {
             yield break;
         }
-        StaticDataLoader.LoadRequiredData();
+        StaticDataLoader.LoadRequiredData(GlobalValue.s_StaDataDir);
         for (int i = 0; i < s_RequiredUI.Length; i++)
         {
             IEnumerator itor = UIPrefabLoader.LoadPrefabAsync(s_RequiredUI[i]);
@@ -127,7 +129,7 @@ public class MainGame : MonoBehaviour
         {
             yield break;
         }
-        StaticDataLoader.LoadClientData();
+        StaticDataLoader.LoadClientData(GlobalValue.s_StaDataDir);
         IEnumerator itor = EffectLoader.LoadDefaultEffectAsysnc();
         while (itor.MoveNext())
         {

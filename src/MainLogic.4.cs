@@ -1,18 +1,13 @@
 using System.Collections;
 using PrideLor;
-using PrideLor.Common;
 using PrideLor.Client;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using UnityEngine;
-using PrideLor.Client.Controller;
 using System.Collections.Generic;
-using PrideLor.Client.MapData;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Guild;
-using PrideLor.Client.Audio;
 using PrideLor.Client.Network.Music;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.SystemSetting;
@@ -24,7 +19,6 @@ using PrideLor.Client.Network.Wedding;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Network.Player;
-using PrideLor.Client.Network.Monster;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.DanceGroupCeremony;
@@ -423,7 +417,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_PlayerMoveTo arrayMsg = (GameMsg_S2C_PlayerMoveTo)baseMsg;
         SceneMove sceneType = (SceneMove)arrayMsg.m_nSceneID;
         NewPlayer player = null;
-        if (sceneType == SceneMove.Wedding)
+        if (sceneType == SceneMove.WeddingOut)
         {
             player = MyWeddingRoomData.GetWeddingPlayerById(arrayMsg.m_nRoleID);
             player.RoleAttr.RolePosition = new Vector3(arrayMsg.m_fPosX, arrayMsg.m_fPosY, arrayMsg.m_fPosZ);
@@ -471,7 +465,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_PlayerMoveType arrayMsg = (GameMsg_S2C_PlayerMoveType)baseMsg;
         SceneMove sceneType = (SceneMove)arrayMsg.m_nSceneID;
         NewPlayer player = null;
-        if (sceneType == SceneMove.Wedding)
+        if (sceneType == SceneMove.WeddingOut)
         {
             player = MyWeddingRoomData.GetWeddingPlayerById(arrayMsg.m_nRoleID);            
         }

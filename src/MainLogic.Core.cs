@@ -1,9 +1,11 @@
 using System.Collections;
 using UnityEngine;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Chat;
+using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Room;
 
@@ -249,34 +251,25 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The world scene with the player in it and the given building's window.
+    /// The world scene with the player in it, opened at the given building's window (the world's
+    /// own window for UI_World).
     /// </summary>
-    private static IEnumerator EnterWorld(UIFlag uiFlag, object exData)
+    private static IEnumerator EnterWorld(UIFlag uiFlag)
     {
         IEnumerator itor = LoadScene(c_WorldScene);
         while (itor.MoveNext())
         {
             yield return null;
         }
-        WorldScene world = null;
         if (CSceneBehaviour.Current != null)
         {
-            world = CSceneBehaviour.Current.gameObject.AddComponent<WorldScene>();
+            WorldScene world = CSceneBehaviour.Current.gameObject.AddComponent<WorldScene>();
             world.gameObject.SendMessage("PlayerEnterScene", true);
-        }
-        if (uiFlag != UIFlag.UI_World)
-        {
-            itor = UIMgr.ShowUIAsync(UIFlag.UI_World, null);
+            itor = world.InBuilding(uiFlag);
             while (itor.MoveNext())
             {
                 yield return null;
             }
-            UIMgr.HideUI(UIFlag.UI_World);
-        }
-        itor = UIMgr.ShowUIAsync(uiFlag, exData);
-        while (itor.MoveNext())
-        {
-            yield return null;
         }
     }
 
@@ -290,7 +283,7 @@ public partial class MainLogic : NetMonoBehaviour
         {
             Destroy(loginUI);
         }
-        IEnumerator itor = EnterWorld(UIFlag.UI_World, null);
+        IEnumerator itor = EnterWorld(UIFlag.UI_World);
         while (itor.MoveNext())
         {
             yield return null;
@@ -309,7 +302,7 @@ public partial class MainLogic : NetMonoBehaviour
         {
             yield return null;
         }
-        itor = EnterWorld(uiFlag, data);
+        itor = EnterWorld(uiFlag);
         while (itor.MoveNext())
         {
             yield return null;
@@ -318,7 +311,7 @@ public partial class MainLogic : NetMonoBehaviour
         {
             if (!string.IsNullOrEmpty(data.m_strTips))
             {
-                TipsBoxControl.ShowOKTipsBox(data.m_strTips);
+                TipsBoxControl.ShowOKTipsBox(data.m_strTips, null);
             }
             if (data.m_SecondFlagToWorld != null)
             {
@@ -558,9 +551,15 @@ public partial class MainLogic : NetMonoBehaviour
         {
             yield return null;
         }
+        itor = CreateGuideNpc();
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
         if (CSceneBehaviour.Current != null)
         {
             CSceneBehaviour.Current.gameObject.AddComponent<GuideScene>();
+            CSceneBehaviour.Current.gameObject.SendMessage("PlayerEnterScene");
         }
         UIFlag uiFlag = UIFlag.UI_Guide;
         switch (mode)
@@ -577,6 +576,28 @@ public partial class MainLogic : NetMonoBehaviour
             yield return null;
         }
         SwitchingControl.HideSwitching();
+    }
+
+    /// <summary>
+    /// The guide's teacher, who dances each step first: a role of the player's sex, kept in
+    /// MainGame.NpcPlayer until the guide's window sends the player back to the world.
+    /// </summary>
+    private static IEnumerator CreateGuideNpc()
+    {
+        if (MainGame.NpcPlayer != null)
+        {
+            yield break;
+        }
+        BriefAttr attr = new BriefAttr();
+        attr.m_strRoleName = SystemTips.GetTipsContent("Guide_NpcName");
+        attr.m_bIsBoy = NewPlayer.MainPlayer == null || NewPlayer.MainPlayer.RoleAttr.IsBoy;
+        NewPlayer npc = NewPlayer.CreateLogic(attr, true);
+        IEnumerator itor = npc.CreatePhysics(false, PhysicsType.NPCGuide);
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
+        MainGame.NpcPlayer = npc;
     }
     #endregion
 }
