@@ -823,7 +823,7 @@ public class ChatData
             List<ChatInfo> listSweel = GetSmallWindChatsHorn();
             listSweel.Clear();
         } 
-        else if (channel == ChatChannel.Complex)
+        else if (channel == ChatChannel.None)
         {
             List<ChatInfo> listSweel = GetSmallWindChatsHorn();
             listSweel.Clear();

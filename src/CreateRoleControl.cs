@@ -75,7 +75,7 @@ public class CreateRoleControl : UIWnd
 	private NewPlayer		m_Male = null;
 	private NewPlayer		m_Female = null;
 	private bool			m_ModelReady = false;
-	private Sex_Type		m_SexType = Sex_Type.Unknown;
+	private Sex_Type		m_SexType = Sex_Type.None;
 	private bool			m_SexReady = false;
 	private AudioSource		m_AudioSourceBg;
 	private AudioSource		m_ASEffect;

@@ -96,7 +96,7 @@ public class ItemBagFitting
     public void RefreshCloth(Item_Column column, ushort index)
     {
         // 只有背包才有可能将衣服装备状态发生变化;
-        if (column == Item_Column.ItemPlayerColumn_Bag)
+        if (column == Item_Column.ItemBagColumn_ClothCapsule)
         {
             CEquipItem itemBase = (CEquipItem)m_OwnerPlayer.RoleItem.GetItemByPos(column, index);
             if (itemBase != null)

@@ -319,7 +319,7 @@ public class Mission_Ctrl : UIWnd
 		}
 		
 		// A Submmited quest always shows a full bar, whatever its counters say.
-		if ( questItem.m_nState == (byte)QuestState.Submmited )
+		if ( questItem.m_nState == (byte)QuestState.UnAward )
 		{
 			nRate = 1.0f;
 		}
@@ -458,7 +458,7 @@ public class Mission_Ctrl : UIWnd
 		Send_GetMissionList();
 
 		// 点击领取任务奖励，跳转关闭按钮
-		ShowNewGuideArrow( pMsg.m_nQuestID, (byte)QuestState.Finished, m_eCurOpenKind );
+		ShowNewGuideArrow( pMsg.m_nQuestID, (byte)QuestState.HaveAward, m_eCurOpenKind );
 		
 		PopWnd_RewardWithVip( pMsg.m_nQuestID );
 	}
@@ -574,7 +574,7 @@ public class Mission_Ctrl : UIWnd
 		
 		// Conditions are listed in the order of Quest_Complete_Type, from None up to Num, not
 		// including Num. Each one is followed by strEnd.
-		for (Quest_Complete_Type c = Quest_Complete_Type.Quest_Complete_None; (int)c < (int)Quest_Complete_Type.Quest_Complete_Num; ++c)
+		for (Quest_Complete_Type c = Quest_Complete_Type.Quest_Complete_None; (int)c < (int)Quest_Complete_Type.Music_Complete_MusicMax; ++c)
 		{
 			IQuestComplete localComplete = qDoc.GetComplete(c);
 			if (localComplete != null)
@@ -706,7 +706,7 @@ public class Mission_Ctrl : UIWnd
 			{
 				QuestItem missionItem	= QuestData.GetQuestByID( NewGuideData.m_GuideQuestID );
 
-				if ( missionItem.m_nState == (byte)QuestState.Submmited || missionItem.m_nState == (byte)QuestState.Completed )
+				if ( missionItem.m_nState == (byte)QuestState.UnAward || missionItem.m_nState == (byte)QuestState.HaveAward )
 				{
 					return (QuestData.EKindType)idx;
 				}
@@ -787,7 +787,7 @@ public class Mission_Ctrl : UIWnd
 		// Completed or Finished points at the close button.
 		if ( questid == NewGuideData.m_GuideQuestID )
 		{
-			if ( state == (byte)QuestState.Submmited )
+			if ( state == (byte)QuestState.UnAward )
 			{
 				// In blocking mode, the screen rectangle of the target is also passed to the
 				// arrow.
@@ -803,7 +803,7 @@ public class Mission_Ctrl : UIWnd
 					GuideArrowControl.AttachGuideArrow( m_NewGuideRewardDock, GuideArrowDir.T2B );
 				}
 			}
-			else if ( state == (byte)QuestState.Completed || state == (byte)QuestState.Finished )
+			else if ( state == (byte)QuestState.HaveAward )
 			{
 				if ( NewGuideData.m_GuideBlocking )
 				{
@@ -826,7 +826,7 @@ public class Mission_Ctrl : UIWnd
 		// Submmited or Completed, or when a guide step has finished.
 		if ( NewGuideData.m_CurrentGuideStep != NewGuideStep.Begin )
 		{
-			if ( NewGuideData.m_GuideQuestState == (byte)QuestState.Submmited || NewGuideData.m_GuideQuestState == (byte)QuestState.Completed )
+			if ( NewGuideData.m_GuideQuestState == (byte)QuestState.UnAward || NewGuideData.m_GuideQuestState == (byte)QuestState.HaveAward )
 			{
 				GuideArrowControl.DettachGuideArrow();
 				Messenger.Broadcast( "NewGuide_ShowGuideArrow" );

@@ -197,7 +197,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
         // the line number becomes the column.
         int yCount = index % m_SongGrid.MaxPerLine;
         int xCount = index / m_SongGrid.MaxPerLine;
-        if (m_SongGrid.GridMode == UIDraggableGrid.Mode.Horizontal)
+        if (m_SongGrid.GridMode == UIDraggableGrid.DragMode.Horizontal)
         {
             songPos = new Vector3(xCount * m_SongGrid.CellWidth, -yCount * m_SongGrid.CellHeight, 0);
         }

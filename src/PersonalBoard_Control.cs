@@ -749,7 +749,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
                 // With the info panel open, the arrow points left at the quest entry; otherwise it
                 // points right at the board button.
                 Transform parent = (m_AlreadyShowInfo) ? m_NewGuideQuestDock : m_NewGuideBoardDock;
-                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.Left : GuideArrowDir.Right;
+                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.R2L : GuideArrowDir.L2R;
                 // In blocking mode, the two corners are converted to screen points through
                 // m_ShowCamera so that the arrow can frame that area.
                 if(NewGuideData.m_GuideBlocking)
@@ -791,7 +791,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
             if (NewGuideData.m_CurrentGuideStep == NewGuideStep.GuideDress || NewGuideData.m_CurrentGuideStep == NewGuideStep.GuideExp)
             {
                 Transform parent = (m_AlreadyShowInfo) ? m_NewGuideBagDock : m_NewGuideBoardDock;
-                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.Left : GuideArrowDir.Right;
+                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.R2L : GuideArrowDir.L2R;
                 GuideArrowControl.AttachGuideArrow(parent, dir);
             }
         }

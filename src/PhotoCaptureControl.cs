@@ -155,6 +155,16 @@ public class PhotoCaptureControl : NetMonoBehaviour
         PhotoCaptureControl.AttachPhotoCapture(parentNode, hideUI, startCB, finishCB, shareUIFlag);
     }
 
+    public static void AttachPhotoCapture(Transform parentNode)
+    {
+        AttachPhotoCapture(parentNode, false);
+    }
+
+    public static void AttachPhotoCapture(Transform parentNode, bool hideUI)
+    {
+        AttachPhotoCapture(parentNode, hideUI, null, null, ShareUIFlag.None);
+    }
+
     public static void AttachPhotoCapture(Transform parentNode, bool hideUI, 
         StartPhotoCallback startCB, FinishPhotoCallback finishCB, ShareUIFlag shareUIFlag = 0)
     {

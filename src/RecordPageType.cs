@@ -1,5 +1,6 @@
 public enum RecordPageType
 {
+    RecordPageType_None = 0,
     RecordPageType_Tod = 1,     // 今天
     RecordPageType_Yes = 2,     // 昨天
     RecordPageType_BefYe = 3,   // 前天

@@ -67,7 +67,7 @@ public class TimeEggSettingGift_Ctrl : MonoBehaviour
                 if (Goods != null)
                 {
                     // Recommended gifts must be unisex or match the given sex.
-                    if (Goods.m_ItemInfo.m_SexNeed == Sex_Type.ST_MALEANDFEMALE || Goods.m_ItemInfo.m_SexNeed == sex)
+                    if (Goods.m_ItemInfo.m_SexNeed == Sex_Type.None || Goods.m_ItemInfo.m_SexNeed == sex)
                     {
                         RecommentList.Add(Goods);
                     }
