@@ -1,0 +1,160 @@
+using UnityEngine;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Wedding;
+
+/// <summary>
+/// Window of the wedding room (outdoors before the ceremony, and during it): the room's number and
+/// name, leaving the room, the couple's password change (WeddingRoomUI_ChangePwd) and kicking a
+/// guest out, and the players' walk stick. MyWeddingRoomData holds the room; the fail answers of
+/// the room's requests are told here.
+/// </summary>
+public class WeddingRoomUI_Control : UIWnd
+{
+	[SerializeField]
+	UILabel m_RoomID = null;
+	[SerializeField]
+	UILabel m_RoomName = null;
+	[SerializeField]
+	UISprite m_RoomLock = null;
+	[SerializeField]
+	GameObject m_PasswordBtn = null;
+	[SerializeField]
+	WeddingRoomUI_ChangePwd m_ChangePwd = null;
+	[SerializeField]
+	Transform m_PhotoCaptureDock = null;
+
+	void Start()
+	{
+		NetObserver.AddNetMsgProcessor(5417, OnQuitRoomFail);
+		NetObserver.AddNetMsgProcessor(5422, OnChangePwdFail);
+		NetObserver.AddNetMsgProcessor(5425, OnSetPlayerTypeFail);
+		NetObserver.AddNetMsgProcessor(5431, OnKickPlayerFail);
+		NetObserver.AddNetMsgProcessor(5421, OnChangePwdSuc);
+	}
+
+	public override void OnShowWnd(WndData wndData)
+	{
+		PhotoCaptureControl.AttachPhotoCapture(m_PhotoCaptureDock);
+		RefreshRoomInfo();
+		if (m_ChangePwd != null)
+		{
+			m_ChangePwd.gameObject.SetActive(false);
+		}
+		base.OnShowWnd(wndData);
+	}
+
+	public override void OnHideWnd()
+	{
+		PhotoCaptureControl.DettachPhotoCapture();
+		base.OnHideWnd();
+	}
+
+	/// <summary>
+	/// Shows the room's number, name and lock; only the couple can change the password.
+	/// </summary>
+	public void RefreshRoomInfo()
+	{
+		if (m_RoomID != null)
+		{
+			m_RoomID.text = MyWeddingRoomData.m_WeddingRoomId.ToString("D3");
+		}
+		if (m_RoomName != null)
+		{
+			m_RoomName.text = MyWeddingRoomData.m_WeddingRoomName;
+		}
+		if (m_RoomLock != null)
+		{
+			m_RoomLock.gameObject.SetActive(MyWeddingRoomData.m_bHasPwd);
+		}
+		if (m_PasswordBtn != null)
+		{
+			m_PasswordBtn.SetActive(MyWeddingRoomData.IsHost);
+		}
+	}
+
+	public void RequestChangePwd(string newPwd)
+	{
+		GameMsg_C2S_ChangeWeddingRoomPwd msg = new GameMsg_C2S_ChangeWeddingRoomPwd();
+		msg.m_NewPwd = newPwd;
+		MainLogic.SendMsg(msg);
+	}
+
+	public void RequestKickPlayer(uint roleId)
+	{
+		GameMsg_C2S_KickWeddingPlayer msg = new GameMsg_C2S_KickWeddingPlayer();
+		msg.m_RoleId = roleId;
+		MainLogic.SendMsg(msg);
+	}
+
+	public void RequestSetPlayerType(uint roleId, byte playerType)
+	{
+		GameMsg_C2S_SetWeddingPlayerType msg = new GameMsg_C2S_SetWeddingPlayerType();
+		msg.m_RoleId = roleId;
+		msg.m_PlayerType = playerType;
+		MainLogic.SendMsg(msg);
+	}
+
+	#region Buttons
+
+	void OnClickBackBtn()
+	{
+		TipsBoxControl.ShowYesNoTipsBox(SystemTips.GetTipsContent("Room_LeaveRoom"), DoLeaveRoom);
+	}
+
+	void DoLeaveRoom()
+	{
+		MyWeddingRoomData.RequestQuitRoom();
+	}
+
+	void OnClickPasswordBtn()
+	{
+		if (m_ChangePwd != null && MyWeddingRoomData.IsHost)
+		{
+			m_ChangePwd.gameObject.SetActive(true);
+			m_ChangePwd.PrepareReset();
+		}
+	}
+
+	void OnClickBagBtn()
+	{
+		UIMgr.ShowUISync(UIFlag.UI_ItemBag, UIID, UIID);
+	}
+
+	void OnClickMallBtn()
+	{
+		UIMgr.ShowUISync(UIFlag.UI_Mall, UIID, UIID);
+	}
+
+	#endregion
+
+	#region Answers
+
+	void OnChangePwdSuc(GameMsgBase msg)
+	{
+		RefreshRoomInfo();
+	}
+
+	void OnQuitRoomFail(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(((GameMsg_S2C_QuitWeddingRoomFail)msg).m_Error);
+	}
+
+	void OnChangePwdFail(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(((GameMsg_S2C_ChangeWeddingRoomPwdFail)msg).m_Error);
+	}
+
+	void OnSetPlayerTypeFail(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(((GameMsg_S2C_SetWeddingPlayerTypeFail)msg).m_Error);
+	}
+
+	void OnKickPlayerFail(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(((GameMsg_S2C_KickWeddingPlayerFail)msg).m_Error);
+	}
+
+	#endregion
+}
