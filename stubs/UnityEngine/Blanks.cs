@@ -85,6 +85,21 @@ namespace UnityEngine
             return BlankAsset(type, name);
         }
 
+        // A child named after the field is what the field points at in the prefab.
+        static Object Named(Component c, Type type, string name)
+        {
+            foreach (Transform t in c.transform.m_Children)
+            {
+                if (t.m_GameObject.name != name) continue;
+                if (type == typeof(GameObject)) return t.m_GameObject;
+                if (!typeof(Component).IsAssignableFrom(type)) return null;
+                foreach (Component o in t.m_GameObject.m_Components)
+                    if (type.IsInstanceOfType(o)) return o;
+                return BlankComponent(t.m_GameObject, type);
+            }
+            return null;
+        }
+
         static Component Above(Component c, Type type)
         {
             for (Transform t = c.transform; t != null; t = t.m_Parent)
@@ -116,8 +131,10 @@ namespace UnityEngine
                 if ((Object)v != null) return;
                 // A field of a kind the object or one above it carries points at that one, as in a prefab; one
                 // that could hold its own owner is a link to another object, not a part of this one.
+                Object named = Named(c, ft, name);
                 Component owner = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? Above(c, ft) : null;
-                if (owner != null) f.SetValue(c, owner);
+                if (named != null) f.SetValue(c, named);
+                else if (owner != null) f.SetValue(c, owner);
                 else if (!ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
                 return;
             }
