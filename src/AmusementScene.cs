@@ -13,6 +13,11 @@ public class AmusementScene : MonoBehaviour
     void Awake()
     {
         MainGame.maingame.VSyncCount = GlobalValue.s_IdleVSync;
+        // What plays the devices' uses and the park's events on this scene.
+        gameObject.AddComponent<SceneBehaviourHandler>();
+        gameObject.AddComponent<SceneEvent_MerryGoRound>();
+        gameObject.AddComponent<SceneEvent_PushSwing>();
+        gameObject.AddComponent<SceneEvent_UnderseaBoat>();
     }
 
     public IEnumerator PlayerEnterScene(bool bNewStyle)
