@@ -1,7 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Common;
-using Assets.Scripts.UserData;
-using Assets.Scripts.Sound;
 
 /// <summary>
 /// 心动节奏音效管理

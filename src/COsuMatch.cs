@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.PVE;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Pet;
 

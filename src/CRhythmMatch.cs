@@ -2,11 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Player;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.Network.Store;
 
 public class CRhythmMatch : CMatchBase
 {

@@ -5,9 +5,7 @@ using UnityEngine;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common;
-using PrideLor.Common.DataBase;
 using PrideLor.Client.Network.Pet;
-using GameChannel.Common;
 
 /// <summary>
 /// Match mode for the touch-rhythm stage. It builds the timeline from the stage info, reports the

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using PrideLor.Client.Data.Net.PlayerAskMessage;
 using PrideLor.Client.Network.SystemSetting;
 using UnityEngine;
 

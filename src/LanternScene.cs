@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using PrideLor.Client.Music;
 
 /// <summary>
 /// Drives the magic book through FSM events. m_bNeedPlayAni arms exactly one page turn or finish.

@@ -1,12 +1,7 @@
 using UnityEngine;
 using PrideLor.Client;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Model;
-using PrideLor.Client.Audios;
 using PrideLor.Client.Common;
-using PrideLor.Client.Collision;
-using PrideLor.Client.DAO.Player;
-using PrideLor.Client.DAO.Player.SpecialData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.SystemSetting;

@@ -1,19 +1,16 @@
 using System.Collections;
 using System.Collections.Generic;
-using Loyalty.UI;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Constellation;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.Network.Tools;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using UnityEngine;
-using PrideLor.Client.Network.Festival;
 using PrideLor.Client.Common.Messenger;
 
 
