@@ -313,7 +313,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
 
     public void RequestShowBuff()
     {
-        if (SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.BuffBar))
+        if (PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.BuffBar))
         {
             UIMgr.ShowUISync(UIFlag.UI_PlayerBuff, null);
         }
@@ -402,7 +402,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
 
             // Married couples use the divorce window only when the NewDivorce switch is on;
             // otherwise they fall through to the separate window.
-            if (CoupleData.m_MyCoupleInfo.m_HasMarried && SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.NewDivorce))
+            if (CoupleData.m_MyCoupleInfo.m_HasMarried && PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.NewDivorce))
             {
                 // 新离婚
                 if (DivorceData.m_DivorceState == 1)
@@ -749,7 +749,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
                 // With the info panel open, the arrow points left at the quest entry; otherwise it
                 // points right at the board button.
                 Transform parent = (m_AlreadyShowInfo) ? m_NewGuideQuestDock : m_NewGuideBoardDock;
-                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.Left : GuideArrowDir.Right;
+                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.R2L : GuideArrowDir.L2R;
                 // In blocking mode, the two corners are converted to screen points through
                 // m_ShowCamera so that the arrow can frame that area.
                 if(NewGuideData.m_GuideBlocking)
@@ -791,7 +791,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
             if (NewGuideData.m_CurrentGuideStep == NewGuideStep.GuideDress || NewGuideData.m_CurrentGuideStep == NewGuideStep.GuideExp)
             {
                 Transform parent = (m_AlreadyShowInfo) ? m_NewGuideBagDock : m_NewGuideBoardDock;
-                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.Left : GuideArrowDir.Right;
+                GuideArrowDir dir = (m_AlreadyShowInfo) ? GuideArrowDir.R2L : GuideArrowDir.L2R;
                 GuideArrowControl.AttachGuideArrow(parent, dir);
             }
         }
