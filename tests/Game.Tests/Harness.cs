@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using PrideLor.Client.Data.StaticData;
 using UnityPlayer;
 using Xunit;
 
@@ -44,5 +45,15 @@ namespace Game.Tests
         public static string Run(string command) { return Player.Run(command); }
 
         public static List<string> Log { get { return Player.Log; } }
+
+        static readonly Lazy<bool> s_Required = new Lazy<bool>(() => StaticDataLoader.LoadRequiredData(StaticDataDir));
+        static readonly Lazy<bool> s_Client = new Lazy<bool>(() => StaticDataLoader.LoadClientData(StaticDataDir));
+
+        public static string StaticDataDir { get { return Player.FindDataFolder() + "/res/StaticData/"; } }
+
+        // The game loads its static tables once in a process (a second load adds every record again), so the
+        // tests that need them share one load.
+        public static bool LoadRequiredData() { return s_Required.Value; }
+        public static bool LoadClientData() { return s_Client.Value; }
     }
 }
