@@ -147,6 +147,12 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
 
         public bool HasProperty(string propertyName) { return false; }
+
+        // "_MainTex" is the main texture; the shaders' other textures are not kept, nothing is drawn.
+        public void SetTexture(string propertyName, Texture texture)
+        {
+            if (propertyName == "_MainTex") mainTexture = texture;
+        }
         public void SetFloat(string propertyName, float value) { }
         public void SetTextureScale(string propertyName, Vector2 scale) { }
         public void SetTextureOffset(string propertyName, Vector2 offset) { }
