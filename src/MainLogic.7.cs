@@ -201,11 +201,11 @@ public partial class MainLogic : NetMonoBehaviour
 		for (int i = 0; i<t_msg.m_listInfos.Count;i++ )
 		{
 			InfoCenterTranFull tempInfo = t_msg.m_listInfos[i];
-			if (tempInfo.m_type == (byte)MsgInfoType.News)
+			if (tempInfo.m_nType == (byte)MsgInfoType.News)
 			{
 				MsgBoxData.AddNewsInfo(MsgNewsInfo.CopyFromInfoCenterTranFull(tempInfo));
 			}
-			if (tempInfo.m_type == (byte)MsgInfoType.Sns)
+			if (tempInfo.m_nType == (byte)MsgInfoType.Sns)
 			{
 				MsgBoxData.AddSnsInfo(MsgSnsInfo.CopyFromInfoCenterTranFull(tempInfo));
 			}

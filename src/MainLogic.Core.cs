@@ -406,10 +406,16 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Leaves the room: back to the lobby with the reason of the quit, or to the world.
+    /// Leaves the room: back to the lobby with the reason of the quit, or to the world. During a
+    /// match the reason is only kept: the match sees RoomData.HasQuit and goes back itself.
     /// </summary>
     private IEnumerator QuitFromRoom(RoomQuitType quitType, RoomQuitTo quitTo, uint roleIdKicked)
     {
+        RoomData.SetQuit(quitType);
+        if (RoomData.HasInMatch)
+        {
+            yield break;
+        }
         while (RoomData.IsCreatingRoom)
         {
             yield return null;

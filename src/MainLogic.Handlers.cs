@@ -206,13 +206,13 @@ public partial class MainLogic : NetMonoBehaviour
     private void OnRcvQuestNewStaticBinData(GameMsgBase msg)
     {
         GameMsg_S2C_SendQuestNewStaticBinData binData = (GameMsg_S2C_SendQuestNewStaticBinData)msg;
-        QuestNewMgr.LoadQuest(binData.m_Data);
+        QuestNewMgr.LoadQuest(binData.m_szQuestBinData);
     }
 
     private void OnRcvQuestStaticBinData(GameMsgBase msg)
     {
         GameMsg_S2C_SendQuestStaticBinData binData = (GameMsg_S2C_SendQuestStaticBinData)msg;
-        FresherQuestMgr.LoadQuest(binData.m_Data);
+        FresherQuestMgr.LoadQuest(binData.m_szQuestBinData);
     }
 
     private void OnQuestStateChanged(GameMsgBase msg)
