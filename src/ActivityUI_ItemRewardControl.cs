@@ -6,7 +6,6 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
-using PrideLor.Client.Network.Other;
 
 /// <summary>
 /// Token reward panel: event dates, title, content, the player's token count and one row per reward

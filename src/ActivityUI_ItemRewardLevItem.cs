@@ -7,7 +7,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Shop;
 
 /// <summary>
 /// One reward tier row: tier label, claim button, token cost icon and reward icons.

@@ -4,7 +4,6 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
-using PrideLor.Client.Network.Other;
 
 /// <summary>
 /// Mall share event panel: dates, title, content and one row per reward entry. Rows are built in

@@ -8,7 +8,6 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Shop;
 
 /// <summary>
 /// One reward entry of the medal purchase event: purchase progress, claim button and medal icons.

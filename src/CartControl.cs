@@ -10,7 +10,6 @@ using PrideLor.Client.Common.Messenger;
 using UnityEngine;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Logic.NewGuide;
 
 /// <summary>

@@ -1,15 +1,11 @@
 #region Using Directives
 using UnityEngine;
 using System.Collections.Generic;
-using PrideLor.Client.Logic.Character;
 using PrideLor.Client.Data;
 using PrideLor.Client.Network;
-using PrideLor.Client.Control;
 using System.Text;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Character.CharacterNorm;
 using PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Values;
 using PrideLor.Client.Logic.NewGuide;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Data.GeneEffect;

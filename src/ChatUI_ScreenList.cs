@@ -8,8 +8,6 @@ using System.Text;
 using System;
 using PrideLor.Client.Data.GeneEffect;
 using System.Text.RegularExpressions;
-using PrideLor.Client.Core;
-using PrideLor.Client.Event;
 
 /// <summary>
 /// Lays out one chat window. Content items move between m_UsedList and m_UnusedList. RefreshList

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Logic.ClothEffect;
-using PrideLor.Client.StateMachine;
-using PrideLor.Client.Network.Message;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.ClothEffect;
 using PrideLor.Client.Network.Item;

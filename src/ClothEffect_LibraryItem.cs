@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Message.ProtoBuf;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.ClothEffect;
-using PrideLor.Client.StateMachine;
-using PrideLor.Client.Network.Message;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.ClothEffect;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Network.Message;
-using PrideLor.Client.Network.Message.ProtoBuf;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Logic.ClothEffect;

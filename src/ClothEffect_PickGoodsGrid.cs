@@ -7,11 +7,9 @@ using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.Mall;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic;
-using PrideLor.Client.Common.Protocol;
 using PrideLor.Client.Data.ClothEffect;
 using PrideLor.Client.Logic.ClothEffect;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Role;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Loader;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using PrideLor.Client.UI;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using PrideLor.Client.UI;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
 using PrideLor.Client.Network.SystemSetting;

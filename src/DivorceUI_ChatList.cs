@@ -1,5 +1,4 @@
 using PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Network.Client_to_client;
 using PrideLor.Client.Network.Divorce;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Divorce;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.Network.Peddle;
 
 /// <summary>
 /// Panel for sending a gift. It shows the item, its price and up to three experience types to pick

@@ -2,13 +2,11 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Logic.Activity;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.Player;
 using PrideLor.Client.Common;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.Data.Record.Login;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common.Messenger;
 

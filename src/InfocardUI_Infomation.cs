@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Friend;
-using PrideLor.Client.Network.Core;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
 

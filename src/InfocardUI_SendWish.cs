@@ -2,10 +2,8 @@ using UnityEngine;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Loader;
-using PrideLor.Client.Network.Core;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.Network.SendEncouragement;
 using PrideLor.Client.Common;
 
 public class InfocardUI_SendWish : MonoBehaviour {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Text;
 using UnityEngine;
-using PrideLor.Client.Log;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network;
@@ -12,7 +11,6 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Menu;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Lantern;
 

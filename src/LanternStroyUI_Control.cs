@@ -2,18 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PrideLor.Client.Item;
-using PrideLor.Client.Time;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Lantern;
-using PrideLor.Client.Log;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Item;
-using PrideLor.Client.Publisher;
-using PrideLor.Client.UI;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Common;
-using PrideLor.Client.Common.Localization;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 

@@ -3,13 +3,10 @@ using System.Collections;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.NewGuide;
-using PrideLor.Client.Logic.EliteStage;
-using PrideLor.Client.Logic.RechargeCard;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common.Messenger;
-using PrideLor.Client.Sound;
 
 /// <summary>
 /// Lobby window. It owns the room-list, create-room, password, match and find-room dialogs, and the

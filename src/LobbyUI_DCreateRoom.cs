@@ -4,7 +4,6 @@ using PrideLor.Client.Logic;
 using PrideLor.Client.Logic.NewGuide;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Common;
-using PrideLor.Client.Logic.EliteStage;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Data.Tips;
 

@@ -1,13 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Common.IO;
 using System.IO;
 using System;
 using PrideLor.Client.Common.Json;
 using PrideLor.Client.Data.Setting;
 using PrideLor.Client.Common;
-using PrideLor.Client.Common.Localization;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Loader;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.UI;
 using PrideLor.Client.Network.Mall;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using PrideLor.Client;
-using PrideLor.Client.UI;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.SystemSetting;

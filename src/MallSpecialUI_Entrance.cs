@@ -1,6 +1,5 @@
 using UnityEngine;
 using PrideLor.Client;
-using PrideLor.Client.UI;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

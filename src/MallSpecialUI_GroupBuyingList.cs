@@ -1,7 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Message;
 
 public class MallSpecialUI_GroupBuyingList : MonoBehaviour
 {

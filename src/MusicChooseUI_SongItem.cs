@@ -5,7 +5,6 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Network.Music;
 using UnityEngine;
 using PrideLor.Client.Common.Messenger;
-using PrideLor.Client.Network.NetDatabase;
 using PrideLor.Client.Logic.NewGuide;
 
 public class MusicShowInfo

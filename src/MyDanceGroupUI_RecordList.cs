@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PrideLor.Client.Data.DanceGroup;
-using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Data.Tips;

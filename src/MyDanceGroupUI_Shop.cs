@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using PrideLor.Client.Network.DanceGroup;
-using PrideLor.Client.Logic.DanceGroup;
 using PrideLor.Client.Data.Tips;
 
 public class MyDanceGroupUI_Shop : MonoBehaviour

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using PrideLor.Client.Data.DanceGroup;
-using PrideLor.Client.Logic.DanceGroup;
 
 public class MyDanceGroupUI_ShopItemList : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PrideLor.Client.Data.DanceGroup;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 

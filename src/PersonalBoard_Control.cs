@@ -2,7 +2,6 @@ using UnityEngine;
 using PrideLor.Client.Logic.NewGuide;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Mail;
-using PrideLor.Client.Logic.Pet;
 using PrideLor.Client.Logic.Quest;
 using PrideLor.Client.Network;
 using PrideLor.Client.Common.Messenger;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using PrideLor.Client.Data.Mall.Cart;
 
 public class PersonalBoard_CoupleRemind : UIWnd
 {

@@ -6,13 +6,10 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.Wedding;
-using PrideLor.Client.Utility;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Pet;
 using PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Movie;
-using PrideLor.Client.Effect;
 
 /// <summary>
 /// Shows a copy of the main player and, when paired, the partner, each with their pet, and loops

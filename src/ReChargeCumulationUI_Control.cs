@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using JaldeLio;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
-using PrideLor.Client.Data.Research.Accumulate;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Charge;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Accumulate;
 using PrideLor.Client.Network.Charge;
-using PrideLor.Client.Network.RoleAttr;
 using PrideLor.Client.Network.SystemSetting;
 using UnityEngine;
 

@@ -2,12 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client;
 using PrideLor.Client.Common;
-using PrideLor.Client.Common.BinFile;
 using PrideLor.Client.Common.Json;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.SecurityQuiz;
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Common;
 using PrideLor.Client.Network.SecurityQuiz;
 
 /// <summary>

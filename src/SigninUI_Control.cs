@@ -2,18 +2,15 @@ using gamelua;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PrideLor.Client.Data.Player.Clothes;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.Player;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Logic.NewGuide;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.SignIn;
 using PrideLor.Client.Common;
-using PrideLor.Client.Data.Motion;
 
 /// <summary>
 /// Sign-in window: fetches the month's reward days, builds the day list, and handles check-in

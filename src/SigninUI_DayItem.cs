@@ -5,7 +5,6 @@ using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.NewGuide;
 using PrideLor.Client.Network.SignIn;
-using PrideLor.Client.View;
 
 /// <summary>
 /// One day cell: its reward, validity label, signed/to-sign tags and VIP tag.

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Studio;
 using PrideLor.Client.Network;
-using PrideLor.Client.Logic.ResourceDowner;
 using PrideLor.Client.Network.SignIn;
 
 /// <summary>

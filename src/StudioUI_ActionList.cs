@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.SignIn;
-using PrideLor.Client.Logic.ResourceDowner;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Studio;
 

@@ -4,20 +4,16 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Data;
-using PrideLor.Client.Data.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Studio;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.NewGuide;
-using PrideLor.Client.Logic.SocialTool;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Share;
 using PrideLor.Client.Network.Studio;
-using PrideLor.Client.UI.RoomUI;
-using PrideLor.Client.UI.Shop;
 using UnityEngine;
 
 public class StudioUI_InteriorCtrl : UIWnd

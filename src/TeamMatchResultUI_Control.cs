@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Room;
-using PrideLor.Client.Logic.Account;
 
 /// <summary>
 /// 团队赛的结算界面 Control 脚本

@@ -7,10 +7,8 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Mall;
-using PrideLor.Client.Data.AlterableDataBase;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Amusement;
-using PrideLor.Client.Logic.MallCartLogic;
 using PrideLor.Client.Network.TimeEgg;
 using PrideLor.Client.Network.SystemSetting;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using PrideLor.Client.Data.StaticData.XmlFile;
 using PrideLor.Client.Network.Mall;
 
 /// <summary>

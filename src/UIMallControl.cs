@@ -7,7 +7,6 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.Share;
 using PrideLor.Client.Network.Activity;
-using PrideLor.Client.Logic.Fun;
 using PrideLor.Client.Network.SystemSetting;
 using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;

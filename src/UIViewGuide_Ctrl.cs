@@ -3,7 +3,6 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Model;
 using PrideLor.Client.Data.StaticData;
-using PrideLor.Client.Logic.LogicEntity;
 using PrideLor.Client.Logic.NewGuide;
 
 /// <summary>

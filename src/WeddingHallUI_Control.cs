@@ -1,6 +1,5 @@
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Wedding;
-using PrideLor.Client.UI;
 
 using System.Collections.Generic;
 using UnityEngine;

@@ -6,8 +6,7 @@ using PrideLor.Client.Network.Wedding;
 
 /// <summary>
 /// Window of the wedding room (outdoors before the ceremony, and during it): the room's number and
-/// name, leaving the room, the couple's password change (WeddingRoomUI_ChangePwd) and kicking a
-/// guest out, and the players' walk stick. MyWeddingRoomData holds the room; the fail answers of
+/// name, leaving the room and the couple's password change (WeddingRoomUI_ChangePwd). MyWeddingRoomData holds the room; the fail answers of
 /// the room's requests are told here.
 /// </summary>
 public class WeddingRoomUI_Control : UIWnd
@@ -81,20 +80,7 @@ public class WeddingRoomUI_Control : UIWnd
 		MainLogic.SendMsg(msg);
 	}
 
-	public void RequestKickPlayer(uint roleId)
-	{
-		GameMsg_C2S_KickWeddingPlayer msg = new GameMsg_C2S_KickWeddingPlayer();
-		msg.m_RoleId = roleId;
-		MainLogic.SendMsg(msg);
-	}
 
-	public void RequestSetPlayerType(uint roleId, byte playerType)
-	{
-		GameMsg_C2S_SetWeddingPlayerType msg = new GameMsg_C2S_SetWeddingPlayerType();
-		msg.m_RoleId = roleId;
-		msg.m_PlayerType = playerType;
-		MainLogic.SendMsg(msg);
-	}
 
 	#region Buttons
 
