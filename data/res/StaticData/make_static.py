@@ -204,3 +204,13 @@ QUESTS = [
 w.u16(len(QUESTS))
 for q in QUESTS: quest(w, *q)
 w.save('questnew.bytes')
+
+# A new role's seven-day quests, sent by the server at login: id, day, text, then reward groups
+# (type 0 normal / 1 VIP, items (id, count, seconds), money, bind M-Coin).
+def fresher(w, qid, day, des, rewards):
+    w.u16(qid).u8(day).s(des).u16(len(rewards))
+    for rtype, items, money, bind in rewards:
+        w.u8(rtype).u16(len(items)); [w.u32(i).u16(n).i32(t) for i, n, t in items]
+        w.i32(money).i32(bind)
+FRESHER = [(d, d, "Day %d: finish %d songs." % (d, d), [(0, [(31020, 1, 0)] if d % 2 else [], 500 * d, 0), (1, [], 0, 10 * d)]) for d in range(1, 8)]
+W().table(FRESHER, fresher).save('fresherquest.bytes')
