@@ -997,7 +997,7 @@ namespace PrideLor.Client.Network.Activity
 
         public override bool CheckSelfActivityType()
         {
-            return m_ActivityType == ActivityType.CUMULATIVE_SPEND_MEDAL_ACTIVITY;
+            return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_SpendMedalReward;
         }
     }
 
@@ -1089,7 +1089,7 @@ namespace PrideLor.Client.Network.Activity
 
         public override bool CheckSelfActivityType()
         {
-            return m_ActivityType == ActivityType.BUY_ITEM_GOT_MEDAL_ACTIVITY;
+            return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_MedalBuyPackage;
         }
     }
 

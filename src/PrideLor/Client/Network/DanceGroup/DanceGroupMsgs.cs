@@ -225,7 +225,7 @@ namespace PrideLor.Client.Network.DanceGroup
     /// </summary>
     public class GameMsg_S2C_DanceGroupAddRecrodsNotify : GameMsgBase
     {
-        public DanceGroupRecordInfo m_record = new DanceGroupRecordInfo();
+        public DanceGroupRecordInfo m_Record = new DanceGroupRecordInfo();
 
         public GameMsg_S2C_DanceGroupAddRecrodsNotify() : base(6987)
         {
@@ -233,13 +233,13 @@ namespace PrideLor.Client.Network.DanceGroup
 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            m_record.doEncode(DataOut);
+            m_Record.doEncode(DataOut);
             return true;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
         {
-            m_record.doDecode(DataIn);
+            m_Record.doDecode(DataIn);
             return true;
         }
 
@@ -295,7 +295,7 @@ namespace PrideLor.Client.Network.DanceGroup
     /// </summary>
     public class GameMsg_S2C_DanceGroupGetRecrodsResult : GameMsgBase
     {
-        public List<DanceGroupRecordInfo> m_listRecords = new List<DanceGroupRecordInfo>();
+        public List<DanceGroupRecordInfo> m_RecordList = new List<DanceGroupRecordInfo>();
 
         public GameMsg_S2C_DanceGroupGetRecrodsResult() : base(6986)
         {
@@ -303,23 +303,23 @@ namespace PrideLor.Client.Network.DanceGroup
 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutUShort((ushort)m_listRecords.Count);
-            for (int i = 0; i < m_listRecords.Count; ++i)
+            DataOut.PutUShort((ushort)m_RecordList.Count);
+            for (int i = 0; i < m_RecordList.Count; ++i)
             {
-                m_listRecords[i].doEncode(DataOut);
+                m_RecordList[i].doEncode(DataOut);
             }
             return true;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
         {
-            ushort nlistRecordsCount = DataIn.GetUShort();
-            m_listRecords.Clear();
-            for (int i = 0; i < nlistRecordsCount; ++i)
+            ushort nRecordListCount = DataIn.GetUShort();
+            m_RecordList.Clear();
+            for (int i = 0; i < nRecordListCount; ++i)
             {
                 DanceGroupRecordInfo item = new DanceGroupRecordInfo();
                 item.doDecode(DataIn);
-                m_listRecords.Add(item);
+                m_RecordList.Add(item);
             }
             return true;
         }
@@ -335,9 +335,11 @@ namespace PrideLor.Client.Network.DanceGroup
     /// </summary>
     public class GameMsg_S2C_DanceGroupShopExchangeResult : GameMsgBase
     {
-        public ushort m_nError = 0;
+        public ushort m_nErrorCode = 0;
         public ushort m_nId = 0;
-        public ushort m_useCount = 0;
+        public ushort m_nUseCount = 0;
+        public uint m_nContribution = 0;
+        public string m_strError = string.Empty;
 
         public GameMsg_S2C_DanceGroupShopExchangeResult() : base(6985)
         {
@@ -345,17 +347,21 @@ namespace PrideLor.Client.Network.DanceGroup
 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutUShort(m_nError);
+            DataOut.PutUShort(m_nErrorCode);
             DataOut.PutUShort(m_nId);
-            DataOut.PutUShort(m_useCount);
+            DataOut.PutUShort(m_nUseCount);
+            DataOut.PutUInt(m_nContribution);
+            DataOut.PutString(m_strError);
             return true;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
         {
-            m_nError = DataIn.GetUShort();
+            m_nErrorCode = DataIn.GetUShort();
             m_nId = DataIn.GetUShort();
-            m_useCount = DataIn.GetUShort();
+            m_nUseCount = DataIn.GetUShort();
+            m_nContribution = DataIn.GetUInt();
+            m_strError = DataIn.GetPerfixString();
             return true;
         }
 

@@ -8,7 +8,7 @@ namespace PrideLor.Client.Network.Lantern
         public byte m_nMode = 0;
         public byte m_nPhoneOS = 0;
 
-        public GameMsg_C2S_ApplyMatch() : base(5133)
+        public GameMsg_C2S_ApplyMatch() : base(5132)
         {
         }
 

@@ -1,3 +1,4 @@
+using PrideLor.Client.Common;
 using System.Collections.Generic;
 
 namespace PrideLor.Client.Network.Player
@@ -357,8 +358,22 @@ namespace PrideLor.Client.Network.Player
 
     public class GameMsg_S2C_RefreshClothEffectHandbookProgress : GameMsgBase
     {
+        public ClothEffectHandbookProgress m_Progress = new ClothEffectHandbookProgress();
+
         public GameMsg_S2C_RefreshClothEffectHandbookProgress() : base(1439)
         {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Progress.doEncode(DataOut);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Progress.doDecode(DataIn);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -369,8 +384,31 @@ namespace PrideLor.Client.Network.Player
 
     public class GameMsg_S2C_RefreshEffectChangeToOther : GameMsgBase
     {
+        public uint m_nRoleID = 0;
+        public ushort m_nColumn = 0;
+        public ushort m_nIndex = 0;
+        public uint m_nEffectID = 0;
+
         public GameMsg_S2C_RefreshEffectChangeToOther() : base(1438)
         {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutUShort(m_nColumn);
+            DataOut.PutUShort(m_nIndex);
+            DataOut.PutUInt(m_nEffectID);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            m_nColumn = DataIn.GetUShort();
+            m_nIndex = DataIn.GetUShort();
+            m_nEffectID = DataIn.GetUInt();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -381,8 +419,22 @@ namespace PrideLor.Client.Network.Player
 
     public class GameMsg_S2C_RefreshSevenColorProgress : GameMsgBase
     {
+        public ClothEffectSevenColorProgress m_Progress = new ClothEffectSevenColorProgress();
+
         public GameMsg_S2C_RefreshSevenColorProgress() : base(1440)
         {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            m_Progress.doEncode(DataOut);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_Progress.doDecode(DataIn);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -393,8 +445,25 @@ namespace PrideLor.Client.Network.Player
 
     public class GameMsg_S2C_RefreshSevenColorProgressForOther : GameMsgBase
     {
+        public uint m_nRoleID = 0;
+        public ClothEffectSevenColorProgress m_Progress = new ClothEffectSevenColorProgress();
+
         public GameMsg_S2C_RefreshSevenColorProgressForOther() : base(1441)
         {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            m_Progress.doEncode(DataOut);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRoleID = DataIn.GetUInt();
+            m_Progress.doDecode(DataIn);
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -405,8 +474,22 @@ namespace PrideLor.Client.Network.Player
 
     public class GameMsg_S2C_ReplaceClothEffectFail : GameMsgBase
     {
+        public int m_nError = 0;
+
         public GameMsg_S2C_ReplaceClothEffectFail() : base(1433)
         {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nError);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nError = DataIn.GetInt();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -417,8 +500,28 @@ namespace PrideLor.Client.Network.Player
 
     public class GameMsg_S2C_ReplaceClothEffectResult : GameMsgBase
     {
+        public ushort m_nColumn = 0;
+        public ushort m_nIndex = 0;
+        public uint m_nEffectID = 0;
+
         public GameMsg_S2C_ReplaceClothEffectResult() : base(1434)
         {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nColumn);
+            DataOut.PutUShort(m_nIndex);
+            DataOut.PutUInt(m_nEffectID);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nColumn = DataIn.GetUShort();
+            m_nIndex = DataIn.GetUShort();
+            m_nEffectID = DataIn.GetUInt();
+            return true;
         }
 
         public static GameMsgBase CreateMsg()
@@ -452,6 +555,59 @@ namespace PrideLor.Client.Network.Player
             {
                 byte key = DataIn.GetByte();
                 m_SomePlayerSetting[key] = DataIn.GetInt();
+            }
+        }
+    }
+
+    /// <summary>
+    /// 一个套装的图鉴进度：已收集的件数
+    /// </summary>
+    public class ClothEffectHandbookProgress
+    {
+        public uint m_SuitID = 0;
+        public uint m_CompleteCount = 0;
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_SuitID);
+            DataOut.PutUInt(m_CompleteCount);
+        }
+
+        public void doDecode(NetReadBuffer DataIn)
+        {
+            m_SuitID = DataIn.GetUInt();
+            m_CompleteCount = DataIn.GetUInt();
+        }
+    }
+
+    /// <summary>
+    /// 一个套装的七色进度：每种颜色的进度
+    /// </summary>
+    public class ClothEffectSevenColorProgress
+    {
+        public uint m_SuitID = 0;
+        public Dictionary<ClothEffectSevenColorType, ushort> mDicColorProcess = new Dictionary<ClothEffectSevenColorType, ushort>();
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_SuitID);
+            DataOut.PutUShort((ushort)mDicColorProcess.Count);
+            foreach (KeyValuePair<ClothEffectSevenColorType, ushort> color in mDicColorProcess)
+            {
+                DataOut.PutByte((byte)color.Key);
+                DataOut.PutUShort(color.Value);
+            }
+        }
+
+        public void doDecode(NetReadBuffer DataIn)
+        {
+            m_SuitID = DataIn.GetUInt();
+            mDicColorProcess.Clear();
+            ushort nCount = DataIn.GetUShort();
+            for (int i = 0; i < nCount; ++i)
+            {
+                ClothEffectSevenColorType color = (ClothEffectSevenColorType)DataIn.GetByte();
+                mDicColorProcess[color] = DataIn.GetUShort();
             }
         }
     }

@@ -79,6 +79,39 @@ namespace PrideLor.Client.Network.Player
     }
 
     /// <summary>
+    /// 把封印的特效换到某件衣服上
+    /// </summary>
+    public class GameMsg_C2S_ReplaceClothEffect : GameMsgBase
+    {
+        public ushort m_nEquipColumn = 0;
+        public ushort m_nEquipSlot = 0;
+        public ushort m_nSealColumn = 0;
+        public ushort m_nSealSlot = 0;
+
+        public GameMsg_C2S_ReplaceClothEffect() : base(1432)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nEquipColumn);
+            DataOut.PutUShort(m_nEquipSlot);
+            DataOut.PutUShort(m_nSealColumn);
+            DataOut.PutUShort(m_nSealSlot);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nEquipColumn = DataIn.GetUShort();
+            m_nEquipSlot = DataIn.GetUShort();
+            m_nSealColumn = DataIn.GetUShort();
+            m_nSealSlot = DataIn.GetUShort();
+            return true;
+        }
+    }
+
+    /// <summary>
     /// 升级某件衣服的套装特效
     /// </summary>
     public class GameMsg_C2S_LevelUpEffect : GameMsgBase

@@ -334,7 +334,7 @@ namespace PrideLor.Client.Network.Quest
     /// </summary>
     public class GameMsg_S2C_SendQuestNewStaticBinData : GameMsgBase
     {
-        public byte[] m_Data = null;
+        public byte[] m_szQuestBinData = null;
 
         public GameMsg_S2C_SendQuestNewStaticBinData() : base(1554)
         {
@@ -342,13 +342,13 @@ namespace PrideLor.Client.Network.Quest
 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutFixLenBytes(m_Data);
+            DataOut.PutFixLenBytes(m_szQuestBinData);
             return true;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
         {
-            m_Data = DataIn.GetFixLenBytes();
+            m_szQuestBinData = DataIn.GetFixLenBytes();
             return true;
         }
 
@@ -363,7 +363,7 @@ namespace PrideLor.Client.Network.Quest
     /// </summary>
     public class GameMsg_S2C_SendQuestStaticBinData : GameMsgBase
     {
-        public byte[] m_Data = null;
+        public byte[] m_szQuestBinData = null;
 
         public GameMsg_S2C_SendQuestStaticBinData() : base(1546)
         {
@@ -371,13 +371,13 @@ namespace PrideLor.Client.Network.Quest
 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutFixLenBytes(m_Data);
+            DataOut.PutFixLenBytes(m_szQuestBinData);
             return true;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
         {
-            m_Data = DataIn.GetFixLenBytes();
+            m_szQuestBinData = DataIn.GetFixLenBytes();
             return true;
         }
 

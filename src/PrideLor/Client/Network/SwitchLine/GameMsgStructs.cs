@@ -123,6 +123,16 @@ namespace PrideLor.Client.Network.SwitchLine
         public int m_NewLineID;  
         public byte m_Location;
 
+        /// <summary>
+        /// 切线失败的原因（0 为成功）
+        /// </summary>
+        public enum EResType
+        {
+            ENoLineExist = 1,
+            EFull = 3,
+            EPackageLimit = 4,
+        }
+
         public GameMsg_S2C_SwitchLineRes()
             : base((ushort)GameMsgI.S2C_SwitchLineRes)
         {

@@ -1,0 +1,271 @@
+// The message layer: a request through the real connection to a listener on loopback and its reply in the
+// registered handler, then the wire rules every message rests on.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class NetworkTests
+    {
+        // One frame: int length of what follows, ushort id, body.
+        static byte[] Frame(GameMsgBase msg)
+        {
+            NetWriteBuffer body = new NetWriteBuffer();
+            msg.encodeMessage(body);
+            NetWriteBuffer frame = new NetWriteBuffer();
+            frame.PutInt(body.Length);
+            byte[] bytes = frame.GetBytes();
+            byte[] all = new byte[4 + body.Length];
+            Buffer.BlockCopy(bytes, 0, all, 0, 4);
+            Buffer.BlockCopy(body.GetBytes(), 0, all, 4, body.Length);
+            return all;
+        }
+
+        static byte[] ReadFrame(NetworkStream stream)
+        {
+            byte[] head = ReadFull(stream, 4);
+            return ReadFull(stream, new NetReadBuffer(head).GetInt());
+        }
+
+        static byte[] ReadFull(NetworkStream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n <= 0) throw new System.IO.IOException("closed");
+                read += n;
+            }
+            return buffer;
+        }
+
+        // Pumps the connection as the frame loop does, until the condition holds.
+        static void PumpUntil(NetConnection conn, Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < end)
+            {
+                conn.Update();
+                Thread.Sleep(5);
+            }
+        }
+
+        [Fact]
+        public void LoginRequestOverLoopbackIsAnsweredIntoItsHandler()
+        {
+            MsgFactory.AddProductLine(GameMsg_LoginResult.CreateMsg, 258);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            string seen = null;
+            Thread server = new Thread(() =>
+            {
+                using (TcpClient peer = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = peer.GetStream();
+                    NetReadBuffer request = new NetReadBuffer(ReadFrame(stream));
+                    GameMsg_C2S_Login login = (GameMsg_C2S_Login)MsgFactory.CreateClientMsg(request.GetUShort());
+                    login.decodeMessage(request);
+                    // The answer is computed from the request: an unknown account fails with its name.
+                    GameMsg_LoginResult result = new GameMsg_LoginResult();
+                    result.nResult = login.m_strAccountName == "dancer" ? 0 : 1;
+                    result.m_strError = "Login_NoAccount_" + login.m_strAccountName;
+                    stream.Write(Frame(result));
+                    Thread.Sleep(200);
+                }
+            });
+            server.Start();
+
+            NetMsgObserver observer = new NetMsgObserver();
+            NetConnection conn = new NetConnection(NetMsgMap.DispatchNetMsg);
+            GameMsg_LoginResult answer = null;
+            observer.AddNetMsgProcessor(EVENT.EVENT_CONNECT_SUCCESS, msg =>
+            {
+                Assert.True(((GAMEMSG_SYSTEM_connect)msg).m_bSucceed);
+                conn.SendMessage(new GameMsg_C2S_Login() { m_strAccountName = "stranger", m_arPwd = "5f4dcc3b" });
+            });
+            observer.AddNetMsgProcessor(CMD.CMD_ROLE_LOGIN_RES, msg => answer = (GameMsg_LoginResult)msg);
+            bool lost = false;
+            observer.AddNetMsgProcessor(EVENT.EVENT_DISCONNECT, msg => lost = true);
+
+            conn.Connect("127.0.0.1", port);
+            PumpUntil(conn, () => answer != null);
+            Assert.NotNull(answer);
+            Assert.Equal(1, answer.nResult);
+            Assert.Equal("Login_NoAccount_stranger", answer.m_strError);
+
+            // The server hangs up: the handler hears of it.
+            PumpUntil(conn, () => lost);
+            Assert.True(lost);
+            Assert.False(conn.IsConnected);
+            observer.Release();
+            listener.Stop();
+        }
+
+        [Fact]
+        public void ConnectingToNobodyReportsFailureAndSendsNothing()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            List<GameMsgBase> events = new List<GameMsgBase>();
+            NetConnection conn = new NetConnection(events.Add);
+            Assert.False(conn.SendMessage(new GameMsg_C2S_Login()));
+            conn.Connect("127.0.0.1", port);
+            PumpUntil(conn, () => events.Count > 0);
+            GAMEMSG_SYSTEM_connect result = Assert.IsType<GAMEMSG_SYSTEM_connect>(Assert.Single(events));
+            Assert.False(result.m_bSucceed);
+            Assert.Equal((ushort)EVENT.EVENT_CONNECT_SUCCESS, result.MsgType);
+        }
+
+        [Fact]
+        public void BuffersKeepWidthsStringsAndStopAtTheEnd()
+        {
+            NetWriteBuffer output = new NetWriteBuffer(1);
+            output.PutByte(200);
+            output.PutBool(true);
+            output.PutShort(-2);
+            output.PutUShort(65000);
+            output.PutInt(-70000);
+            output.PutUInt(4000000000);
+            output.PutInt64(-5000000000);
+            output.PutFloat(1.5f);
+            output.PutString("舞团 dance");
+            output.PutFixLenBytes(new byte[] { 1, 2, 3 });
+            output.PutFixLenBytes(null);
+            output.PutUTF8String("tail");
+            // Little-endian: the short -2 is FE FF after the byte and the bool.
+            Assert.Equal(new byte[] { 200, 1, 0xFE, 0xFF }, output.GetBytes()[0..4]);
+
+            NetReadBuffer input = new NetReadBuffer(output.GetBytes());
+            Assert.Equal(200, input.GetByte());
+            Assert.True(input.GetBool());
+            Assert.Equal(-2, input.GetShort());
+            Assert.Equal(65000, input.GetUShort());
+            Assert.Equal(-70000, input.GetInt());
+            Assert.Equal(4000000000u, input.GetUInt());
+            Assert.Equal(-5000000000L, input.GetInt64());
+            Assert.Equal(1.5f, input.GetFloat());
+            Assert.Equal("舞团 dance", input.GetPerfixString());
+            Assert.Equal(new byte[] { 1, 2, 3 }, input.GetFixLenBytes());
+            Assert.Null(input.GetFixLenBytes());
+            Assert.Equal("tail", input.GetUTF8String());
+            Assert.Throws<IndexOutOfRangeException>(() => input.GetByte());
+
+            NetReadBuffer limited = new NetReadBuffer(new byte[] { 5, 0, 1, 2 });
+            limited.setMaxDataPostion(2);
+            Assert.Equal(5, limited.GetUShort());
+            Assert.Throws<IndexOutOfRangeException>(() => limited.GetByte());
+        }
+
+        // Fills a message or struct with values that differ from its defaults.
+        static void Fill(object target, int depth, ref int seed)
+        {
+            foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (field.IsInitOnly) continue;
+                object value = Sample(field.FieldType, depth, ref seed);
+                if (value != null) field.SetValue(target, value);
+            }
+        }
+
+        static object Sample(Type type, int depth, ref int seed)
+        {
+            seed++;
+            if (type == typeof(string)) return "s" + seed;
+            if (type == typeof(bool)) return true;
+            if (type.IsEnum) return Enum.ToObject(type, 1);
+            if (type.IsPrimitive && type != typeof(IntPtr) && type != typeof(char)) return Convert.ChangeType(seed % 100 + 1, type);
+            if (type == typeof(NetReadBuffer)) return new NetReadBuffer(new byte[] { (byte)seed, 7 });
+            if (depth <= 0) return null;
+            if (type.IsArray)
+            {
+                Array array = Array.CreateInstance(type.GetElementType(), 2);
+                for (int i = 0; i < 2; ++i) array.SetValue(Sample(type.GetElementType(), depth - 1, ref seed), i);
+                return array;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList list = (IList)Activator.CreateInstance(type);
+                object item = Sample(type.GetGenericArguments()[0], depth - 1, ref seed);
+                if (item != null) list.Add(item);
+                return list;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                IDictionary dict = (IDictionary)Activator.CreateInstance(type);
+                object key = Sample(type.GetGenericArguments()[0], depth - 1, ref seed);
+                object value = Sample(type.GetGenericArguments()[1], depth - 1, ref seed);
+                if (key != null && value != null) dict.Add(key, value);
+                return dict;
+            }
+            if (type.IsClass && type.Namespace != null && type.Namespace.StartsWith("PrideLor") && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                object inner = Activator.CreateInstance(type);
+                Fill(inner, depth - 1, ref seed);
+                return inner;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void EveryMessageReadsBackWhatItWrites()
+        {
+            List<string> faults = new List<string>();
+            foreach (Type type in typeof(GameMsgBase).Assembly.GetTypes())
+            {
+                if (type.IsAbstract || !typeof(GameMsgBase).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) continue;
+                try
+                {
+                    GameMsgBase sent = (GameMsgBase)Activator.CreateInstance(type);
+                    int seed = 0;
+                    Fill(sent, 3, ref seed);
+                    NetWriteBuffer first = new NetWriteBuffer();
+                    sent.encodeMessage(first);
+                    NetReadBuffer input = new NetReadBuffer(first.GetBytes());
+                    Assert.Equal(sent.MsgType, input.GetUShort());
+                    GameMsgBase received = (GameMsgBase)Activator.CreateInstance(type);
+                    received.decodeMessage(input);
+                    NetWriteBuffer second = new NetWriteBuffer();
+                    received.encodeMessage(second);
+                    if (input.Remain != 0) faults.Add(type.Name + ": " + input.Remain + " bytes left unread");
+                    else if (!((IStructuralEquatable)first.GetBytes()).Equals(second.GetBytes(), StructuralComparisons.StructuralEqualityComparer))
+                        faults.Add(type.Name + ": reads back other values than it wrote");
+                }
+                catch (Exception e)
+                {
+                    faults.Add(type.Name + ": " + e.GetType().Name + " " + e.Message);
+                }
+            }
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        [Fact]
+        public void EachClientMessageHasItsOwnId()
+        {
+            Dictionary<ushort, string> seen = new Dictionary<ushort, string>();
+            List<string> clashes = new List<string>();
+            foreach (Type type in typeof(GameMsgBase).Assembly.GetTypes())
+            {
+                if (!type.Name.Contains("C2S") || !typeof(GameMsgBase).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) continue;
+                ushort id = ((GameMsgBase)Activator.CreateInstance(type)).MsgType;
+                string other;
+                if (seen.TryGetValue(id, out other)) clashes.Add(id + ": " + other + " and " + type.Name);
+                else seen[id] = type.Name;
+                GameMsgBase made = MsgFactory.CreateClientMsg(id);
+                Assert.NotNull(made);
+            }
+            Assert.True(clashes.Count == 0, string.Join("\n", clashes));
+        }
+    }
+}
