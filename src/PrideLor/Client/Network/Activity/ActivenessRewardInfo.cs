@@ -70,5 +70,20 @@ namespace PrideLor.Client.Network.Activity
             Money = dataIn.GetUInt();
             BindMCoin = dataIn.GetUInt();
         }
+
+        public void doEncode(NetWriteBuffer dataOut)
+        {
+            dataOut.PutUShort(Index);
+            dataOut.PutUInt(MinActiveness);
+            dataOut.PutBool(Recived);
+            int n = RewardElemList == null ? 0 : RewardElemList.Count;
+            dataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (RewardElemList[i] ?? new RewardItemElem()).doEncode(dataOut);
+            }
+            dataOut.PutUInt(Money);
+            dataOut.PutUInt(BindMCoin);
+        }
     }
 }

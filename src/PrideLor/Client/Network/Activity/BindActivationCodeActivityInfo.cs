@@ -33,6 +33,15 @@ namespace PrideLor.Client.Network.Activity
                 this.m_listItem.Add(ItemInfo);
             }
         }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(this.m_nReceivedFlag);
+            DataOut.PutByte(this.m_nLevel);
+            DataOut.PutInt(this.m_nCumulation);
+            DataOut.PutInt(this.m_nMoney);
+            RewardWire.EncodeList(DataOut, this.m_listItem);
+        }
     }
 
     public class BindInvCodeActivityInfo : CActivityCommonInfo
@@ -67,6 +76,18 @@ namespace PrideLor.Client.Network.Activity
         public override bool CheckSelfActivityType()
         {
             return this.m_ActivityType == (byte)ECumulativeActivityType.ECumulativeActivityType_InvitationCodeReward;
+        }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutString(this.m_Title);
+                DataOut.PutString(this.m_Content);
+                RewardWire.EncodeList(DataOut, this.m_ListRewardInfo);
+                DataOut.PutInt(this.m_nMoney);
+            }
         }
     }
 }

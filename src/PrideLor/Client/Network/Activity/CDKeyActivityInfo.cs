@@ -21,5 +21,15 @@ namespace PrideLor.Client.Network.Activity
         {
             return this.m_ActivityType == (byte)ECumulativeActivityType.ECumulativeActivityType_CDKeyReward;
         }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutString(this.m_Title);
+                DataOut.PutString(this.m_Content);
+            }
+        }
     }
 }

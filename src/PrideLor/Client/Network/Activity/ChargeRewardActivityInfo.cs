@@ -52,6 +52,25 @@ namespace PrideLor.Client.Network.Activity
             return this.m_ActivityType == (byte)ECumulativeActivityType.ECumulativeActivityType_RechargeReward;
         }
 
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(this.m_nStartTime);
+                DataOut.PutUInt(this.m_nEndTime);
+                DataOut.PutString(this.m_strTitle);
+                DataOut.PutString(this.m_strContent);
+                DataOut.PutInt(this.m_nChargeGrandTotal);
+                int n = this.m_ListRewardInfo == null ? 0 : this.m_ListRewardInfo.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    (this.m_ListRewardInfo[i] ?? new ChargeRewardInfo()).doEncode(DataOut);
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -83,6 +102,16 @@ namespace PrideLor.Client.Network.Activity
             this.m_nMoney = DataIn.GetInt();
             this.m_nBindMCoin = DataIn.GetInt();
             this.m_bAlreadyGet = DataIn.GetBool();
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(this.m_nIndex);
+            DataOut.PutInt(this.m_nTarget);
+            RewardWire.EncodeList(DataOut, this.m_listItem);
+            DataOut.PutInt(this.m_nMoney);
+            DataOut.PutInt(this.m_nBindMCoin);
+            DataOut.PutBool(this.m_bAlreadyGet);
         }
     }
 

@@ -313,6 +313,18 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_FestivalWishSuc();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            RewardWire.EncodeList(DataOut, m_GiftList);
+            DataOut.PutInt(m_GiftMoney);
+            RewardWire.EncodeList(DataOut, m_NextGiftList);
+            DataOut.PutInt(m_NextGiftMoney);
+            DataOut.PutBool(m_NextMysterious);
+            DataOut.PutUShort(m_NextCount);
+            DataOut.PutUShort(m_NextCard);
+            return true;
+        }
     }
 
     public class GameMsg_S2C_FestivalWishFail : GameMsgBase
@@ -999,6 +1011,26 @@ namespace PrideLor.Client.Network.Activity
         {
             return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_SpendMedalReward;
         }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(m_nOpenTime);
+                DataOut.PutUInt(m_nCloseTime);
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                DataOut.PutByte(m_nCumulativeType);
+                DataOut.PutInt(m_nCumulativeAmount);
+                int n = m_listReward == null ? 0 : m_listReward.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; ++i)
+                {
+                    (m_listReward[i] ?? new CumulativeSpendForMedalRewardData()).doEncode(DataOut);
+                }
+            }
+        }
     }
 
     //购买道具获得勋章
@@ -1090,6 +1122,24 @@ namespace PrideLor.Client.Network.Activity
         public override bool CheckSelfActivityType()
         {
             return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_MedalBuyPackage;
+        }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(m_nOpenTime);
+                DataOut.PutUInt(m_nCloseTime);
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                int n = m_listReward == null ? 0 : m_listReward.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; ++i)
+                {
+                    (m_listReward[i] ?? new BuyItemGotMedalRewardData()).doEncode(DataOut);
+                }
+            }
         }
     }
 

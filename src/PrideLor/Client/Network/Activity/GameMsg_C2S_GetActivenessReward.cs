@@ -29,5 +29,11 @@ namespace PrideLor.Client.Network.Activity
             dataOut.PutUShort(Index);
             return true;
         }
+
+        public override bool doDecode(NetReadBuffer dataIn)
+        {
+            Index = dataIn.GetUShort();
+            return true;
+        }
     }
 }

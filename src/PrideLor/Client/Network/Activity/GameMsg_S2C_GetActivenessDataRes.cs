@@ -76,5 +76,23 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_GetActivenessDataRes();
         }
+
+        public override bool doEncode(NetWriteBuffer dataOut)
+        {
+            dataOut.PutUShort(DayActiveness);
+            int n = RewardList == null ? 0 : RewardList.Count;
+            dataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (RewardList[i] ?? new ActivenessRewardInfo()).doEncode(dataOut);
+            }
+            n = ActivenessList == null ? 0 : ActivenessList.Count;
+            dataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (ActivenessList[i] ?? new ActivenessItemInfo()).doEncode(dataOut);
+            }
+            return true;
+        }
     }
 }

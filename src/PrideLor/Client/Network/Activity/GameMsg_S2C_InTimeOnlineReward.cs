@@ -36,5 +36,14 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_InTimeOnlineReward();
         }
+
+        public override Boolean doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(this.m_nRewardHour);
+            DataOut.PutByte(this.m_nRewardMinute);
+            DataOut.PutInt(this.m_nRewardMoney);
+            RewardWire.EncodeList(DataOut, this.m_RewardItemList);
+            return true;
+        }
     }
 }

@@ -56,5 +56,17 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_LevelUpRewardInfo();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nCurLevel);
+            DataOut.PutInt(m_nCurMoney);
+            DataOut.PutInt(m_nCurBindMCoin);
+            RewardWire.EncodeList(DataOut, m_CurRewardList);
+            DataOut.PutInt(m_nCurVIPMoney);
+            DataOut.PutInt(m_nCurVIPBindMCoin);
+            RewardWire.EncodeList(DataOut, m_CurVIPRewardList);
+            return true;
+        }
     }
 }

@@ -35,5 +35,14 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_SendGift();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nGiftID);
+            DataOut.PutInt(m_nRewardMoney);
+            DataOut.PutString(m_strMessage);
+            RewardWire.EncodeList(DataOut, m_RewardList);
+            return true;
+        }
     }
 }

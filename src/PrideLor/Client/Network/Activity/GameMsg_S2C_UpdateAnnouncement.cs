@@ -85,6 +85,30 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_UpdateAnnouncement();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_AnnounceVersion);
+            int n = m_AnnounceList == null ? 0 : m_AnnounceList.Count;
+            DataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; i++)
+            {
+                CAnnounceInfo a = m_AnnounceList[i] ?? new CAnnounceInfo();
+                DataOut.PutByte(a.m_nAnnounceType);
+                DataOut.PutString(a.m_strAnnounceTitle);
+                DataOut.PutString(a.m_strAnnounceContent);
+                DataOut.PutString(a.m_strDate);
+                DataOut.PutBool(a.m_bIsHot);
+                int icons = a.m_listIcon == null ? 0 : a.m_listIcon.Count;
+                DataOut.PutUShort((UInt16)icons);
+                for (int j = 0; j < icons; j++)
+                {
+                    DataOut.PutString(a.m_listIcon[j]);
+                }
+                DataOut.PutByte(a.m_nHyperlinkType);
+            }
+            return true;
+        }
     }
 
     //公告已经更新

@@ -38,5 +38,15 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_UpdateGiftInfo();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nIndexID);
+            DataOut.PutInt(m_nGiftID);
+            DataOut.PutUInt(m_nExpiredTime);
+            DataOut.PutInt(m_nRewardMoney);
+            RewardWire.EncodeList(DataOut, m_RewardList);
+            return true;
+        }
     }
 }

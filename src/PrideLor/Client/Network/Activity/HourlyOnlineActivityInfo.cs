@@ -36,6 +36,22 @@ namespace PrideLor.Client.Network.Activity
         {
             return m_ActivityType == (byte)ActivityType.Activity_HourlyOnline;
         }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                int n = m_ListHourlyOnlineInfo == null ? 0 : m_ListHourlyOnlineInfo.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    (m_ListHourlyOnlineInfo[i] ?? new HourlyOnlineItem()).doEncode(DataOut);
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -65,6 +81,16 @@ namespace PrideLor.Client.Network.Activity
                 m_listItem.Add(item);
             }
             m_nMoney = DataIn.GetInt();
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(RewardWire.Seconds1970(m_datetimeStart));
+            DataOut.PutUInt(RewardWire.Seconds1970(m_datetimeEnd));
+            DataOut.PutByte(m_nTriggerHour);
+            DataOut.PutByte(m_nTriggerMin);
+            RewardWire.EncodeList(DataOut, m_listItem);
+            DataOut.PutInt(m_nMoney);
         }
     }
 }

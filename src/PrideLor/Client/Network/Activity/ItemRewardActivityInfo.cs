@@ -43,6 +43,26 @@ namespace PrideLor.Client.Network.Activity
         {
             return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_ItemReward;
         }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(m_nStartTime);
+                DataOut.PutUInt(m_nEndTime);
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                DataOut.PutUInt(m_ItemType);
+                DataOut.PutInt(m_CoinCount);
+                int n = m_ListRewardInfo == null ? 0 : m_ListRewardInfo.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    (m_ListRewardInfo[i] ?? new ItemRewardInfo()).doEncode(DataOut);
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -70,6 +90,15 @@ namespace PrideLor.Client.Network.Activity
                 m_listItem.Add(item);
             }
             m_nMoney = DataIn.GetInt();
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
+            DataOut.PutUInt(m_nItemType);
+            DataOut.PutInt(m_nTarget);
+            RewardWire.EncodeList(DataOut, m_listItem);
+            DataOut.PutInt(m_nMoney);
         }
     }
 }

@@ -66,5 +66,28 @@ namespace PrideLor.Client.Network.Activity
         {
             return m_CurIndex != 0 && GetRemainTime() == 0;
         }
+
+        /// <summary>
+        /// The remaining time written is what is left now (GetRemainTime).
+        /// </summary>
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                int n = m_ListReward == null ? 0 : m_ListReward.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    RewardWire.EncodeItemAndMoney(DataOut, m_ListReward[i]);
+                }
+                OnLineRewardInfo next = new OnLineRewardInfo();
+                next.m_nIndex = m_CurIndex;
+                next.m_nRemainTime = m_nRemainTime;
+                next.doEncode(DataOut);
+            }
+        }
     }
 }

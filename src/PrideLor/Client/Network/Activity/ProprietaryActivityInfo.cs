@@ -22,5 +22,15 @@ namespace PrideLor.Client.Network.Activity
         {
             return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_Proprietary;
         }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+            }
+        }
     }
 }

@@ -40,6 +40,25 @@ namespace PrideLor.Client.Network.Activity
         {
             return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_SpendReward;
         }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(m_nStartTime);
+                DataOut.PutUInt(m_nEndTime);
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                DataOut.PutInt(m_nSpendGrandTotal);
+                int n = m_ListSpendInfo == null ? 0 : m_ListSpendInfo.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    (m_ListSpendInfo[i] ?? new SpendRewardInfo()).doEncode(DataOut);
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -69,6 +88,16 @@ namespace PrideLor.Client.Network.Activity
             m_nMoney = DataIn.GetInt();
             m_nBindMCoin = DataIn.GetInt();
             m_bAlreadyGet = DataIn.GetBool();
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nIndex);
+            DataOut.PutInt(m_nTarget);
+            RewardWire.EncodeList(DataOut, m_listItem);
+            DataOut.PutInt(m_nMoney);
+            DataOut.PutInt(m_nBindMCoin);
+            DataOut.PutBool(m_bAlreadyGet);
         }
     }
 }

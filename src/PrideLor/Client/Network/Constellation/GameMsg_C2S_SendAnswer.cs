@@ -18,10 +18,23 @@ namespace PrideLor.Client.Network.Constellation
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
+            // The count written is the number of answers that follow.
+            count = (UInt16)(answers == null ? 0 : answers.Length);
             DataOut.PutUShort(count);
-            for (int i = 0; i < answers.Length; i++)
+            for (int i = 0; i < count; i++)
             {
                 DataOut.PutUShort(answers[i]);
+            }
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            count = DataIn.GetUShort();
+            answers = new UInt16[count];
+            for (int i = 0; i < count; i++)
+            {
+                answers[i] = DataIn.GetUShort();
             }
             return true;
         }

@@ -75,6 +75,18 @@ namespace PrideLor.Client.Network.Currency
             }
             return true;
         }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_strDeviceId = DataIn.GetPerfixString();
+            ushort nLen = DataIn.GetUShort();
+            m_ListCurrency = new List<byte>(nLen);
+            for (int i = 0; i < nLen; i++)
+            {
+                m_ListCurrency.Add(DataIn.GetByte());
+            }
+            return true;
+        }
     }
 
     // 服务器告知客户端当前设备是否允许充值

@@ -127,6 +127,57 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nMaxMemberCount = DataIn.GetUInt();
             m_nCeremonyCount = DataIn.GetInt();
         }
+
+        /// <summary>
+        /// Writes the full layout doDecodeAll reads.
+        /// </summary>
+        public void doEncodeAll(NetWriteBuffer DataOut)
+        {
+            doEncodeFields(DataOut, true);
+        }
+
+        /// <summary>
+        /// Writes the short layout doDecodeData reads (no profile, no announcement).
+        /// </summary>
+        public void doEncodeData(NetWriteBuffer DataOut)
+        {
+            doEncodeFields(DataOut, false);
+        }
+
+        private void doEncodeFields(NetWriteBuffer DataOut, bool bAll)
+        {
+            DataOut.PutUInt(m_nGroupID);
+            DataOut.PutString(m_strGroupName);
+            DataOut.PutUInt(m_nLeaderRoleID);
+            DataOut.PutString(m_strLeaderRoleName);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutUShort(m_nColor);
+            DataOut.PutUShort(m_nBadge);
+            DataOut.PutUShort(m_nEffect);
+            DataOut.PutUInt(m_nResA);
+            DataOut.PutUInt(m_nResB);
+            DataOut.PutUInt(m_nResC);
+            DataOut.PutUInt(m_nResAMax);
+            DataOut.PutUInt(m_nResBMax);
+            DataOut.PutUInt(m_nResCMax);
+            DataOut.PutUInt(m_nHonor);
+            if (bAll)
+            {
+                DataOut.PutString(m_strProfile);
+                DataOut.PutString(m_strAnnouncement);
+            }
+            DataOut.PutUInt(m_nCreateTime);
+            DataOut.PutBool(m_bCanRequestEnter);
+            DataOut.PutUInt((uint)m_nLastDismissTime);
+            DataOut.PutUInt((uint)m_nLastCancelDismissTime);
+            DataOut.PutString(m_nTitleName1);
+            DataOut.PutString(m_nTitleName2);
+            DataOut.PutString(m_nTitleName3);
+            DataOut.PutString(m_nTitleName4);
+            DataOut.PutString(m_nTitleName5);
+            DataOut.PutUInt(m_nMaxMemberCount);
+            DataOut.PutInt(m_nCeremonyCount);
+        }
     }
 
     /// <summary>
@@ -227,6 +278,22 @@ namespace PrideLor.Client.Network.DanceGroup
             m_nVIPLevel = DataIn.GetUShort();
 	     // Read last; a server without this byte would desynchronise the rest of the list.
 	     m_nMemProperty = DataIn.GetByte();
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nPosition);
+            DataOut.PutUInt(m_nRoleId);
+            DataOut.PutString(m_strRoleName);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutByte(m_nState);
+            DataOut.PutUInt(m_nContribution);
+            DataOut.PutUInt(m_nTotalContibution);
+            DataOut.PutUInt(m_nLastOffLineTime);
+            DataOut.PutBool(m_bIsVIP);
+            DataOut.PutUShort(m_nVIPLevel);
+            DataOut.PutByte(m_nMemProperty);
         }
     }
 
@@ -515,7 +582,7 @@ namespace PrideLor.Client.Network.DanceGroup
         {
             // A ushort count caps the batch at 65535 ids; the loop uses the same truncated count
             // so the written ids match the prefix.
-            ushort usSize = (ushort)m_nRoleIDList.Count;
+            ushort usSize = (ushort)(m_nRoleIDList == null ? 0 : m_nRoleIDList.Count);
             DataOut.PutUShort(usSize);
             for (ushort i = 0; i < usSize; ++i)
             {
@@ -523,6 +590,18 @@ namespace PrideLor.Client.Network.DanceGroup
             }
             // One allow flag applies to every id in the list, written after them.
             DataOut.PutBool(m_bAllow);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            ushort usSize = DataIn.GetUShort();
+            m_nRoleIDList = new List<uint>(usSize);
+            for (ushort i = 0; i < usSize; ++i)
+            {
+                m_nRoleIDList.Add(DataIn.GetUInt());
+            }
+            m_bAllow = DataIn.GetBool();
             return true;
         }
     }

@@ -63,5 +63,34 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			return new GameMsg_S2C_DanceGroupInfo();
 		}
+
+	    /// <summary>
+	    /// The header; the group's data follows only when the id is nonzero and both flags are set.
+	    /// </summary>
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUInt(m_nGroupID);
+	        DataOut.PutBool(m_bIsValid);
+	        DataOut.PutUShort(m_ClickPlace);
+	        DataOut.PutBool(m_HasDanceGroup);
+	        if (m_nGroupID != 0 && m_bIsValid && m_HasDanceGroup)
+	        {
+	            (m_MyGroupInfo ?? new MyDanceGroupInfo()).doEncodeAll(DataOut);
+	            int n = m_ApplyMemberList == null ? 0 : m_ApplyMemberList.Count;
+	            DataOut.PutUShort((UInt16)n);
+	            for (int i = 0; i < n; i++)
+	            {
+	                (m_ApplyMemberList[i] ?? new ApplyMemberInfo()).doEncode(DataOut);
+	            }
+	            n = m_DanceGroupMemberList == null ? 0 : m_DanceGroupMemberList.Count;
+	            DataOut.PutUShort((UInt16)n);
+	            for (int i = 0; i < n; i++)
+	            {
+	                (m_DanceGroupMemberList[i] ?? new DanceGroupMember()).doEncode(DataOut);
+	            }
+	            (m_DGActivityInfo ?? new DanceGroupActivityInfo()).doEncodeBaseInfo(DataOut);
+	        }
+	        return true;
+	    }
 	}
 }

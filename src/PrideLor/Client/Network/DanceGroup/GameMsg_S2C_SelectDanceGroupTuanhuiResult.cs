@@ -37,5 +37,18 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			return new GameMsg_S2C_SelectDanceGroupTuanhuiResult();
 		}
+
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUShort(m_nErrorCode);
+	        int n = m_idList == null ? 0 : m_idList.Count;
+	        DataOut.PutUShort((UInt16)n);
+	        for (int i = 0; i < n; i++)
+	        {
+	            DataOut.PutUShort(m_idList[i]);
+	            DataOut.PutBool(m_stateList != null && i < m_stateList.Count && m_stateList[i]);
+	        }
+	        return true;
+	    }
 	}
 }

@@ -42,5 +42,19 @@ namespace PrideLor.Client.Network.DanceGroup
 		{
 			return new GameMsg_S2C_SendDanceGroupInfoList();
 		}
+
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUInt(m_nBeginIndex);
+	        DataOut.PutUShort(m_nCount);
+	        DataOut.PutUInt(m_nTotal);
+	        int n = m_GroupInfoList == null ? 0 : m_GroupInfoList.Count;
+	        DataOut.PutUShort((UInt16)n);
+	        for (int i = 0; i < n; i++)
+	        {
+	            (m_GroupInfoList[i] ?? new DanceGroupInfo()).doEncode(DataOut);
+	        }
+	        return true;
+	    }
 	}
 }

@@ -74,6 +74,18 @@ namespace PrideLor.Client.Network.Friend
         {
             return new GameMsg_S2C_NearbyPlayers();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_LBSGetInfoType);
+            int n = m_NearbyPlayers == null ? 0 : m_NearbyPlayers.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_NearbyPlayers[i] ?? new NearbyPlayer()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     public class NearbyPlayer
@@ -111,6 +123,20 @@ namespace PrideLor.Client.Network.Friend
             // Only a zero m_callTo marks the player as a stranger. Any other value means not a
             // stranger.
             isStranger = m_callTo == 0 ? true : false;
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+            DataOut.PutString(m_strRoleName);
+            DataOut.PutUShort(m_nLevel);
+            DataOut.PutUShort(m_nVIPLevel);
+            DataOut.PutByte(m_nSex);
+            DataOut.PutInt(m_nLine);
+            DataOut.PutFloat(m_fDist);
+            DataOut.PutFloat(m_fX);
+            DataOut.PutFloat(m_fY);
+            DataOut.PutByte(m_callTo);
         }
     }
 }

@@ -73,5 +73,21 @@ namespace PrideLor.Client.Network.Friend
 
             return false;
         }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nFriendRoleID = DataIn.GetUInt();
+            m_nFirstUseChange = DataIn.GetByte();
+            m_aGoodMap = new XQHashtable();
+            ushort n = DataIn.GetUShort();
+            for (int i = 0; i < n; i++)
+            {
+                PeddleGood aGood = new PeddleGood();
+                aGood.doDecode(DataIn);
+                m_aGoodMap[aGood.m_nType] = aGood;
+            }
+            m_strInfo = DataIn.GetPerfixString();
+            return true;
+        }
     }
 }

@@ -49,5 +49,17 @@ namespace PrideLor.Client.Network.Friend
             }
             return true;
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+
+            int n = m_FriendList == null ? 0 : m_FriendList.Count;
+            DataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_FriendList[i] ?? new FriendMsgOnlineInfo()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 }

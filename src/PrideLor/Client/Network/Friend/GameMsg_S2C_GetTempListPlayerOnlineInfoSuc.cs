@@ -40,5 +40,17 @@ namespace PrideLor.Client.Network.Friend
         {
             return new GameMsg_S2C_GetTempListPlayerOnlineInfoSuc();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nListType);
+            int n = list == null ? 0 : list.Count;
+            DataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; i++)
+            {
+                (list[i] ?? new FriendMsgOnlineInfo()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 }

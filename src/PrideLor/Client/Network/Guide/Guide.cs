@@ -152,6 +152,18 @@ namespace PrideLor.Client.Network.Guide
         {
             return new GameMsg_S2C_SelectFaceRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_result);
+            int n = allRewarldItems == null ? 0 : allRewarldItems.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (allRewarldItems[i] ?? new RewardItemElem()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     /// <summary>

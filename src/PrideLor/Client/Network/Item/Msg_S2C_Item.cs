@@ -87,6 +87,30 @@ namespace PrideLor.Client.Network.Item
         {
             return new GameMsg_S2C_RefreshItem();
         }
+
+        /// <summary>
+        /// Item type, column, count, then per slot its index and a flag (1 = an item body follows).
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nItemType);
+            DataOut.PutUShort(nColumn);
+            int n = nDicItems == null ? 0 : nDicItems.Count;
+            DataOut.PutUShort((ushort)n);
+            if (nDicItems != null)
+            {
+                foreach (KeyValuePair<ushort, CItemBase> pair in nDicItems)
+                {
+                    DataOut.PutUShort(pair.Key);
+                    DataOut.PutByte((byte)(pair.Value != null ? 1 : 0));
+                    if (pair.Value != null)
+                    {
+                        ItemWire.EncodeBody(DataOut, pair.Value);
+                    }
+                }
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -174,6 +198,20 @@ namespace PrideLor.Client.Network.Item
         {
             return new GameMsg_S2C_RefreshItemForOther();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(nRoleID);
+            DataOut.PutUInt(nItemType);
+            DataOut.PutUShort(nColumn);
+            DataOut.PutUShort(nIndex);
+            DataOut.PutByte((byte)(m_aItem != null ? 1 : 0));
+            if (m_aItem != null)
+            {
+                ItemWire.EncodeBody(DataOut, m_aItem);
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -239,7 +277,8 @@ namespace PrideLor.Client.Network.Item
         /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            for (short i = 0; i < (short) EquipItem.EQUIPMAX; ++i)
+            int rows = itemList == null ? 0 : System.Math.Min((int)EquipItem.EQUIPMAX, itemList.GetLength(0));
+            for (short i = 0; i < rows; ++i)
             {
                 if (itemList[i, 0] != -1 && itemList[i, 1] != -1)
                 {
@@ -254,6 +293,31 @@ namespace PrideLor.Client.Network.Item
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_ChangeEquip();
+        }
+
+        /// <summary>
+        /// Reads slot triples to the end of the body; slots not sent stay -1.
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            itemList = new short[(int)EquipItem.EQUIPMAX, 2];
+            for (int i = 0; i < (int)EquipItem.EQUIPMAX; ++i)
+            {
+                itemList[i, 0] = -1;
+                itemList[i, 1] = -1;
+            }
+            while (DataIn.Remain >= 6)
+            {
+                short slot = DataIn.GetShort();
+                short a = DataIn.GetShort();
+                short b = DataIn.GetShort();
+                if (slot >= 0 && slot < (short)EquipItem.EQUIPMAX)
+                {
+                    itemList[slot, 0] = a;
+                    itemList[slot, 1] = b;
+                }
+            }
+            return true;
         }
     }
 
@@ -311,6 +375,31 @@ namespace PrideLor.Client.Network.Item
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_ChangeEquip();
+        }
+
+        /// <summary>
+        /// Per slot a flag: 2 = changed to the item that follows (uint type id, item body),
+        /// 1 = changed to empty, 0 = unchanged.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleID);
+            for (int i = 0; i < (int)EquipItem.EQUIPMAX; i++)
+            {
+                CEquipItem item = m_EquipList != null && i < m_EquipList.Length ? m_EquipList[i] : null;
+                bool changed = m_EquipChange != null && i < m_EquipChange.Length && m_EquipChange[i];
+                if (item != null)
+                {
+                    DataOut.PutByte(2);
+                    DataOut.PutUInt(ItemWire.TypeOf(item));
+                    ItemWire.EncodeBody(DataOut, item);
+                }
+                else
+                {
+                    DataOut.PutByte((byte)(changed ? 1 : 0));
+                }
+            }
+            return true;
         }
     }
 

@@ -335,6 +335,18 @@ namespace PrideLor.Client.Network.Item
             }
             return false;
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            int n = m_ItemList == null ? 0 : m_ItemList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_ItemList[i] ?? new RewardItemElem()).doEncode(DataOut);
+                DataOut.PutUInt(m_ItemCount != null && i < m_ItemCount.Count ? m_ItemCount[i] : 0u);
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -379,6 +391,19 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_Count);
+            DataOut.PutUInt(m_typeID);
+            int n = m_ItemList == null ? 0 : m_ItemList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_ItemList[i] ?? new RewardItemElem()).doEncode(DataOut);
+            }
+            return true;
         }
     }
 
@@ -427,6 +452,20 @@ namespace PrideLor.Client.Network.Item
                 return true;
             }
             return false;
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_Count);
+            DataOut.PutUInt(m_typeID);
+            DataOut.PutInt(m_Money);
+            int n = m_ItemList == null ? 0 : m_ItemList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_ItemList[i] ?? new RewardItemElem()).doEncode(DataOut);
+            }
+            return true;
         }
     }
 
@@ -602,6 +641,20 @@ namespace PrideLor.Client.Network.Item
             }
             return true;
         }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUpdateGroup = DataIn.GetByte();
+            ushort n = DataIn.GetUShort();
+            m_listClothItem = new System.Collections.Generic.List<ClothGroupItemInfo>(n);
+            for (int i = 0; i < n; ++i)
+            {
+                ClothGroupItemInfo info = new ClothGroupItemInfo();
+                info.DoDecode(DataIn);
+                m_listClothItem.Add(info);
+            }
+            return true;
+        }
     }
 
     
@@ -648,6 +701,25 @@ namespace PrideLor.Client.Network.Item
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_UpdateClothGroupRes();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nUpdateGroup);
+            DataOut.PutString(m_strError);
+            int n = m_listClothError == null ? 0 : m_listClothError.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_listClothError[i] ?? new ClothGroupErrorInfo()).DoEncode(DataOut);
+            }
+            n = m_listClothInfo == null ? 0 : m_listClothInfo.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_listClothInfo[i] ?? new ClothGroupItemInfo()).DoEncode(DataOut);
+            }
+            return true;
         }
     }
 
@@ -791,6 +863,17 @@ namespace PrideLor.Client.Network.Item
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_GetAllBuff();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            int n = m_ListBuffData == null ? 0 : m_ListBuffData.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_ListBuffData[i] ?? new BuffInfo()).doEncode(DataOut);
+            }
+            return true;
         }
     }
 

@@ -46,6 +46,22 @@ namespace PrideLor.Client.Network.Lantern
 				this.m_szPlayerName.Add(DataIn.GetPerfixString());
 			}
 		}
+
+	    public void doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUInt(this.m_nRoomID);
+	        DataOut.PutString(this.m_nRoomName);
+	        DataOut.PutByte(this.m_RoomStatus);
+	        DataOut.PutByte(this.m_nModeID);
+	        DataOut.PutUShort(this.m_nAudienceCount);
+	        DataOut.PutString(this.m_strOtherContent);
+	        int n = this.m_szPlayerName == null ? 0 : this.m_szPlayerName.Count;
+	        DataOut.PutUShort((ushort)n);
+	        for (int i = 0; i < n; i++)
+	        {
+	            DataOut.PutString(this.m_szPlayerName[i]);
+	        }
+	    }
 	}
 
 	/// <summary>
@@ -177,6 +193,25 @@ namespace PrideLor.Client.Network.Lantern
         {
             return new GameMsg_S2C_EnterLiveLobbyRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(this.m_bIsGM);
+            DataOut.PutString(this.mLiveRoomTitle);
+            DataOut.PutString(this.mLiveRoomRule);
+            List<uint>[] lists = { this.m_MaleDefaultCloth, this.m_FemaleDefaultCloth };
+            foreach (List<uint> list in lists)
+            {
+                int n = list == null ? 0 : list.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; i++)
+                {
+                    DataOut.PutUInt(list[i]);
+                }
+            }
+            DataOut.PutString(this.m_strError);
+            return true;
+        }
     }
 
     //离开紫灯房
@@ -248,6 +283,19 @@ namespace PrideLor.Client.Network.Lantern
         {
             return new GameMsg_S2C_GetLiveRoomListRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(this.m_nCurPage);
+            DataOut.PutUShort(this.m_nTotalCount);
+            int n = this.m_RoomInfoList == null ? 0 : this.m_RoomInfoList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (this.m_RoomInfoList[i] ?? new LiveRoomBriefInfo()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     //创建房间
@@ -266,14 +314,26 @@ namespace PrideLor.Client.Network.Lantern
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(this.mLiveMode);
-            // Always writes exactly four ids, so mPlayerID must hold at least four entries or this
-            // throws IndexOutOfRangeException. Slots left unset go out as 0.
+            // Always writes exactly four ids; slots left unset (or missing) go out as 0.
             for (int i = 0; i < 4; i++)
 			{
-                DataOut.PutUInt(mPlayerID[i]);
+                DataOut.PutUInt(mPlayerID != null && i < mPlayerID.Length ? mPlayerID[i] : 0u);
 			}
             DataOut.PutString(this.m_strOtherContent);
             DataOut.PutByte(this.m_nPhoneOS);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            this.mLiveMode = DataIn.GetByte();
+            this.mPlayerID = new uint[4];
+            for (int i = 0; i < 4; i++)
+            {
+                this.mPlayerID[i] = DataIn.GetUInt();
+            }
+            this.m_strOtherContent = DataIn.GetPerfixString();
+            this.m_nPhoneOS = DataIn.GetByte();
             return true;
         }
     }
@@ -407,6 +467,30 @@ namespace PrideLor.Client.Network.Lantern
         {
             return new GameMsg_S2C_GetLiveRoomHotListRes();
         }
+
+        /// <summary>
+        /// Rows go out in place order (the order the reader sorts them into).
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(this.m_nCurPage);
+            DataOut.PutUShort(this.m_nTotalCount);
+            List<LiveRoomHotInfo> rows = new List<LiveRoomHotInfo>();
+            if (this.mLiveRoomHotList != null)
+            {
+                foreach (LiveRoomHotInfo r in this.mLiveRoomHotList)
+                {
+                    rows.Add(r ?? new LiveRoomHotInfo());
+                }
+            }
+            rows = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(rows, r => r.m_Place));
+            DataOut.PutUShort((ushort)rows.Count);
+            foreach (LiveRoomHotInfo r in rows)
+            {
+                r.doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     public class GameMsg_C2S_GetLiveRoomAuditionScoreList : GameMsgBase
@@ -468,6 +552,30 @@ namespace PrideLor.Client.Network.Lantern
         {
             return new GameMsg_S2C_GetLiveRoomAuditionScoreListRes();
         }
+
+	    /// <summary>
+	    /// Rows go out in place order (the order the reader sorts them into).
+	    /// </summary>
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUShort(this.m_nCurPage);
+	        DataOut.PutUShort(this.m_nTotalCount);
+	        List<LiveRoomAuditionScoreInfo> rows = new List<LiveRoomAuditionScoreInfo>();
+	        if (this.mLiveRoomHotList != null)
+	        {
+	            foreach (LiveRoomAuditionScoreInfo r in this.mLiveRoomHotList)
+	            {
+	                rows.Add(r ?? new LiveRoomAuditionScoreInfo());
+	            }
+	        }
+	        rows = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(rows, r => r.m_Place));
+	        DataOut.PutUShort((ushort)rows.Count);
+	        foreach (LiveRoomAuditionScoreInfo r in rows)
+	        {
+	            r.doEncode(DataOut);
+	        }
+	        return true;
+	    }
 	}
 
     // 获取我的名次

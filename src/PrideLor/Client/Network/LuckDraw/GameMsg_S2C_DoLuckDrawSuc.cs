@@ -30,6 +30,18 @@ namespace PrideLor.Client.Network.LuckDraw
 
         public byte m_FreeChance;
         public List<RewardItem> m_listRewardItems = new List<RewardItem>();
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_FreeChance);
+            int n = m_listRewardItems == null ? 0 : m_listRewardItems.Count;
+            DataOut.PutShort((short)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_listRewardItems[i] ?? new RewardItem()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -61,5 +73,11 @@ namespace PrideLor.Client.Network.LuckDraw
 
         public int m_RewardIndex;
         public LuckDrawPrizeBase m_PrizeBase;
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_RewardIndex);
+            LuckDrawPrizeBase.EncodeOptional(DataOut, m_PrizeBase);
+        }
     }
 }

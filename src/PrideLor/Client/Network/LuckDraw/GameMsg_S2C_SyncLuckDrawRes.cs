@@ -66,5 +66,36 @@ namespace PrideLor.Client.Network.LuckDraw
 
         public List<LuckDrawPrizeBase> m_LuckDrawList = new List<LuckDrawPrizeBase>();
         public string m_strIntro = string.Empty;
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutShort(m_LuckDrawVer);
+            DataOut.PutByte(m_FreeChance);
+            if (m_LuckDrawVer >= 0)
+            {
+                DataOut.PutUInt(m_CardId);
+                DataOut.PutUShort(m_CardCount);
+                DataOut.PutUInt(m_CoinId);
+                DataOut.PutUShort(m_CoinCount);
+                List<LuckDrawPrizeBase> prizes = new List<LuckDrawPrizeBase>();
+                if (m_LuckDrawList != null)
+                {
+                    foreach (LuckDrawPrizeBase p in m_LuckDrawList)
+                    {
+                        if (p != null) prizes.Add(p);
+                    }
+                }
+                DataOut.PutUShort((ushort)prizes.Count);
+                foreach (LuckDrawPrizeBase p in prizes)
+                {
+                    LuckDrawPrizeBase.EncodeTyped(DataOut, p);
+                }
+                DataOut.PutInt(m_LuckDrawResetTime);
+                DataOut.PutBool(m_IsShowVip);
+                DataOut.PutByte(m_VipItemType);
+                DataOut.PutString(m_strIntro);
+            }
+            return true;
+        }
     }
 }

@@ -32,5 +32,17 @@ namespace PrideLor.Client.Network.LuckDraw
 
         public uint m_ExchangeId;
         public List<LuckExchangeItem> m_LuckExchangeList = new List<LuckExchangeItem>();
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_ExchangeId);
+            int n = m_LuckExchangeList == null ? 0 : m_LuckExchangeList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_LuckExchangeList[i] ?? new LuckExchangeItem()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 }

@@ -61,6 +61,13 @@ namespace PrideLor.Client.Network.LuckDraw
                 m_PrizeItem.doDecode(DataIn);
             }
         }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_RoleName);
+            DataOut.PutInt(m_nVipLevel);
+            LuckDrawPrizeBase.EncodeOptional(DataOut, m_PrizeItem);
+        }
     }
 
     /// <summary>
@@ -86,6 +93,27 @@ namespace PrideLor.Client.Network.LuckDraw
             DataOut.PutByte((byte)m_DrawItemType);
         }
 
+
+        /// <summary>
+        /// The prize type byte, then the prize (what LuckDrawPrizeFactory reads back).
+        /// </summary>
+        public static void EncodeTyped(NetWriteBuffer DataOut, LuckDrawPrizeBase prize)
+        {
+            DataOut.PutByte((byte)prize.m_nType);
+            prize.doEncode(DataOut);
+        }
+
+        /// <summary>
+        /// A bool flag, then the typed prize when there is one.
+        /// </summary>
+        public static void EncodeOptional(NetWriteBuffer DataOut, LuckDrawPrizeBase prize)
+        {
+            DataOut.PutBool(prize != null);
+            if (prize != null)
+            {
+                EncodeTyped(DataOut, prize);
+            }
+        }
     }
 
     public class LuckDrawPrizeFactory
@@ -128,6 +156,12 @@ namespace PrideLor.Client.Network.LuckDraw
         }
 
         public RewardItemElem m_ItemElem = new RewardItemElem();
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            (m_ItemElem ?? new RewardItemElem()).doEncode(DataOut);
+        }
     }
 
     public class LuckDrawMoneyPrize : LuckDrawPrizeBase
@@ -149,5 +183,12 @@ namespace PrideLor.Client.Network.LuckDraw
 
         public Money_Type m_nCurrencyType;
         public uint m_nAmount;
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            DataOut.PutByte((byte)m_nCurrencyType);
+            DataOut.PutUInt(m_nAmount);
+        }
     }
 }

@@ -108,6 +108,38 @@ namespace PrideLor.Client.Network.Mail
 			}
 			return false;
 		}
+
+	    /// <summary>
+	    /// Writes the header, the content, and the attachments when the header's item flag is set
+	    /// (the flag is set here from the attachments, so the reader finds what is written).
+	    /// </summary>
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        int n = 0;
+	        foreach (object v in m_mapItems.Values)
+	        {
+	            if (v is MailItem) n++;
+	        }
+	        if (n > 0 && m_nHasItem == 0)
+	        {
+	            m_nHasItem = 1;
+	        }
+	        base.doEncode(DataOut);
+	        DataOut.PutString(m_strContent);
+	        if (m_nHasItem > 0)
+	        {
+	            DataOut.PutUShort((ushort)n);
+	            foreach (object v in m_mapItems.Values)
+	            {
+	                MailItem item = v as MailItem;
+	                if (item != null)
+	                {
+	                    item.doEncode(DataOut);
+	                }
+	            }
+	        }
+	        return true;
+	    }
 	}
 
 	/// <summary>

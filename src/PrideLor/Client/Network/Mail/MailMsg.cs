@@ -104,6 +104,43 @@ namespace PrideLor.Client.Network.Mail
 		{
 			return new GameMsg_S2C_GetMailBox();
 		}
+
+	    /// <summary>
+	    /// Count, the headers, then (only after a non-empty list) a flag byte and the full first mail.
+	    /// </summary>
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        System.Collections.Generic.List<MailBaseInfo> list = new System.Collections.Generic.List<MailBaseInfo>();
+	        foreach (object v in aMailMap.Values)
+	        {
+	            MailBaseInfo info = v as MailBaseInfo;
+	            if (info != null) list.Add(info);
+	        }
+	        DataOut.PutUShort((ushort)list.Count);
+	        if (list.Count > 0)
+	        {
+	            for (int i = 0; i < list.Count; i++)
+	            {
+	                // A header only, even when the stored entry is a full MailInfo.
+	                MailBaseInfo h = list[i];
+	                DataOut.PutInt64(h.m_nMailID);
+	                DataOut.PutString(h.m_strSenderName);
+	                DataOut.PutString(h.m_strTitle);
+	                DataOut.PutUInt(h.m_nSendTime);
+	                DataOut.PutByte(h.m_bRead);
+	                DataOut.PutByte(h.m_nHasItem);
+	                DataOut.PutUInt(h.m_nMoney);
+	                DataOut.PutUInt(h.m_nExpTime);
+	                DataOut.PutUInt(h.m_nSenderID);
+	            }
+	            DataOut.PutByte((byte)(aFirstMail != null ? 1 : 0));
+	            if (aFirstMail != null)
+	            {
+	                aFirstMail.doEncode(DataOut);
+	            }
+	        }
+	        return true;
+	    }
 	}
 
 	/// <summary>
@@ -187,6 +224,16 @@ namespace PrideLor.Client.Network.Mail
 		{
 			return new GameMsg_S2C_GetMailInfo();
 		}
+
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutByte(nResult);
+	        if (nResult == 0)
+	        {
+	            (aMailInfo ?? new MailInfo()).doEncode(DataOut);
+	        }
+	        return true;
+	    }
 	}
 
     /// <summary>
@@ -318,6 +365,17 @@ namespace PrideLor.Client.Network.Mail
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_C2S_DeleteMail();
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            ushort nNum = DataIn.GetUShort();
+            aListMailID = new System.Collections.Generic.List<long>(nNum);
+            for (int i = 0; i < nNum; i++)
+            {
+                aListMailID.Add(DataIn.GetInt64());
+            }
+            return true;
         }
     }
 

@@ -94,6 +94,21 @@ namespace PrideLor.Client.Network.SignIn
             return true;
         }
 
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strHelp);
+            DataOut.PutUInt(m_nNowTime);
+            DataOut.PutUInt(m_nDayID);
+            DataOut.PutUInt(m_nCheckInTime);
+            int n = m_DailyAwards == null ? 0 : m_DailyAwards.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_DailyAwards[i] ?? new SigninParam()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     public class GameMsg_S2C_CheckInSuc : GameMsgBase
@@ -126,6 +141,15 @@ namespace PrideLor.Client.Network.SignIn
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_CheckInSuc();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nDayId);
+            (m_Item ?? new RewardItemElem()).doEncode(DataOut);
+            DataOut.PutUInt(m_nMoney);
+            DataOut.PutUInt(m_nBindCoin);
+            return true;
         }
     }
 

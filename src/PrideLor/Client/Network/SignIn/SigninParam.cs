@@ -27,5 +27,15 @@ namespace PrideLor.Client.Network.SignIn
             m_nVipRate = DataIn.GetUInt();
 		}
 
+
+	    public void doEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUInt(m_nDayId);
+	        (m_Item ?? new RewardItemElem()).doEncode(DataOut);
+	        DataOut.PutUInt(m_nMoney);
+	        DataOut.PutUInt(m_nBindCoin);
+	        DataOut.PutUInt(m_nVipLevel);
+	        DataOut.PutUInt(m_nVipRate);
+	    }
 	}
 }

@@ -88,6 +88,24 @@ namespace PrideLor.Client.Network.SwitchLine
         {
             return new GameMsg_Account_S2C_GetGameServersInfoRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nCurLine);
+            int n = m_listGameServersInfo == null ? 0 : m_listGameServersInfo.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                CGameServerInfo info = m_listGameServersInfo[i] ?? new CGameServerInfo();
+                DataOut.PutInt(info.m_nLineId);
+                DataOut.PutString(info.m_strServerName);
+                DataOut.PutInt(info.m_nOnlinePlayersNum);
+                DataOut.PutInt(info.m_nLimitNum);
+                DataOut.PutByte(info.m_nServerType);
+                DataOut.PutBool(info.m_bIsAuditionLine);
+            }
+            return true;
+        }
     }
     //C->S 请求修改玩家所在游戏服务器Id
     public class GameMsg_C2S_SwitchLine : GameMsgBase
