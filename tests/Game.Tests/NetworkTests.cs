@@ -188,10 +188,20 @@ namespace Game.Tests
             if (type.IsPrimitive && type != typeof(IntPtr) && type != typeof(char)) return Convert.ChangeType(seed % 100 + 1, type);
             if (type == typeof(NetReadBuffer)) return new NetReadBuffer(new byte[] { (byte)seed, 7 });
             if (depth <= 0) return null;
+            // An item is built from the item table (CItemBase.CreateItem), which a test does not load.
+            if (typeof(PrideLor.Client.Network.Item.CItemBase).IsAssignableFrom(type)) return null;
             if (type.IsArray)
             {
-                Array array = Array.CreateInstance(type.GetElementType(), 2);
-                for (int i = 0; i < 2; ++i) array.SetValue(Sample(type.GetElementType(), depth - 1, ref seed), i);
+                int rank = type.GetArrayRank();
+                int[] lengths = new int[rank];
+                for (int r = 0; r < rank; ++r) lengths[r] = 2;
+                Array array = Array.CreateInstance(type.GetElementType(), lengths);
+                int[] index = new int[rank];
+                for (int i = 0; i < array.Length; ++i)
+                {
+                    for (int r = 0, rest = i; r < rank; ++r) { index[r] = rest % 2; rest /= 2; }
+                    array.SetValue(Sample(type.GetElementType(), depth - 1, ref seed), index);
+                }
                 return array;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
