@@ -10,6 +10,11 @@ public class UIWnd : NetMonoBehaviour
     private UIFlag m_UIID = UIFlag.None;
     private Callback m_HideWndHandler = null;
 
+    /// <summary>
+    /// Set by a window once its textures and labels have loaded.
+    /// </summary>
+    protected bool m_bReadyShow = false;
+
     public UIFlag UIID
     {
         get { return m_UIID; }
