@@ -31,6 +31,10 @@ public static partial class PetData
     private static List<uint> s_ListFeedExpID = new List<uint>();
     private static List<uint> s_ListFeedEnduranceID = new List<uint>();
 
+    // The pet library: its pet types in order, and what the server told of each.
+    private static List<ushort> s_LibraryIDs = null;
+    private static Dictionary<ushort, PetBaseInfo> s_LibraryPets = new Dictionary<ushort, PetBaseInfo>();
+
     // The pet each role carries, by role.
     private static Dictionary<uint, Pet> s_PlayerPets = new Dictionary<uint, Pet>();
 
@@ -157,6 +161,102 @@ public static partial class PetData
                 yield return null;
             }
         }
+    }
+
+    #endregion
+
+    #region Library
+
+    /// <summary>
+    /// The library's pet types (the server's list), in type order.
+    /// </summary>
+    public static void SetAndSortLibraryIDs(uint nRoleID, List<ushort> listPetType)
+    {
+        s_LibraryIDs = new List<ushort>(listPetType);
+        s_LibraryIDs.Sort();
+    }
+
+    public static bool CheckHasLibraryIDList()
+    {
+        return s_LibraryIDs != null && s_LibraryIDs.Count > 0;
+    }
+
+    public static void AddPetInfoToLibraryList(List<PetBaseInfo> listPet)
+    {
+        foreach (PetBaseInfo pet in listPet)
+        {
+            AddPetInfoToLibraryList(pet);
+        }
+    }
+
+    /// <summary>
+    /// What is known of a type: a pet met keeps the best quality seen; an id of 0 is a type not met.
+    /// </summary>
+    public static void AddPetInfoToLibraryList(PetBaseInfo petInfo)
+    {
+        if (petInfo == null)
+        {
+            return;
+        }
+        PetBaseInfo oldInfo;
+        if (!s_LibraryPets.TryGetValue(petInfo.m_nPetTypeID, out oldInfo) || oldInfo.m_nPetID == 0 || petInfo.m_nPetQuality >= oldInfo.m_nPetQuality)
+        {
+            s_LibraryPets[petInfo.m_nPetTypeID] = petInfo;
+        }
+        if (s_LibraryIDs != null && !s_LibraryIDs.Contains(petInfo.m_nPetTypeID))
+        {
+            s_LibraryIDs.Add(petInfo.m_nPetTypeID);
+            s_LibraryIDs.Sort();
+        }
+    }
+
+    /// <summary>
+    /// Forgets the types not met, so that their info is asked for again.
+    /// </summary>
+    public static void ClearEmptyInfoInLibraryList()
+    {
+        List<ushort> empty = new List<ushort>();
+        foreach (KeyValuePair<ushort, PetBaseInfo> kvp in s_LibraryPets)
+        {
+            if (kvp.Value.m_nPetID == 0)
+            {
+                empty.Add(kvp.Key);
+            }
+        }
+        foreach (ushort typeID in empty)
+        {
+            s_LibraryPets.Remove(typeID);
+        }
+    }
+
+    /// <summary>
+    /// The library's pets of an attribute in type order; null stands for a type not met yet.
+    /// </summary>
+    public static List<PetBaseInfo> GetLibraryPetList(byte nPetAttType)
+    {
+        List<PetBaseInfo> pets = new List<PetBaseInfo>();
+        if (s_LibraryIDs != null)
+        {
+            foreach (ushort typeID in s_LibraryIDs)
+            {
+                PetBaseInfo info;
+                if (s_LibraryPets.TryGetValue(typeID, out info) && info.m_nPetAttribute == nPetAttType)
+                {
+                    pets.Add(info.m_nPetID != 0 ? info : null);
+                }
+            }
+        }
+        return pets;
+    }
+
+    public static int GetPetCountByAtt(byte nPetAttType)
+    {
+        return GetLibraryPetList(nPetAttType).Count;
+    }
+
+    public static int GetPetActiveCountByAtt(byte nPetAttType)
+    {
+        return GetLibraryPetList(nPetAttType).FindAll(p => p != null).Count;
     }
 
     #endregion

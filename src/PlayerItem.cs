@@ -9,7 +9,7 @@ using PrideLor.Client.Network.Item;
 /// for that player. The item packet (create-role answer, other players' info) holds a ushort
 /// count, then for each item its column, index (ushort), type (uint) and body.
 /// </summary>
-public class PlayerItem : NetMonoBehaviour
+public partial class PlayerItem : NetMonoBehaviour
 {
     private Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>> m_Columns = new Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>>();
 
@@ -19,7 +19,10 @@ public class PlayerItem : NetMonoBehaviour
     {
         m_OwnerPlayer = gameObject.GetComponent<NewPlayer>();
         NetObserver.AddNetMsgProcessor((int)MsgID.MSG_S2C_REFRESH_ITEM, OnRefreshItem);
+        AwakeClothEffect();
     }
+
+    partial void AwakeClothEffect();
 
     public void SerializeItem(NetReadBuffer itemPacket)
     {
