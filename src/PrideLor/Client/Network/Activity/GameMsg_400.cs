@@ -313,6 +313,18 @@ namespace PrideLor.Client.Network.Activity
         {
             return new GameMsg_S2C_FestivalWishSuc();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            RewardWire.EncodeList(DataOut, m_GiftList);
+            DataOut.PutInt(m_GiftMoney);
+            RewardWire.EncodeList(DataOut, m_NextGiftList);
+            DataOut.PutInt(m_NextGiftMoney);
+            DataOut.PutBool(m_NextMysterious);
+            DataOut.PutUShort(m_NextCount);
+            DataOut.PutUShort(m_NextCard);
+            return true;
+        }
     }
 
     public class GameMsg_S2C_FestivalWishFail : GameMsgBase
@@ -997,7 +1009,27 @@ namespace PrideLor.Client.Network.Activity
 
         public override bool CheckSelfActivityType()
         {
-            return m_ActivityType == ActivityType.CUMULATIVE_SPEND_MEDAL_ACTIVITY;
+            return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_SpendMedalReward;
+        }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(m_nOpenTime);
+                DataOut.PutUInt(m_nCloseTime);
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                DataOut.PutByte(m_nCumulativeType);
+                DataOut.PutInt(m_nCumulativeAmount);
+                int n = m_listReward == null ? 0 : m_listReward.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; ++i)
+                {
+                    (m_listReward[i] ?? new CumulativeSpendForMedalRewardData()).doEncode(DataOut);
+                }
+            }
         }
     }
 
@@ -1089,7 +1121,25 @@ namespace PrideLor.Client.Network.Activity
 
         public override bool CheckSelfActivityType()
         {
-            return m_ActivityType == ActivityType.BUY_ITEM_GOT_MEDAL_ACTIVITY;
+            return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_MedalBuyPackage;
+        }
+
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutUInt(m_nOpenTime);
+                DataOut.PutUInt(m_nCloseTime);
+                DataOut.PutString(m_strTitle);
+                DataOut.PutString(m_strContent);
+                int n = m_listReward == null ? 0 : m_listReward.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; ++i)
+                {
+                    (m_listReward[i] ?? new BuyItemGotMedalRewardData()).doEncode(DataOut);
+                }
+            }
         }
     }
 
