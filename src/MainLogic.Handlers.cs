@@ -125,13 +125,13 @@ public partial class MainLogic : NetMonoBehaviour
     private void DanceGroupGetRecordsResult(GameMsgBase msg)
     {
         GameMsg_S2C_DanceGroupGetRecrodsResult result = (GameMsg_S2C_DanceGroupGetRecrodsResult)msg;
-        MyDanceGroupData.SetRecords(result.m_listRecords);
+        MyDanceGroupData.SetRecords(result.m_RecordList);
     }
 
     private void DanceGroupAddRecordsNotify(GameMsgBase msg)
     {
         GameMsg_S2C_DanceGroupAddRecrodsNotify notify = (GameMsg_S2C_DanceGroupAddRecrodsNotify)msg;
-        MyDanceGroupData.AddRecord(notify.m_record);
+        MyDanceGroupData.AddRecord(notify.m_Record);
     }
 
     /// <summary>
@@ -141,14 +141,14 @@ public partial class MainLogic : NetMonoBehaviour
     {
         MyDanceGroupData.m_thirdDayRecords = MyDanceGroupData.m_secondDayRecords;
         MyDanceGroupData.m_secondDayRecords = MyDanceGroupData.m_firstDayRecords;
-        MyDanceGroupData.m_firstDayRecords = new List<DanceGroupRecordInfo>();
-        for (int i = 0; i < MyDanceGroupData.m_secondDayRecords.Count; i++)
+        MyDanceGroupData.m_firstDayRecords = new Dictionary<uint, DanceGroupRecordInfo>();
+        foreach (DanceGroupRecordInfo record in MyDanceGroupData.m_secondDayRecords.Values)
         {
-            MyDanceGroupData.m_secondDayRecords[i].m_nDay = 2;
+            record.m_nDay = 2;
         }
-        for (int i = 0; i < MyDanceGroupData.m_thirdDayRecords.Count; i++)
+        foreach (DanceGroupRecordInfo record in MyDanceGroupData.m_thirdDayRecords.Values)
         {
-            MyDanceGroupData.m_thirdDayRecords[i].m_nDay = 3;
+            record.m_nDay = 3;
         }
     }
 
