@@ -556,7 +556,7 @@ public partial class MainLogic : NetMonoBehaviour
         }
         //更新缓存
         NewPlayer.MainPlayer.RoleTitle.SetDanceGroup(MyDanceGroupData.m_MyGroupInfo.m_strGroupName,
-                                                    (UInt16)(MyDanceGroupData.m_MyPosition),
+                                                    (byte)(MyDanceGroupData.m_MyPosition),
                                                     (byte)(MyDanceGroupData.m_MyGroupInfo.m_nBadge),
                                                     (byte)(MyDanceGroupData.m_MyGroupInfo.m_nEffect));
     }
