@@ -244,9 +244,9 @@ public class AmusementUI_Control : UIWnd
                         m_Invite.InitDeviceInviteTimeEggList();
                     }
                 }
-                else if (item.InviteType == (int)Amusement_InviteType.All)
+                else if (item.InviteType == (int)DeviceInviteType.All)
                     m_Invite.InitDeviceInviteAllList();
-                else if (item.InviteType == (int)Amusement_InviteType.DiffSex)
+                else if (item.InviteType == (int)DeviceInviteType.DiffSex)
                     m_Invite.InitDeviceInviteDiffSexList();
             }
         }
@@ -569,7 +569,7 @@ public class AmusementUI_Control : UIWnd
     void OnDoActionSuc(GameMsgBase msg)
     {
         GameMsg_S2C_DoAmusementActionSuc sucMsg = (GameMsg_S2C_DoAmusementActionSuc)msg;
-        if (sucMsg.m_ActionType == (int)Amusement_ActionType.UseItem)
+        if (sucMsg.m_ActionType == (int)AmusementActionType.UseDevice)
         {
             AmusementActionParam_UseItem useItemParam = (AmusementActionParam_UseItem)sucMsg.m_Param;
             if (useItemParam.m_ItemIndex == AmusementData.m_MeItemIndex)
@@ -585,7 +585,7 @@ public class AmusementUI_Control : UIWnd
                 SetTimeEgg(bInviter);
             }
         }
-        else if (sucMsg.m_ActionType == (int)Amusement_ActionType.StopUseItem)
+        else if (sucMsg.m_ActionType == (int)AmusementActionType.LeaveDevice)
         {
             SetDeviceInviteBtn();//刷新邀请按钮状态
             SetRequestCoupleBtn();//刷新请求缔结情侣按钮状态
@@ -595,7 +595,7 @@ public class AmusementUI_Control : UIWnd
                 m_ForbiddenInvite = false;
             }
         }
-        else if (sucMsg.m_ActionType == (int)Amusement_ActionType.Response)
+        else if (sucMsg.m_ActionType == (int)AmusementActionType.ResponseDevice)
         {
             AmusementActionParam_Response responseParam = (AmusementActionParam_Response)sucMsg.m_Param;
             if (!responseParam.m_Accept)
@@ -849,7 +849,7 @@ public class AmusementUI_Control : UIWnd
         m_DeviceInviteBtnLab.text = SystemTips.GetTipsContent("Amusement_InviteAll");//全部邀请
 
         SceneItem item = CSceneBehaviour.Current.GetSceneObjByIndex(AmusementData.m_MeItemIndex);
-        if (item != null && !m_ForbiddenInvite && item.InviteType != (int)Amusement_InviteType.None)
+        if (item != null && !m_ForbiddenInvite && item.InviteType != (int)DeviceInviteType.None)
         {
             List<uint> idList = AmusementData.GetOtherPlayerOnItem
                 (item.ItemIndex, AmusementData.m_MeInfo.m_RoleId);
@@ -858,16 +858,16 @@ public class AmusementUI_Control : UIWnd
                 m_DeviceInviteBtn.isEnabled = true;
                 m_DeviceInviteBtnLab.color = m_InviteBtnCor;
                 string strContent = string.Empty;
-                if (item.InviteType == (int)Amusement_InviteType.All)
+                if (item.InviteType == (int)DeviceInviteType.All)
                 {
                     strContent = "Amusement_InviteAll";
                 }
-                else if (item.InviteType == (int)Amusement_InviteType.SameSex)
+                else if (item.InviteType == (int)DeviceInviteType.SameSex)
                 {
                     // SameSex names my own sex and DiffSex the other one.
                     strContent = NewPlayer.MainPlayer.RoleAttr.IsBoy ? "Amusement_InviteBoy" : "Amusement_InviteGirl";
                 }
-                else if (item.InviteType == (int)Amusement_InviteType.DiffSex)
+                else if (item.InviteType == (int)DeviceInviteType.DiffSex)
                 {
                     strContent = NewPlayer.MainPlayer.RoleAttr.IsBoy ? "Amusement_InviteGirl" : "Amusement_InviteBoy";
                 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameMsg.AsyncDataPool;
 
 using GuestInfo= PrideLor.Client.Network.Amusement.AmusementPlayer;
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameMsg.AsyncDataPool;
 
 using GuestInfo = PrideLor.Client.Network.Amusement.AmusementPlayer;
 

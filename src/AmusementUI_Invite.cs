@@ -3,7 +3,6 @@ using System;
 
 using InvitePlayer = PrideLor.Client.Network.Friend.FriendInfo;
 using System.Collections.Generic;
-using GameMsg.AsyncDataPool;
 using PrideLor.Client.Data.Tips;
 
 /// <summary>

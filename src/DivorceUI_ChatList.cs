@@ -3,7 +3,6 @@ using PrideLor.Client.Network.Divorce;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PureMVC.Patterns;
 
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Data.Item;

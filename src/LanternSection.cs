@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using ProtocolBuffer;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 using System.Collections.Generic;
-using CYNOLIX.Client.ProcessComponent;
 using PrideLor.Client.Loader;
 using System;
 

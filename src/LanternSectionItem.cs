@@ -1,13 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using PrideLor.Client.Network;
-using ProtocolBuffer;
 using PrideLor.Client.Network.Lantern;
-using MaskWordKit;
 using System;
 using System.Collections.Generic;
-using CYNOLIX.Client.ProcessComponent.CutSceneComponent;
-using CYNOLIX.Client.ProcessComponent;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Loader;
 

@@ -1,12 +1,10 @@
 using UnityEngine;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
-using ProtocolBuffer;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Loader;
 using System.Collections.Generic;
-using MaskWordKit;
 using System;
 
 /// <summary>

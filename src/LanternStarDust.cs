@@ -1,12 +1,7 @@
 using UnityEngine;
-using CYNOLIX.Client.ProcessComponent.CutSceneComponent;
-using CYNOLIX.Client.ProcessComponent;
-using ProtocolBuffer;
 using PrideLor.Client.Network;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Lantern;
-using TimeLocalization;
-using MaskWordKit;
 
 /// <summary>
 /// Rub mini-game. NGUI sends OnPress and OnDrag here. Success needs m_nMinRubTimes horizontal

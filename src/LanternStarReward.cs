@@ -1,8 +1,6 @@
 using UnityEngine;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Data.Tips;
-using CYNOLIX.Client.ProcessComponent.CutSceneComponent;
-using CYNOLIX.Client.ProcessComponent;
 using PrideLor.Client.Common;
 
 

@@ -150,7 +150,7 @@ public class MallGoodsData
 			return new List<MallGood>();
 		}
 
-		if (MallGenderFilter.GenderFilter == Sex_Type.Sex_Type_None)
+		if (MallGenderFilter.GenderFilter == Sex_Type.None)
 		{
 			// With no gender filter the stored category list itself is returned, not a copy; Clear
 			// empties it in place.

@@ -189,16 +189,16 @@ public class Mission_RewardList : MonoBehaviour
     {
         GlobUI_GoodsItem itemNode = GetEmptyItemNode();
         itemNode.InitGlobItem(QuestData.GetItemTypeFromRewardType(rewardType), nValue, CommonUI.AtlasCommonUIPic);
-        // The VIP flag follows enum order. Types from VIP_CREDIT through COUPLE_VIP_EXP_POINT
-        // count as VIP and CASH through COUPLE_ENERGE do not. A type outside both keeps the pooled
+        // The VIP flag follows enum order. Types from Quest_VipReward_Exp through
+        // Quest_VipReward_BindMCoin count as VIP and Quest_Reward_Exp through Quest_Reward_BindMCoin do not. A type outside both keeps the pooled
         // node's previous flag. Reordering Quest_Reward_Type changes this.
-        if ((int)rewardType >= (int)Quest_Reward_Type.QUEST_REWARD_TYPE_VIP_CREDIT
-            && (int)rewardType <= (int)Quest_Reward_Type.QUEST_REWARD_TYPE_COUPLE_VIP_EXP_POINT)
+        if ((int)rewardType >= (int)Quest_Reward_Type.Quest_VipReward_Exp
+            && (int)rewardType <= (int)Quest_Reward_Type.Quest_VipReward_BindMCoin)
         {
             itemNode.IsVipReward = true;
         }
-        else if ((int)rewardType >= (int)Quest_Reward_Type.QUEST_REWARD_TYPE_CASH
-            && (int)rewardType <= (int)Quest_Reward_Type.QUEST_REWARD_TYPE_COUPLE_ENERGE)
+        else if ((int)rewardType >= (int)Quest_Reward_Type.Quest_Reward_Exp
+            && (int)rewardType <= (int)Quest_Reward_Type.Quest_Reward_BindMCoin)
         {
             itemNode.IsVipReward = false;
         }

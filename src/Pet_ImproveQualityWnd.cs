@@ -1,5 +1,4 @@
 using System.Collections;
-using Common;
 using UnityEngine;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Pet;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JaldeLio;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.StaticData;

@@ -1,4 +1,3 @@
-using gamelua;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

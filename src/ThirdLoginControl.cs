@@ -116,7 +116,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUID;
         msg.m_strToken = strSessionID;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -173,7 +173,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = string.Empty;
         msg.m_strToken = strToken;
         msg.m_strAccountName = string.Empty;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -206,7 +206,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -240,7 +240,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUin;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -273,7 +273,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strOpenId;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -303,7 +303,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = string.Empty;
         msg.m_strToken = strSessionID;
         msg.m_strAccountName = string.Empty;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -334,7 +334,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPID = 9;
         msg.m_nPUID = strUid;
         msg.m_strToken = strSessionID;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -367,7 +367,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUin;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -403,7 +403,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUin;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -438,7 +438,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = uid;
         msg.m_strToken = sessionid;
         msg.m_strAccountName = nickname;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = username;
         _SendLoginMsg(msg);
 
@@ -467,7 +467,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nVID = (byte)GlobalValue.s_Version;
         msg.m_nPID = 53;  // 优酷
         msg.m_strToken = strSessionId;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -494,7 +494,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nVID = (byte)GlobalValue.s_Version;
         msg.m_nPID = 54;  // 酷派
         msg.m_strToken = strSessionId;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -525,7 +525,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strSessionID;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -557,7 +557,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -590,7 +590,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strUsername;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -621,7 +621,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUin;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -652,7 +652,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -683,7 +683,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -715,7 +715,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;       //存储SESSION ID
         msg.m_strAccountName = strGameUserId;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -747,7 +747,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strSession;       //存储SESSION ID
         msg.m_strAccountName = strUsername;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -778,7 +778,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -806,7 +806,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = string.Empty;
         msg.m_strToken = strParam;
         msg.m_strAccountName = string.Empty;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -829,7 +829,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = string.Empty;
         msg.m_strToken = strParam;
         msg.m_strAccountName = string.Empty;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -861,7 +861,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strSession;       //存储SESSION ID
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -893,7 +893,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strId;
         msg.m_strToken = strSid;       //存储SESSION ID
         msg.m_strAccountName = strNickName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhone;
         _SendLoginMsg(msg);
 
@@ -922,7 +922,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nVID = (byte)GlobalValue.s_Version;
         msg.m_nPID = 24;
         msg.m_strToken = strSessionId;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -954,7 +954,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUsername;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -988,7 +988,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strSid;
         msg.m_strAccountName = strUsername;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1022,7 +1022,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1054,7 +1054,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1084,7 +1084,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1113,7 +1113,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1146,7 +1146,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strPayToken;
         msg.m_strToken = strAccessToken;
         msg.m_strAccountName = strOpenId;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1177,7 +1177,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUid;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strUsername;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1209,7 +1209,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strUsername;
         msg.m_strToken = strToken;
         msg.m_strAccountName = strAccountName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1238,7 +1238,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPID = 41;
         msg.m_strToken = strSessionId;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1266,7 +1266,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = string.Empty;
         msg.m_strToken = strPuid;
         msg.m_strAccountName = string.Empty;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -1295,7 +1295,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPID = 43;
         msg.m_nPUID = strYYUid;
         msg.m_strAccountName = strUserName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1326,7 +1326,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPID = 49;
         msg.m_nPUID = strYouyouPuid;
         msg.m_strAccountName = strName;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1358,7 +1358,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPUID = strSubChannel;       //存储SubChannel
         msg.m_strAccountName = strUsername;
         msg.m_strToken = strSid;       //存储SESSION ID
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strId;
         _SendLoginMsg(msg);
 
@@ -1388,7 +1388,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPID = 48;
         msg.m_nPUID = strUid;
         msg.m_strToken = strToken;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         _SendLoginMsg(msg);
 
@@ -1417,7 +1417,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nPID = 57;
         msg.m_nPUID = strPuid;
         msg.m_strToken = strToken;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         _SendLoginMsg(msg);
 
         ThirdData.m_Pid = msg.m_nPID.ToString();
@@ -1445,7 +1445,7 @@ public class ThirdLoginControl : NetMonoBehaviour
         msg.m_nVID = (byte)GlobalValue.s_Version;
         msg.m_nPID = 52;
         msg.m_strToken = strToken;
-        msg.m_arPwd = ALROVIA.getMd5Hash("ABC1234567890!@#");
+        msg.m_arPwd = XQMD5.getMd5Hash("ABC1234567890!@#");
         msg.m_phoneNumber = strPhoneNumber;
         ThirdData.m_Pid = msg.m_nPID.ToString();
         ThirdData.m_Puid = msg.m_nPUID;

@@ -143,16 +143,16 @@ public class TimeEggSetting_Ctrl : UIWnd
     {
         GameMsg_S2C_DoAmusementActionSuc da = (GameMsg_S2C_DoAmusementActionSuc)msg;
 
-        if (da.m_ActionType == (byte)ActionType_Amusement.GetTimeEggGiftList)
+        if (da.m_ActionType == (byte)AmusementActionType.GetTimeEggGiftList)
         {
             InitGift();
         }
-        else if (da.m_ActionType == (byte)ActionType_Amusement.StopUseItem)
+        else if (da.m_ActionType == (byte)AmusementActionType.LeaveDevice)
         {
             AmusementActionParam_StopUseItem GetAmusementGiftList = (AmusementActionParam_StopUseItem)da.m_Param;
             LeavePlayer(GetAmusementGiftList.m_RoleID);
         }
-        else if (da.m_ActionType == (byte)ActionType_Amusement.CommitTimeEggInfo)
+        else if (da.m_ActionType == (byte)AmusementActionType.CommitTimeEggInfo)
         {
             AmusementActionParam_CommitTimeEggInfo actionParam = (AmusementActionParam_CommitTimeEggInfo)da.m_Param;
             // A commit from the partner's role id marks the partner ready. A commit from this
@@ -167,7 +167,7 @@ public class TimeEggSetting_Ctrl : UIWnd
                 SetOwnStatus(true); 
             }
         }
-        else if (da.m_ActionType == (byte)ActionType_Amusement.QuitTimeEggDevice)
+        else if (da.m_ActionType == (byte)AmusementActionType.QuitTimeEggDevice)
         {
             OnQuitBk();
         }
