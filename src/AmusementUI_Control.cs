@@ -737,7 +737,7 @@ public class AmusementUI_Control : UIWnd
 
         // A public room forces m_IsHost to false before the host controls are set, so no one gets
         // host controls there.
-        if (AmusementData.m_RoomType == (int)Amusement_RoomType.Public)
+        if (AmusementData.m_RoomType == (int)AmusementRoomType.ConstellationRoom)
         {
             AmusementData.m_IsHost = false;
         }
@@ -1003,7 +1003,7 @@ public class AmusementUI_Control : UIWnd
     {
         GameMsg_S2C_AmusementEventNotic eventNoticMsg = (GameMsg_S2C_AmusementEventNotic)msg;
         //游戏开始事件,物件可能被占用了，改变邀请情侣的按钮状态
-        if (eventNoticMsg.m_EventID == (int)Amusement_EventID.GameStart)
+        if (eventNoticMsg.m_EventID == (int)AMUSEMENT_EVENT_TYPE.AET_GAME_START)
         {
             SceneItem item = CSceneBehaviour.Current.GetSceneObjByIndex(AmusementData.m_MeItemIndex);
             if (item != null && item.DeviceID == 1)

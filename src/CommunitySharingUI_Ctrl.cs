@@ -297,7 +297,7 @@ public class CommunitySharingUI_Ctrl : UIWnd
     private void OnCloseClickEvent()
     {
         // Needs show data; without it this dereference throws.
-        if (m_CommunitySharingData.m_NextShowUI == UIInfo.None)
+        if (m_CommunitySharingData.m_NextShowUI == UIFlag.None)
         {
             UIMgr.HideUI(UIID);
         }

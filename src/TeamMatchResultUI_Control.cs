@@ -57,7 +57,7 @@ public class TeamMatchResultUI_Control : MonoBehaviour
     {
         // Master mode hides the whole team result; team scores and ranks are only filled in the
         // other modes.
-        if (RoomData.DanceMode == MOVE_MODE.MASTER_MODE)
+        if (RoomData.DanceMode == RoomDanceMode.SINGLE)
         {
             gameObject.SetActive(false);
         }
