@@ -3,6 +3,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.Medal;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections;
-using PrideLor.Client.Data;
+using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Loader;
 using UnityEngine;
 
