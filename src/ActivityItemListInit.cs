@@ -5,7 +5,6 @@ using UnityEngine;
 
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Logic.Recruit;
 using PrideLor.Client.Network.Activity;
 /// <summary>
 /// Keeps a pool of activity entries that are reused across calls and never destroyed once added.

@@ -6,7 +6,6 @@ using UnityEngine;
 using PrideLor.Client.Network.Chat;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Data.Setting;
-using PrideLor.Client.ConstValue;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Common;
@@ -513,7 +512,7 @@ public class ChatData
             
             // ExtraType 1 on the private channel is a notice (see ParseChatContent). Only
             // ExtraType 0 is posted to the message box, and only when a sender name resolves.
-            if(msg.m_nChannel == (byte)ENUM_CHAT_CHANNEL.PRIVATE && msg.m_nExtraType == 0)  // 私聊消息，表示有人找你聊天
+            if(msg.m_nChannel == (byte)ChatChannel.Private && msg.m_nExtraType == 0)  // 私聊消息，表示有人找你聊天
             {
                 uint roleid = msg.m_nSenderRoleID;
                 string rolename = FriendData.GetFriendDisplayName(roleid, msg.m_strSenderName);
@@ -533,7 +532,7 @@ public class ChatData
     public static bool IsBlackChatInfo(uint SenderRoleId, byte channel)
     {
         bool blackUser = FriendData.IsInBlackList(SenderRoleId);
-        bool result = blackUser && (channel == (byte)ENUM_CHAT_CHANNEL.PRIVATE || channel == (byte)ENUM_CHAT_CHANNEL.ARENA);
+        bool result = blackUser && (channel == (byte)ChatChannel.Private || channel == (byte)ChatChannel.Current);
         return result;
     }
 
@@ -542,11 +541,11 @@ public class ChatData
         byte nChannel = info.Channel;
         switch (nChannel)
         {
-            case (byte)ENUM_CHAT_CHANNEL.ARENA:                     // 战场消息
+            case (byte)ChatChannel.Current:                     // 战场消息
                 m_CurList.Add(info);
                 LimitedChatLine(m_CurList);
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.SYSTEM:                    // 系统消息
+            case (byte)ChatChannel.System:                    // 系统消息
                 m_CurList.Add(info);
                 LimitedChatLine(m_CurList);
                 break;
@@ -560,11 +559,11 @@ public class ChatData
         byte nChannel = info.Channel;
         switch (nChannel)
         {
-            case (byte)ENUM_CHAT_CHANNEL.HORN:
+            case (byte)ChatChannel.Global:
                 m_HornSWList.Add(info);
                 LimitedChatLine(m_HornSWList);
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.GLOBAL:
+            case (byte)ChatChannel.World:
                 m_HornSWList.Add(info);
                 LimitedChatLine(m_HornSWList);
                 break;
@@ -578,11 +577,11 @@ public class ChatData
         byte nChannel = info.Channel;
         switch (nChannel)
         {
-            case (byte)ENUM_CHAT_CHANNEL.HORN:
+            case (byte)ChatChannel.Global:
                 m_HornBWList.Add(info);
                 LimitedChatLine(m_HornBWList);
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.GLOBAL:
+            case (byte)ChatChannel.World:
                 m_HornBWList.Add(info);
                 LimitedChatLine(m_HornBWList);
                 break;
@@ -594,12 +593,12 @@ public class ChatData
     static void AddComplexChat(ChatInfo info)
     {
         byte nChannel = info.Channel;
-        if (nChannel == (byte)ENUM_CHAT_CHANNEL.PRIVATE || 
-            nChannel == (byte)ENUM_CHAT_CHANNEL.ARENA || 
-            nChannel == (byte)ENUM_CHAT_CHANNEL.HORN || 
-            nChannel == (byte)ENUM_CHAT_CHANNEL.GLOBAL || 
-            nChannel == (byte)ENUM_CHAT_CHANNEL.SYSTEM ||
-            nChannel == (byte)ENUM_CHAT_CHANNEL.DANCEGROUP)
+        if (nChannel == (byte)ChatChannel.Private || 
+            nChannel == (byte)ChatChannel.Current || 
+            nChannel == (byte)ChatChannel.Global || 
+            nChannel == (byte)ChatChannel.World || 
+            nChannel == (byte)ChatChannel.System ||
+            nChannel == (byte)ChatChannel.DanceGroup)
         {
             ParseChatContent(ref info);
             m_ComplexList.Add(info);
@@ -612,7 +611,7 @@ public class ChatData
         byte nChannel = info.Channel;
         switch (nChannel)
         {
-            case (byte)ENUM_CHAT_CHANNEL.PRIVATE:
+            case (byte)ChatChannel.Private:
                 m_PrivateList.Add(info);
                 LimitedChatLine(m_PrivateList);
                 break;
@@ -624,10 +623,10 @@ public class ChatData
     static void AddAllSWChat(ChatInfo info)
     {
         byte nChannel = info.Channel;
-        if (nChannel == (byte)ENUM_CHAT_CHANNEL.PRIVATE ||
-            nChannel == (byte)ENUM_CHAT_CHANNEL.ARENA ||
-            nChannel == (byte)ENUM_CHAT_CHANNEL.SYSTEM ||
-            nChannel == (byte)ENUM_CHAT_CHANNEL.DANCEGROUP)
+        if (nChannel == (byte)ChatChannel.Private ||
+            nChannel == (byte)ChatChannel.Current ||
+            nChannel == (byte)ChatChannel.System ||
+            nChannel == (byte)ChatChannel.DanceGroup)
         {
             m_AllSWList.Add(info);
             LimitedChatLine(m_AllSWList);
@@ -639,7 +638,7 @@ public class ChatData
         byte nChannel = info.Channel;
         switch (nChannel)
         {
-            case (byte)ENUM_CHAT_CHANNEL.MANAGER: //管理员
+            case (byte)ChatChannel.Admin: //管理员
                 m_AdminList.Add(info);
                 break;
             default:
@@ -652,7 +651,7 @@ public class ChatData
         byte nChannel = info.Channel;
         switch (nChannel)
         {
-            case (byte)ENUM_CHAT_CHANNEL.DANCEGROUP:
+            case (byte)ChatChannel.DanceGroup:
                 m_DanceList.Add(info);
                 break;
             default:
@@ -672,7 +671,7 @@ public class ChatData
         string strName = FriendData.GetFriendDisplayName(info.SendRoleId, info.SendRoleName);
 		switch (info.Channel)
 		{
-            case (byte)ENUM_CHAT_CHANNEL.HORN:
+            case (byte)ChatChannel.Global:
                 {
                     if (info.m_bIsVIP)
                     {
@@ -686,7 +685,7 @@ public class ChatData
                     strColorTxt = "[" + strName + "]" + SystemTips.GetTipsContent("All_Colon");
                 }
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.GLOBAL:
+            case (byte)ChatChannel.World:
                 {
                     if (info.m_bIsVIP)
                     {
@@ -697,7 +696,7 @@ public class ChatData
                     strColorTxt = "[" + strName + "]" + SystemTips.GetTipsContent("All_Colon");
                 }
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.PRIVATE:
+            case (byte)ChatChannel.Private:
                 {
                     if (info.ExtraType == 1)
                     {   //私聊通知
@@ -729,7 +728,7 @@ public class ChatData
                     }
                 }
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.ARENA:
+            case (byte)ChatChannel.Current:
                 {   //当前
                     strChannelName = SystemTips.GetTipsContent("Chat_DangQian");
                     if (info.m_bIsVIP)
@@ -741,13 +740,13 @@ public class ChatData
                     strColorTxt = "[" + strChannelName + "]" + strName + SystemTips.GetTipsContent("All_Colon");
                 }
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.SYSTEM:
+            case (byte)ChatChannel.System:
                 {   //系统
                     strName = SystemTips.GetTipsContent("Chat_System");
                     strColorTxt = "[" + strName + "]" + SystemTips.GetTipsContent("All_Colon");
                 }
                 break;
-            case (byte)ENUM_CHAT_CHANNEL.DANCEGROUP:
+            case (byte)ChatChannel.DanceGroup:
                 {
                     if (info.ExtraType == 1)
                     {

@@ -1,5 +1,4 @@
 using PrideLor.Client.Network;
-using PrideLor.Client.Network.Role;
 
 
 /// <summary>

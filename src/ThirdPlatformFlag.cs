@@ -1,7 +1,6 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Data.Shop;
 
 /// <summary>
 /// 平台标记
