@@ -846,8 +846,23 @@ public partial class NewPlayer : MonoBehaviour
 
     public void CreateUIRoleCamera(Vector3 topLeft, Vector3 bottomRight, Camera uiCamera, GameLayer layer)
     {
+        CreateUIRoleCamera(topLeft, bottomRight, uiCamera, new CameraLevel(CameraLevel.Default), layer);
+    }
+
+    public void CreateUIRoleCamera(Vector3 topLeft, Vector3 bottomRight, Camera uiCamera, CameraLevel level)
+    {
+        CreateUIRoleCamera(topLeft, bottomRight, uiCamera, level, GameLayer.Player_UI);
+    }
+
+    /// <summary>
+    /// The camera draws between level's near and far planes (how it sits among the UI cameras).
+    /// </summary>
+    public void CreateUIRoleCamera(Vector3 topLeft, Vector3 bottomRight, Camera uiCamera, CameraLevel level, GameLayer layer)
+    {
         DestroyUIRoleCamera();
         m_UIRoleCamera = CreateViewCamera("UIRoleCamera", topLeft, bottomRight, uiCamera, layer, 2.2f, 1.0f);
+        m_UIRoleCamera.nearClipPlane = level.Level.x;
+        m_UIRoleCamera.farClipPlane = level.Level.y;
     }
 
     public void DestroyUIRoleCamera()

@@ -255,7 +255,7 @@ public class Pet : MonoBehaviour
     }
     #endregion
 
-    public static Pet CreatePetLogic(PlayerPet playerPet, uint nBelongID, bool dontDestroyOnLoad)
+    public static Pet CreatePetLogic(PlayerPet playerPet, uint nBelongID, bool dontDestroyOnLoad = false)
     {
         if (playerPet == null)
         {
@@ -493,7 +493,7 @@ public class Pet : MonoBehaviour
         }
     }
 
-    public IEnumerator CreatePetPhysics(bool bVisible, bool bTitled)
+    public IEnumerator CreatePetPhysics(bool bVisible = true, bool bTitled = false)
     {
         PetImageInfo gtImageInfo = PetData.GetPetImageInfoByTypeID(PetAttr.TypeID);
         if (gtImageInfo != null)

@@ -141,9 +141,9 @@ public partial class PlayerItem : NetMonoBehaviour
     /// <summary>
     /// How many of the type the player holds in all columns.
     /// </summary>
-    public int GetItemTotalCount(uint nItemType)
+    public uint GetItemTotalCount(uint nItemType)
     {
-        int nTotal = 0;
+        uint nTotal = 0;
         foreach (SortedDictionary<ushort, CItemBase> items in m_Columns.Values)
         {
             foreach (CItemBase item in items.Values)

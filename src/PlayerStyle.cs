@@ -146,6 +146,24 @@ public class PlayerStyle : MonoBehaviour
     }
 
     /// <summary>
+    /// The move clips as a fitted cloth makes them: fitted wings let a flying style fly.
+    /// </summary>
+    public void ChangeMoveAnimation(uint nItemType, ItemCloth_Type clothType)
+    {
+        if (m_OwnerPlayer == null || !m_OwnerPlayer.BodyCreated)
+        {
+            return;
+        }
+
+        RemoveWalkAnimation();
+        AddWalkAnimation();
+        if (clothType == ItemCloth_Type.ItemCloth_Type_Wing)
+        {
+            m_RealMoveType = (StyleMoveType == PlayerMoveType.Fly && nItemType != 0) ? PlayerMoveType.Fly : PlayerMoveType.Walk;
+        }
+    }
+
+    /// <summary>
     /// A transformed player stands with its transform's idle clip.
     /// </summary>
     public bool IsNeedTransIdleAni()

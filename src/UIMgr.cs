@@ -139,6 +139,14 @@ public partial class UIMgr
         }
     }
 
+    public static void HideUI(UIFlag[] uiFlags)
+    {
+        foreach (UIFlag uiFlag in uiFlags)
+        {
+            HideUI(uiFlag);
+        }
+    }
+
     public static bool IsUIShowing(UIFlag uiFlag)
     {
         return s_ShowingWnds.Contains(uiFlag) && GetWnd(uiFlag) != null;

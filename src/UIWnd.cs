@@ -15,6 +15,12 @@ public class UIWnd : NetMonoBehaviour
     /// </summary>
     protected bool m_bReadyShow = false;
 
+    public bool ReadyShow
+    {
+        get { return m_bReadyShow; }
+        set { m_bReadyShow = value; }
+    }
+
     public UIFlag UIID
     {
         get { return m_UIID; }

@@ -22,7 +22,7 @@ namespace Game.Tests
         [Fact]
         public void AnItemFromTheServerIsOfItsTablesKind()
         {
-            Assert.True(StaticDataLoader.LoadClientData(s_DataDir + "res/StaticData/"));
+            Harness.LoadClientData();
 
             // A cloth comes as a CEquipItem with its worn flag and its cloth effect.
             CItemBase suit = CItemBase.CreateItem(11701);
