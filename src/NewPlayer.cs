@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
+using PrideLor.Client.Data.Lantern;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
@@ -375,6 +376,39 @@ public partial class NewPlayer : MonoBehaviour
             foreach (KeyValuePair<ItemCloth_Type, string> kvp in cloths)
             {
                 itor = LoadBodyPartAsync(0, kvp.Key, kvp.Value, null, false);
+                while (itor.MoveNext())
+                {
+                    yield return null;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A lantern story NPC's body, dressed in the items its record names.
+    /// </summary>
+    public IEnumerator CreatePhysics(bool bTitled, PhysicsType physicsType, byte nNpcID)
+    {
+        IEnumerator itor = CreatePhysics(bTitled, physicsType);
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
+
+        LanternNpcData npcInfo = physicsType == PhysicsType.NPCLantern ? StaticData.LanternMgr.GetLanternNpcInfoByID(nNpcID) : null;
+        if (npcInfo == null)
+        {
+            yield break;
+        }
+        uint[] items = { npcInfo.m_Hair, npcInfo.m_Face, npcInfo.m_Body, npcInfo.m_Gloves, npcInfo.m_Leg, npcInfo.m_Cap, npcInfo.m_Facial,
+            npcInfo.m_Shoulders, npcInfo.m_Wing, npcInfo.m_LeftHand, npcInfo.m_RightHand, npcInfo.m_Wrist, npcInfo.m_Hip,
+            npcInfo.m_Socks, npcInfo.m_Feet, npcInfo.m_Trans };
+        foreach (uint itemType in items)
+        {
+            CItemInfo itemInfo = itemType != 0 ? StaticData.ItemDataMgr.GetByID(itemType) : null;
+            if (itemInfo != null)
+            {
+                itor = LoadBodyPartAsync(itemType, (ItemCloth_Type)itemInfo.GetClothPos(), itemInfo.m_strIcon + ".clh", itemInfo.ExcludeItems, false);
                 while (itor.MoveNext())
                 {
                     yield return null;

@@ -56,6 +56,11 @@ namespace PrideLor.Client.Network.Item
             return m_ItemInfo != null && m_nCount > 0 && m_nValidTime != 0;
         }
 
+        public bool IsEquip()
+        {
+            return m_ItemInfo != null && m_ItemInfo.IsEquip();
+        }
+
         public bool IsCloth()
         {
             return m_ItemInfo != null && m_ItemInfo.IsCloth();
