@@ -223,22 +223,13 @@ public class UIInput : MonoBehaviour
 	string mDefaultText;
 	bool mSelected;
 	bool mInit;
-	float mLabelPosX;
 
 	void Init()
 	{
 		if (mInit) return;
 		mInit = true;
 		if (label == null) label = GetComponentInChildren<UILabel>();
-		if (label != null)
-		{
-			mDefaultText = label.text;
-			mLabelPosX = label.transform.localPosition.x;
-		}
-		else
-		{
-			mDefaultText = "";
-		}
+		mDefaultText = label != null ? label.text : "";
 	}
 
 	public string text
@@ -276,13 +267,13 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	// Puts the label back where it started, after a long text moved it.
-	public void ResetLabelPosX()
+	// Puts the label at local x.
+	public void ResetLabelPosX(float x)
 	{
 		Init();
 		if (label == null) return;
 		Vector3 pos = label.transform.localPosition;
-		pos.x = mLabelPosX;
+		pos.x = x;
 		label.transform.localPosition = pos;
 	}
 
