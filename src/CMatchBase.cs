@@ -3,6 +3,7 @@ using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Scene;
 using PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Network.Music;
 using PrideLor.Client.Network.Room;
 
 /// <summary>
@@ -85,7 +86,7 @@ public abstract class CMatchBase : UIWnd
     public static IEnumerator LoadMatch(byte[] stageInfo)
     {
         string sceneName = "Stage";
-        CSceneInfo sceneInfo = StaticData.SceneDataMgr.GetSceneByID(RoomData.PlayScene);
+        CSceneInfo sceneInfo = SceneDataMgr.GetSceneByID(RoomData.PlayScene);
         if (sceneInfo != null && !string.IsNullOrEmpty(sceneInfo.m_strSceneName))
         {
             sceneName = sceneInfo.m_strSceneName;

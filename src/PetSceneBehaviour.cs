@@ -13,7 +13,7 @@ public class PetSceneBehaviour : MonoBehaviour
     public UISprite PreNumPic = null;
     public UISimpleGrid GridCountDown = null;
     public GameObject PetPos = null;
-    public GameObject PetEggPos = null;
+    public Transform PetEggPos = null;
     public UISprite PicMoney = null;
     public UILabel TxtPayValue = null;
     public UILabel TxtTimeValue = null;
