@@ -1,0 +1,126 @@
+// The dance matches: each mode's stage as the data folder ships it, and the rating rules its scoring rests on.
+using System.IO;
+using System.Text;
+using UnityPlayer;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MatchTests
+    {
+        static readonly string s_MusicDir = Player.FindDataFolder() + "/res/Music/";
+
+        static T Stage<T>(string file) where T : CMatchStageInfo, new()
+        {
+            T info = new T();
+            info.LoadStageInfo(File.ReadAllBytes(s_MusicDir + file));
+            return info;
+        }
+
+        static T Stage<T>(T info, string text) where T : CMatchStageInfo
+        {
+            info.LoadStageInfo(Encoding.UTF8.GetBytes(text));
+            return info;
+        }
+
+        [Fact]
+        public void EverySongsStageLoadsForEveryModeAtTheSongsSpeed()
+        {
+            foreach (string song in new[] { "warmup", "citylights", "summerrain", "nightdrive", "paperhearts" })
+            {
+                CTranditionalStageInfo classic = Stage<CTranditionalStageInfo>(song + "_Tradition.txt");
+                Assert.Equal(8, classic.RoundInfoMap.Count);
+                Assert.Single(classic.ShowTimeList);
+                Assert.Equal(8, Stage<AuditionStageInfo>(song + "_Audition.txt").RoundInfoMap.Count);
+                Assert.Equal(8, Stage<CRhythmStageInfo>(song + "_Rhythm.txt").RoundInfoList.Count);
+                Assert.Equal(8, Stage<CRainbowStageInfo>(song + "_Rainbow.txt").RoundInfoList.Count);
+                Assert.Equal(8, Stage<CTaiguStageInfo>(song + "_Taiko.txt").RoundInfoList.Count);
+                Assert.Equal(8, Stage<CHeartBeatStageInfo>(song + "_HeartBeat.txt").RoundInfoMap.Count);
+            }
+
+            // warmup is 100 BPM: a beat of 0.6 s, a round of four beats, the first round two rounds in.
+            CTranditionalStageInfo warmup = Stage<CTranditionalStageInfo>("warmup_Tradition.txt");
+            Assert.Equal(2.4f, warmup.RoundTime, 3);
+            Assert.Equal(4.8f, warmup.mOffset, 3);
+            Assert.Equal(4.8f + 2.4f * 10, warmup.mMatchTime, 3);
+        }
+
+        [Fact]
+        public void AClassicRowReadsColumnByColumnWithChainsAndDoubleBalls()
+        {
+            // Column 0: top tap; column 1: a chain opened at the bottom (8) and closed at the top of
+            // column 2 (9); column 4: a double tap at the bottom.
+            CTranditionalStageInfo info = Stage(new CTranditionalStageInfo(),
+                "BPM:120\nOFFSET:2000\n#31:100900\n#32:080020\n#PATEND\n@SHOWTIME:1:3\n@SHOWTIME:0:2\n");
+            TranditionalRoundInfo round = info.GetRoundInfoByIndex(3);
+            Assert.Equal(3, round.BallList.Count);
+            Assert.Equal(new[] { 0, 0 }, round.BallList[0][0].Position);
+            Assert.Equal(2, round.BallList[1].Length);
+            Assert.Equal(new[] { 1, 1 }, round.BallList[1][0].Position);
+            Assert.Equal(new[] { 3, 0 }, round.BallList[1][1].Position);
+            Assert.True(round.BallList[2][0].Double);
+            Assert.Null(info.GetRoundInfoByIndex(1));
+            Assert.Equal(0.5f, info.BeatTime, 3);
+            // A show time must start after round 0 and end after it starts.
+            Assert.Single(info.ShowTimeList);
+        }
+
+        [Fact]
+        public void AClassicRoundIsRatedByTheDrumsOffsetAndARunOfPerfectsRaisesTheMark()
+        {
+            TranditionalResult result = new TranditionalResult();
+            result.InitResult(1.3f);
+
+            // Within 3/13 of the range either side is Perfect: 3 balls are worth 800, the first
+            // Perfect adds half of it.
+            result.AddRoundCheck(-0.29f, 3);
+            Assert.Equal((int)BeatResultRank.Perfect, result.LatestRoundRank.Value);
+            Assert.Equal(1200, result.LatestRoundMark.Value);
+            result.AddRoundCheck(0.2f, 3);
+            Assert.Equal(2, result.ContinuousPCount.Value);
+            Assert.Equal(1600, result.LatestRoundMark.Value);
+
+            // Cool ends the run; past the range is a Miss worth nothing, as is a round not done.
+            result.AddRoundCheck(0.6f, 3);
+            Assert.Equal((int)BeatResultRank.Cool, result.LatestRoundRank.Value);
+            Assert.Equal(0, result.ContinuousPCount.Value);
+            Assert.Equal(560, result.LatestRoundMark.Value);
+            result.AddRoundCheck(1.31f, 3);
+            Assert.Equal((int)BeatResultRank.Miss, result.LatestRoundRank.Value);
+            result.AddRoundMiss(1);
+            Assert.Equal(0, result.LatestRoundMark.Value);
+        }
+
+        [Fact]
+        public void OsuBeatsMarkByRankAndComboAndBadBreaksTheCombo()
+        {
+            // Both osu modes rate a beat alike: Bad 250 and the combo broken; Good, Cool and
+            // Perfect from the table, one row up for every ten in the combo.
+            COsuResult osu = new COsuResult();
+            CSuperOsuResult super = new CSuperOsuResult();
+            osu.InitOsuResult();
+            super.InitOsuResult();
+            BeatResultRank[] ranks = { BeatResultRank.Perfect, BeatResultRank.Good, BeatResultRank.Bad, BeatResultRank.Miss, BeatResultRank.Cool };
+            int[] marks = { 500, 300, 250, 0, 400 };
+            for (int i = 0; i < ranks.Length; ++i)
+            {
+                osu.AddRank(ranks[i]);
+                super.AddRank(ranks[i]);
+                Assert.Equal(marks[i], osu.LatestBeatMark.Value);
+                Assert.Equal(marks[i], super.LatestBeatMark.Value);
+            }
+            Assert.Equal(1, osu.ComboCount.Value);
+            Assert.Equal(1450, osu.LatestRoundMark.Value);
+
+            for (int i = 0; i < 9; ++i)
+            {
+                osu.AddRank(BeatResultRank.Perfect);
+            }
+            Assert.Equal(10, osu.ComboCount.Value);
+            Assert.Equal(550, osu.LatestBeatMark.Value);
+            osu.StartNewRound();
+            Assert.Equal(0, osu.LatestRoundMark.Value);
+            Assert.Equal(10, osu.ComboCount.Value);
+        }
+    }
+}
