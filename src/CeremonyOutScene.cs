@@ -1,4 +1,5 @@
 using UnityEngine;
+using PrideLor.Client.Network.DanceGroupCeremony;
 
 /// <summary>
 /// The dance group ceremony's outdoor scene: its roles stand where the server put them, in the

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 
 /// <summary>

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using PrideLor.Client;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Common;
-using PrideLor.Client.Animations;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Model;
-using PrideLor.Client.Audios;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.SystemSetting;
-using PrideLor.Client.Messages;
 
 public class NoviceTeachContr : UIWnd
 {

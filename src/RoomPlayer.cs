@@ -70,6 +70,7 @@ public class RoomPlayer
 {
     private RoomPlayerInfo m_Info = null;
     private RoomMarkInfo m_MarkInfo = new RoomMarkInfo();
+    private List<ushort> m_PetSkills = new List<ushort>();
 
     public uint RoleID;
     public string RoleName = string.Empty;
@@ -126,5 +127,33 @@ public class RoomPlayer
     public RoomMarkInfo MarkInfo
     {
         get { return m_MarkInfo; }
+    }
+
+    /// <summary>
+    /// The pet dance skills this dancer cast in the match, in the order cast.
+    /// </summary>
+    public List<ushort> PetSkills
+    {
+        get { return m_PetSkills; }
+    }
+
+    public void AddPetSkill(List<ushort> skillIds)
+    {
+        if (skillIds != null)
+        {
+            m_PetSkills.AddRange(skillIds);
+        }
+    }
+
+    /// <summary>
+    /// The role renamed itself while in the room.
+    /// </summary>
+    public void ChangeName(string name)
+    {
+        RoleName = name;
+        if (m_Info != null)
+        {
+            m_Info.m_strRoleName = name;
+        }
     }
 }
