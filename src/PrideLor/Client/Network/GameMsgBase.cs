@@ -14,6 +14,14 @@ namespace PrideLor.Client.Network
         }
 
         /// <summary>
+        /// A message whose id is a value of one of the id tables (e.g. Protocol.X).
+        /// </summary>
+        public GameMsgBase(System.Enum msgType)
+            : this(System.Convert.ToUInt16(msgType))
+        {
+        }
+
+        /// <summary>
         /// The message id.
         /// </summary>
         public ushort MsgType

@@ -9,7 +9,7 @@ namespace PrideLor.Client.Network.Activity
     /// </summary>
     public class BindInvCodeRewardInfo
     {
-        public byte m_nReceivedFlag = (byte)CDEnums.EBinvInvCodeDetailLevelState.Un_Reached_Condition;
+        public byte m_nReceivedFlag = (byte)PrideLor.Client.Common.RecruitRewardFlag.UnReward;
         public byte m_nLevel;
         public int m_nCumulation;
         public int m_nMoney;

@@ -80,7 +80,7 @@ namespace PrideLor.Client.Network.Activity
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            m_FreeGift.doEncode(DataOut);
+            FestivalWire.EncodeFreeGiftInfo(DataOut, m_FreeGift);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -117,7 +117,7 @@ namespace PrideLor.Client.Network.Activity
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            m_Wish.doEncode(DataOut);
+            FestivalWire.EncodeWishInfo(DataOut, m_Wish);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -154,7 +154,7 @@ namespace PrideLor.Client.Network.Activity
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            m_Bless.doEncode(DataOut);
+            FestivalWire.EncodeBlessInfo(DataOut, m_Bless);
             return true;
         }
         public static GameMsgBase CreateMsg()
@@ -914,7 +914,7 @@ namespace PrideLor.Client.Network.Activity
             DataOut.PutUShort((ushort)m_ListStudioReward.Count);
             for (int i = 0; i < m_ListStudioReward.Count; ++i)
             {
-                m_ListStudioReward[i].doEncode(DataOut);
+                RewardWire.EncodeItemAndMoney(DataOut, m_ListStudioReward[i]);
             }
             return true;
         }

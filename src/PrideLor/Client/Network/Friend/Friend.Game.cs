@@ -169,9 +169,9 @@ namespace PrideLor.Client.Network.Friend
                 m_SearchFirst.Add(itemInfo);
             }
 
-            // One count-prefixed list is read for each FindFriendNameType value below CountMax, in
+            // One count-prefixed list is read for each FindFriendNameType value below Max, in
             // enum order. A type with no results still sends a zero count and gets an empty list.
-            for (int i = 0; i < (int)FindFriendNameType.CountMax; i++)
+            for (int i = 0; i < (int)FindFriendNameType.Max; i++)
             {
                 List<SearchItemInfo> list = new List<SearchItemInfo>();
 
@@ -190,6 +190,34 @@ namespace PrideLor.Client.Network.Friend
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_FindPlayer();
+        }
+
+        /// <summary>
+        /// The first list, then one list per FindFriendNameType below Max (empty when absent).
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            int n = m_SearchFirst == null ? 0 : m_SearchFirst.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_SearchFirst[i] ?? new SearchItemInfo()).doEncode(DataOut);
+            }
+            for (int t = 0; t < (int)FindFriendNameType.Max; t++)
+            {
+                List<SearchItemInfo> list = null;
+                if (m_DicSearchSecondLevel != null)
+                {
+                    m_DicSearchSecondLevel.TryGetValue((FindFriendNameType)t, out list);
+                }
+                n = list == null ? 0 : list.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; i++)
+                {
+                    (list[i] ?? new SearchItemInfo()).doEncode(DataOut);
+                }
+            }
+            return true;
         }
     }
 }

@@ -71,6 +71,34 @@ namespace PrideLor.Client.Network.Lantern
                 m_PieceRewardList.Add(info);
             }
         }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_StageIndex);
+            DataOut.PutBool(m_IsBossStage);
+            DataOut.PutByte(m_StarGained);
+            DataOut.PutShort(m_CrystalNeed);
+            DataOut.PutByte(m_SceneID);
+            DataOut.PutUShort(m_SongID);
+            DataOut.PutString(m_SongName);
+            DataOut.PutByte(m_SongMode);
+            DataOut.PutByte(m_SongLevel);
+            int n = m_TargetInfo == null ? 0 : m_TargetInfo.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                DataOut.PutString(m_TargetInfo[i]);
+            }
+            DataOut.PutUInt(m_SkipItemID);
+            DataOut.PutUShort(m_SkipItemNeed);
+            RewardWire.EncodeList(DataOut, m_RewardList);
+            n = m_PieceRewardList == null ? 0 : m_PieceRewardList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_PieceRewardList[i] ?? new LanternPieceRewardInfo()).DoEncode(DataOut);
+            }
+        }
     }
 
     public class LanternTargetInfo
@@ -349,6 +377,19 @@ namespace PrideLor.Client.Network.Lantern
                 m_ListRewardItem.Add(rewarditem);
             }
         }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_PieceIndex);
+            DataOut.PutString(m_PieceName);
+            DataOut.PutString(m_PieceIconName);
+            DataOut.PutString(m_PieceAtlasName);
+            DataOut.PutUInt(m_PieceDemanded);
+            DataOut.PutUInt(m_PieceCount);
+            DataOut.PutByte(m_MoneyType);
+            DataOut.PutInt(m_MoneyCount);
+            RewardWire.EncodeList(DataOut, m_ListRewardItem);
+        }
     }
 
     public class LanternInstanceZoneCompleteInfo
@@ -384,6 +425,21 @@ namespace PrideLor.Client.Network.Lantern
                 m_StageList.Add(info);
             }
 
+        }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ZoneIndex);
+            DataOut.PutString(m_ZoneName);
+            DataOut.PutString(m_ZoneMapName);
+            DataOut.PutString(m_ZoneMapAtlas);
+            DataOut.PutByte(m_CurStageIndex);
+            int n = m_StageList == null ? 0 : m_StageList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_StageList[i] ?? new LanternZoneStageBriefInfo()).DoEncode(DataOut);
+            }
         }
     }
 

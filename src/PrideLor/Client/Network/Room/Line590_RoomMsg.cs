@@ -154,11 +154,11 @@ namespace PrideLor.Client.Network.Room
         /// <summary>
         /// These defaults only matter before doDecode runs.
         /// </summary>
-        public byte m_RoleRoomType = (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_RoleRoomType = (byte)PrideLor.Client.Common.RoleRoomType.Dancer;
         public byte m_nRolePos = 0;
         public uint m_nRoleID = 0;
-        public byte m_nQuitType = (byte)Room_QuitType.ROOM_QUITTYPE_SELF;
-        public byte m_bQuitTo = (byte)Room_QuitTo_Type.TAGMSG_ROOMQUIT_TO_TOWN;
+        public byte m_nQuitType = (byte)PrideLor.Client.Common.RoomQuitType.Active;
+        public byte m_bQuitTo = (byte)PrideLor.Client.Common.RoomQuitTo.World;
         public uint m_nKickRoleID = 0;//该消息如果被用来表示真正的房主退出房间，则值为0，该协议还表示，被踢出房间的角色信息
 
         public GameMsg_S2C_QuitLiveRoomSuc() : base((ushort)Room_MsgType_Line.MSG_S2C_LIVEROOM_QUITSUC)
@@ -717,7 +717,7 @@ namespace PrideLor.Client.Network.Room
     //派对房间开始(可能完成这个协议的时候客户端已经开始了)
     public class GameMsg_C2S_StartRoom : GameMsgBase
     {
-        public byte m_nRoomType =  (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_nRoomType =  (byte)PrideLor.Client.Common.CreateRoomType.Normal;
 
         public GameMsg_C2S_StartRoom() : base((ushort)Room_MsgType_Line.MSG_C2S_STARTROOM)
         {
@@ -738,7 +738,7 @@ namespace PrideLor.Client.Network.Room
     //派对房间准备(可能完成这个协议的时候客户端还没有准备，此协议是告诉服务器，该玩家没有准备状态的)
     public class GameMsg_C2S_ReadyRoom : GameMsgBase
     {
-        public byte m_nRoomType =  (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_nRoomType =  (byte)PrideLor.Client.Common.CreateRoomType.Normal;
 
         public GameMsg_C2S_ReadyRoom() : base((ushort)Room_MsgType_Line.MSG_C2S_READYROOM)
         {
@@ -806,7 +806,7 @@ namespace PrideLor.Client.Network.Room
     //派对房间结束
     public class GameMsg_C2S_EndRoom : GameMsgBase
     {
-        public byte m_nRoomType = (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_nRoomType = (byte)PrideLor.Client.Common.CreateRoomType.Normal;
 
         public GameMsg_C2S_EndRoom()
 			: base((ushort)Room_MsgType_Line.MSG_C2S_ENDROOM)
@@ -849,7 +849,7 @@ namespace PrideLor.Client.Network.Room
     //客户端退出房间成功后的奖励和消息同步
     public class GameMsg_S2C_QuitRoomSuc : GameMsgBase
     {
-        public byte m_nQuitType = (byte)Room_QuitType.ROOM_QUITTYPE_SELF;
+        public byte m_nQuitType = (byte)PrideLor.Client.Common.RoomQuitType.Active;
         public byte m_nQuitTo = 0;
         public uint m_nRoleIDKicked = 0;//该消息如果被用来表示真正的房主退出房间，则值为0，该协议还表示，被踢出房间的角色信息
 
@@ -910,7 +910,7 @@ namespace PrideLor.Client.Network.Room
     //同步玩家退出消息
     public class GameMsg_S2C_QuitPlayer : GameMsgBase
     {
-        public byte m_nQuitType = (byte)Room_QuitType.ROOM_QUITTYPE_SELF;  //退出类型
+        public byte m_nQuitType = (byte)PrideLor.Client.Common.RoomQuitType.Active;  //退出类型
         public byte m_nRoleRoomType = 0;      //退出玩家房间类型
         public byte m_nRoleRoomPos = 0;       //退出玩家房间标号
         public byte m_nHostRoomType = 0;      //主机房间类型

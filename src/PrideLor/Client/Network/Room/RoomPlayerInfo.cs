@@ -80,6 +80,14 @@ namespace PrideLor.Client.Network.Room
         {
             doDecode(DataIn);
         }
+
+        /// <summary>
+        /// The lantern room's layout is the same as every room's.
+        /// </summary>
+        public void doEncode_Lantern(NetWriteBuffer DataOut)
+        {
+            doEncode(DataOut);
+        }
     }
 
     /// <summary>

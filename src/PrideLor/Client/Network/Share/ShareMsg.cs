@@ -127,7 +127,7 @@ namespace PrideLor.Client.Network.Share
             DataOut.PutUShort((ushort)m_ListStudioReward.Count);
             for (int i = 0; i < m_ListStudioReward.Count; ++i)
             {
-                m_ListStudioReward[i].doEncode(DataOut);
+                RewardWire.EncodeItemAndMoney(DataOut, m_ListStudioReward[i]);
             }
             return true;
         }

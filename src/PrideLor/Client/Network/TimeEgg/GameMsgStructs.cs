@@ -35,7 +35,7 @@ namespace PrideLor.Client.Network.TimeEgg
 		{
 			DataOut.PutInt(m_bEggID);
 			DataOut.PutInt(m_AmusementSceneID);
-			DataOut.PutInt(m_EndTime);
+			DataOut.PutInt((int)m_EndTime);
 			DataOut.PutUInt(m_CoupleRoleID);
 			DataOut.PutString(m_CoupleRoleName);
 		}
