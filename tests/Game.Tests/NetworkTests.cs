@@ -228,6 +228,54 @@ namespace Game.Tests
             return null;
         }
 
+        // Readers that change what they read on purpose; for them a second round trip must give back the first.
+        static readonly HashSet<string> Normalizing = new HashSet<string>
+        {
+            "GameMsg_S2C_LiveRoomEnterPlayer",      // clears the host flag of any but an operator
+            "GameMsg_S2C_LiveRoomEnterAudience",    // an audience entry becomes a room player
+            "GameMsg_S2C_UpdateLiveRoomDancerSuc",  // the same, and dancers lose the host flag
+        };
+
+        // Their check code is keyed by a secret the reader does not hold (see ScoreReportsCarryAKeyedCheckCode).
+        static readonly HashSet<string> Keyed = new HashSet<string>
+        {
+            "GameMsg_C2S_ReportRoundMark",
+            "GameMsg_C2S_ReportEffectChange",
+        };
+
+        static byte[] RoundTrip(GameMsgBase sent, Type type, out int unread)
+        {
+            NetWriteBuffer first = new NetWriteBuffer();
+            sent.encodeMessage(first);
+            NetReadBuffer input = new NetReadBuffer(first.GetBytes());
+            Assert.Equal(sent.MsgType, input.GetUShort());
+            GameMsgBase received = (GameMsgBase)Activator.CreateInstance(type);
+            received.decodeMessage(input);
+            unread = input.Remain;
+            NetWriteBuffer second = new NetWriteBuffer();
+            received.encodeMessage(second);
+            return second.GetBytes();
+        }
+
+        [Fact]
+        public void ScoreReportsCarryAKeyedCheckCode()
+        {
+            PrideLor.Client.Network.Room.GameMsg_C2S_ReportRoundMark sent = new PrideLor.Client.Network.Room.GameMsg_C2S_ReportRoundMark();
+            sent.m_nRound = 1; sent.m_nKeyRank = 2; sent.m_nMark = 300; sent.m_lstRoundRank.Add(4); sent.m_lstRoundRank.Add(5);
+            sent.m_strMD5Code = "k";
+            NetWriteBuffer output = new NetWriteBuffer();
+            sent.encodeMessage(output);
+            NetReadBuffer input = new NetReadBuffer(output.GetBytes());
+            GameMsgBase received = MsgFactory.CreateClientMsg(input.GetUShort());
+            received.decodeMessage(input);
+            PrideLor.Client.Network.Room.GameMsg_C2S_ReportRoundMark mark = Assert.IsType<PrideLor.Client.Network.Room.GameMsg_C2S_ReportRoundMark>(received);
+            Assert.Equal(300u, mark.m_nMark);
+            Assert.Equal(new List<byte> { 4, 5 }, mark.m_lstRoundRank);
+            Assert.Equal(PrideLor.Client.Common.XQMD5.GetByteMd5String(System.Text.Encoding.ASCII.GetBytes("k1230045")), mark.m_strReceivedCode);
+            Assert.Equal(mark.Sign("k"), mark.m_strReceivedCode);
+            Assert.NotEqual(mark.Sign("other"), mark.m_strReceivedCode);
+        }
+
         [Fact]
         public void EveryMessageReadsBackWhatItWrites()
         {
@@ -235,6 +283,30 @@ namespace Game.Tests
             foreach (Type type in typeof(GameMsgBase).Assembly.GetTypes())
             {
                 if (type.IsAbstract || !typeof(GameMsgBase).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) continue;
+                if (Keyed.Contains(type.Name)) continue;
+                if (Normalizing.Contains(type.Name))
+                {
+                    try
+                    {
+                        GameMsgBase raw = (GameMsgBase)Activator.CreateInstance(type);
+                        int rawSeed = 0, unread1, unread2;
+                        Fill(raw, 3, ref rawSeed);
+                        byte[] once = RoundTrip(raw, type, out unread1);
+                        NetReadBuffer again = new NetReadBuffer(once);
+                        again.GetUShort();
+                        GameMsgBase normal = (GameMsgBase)Activator.CreateInstance(type);
+                        normal.decodeMessage(again);
+                        byte[] twice = RoundTrip(normal, type, out unread2);
+                        if (unread1 != 0 || unread2 != 0) faults.Add(type.Name + ": bytes left unread");
+                        else if (!((IStructuralEquatable)once).Equals(twice, StructuralComparisons.StructuralEqualityComparer))
+                            faults.Add(type.Name + ": a second round trip changes it");
+                    }
+                    catch (Exception e)
+                    {
+                        faults.Add(type.Name + ": " + e.GetType().Name + " " + e.Message);
+                    }
+                    continue;
+                }
                 try
                 {
                     GameMsgBase sent = (GameMsgBase)Activator.CreateInstance(type);

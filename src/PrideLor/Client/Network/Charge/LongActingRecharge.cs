@@ -75,6 +75,18 @@ namespace PrideLor.Client.Network.Charge
         {
             return new GameMsg_S2C_GetLongActingRechargeInfo();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            int n = m_ReChargeParams == null ? 0 : m_ReChargeParams.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_ReChargeParams[i] ?? new ReChargeRewardParam()).doEncode(DataOut);
+            }
+            DataOut.PutUInt(m_nRewardLevel);
+            return true;
+        }
     }
 
     /// <summary>
@@ -144,6 +156,17 @@ namespace PrideLor.Client.Network.Charge
         {
             return new GameMsg_S2C_GetLongActingRechargeBroadcast();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            int n = m_ReChargeUsers == null ? 0 : m_ReChargeUsers.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_ReChargeUsers[i] ?? new ReChargeUserParam()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -176,6 +199,12 @@ namespace PrideLor.Client.Network.Charge
             return nRet;
         }
     
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRewardIndex = DataIn.GetUInt();
+            return true;
+        }
     }
 
     /// <summary>
@@ -278,6 +307,15 @@ namespace PrideLor.Client.Network.Charge
             m_nMoney     = DataIn.GetUInt();
             m_nBindMoney = DataIn.GetUInt();
         }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRewardIndex);
+            DataOut.PutUInt(m_nNeedMCoin);
+            RewardWire.EncodeList(DataOut, m_RewardList);
+            DataOut.PutUInt(m_nMoney);
+            DataOut.PutUInt(m_nBindMoney);
+        }
     }
 
     /// <summary>
@@ -294,6 +332,13 @@ namespace PrideLor.Client.Network.Charge
             m_RoleID = DataIn.GetUInt();
             m_RoleName = DataIn.GetPerfixString();
             m_RewardIndex = DataIn.GetUInt();
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleID);
+            DataOut.PutString(m_RoleName);
+            DataOut.PutUInt(m_RewardIndex);
         }
     }
 }

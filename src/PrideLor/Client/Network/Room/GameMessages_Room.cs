@@ -114,6 +114,17 @@ namespace PrideLor.Client.Network.Room
         {
             return new GameMsg_S2C_GetInviteeListSuc();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            int n = m_InviteeInfoList == null ? 0 : m_InviteeInfoList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_InviteeInfoList[i] ?? new InviteePlayerInfo()).doEncode(DataOut);
+            }
+            return true;
+        }
     }
 
 
@@ -134,6 +145,18 @@ namespace PrideLor.Client.Network.Room
             for (int i = 0; i < mInviteList.Count; ++i)
             {
                 DataOut.PutUInt(mInviteList[i]);
+            }
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            mInviteType = DataIn.GetByte();
+            ushort n = DataIn.GetUShort();
+            mInviteList = new List<uint>(n);
+            for (int i = 0; i < n; ++i)
+            {
+                mInviteList.Add(DataIn.GetUInt());
             }
             return true;
         }
@@ -320,30 +343,51 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutByte(m_nRound);
             DataOut.PutByte(m_nKeyRank);
             DataOut.PutUInt(m_nMark);
-            // The checksum input is m_strMD5Code followed by the decimal text of round, key rank,
-            // mark and each rank byte, with no separators. For example, a seed of "k" with round
-            // 1, key rank 2, mark 300 and ranks [4, 5] produces "k1230045". The append order must
-            // stay in step with the receiver's own computation, or the check fails.
-            string strContext = m_strMD5Code;
-            strContext += m_nRound;
-            strContext += m_nKeyRank;
-            strContext += m_nMark;
-    
-            // The rank count is written as a ushort before the rank bytes, while the checksum
-            // itself is built only from the concatenated values.
             DataOut.PutUShort((ushort)m_lstRoundRank.Count);
             for (int i = 0; i < m_lstRoundRank.Count; ++i)
             {
                 DataOut.PutByte(m_lstRoundRank[i]);
+            }
+            // The check code comes last, after every scored field.
+            DataOut.PutString(Sign(m_strMD5Code));
+            return true;
+        }
+
+        /// <summary>
+        /// The check code: the MD5 (ASCII) of the key followed by the decimal text of round, key rank,
+        /// mark and each rank byte, with no separators (key "k", round 1, key rank 2, mark 300, ranks
+        /// [4, 5] hash "k1230045"). The reader computes the same with its own key.
+        /// </summary>
+        public string Sign(string key)
+        {
+            string strContext = key;
+            strContext += m_nRound;
+            strContext += m_nKeyRank;
+            strContext += m_nMark;
+            for (int i = 0; i < m_lstRoundRank.Count; ++i)
+            {
                 strContext += m_lstRoundRank[i];
             }
-    
-            // The text is turned into bytes with ASCII encoding. Any non-ASCII characters in
-            // m_strMD5Code become '?' before hashing.
-            string strMD5Code = PrideLor.Client.Common.XQMD5.GetByteMd5String(System.Text.Encoding.ASCII.GetBytes(strContext));
-            // The digest comes last, after every scored field has been written.
-            DataOut.PutString(strMD5Code);
-    
+            return PrideLor.Client.Common.XQMD5.GetByteMd5String(System.Text.Encoding.ASCII.GetBytes(strContext));
+        }
+
+        /// <summary>
+        /// The check code doDecode read; the reader compares it with Sign(its key).
+        /// </summary>
+        public string m_strReceivedCode = string.Empty;
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nRound = DataIn.GetByte();
+            m_nKeyRank = DataIn.GetByte();
+            m_nMark = DataIn.GetUInt();
+            ushort n = DataIn.GetUShort();
+            m_lstRoundRank = new List<byte>(n);
+            for (int i = 0; i < n; ++i)
+            {
+                m_lstRoundRank.Add(DataIn.GetByte());
+            }
+            m_strReceivedCode = DataIn.GetPerfixString();
             return true;
         }
     }
@@ -372,17 +416,42 @@ namespace PrideLor.Client.Network.Room
             DataOut.PutUInt(m_nMark);
             DataOut.PutInt(m_nSpecial);
             DataOut.PutByte(m_nRound);
-            // The checksum input is the seed followed by mark, special and round as decimal text,
-            // in that order. Note that this order differs from ReportRoundMark's. Because
-            // m_nSpecial is signed, a negative value contributes a leading '-'. For example, a
-            // seed of "k" with mark 10, special -3 and round 2 produces "k10-32".
-            string strContext = m_strMD5Code;
+            DataOut.PutString(Sign(m_strMD5Code));
+            return true;
+        }
+
+        /// <summary>
+        /// For the reader (MsgFactory.CreateClientMsg); doDecode fills the fields.
+        /// </summary>
+        public GameMsg_C2S_ReportEffectChange()
+            : base(5182)
+        {
+        }
+
+        /// <summary>
+        /// The check code: the MD5 (ASCII) of the key followed by the decimal text of mark, special
+        /// and round.
+        /// </summary>
+        public string Sign(string key)
+        {
+            string strContext = key;
             strContext += m_nMark;
             strContext += m_nSpecial;
             strContext += m_nRound;
-            string strMD5Code = PrideLor.Client.Common.XQMD5.GetByteMd5String(System.Text.Encoding.ASCII.GetBytes(strContext));
-            DataOut.PutString(strMD5Code);
-    
+            return PrideLor.Client.Common.XQMD5.GetByteMd5String(System.Text.Encoding.ASCII.GetBytes(strContext));
+        }
+
+        /// <summary>
+        /// The check code doDecode read; the reader compares it with Sign(its key).
+        /// </summary>
+        public string m_strReceivedCode = string.Empty;
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nMark = DataIn.GetUInt();
+            m_nSpecial = DataIn.GetInt();
+            m_nRound = DataIn.GetByte();
+            m_strReceivedCode = DataIn.GetPerfixString();
             return true;
         }
     }

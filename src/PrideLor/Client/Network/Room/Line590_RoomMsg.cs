@@ -94,6 +94,27 @@ namespace PrideLor.Client.Network.Room
         {
             return new GameMsg_S2C_LiveRoomEnterPlayer();
         }
+
+        /// <summary>
+        /// The player as the reader takes it: an operator's (role type 3) name goes out without the
+        /// "GM:" the reader puts in front of it.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            RoomPlayerInfo info = m_PlayerInfo ?? new RoomPlayerInfo();
+            string name = info.m_strRoleName;
+            if (info.m_nRoleType == 3 && name != null && name.StartsWith("GM:"))
+            {
+                info.m_strRoleName = name.Substring(3);
+                info.doEncode(DataOut);
+                info.m_strRoleName = name;
+            }
+            else
+            {
+                info.doEncode(DataOut);
+            }
+            return true;
+        }
     };
 
     //观众进入直播间
@@ -124,6 +145,12 @@ namespace PrideLor.Client.Network.Room
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_LiveRoomEnterAudience();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            RoomAudienceInfo.EncodeFrom(DataOut, m_PlayerInfo);
+            return true;
         }
     };
 
@@ -363,6 +390,30 @@ namespace PrideLor.Client.Network.Room
         {
             return new GameMsg_S2C_GetLiveRoomScoreListRes();
         }
+
+        /// <summary>
+        /// Rows go out in place order (the order the reader sorts them into).
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nCurPage);
+            DataOut.PutUShort(m_nTotalCount);
+            List<LiveRoomScoreInfo> rows = new List<LiveRoomScoreInfo>();
+            if (mLiveRoomScoreList != null)
+            {
+                foreach (LiveRoomScoreInfo r in mLiveRoomScoreList)
+                {
+                    rows.Add(r ?? new LiveRoomScoreInfo());
+                }
+            }
+            rows = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(rows, r => r.m_Place));
+            DataOut.PutUShort((ushort)rows.Count);
+            foreach (LiveRoomScoreInfo r in rows)
+            {
+                r.doEncode(DataOut);
+            }
+            return true;
+        }
     };
 
     //请求更新VIP直播间舞者
@@ -383,7 +434,17 @@ namespace PrideLor.Client.Network.Room
             // must hold at least four elements, or indexing throws.
             for (int i = 0; i < 4; i++)
             {
-                DataOut.PutUInt(mDancerRoldId[i]);
+                DataOut.PutUInt(mDancerRoldId != null && i < mDancerRoldId.Length ? mDancerRoldId[i] : 0u);
+            }
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            mDancerRoldId = new uint[4];
+            for (int i = 0; i < 4; i++)
+            {
+                mDancerRoldId[i] = DataIn.GetUInt();
             }
             return true;
         }
@@ -450,6 +511,31 @@ namespace PrideLor.Client.Network.Room
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_UpdateLiveRoomDancerSuc();
+        }
+
+        /// <summary>
+        /// The audience list goes out only for an operator, each as an audience entry.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(mSelfRoomType);
+            int n = mDancerList == null ? 0 : mDancerList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (mDancerList[i] ?? new RoomPlayerInfo()).doEncode(DataOut);
+            }
+            DataOut.PutBool(mIsOperator);
+            if (mIsOperator)
+            {
+                n = mAudienceList == null ? 0 : mAudienceList.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; i++)
+                {
+                    RoomAudienceInfo.EncodeFrom(DataOut, mAudienceList[i]);
+                }
+            }
+            return true;
         }
     };
 

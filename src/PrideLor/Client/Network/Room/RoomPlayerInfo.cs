@@ -132,5 +132,18 @@ namespace PrideLor.Client.Network.Room
             info.m_nVIPLevel = m_nVIPLevel;
             return info;
         }
+
+        /// <summary>
+        /// Writes a room player as an audience entry (the fields an audience carries).
+        /// </summary>
+        public static void EncodeFrom(NetWriteBuffer DataOut, RoomPlayerInfo player)
+        {
+            player = player ?? new RoomPlayerInfo();
+            DataOut.PutUInt(player.m_nRoleID);
+            DataOut.PutString(player.m_strRoleName);
+            DataOut.PutByte(player.m_nSex);
+            DataOut.PutBool(player.m_bIsVIP);
+            DataOut.PutUShort(player.m_nVIPLevel);
+        }
     }
 }

@@ -84,12 +84,43 @@ namespace PrideLor.Client.Network.Share
         public override bool doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutByte(m_nUIFlag);
-            // With no social data, the message is just the one flag byte.
-            if( m_SocialData != null )
+            // The flag names the payload: 1 the mall's, 2 the studio's; other flags carry none.
+            if (m_nUIFlag == 1)
             {
-                m_SocialData.doEncode( DataOut );
+                (m_SocialData as ActivityMallShareData ?? new ActivityMallShareData()).doEncode(DataOut);
             }
+            else if (m_nUIFlag == 2)
+            {
+                (m_SocialData as ActivityStudioShareData ?? new ActivityStudioShareData()).doEncode(DataOut);
+            }
+            return true;
+        }
 
+        /// <summary>
+        /// The payload after the flag is the one the flag names: 1 the mall's (ActivityMallShareData),
+        /// 2 the studio's (ActivityStudioShareData); any other flag carries none.
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nUIFlag = DataIn.GetByte();
+            m_SocialData = null;
+            if (m_nUIFlag == 1)
+            {
+                ActivityMallShareData mall = new ActivityMallShareData();
+                ushort n = DataIn.GetUShort();
+                for (int i = 0; i < n; i++)
+                {
+                    mall.m_ListFittingCloth.Add(DataIn.GetUInt());
+                }
+                m_SocialData = mall;
+            }
+            else if (m_nUIFlag == 2)
+            {
+                ActivityStudioShareData studio = new ActivityStudioShareData();
+                studio.m_StudioType = DataIn.GetByte();
+                studio.m_PlayerConut = DataIn.GetInt();
+                m_SocialData = studio;
+            }
             return true;
         }
     }

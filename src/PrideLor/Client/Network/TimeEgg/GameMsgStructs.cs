@@ -97,6 +97,15 @@ namespace PrideLor.Client.Network.TimeEgg
 		{
 			return new GameMsg_S2C_QueryTimeEggReward();
 		}
+
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        RewardWire.EncodeList(DataOut, mListReward);
+	        RewardWire.EncodeList(DataOut, mExtraListReward);
+	        DataOut.PutInt(m_nMoney);
+	        DataOut.PutInt(m_nExtraMoney);
+	        return true;
+	    }
 	}
 
 	// 时光蛋同步 S-C
@@ -133,5 +142,18 @@ namespace PrideLor.Client.Network.TimeEgg
 		{
 			return new GameMsg_S2C_SyncRoleTimeEggInfo();
 		}
+
+	    public override bool doEncode(NetWriteBuffer DataOut)
+	    {
+	        int n = m_TimeEggList == null ? 0 : m_TimeEggList.Count;
+	        DataOut.PutUShort((UInt16)n);
+	        for (int i = 0; i < n; i++)
+	        {
+	            (m_TimeEggList[i] ?? new TimeEggInfo()).doEncode(DataOut);
+	        }
+	        DataOut.PutString(m_strEggTitle);
+	        DataOut.PutString(m_strEggContent);
+	        return true;
+	    }
 	}
 }
