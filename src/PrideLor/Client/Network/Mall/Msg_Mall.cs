@@ -86,6 +86,13 @@ namespace PrideLor.Client.Network.Mall
        {
            return new GameMsg_S2C_MallGoodsInfo();
        }
+
+       public override bool doEncode(NetWriteBuffer DataOut)
+       {
+           DataOut.PutByte(nGoodType);
+           MallWire.EncodeMallGoods(DataOut, aGoodMap);
+           return true;
+       }
    }
 
    /// <summary>
@@ -132,6 +139,14 @@ namespace PrideLor.Client.Network.Mall
        {
            return new GameMsg_S2C_AllMallGoodsInfo();
        }
+
+       public override bool doEncode(NetWriteBuffer DataOut)
+       {
+           DataOut.PutUShort(m_Total);
+           DataOut.PutUShort(m_CurrentIndex);
+           MallWire.EncodeMallGoods(DataOut, aGoodMap);
+           return true;
+       }
    }
    
     /// <summary>
@@ -147,24 +162,24 @@ namespace PrideLor.Client.Network.Mall
         } 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            if (DataOut != null && aListType != null)
+            int n = aListType == null ? 0 : aListType.Count;
+            DataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; i++)
             {
-                // The count is cast to UInt16. With 65,536 ids the header would read 0 while the
-                // loop below writes nothing; with 65,537 it would read 1 and the loop would write
-                // only one id. The header and body therefore stay consistent, but the extra ids
-                // are silently dropped.
-                UInt16 nCount = (UInt16)aListType.Count;
-                DataOut.PutUShort(nCount);
-                if (nCount > 0)
-                {
-                    for (UInt16 nIndex = 0; (nIndex < nCount); nIndex++)
-                    {
-                        DataOut.PutUInt(aListType[nIndex]);
-                    }
-                }
-                return true;
+                DataOut.PutUInt(aListType[i]);
             }
-            return false;
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            UInt16 n = DataIn.GetUShort();
+            aListType = new List<UInt32>(n);
+            for (int i = 0; i < n; i++)
+            {
+                aListType.Add(DataIn.GetUInt());
+            }
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -210,6 +225,12 @@ namespace PrideLor.Client.Network.Mall
         {
             return new GameMsg_S2C_MallSomeGoodsResult();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            MallWire.EncodeMallGoods(DataOut, aGoodMap);
+            return true;
+        }
     }
 
     /// <summary>
@@ -225,34 +246,16 @@ namespace PrideLor.Client.Network.Mall
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            if (DataOut != null)
-            {
-                DataOut.PutByte(nBuyFromType);
-                // The count is written before the goods. If a null entry later stops encoding, the
-                // buffer already holds a count and some goods even though false is returned.
-                DataOut.PutUShort((UInt16)aGoodMap.Count);
-                if (aGoodMap.Count > 0)
-                {
-                    // Goods are written in the hashtable's key order, which need not match the
-                    // order in which AddGood was called.
-                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
-                    {
-                        // The map is declared with no element type, so every value must be a
-                        // PeddleGood; any other type makes this cast throw.
-                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
-                        if (aGood != null)
-                        {
-                            aGood.doEncode(DataOut);
-                        }
-                        else
-                        {
-                            return false;
-                        }
-                    }
-                }
-                return true;
-            }
-            return false;
+            DataOut.PutByte(nBuyFromType);
+            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nBuyFromType = DataIn.GetByte();
+            aGoodMap = MallWire.DecodePeddleGoods(DataIn);
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -337,33 +340,23 @@ namespace PrideLor.Client.Network.Mall
             nbFirstUseChange = 0;
             strInfo = string.Empty;
         }
+        /// <summary>
+        /// Receiver, the goods, the message. (nbFirstUseChange is not sent.)
+        /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            if (DataOut != null)
-            {
-                DataOut.PutUInt(nDestRoleID);
-                DataOut.PutUShort((UInt16)aGoodMap.Count);
-                if (aGoodMap.Count > 0)
-                {
-                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
-                    {
-                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
-                        if (aGood != null)
-                        {
-                            aGood.doEncode(DataOut);
-                        }
-                        else
-                        {
-                            return false;
-                        }
-                    }
-                }
-                // The message text comes after the goods list. The server reads the fields in this
-                // order.
-                DataOut.PutString(strInfo);
-                return true;
-            }
-            return false;
+            DataOut.PutUInt(nDestRoleID);
+            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
+            DataOut.PutString(strInfo);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nDestRoleID = DataIn.GetUInt();
+            aGoodMap = MallWire.DecodePeddleGoods(DataIn);
+            strInfo = DataIn.GetPerfixString();
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -440,30 +433,20 @@ namespace PrideLor.Client.Network.Mall
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            if (DataOut != null)
-            {
-                DataOut.PutUShort(nColumn);
-                DataOut.PutUShort(nIndex);
-                DataOut.PutByte(nbFirstUseChange);
-                DataOut.PutUShort((UInt16)aGoodMap.Count);
-                if (aGoodMap.Count > 0)
-                {
-                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
-                    {
-                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
-                        if (aGood != null)
-                        {
-                            aGood.doEncode(DataOut);
-                        }
-                        else
-                        {
-                            return false;
-                        }
-                    }
-                }
-                return true;
-            }
-            return false;
+            DataOut.PutUShort(nColumn);
+            DataOut.PutUShort(nIndex);
+            DataOut.PutByte(nbFirstUseChange);
+            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nColumn = DataIn.GetUShort();
+            nIndex = DataIn.GetUShort();
+            nbFirstUseChange = DataIn.GetByte();
+            aGoodMap = MallWire.DecodePeddleGoods(DataIn);
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {
@@ -570,6 +553,25 @@ namespace PrideLor.Client.Network.Mall
             return new GameMsg_C2S_MallAskFor();
         }
 
+
+        /// <summary>
+        /// Each good asked for is its type and its price index (m_nIndexInMap).
+        /// </summary>
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nDestRoleID = DataIn.GetUInt();
+            UInt16 n = DataIn.GetUShort();
+            lGoods = new List<MallGood>(n);
+            for (int i = 0; i < n; i++)
+            {
+                MallGood good = new MallGood();
+                good.m_nType = DataIn.GetUInt();
+                good.m_nIndexInMap = DataIn.GetByte();
+                lGoods.Add(good);
+            }
+            strInfo = DataIn.GetPerfixString();
+            return true;
+        }
     }
 
     public class GameMsg_S2C_MallMallAskForResult : GameMsgBase
@@ -667,6 +669,25 @@ namespace PrideLor.Client.Network.Mall
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_MallMallBeAskedFor();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(strAskForRoleName);
+            DataOut.PutUInt(nAskForRoleID);
+            int n = dSelIndices == null ? 0 : dSelIndices.Count;
+            DataOut.PutUShort((UInt16)n);
+            if (dSelIndices != null)
+            {
+                foreach (KeyValuePair<uint, byte> pair in dSelIndices)
+                {
+                    DataOut.PutUInt(pair.Key);
+                    DataOut.PutByte(pair.Value);
+                }
+            }
+            MallWire.EncodeMallGoods(DataOut, aGoodMap);
+            DataOut.PutString(strInfo);
+            return true;
         }
     }
 
@@ -807,31 +828,23 @@ namespace PrideLor.Client.Network.Mall
             nbFirstUseChange = 0;
             strInfo = string.Empty;
         }
+        /// <summary>
+        /// Receiver, the goods, the message. (nbFirstUseChange is not sent.)
+        /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            if (DataOut != null)
-            {
-                DataOut.PutUInt(nDestRoleID);
-                DataOut.PutUShort((UInt16)aGoodMap.Count);
-                if (aGoodMap.Count > 0)
-                {
-                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
-                    {
-                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
-                        if (aGood != null)
-                        {
-                            aGood.doEncode(DataOut);
-                        }
-                        else
-                        {
-                            return false;
-                        }
-                    }
-                }
-                DataOut.PutString(strInfo);
-                return true;
-            }
-            return false;
+            DataOut.PutUInt(nDestRoleID);
+            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
+            DataOut.PutString(strInfo);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            nDestRoleID = DataIn.GetUInt();
+            aGoodMap = MallWire.DecodePeddleGoods(DataIn);
+            strInfo = DataIn.GetPerfixString();
+            return true;
         }
         public static GameMsgBase CreateMsg()
         {

@@ -26,6 +26,20 @@ namespace PrideLor.Client.Network.SecurityQuiz
             }
             return true;
         }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            ushort n = DataIn.GetUShort();
+            mSecurityQuizInfo = new List<PrideLor.Client.Common.SecurityQuizInfo>(n);
+            for (int i = 0; i < n; ++i)
+            {
+                PrideLor.Client.Common.SecurityQuizInfo info = new PrideLor.Client.Common.SecurityQuizInfo();
+                info.m_QuizId = DataIn.GetByte();
+                info.m_QuizContent = DataIn.GetPerfixString();
+                mSecurityQuizInfo.Add(info);
+            }
+            return true;
+        }
     }
     public class GameMsg_S2C_SetSecurityQuizSuc : GameMsgBase
     {
