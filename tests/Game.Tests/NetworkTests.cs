@@ -62,7 +62,7 @@ namespace Game.Tests
         [Fact]
         public void LoginRequestOverLoopbackIsAnsweredIntoItsHandler()
         {
-            MsgFactory.AddProductLine(GameMsg_LoginResult.CreateMsg, 258);
+            MsgFactoryBuilder.BuilderFactory();
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -330,6 +330,21 @@ namespace Game.Tests
                 }
             }
             Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        [Fact]
+        public void EachReceivedIdMakesAMessageOfThatId()
+        {
+            MsgFactoryBuilder.BuilderFactory();
+            List<string> wrong = new List<string>();
+            foreach (int id in new List<int>(MsgFactory.ProductLineIds))
+            {
+                GameMsgBase made = MsgFactory.CreateMsg(id);
+                if (made == null || made.MsgType != id) wrong.Add(id + " makes " + (made == null ? "nothing" : made.GetType().Name + " (" + made.MsgType + ")"));
+            }
+            Assert.True(MsgFactory.ProductLineIds.Count > 500);
+            Assert.True(wrong.Count == 0, string.Join("\n", wrong));
+            Assert.Null(MsgFactory.CreateMsg(65535));
         }
 
         [Fact]

@@ -19,6 +19,14 @@ namespace PrideLor.Client.Network
         }
 
         /// <summary>
+        /// The ids the product lines make (the messages the client receives).
+        /// </summary>
+        public static ICollection<int> ProductLineIds
+        {
+            get { return s_ProductLines.Keys; }
+        }
+
+        /// <summary>
         /// A new message of the id, or null if no product line makes it.
         /// </summary>
         public static GameMsgBase CreateMsg(int nMsgType)

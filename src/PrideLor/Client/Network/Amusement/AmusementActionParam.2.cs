@@ -35,7 +35,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte ActionType
         {
-            get { return (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_INVITE_RESPONSE; }
+            get { return (byte)PrideLor.Client.Common.AmusementActionType.ResponseDevice; }
         }
 
         /// <summary>
@@ -59,6 +59,17 @@ namespace PrideLor.Client.Network.Amusement
             // The receiver reads by position, so this order must not change.
             DataOut.PutUInt(m_RoleID);
             DataOut.PutByte(m_ItemIndex);
+            DataOut.PutBool(m_Accept);
+        }
+
+        public override void DoDecodeRequest(NetReadBuffer DataIn)
+        {
+            m_RoleID = DataIn.GetUInt();
+            m_ItemIndex = DataIn.GetByte();
+            m_Accept = DataIn.GetBool();
+        }
+        public override void DoEncodeResult(NetWriteBuffer DataOut)
+        {
             DataOut.PutBool(m_Accept);
         }
     }
@@ -93,7 +104,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte ActionType
         {
-            get { return (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_GET_TIMEEGG_GIFTLIST; }
+            get { return (byte)PrideLor.Client.Common.AmusementActionType.GetTimeEggGiftList; }
         }
 
         /// <summary>
@@ -133,6 +144,21 @@ namespace PrideLor.Client.Network.Amusement
         public override void DoEncode(NetWriteBuffer DataOut)
         {
         }
+
+        public override void DoEncodeResult(NetWriteBuffer DataOut)
+        {
+            List<uint>[] lists = { m_listGift, m_listDesire };
+            foreach (List<uint> list in lists)
+            {
+                int n = list == null ? 0 : list.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; i++)
+                {
+                    DataOut.PutUInt(list[i]);
+                }
+            }
+            DataOut.PutUInt(m_Rebate);
+        }
     }
 
     /// <summary>
@@ -167,7 +193,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte ActionType
         {
-            get { return (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_COMMIT_TIMEEGG_INFO; }
+            get { return (byte)PrideLor.Client.Common.AmusementActionType.CommitTimeEggInfo; }
         }
 
         /// <summary>
@@ -196,6 +222,23 @@ namespace PrideLor.Client.Network.Amusement
                 m_PeddleGoodList[i].doEncode(DataOut);
             }
         }
+
+        public override void DoDecodeRequest(NetReadBuffer DataIn)
+        {
+            m_strWords = DataIn.GetPerfixString();
+            ushort n = DataIn.GetUShort();
+            m_PeddleGoodList = new List<Mall.PeddleGood>(n);
+            for (int i = 0; i < n; i++)
+            {
+                Mall.PeddleGood good = new Mall.PeddleGood();
+                good.doDecode(DataIn);
+                m_PeddleGoodList.Add(good);
+            }
+        }
+        public override void DoEncodeResult(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nRoleID);
+        }
     }
 
     /// <summary>
@@ -216,7 +259,7 @@ namespace PrideLor.Client.Network.Amusement
         public override byte ActionType
         {
             // This action has no body in either direction; the type byte alone selects it.
-            get { return (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_CREATE_TIMEEGG; }
+            get { return (byte)PrideLor.Client.Common.AmusementActionType.CreateTimeEgg; }
         }
 
         /// <summary>
@@ -302,7 +345,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte ActionType
         {
-            get { return (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_OPEN_TIMEEGG; }
+            get { return (byte)PrideLor.Client.Common.AmusementActionType.OpenTimeEgg; }
         }
 
         /// <summary>
@@ -357,6 +400,24 @@ namespace PrideLor.Client.Network.Amusement
             // The outgoing body is the open type alone; the other fields are filled only by
             // DoDecode.
             DataOut.PutByte(m_bOpenType);
+        }
+
+        public override void DoDecodeRequest(NetReadBuffer DataIn)
+        {
+            m_bOpenType = DataIn.GetByte();
+        }
+        public override void DoEncodeResult(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_bOpenType);
+            DataOut.PutUInt(m_nSelfID);
+            DataOut.PutUInt(m_nPartnerID);
+            DataOut.PutString(m_strPartnerName);
+            DataOut.PutString(m_strWords);
+            RewardWire.EncodeList(DataOut, m_listFixedReward);
+            RewardWire.EncodeList(DataOut, m_listExtraReward);
+            RewardWire.EncodeList(DataOut, m_listGiftReward);
+            DataOut.PutInt(m_nFixedMoneyReward);
+            DataOut.PutInt(m_nExtraMoneyReward);
         }
     }
 }

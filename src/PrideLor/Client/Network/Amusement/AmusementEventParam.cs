@@ -34,6 +34,34 @@ namespace PrideLor.Client.Network.Amusement
         public virtual void DoEncode(NetWriteBuffer DataOut)
         {
         }
+
+        /// <summary>
+        /// The param of an event (PrideLor.Client.Common.AmusementEvent); null for an unknown one.
+        /// </summary>
+        public static AmusementEventParam Create(byte eventID)
+        {
+            switch ((PrideLor.Client.Common.AmusementEvent)eventID)
+            {
+                case PrideLor.Client.Common.AmusementEvent.MerryGoRound: return new AmusementEventParam_MerryGoRound();
+                case PrideLor.Client.Common.AmusementEvent.ExtraExp: return new AmusementEventParam_ExtraExp();
+                case PrideLor.Client.Common.AmusementEvent.PushSwing: return new AmusementEventParam_PushSwing();
+                case PrideLor.Client.Common.AmusementEvent.UnderseaBoat: return new AmusementEventParam_UnderseaBoat();
+                default: return null;
+            }
+        }
+
+        /// <summary>
+        /// The given param when it is the one the event names, else a fresh one (null for none).
+        /// </summary>
+        public static AmusementEventParam ForEvent(byte eventID, AmusementEventParam param)
+        {
+            AmusementEventParam fresh = Create(eventID);
+            if (fresh != null && param != null && param.GetType() == fresh.GetType())
+            {
+                return param;
+            }
+            return fresh;
+        }
     }
 
     /// <summary>
@@ -65,7 +93,7 @@ namespace PrideLor.Client.Network.Amusement
         {
             // The enum value is a constant converted to byte here, so it must fit in 0..255 or
             // this line will not compile.
-            get { return (int)AMUSEMENT_EVENT_TYPE.AET_MERRY_GO_ROUND; }
+            get { return (int)PrideLor.Client.Common.AmusementEvent.MerryGoRound; }
         }
 
         /// <summary>
@@ -80,6 +108,12 @@ namespace PrideLor.Client.Network.Amusement
             m_Duration = (float)tmp;
             // The music name follows the duration.
             m_MusicName = DataIn.GetPerfixString();
+        }
+
+        public override void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt((int)m_Duration);
+            DataOut.PutString(m_MusicName);
         }
     }
 
@@ -110,7 +144,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte EventID
         {
-            get { return (int)AMUSEMENT_EVENT_TYPE.AET_EXTRA_EXP; }
+            get { return (int)PrideLor.Client.Common.AmusementEvent.ExtraExp; }
         }
 
         /// <summary>
@@ -122,6 +156,12 @@ namespace PrideLor.Client.Network.Amusement
             // The role ID comes before the experience, and the experience is signed.
             m_RoleID = DataIn.GetUInt();
             m_Exp = DataIn.GetInt();
+        }
+
+        public override void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleID);
+            DataOut.PutInt(m_Exp);
         }
     }
 
@@ -157,7 +197,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte EventID
         {
-            get { return (int)AMUSEMENT_EVENT_TYPE.AET_PUSH_SWING; }
+            get { return (int)PrideLor.Client.Common.AmusementEvent.PushSwing; }
         }
 
         /// <summary>
@@ -171,6 +211,12 @@ namespace PrideLor.Client.Network.Amusement
             m_PowerLev = DataIn.GetByte();
             int tmp = DataIn.GetInt();
             m_Duration = (float)tmp;
+        }
+
+        public override void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_PowerLev);
+            DataOut.PutInt((int)m_Duration);
         }
     }
 
@@ -201,7 +247,7 @@ namespace PrideLor.Client.Network.Amusement
         /// </summary>
         public override byte EventID
         {
-            get { return (int)AMUSEMENT_EVENT_TYPE.AET_UNDERSEA_BOAT; }
+            get { return (int)PrideLor.Client.Common.AmusementEvent.UnderseaBoat; }
         }
 
         /// <summary>
@@ -214,6 +260,12 @@ namespace PrideLor.Client.Network.Amusement
             m_DesDock = DataIn.GetByte();
             int tmp = DataIn.GetInt();
             m_Duration = (float)tmp;
+        }
+
+        public override void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_DesDock);
+            DataOut.PutInt((int)m_Duration);
         }
     }
 }

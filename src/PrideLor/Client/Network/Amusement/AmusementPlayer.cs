@@ -224,5 +224,39 @@ namespace PrideLor.Client.Network.Amusement
             }
             return player;
         }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoleId);
+            DataOut.PutString(m_RoleName);
+            DataOut.PutBool(m_IsHost);
+            DataOut.PutByte(m_RoleSex);
+            DataOut.PutByte(m_RoleSkin);
+            DataOut.PutByte(m_DanceGroupPos);
+            DataOut.PutString(m_DanceGroupName);
+            DataOut.PutUShort(m_DanceGroupBadgeId);
+            DataOut.PutUShort(m_DanceGroupEffectId);
+            DataOut.PutBool(m_IsVIP);
+            DataOut.PutUShort(m_VIPLevel);
+            DataOut.PutByte(m_nMoveType);
+            DataOut.PutUShort(m_nTransformId);
+            DataOut.PutFloat(m_fOrient);
+            DataOut.PutFloat(m_fPosX);
+            DataOut.PutFloat(m_fPosY);
+            DataOut.PutFloat(m_fPosZ);
+            DataOut.PutFixLenBytes(m_ItemPacket == null ? null : m_ItemPacket.getBuffer());
+            DataOut.PutFixLenBytes(m_GenePacket == null ? null : m_GenePacket.getBuffer());
+            DataOut.PutBool(m_PlayerPet != null);
+            if (m_PlayerPet != null)
+            {
+                m_PlayerPet.DoEncode(DataOut);
+            }
+            int n = m_listMedalInfo == null ? 0 : m_listMedalInfo.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_listMedalInfo[i] ?? new Medal.MedalDisplayInfo()).doEncode(DataOut);
+            }
+        }
     }
 }

@@ -130,13 +130,13 @@ namespace PrideLor.Client.Network.Amusement
                 // reads the rest of the record.
                 byte nContentType = DataIn.GetByte();
                 // Only pose and use-item records are built into the action list here.
-                if (nContentType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_POSE)
+                if (nContentType == (byte)PrideLor.Client.Common.AmusementActionType.Pose)
                 {
                     AmusementActionParam_Pose actionPose = new AmusementActionParam_Pose();
                     actionPose.DoDecode(DataIn);
                     m_ActionList.Add(actionPose);
                 }
-                else if (nContentType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_USE_ITEM)
+                else if (nContentType == (byte)PrideLor.Client.Common.AmusementActionType.UseDevice)
                 {
                     AmusementActionParam_UseItem actionUse = new AmusementActionParam_UseItem();
                     actionUse.DoDecode(DataIn);
@@ -150,24 +150,91 @@ namespace PrideLor.Client.Network.Amusement
                 // Event records likewise begin with a type byte. Merry-go-round, extra-exp and
                 // undersea-boat are the event types decoded here.
                 byte nEventType = DataIn.GetByte();
-                if (nEventType == (byte)AMUSEMENT_EVENT_TYPE.AET_MERRY_GO_ROUND)
+                if (nEventType == (byte)PrideLor.Client.Common.AmusementEvent.MerryGoRound)
                 {
                     AmusementEventParam_MerryGoRound eventMerry = new AmusementEventParam_MerryGoRound();
                     eventMerry.DoDecode(DataIn);
                     m_EventList.Add(eventMerry);
                 }
-                else if (nEventType == (byte)AMUSEMENT_EVENT_TYPE.AET_EXTRA_EXP)
+                else if (nEventType == (byte)PrideLor.Client.Common.AmusementEvent.ExtraExp)
                 {
                     AmusementEventParam_ExtraExp eventExp = new AmusementEventParam_ExtraExp();
                     eventExp.DoDecode(DataIn);
                     m_EventList.Add(eventExp);
                 }
-                else if (nEventType == (byte)AMUSEMENT_EVENT_TYPE.AET_UNDERSEA_BOAT)
+                else if (nEventType == (byte)PrideLor.Client.Common.AmusementEvent.UnderseaBoat)
                 {
                     AmusementEventParam_UnderseaBoat eventBoat = new AmusementEventParam_UnderseaBoat();
                     eventBoat.DoDecode(DataIn);
                     m_EventList.Add(eventBoat);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The room as DoDecode reads it. Of the actions under way only poses and device uses go out,
+        /// of the events the merry-go-round, extra exp and undersea boat: the kinds the reader knows.
+        /// </summary>
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoomID);
+            DataOut.PutString(m_RoomName);
+            DataOut.PutString(m_RoomPwd);
+            DataOut.PutBool(m_HasPwd);
+            DataOut.PutBool(m_IsHost);
+            DataOut.PutByte(m_TitelID);
+            DataOut.PutByte(m_SceneID);
+            DataOut.PutByte(m_RoomCapacity);
+            DataOut.PutByte(m_RoomType);
+            int n = m_PlayerList == null ? 0 : m_PlayerList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; ++i)
+            {
+                (m_PlayerList[i] ?? new AmusementPlayer()).DoEncode(DataOut);
+            }
+            n = m_DeviceInviteType == null ? 0 : m_DeviceInviteType.Count;
+            DataOut.PutUShort((ushort)n);
+            if (m_DeviceInviteType != null)
+            {
+                foreach (KeyValuePair<byte, byte> pair in m_DeviceInviteType)
+                {
+                    DataOut.PutByte(pair.Key);
+                    DataOut.PutByte(pair.Value);
+                }
+            }
+            List<AmusementActionParam> actions = new List<AmusementActionParam>();
+            if (m_ActionList != null)
+            {
+                foreach (AmusementActionParam action in m_ActionList)
+                {
+                    if (action is AmusementActionParam_Pose || action is AmusementActionParam_UseItem)
+                    {
+                        actions.Add(action);
+                    }
+                }
+            }
+            DataOut.PutUShort((ushort)actions.Count);
+            foreach (AmusementActionParam action in actions)
+            {
+                DataOut.PutByte(action.ActionType);
+                action.DoEncodeResult(DataOut);
+            }
+            List<AmusementEventParam> events = new List<AmusementEventParam>();
+            if (m_EventList != null)
+            {
+                foreach (AmusementEventParam ev in m_EventList)
+                {
+                    if (ev is AmusementEventParam_MerryGoRound || ev is AmusementEventParam_ExtraExp || ev is AmusementEventParam_UnderseaBoat)
+                    {
+                        events.Add(ev);
+                    }
+                }
+            }
+            DataOut.PutUShort((ushort)events.Count);
+            foreach (AmusementEventParam ev in events)
+            {
+                DataOut.PutByte(ev.EventID);
+                ev.DoEncode(DataOut);
             }
         }
     }

@@ -65,9 +65,28 @@ namespace PrideLor.Client.Network.Amusement
             m_IsTop = DataIn.GetBool();
             // Exactly eight sex bytes are always read, one per slot, whatever the number of
             // players. The array length sets how many bytes are consumed.
+            m_PlayerSex = new byte[8];
             for (int i = 0; i < m_PlayerSex.Length; ++i)
             {
                 m_PlayerSex[i] = DataIn.GetByte();
+            }
+        }
+
+        /// <summary>
+        /// Always eight sex bytes, one per slot (0 for a slot past the array).
+        /// </summary>
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_RoomID);
+            DataOut.PutString(m_RoomName);
+            DataOut.PutBool(m_HasPwd);
+            DataOut.PutByte(m_Title);
+            DataOut.PutByte(m_Scene);
+            DataOut.PutByte(m_Color);
+            DataOut.PutBool(m_IsTop);
+            for (int i = 0; i < 8; ++i)
+            {
+                DataOut.PutByte(m_PlayerSex != null && i < m_PlayerSex.Length ? m_PlayerSex[i] : (byte)0);
             }
         }
     }
@@ -811,6 +830,17 @@ namespace PrideLor.Client.Network.Amusement
             }
             return true;
         }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            ushort n = DataIn.GetUShort();
+            mInviteList = new List<uint>(n);
+            for (int i = 0; i < n; ++i)
+            {
+                mInviteList.Add(DataIn.GetUInt());
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -912,63 +942,24 @@ namespace PrideLor.Client.Network.Amusement
         /// <param name="DataOut">输出包</param>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            // The type byte goes first and also chooses the cast below, so it must agree with the
-            // runtime type of m_Param. A mismatch throws InvalidCastException.
             DataOut.PutByte(m_ActionType);
-            // m_Param's own ActionType is not consulted here; m_ActionType alone decides which
-            // branch runs.
-            if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_POSE)
+            // The param the type names, in the request's layout (a type without one: the byte alone).
+            AmusementActionParam param = AmusementActionParam.ForType(m_ActionType, m_Param);
+            if (param != null)
             {
-                AmusementActionParam_Pose param1 = (AmusementActionParam_Pose)m_Param;
-                param1.DoEncode(DataOut);
+                param.DoEncode(DataOut);
             }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_STOP_POSE)
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_ActionType = DataIn.GetByte();
+            m_Param = AmusementActionParam.Create(m_ActionType);
+            if (m_Param != null)
             {
-                AmusementActionParam_StopPose param1 = (AmusementActionParam_StopPose)m_Param;
-                param1.DoEncode(DataOut);
+                m_Param.DoDecodeRequest(DataIn);
             }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_USE_ITEM)
-            {
-                AmusementActionParam_UseItem param1 = (AmusementActionParam_UseItem)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_STOP_ITEM)
-            {
-                AmusementActionParam_StopUseItem param1 = (AmusementActionParam_StopUseItem)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_INVITE_BATTLE)
-            {
-                AmusementActionParam_Invite param1 = (AmusementActionParam_Invite)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_INVITE_RESPONSE)
-            {
-                AmusementActionParam_Response param1 = (AmusementActionParam_Response)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_GET_TIMEEGG_GIFTLIST)
-            {
-                AmusementActionParam_GetTimeEggGiftList param1 = (AmusementActionParam_GetTimeEggGiftList)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_COMMIT_TIMEEGG_INFO)
-            {
-                AmusementActionParam_CommitTimeEggInfo param1 = (AmusementActionParam_CommitTimeEggInfo)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_CREATE_TIMEEGG)
-            {
-                AmusementActionParam_CreateEgg param1 = (AmusementActionParam_CreateEgg)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_OPEN_TIMEEGG)
-            {
-                AmusementActionParam_OpenTimeEgg param1 = (AmusementActionParam_OpenTimeEgg)m_Param;
-                param1.DoEncode(DataOut);
-            }
-            // A type not matched above is sent as the type byte alone, and the method still
-            // returns true.
             return true;
         }
     }

@@ -22,25 +22,25 @@ namespace PrideLor.Client.Network.Amusement
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_EventID = DataIn.GetByte();
-            if ( m_EventID == (byte)AmusementEventType.MerryGoRound )
+            if ( m_EventID == (byte)PrideLor.Client.Common.AmusementEvent.MerryGoRound )
             {
                 AmusementEventParam_MerryGoRound p = new AmusementEventParam_MerryGoRound();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_EventID == (byte)AmusementEventType.ExExperience)
+            else if (m_EventID == (byte)PrideLor.Client.Common.AmusementEvent.ExtraExp)
             {
                 AmusementEventParam_ExtraExp p = new AmusementEventParam_ExtraExp();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_EventID == (byte)AmusementEventType.PushSwing)
+            else if (m_EventID == (byte)PrideLor.Client.Common.AmusementEvent.PushSwing)
             {
                 AmusementEventParam_PushSwing p = new AmusementEventParam_PushSwing();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_EventID == (byte)AmusementEventType.UnderseaBoat)
+            else if (m_EventID == (byte)PrideLor.Client.Common.AmusementEvent.UnderseaBoat)
             {
                 AmusementEventParam_UnderseaBoat p = new AmusementEventParam_UnderseaBoat();
                 p.DoDecode(DataIn);
@@ -54,6 +54,17 @@ namespace PrideLor.Client.Network.Amusement
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_AmusementEventNotic();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_EventID);
+            AmusementEventParam param = AmusementEventParam.ForEvent(m_EventID, m_Param);
+            if (param != null)
+            {
+                param.DoEncode(DataOut);
+            }
+            return true;
         }
     }
 }

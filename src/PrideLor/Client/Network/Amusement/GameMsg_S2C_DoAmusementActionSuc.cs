@@ -23,61 +23,61 @@ namespace PrideLor.Client.Network.Amusement
         {
             // This byte is read first because it decides the layout of everything after it.
             m_ActionType = DataIn.GetByte();
-            if (m_ActionType == (byte)PlayerActionType.StartPose )
+            if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.Pose )
             {
                 AmusementActionParam_Pose p = new AmusementActionParam_Pose();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.StopPose)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.StopPose)
             {
                 AmusementActionParam_StopPose p = new AmusementActionParam_StopPose();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.UseItem)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.UseDevice)
             {
                 AmusementActionParam_UseItem p = new AmusementActionParam_UseItem();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if( m_ActionType == (byte)PlayerActionType.StopUseItem )
+            else if( m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.LeaveDevice )
             {
                 AmusementActionParam_StopUseItem p = new AmusementActionParam_StopUseItem();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.ForceStop)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.RequestDevice)
             {
                 AmusementActionParam_GetRequest p = new AmusementActionParam_GetRequest();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.GetTimeEggGiftList)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.GetTimeEggGiftList)
             {
                 AmusementActionParam_GetTimeEggGiftList p = new AmusementActionParam_GetTimeEggGiftList();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.CommitTimeEggInfo)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.CommitTimeEggInfo)
             {
                 AmusementActionParam_CommitTimeEggInfo p = new AmusementActionParam_CommitTimeEggInfo();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.CreateEgg)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.CreateTimeEgg)
             {
                 AmusementActionParam_CreateEgg p = new AmusementActionParam_CreateEgg();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.OpenTimeEgg)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.OpenTimeEgg)
             {
                 AmusementActionParam_OpenTimeEgg p = new AmusementActionParam_OpenTimeEgg();
                 p.DoDecode(DataIn);
                 m_Param = p;
             }
-            else if (m_ActionType == (byte)PlayerActionType.ResponseRequst)
+            else if (m_ActionType == (byte)PrideLor.Client.Common.AmusementActionType.ResponseDevice)
             {
                 AmusementActionParam_Response p = new AmusementActionParam_Response();
                 p.DoDecode(DataIn);
@@ -94,6 +94,21 @@ namespace PrideLor.Client.Network.Amusement
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_DoAmusementActionSuc();
+        }
+
+        /// <summary>
+        /// The type byte, then the param the type names in the answer's layout (an invitation carries
+        /// none).
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_ActionType);
+            AmusementActionParam param = AmusementActionParam.ForType(m_ActionType, m_Param);
+            if (param != null)
+            {
+                param.DoEncodeResult(DataOut);
+            }
+            return true;
         }
     }
 }

@@ -167,5 +167,88 @@ namespace PrideLor.Client.Network.Friend
         {
             return new GameMsg_S2C_AskPlayInfo();
         }
+
+        /// <summary>
+        /// The card as doDecode reads it; the item and gene packets each go inside a length-prefixed
+        /// block that holds the length-prefixed packet.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            PlayerCardInfo card = pPlayerCardInfo ?? new PlayerCardInfo();
+            DataOut.PutUInt(card.m_nRoleID);
+            DataOut.PutString(card.m_strName);
+            DataOut.PutByte(card.m_nSex);
+            DataOut.PutString(card.m_strBirthDay);
+            DataOut.PutByte(card.m_nConstellation);
+            DataOut.PutString(card.m_strSign);
+            DataOut.PutByte(card.m_bSkin);
+            DataOut.PutByte(card.m_bVip);
+            DataOut.PutUShort(card.m_nLev);
+            DataOut.PutUShort(card.m_nTitle);
+            DataOut.PutUInt(card.m_nRenQi);
+            DataOut.PutUInt(card.m_nSocial);
+            DataOut.PutUInt(card.m_nExp);
+            DataOut.PutInt(card.m_nLineId);
+            DataOut.PutString(card.m_strLineName);
+            DataOut.PutUShort(card.m_nRoomId);
+            DataOut.PutByte(card.m_nState);
+            System.Collections.Generic.List<UInt32>[] lists = { card.m_ListEquip, card.m_ListDesire };
+            foreach (System.Collections.Generic.List<UInt32> list in lists)
+            {
+                int n = list == null ? 0 : list.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    DataOut.PutUInt(list[i]);
+                }
+            }
+            DataOut.PutByte(card.m_nVipLev);
+            DataOut.PutUInt(card.m_nIntegral);
+            int ach = card.m_ListAch == null ? 0 : card.m_ListAch.Count;
+            DataOut.PutUShort((UInt16)ach);
+            for (int i = 0; i < ach; i++)
+            {
+                DataOut.PutUInt(card.m_ListAch[i]);
+            }
+            EncodeNestedPacket(DataOut, card.m_ItemPacket);
+            EncodeNestedPacket(DataOut, card.m_GenePacket);
+            bool hasPet = card.m_PlayerPet != null;
+            DataOut.PutBool(hasPet);
+            if (hasPet)
+            {
+                card.m_PlayerPet.DoEncode(DataOut);
+                (card.m_PlayerPetSkill ?? new PlayerPetSkill()).DoEncode(DataOut);
+            }
+            DataOut.PutUInt(card.m_nDanceGroupId);
+            DataOut.PutString(card.m_strDanceGroup);
+            DataOut.PutUInt(card.m_nCoupleRoleId);
+            DataOut.PutString(card.m_strCoupleRoleName);
+            DataOut.PutUInt(card.m_nCoupleDate);
+            DataOut.PutUInt(card.m_nWeddingDate);
+            DataOut.PutUInt(card.m_nSmallRoleId);
+            System.Collections.Generic.List<MedalInfoCardKeys>[] medals = { card.m_listActiveMedals, card.m_listShowMedals };
+            foreach (System.Collections.Generic.List<MedalInfoCardKeys> list in medals)
+            {
+                int n = list == null ? 0 : list.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    (list[i] ?? new MedalInfoCardKeys()).doEncode(DataOut);
+                }
+            }
+            return true;
+        }
+
+        static void EncodeNestedPacket(NetWriteBuffer DataOut, NetReadBuffer packet)
+        {
+            if (packet == null)
+            {
+                DataOut.PutFixLenBytes(null);
+                return;
+            }
+            NetWriteBuffer inner = new NetWriteBuffer();
+            inner.PutFixLenBytes(packet.getBuffer());
+            DataOut.PutFixLenBytes(inner.GetBytes());
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PrideLor.Client.Data;
 
 namespace PrideLor.Client.Network.Medal
 {
@@ -96,7 +97,12 @@ namespace PrideLor.Client.Network.Medal
             DataOut.PutUShort((ushort)m_listInfos.Count);
             for (int i = 0; i < m_listInfos.Count; ++i)
             {
-                m_listInfos[i].doEncode(DataOut);
+                // A medal: id (int), slot type (byte), name, icon.
+                MedalInfo item = m_listInfos[i] ?? new MedalInfo();
+                DataOut.PutInt(item.m_nMedalID);
+                DataOut.PutByte(item.m_nType);
+                DataOut.PutString(item.m_strName);
+                DataOut.PutString(item.m_strIcon);
             }
             return true;
         }
@@ -108,7 +114,10 @@ namespace PrideLor.Client.Network.Medal
             for (int i = 0; i < nlistInfosCount; ++i)
             {
                 MedalInfo item = new MedalInfo();
-                item.doDecode(DataIn);
+                item.m_nMedalID = DataIn.GetInt();
+                item.m_nType = DataIn.GetByte();
+                item.m_strName = DataIn.GetPerfixString();
+                item.m_strIcon = DataIn.GetPerfixString();
                 m_listInfos.Add(item);
             }
             return true;

@@ -176,6 +176,33 @@ namespace PrideLor.Client.Network.Pet
             m_nPetMaxEndurance = petInfo.m_nMaxEndurance;
             m_nRecoveryTime = petInfo.m_nEnduranceRecoveryTime;
         }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nPetID);
+            DataOut.PutUShort(m_nPetTypeID);
+            DataOut.PutString(m_strPetOrgName);
+            DataOut.PutString(m_strPetNickname);
+            DataOut.PutByte(m_nPotential);
+            DataOut.PutByte(m_nPetAttribute);
+            DataOut.PutUShort(m_nPetLevel);
+            DataOut.PutUShort(m_nPetMaxLevel);
+            DataOut.PutUInt(m_nPetCurExp);
+            DataOut.PutUInt(m_nPetMaxExpCurLevel);
+            DataOut.PutUShort(m_nPetCurEndurance);
+            DataOut.PutUShort(m_nPetMaxEndurance);
+            DataOut.PutFloat(m_nRecoveryTime);
+            DataOut.PutBool(m_bCanImproveQuality);
+            DataOut.PutByte(m_nPetQuality);
+            DataOut.PutBool(m_bCanUpgrade);
+            DataOut.PutByte(m_nPetUpgradeProgress);
+            DataOut.PutByte(m_nSkillResetMoneyType);
+            DataOut.PutUInt(m_nSkillResetMoneyCount);
+            DataOut.PutInt(m_nDanceSkillCount);
+            DataOut.PutInt(m_nFightSkillCount);
+            PetSkillInfo.EncodeList(DataOut, m_listDanceSkill);
+            PetSkillInfo.EncodeList(DataOut, m_listFightSkill);
+        }
     }
 
     /// <summary>
@@ -237,6 +264,15 @@ namespace PrideLor.Client.Network.Pet
                 m_listFightSkill.Add(skillElem);
             }
         }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nPetID);
+            DataOut.PutInt(m_nDanceSkillCount);
+            DataOut.PutInt(m_nFightSkillCount);
+            PetSkillInfo.EncodeList(DataOut, m_listDanceSkill);
+            PetSkillInfo.EncodeList(DataOut, m_listFightSkill);
+        }
     }
 
     /// <summary>
@@ -295,6 +331,19 @@ namespace PrideLor.Client.Network.Pet
             DataOut.PutString(m_strNextDescription);
             DataOut.PutString(m_strActiveDescription);
         }
+
+        /// <summary>
+        /// A ushort count, then the skills.
+        /// </summary>
+        public static void EncodeList(NetWriteBuffer DataOut, List<PetSkillInfo> list)
+        {
+            int n = list == null ? 0 : list.Count;
+            DataOut.PutUShort((UInt16)n);
+            for (int i = 0; i < n; i++)
+            {
+                (list[i] ?? new PetSkillInfo()).DoEncode(DataOut);
+            }
+        }
     }
 
     /// <summary>
@@ -322,7 +371,7 @@ namespace PrideLor.Client.Network.Pet
         /// pet header, then the dance skills, then the fight skills, then the exchange items. Each
         /// list is prefixed with an unsigned 16-bit count, and entries are appended.
         /// </summary>
-        public void doEncode(NetReadBuffer DataIn)
+        public void DoDecode(NetReadBuffer DataIn)
         {
             this.m_nPetID = DataIn.GetUInt();
             this.m_nTypeID = DataIn.GetUShort();
@@ -357,6 +406,21 @@ namespace PrideLor.Client.Network.Pet
                 rewardItemElem.doDecode(DataIn);
                 m_listExchangeItems.Add(rewardItemElem);
             }
+        }
+
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(this.m_nPetID);
+            DataOut.PutUShort(this.m_nTypeID);
+            DataOut.PutString(this.m_strName);
+            DataOut.PutByte(this.m_nAttributeType);
+            DataOut.PutUShort(this.m_nLevel);
+            DataOut.PutByte(this.m_nQualityType);
+            DataOut.PutByte(this.m_nEvolutionTimes);
+            DataOut.PutByte(this.m_nPotential);
+            PetSkillInfo.EncodeList(DataOut, m_listDanceSkill);
+            PetSkillInfo.EncodeList(DataOut, m_listFightSkill);
+            RewardWire.EncodeList(DataOut, m_listExchangeItems);
         }
     }
 
@@ -419,6 +483,16 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_PetEnterIncubationRoomRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorCode);
+            DataOut.PutUShort(m_nIncubatorLevel);
+            DataOut.PutBool(m_isIncubating);
+            DataOut.PutUInt(m_nEggTypeID);
+            DataOut.PutUInt(m_nLastTime);
+            return true;
+        }
     }
 
     /// <summary>
@@ -464,6 +538,12 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_PetIncubatorLevelUpRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorCode);
+            return true;
+        }
     }
 
     /// <summary>
@@ -488,6 +568,12 @@ namespace PrideLor.Client.Network.Pet
                 return false;
             }
             DataOut.PutUInt(m_nIndex);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nIndex = DataIn.GetUInt();
             return true;
         }
     }
@@ -518,6 +604,12 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_PetStartIncubationRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorCode);
+            return true;
+        }
     }
 
     /// <summary>
@@ -539,6 +631,11 @@ namespace PrideLor.Client.Network.Pet
                 return false;
             }
 
+            return true;
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
             return true;
         }
     }
@@ -569,6 +666,13 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_PetIncubationRequestRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutBool(m_isFinished);
+            DataOut.PutUInt(m_nLastTime);
+            return true;
+        }
     }
 
     /// <summary>
@@ -589,6 +693,11 @@ namespace PrideLor.Client.Network.Pet
             {
                 return false;
             }
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }
@@ -617,6 +726,12 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_PetIncubationSpeedUpRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorCode);
+            return true;
+        }
     }
 
     /// <summary>
@@ -637,6 +752,11 @@ namespace PrideLor.Client.Network.Pet
             {
                 return false;
             }
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
             return true;
         }
     }
@@ -673,6 +793,14 @@ namespace PrideLor.Client.Network.Pet
         public static GameMsg_S2C_PetOpenEggRes CreateMsg()
         {
             return new GameMsg_S2C_PetOpenEggRes();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorCode);
+            DataOut.PutUShort(m_nPetTypeID);
+            DataOut.PutString(m_strPetDefaultName);
+            return true;
         }
     }
 
@@ -745,6 +873,38 @@ namespace PrideLor.Client.Network.Pet
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_SyncPetCommonInfo();
+        }
+
+        /// <summary>
+        /// The layout the create-role answer's "Pet" packet also uses.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutInt(m_nMyPetCount);
+            DataOut.PutInt(m_nPetGridCount);
+            DataOut.PutInt(m_nPetGridMaxCount);
+            DataOut.PutInt(m_nPetGridMaxUnlockCount);
+            DataOut.PutByte(m_nPetGridUnlockMoneyType);
+            DataOut.PutUInt(m_nPetGridUnlockMoneyCount);
+            DataOut.PutByte(m_nPetChangeNameMoneyType);
+            DataOut.PutUInt(m_nPetCHangeNameMoneyCount);
+            DataOut.PutString(m_strPetSkillRule);
+            List<UInt32>[] lists = { m_ListFeedExpID, m_ListFeedEnduranceID };
+            foreach (List<UInt32> list in lists)
+            {
+                int n = list == null ? 0 : list.Count;
+                DataOut.PutUShort((UInt16)n);
+                for (int i = 0; i < n; i++)
+                {
+                    DataOut.PutUInt(list[i]);
+                }
+            }
+            DataOut.PutBool(m_PetInfoCurrentCarry != null);
+            if (m_PetInfoCurrentCarry != null)
+            {
+                m_PetInfoCurrentCarry.DoEncode(DataOut);
+            }
+            return true;
         }
     }
 
@@ -1207,6 +1367,21 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_RequestImproveQualityRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutUInt(m_nImprovePetID);
+            if (m_nErrorType == 0)
+            {
+                DataOut.PutUInt(m_nImproveItemID);
+                DataOut.PutInt(m_nImproveItemCount);
+                DataOut.PutByte(m_nImproveMoneyType);
+                DataOut.PutUInt(m_nImproveMoneyCount);
+                (m_NewPetInfo ?? new PetBaseInfo()).DoEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -1363,6 +1538,24 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_RequestUpgradeRes();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutUInt(m_nUpgradePetID);
+            if (m_nErrorType == 0)
+            {
+                DataOut.PutUInt(m_nUpgradeItemID);
+                DataOut.PutInt(m_nUpgradeItemCount);
+                DataOut.PutUInt(m_nUpgradeMagicID);
+                DataOut.PutInt(m_nUpgradeMagicCount);
+                DataOut.PutByte(m_nUpgradeMoneyType);
+                DataOut.PutUInt(m_nUpgradeMoneyCount);
+                DataOut.PutInt(m_nUpgradeSucRate);
+                (m_NewPetInfo ?? new PetBaseInfo()).DoEncode(DataOut);
+            }
+            return true;
+        }
     }
 
     /// <summary>
@@ -1430,6 +1623,17 @@ namespace PrideLor.Client.Network.Pet
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_RequestFeedingRes();
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nErrorType);
+            DataOut.PutUInt(m_nFeedPetID);
+            if (m_nErrorType == 0)
+            {
+                (m_NewPetInfo ?? new PetBaseInfo()).DoEncode(DataOut);
+            }
+            return true;
         }
     }
 

@@ -120,6 +120,36 @@ namespace PrideLor.Client.Network.Studio
 			briefAttr.m_nTransformId = m_nTransformId;
 			return briefAttr;
 		}
+
+	    public void DoEncode(NetWriteBuffer DataOut)
+	    {
+	        DataOut.PutUInt(m_nRoleId);
+	        DataOut.PutString(m_strRoleName);
+	        DataOut.PutByte(m_nRoleSex);
+	        DataOut.PutByte(m_nRoleSkin);
+	        DataOut.PutString(m_strDanceGroupName);
+	        DataOut.PutByte(m_nDanceGroupPos);
+	        DataOut.PutUShort(m_nDanceGroupBadge);
+	        DataOut.PutUShort(m_nDanceGroupEffect);
+	        DataOut.PutBool(m_bHost);
+	        DataOut.PutByte(m_State);
+	        DataOut.PutBool(m_bIsVip);
+	        DataOut.PutUShort(m_VipLevel);
+	        DataOut.PutUShort(m_nTransformId);
+	        DataOut.PutFixLenBytes(m_ItemPacket == null ? null : m_ItemPacket.getBuffer());
+	        DataOut.PutFixLenBytes(m_GenePacket == null ? null : m_GenePacket.getBuffer());
+	        DataOut.PutBool(m_PlayerPet != null);
+	        if (m_PlayerPet != null)
+	        {
+	            m_PlayerPet.DoEncode(DataOut);
+	        }
+	        int n = m_listMedalInfo == null ? 0 : m_listMedalInfo.Count;
+	        DataOut.PutUShort((ushort)n);
+	        for (int i = 0; i < n; i++)
+	        {
+	            (m_listMedalInfo[i] ?? new Medal.MedalDisplayInfo()).doEncode(DataOut);
+	        }
+	    }
 	}
 
 	//NPC信息
@@ -243,7 +273,7 @@ namespace PrideLor.Client.Network.Studio
 			}
 			// Requires at least one guest. With an empty guest list this index throws
 			// ArgumentOutOfRangeException.
-			bool bIsHost = m_GuestList[0].m_bHost;
+			bool bIsHost = m_GuestList.Count > 0 && m_GuestList[0].m_bHost;
 			// Positions follow list order. If the first guest is the host, positions start at 0.
 			// Otherwise they start at 1, keeping 0 for the host. For example, three guests without
 			// the host get positions 1, 2 and 3.
@@ -266,6 +296,40 @@ namespace PrideLor.Client.Network.Studio
 				npc.DoDecode(DataIn);
 				m_NPCList.Add(npc);
 			}
+        }
+
+        /// <summary>
+        /// The studio as DoDecode reads it (the guests' seats are not sent: the reader numbers them).
+        /// </summary>
+        public void DoEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nStudioId);
+            DataOut.PutString(m_strStudioName);
+            DataOut.PutByte(m_nStudioType);
+            DataOut.PutInt(m_nStudioTimeRemain);
+            DataOut.PutUShort(m_StudioCurtainID);
+            List<ushort>[] lists = { m_OwnedBg, m_OwnedGroupAction };
+            foreach (List<ushort> list in lists)
+            {
+                int count = list == null ? 0 : list.Count;
+                DataOut.PutUShort((ushort)count);
+                for (int i = 0; i < count; i++)
+                {
+                    DataOut.PutUShort(list[i]);
+                }
+            }
+            int n = m_GuestList == null ? 0 : m_GuestList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_GuestList[i] ?? new StudioMsgPlayer()).DoEncode(DataOut);
+            }
+            n = m_NPCList == null ? 0 : m_NPCList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (m_NPCList[i] ?? new StudioMsgNPCInfo()).DoEncode(DataOut);
+            }
         }
     }
 
@@ -574,6 +638,18 @@ namespace PrideLor.Client.Network.Studio
 			DataOut.PutByte(mInviteType);
 			return true;
 		}
+
+	    public override bool doDecode(NetReadBuffer DataIn)
+	    {
+	        ushort n = DataIn.GetUShort();
+	        mInviteList = new List<uint>(n);
+	        for (int i = 0; i < n; i++)
+	        {
+	            mInviteList.Add(DataIn.GetUInt());
+	        }
+	        mInviteType = DataIn.GetByte();
+	        return true;
+	    }
 	}
 
 	public class GameMsg_S2C_InviteStudioPlayerSuc : GameMsgBase {
