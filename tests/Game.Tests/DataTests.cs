@@ -18,15 +18,12 @@ namespace Game.Tests
     {
         static readonly string s_DataDir = Player.FindDataFolder() + "/";
         static readonly string s_StaDir = s_DataDir + "res/StaticData/";
-        // The game loads its tables once (MainGame); so do the tests.
-        static readonly System.Lazy<bool> s_RequiredLoaded = new System.Lazy<bool>(() => StaticDataLoader.LoadRequiredData(s_StaDir));
-        static readonly System.Lazy<bool> s_ClientLoaded = new System.Lazy<bool>(() => StaticDataLoader.LoadClientData(s_StaDir));
 
         [Fact]
         public void EveryShippedTableLoadsWithItsRecords()
         {
-            Assert.True(s_RequiredLoaded.Value);
-            Assert.True(s_ClientLoaded.Value);
+            Assert.True(StaticDataLoader.LoadRequiredData(s_StaDir));
+            Assert.True(StaticDataLoader.LoadClientData(s_StaDir));
 
             Assert.Equal("Studio Card", ItemDataMgr.GetByID(31020).m_strName);
             Assert.Equal("M-Coin", ItemDataMgr.GetByNumType(ItemNumerical_Type.MCoin).m_strName);
@@ -80,7 +77,7 @@ namespace Game.Tests
         [Fact]
         public void QuestsTheServerSendsLoadAndRewardItemsThatExist()
         {
-            Assert.True(s_ClientLoaded.Value);
+            Assert.True(StaticDataLoader.LoadClientData(s_StaDir));
             Assert.True(QuestNewMgr.LoadQuest(File.ReadAllBytes(s_StaDir + "questnew.bytes")));
             Assert.Equal(2, QuestNewMgr.Header.Group.Count);
             CQuestDocNew first = QuestNewMgr.GetQuestByID(1);
@@ -93,6 +90,11 @@ namespace Game.Tests
                 foreach (uint itemID in items.MaleItem.Keys) Assert.NotNull(ItemDataMgr.GetByID(itemID));
                 foreach (uint itemID in items.FemaleItem.Keys) Assert.NotNull(ItemDataMgr.GetByID(itemID));
             }
+
+            Assert.True(FresherQuestMgr.LoadQuest(File.ReadAllBytes(s_StaDir + "fresherquest.bytes")));
+            CFresherQuestDoc day3 = FresherQuestMgr.GetByID(3);
+            Assert.Equal(3, day3.m_nDay);
+            Assert.NotNull(ItemDataMgr.GetByID(day3.m_listReward[0].m_ListRewardItems[0].m_nItemID));
         }
 
         [Fact]
@@ -168,7 +170,7 @@ namespace Game.Tests
         [Fact]
         public void ChatDenyWordsAreMaskedWhateverTheirCase()
         {
-            Assert.True(s_RequiredLoaded.Value);
+            Assert.True(StaticDataLoader.LoadRequiredData(s_StaDir));
             Assert.Equal("no ***** here, ****!", PrideLor.Client.Data.Chat.CChatDenyMgr.FilterChatDeny("no Cheat here, scam!"));
         }
     }

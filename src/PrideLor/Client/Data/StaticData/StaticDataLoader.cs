@@ -9,10 +9,15 @@ namespace PrideLor.Client.Data.StaticData
 {
     /// <summary>
     /// Loads the static data folder (GlobalValue.s_StaDataDir) into the managers: the texts the
-    /// login screens need first, then the game's tables. Each file that fails is logged.
+    /// login screens need first, then the game's tables. Each file that fails is logged. The
+    /// managers are filled once (some add to what they hold); a later call answers the first
+    /// call's result.
     /// </summary>
     public static partial class StaticDataLoader
     {
+        private static bool? s_bRequiredLoaded = null;
+        private static bool? s_bClientLoaded = null;
+
         // The files GlobalValue names, and the dance mode table.
         public const string s_SDItemInfo = "iteminfo.bytes";
         public const string s_SDMusicInfo = "musicinfo.bytes";
@@ -38,11 +43,16 @@ namespace PrideLor.Client.Data.StaticData
         /// </summary>
         public static bool LoadRequiredData(string strDir)
         {
+            if (s_bRequiredLoaded.HasValue)
+            {
+                return s_bRequiredLoaded.Value;
+            }
             bool bRet = SystemTipsMgr.LoadSysTips(strDir + s_SDSystemTip);
             bRet &= LoadingTipsMgr.LoadTips(strDir + s_SDLoadingTip);
             bRet &= ShareContentMgr.LoadShareContent(strDir + s_SDShareTip);
             bRet &= CChatDenyMgr.LoadChatDeny(strDir + s_SDChatDeny);
             bRet &= LoadTable(strDir, s_SDRoleName, RoleNameMgr.LoadRoleName);
+            s_bRequiredLoaded = bRet;
             return bRet;
         }
 
@@ -51,6 +61,10 @@ namespace PrideLor.Client.Data.StaticData
         /// </summary>
         public static bool LoadClientData(string strDir)
         {
+            if (s_bClientLoaded.HasValue)
+            {
+                return s_bClientLoaded.Value;
+            }
             bool bRet = LoadTable(strDir, s_SDItemInfo, ItemDataMgr.LoadItemInfo);
             bRet &= LoadTable(strDir, s_SDMusicInfo, file => CMusicInfoManager.MusicDataMgr.LoadMusicInfo(file) && SceneDataMgr.LoadSceneInfo(file));
             bRet &= LoadTable(strDir, s_SDModelInfo, ModelDataMgr.LoadModelInfo);
@@ -64,6 +78,7 @@ namespace PrideLor.Client.Data.StaticData
             bRet &= LoadTable(strDir, s_SDLanternInfo, LanternMgr.LoadLanternInfo);
             bRet &= LoadTable(strDir, s_SDPetEggInfo, PetMgr.LoadPetEggConfig);
             bRet &= LoadTable(strDir, s_SDPetInfo, PetMgr.LoadPetConfig);
+            s_bClientLoaded = bRet;
             return bRet;
         }
 
