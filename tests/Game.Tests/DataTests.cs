@@ -22,8 +22,8 @@ namespace Game.Tests
         [Fact]
         public void EveryShippedTableLoadsWithItsRecords()
         {
-            Assert.True(StaticDataLoader.LoadRequiredData(s_StaDir));
-            Assert.True(StaticDataLoader.LoadClientData(s_StaDir));
+            Assert.True(Harness.LoadRequiredData());
+            Assert.True(Harness.LoadClientData());
 
             Assert.Equal("Studio Card", ItemDataMgr.GetByID(31020).m_strName);
             Assert.Equal("M-Coin", ItemDataMgr.GetByNumType(ItemNumerical_Type.MCoin).m_strName);
@@ -55,6 +55,7 @@ namespace Game.Tests
             Assert.Equal(32003u, EffectInfoMgr.GetChatHornInfoByType(1).m_HornItemID);
             Assert.Null(EffectInfoMgr.GetChatHornInfoByType(0));
             Assert.Equal(3, AmusementMgr.GetAmusementPoseTotalCount());
+            Assert.Equal("fx_wedding_hearts", EffectInfoMgr.GetWeddingSceneEffectInfoByBlessValue(499).m_EffectName);
             Assert.Equal(400f, ExpDataMgr.GetExpByLev(2));
             Assert.Equal(4, ChatMotionMgr.GetMotionIDs().Count);
             Assert.Equal(1500u, CoupleIntiMgr.GetTotleIntimacyByLev(3));
@@ -77,7 +78,7 @@ namespace Game.Tests
         [Fact]
         public void QuestsTheServerSendsLoadAndRewardItemsThatExist()
         {
-            Assert.True(StaticDataLoader.LoadClientData(s_StaDir));
+            Assert.True(Harness.LoadClientData());
             Assert.True(QuestNewMgr.LoadQuest(File.ReadAllBytes(s_StaDir + "questnew.bytes")));
             Assert.Equal(2, QuestNewMgr.Header.Group.Count);
             CQuestDocNew first = QuestNewMgr.GetQuestByID(1);
@@ -170,7 +171,7 @@ namespace Game.Tests
         [Fact]
         public void ChatDenyWordsAreMaskedWhateverTheirCase()
         {
-            Assert.True(StaticDataLoader.LoadRequiredData(s_StaDir));
+            Assert.True(Harness.LoadRequiredData());
             Assert.Equal("no ***** here, ****!", PrideLor.Client.Data.Chat.CChatDenyMgr.FilterChatDeny("no Cheat here, scam!"));
         }
     }

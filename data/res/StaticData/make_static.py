@@ -119,6 +119,8 @@ w.table([(1, "Starlight Glow", [1, 2]), (2, "Starlight Shine", [3, 4])], lambda 
 w.table([(c,) for c in (1, 2)], lambda w, c: (w.u8(c), [w.u32(x) for x in (10101, 0, 10201, 10401, 11401, 0, 11701, 10102, 0, 10202, 10402, 11401, 0, 11701)]))
 # Horn styles of the world channel (0, the classic big speaker, has none): style, item, effect.
 w.table([(1, 32003, "horn_star"), (2, 32002, "horn_heart")], lambda w, t, i, e: w.u8(t).u32(i).s(e))
+# Wedding scene effects by the blessing value the guests reached.
+w.table([(0, "fx_wedding_petals"), (100, "fx_wedding_hearts"), (500, "fx_wedding_fireworks")], lambda w, b, e: w.u32(b).s(e))
 w.save('EffectInfo.bytes')
 
 # Amusement park poses, in the order the action button walks them.

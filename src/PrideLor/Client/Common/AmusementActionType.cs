@@ -17,5 +17,6 @@ namespace PrideLor.Client.Common
         CommitTimeEggInfo = 9,//提交要创建的彩蛋信息
         CreateTimeEgg = 10,//创建彩蛋
         OpenTimeEgg = 11,//开启彩蛋
+        QuitTimeEggDevice = 12,// leaves the time egg device
     }
 }

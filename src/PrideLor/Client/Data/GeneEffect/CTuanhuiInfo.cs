@@ -88,4 +88,25 @@ namespace PrideLor.Client.Data.GeneEffect
             return true;
         }
     }
+
+    /// <summary>
+    /// The effect a wedding scene shows once the guests' blessings reach m_nBlessValue.
+    /// </summary>
+    public class CWeddingSceneEffectInfo : IStaticDataBase
+    {
+        public uint m_nBlessValue;
+        public string m_EffectName = string.Empty;
+
+        public uint ID
+        {
+            get { return m_nBlessValue; }
+        }
+
+        public bool Load(XQFileStream file)
+        {
+            m_nBlessValue = file.ReadUInt();
+            m_EffectName = file.ReadString();
+            return true;
+        }
+    }
 }

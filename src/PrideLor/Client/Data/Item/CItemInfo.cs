@@ -128,6 +128,32 @@ namespace PrideLor.Client.Data.Item
         {
             return m_anType[2];
         }
+
+        /// <summary>
+        /// Whether the item is a cloth worn at that position (the bag's filters).
+        /// </summary>
+        public bool IsClothAt(ItemCloth_Type clothType)
+        {
+            return IsCloth() && GetClothPos() == (byte)clothType;
+        }
+
+        public bool IsItemCloth_Type_Hair() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Hair); }
+        public bool IsItemCloth_Type_Body() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Body); }
+        public bool IsItemCloth_Type_Suit() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Suit); }
+        public bool IsItemCloth_Type_Leg() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Leg); }
+        public bool IsItemCloth_Type_Feet() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Feet); }
+        public bool IsItemCloth_Type_Wing() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Wing); }
+        public bool IsItemCloth_Type_LeftHand() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_LeftHand); }
+        public bool IsItemCloth_Type_RightHand() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_RightHand); }
+        public bool IsItemCloth_Type_Shoulders() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Shoulders); }
+        public bool IsItemCloth_Type_Wrist() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Wrist); }
+        public bool IsItemCloth_Type_Face() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Face); }
+        public bool IsItemCloth_Type_Facial_Content() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Facial_Content); }
+        public bool IsItemCloth_Type_Gloves() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Gloves); }
+        public bool IsItemCloth_Type_Hip() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Hip); }
+        public bool IsItemCloth_Type_Skin() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Skin); }
+        public bool IsItemCloth_Type_Socks() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Socks); }
+        public bool IsItemCapsule_Type_Cap() { return IsClothAt(ItemCloth_Type.ItemCloth_Type_Cap); }
     }
 
     /// <summary>

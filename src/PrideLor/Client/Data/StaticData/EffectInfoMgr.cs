@@ -7,7 +7,8 @@ namespace PrideLor.Client.Data.StaticData
 {
     /// <summary>
     /// The effects of EffectInfo.bytes: dance group badges, dance group stage effects, wedding
-    /// ring effects, the cloth effect tables and the world channel's horn styles, in that order.
+    /// ring effects, the cloth effect tables, the world channel's horn styles and the wedding scene's
+    /// effects, in that order.
     /// </summary>
     public static class EffectInfoMgr
     {
@@ -16,6 +17,7 @@ namespace PrideLor.Client.Data.StaticData
         private static StaticDataTable<CWeddingRingEffectInfo> s_RingEffects = new StaticDataTable<CWeddingRingEffectInfo>();
         public static ClothEffectStaticDataMgr m_ClothEffectStaticDataMgr = new ClothEffectStaticDataMgr();
         private static StaticDataTable<ChatHornInfo> s_ChatHorns = new StaticDataTable<ChatHornInfo>();
+        private static StaticDataTable<CWeddingSceneEffectInfo> s_WeddingSceneEffects = new StaticDataTable<CWeddingSceneEffectInfo>();
 
         public static bool LoadEffectInfo(XQFileStream file)
         {
@@ -25,7 +27,8 @@ namespace PrideLor.Client.Data.StaticData
                 && effects.Load(file, "EffectInfoMgr effects")
                 && s_RingEffects.Load(file, "EffectInfoMgr rings")
                 && m_ClothEffectStaticDataMgr.Load(file)
-                && s_ChatHorns.Load(file, "EffectInfoMgr horns");
+                && s_ChatHorns.Load(file, "EffectInfoMgr horns")
+                && s_WeddingSceneEffects.Load(file, "EffectInfoMgr wedding scene effects");
             s_TuanhuiBadges.Clear();
             foreach (CTuanhuiBadgeInfo info in badges.List)
             {
@@ -74,6 +77,22 @@ namespace PrideLor.Client.Data.StaticData
         public static ChatHornInfo GetChatHornInfoByType(byte nHornType)
         {
             return s_ChatHorns.Get(nHornType);
+        }
+
+        /// <summary>
+        /// The effect of the highest blessing value reached; null below the lowest.
+        /// </summary>
+        public static CWeddingSceneEffectInfo GetWeddingSceneEffectInfoByBlessValue(uint nBlessValue)
+        {
+            CWeddingSceneEffectInfo best = null;
+            foreach (CWeddingSceneEffectInfo info in s_WeddingSceneEffects.List)
+            {
+                if (info.m_nBlessValue <= nBlessValue && (best == null || info.m_nBlessValue > best.m_nBlessValue))
+                {
+                    best = info;
+                }
+            }
+            return best;
         }
     }
 }

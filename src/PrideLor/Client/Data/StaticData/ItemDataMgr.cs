@@ -1,5 +1,6 @@
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
+using UnityEngine;
 
 namespace PrideLor.Client.Data.StaticData
 {
@@ -13,6 +14,28 @@ namespace PrideLor.Client.Data.StaticData
         public static bool LoadItemInfo(XQFileStream file)
         {
             return s_Items.Load(file, "ItemDataMgr");
+        }
+
+        /// <summary>
+        /// Items the server adds after login, in the layout of iteminfo.bytes; an item already
+        /// known is replaced.
+        /// </summary>
+        public static bool LoadExtendItem(byte[] data)
+        {
+            XQFileStream file = new XQFileStream();
+            if (!file.Open(data))
+            {
+                Debug.LogError("ItemDataMgr: no extend item data");
+                return false;
+            }
+            StaticDataTable<CItemInfo> items = new StaticDataTable<CItemInfo>();
+            bool bRet = items.Load(file, "ItemDataMgr extend items");
+            file.Close();
+            foreach (CItemInfo info in items.List)
+            {
+                s_Items.Set(info);
+            }
+            return bRet;
         }
 
         /// <summary>

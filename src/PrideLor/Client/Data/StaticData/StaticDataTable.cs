@@ -39,6 +39,23 @@ namespace PrideLor.Client.Data.StaticData
             return true;
         }
 
+        /// <summary>
+        /// Adds the record, or puts it in the place of the one with its ID.
+        /// </summary>
+        public void Set(T record)
+        {
+            T old;
+            if (m_Records.TryGetValue(record.ID, out old))
+            {
+                m_List[m_List.IndexOf(old)] = record;
+            }
+            else
+            {
+                m_List.Add(record);
+            }
+            m_Records[record.ID] = record;
+        }
+
         public T Get(uint id)
         {
             T record;
