@@ -4,6 +4,7 @@ using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.NewGuide;
+using PrideLor.Client.Network;
 using PrideLor.Client.Network.SignIn;
 
 /// <summary>
