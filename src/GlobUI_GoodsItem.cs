@@ -247,6 +247,11 @@ public class GlobUI_GoodsItem : MonoBehaviour
 		RefreshClothEffect(0);
 	}
 
+	public IEnumerator InitGlobItem(uint itemId, ushort itemCount)
+	{
+		return InitGlobItem(itemId, itemCount, -1);
+	}
+
 	public IEnumerator InitGlobItem(uint itemId, ushort itemCount, int validTime)
 	{
 		FreeResourcesAll();

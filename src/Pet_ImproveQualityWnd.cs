@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Data.Tips;
@@ -458,20 +459,20 @@ public class Pet_ImproveQualityWnd : UIWnd
     {
         // Only the three money types below get a sign sprite. Any other non-None type keeps
         // whatever sprite was last set.
-        if (m_nMoneyType != (int)EMoneyType.MoneyType_None)
+        if (m_nMoneyType != (int)Money_Type.None)
         {
             m_GoMoneyCondition.SetActive(true);
             m_LabelMoneyCount.text = m_nMoneyCount.ToString();
 
-            if(m_nMoneyType == (int)EMoneyType.MoneyType_PT)
+            if(m_nMoneyType == (int)Money_Type.MB)
             {
                 m_SpriteMoneySign.spriteName = "shangcheng_M";
             }
-            else if (m_nMoneyType == (int)EMoneyType.MoneyType_PT_BIND)
+            else if (m_nMoneyType == (int)Money_Type.MBbind)
             {
                 m_SpriteMoneySign.spriteName = "shangcheng_M_bd";
             }
-            else if (m_nMoneyType == (int)EMoneyType.MoneyType_Money)
+            else if (m_nMoneyType == (int)Money_Type.GoldCoin)
             {
                 m_SpriteMoneySign.spriteName = "shangcheng_quan";
             }
@@ -479,15 +480,15 @@ public class Pet_ImproveQualityWnd : UIWnd
             uint havingMoney = 0;
             if (NewPlayer.MainPlayer != null && NewPlayer.MainPlayer.RoleAttr != null)
             {
-                if (m_nMoneyType == (int)EMoneyType.MoneyType_PT)
+                if (m_nMoneyType == (int)Money_Type.MB)
                 {
                     havingMoney = NewPlayer.MainPlayer.RoleAttr.Pt;
                 }
-                else if (m_nMoneyType == (int)EMoneyType.MoneyType_PT_BIND)
+                else if (m_nMoneyType == (int)Money_Type.MBbind)
                 {
                     havingMoney = NewPlayer.MainPlayer.RoleAttr.PtBind;
                 }
-                else if (m_nMoneyType == (int)EMoneyType.MoneyType_Money)
+                else if (m_nMoneyType == (int)Money_Type.GoldCoin)
                 {
                     havingMoney = NewPlayer.MainPlayer.RoleAttr.Money;
                 }
@@ -531,7 +532,7 @@ public class Pet_ImproveQualityWnd : UIWnd
     /// </summary>
     void ShowTopQualityTips()
     {
-        if (m_PetInfo != null && m_nMoneyType == (int)EMoneyType.MoneyType_None && m_nItemID == 0)
+        if (m_PetInfo != null && m_nMoneyType == (int)Money_Type.None && m_nItemID == 0)
         {
             m_LabelTopQuality.gameObject.SetActive(true);
         }
@@ -664,15 +665,15 @@ public class Pet_ImproveQualityWnd : UIWnd
         // m_nMoneyCount to be 0 to go straight to DoImprove.
         if (NewPlayer.MainPlayer != null && NewPlayer.MainPlayer.RoleAttr != null)
         {
-            if (m_nMoneyType == (int)EMoneyType.MoneyType_PT)
+            if (m_nMoneyType == (int)Money_Type.MB)
             {
                 havingMoney = NewPlayer.MainPlayer.RoleAttr.Pt;
             }
-            else if (m_nMoneyType == (int)EMoneyType.MoneyType_PT_BIND)
+            else if (m_nMoneyType == (int)Money_Type.MBbind)
             {
                 havingMoney = NewPlayer.MainPlayer.RoleAttr.PtBind;
             }
-            else if (m_nMoneyType == (int)EMoneyType.MoneyType_Money)
+            else if (m_nMoneyType == (int)Money_Type.GoldCoin)
             {
                 havingMoney = NewPlayer.MainPlayer.RoleAttr.Money;
             }
@@ -690,11 +691,11 @@ public class Pet_ImproveQualityWnd : UIWnd
             uint needToRecharge = m_nMoneyCount - havingMoney;
             // PT leads to the recharge flow. For bound PT and gold, a tip shows the shortfall, and
             // choosing Yes sends the improve request.
-            if (m_nMoneyType == (int)EMoneyType.MoneyType_PT)
+            if (m_nMoneyType == (int)Money_Type.MB)
             {
                 RequestRecharge();
             }
-            else if (m_nMoneyType == (int)EMoneyType.MoneyType_PT_BIND)
+            else if (m_nMoneyType == (int)Money_Type.MBbind)
             {
                 tempString = SystemTips.GetTipsContent(
                     "Pet_NotEnoughMBbind",
@@ -702,7 +703,7 @@ public class Pet_ImproveQualityWnd : UIWnd
 
                 TipsBoxControl.ShowYesNoTipsBox(tempString, DoImprove, null);
             }
-            else if (m_nMoneyType == (int)EMoneyType.MoneyType_Money)
+            else if (m_nMoneyType == (int)Money_Type.GoldCoin)
             {
                 tempString = SystemTips.GetTipsContent(
                     "Pet_NotEnoughGlodCoin",

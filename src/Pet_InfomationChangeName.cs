@@ -42,15 +42,15 @@ public class Pet_InfomationChangeName : MonoBehaviour
     private void ShowCostTips()
     {
         string strMoneyType = string.Empty;
-        if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PT)
+        if (m_nMoneyType == (byte)Money_Type.MB)
         {
             strMoneyType = SystemTips.GetTipsContent("SpecialMall_M");
         }
-        else if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PTBIND)
+        else if (m_nMoneyType == (byte)Money_Type.MBbind)
         {
             strMoneyType = SystemTips.GetTipsContent("SpecialMall_BM");
         }
-        else if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_MODEY)
+        else if (m_nMoneyType == (byte)Money_Type.GoldCoin)
         {
             strMoneyType = SystemTips.GetTipsContent("SpecialMall_Gold");
         }
@@ -72,15 +72,15 @@ public class Pet_InfomationChangeName : MonoBehaviour
         uint nCurCessencePt = 0;
         if (null != NewPlayer.MainPlayer && null != NewPlayer.MainPlayer.RoleAttr)
         {
-            if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PT)
+            if (m_nMoneyType == (byte)Money_Type.MB)
             {
                 nCurCessencePt = NewPlayer.MainPlayer.RoleAttr.Pt;
             }
-            else if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PTBIND)
+            else if (m_nMoneyType == (byte)Money_Type.MBbind)
             {
                 nCurCessencePt = NewPlayer.MainPlayer.RoleAttr.PtBind;
             }
-            else if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_MODEY)
+            else if (m_nMoneyType == (byte)Money_Type.GoldCoin)
             {
                 nCurCessencePt = NewPlayer.MainPlayer.RoleAttr.Money;
             }
@@ -96,18 +96,18 @@ public class Pet_InfomationChangeName : MonoBehaviour
             // This cannot wrap, because this branch runs only when the balance is below the price.
             uint nNeedCount = m_nMoneyCount - nCurCessencePt;
 
-            if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PT)
+            if (m_nMoneyType == (byte)Money_Type.MB)
             {
                 RequestRecharge();
             }
-            else if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PTBIND)
+            else if (m_nMoneyType == (byte)Money_Type.MBbind)
             {
                 strTipsContent = SystemTips.GetTipsContent("Pet_NotEnoughMBbind",
                     string.Empty,
                     nNeedCount.ToString());
                 TipsBoxControl.ShowYesNoTipsBox(strTipsContent, DoChangeName);
             }
-            else if (m_nMoneyType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_MODEY)
+            else if (m_nMoneyType == (byte)Money_Type.GoldCoin)
             {
                 strTipsContent = SystemTips.GetTipsContent("Pet_NotEnoughGlodCoin",
                     string.Empty,

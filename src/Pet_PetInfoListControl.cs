@@ -32,7 +32,7 @@ public class Pet_PetInfoListControl : NetMonoBehaviour
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor((ushort)Protocol.MSG_REQUEST_MY_PET_LIST_RESPONSE, OnMsg_PetListRes);
+		NetObserver.AddNetMsgProcessor(9231, OnMsg_PetListRes);
 	}
 
 	public void InitPetInfoList(OnConfirmCallBack callback, uint curPetID)

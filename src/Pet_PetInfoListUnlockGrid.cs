@@ -212,15 +212,15 @@ public class Pet_PetInfoListUnlockGrid : MonoBehaviour
         uint nTotalCost = (uint)((ulong)m_nUnitCost * (ulong)m_nInputNum);
         string strCostPayTypeName = string.Empty;
         // A pay type outside these three leaves the currency name empty.
-        if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PT)
+        if (m_nPayType == (byte)Money_Type.MB)
         {
             strCostPayTypeName = SystemTips.GetTipsContent("SpecialMall_M");
         }
-        else if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PTBIND)
+        else if (m_nPayType == (byte)Money_Type.MBbind)
         {
             strCostPayTypeName = SystemTips.GetTipsContent("SpecialMall_BM");
         }
-        else if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_MODEY)
+        else if (m_nPayType == (byte)Money_Type.GoldCoin)
         {
             strCostPayTypeName = SystemTips.GetTipsContent("SpecialMall_Gold");
         }
@@ -243,15 +243,15 @@ public class Pet_PetInfoListUnlockGrid : MonoBehaviour
         uint nCurCessencePt = 0;
         if (null != NewPlayer.MainPlayer && null != NewPlayer.MainPlayer.RoleAttr)
         {
-            if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PT)
+            if (m_nPayType == (byte)Money_Type.MB)
             {
                 nCurCessencePt = NewPlayer.MainPlayer.RoleAttr.Pt;
             }
-            else if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PTBIND)
+            else if (m_nPayType == (byte)Money_Type.MBbind)
             {
                 nCurCessencePt = NewPlayer.MainPlayer.RoleAttr.PtBind;
             }
-            else if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_MODEY)
+            else if (m_nPayType == (byte)Money_Type.GoldCoin)
             {
                 nCurCessencePt = NewPlayer.MainPlayer.RoleAttr.Money;
             }
@@ -269,18 +269,18 @@ public class Pet_PetInfoListUnlockGrid : MonoBehaviour
             // For example, a cost of 300 with a balance of 120 needs 180.
             uint nNeedCount = nTotalCost - nCurCessencePt;
 
-            if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PT)
+            if (m_nPayType == (byte)Money_Type.MB)
             {
                 RequestRecharge();
             }
-            else if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_PTBIND)
+            else if (m_nPayType == (byte)Money_Type.MBbind)
             {
                 strTipsContent = SystemTips.GetTipsContent("Pet_NotEnoughMBbind",
                     string.Empty,
                     nNeedCount.ToString());
                 TipsBoxControl.ShowYesNoTipsBox(strTipsContent, DoConfirm);
             }
-            else if (m_nPayType == (byte)EM_SpecialMall_PayTpye.EM_SPECIALMALL_PAYTPYE_MODEY)
+            else if (m_nPayType == (byte)Money_Type.GoldCoin)
             {
                 strTipsContent = SystemTips.GetTipsContent("Pet_NotEnoughGlodCoin",
                     string.Empty,
