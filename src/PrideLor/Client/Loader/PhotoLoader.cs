@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.IO;
 using PrideLor.Client.Common;
-using PrideLor.Client.UI;
-using PrideLor.Client.Defines;
 
 namespace PrideLor.Client.Loader
 {
