@@ -1,0 +1,231 @@
+// Stand-in for the game server: its world in memory (accounts, roles, their money and items) and the static
+// tables it reads from the data folder with the game's own loaders. Each area keeps its own state in its class,
+// and what it keeps for one role in that role's Get<T>() slot.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Item;
+using PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Network.Item;
+
+namespace GameServer
+{
+    public sealed class Account
+    {
+        public string m_strName;
+        public string m_strPwd;        // as the client sends it (the MD5 hex of the password)
+        public Role m_Role;            // null until the role is created
+    }
+
+    public sealed class Role
+    {
+        public uint m_nRoleID;
+        public string m_strRoleName;
+        public Sex_Type m_Sex;
+        public byte m_nSkin;
+        public string m_strBirthday = string.Empty;
+        public byte m_nConstellation;
+        public string m_strSignature = string.Empty;
+        public uint m_nMoney;
+        public uint m_nPt;
+        public uint m_nPtBind;
+        public uint m_nChange;
+        public uint m_nExp;
+        public ushort m_nLevel = 1;
+        public uint m_nHot;
+        public uint m_nPrestige;
+        public bool m_bCompleteTeachGuide;
+        public byte m_nProcGuide;
+        public bool m_bCompleteDanceAni;
+        public uint m_nGuideData;
+        public uint m_nVIPLevel;
+
+        // The items by column, each keyed by its index in the column.
+        public readonly Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>> m_Items = new Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>>();
+
+        readonly Dictionary<Type, object> m_AreaData = new Dictionary<Type, object>();
+
+        /// <summary>
+        /// What an area keeps for this role, made on first use.
+        /// </summary>
+        public T Get<T>() where T : class, new()
+        {
+            object data;
+            if (!m_AreaData.TryGetValue(typeof(T), out data))
+            {
+                data = new T();
+                m_AreaData[typeof(T)] = data;
+            }
+            return (T)data;
+        }
+
+        public bool IsBoy { get { return m_Sex == Sex_Type.Male; } }
+
+        public SortedDictionary<ushort, CItemBase> Column(Item_Column column)
+        {
+            SortedDictionary<ushort, CItemBase> items;
+            if (!m_Items.TryGetValue(column, out items))
+            {
+                items = new SortedDictionary<ushort, CItemBase>();
+                m_Items[column] = items;
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The first item of that type in the bag columns, or null.
+        /// </summary>
+        public CItemBase FindItem(uint nType)
+        {
+            foreach (KeyValuePair<Item_Column, SortedDictionary<ushort, CItemBase>> column in m_Items)
+            {
+                foreach (CItemBase item in column.Value.Values)
+                {
+                    if (item.m_ItemInfo.m_nType == nType)
+                    {
+                        return item;
+                    }
+                }
+            }
+            return null;
+        }
+    }
+
+    public sealed class World
+    {
+        readonly Dictionary<string, Account> m_Accounts = new Dictionary<string, Account>();
+        readonly Dictionary<uint, Role> m_Roles = new Dictionary<uint, Role>();
+        uint m_nNextRoleID = 10001;
+
+        // The data folder and the game's tables as the server reads them (its own copies, apart from the game's).
+        public readonly string DataFolder;
+        public readonly StaticDataTable<CItemInfo> Items = new StaticDataTable<CItemInfo>();
+
+        public World(string dataFolder)
+        {
+            DataFolder = dataFolder;
+            XQFileStream file = new XQFileStream();
+            string path = StaticDir + "iteminfo.bytes";
+            if (!file.Open(path) || !Items.Load(file, "GameServer items"))
+            {
+                throw new InvalidDataException("cannot read " + path);
+            }
+            file.Close();
+        }
+
+        public string StaticDir { get { return Path.Combine(DataFolder, "res", "StaticData") + "/"; } }
+
+        public Account FindAccount(string strName)
+        {
+            Account account;
+            m_Accounts.TryGetValue(strName, out account);
+            return account;
+        }
+
+        public Account AddAccount(string strName, string strPwd)
+        {
+            Account account = new Account { m_strName = strName, m_strPwd = strPwd };
+            m_Accounts.Add(strName, account);
+            return account;
+        }
+
+        public Role FindRole(uint nRoleID)
+        {
+            Role role;
+            m_Roles.TryGetValue(nRoleID, out role);
+            return role;
+        }
+
+        public Role FindRole(string strName)
+        {
+            foreach (Role role in m_Roles.Values)
+            {
+                if (role.m_strRoleName == strName)
+                {
+                    return role;
+                }
+            }
+            return null;
+        }
+
+        public IEnumerable<Role> Roles { get { return m_Roles.Values; } }
+
+        public Role AddRole(Account account, string strName, Sex_Type sex, byte nSkin)
+        {
+            Role role = new Role { m_nRoleID = m_nNextRoleID++, m_strRoleName = strName, m_Sex = sex, m_nSkin = nSkin };
+            m_Roles.Add(role.m_nRoleID, role);
+            account.m_Role = role;
+            return role;
+        }
+
+        /// <summary>
+        /// A new item of the type (a cloth as the game's CEquipItem), or null if the table lacks it.
+        /// </summary>
+        public CItemBase MakeItem(uint nType, ushort nCount, int nValidTime)
+        {
+            CItemInfo info = Items.Get(nType);
+            if (info == null)
+            {
+                return null;
+            }
+            CItemBase item = info.IsCloth() ? new CEquipItem() : new CItemBase();
+            item.m_ItemInfo = info;
+            item.m_nCount = nCount;
+            item.m_nValidTime = nValidTime;
+            return item;
+        }
+
+        /// <summary>
+        /// The bag column an item of this record goes into.
+        /// </summary>
+        public static Item_Column BagColumn(CItemInfo info)
+        {
+            if (info.IsCloth())
+            {
+                return Item_Column.ItemBagColumn_ClothCapsule;
+            }
+            if (info.IsBadge())
+            {
+                return Item_Column.ItemBagColumn_Badge;
+            }
+            return Item_Column.ItemBagColumn_Expandable;
+        }
+
+        /// <summary>
+        /// Puts the item in the role's bag: a stackable one onto the stack of its type, else in the first free
+        /// index of its column. Answers the item changed or added.
+        /// </summary>
+        public CItemBase GiveItem(Role role, uint nType, ushort nCount, int nValidTime)
+        {
+            CItemInfo info = Items.Get(nType);
+            if (info == null)
+            {
+                return null;
+            }
+            Item_Column column = BagColumn(info);
+            SortedDictionary<ushort, CItemBase> items = role.Column(column);
+            if (!info.IsEquip())
+            {
+                foreach (CItemBase held in items.Values)
+                {
+                    if (held.m_ItemInfo.m_nType == nType)
+                    {
+                        held.m_nCount = (ushort)Math.Min(ushort.MaxValue, held.m_nCount + nCount);
+                        return held;
+                    }
+                }
+            }
+            CItemBase item = MakeItem(nType, nCount, nValidTime);
+            ushort nIndex = 0;
+            while (items.ContainsKey(nIndex))
+            {
+                nIndex++;
+            }
+            item.m_nColumn = (ushort)column;
+            item.m_nIndex = nIndex;
+            items[nIndex] = item;
+            return item;
+        }
+    }
+}
