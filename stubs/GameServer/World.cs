@@ -8,6 +8,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Music;
 
 namespace GameServer
 {
@@ -101,13 +102,23 @@ namespace GameServer
         // The data folder and the game's tables as the server reads them (its own copies, apart from the game's).
         public readonly string DataFolder;
         public readonly StaticDataTable<CItemInfo> Items = new StaticDataTable<CItemInfo>();
+        public readonly StaticDataTable<CMusicInfo> Musics = new StaticDataTable<CMusicInfo>();
+
+        // How often each song has been danced here.
+        public readonly Dictionary<ushort, int> SongPlays = new Dictionary<ushort, int>();
 
         public World(string dataFolder)
         {
             DataFolder = dataFolder;
+            Load("iteminfo.bytes", file => Items.Load(file, "GameServer items"));
+            Load("musicinfo.bytes", file => Musics.Load(file, "GameServer songs"));
+        }
+
+        void Load(string strFile, Func<XQFileStream, bool> load)
+        {
             XQFileStream file = new XQFileStream();
-            string path = StaticDir + "iteminfo.bytes";
-            if (!file.Open(path) || !Items.Load(file, "GameServer items"))
+            string path = StaticDir + strFile;
+            if (!file.Open(path) || !load(file))
             {
                 throw new InvalidDataException("cannot read " + path);
             }

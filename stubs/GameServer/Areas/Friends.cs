@@ -1,0 +1,244 @@
+// Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
+// world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
+// blacklist come with each login (the blacklist is one of the three things world entry waits for).
+using System.Collections.Generic;
+using PrideLor.Client.Network.Friend;
+
+namespace GameServer.Areas
+{
+    /// <summary>
+    /// A role's friends (with what each calls the other), blacklist, and the requests waiting for its answer.
+    /// </summary>
+    public sealed class FriendBook
+    {
+        public sealed class Link
+        {
+            public byte m_nCallBy;     // what the friend calls this role
+            public byte m_nCallTo;     // what this role calls the friend
+        }
+
+        public readonly Dictionary<uint, Link> m_Friends = new Dictionary<uint, Link>();
+        public readonly List<uint> m_Black = new List<uint>();
+        // Requests from others: the applicant and what it asked to be called.
+        public readonly Dictionary<uint, Link> m_Applications = new Dictionary<uint, Link>();
+    }
+
+    public sealed class FriendsArea : IArea
+    {
+        const byte RelationFriend = 1;
+
+        Server m_Server;
+
+        public void Register(Server server)
+        {
+            m_Server = server;
+            server.On<GameMsg_C2S_FriendApplication>(OnApply);
+            server.On<GameMsg_C2S_AcceptApplication>(OnAccept);
+            server.On<GameMsg_C2S_RefuseApplication>(OnRefuse);
+            server.On<GameMsg_C2S_RemoveFriend>(OnRemove);
+            server.On<GameMsg_C2S_AddBlackList>(OnAddBlack);
+            server.On<GameMsg_C2S_RemoveBlackList>(OnRemoveBlack);
+            server.LoginPackets += (role, packets) => packets["Notification"] = RoleArea.Packet(DataOut =>
+            {
+                // Friend requests made while away, then the news keys (none here).
+                FriendBook book = role.Get<FriendBook>();
+                DataOut.PutUShort((ushort)book.m_Applications.Count);
+                foreach (KeyValuePair<uint, FriendBook.Link> application in book.m_Applications)
+                {
+                    Role applicant = m_Server.World.FindRole(application.Key);
+                    DataOut.PutUInt(applicant.m_nRoleID);
+                    DataOut.PutString(applicant.m_strRoleName);
+                    DataOut.PutByte(application.Value.m_nCallBy);
+                    DataOut.PutByte(application.Value.m_nCallTo);
+                    DataOut.PutBool(applicant.m_nVIPLevel > 0);
+                    DataOut.PutUShort((ushort)applicant.m_nVIPLevel);
+                }
+                DataOut.PutUShort(0);
+            });
+            server.RoleEntered += OnRoleEntered;
+        }
+
+        void OnRoleEntered(Session session)
+        {
+            FriendBook book = session.Role.Get<FriendBook>();
+            GameMsg_S2C_BlackList black = new GameMsg_S2C_BlackList();
+            foreach (uint nRoleID in book.m_Black)
+            {
+                FriendMsgInfo info = MsgInfo(session.Role, nRoleID);
+                FriendInfo entry = new FriendInfo();
+                entry.SetFriendMsgInfo(info);
+                black.m_BlackList.Add(entry);
+            }
+            session.Send(black);
+
+            GameMsg_S2C_GetFrindInfoListResult friends = new GameMsg_S2C_GetFrindInfoListResult();
+            friends.m_FriendList = new List<FriendMsgOnlineInfo>();
+            foreach (uint nRoleID in book.m_Friends.Keys)
+            {
+                friends.m_FriendList.Add(OnlineInfo(session.Role, nRoleID));
+            }
+            session.Send(friends);
+        }
+
+        /// <summary>
+        /// The other role as the owner's friend or blacklist entry.
+        /// </summary>
+        FriendMsgInfo MsgInfo(Role owner, uint nRoleID)
+        {
+            Role other = m_Server.World.FindRole(nRoleID);
+            FriendBook.Link link;
+            owner.Get<FriendBook>().m_Friends.TryGetValue(nRoleID, out link);
+            FriendMsgInfo info = new FriendMsgInfo();
+            info.m_nRoleID = other.m_nRoleID;
+            info.m_strName = other.m_strRoleName;
+            info.m_strNotes = string.Empty;
+            info.m_nSex = (byte)other.m_Sex;
+            info.m_nLevel = other.m_nLevel;
+            info.m_nRelationType = link != null ? RelationFriend : (byte)0;
+            info.m_bCallBy = link != null ? link.m_nCallBy : (byte)0;
+            info.m_bCallTo = link != null ? link.m_nCallTo : (byte)0;
+            info.m_bIsVIP = other.m_nVIPLevel > 0;
+            info.m_nVIPLevel = (ushort)other.m_nVIPLevel;
+            return info;
+        }
+
+        FriendMsgOnlineInfo OnlineInfo(Role owner, uint nRoleID)
+        {
+            FriendMsgInfo info = MsgInfo(owner, nRoleID);
+            bool bOnline = m_Server.SessionOf(nRoleID) != null;
+            FriendMsgOnlineInfo online = new FriendMsgOnlineInfo();
+            online.m_nRoleID = info.m_nRoleID;
+            online.m_strName = info.m_strName;
+            online.m_strNotes = info.m_strNotes;
+            online.m_nSex = info.m_nSex;
+            online.m_nLevel = info.m_nLevel;
+            online.m_nLine = bOnline ? 1 : -1;
+            online.m_strLineName = bOnline ? "Line 1" : string.Empty;
+            online.m_nRoomID = 0;
+            online.m_bState = 0;
+            online.m_nRelationType = info.m_nRelationType;
+            online.m_bCallBy = info.m_bCallBy;
+            online.m_bCallTo = info.m_bCallTo;
+            online.m_bIsVIP = info.m_bIsVIP;
+            online.m_nVIPLevel = info.m_nVIPLevel;
+            return online;
+        }
+
+        void OnApply(Session session, GameMsg_C2S_FriendApplication msg)
+        {
+            Role role = session.Role;
+            Role other = m_Server.World.FindRole(msg.m_nRoleID);
+            string strError = null;
+            if (role == null || other == null)
+            {
+                strError = "Fri_NoPlayer";
+            }
+            else if (other == role)
+            {
+                strError = "Fri_Self";
+            }
+            else if (role.Get<FriendBook>().m_Friends.ContainsKey(other.m_nRoleID))
+            {
+                strError = "Fri_AlreadyFriend";
+            }
+            else if (other.Get<FriendBook>().m_Black.Contains(role.m_nRoleID))
+            {
+                strError = "Fri_InBlackList";
+            }
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_SendFriendApplyFail { m_strError = strError });
+                return;
+            }
+            // The request as the other role sees it: what it is called and what it is asked to call.
+            FriendBook.Link asked = new FriendBook.Link { m_nCallBy = msg.m_callTo, m_nCallTo = msg.m_callBy };
+            other.Get<FriendBook>().m_Applications[role.m_nRoleID] = asked;
+            session.Send(new GameMsg_S2C_SendFriendApplySuc { m_strName = other.m_strRoleName });
+            Session otherSession = m_Server.SessionOf(other.m_nRoleID);
+            if (otherSession != null)
+            {
+                GameMsg_S2C_FriendApplication application = new GameMsg_S2C_FriendApplication();
+                application.m_bInsertMsgBox = msg.m_bInsertMsgBox;
+                application.m_FriendInfo = MsgInfo(other, role.m_nRoleID);
+                application.m_FriendInfo.m_bCallBy = asked.m_nCallBy;
+                application.m_FriendInfo.m_bCallTo = asked.m_nCallTo;
+                otherSession.Send(application);
+            }
+        }
+
+        void OnAccept(Session session, GameMsg_C2S_AcceptApplication msg)
+        {
+            Role role = session.Role;
+            Role other = m_Server.World.FindRole(msg.m_nRoleID);
+            FriendBook book = role != null ? role.Get<FriendBook>() : null;
+            if (other == null || book == null || !book.m_Applications.Remove(msg.m_nRoleID))
+            {
+                session.Send(new GameMsg_S2C_AcceptApplicationFail { m_strError = "Fri_NoApplication" });
+                return;
+            }
+            FriendBook otherBook = other.Get<FriendBook>();
+            book.m_Friends[other.m_nRoleID] = new FriendBook.Link { m_nCallBy = msg.m_nCallBy, m_nCallTo = msg.m_nCallTo };
+            otherBook.m_Friends[role.m_nRoleID] = new FriendBook.Link { m_nCallBy = msg.m_nCallTo, m_nCallTo = msg.m_nCallBy };
+            otherBook.m_Applications.Remove(role.m_nRoleID);
+            session.Send(new GameMsg_S2C_AcceptApplicationSuc { m_FriendInfo = MsgInfo(role, other.m_nRoleID) });
+            Session otherSession = m_Server.SessionOf(other.m_nRoleID);
+            if (otherSession != null)
+            {
+                otherSession.Send(new GameMsg_S2C_NotifyHasBeenAccepted { m_FriendInfo = MsgInfo(other, role.m_nRoleID) });
+            }
+        }
+
+        void OnRefuse(Session session, GameMsg_C2S_RefuseApplication msg)
+        {
+            if (session.Role == null || !session.Role.Get<FriendBook>().m_Applications.Remove(msg.m_nRoleId))
+            {
+                session.Send(new GameMsg_S2C_RefuseApplicaionFail { m_strError = "Fri_NoApplication" });
+                return;
+            }
+            session.Send(new GameMsg_S2C_RefuseApplicaionSuc { m_nRoleID = msg.m_nRoleId });
+        }
+
+        void OnRemove(Session session, GameMsg_C2S_RemoveFriend msg)
+        {
+            Role role = session.Role;
+            Role other = m_Server.World.FindRole(msg.m_nRoleId);
+            if (role == null || other == null || !role.Get<FriendBook>().m_Friends.Remove(msg.m_nRoleId))
+            {
+                session.Send(new GameMsg_S2C_RemoveFriendFail { m_strError = "Fri_NotFriend" });
+                return;
+            }
+            other.Get<FriendBook>().m_Friends.Remove(role.m_nRoleID);
+            session.Send(new GameMsg_S2C_RemoveFriendSuc { m_nRoleId = msg.m_nRoleId });
+            Session otherSession = m_Server.SessionOf(other.m_nRoleID);
+            if (otherSession != null)
+            {
+                otherSession.Send(new GameMsg_S2C_HasBeenRemovedFriend { m_nRoleId = role.m_nRoleID });
+            }
+        }
+
+        void OnAddBlack(Session session, GameMsg_C2S_AddBlackList msg)
+        {
+            Role role = session.Role;
+            Role other = m_Server.World.FindRole(msg.m_nRoleId);
+            FriendBook book = role != null ? role.Get<FriendBook>() : null;
+            if (other == null || other == role || book.m_Black.Contains(msg.m_nRoleId))
+            {
+                session.Send(new GameMsg_S2C_AddBlackListFail { m_strError = "Fri_BlackFail" });
+                return;
+            }
+            book.m_Black.Add(other.m_nRoleID);
+            book.m_Applications.Remove(other.m_nRoleID);
+            session.Send(new GameMsg_S2C_AddBlackListSuc { m_FriendInfo = MsgInfo(role, other.m_nRoleID) });
+        }
+
+        void OnRemoveBlack(Session session, GameMsg_C2S_RemoveBlackList msg)
+        {
+            if (session.Role == null || !session.Role.Get<FriendBook>().m_Black.Remove(msg.m_nRoleId))
+            {
+                session.Send(new GameMsg_S2C_RemoveBlackListFail { m_strError = "Fri_NotInBlackList" });
+                return;
+            }
+            session.Send(new GameMsg_S2C_RemoveBlackListSuc { m_nRoleId = msg.m_nRoleId });
+        }
+    }
+}
