@@ -62,8 +62,17 @@ public class CHeartBeatTGAni : MonoBehaviour
 
     void Awake()
     {
-        m_Match = GetComponentInParent<CHeartBeatMatch>();
-        m_TaiguMatch = GetComponentInParent<CTaiguMatch>();
+        for (Transform t = transform; t != null; t = t.parent)
+        {
+            if (m_Match == null)
+            {
+                m_Match = t.GetComponent<CHeartBeatMatch>();
+            }
+            if (m_TaiguMatch == null)
+            {
+                m_TaiguMatch = t.GetComponent<CTaiguMatch>();
+            }
+        }
         for (int i = 0; i < m_BeatBtn.Length && i < s_BeatFunction.Length; ++i)
         {
             if (m_BeatBtn[i] != null)

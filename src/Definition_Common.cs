@@ -79,6 +79,10 @@ public enum BehaviourID
     PlayerOneShotAnimation,
     PlayerExpressLoveOnDevice,
     PlayerTimeEgg,
+    PlayerCoupleBehaviour,
+    PlayerOneShotBehaviour,
+    PlayerNoCoupleBehaviour,
+    PlayerLoverBehaviour,
 }
 
 public enum BehaviourUIType

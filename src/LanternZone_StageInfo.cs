@@ -1,3 +1,4 @@
+using PrideLor.Client.Common;
 using PrideLor.Client.Data;
 using PrideLor.Client.Data.Model;
 using PrideLor.Client.Data.StaticData;
@@ -48,15 +49,15 @@ public class LanternZone_StageInfo : MonoBehaviour
         //难度
         string levelStr = string.Empty;
         // A level other than easy, normal or hard leaves the label empty.
-        if(LanternData.m_CurStageInfo.m_SongLevel == (byte)GameLevel.EASY)
+        if(LanternData.m_CurStageInfo.m_SongLevel == (byte)SongLevel.Easy)
         {
             levelStr = SystemTips.GetTipsContent("Room_LevelEasy");
         }
-        else if(LanternData.m_CurStageInfo.m_SongLevel == (byte)GameLevel.NORMAL)
+        else if(LanternData.m_CurStageInfo.m_SongLevel == (byte)SongLevel.Normal)
         {
             levelStr = SystemTips.GetTipsContent("Room_LevelNormal");
         }
-        else if(LanternData.m_CurStageInfo.m_SongLevel == (byte)GameLevel.HARD)
+        else if(LanternData.m_CurStageInfo.m_SongLevel == (byte)SongLevel.Hard)
         {
             levelStr = SystemTips.GetTipsContent("Room_LevelHard");
         }

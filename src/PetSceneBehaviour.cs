@@ -31,4 +31,7 @@ public class PetSceneBehaviour : MonoBehaviour
     public Transform HatchSpeedUpDock = null;
     public Transform HatchSpeedUpDockTL = null;
     public Transform HatchSpeedUpDockBR = null;
+    public Transform MyPetDock = null;
+    public Transform MyPetDockTL = null;
+    public Transform MyPetDockBR = null;
 }

@@ -227,7 +227,7 @@ public class PetStageStyle : PetStyle
     /// needSync reports the emotion to the server; needInterval limits showing and reporting to
     /// once per five seconds, and a call inside that window is dropped entirely.
     /// </summary>
-    public void SetPetEmotion(PetDanceEmotion emotion, bool needSync, bool needInterval)
+    public void SetPetEmotion(PetDanceEmotion emotion, bool needSync = false, bool needInterval = false)
     {
         bool tempNeedSync = needSync;
 

@@ -21,6 +21,12 @@ public class SceneItemBehaviour : MonoBehaviour
     private string[] m_BoyCoupleAnimation = new string[3];
     [SerializeField]
     private string[] m_GirlCoupleAnimation = new string[3];
+    // By action state (AmuseActionState) and relation: index state * 3 + relation; an empty one
+    // falls back to the relation's own.
+    [SerializeField]
+    private string[] m_BoyStateCoupleAnimation = new string[9];
+    [SerializeField]
+    private string[] m_GirlStateCoupleAnimation = new string[9];
     [SerializeField]
     private ParticleSystem m_ExpressLoveEffect = null;
     [SerializeField]
@@ -52,6 +58,26 @@ public class SceneItemBehaviour : MonoBehaviour
     public string GetGirlCoupleAnimation(byte relationType)
     {
         return relationType < m_GirlCoupleAnimation.Length ? m_GirlCoupleAnimation[relationType] : string.Empty;
+    }
+
+    public string GetBoyCoupleAnimation(byte relationType, byte state)
+    {
+        return StateAnimation(m_BoyStateCoupleAnimation, relationType, state, GetBoyCoupleAnimation(relationType));
+    }
+
+    public string GetGirlCoupleAnimation(byte relationType, byte state)
+    {
+        return StateAnimation(m_GirlStateCoupleAnimation, relationType, state, GetGirlCoupleAnimation(relationType));
+    }
+
+    private static string StateAnimation(string[] anis, byte relationType, byte state, string fallback)
+    {
+        int index = state * 3 + relationType;
+        if (anis != null && index < anis.Length && !string.IsNullOrEmpty(anis[index]))
+        {
+            return anis[index];
+        }
+        return fallback;
     }
 
     public ParticleSystem GetExpressLoveEffect()

@@ -480,7 +480,7 @@ public class WorldScene : NetMonoBehaviour
     /// </summary>
     public IEnumerator InBuilding(UIFlag uiGo)
     {
-        if (uiGo != UIFlag.UI_NONE)
+        if (uiGo != UIFlag.None)
         {
             ChangeZone(uiGo);
             if (UIFlag.UI_World == uiGo)
