@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
+using PrideLor.Client.Data.Lantern;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
@@ -375,6 +376,39 @@ public partial class NewPlayer : MonoBehaviour
             foreach (KeyValuePair<ItemCloth_Type, string> kvp in cloths)
             {
                 itor = LoadBodyPartAsync(0, kvp.Key, kvp.Value, null, false);
+                while (itor.MoveNext())
+                {
+                    yield return null;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A lantern story NPC's body, dressed in the items its record names.
+    /// </summary>
+    public IEnumerator CreatePhysics(bool bTitled, PhysicsType physicsType, byte nNpcID)
+    {
+        IEnumerator itor = CreatePhysics(bTitled, physicsType);
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
+
+        LanternNpcData npcInfo = physicsType == PhysicsType.NPCLantern ? StaticData.LanternMgr.GetLanternNpcInfoByID(nNpcID) : null;
+        if (npcInfo == null)
+        {
+            yield break;
+        }
+        uint[] items = { npcInfo.m_Hair, npcInfo.m_Face, npcInfo.m_Body, npcInfo.m_Gloves, npcInfo.m_Leg, npcInfo.m_Cap, npcInfo.m_Facial,
+            npcInfo.m_Shoulders, npcInfo.m_Wing, npcInfo.m_LeftHand, npcInfo.m_RightHand, npcInfo.m_Wrist, npcInfo.m_Hip,
+            npcInfo.m_Socks, npcInfo.m_Feet, npcInfo.m_Trans };
+        foreach (uint itemType in items)
+        {
+            CItemInfo itemInfo = itemType != 0 ? StaticData.ItemDataMgr.GetByID(itemType) : null;
+            if (itemInfo != null)
+            {
+                itor = LoadBodyPartAsync(itemType, (ItemCloth_Type)itemInfo.GetClothPos(), itemInfo.m_strIcon + ".clh", itemInfo.ExcludeItems, false);
                 while (itor.MoveNext())
                 {
                     yield return null;
@@ -846,8 +880,23 @@ public partial class NewPlayer : MonoBehaviour
 
     public void CreateUIRoleCamera(Vector3 topLeft, Vector3 bottomRight, Camera uiCamera, GameLayer layer)
     {
+        CreateUIRoleCamera(topLeft, bottomRight, uiCamera, new CameraLevel(CameraLevel.Default), layer);
+    }
+
+    public void CreateUIRoleCamera(Vector3 topLeft, Vector3 bottomRight, Camera uiCamera, CameraLevel level)
+    {
+        CreateUIRoleCamera(topLeft, bottomRight, uiCamera, level, GameLayer.Player_UI);
+    }
+
+    /// <summary>
+    /// The camera draws between level's near and far planes (how it sits among the UI cameras).
+    /// </summary>
+    public void CreateUIRoleCamera(Vector3 topLeft, Vector3 bottomRight, Camera uiCamera, CameraLevel level, GameLayer layer)
+    {
         DestroyUIRoleCamera();
         m_UIRoleCamera = CreateViewCamera("UIRoleCamera", topLeft, bottomRight, uiCamera, layer, 2.2f, 1.0f);
+        m_UIRoleCamera.nearClipPlane = level.Level.x;
+        m_UIRoleCamera.farClipPlane = level.Level.y;
     }
 
     public void DestroyUIRoleCamera()

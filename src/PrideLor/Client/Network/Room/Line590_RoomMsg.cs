@@ -94,6 +94,27 @@ namespace PrideLor.Client.Network.Room
         {
             return new GameMsg_S2C_LiveRoomEnterPlayer();
         }
+
+        /// <summary>
+        /// The player as the reader takes it: an operator's (role type 3) name goes out without the
+        /// "GM:" the reader puts in front of it.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            RoomPlayerInfo info = m_PlayerInfo ?? new RoomPlayerInfo();
+            string name = info.m_strRoleName;
+            if (info.m_nRoleType == 3 && name != null && name.StartsWith("GM:"))
+            {
+                info.m_strRoleName = name.Substring(3);
+                info.doEncode(DataOut);
+                info.m_strRoleName = name;
+            }
+            else
+            {
+                info.doEncode(DataOut);
+            }
+            return true;
+        }
     };
 
     //观众进入直播间
@@ -125,6 +146,12 @@ namespace PrideLor.Client.Network.Room
         {
             return new GameMsg_S2C_LiveRoomEnterAudience();
         }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            RoomAudienceInfo.EncodeFrom(DataOut, m_PlayerInfo);
+            return true;
+        }
     };
 
     //玩家离开直播间操作
@@ -154,11 +181,11 @@ namespace PrideLor.Client.Network.Room
         /// <summary>
         /// These defaults only matter before doDecode runs.
         /// </summary>
-        public byte m_RoleRoomType = (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_RoleRoomType = (byte)PrideLor.Client.Common.RoleRoomType.Dancer;
         public byte m_nRolePos = 0;
         public uint m_nRoleID = 0;
-        public byte m_nQuitType = (byte)Room_QuitType.ROOM_QUITTYPE_SELF;
-        public byte m_bQuitTo = (byte)Room_QuitTo_Type.TAGMSG_ROOMQUIT_TO_TOWN;
+        public byte m_nQuitType = (byte)PrideLor.Client.Common.RoomQuitType.Active;
+        public byte m_bQuitTo = (byte)PrideLor.Client.Common.RoomQuitTo.World;
         public uint m_nKickRoleID = 0;//该消息如果被用来表示真正的房主退出房间，则值为0，该协议还表示，被踢出房间的角色信息
 
         public GameMsg_S2C_QuitLiveRoomSuc() : base((ushort)Room_MsgType_Line.MSG_S2C_LIVEROOM_QUITSUC)
@@ -363,6 +390,30 @@ namespace PrideLor.Client.Network.Room
         {
             return new GameMsg_S2C_GetLiveRoomScoreListRes();
         }
+
+        /// <summary>
+        /// Rows go out in place order (the order the reader sorts them into).
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUShort(m_nCurPage);
+            DataOut.PutUShort(m_nTotalCount);
+            List<LiveRoomScoreInfo> rows = new List<LiveRoomScoreInfo>();
+            if (mLiveRoomScoreList != null)
+            {
+                foreach (LiveRoomScoreInfo r in mLiveRoomScoreList)
+                {
+                    rows.Add(r ?? new LiveRoomScoreInfo());
+                }
+            }
+            rows = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(rows, r => r.m_Place));
+            DataOut.PutUShort((ushort)rows.Count);
+            foreach (LiveRoomScoreInfo r in rows)
+            {
+                r.doEncode(DataOut);
+            }
+            return true;
+        }
     };
 
     //请求更新VIP直播间舞者
@@ -383,7 +434,17 @@ namespace PrideLor.Client.Network.Room
             // must hold at least four elements, or indexing throws.
             for (int i = 0; i < 4; i++)
             {
-                DataOut.PutUInt(mDancerRoldId[i]);
+                DataOut.PutUInt(mDancerRoldId != null && i < mDancerRoldId.Length ? mDancerRoldId[i] : 0u);
+            }
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            mDancerRoldId = new uint[4];
+            for (int i = 0; i < 4; i++)
+            {
+                mDancerRoldId[i] = DataIn.GetUInt();
             }
             return true;
         }
@@ -450,6 +511,31 @@ namespace PrideLor.Client.Network.Room
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_UpdateLiveRoomDancerSuc();
+        }
+
+        /// <summary>
+        /// The audience list goes out only for an operator, each as an audience entry.
+        /// </summary>
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(mSelfRoomType);
+            int n = mDancerList == null ? 0 : mDancerList.Count;
+            DataOut.PutUShort((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                (mDancerList[i] ?? new RoomPlayerInfo()).doEncode(DataOut);
+            }
+            DataOut.PutBool(mIsOperator);
+            if (mIsOperator)
+            {
+                n = mAudienceList == null ? 0 : mAudienceList.Count;
+                DataOut.PutUShort((ushort)n);
+                for (int i = 0; i < n; i++)
+                {
+                    RoomAudienceInfo.EncodeFrom(DataOut, mAudienceList[i]);
+                }
+            }
+            return true;
         }
     };
 
@@ -717,7 +803,7 @@ namespace PrideLor.Client.Network.Room
     //派对房间开始(可能完成这个协议的时候客户端已经开始了)
     public class GameMsg_C2S_StartRoom : GameMsgBase
     {
-        public byte m_nRoomType =  (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_nRoomType =  (byte)PrideLor.Client.Common.CreateRoomType.Normal;
 
         public GameMsg_C2S_StartRoom() : base((ushort)Room_MsgType_Line.MSG_C2S_STARTROOM)
         {
@@ -738,7 +824,7 @@ namespace PrideLor.Client.Network.Room
     //派对房间准备(可能完成这个协议的时候客户端还没有准备，此协议是告诉服务器，该玩家没有准备状态的)
     public class GameMsg_C2S_ReadyRoom : GameMsgBase
     {
-        public byte m_nRoomType =  (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_nRoomType =  (byte)PrideLor.Client.Common.CreateRoomType.Normal;
 
         public GameMsg_C2S_ReadyRoom() : base((ushort)Room_MsgType_Line.MSG_C2S_READYROOM)
         {
@@ -806,7 +892,7 @@ namespace PrideLor.Client.Network.Room
     //派对房间结束
     public class GameMsg_C2S_EndRoom : GameMsgBase
     {
-        public byte m_nRoomType = (byte)Room_Type.ROOM_TYPE_HOST;
+        public byte m_nRoomType = (byte)PrideLor.Client.Common.CreateRoomType.Normal;
 
         public GameMsg_C2S_EndRoom()
 			: base((ushort)Room_MsgType_Line.MSG_C2S_ENDROOM)
@@ -849,7 +935,7 @@ namespace PrideLor.Client.Network.Room
     //客户端退出房间成功后的奖励和消息同步
     public class GameMsg_S2C_QuitRoomSuc : GameMsgBase
     {
-        public byte m_nQuitType = (byte)Room_QuitType.ROOM_QUITTYPE_SELF;
+        public byte m_nQuitType = (byte)PrideLor.Client.Common.RoomQuitType.Active;
         public byte m_nQuitTo = 0;
         public uint m_nRoleIDKicked = 0;//该消息如果被用来表示真正的房主退出房间，则值为0，该协议还表示，被踢出房间的角色信息
 
@@ -910,7 +996,7 @@ namespace PrideLor.Client.Network.Room
     //同步玩家退出消息
     public class GameMsg_S2C_QuitPlayer : GameMsgBase
     {
-        public byte m_nQuitType = (byte)Room_QuitType.ROOM_QUITTYPE_SELF;  //退出类型
+        public byte m_nQuitType = (byte)PrideLor.Client.Common.RoomQuitType.Active;  //退出类型
         public byte m_nRoleRoomType = 0;      //退出玩家房间类型
         public byte m_nRoleRoomPos = 0;       //退出玩家房间标号
         public byte m_nHostRoomType = 0;      //主机房间类型
