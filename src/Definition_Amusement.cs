@@ -25,6 +25,8 @@ public enum AmusementDevice
     XiaoXiong,
     QianShuiTing,
     ShiGuangDan,//时光蛋
+    LandBoat,
+    UnderseaBoat = QianShuiTing,
     
 }
 
