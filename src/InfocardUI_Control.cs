@@ -4,6 +4,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Room;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using PrideLor.Client.Data.Couple;
 using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network.Wedding;
 using UnityEngine;
 
 /// <summary>
