@@ -39,6 +39,12 @@ namespace GameServer
         public static Action<string> Log = line => Console.WriteLine(line);
 
         /// <summary>
+        /// Where a session's role is apart from the world (a room, a wedding room, ...): each area that keeps
+        /// such places adds a lookup answering null when the role is in none of its own.
+        /// </summary>
+        public readonly List<Func<Session, object>> Places = new List<Func<Session, object>>();
+
+        /// <summary>
         /// The named packets of a role's login answer (GameMsg_S2C_CreateRoleSuc): each area adds its own.
         /// </summary>
         public event Action<Role, Dictionary<string, byte[]>> LoginPackets;
@@ -167,6 +173,22 @@ namespace GameServer
                 }
             }
             return list;
+        }
+
+        /// <summary>
+        /// The place the session's role is in (null: the world itself).
+        /// </summary>
+        public object PlaceOf(Session session)
+        {
+            foreach (Func<Session, object> place in Places)
+            {
+                object where = place(session);
+                if (where != null)
+                {
+                    return where;
+                }
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,0 +1,147 @@
+// Stand-in for the game server, chat area: a line said in a channel reaches those the channel names: a whisper
+// its one receiver (and comes back to the sender as GameMsg_S2C_Chat_Private2Self), the current channel those in
+// the same place, the global and world channels everyone in the world (a speaker item is used up for the global
+// one when the role holds one), the dance group channel the group's members.
+using System.Collections.Generic;
+using PrideLor.Client.Network.Chat;
+
+namespace GameServer.Areas
+{
+    public sealed class ChatArea : IArea
+    {
+        // ChatChannel.
+        const byte Private = 1;
+        const byte Current = 2;
+        const byte Global = 3;
+        const byte World = 4;
+        const byte DanceGroup = 5;
+
+        // The speaker items by horn type (0 small, 1 big, 2 star).
+        static readonly uint[] s_Speakers = { 32001, 32002, 32003 };
+
+        Server m_Server;
+
+        public void Register(Server server)
+        {
+            m_Server = server;
+            server.On<GameMsg_C2S_Chat>(OnChat);
+        }
+
+        void OnChat(Session session, GameMsg_C2S_Chat msg)
+        {
+            Role role = session.Role;
+            if (role == null || msg.m_strText.Length == 0)
+            {
+                return;
+            }
+            GameMsg_S2C_Chat chat = new GameMsg_S2C_Chat();
+            chat.m_nSenderRoleID = role.m_nRoleID;
+            chat.m_strSenderName = role.m_strRoleName;
+            chat.m_nChannel = msg.m_nChannel;
+            chat.m_nColor = msg.m_nColor;
+            chat.m_strText = msg.m_strText;
+            chat.m_nClickSex = (byte)role.m_Sex;
+            chat.m_bIsVIP = role.m_nVIPLevel > 0;
+            chat.m_nVIPLevel = (ushort)role.m_nVIPLevel;
+            chat.m_bIsVoice = msg.m_bIsVoice;
+            chat.m_nHornType = msg.m_nHornType;
+            List<Session> to = new List<Session>();
+            switch (msg.m_nChannel)
+            {
+                case Private:
+                    {
+                        Session receiver = m_Server.SessionOf(msg.m_nReceiverRoleID);
+                        Role other = m_Server.World.FindRole(msg.m_nReceiverRoleID);
+                        if (receiver == null || other.Get<FriendBook>().m_Black.Contains(role.m_nRoleID))
+                        {
+                            return;
+                        }
+                        to.Add(receiver);
+                        GameMsg_S2C_Chat_Private2Self self = new GameMsg_S2C_Chat_Private2Self();
+                        self.m_nRoleID = other.m_nRoleID;
+                        self.m_strName = other.m_strRoleName;
+                        self.m_nColor = msg.m_nColor;
+                        self.m_strTxt = msg.m_strText;
+                        self.m_nClickSex = (byte)other.m_Sex;
+                        self.m_bIsVoice = msg.m_bIsVoice;
+                        self.m_nHornType = msg.m_nHornType;
+                        self.m_bIsVip = other.m_nVIPLevel > 0;
+                        self.m_nVipLev = (ushort)other.m_nVIPLevel;
+                        session.Send(self);
+                        break;
+                    }
+                case Current:
+                    {
+                        object place = m_Server.PlaceOf(session);
+                        foreach (Session other in m_Server.InWorld())
+                        {
+                            if (m_Server.PlaceOf(other) == place)
+                            {
+                                to.Add(other);
+                            }
+                        }
+                        break;
+                    }
+                case Global:
+                    if (msg.m_nHornType < s_Speakers.Length)
+                    {
+                        UseSpeaker(session, s_Speakers[msg.m_nHornType]);
+                    }
+                    to.AddRange(m_Server.InWorld());
+                    break;
+                case World:
+                    to.AddRange(m_Server.InWorld());
+                    break;
+                case DanceGroup:
+                    {
+                        uint nGroupID = role.Get<GroupMembership>().m_nGroupID;
+                        if (nGroupID == 0)
+                        {
+                            return;
+                        }
+                        foreach (Session other in m_Server.InWorld())
+                        {
+                            if (other.Role.Get<GroupMembership>().m_nGroupID == nGroupID)
+                            {
+                                to.Add(other);
+                            }
+                        }
+                        break;
+                    }
+                default:
+                    return;
+            }
+            foreach (Session other in to)
+            {
+                if (other == session || !other.Role.Get<FriendBook>().m_Black.Contains(role.m_nRoleID))
+                {
+                    other.Send(chat);
+                }
+            }
+        }
+
+        void UseSpeaker(Session session, uint nType)
+        {
+            foreach (KeyValuePair<PrideLor.Client.Common.Item_Column, SortedDictionary<ushort, PrideLor.Client.Network.Item.CItemBase>> column in session.Role.m_Items)
+            {
+                foreach (KeyValuePair<ushort, PrideLor.Client.Network.Item.CItemBase> slot in column.Value)
+                {
+                    if (slot.Value.m_ItemInfo.m_nType == nType)
+                    {
+                        slot.Value.m_nCount--;
+                        if (slot.Value.m_nCount == 0)
+                        {
+                            column.Value.Remove(slot.Key);
+                            ItemsArea.SendSlot(session, column.Key, slot.Key, null, nType);
+                        }
+                        else
+                        {
+                            ItemsArea.SendSlot(session, column.Key, slot.Key, slot.Value, 0);
+                        }
+                        return;
+                    }
+                }
+            }
+        }
+    }
+}
