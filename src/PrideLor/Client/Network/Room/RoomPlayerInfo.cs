@@ -80,6 +80,14 @@ namespace PrideLor.Client.Network.Room
         {
             doDecode(DataIn);
         }
+
+        /// <summary>
+        /// The lantern room's layout is the same as every room's.
+        /// </summary>
+        public void doEncode_Lantern(NetWriteBuffer DataOut)
+        {
+            doEncode(DataOut);
+        }
     }
 
     /// <summary>
@@ -123,6 +131,19 @@ namespace PrideLor.Client.Network.Room
             info.m_bIsVIP = m_bIsVIP;
             info.m_nVIPLevel = m_nVIPLevel;
             return info;
+        }
+
+        /// <summary>
+        /// Writes a room player as an audience entry (the fields an audience carries).
+        /// </summary>
+        public static void EncodeFrom(NetWriteBuffer DataOut, RoomPlayerInfo player)
+        {
+            player = player ?? new RoomPlayerInfo();
+            DataOut.PutUInt(player.m_nRoleID);
+            DataOut.PutString(player.m_strRoleName);
+            DataOut.PutByte(player.m_nSex);
+            DataOut.PutBool(player.m_bIsVIP);
+            DataOut.PutUShort(player.m_nVIPLevel);
         }
     }
 }
