@@ -16,7 +16,7 @@ public class DanceGroupCeremonyData
 {
 #region 我的蓝颜盛典数据
 	//蓝颜盛典状态
-	public static byte m_nMyGroupCeremonyState = (byte)eCeremonyState.CS_NoCeremony;
+	public static byte m_nMyGroupCeremonyState = (byte)CeremonyState.None;
 
 	//蓝颜盛典线路ID
 	public static int m_nMyGroupCeremonyLineID = 0;
@@ -110,9 +110,9 @@ public class DanceGroupCeremonyData
 	{
 		get
 		{
-			// With no room info this reports CS_NoCeremony, whatever m_nMyGroupCeremonyState
+			// With no room info this reports CeremonyState.None, whatever m_nMyGroupCeremonyState
 			// holds.
-			byte state = (byte)eCeremonyState.CS_NoCeremony;
+			byte state = (byte)CeremonyState.None;
 			if (m_CeremonyRoomInfo != null)
 			{
 				state = m_CeremonyRoomInfo.m_nCeremonyState;
@@ -192,7 +192,7 @@ public class DanceGroupCeremonyData
 			CeremonyPlayerShowInfo playerInfo = roomInfo.m_ListCeremonyPlayers[index];
 			if (playerInfo == null) continue;
 
-			if (playerInfo.m_nDanceGroupProperty == (byte)DanceGroupDef.eDanceGroup_MemberType.GROUP_MEMBER)
+			if (playerInfo.m_nDanceGroupProperty == (byte)DanceGroupProperty.NewComer)
 			{
 				m_ListNewMember.Add(playerInfo);
 			}
@@ -208,12 +208,12 @@ public class DanceGroupCeremonyData
 				m_MeInfo = playerInfo;
 			}
 
-			if (playerInfo.m_nPlayerType == (byte)eCeremonyPlayerType.CPT_APPLIER)
+			if (playerInfo.m_nPlayerType == (byte)CeremonyPlayerType.Applicant)
 			{
 				isNeedCreate = true;
                 m_ApplicantInfo = playerInfo;
             }
-			else if (playerInfo.m_nPlayerType == (byte)eCeremonyPlayerType.CPT_ROOKIE)
+			else if (playerInfo.m_nPlayerType == (byte)CeremonyPlayerType.Rookie)
 			{
 				isNeedCreate = true;
 
@@ -433,7 +433,7 @@ public class DanceGroupCeremonyData
 	/// </summary>
 	public static IEnumerator EnterCeremonyPlayer(CeremonyPlayerShowInfo guestInfo)
 	{
-		if (guestInfo.m_nDanceGroupProperty == (byte)DanceGroupDef.eDanceGroup_MemberType.GROUP_MEMBER)
+		if (guestInfo.m_nDanceGroupProperty == (byte)DanceGroupProperty.NewComer)
 		{
 			m_ListNewMember.Add(guestInfo);
 			m_ListNewMember.Sort(RookieSort);
@@ -445,13 +445,13 @@ public class DanceGroupCeremonyData
 
 		// Only the applicant and rookies get a model. Other guests are recorded in the member
 		// lists only.
-		if (guestInfo.m_nPlayerType == (byte)eCeremonyPlayerType.CPT_APPLIER || guestInfo.m_nPlayerType == (byte)eCeremonyPlayerType.CPT_ROOKIE)
+		if (guestInfo.m_nPlayerType == (byte)CeremonyPlayerType.Applicant || guestInfo.m_nPlayerType == (byte)CeremonyPlayerType.Rookie)
 		{
-			if (guestInfo.m_nPlayerType == (byte)eCeremonyPlayerType.CPT_APPLIER)
+			if (guestInfo.m_nPlayerType == (byte)CeremonyPlayerType.Applicant)
 			{
 				m_ApplicantInfo = guestInfo;
 			}
-			else if (guestInfo.m_nPlayerType == (byte)eCeremonyPlayerType.CPT_ROOKIE)
+			else if (guestInfo.m_nPlayerType == (byte)CeremonyPlayerType.Rookie)
 			{
 				m_ListRookieInfos.Add(guestInfo);
 				m_DicRookieRecord.Add(guestInfo.m_nRookieIndex, guestInfo.m_nPlayerID);
@@ -528,10 +528,10 @@ public class DanceGroupCeremonyData
 			}
 		}
 
-		// The rookie entry is kept while the ceremony is in CS_Start. This checks
+		// The rookie entry is kept while the ceremony is in CeremonyState.Start. This checks
 		// m_nMyGroupCeremonyState, not CurCeremonyState. The index record above is removed in
 		// every state.
-		if (m_nMyGroupCeremonyState != (byte)eCeremonyState.CS_Start)
+		if (m_nMyGroupCeremonyState != (byte)CeremonyState.Start)
 		{
 			CeremonyPlayerShowInfo rookieInfo = GetCeremonyRookieById(roleId);
 			if (rookieInfo != null)
@@ -862,7 +862,7 @@ public class DanceGroupCeremonyData
 
 		BackToWorldData data = new BackToWorldData();
 		data.m_strTips = GetQuitTips(quitType);
-		if (quitType == (byte)eRoomQuitType.RQ_KICK_OUT)
+		if (quitType == (byte)CeremonyQuitType.KickOutRoom)
 		{
 			// The kicker is looked up before DestroyRoom, because DestroyRoom clears the member
 			// lists this lookup searches.
@@ -1017,19 +1017,19 @@ public class DanceGroupCeremonyData
 	private static string GetQuitTips(byte quitType)
 	{
 		string tips = string.Empty;
-		if (quitType == (byte)eRoomQuitType.RQ_DEL_ROOM)
+		if (quitType == (byte)CeremonyQuitType.DestroyRoom)
 		{
 			tips = "Ceremony_QuitType_DestroyRoom";
 		}
-		else if (quitType == (byte)eRoomQuitType.RQ_KICK_OUT)
+		else if (quitType == (byte)CeremonyQuitType.KickOutRoom)
 		{
 			tips = "Ceremony_QuitType_KickOutRoom";
 		}
-		else if (quitType == (byte)eRoomQuitType.RQ_QUIT_DANCE_GROUP)
+		else if (quitType == (byte)CeremonyQuitType.QuitDanceGroup)
 		{
 			tips = "Ceremony_QuitType_QuitDanceGroup";
 		}
-		else if (quitType == (byte)eRoomQuitType.RQ_OUT_DANCE_GROUP)
+		else if (quitType == (byte)CeremonyQuitType.KickOutDanceGroup)
 		{
 			tips = "Ceremony_QuitType_KickOutDanceGroup";
 		}
@@ -1102,9 +1102,9 @@ public class DanceGroupCeremonyData
 
 	public static void UpdateCDTime(float elapsedTime)
 	{
-		if (CurCeremonyState == (byte)eCeremonyState.CS_SoundState)
+		if (CurCeremonyState == (byte)CeremonyState.Prepare)
 		{
-			// The countdown runs only in CS_SoundState and stops at 0. With 0.3 left and 0.5
+			// The countdown runs only in CeremonyState.Prepare and stops at 0. With 0.3 left and 0.5
 			// elapsed it becomes -0.2 and is set to 0.
 			if (m_CeremonyRoomInfo != null && m_CeremonyRoomInfo.m_nCeremontyCD > 0)
 			{

@@ -1,7 +1,8 @@
 namespace PrideLor.Client.Network.DanceGroupCeremony
 {
     /// <summary>
-    /// A dance group's ceremony: none, applied for, running, over.
+    /// A dance group's ceremony: none, applied for, running, over; the first three as
+    /// PrideLor.Client.Common.CeremonyState numbers them (None, Prepare, Start).
     /// </summary>
     public enum eDanceGroupCeremonyState
     {
