@@ -76,8 +76,8 @@ namespace PrideLor.Client.Logic.Activeness {
 				/// <param name="activenessItemInfo">Activeness item info.</param>
 				public static bool AddActivenessItem (ActivenessItemInfo activenessItemInfo) {
 						// Rejects null, a condition already cached, and the two sentinel values
-						// IvalidCondition and Max, logging an error instead of throwing.
-						if (activenessItemInfo != null && !HasActivenessItem (activenessItemInfo.Condition) && activenessItemInfo.Condition != EActivenessCondition.IvalidCondition && activenessItemInfo.Condition != EActivenessCondition.Max) {
+						// None and Max, logging an error instead of throwing.
+						if (activenessItemInfo != null && !HasActivenessItem (activenessItemInfo.Condition) && activenessItemInfo.Condition != EActivenessCondition.None && activenessItemInfo.Condition != EActivenessCondition.Max) {
 								m_activenessItemsList.Add (activenessItemInfo.Condition,activenessItemInfo);
 								return true;
 						} else {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Common;
-using PrideLor.Client.Network.Op;
 
 namespace PrideLor.Client.Logic.Announcement
 {
