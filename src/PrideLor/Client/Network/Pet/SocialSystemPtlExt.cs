@@ -344,6 +344,16 @@ namespace PrideLor.Client.Network.Pet
                 (list[i] ?? new PetSkillInfo()).DoEncode(DataOut);
             }
         }
+
+        /// <summary>
+        /// What m_nUpdateMoneyType holds: the game's Money_Type values (MB 1, gold coin 2, bound MB 3).
+        /// </summary>
+        public enum MoneyType : byte
+        {
+            Pt = 1,
+            Money = 2,
+            PtB = 3,
+        }
     }
 
     /// <summary>

@@ -79,6 +79,45 @@ namespace PrideLor.Client.Network.Player
     }
 
     /// <summary>
+    /// 主角在行走场景里开始走、转向或停下：场景、位置和朝向（服务器转给同场景的其他人，GameMsg_S2C_PlayerMoveTo 1377）
+    /// </summary>
+    public class GameMsg_C2S_PlayerMoveTo : GameMsgBase
+    {
+        public byte m_nSceneID = 0;
+        public float m_fPosX = 0f;
+        public float m_fPosY = 0f;
+        public float m_fPosZ = 0f;
+        public float m_fDirectionX = 0f;
+        public float m_fDirectionZ = 0f;
+
+        public GameMsg_C2S_PlayerMoveTo() : base(1376)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_nSceneID);
+            DataOut.PutFloat(m_fPosX);
+            DataOut.PutFloat(m_fPosY);
+            DataOut.PutFloat(m_fPosZ);
+            DataOut.PutFloat(m_fDirectionX);
+            DataOut.PutFloat(m_fDirectionZ);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_nSceneID = DataIn.GetByte();
+            m_fPosX = DataIn.GetFloat();
+            m_fPosY = DataIn.GetFloat();
+            m_fPosZ = DataIn.GetFloat();
+            m_fDirectionX = DataIn.GetFloat();
+            m_fDirectionZ = DataIn.GetFloat();
+            return true;
+        }
+    }
+
+    /// <summary>
     /// 把封印的特效换到某件衣服上
     /// </summary>
     public class GameMsg_C2S_ReplaceClothEffect : GameMsgBase
