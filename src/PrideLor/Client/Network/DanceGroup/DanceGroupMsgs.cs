@@ -247,6 +247,14 @@ namespace PrideLor.Client.Network.DanceGroup
         {
             return new GameMsg_S2C_DanceGroupAddRecrodsNotify();
         }
+
+        /// <summary>
+        /// The same record under the name MainLogic reads.
+        /// </summary>
+        public DanceGroupRecordInfo m_record
+        {
+            get { return m_Record; }
+        }
     }
 
     /// <summary>
@@ -327,6 +335,14 @@ namespace PrideLor.Client.Network.DanceGroup
         public static GameMsgBase CreateMsg()
         {
             return new GameMsg_S2C_DanceGroupGetRecrodsResult();
+        }
+
+        /// <summary>
+        /// The same list under the name MainLogic reads.
+        /// </summary>
+        public List<DanceGroupRecordInfo> m_listRecords
+        {
+            get { return m_RecordList; }
         }
     }
 

@@ -371,6 +371,15 @@ namespace PrideLor.Client.Network.Pet
         {
             return new GameMsg_S2C_RequestTrainingSkillRes();
         }
+
+        /// <summary>
+        /// m_nErrorType: 0 the skill was trained; any other value names the failure (the tip
+        /// "Pet_Skill_TraningRes_" + value).
+        /// </summary>
+        public enum ErrorType : byte
+        {
+            SUCCESS = 0,
+        }
     }
 
     /// <summary>
