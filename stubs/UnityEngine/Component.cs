@@ -35,6 +35,7 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
+        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type); }

@@ -138,6 +138,22 @@ namespace UnityEngine
             return null;
         }
 
+        // This object's component or its nearest active ancestor's; a placeholder answers with a blank of its own.
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                GameObject go = t.m_GameObject;
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.m_Components)
+                    if (type.IsInstanceOfType(c)) return c;
+            }
+            if (m_bPlaceholder && !m_bDestroyed) return Blanks.BlankComponent(this, type);
+            return null;
+        }
+
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)

@@ -344,4 +344,10 @@ namespace UnityEngine
     {
         public static bool Button(Rect position, string text) { return false; }
     }
+
+    // Low-level drawing: nothing is drawn here, so clearing the buffers does nothing.
+    public sealed class GL
+    {
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
+    }
 }
