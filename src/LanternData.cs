@@ -105,7 +105,7 @@ public class LanternData
         // What the stage brought in goes into the player's stars and pieces.
         foreach (LanternPieceRewardInfo reward in m_PieceRewardList)
         {
-            LanternPieceInfo piece = GetPieceInfoByIndex((int)reward.m_PieceIndex);
+            LanternPieceInfo piece = GetPieceInfoByIndex(reward.m_PieceIndex);
             if (piece != null)
             {
                 piece.m_PieceCount += reward.m_PieceCount;
@@ -128,14 +128,14 @@ public class LanternData
 
     public static void ResetLanternPieceInfoByIndex(uint pieceIndex, uint pieceCount)
     {
-        LanternPieceInfo piece = GetPieceInfoByIndex((int)pieceIndex);
+        LanternPieceInfo piece = GetPieceInfoByIndex(pieceIndex);
         if (piece != null)
         {
             piece.m_PieceCount = pieceCount;
         }
     }
 
-    public static LanternPieceInfo GetPieceInfoByIndex(int index)
+    public static LanternPieceInfo GetPieceInfoByIndex(uint index)
     {
         return m_ListPiece.Find(delegate(LanternPieceInfo p) { return p.m_PieceIndex == index; });
     }
@@ -160,7 +160,7 @@ public class LanternData
     /// <summary>
     /// The first reward not taken yet (the last one when all are).
     /// </summary>
-    public static int GetCurStarRewardIndex()
+    public static byte GetCurStarRewardIndex()
     {
         foreach (LanternStarRewardInfo info in m_StarRewardList)
         {
@@ -169,7 +169,7 @@ public class LanternData
                 return info.m_RewardIndex;
             }
         }
-        return m_StarRewardList.Count > 0 ? m_StarRewardList[m_StarRewardList.Count - 1].m_RewardIndex : 0;
+        return m_StarRewardList.Count > 0 ? m_StarRewardList[m_StarRewardList.Count - 1].m_RewardIndex : (byte)0;
     }
 
     /// <summary>
