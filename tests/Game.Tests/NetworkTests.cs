@@ -350,6 +350,7 @@ namespace Game.Tests
         [Fact]
         public void EachClientMessageHasItsOwnId()
         {
+            MsgFactoryBuilder.BuilderFactory();
             Dictionary<ushort, string> seen = new Dictionary<ushort, string>();
             List<string> clashes = new List<string>();
             foreach (Type type in typeof(GameMsgBase).Assembly.GetTypes())
@@ -361,6 +362,8 @@ namespace Game.Tests
                 else seen[id] = type.Name;
                 GameMsgBase made = MsgFactory.CreateClientMsg(id);
                 Assert.NotNull(made);
+                if (type.Name.StartsWith("GameMsg_C2S_") && !clashes.Exists(c => c.StartsWith(id + ":")) && seen[id] == type.Name)
+                    Assert.Equal(type, made.GetType());
             }
             Assert.True(clashes.Count == 0, string.Join("\n", clashes));
         }

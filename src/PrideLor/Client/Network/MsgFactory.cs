@@ -16,6 +16,7 @@ namespace PrideLor.Client.Network
         public static void AddProductLine(Func<GameMsgBase> creator, int nMsgType)
         {
             s_ProductLines[nMsgType] = creator;
+            s_ClientMsgTypes = null;
         }
 
         /// <summary>
@@ -82,7 +83,9 @@ namespace PrideLor.Client.Network
                     continue;
                 }
                 Type other;
-                if (serverTypes.TryGetValue(msg.MsgType, out other) && other == type)
+                // A message the client receives is not one it sends, unless its name says C2S
+                // (some requests are also product lines).
+                if (serverTypes.TryGetValue(msg.MsgType, out other) && other == type && !type.Name.Contains("C2S"))
                 {
                     continue;
                 }
