@@ -41,13 +41,13 @@ public class DivorceUI_ChatItem : MonoBehaviour
         strBuilder.Append(senderName);
 
         // Only speak and send-gift types add text. Any other type shows the sender name alone.
-        if(chatInfo.m_ActionType == (int)PrideLor.Client.Common.DivorceActionType.DA_Chat)
+        if(chatInfo.m_ActionType == (int)PrideLor.Client.Network.Client_to_client.ASK_TYPE.ASK_DIVORCE_SPEAK)
         {
             // 发言
             strBuilder.Append(SystemTips.GetTipsContent("All_Colon"));
             strBuilder.Append(chatInfo.m_Content);
         }
-        else if(chatInfo.m_ActionType == (int)PrideLor.Client.Common.DivorceActionType.DA_Gift)
+        else if(chatInfo.m_ActionType == (int)PrideLor.Client.Network.Client_to_client.ASK_TYPE.ASK_DIVORCE_SEND_GIFT)
         {
             // 发送礼物
             string reciverName = string.Empty;

@@ -243,15 +243,15 @@ public class Pet_SkillTrainingControl : NetMonoBehaviour
         if (m_PetSkillInfo != null)
         {
             m_LabelMoneyCount.text = m_PetSkillInfo.m_nUpdateMoneyCount.ToString();
-            if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.MB)
+            if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.Pt)
             {
                 m_SpriteMoneySign.spriteName = "shangcheng_M";
             }
-            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.MBbind)
+            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.PtB)
             {
                 m_SpriteMoneySign.spriteName = "shangcheng_M_bd";
             }
-            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.GoldCoin)
+            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.Money)
             {
                 m_SpriteMoneySign.spriteName = "shangcheng_quan";
             }
@@ -318,15 +318,15 @@ public class Pet_SkillTrainingControl : NetMonoBehaviour
         uint curDefaultMoney = 0;
         if(NewPlayer.MainPlayer != null && NewPlayer.MainPlayer.RoleAttr != null)
         {
-            if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.MB)
+            if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.Pt)
             {
                 curDefaultMoney = NewPlayer.MainPlayer.RoleAttr.Pt;
             }
-            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.MBbind)
+            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.PtB)
             {
                 curDefaultMoney = NewPlayer.MainPlayer.RoleAttr.PtBind;
             }
-            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.GoldCoin)
+            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.Money)
             {
                 curDefaultMoney = NewPlayer.MainPlayer.RoleAttr.Money;
             }
@@ -342,20 +342,20 @@ public class Pet_SkillTrainingControl : NetMonoBehaviour
             // wrap.
             uint lackMoney = m_PetSkillInfo.m_nUpdateMoneyCount - curDefaultMoney;
             
-            if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.MB)
+            if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.Pt)
             {
                 // Premium currency has no fallback; the player is sent to recharge instead of
                 // being asked to confirm.
                 RequestRecharge();
             }
-            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.MBbind)
+            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.PtB)
             {
                 strContent = SystemTips.GetTipsContent("Pet_NotEnoughMBbind", string.Empty, lackMoney.ToString());
                 // Saying yes still sends the request despite the shortfall; the server decides the
                 // outcome and its reply error is shown as a tip.
                 TipsBoxControl.ShowYesNoTipsBox(strContent, DoTraining, null);
             }
-            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PrideLor.Client.Common.Money_Type.GoldCoin)
+            else if (m_PetSkillInfo.m_nUpdateMoneyType == (byte)PetSkillInfo.MoneyType.Money)
             {
                 strContent = SystemTips.GetTipsContent("Pet_NotEnoughGlodCoin", string.Empty, lackMoney.ToString());
                 TipsBoxControl.ShowYesNoTipsBox(strContent, DoTraining, null);
