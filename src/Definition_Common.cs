@@ -545,6 +545,8 @@ public enum GoodsType
     PET_EGG,
     PET_ITEM,
     COUNT,
+    // The mall request for the whole catalogue; its answer comes back as good type 0.
+    GoodsType_All = 0,
 }
 
 /// <summary>

@@ -46,7 +46,7 @@ public class MallGoodsData
 		if (!IsGoodsLoaded)
 		{
 			GameMsg_C2S_MallGoodsInfo msg = new GameMsg_C2S_MallGoodsInfo();
-			msg.nGoodType = (ushort)GoodsType.GoodsType_All;
+			msg.nGoodType = (byte)GoodsType.GoodsType_All;
 			MainLogic.SendMsg(msg);
 
 			MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_MALL_GETGOODSRESULT);

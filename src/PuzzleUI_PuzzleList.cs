@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Network.Puzzle;
+using PrideLor.Client.Logic.Puzzle;
 
 /// <summary>
 /// The scrolling list of puzzles in the puzzle window: one PuzzleUI_PuzzleItem cell a puzzle of

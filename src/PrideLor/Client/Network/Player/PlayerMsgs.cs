@@ -588,6 +588,14 @@ namespace PrideLor.Client.Network.Player
         public uint m_SuitID = 0;
         public Dictionary<ClothEffectSevenColorType, ushort> mDicColorProcess = new Dictionary<ClothEffectSevenColorType, ushort>();
 
+        // A colour the server has not sent has made no progress.
+        public ushort GetProgress(ClothEffectSevenColorType type)
+        {
+            ushort progress = 0;
+            mDicColorProcess.TryGetValue(type, out progress);
+            return progress;
+        }
+
         public void doEncode(NetWriteBuffer DataOut)
         {
             DataOut.PutUInt(m_SuitID);
