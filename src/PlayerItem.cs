@@ -9,7 +9,7 @@ using PrideLor.Client.Network.Item;
 /// for that player. The item packet (create-role answer, other players' info) holds a ushort
 /// count, then for each item its column, index (ushort), type (uint) and body.
 /// </summary>
-public class PlayerItem : NetMonoBehaviour
+public partial class PlayerItem : NetMonoBehaviour
 {
     private Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>> m_Columns = new Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>>();
 
@@ -19,7 +19,10 @@ public class PlayerItem : NetMonoBehaviour
     {
         m_OwnerPlayer = gameObject.GetComponent<NewPlayer>();
         NetObserver.AddNetMsgProcessor((int)MsgID.MSG_S2C_REFRESH_ITEM, OnRefreshItem);
+        AwakeClothEffect();
     }
+
+    partial void AwakeClothEffect();
 
     public void SerializeItem(NetReadBuffer itemPacket)
     {
@@ -138,9 +141,9 @@ public class PlayerItem : NetMonoBehaviour
     /// <summary>
     /// How many of the type the player holds in all columns.
     /// </summary>
-    public int GetItemTotalCount(uint nItemType)
+    public uint GetItemTotalCount(uint nItemType)
     {
-        int nTotal = 0;
+        uint nTotal = 0;
         foreach (SortedDictionary<ushort, CItemBase> items in m_Columns.Values)
         {
             foreach (CItemBase item in items.Values)
