@@ -159,7 +159,7 @@ public class PetAttr : MonoBehaviour
 	/// <param name="petAttr">包含服务器传来的宠物属性的对象.</param>
 	/// <param name="nBelongID">所属人物ID.</param>
 	/// <param name="isEquip">是否是装备使用的宠物.</param>
-	public void SerializePetAttr(PlayerPet petAttr, uint nBelongID, bool isEquip)
+	public void SerializePetAttr(PlayerPet petAttr, uint nBelongID, bool isEquip = false)
 	{
 		m_nBelong = nBelongID;
 
