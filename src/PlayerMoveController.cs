@@ -10,8 +10,8 @@ public class PlayerMoveController : MonoBehaviour
 {
     public SceneMove m_SceneId = SceneMove.None;
 
-    // A turn smaller than this (degrees) is not worth telling.
-    private const float c_TurnAngle = 10f;
+    // A turn smaller than about 10 degrees (its cosine) is not worth telling.
+    private const float c_TurnCos = 0.985f;
 
     private MovementMotor m_Motor = null;
     private Vector3 m_SentDirection = Vector3.zero;
@@ -36,7 +36,7 @@ public class PlayerMoveController : MonoBehaviour
         }
 
         bool bStartOrStop = (direction == Vector3.zero) != (m_SentDirection == Vector3.zero);
-        bool bTurn = direction != Vector3.zero && m_SentDirection != Vector3.zero && Vector3.Angle(direction, m_SentDirection) > c_TurnAngle;
+        bool bTurn = direction != Vector3.zero && m_SentDirection != Vector3.zero && direction.x * m_SentDirection.x + direction.z * m_SentDirection.z < c_TurnCos;
         if (bStartOrStop || bTurn)
         {
             m_SentDirection = direction;
