@@ -1,0 +1,725 @@
+// Stand-in for the game server, rooms area: the dance lobby's rooms. A room is created, listed and entered (it
+// lists its dancers and audience to whoever comes in, and tells those inside of each coming and going); its host
+// chooses the song; the dancers get ready; the host starts the dance: every player gets the song's stage file
+// (data/res/Music/<song source>_<mode>.txt), reports its loading, and when all dancers have loaded the dance
+// starts; each dancer's round marks and combos are relayed to the others with its total, and when every dancer has
+// ended, the result gives each seat its mark, place (by total), grade and counts, and experience.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Music;
+using PrideLor.Client.Network.Room;
+
+namespace GameServer.Areas
+{
+    public sealed class DanceRoom
+    {
+        public sealed class Seat
+        {
+            public Session m_Session;
+            public RoleRoomState m_State = RoleRoomState.Wait;
+            public uint m_nMark;
+            public int m_nSpecial;
+            public byte m_nRate;
+            public bool m_bEnded;
+            public readonly ushort[] m_Ranks = new ushort[(int)BeatResultRank.Max];
+        }
+
+        public const int SeatCount = 4;
+
+        public uint m_nRoomID;
+        public string m_strName = string.Empty;
+        public string m_strPwd = string.Empty;
+        public byte m_nType;
+        public byte m_nScene = 1;
+        public short m_nMusic;
+        public byte m_nMode = 1;
+        public byte m_nLevel = 1;
+        public bool m_bPlaying;
+        public Session m_Host;
+        public readonly Seat[] m_Seats = new Seat[SeatCount];
+        public readonly RoomPosState[] m_PosState = new RoomPosState[SeatCount];
+        public readonly List<Session> m_Audience = new List<Session>();
+
+        public IEnumerable<Session> Everyone()
+        {
+            foreach (Seat seat in m_Seats)
+            {
+                if (seat != null)
+                {
+                    yield return seat.m_Session;
+                }
+            }
+            foreach (Session session in m_Audience)
+            {
+                yield return session;
+            }
+        }
+
+        public int DancerCount
+        {
+            get
+            {
+                int n = 0;
+                foreach (Seat seat in m_Seats)
+                {
+                    n += seat != null ? 1 : 0;
+                }
+                return n;
+            }
+        }
+
+        public int SeatOf(Session session)
+        {
+            for (int i = 0; i < SeatCount; i++)
+            {
+                if (m_Seats[i] != null && m_Seats[i].m_Session == session)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        public int FreeSeat()
+        {
+            for (int i = 0; i < SeatCount; i++)
+            {
+                if (m_Seats[i] == null && m_PosState[i] == RoomPosState.Open)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+    }
+
+    public sealed class RoomsArea : IArea
+    {
+        const int PageSize = 6;
+        const ushort CountDownSeconds = 3;
+
+        Server m_Server;
+        uint m_nNextRoomID = 1;
+        readonly SortedDictionary<uint, DanceRoom> m_Rooms = new SortedDictionary<uint, DanceRoom>();
+        readonly Dictionary<Session, DanceRoom> m_RoomOf = new Dictionary<Session, DanceRoom>();
+
+        public void Register(Server server)
+        {
+            m_Server = server;
+            server.On<GameMsg_C2S_EnterLobby>((session, msg) => { });
+            server.On<GameMsg_C2S_ExitLobby>((session, msg) => { });
+            server.On<GameMsg_C2S_GetRoomList>(OnGetRoomList);
+            server.On<GameMsg_C2S_CreateRoom>(OnCreateRoom);
+            server.On<GameMsg_C2S_TryEnterRoom>(OnTryEnterRoom);
+            server.On<GameMsg_C2S_EnterRoom>(OnEnterRoom);
+            server.On<GameMsg_C2S_QuitRoom>((session, msg) => Quit(session, RoomQuitType.Active, msg.m_nQuitTo));
+            server.On<GameMsg_C2S_ChangeMusicInfo>(OnChangeMusic);
+            server.On<GameMsg_C2S_ReadyRoom>(OnReady);
+            server.On<GameMsg_C2S_StartRoom>(OnStart);
+            server.On<GameMsg_C2S_LoadingStartRoomProgress>(OnLoading);
+            server.On<GameMsg_C2S_ReportRoundMark>(OnRoundMark);
+            server.On<GameMsg_C2S_ReportEffectChange>(OnEffectChange);
+            server.On<GameMsg_C2S_EndRoom>(OnEnd);
+            server.On<GameMsg_C2S_QuitMarkAward>((session, msg) => { });
+            server.RoleLeft += session => Quit(session, RoomQuitType.Logout, (byte)RoomQuitTo.World);
+            server.Places.Add(session => RoomOf(session));
+        }
+
+        public DanceRoom RoomOf(Session session)
+        {
+            DanceRoom room;
+            m_RoomOf.TryGetValue(session, out room);
+            return room;
+        }
+
+        void OnGetRoomList(Session session, GameMsg_C2S_GetRoomList msg)
+        {
+            List<DanceRoom> rooms = new List<DanceRoom>();
+            foreach (DanceRoom room in m_Rooms.Values)
+            {
+                if ((msg.m_bAll || (!room.m_bPlaying && room.FreeSeat() >= 0)) && (msg.m_nMode == 0 || msg.m_nMode == room.m_nMode))
+                {
+                    rooms.Add(room);
+                }
+            }
+            GameMsg_S2C_GetRoomListRes res = new GameMsg_S2C_GetRoomListRes();
+            res.m_nCurPage = msg.m_nPage;
+            res.m_nTotalCount = (ushort)rooms.Count;
+            for (int i = msg.m_nPage * PageSize; i < rooms.Count && i < (msg.m_nPage + 1) * PageSize; i++)
+            {
+                DanceRoom room = rooms[i];
+                RoomBriefInfo brief = new RoomBriefInfo();
+                brief.m_nRoomID = room.m_nRoomID;
+                brief.m_strRoomName = room.m_strName;
+                brief.m_bHasPwd = room.m_strPwd.Length > 0;
+                brief.m_nRoomState = (byte)(room.m_bPlaying ? 1 : 0);
+                brief.m_nSceneID = room.m_nScene;
+                brief.m_nMusicID = room.m_nMusic;
+                brief.m_nMode = room.m_nMode;
+                brief.m_nLevel = room.m_nLevel;
+                brief.m_nPlayerCount = (byte)room.DancerCount;
+                res.m_RoomInfoList.Add(brief);
+            }
+            session.Send(res);
+        }
+
+        void OnCreateRoom(Session session, GameMsg_C2S_CreateRoom msg)
+        {
+            if (session.Role == null || RoomOf(session) != null)
+            {
+                session.Send(new GameMsg_S2C_CreateRoomFail { m_strError = "Room_AlreadyIn" });
+                return;
+            }
+            DanceRoom room = new DanceRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_strName = msg.m_strRoomName;
+            room.m_strPwd = msg.m_strRoomPwd ?? string.Empty;
+            room.m_nType = msg.m_nRoomType;
+            room.m_nMusic = (short)FirstSong();
+            room.m_Host = session;
+            m_Rooms[room.m_nRoomID] = room;
+            Enter(session, room, false);
+        }
+
+        ushort FirstSong()
+        {
+            // The first song of the table that has stage files (the guide's song has none of its own).
+            foreach (CMusicInfo music in m_Server.World.Musics.List)
+            {
+                if (StageFiles(music).Length > 0)
+                {
+                    return music.m_nMusicID;
+                }
+            }
+            return 0;
+        }
+
+        string[] StageFiles(CMusicInfo music)
+        {
+            string dir = Path.Combine(m_Server.World.DataFolder, "res", "Music");
+            if (!Directory.Exists(dir) || music.m_strMusicSource.Length == 0)
+            {
+                return new string[0];
+            }
+            string[] files = Directory.GetFiles(dir, music.m_strMusicSource + "_*.txt");
+            Array.Sort(files, StringComparer.Ordinal);
+            return files;
+        }
+
+        void OnTryEnterRoom(Session session, GameMsg_C2S_TryEnterRoom msg)
+        {
+            DanceRoom room;
+            m_Rooms.TryGetValue(msg.m_nRoomID, out room);
+            if (room != null && room.m_strPwd.Length > 0 && CanEnter(session, room, msg.m_bAudience))
+            {
+                session.Send(new GameMsg_S2C_RoomRequriePwd { m_nRoomID = room.m_nRoomID });
+                return;
+            }
+            TryEnter(session, room, msg.m_bAudience);
+        }
+
+        void OnEnterRoom(Session session, GameMsg_C2S_EnterRoom msg)
+        {
+            DanceRoom room;
+            m_Rooms.TryGetValue(msg.m_nRoomID, out room);
+            if (room != null && room.m_strPwd != msg.m_strRoomPwd)
+            {
+                session.Send(new GameMsg_S2C_EnterRoomFail { m_strError = "Room_WrongPwd" });
+                return;
+            }
+            TryEnter(session, room, msg.m_bAudience);
+        }
+
+        bool CanEnter(Session session, DanceRoom room, bool bAudience)
+        {
+            return EnterError(session, room, bAudience) == null;
+        }
+
+        string EnterError(Session session, DanceRoom room, bool bAudience)
+        {
+            if (session.Role == null || RoomOf(session) != null)
+            {
+                return "Room_AlreadyIn";
+            }
+            if (room == null)
+            {
+                return "Room_NotExist";
+            }
+            if (!bAudience && room.m_bPlaying)
+            {
+                return "Room_Playing";
+            }
+            if (!bAudience && room.FreeSeat() < 0)
+            {
+                return "Room_Full";
+            }
+            return null;
+        }
+
+        void TryEnter(Session session, DanceRoom room, bool bAudience)
+        {
+            string strError = EnterError(session, room, bAudience);
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_EnterRoomFail { m_strError = strError });
+                return;
+            }
+            Enter(session, room, bAudience);
+        }
+
+        void Enter(Session session, DanceRoom room, bool bAudience)
+        {
+            if (bAudience)
+            {
+                room.m_Audience.Add(session);
+            }
+            else
+            {
+                room.m_Seats[room.FreeSeat()] = new DanceRoom.Seat { m_Session = session };
+            }
+            m_RoomOf[session] = room;
+            session.Send(new GameMsg_S2C_CreateRoomSuc { m_RoomInfo = WholeInfo(room, session) });
+            GameMsg_S2C_EnterPlayer enter = new GameMsg_S2C_EnterPlayer { m_PlayerInfo = PlayerInfo(room, session) };
+            foreach (Session other in room.Everyone())
+            {
+                if (other != session)
+                {
+                    other.Send(enter);
+                }
+            }
+        }
+
+        RoomWholeInfo WholeInfo(DanceRoom room, Session self)
+        {
+            RoomWholeInfo info = new RoomWholeInfo();
+            info.m_nRoomID = room.m_nRoomID;
+            info.m_strRoomName = room.m_strName;
+            info.m_strRoomPwd = room.m_strPwd;
+            info.m_bHasPwd = room.m_strPwd.Length > 0;
+            info.m_nRoomType = room.m_nType;
+            info.m_nSceneID = room.m_nScene;
+            info.m_nMusicID = room.m_nMusic;
+            info.m_nMode = room.m_nMode;
+            info.m_nLevel = room.m_nLevel;
+            int nSeat = room.SeatOf(self);
+            info.m_nSelfRoomType = (byte)(nSeat >= 0 ? RoleRoomType.Dancer : RoleRoomType.Audience);
+            info.m_nSelfRoomPos = (byte)(nSeat >= 0 ? nSeat : room.m_Audience.IndexOf(self));
+            info.m_bIsHost = room.m_Host == self;
+            for (int i = 0; i < DanceRoom.SeatCount; i++)
+            {
+                info.m_DancerPosState.Add((byte)room.m_PosState[i]);
+                if (room.m_Seats[i] != null)
+                {
+                    info.m_Dancers.Add(PlayerInfo(room, room.m_Seats[i].m_Session));
+                }
+            }
+            foreach (Session audience in room.m_Audience)
+            {
+                info.m_Audiences.Add(PlayerInfo(room, audience));
+            }
+            return info;
+        }
+
+        RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
+        {
+            Role role = session.Role;
+            int nSeat = room.SeatOf(session);
+            RoomPlayerInfo info = new RoomPlayerInfo();
+            info.m_nRoleID = role.m_nRoleID;
+            info.m_strRoleName = role.m_strRoleName;
+            info.m_nRoleType = (byte)(nSeat >= 0 ? RoleRoomType.Dancer : RoleRoomType.Audience);
+            info.m_nRolePos = (byte)(nSeat >= 0 ? nSeat : room.m_Audience.IndexOf(session));
+            info.m_nRoleState = (byte)(nSeat >= 0 ? room.m_Seats[nSeat].m_State : RoleRoomState.Wait);
+            info.m_bIsHost = room.m_Host == session;
+            info.m_nSex = (byte)role.m_Sex;
+            info.m_nSkin = role.m_nSkin;
+            info.m_nLevel = role.m_nLevel;
+            info.m_bIsVIP = role.m_nVIPLevel > 0;
+            info.m_nVIPLevel = (ushort)role.m_nVIPLevel;
+            info.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
+            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            return info;
+        }
+
+        void Quit(Session session, RoomQuitType type, byte nQuitTo)
+        {
+            DanceRoom room = RoomOf(session);
+            if (room == null)
+            {
+                if (type == RoomQuitType.Active)
+                {
+                    session.Send(new GameMsg_S2C_QuitRoomFail());
+                }
+                return;
+            }
+            int nSeat = room.SeatOf(session);
+            GameMsg_S2C_QuitPlayer quit = new GameMsg_S2C_QuitPlayer();
+            quit.m_nQuitType = (byte)type;
+            quit.m_nRoleRoomType = (byte)(nSeat >= 0 ? RoleRoomType.Dancer : RoleRoomType.Audience);
+            quit.m_nRoleRoomPos = (byte)(nSeat >= 0 ? nSeat : room.m_Audience.IndexOf(session));
+            if (nSeat >= 0)
+            {
+                room.m_Seats[nSeat] = null;
+            }
+            room.m_Audience.Remove(session);
+            m_RoomOf.Remove(session);
+            if (type != RoomQuitType.Logout)
+            {
+                session.Send(new GameMsg_S2C_QuitRoomSuc { m_nQuitType = (byte)type, m_nQuitTo = nQuitTo });
+            }
+            if (room.DancerCount == 0)
+            {
+                // A room without dancers closes; its audience leaves with it.
+                m_Rooms.Remove(room.m_nRoomID);
+                foreach (Session audience in new List<Session>(room.m_Audience))
+                {
+                    m_RoomOf.Remove(audience);
+                    audience.Send(new GameMsg_S2C_QuitRoomSuc { m_nQuitType = (byte)RoomQuitType.NoRoom, m_nQuitTo = (byte)RoomQuitTo.Lobby });
+                }
+                return;
+            }
+            if (room.m_Host == session)
+            {
+                // The first dancer left becomes the host.
+                foreach (DanceRoom.Seat seat in room.m_Seats)
+                {
+                    if (seat != null)
+                    {
+                        room.m_Host = seat.m_Session;
+                        quit.m_strRoomPwd = room.m_strPwd;
+                        break;
+                    }
+                }
+            }
+            int nHostSeat = room.SeatOf(room.m_Host);
+            quit.m_nHostRoomType = (byte)RoleRoomType.Dancer;
+            quit.m_nHostRoomPos = (byte)nHostSeat;
+            quit.m_nHostRoomState = (byte)room.m_Seats[nHostSeat].m_State;
+            foreach (Session other in room.Everyone())
+            {
+                other.Send(quit);
+            }
+            if (room.m_bPlaying)
+            {
+                CheckLoaded(room);
+                CheckEnded(room);
+            }
+        }
+
+        void OnChangeMusic(Session session, GameMsg_C2S_ChangeMusicInfo msg)
+        {
+            DanceRoom room = RoomOf(session);
+            CMusicInfo music = m_Server.World.Musics.Get((uint)msg.m_nMusic);
+            if (room == null || room.m_Host != session || room.m_bPlaying || music == null)
+            {
+                session.Send(new GameMsg_S2C_ChangeMusicInfoFail());
+                return;
+            }
+            room.m_nScene = msg.m_nScene;
+            room.m_nMusic = msg.m_nMusic;
+            room.m_nMode = msg.m_nMode;
+            room.m_nLevel = msg.m_nLevel;
+            GameMsg_S2C_ChangeMusicInfoSuc suc = new GameMsg_S2C_ChangeMusicInfoSuc { m_nScene = room.m_nScene, m_nMusic = room.m_nMusic, m_nMode = room.m_nMode, m_nLevel = room.m_nLevel };
+            foreach (Session other in room.Everyone())
+            {
+                other.Send(suc);
+            }
+        }
+
+        void SendState(DanceRoom room, int nSeat)
+        {
+            GameMsg_S2C_ChangeRoleRoomStateSuc state = new GameMsg_S2C_ChangeRoleRoomStateSuc();
+            state.m_nRoleRoomType = (byte)RoleRoomType.Dancer;
+            state.m_nRoleRoomPos = (byte)nSeat;
+            state.m_nRoleRoomState = (byte)room.m_Seats[nSeat].m_State;
+            foreach (Session other in room.Everyone())
+            {
+                other.Send(state);
+            }
+        }
+
+        void OnReady(Session session, GameMsg_C2S_ReadyRoom msg)
+        {
+            DanceRoom room = RoomOf(session);
+            int nSeat = room != null ? room.SeatOf(session) : -1;
+            if (nSeat < 0 || room.m_bPlaying)
+            {
+                return;
+            }
+            DanceRoom.Seat seat = room.m_Seats[nSeat];
+            seat.m_State = seat.m_State == RoleRoomState.Ready ? RoleRoomState.Wait : RoleRoomState.Ready;
+            SendState(room, nSeat);
+        }
+
+        void OnStart(Session session, GameMsg_C2S_StartRoom msg)
+        {
+            DanceRoom room = RoomOf(session);
+            bool bAllReady = room != null && room.m_Host == session && !room.m_bPlaying;
+            CMusicInfo music = room != null ? m_Server.World.Musics.Get((uint)room.m_nMusic) : null;
+            byte[] stage = music != null ? Stage(music, room.m_nMode) : null;
+            if (bAllReady)
+            {
+                foreach (DanceRoom.Seat seat in room.m_Seats)
+                {
+                    bAllReady &= seat == null || seat.m_Session == session || seat.m_State == RoleRoomState.Ready;
+                }
+            }
+            if (!bAllReady || stage == null)
+            {
+                session.Send(new GameMsg_S2C_StartRoomFail());
+                return;
+            }
+            room.m_bPlaying = true;
+            GameMsg_S2C_PrepareRoom prepare = new GameMsg_S2C_PrepareRoom();
+            prepare.m_nScene = room.m_nScene;
+            prepare.m_nMusic = room.m_nMusic;
+            prepare.m_nMode = room.m_nMode;
+            prepare.m_nLevel = room.m_nLevel;
+            prepare.m_szStage = stage;
+            prepare.m_strCheckKey = Guid.NewGuid().ToString("N");
+            prepare.m_CountDownTime = CountDownSeconds;
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null)
+                {
+                    seat.m_State = RoleRoomState.ToStart;
+                    seat.m_nMark = 0;
+                    seat.m_nSpecial = 0;
+                    seat.m_nRate = 0;
+                    seat.m_bEnded = false;
+                    Array.Clear(seat.m_Ranks, 0, seat.m_Ranks.Length);
+                }
+            }
+            foreach (Session other in room.Everyone())
+            {
+                other.Send(prepare);
+            }
+        }
+
+        /// <summary>
+        /// The song's stage file for the mode (by the mode's name; the song's first one when the mode has no
+        /// file of its own), or null when the song has none.
+        /// </summary>
+        byte[] Stage(CMusicInfo music, byte nMode)
+        {
+            string[] files = StageFiles(music);
+            if (files.Length == 0)
+            {
+                return null;
+            }
+            string strMode = Enum.GetName(typeof(SongMode), (int)nMode);
+            foreach (string file in files)
+            {
+                if (strMode != null && Path.GetFileNameWithoutExtension(file) == music.m_strMusicSource + "_" + strMode)
+                {
+                    return File.ReadAllBytes(file);
+                }
+            }
+            return File.ReadAllBytes(files[0]);
+        }
+
+        void OnLoading(Session session, GameMsg_C2S_LoadingStartRoomProgress msg)
+        {
+            DanceRoom room = RoomOf(session);
+            if (room == null || !room.m_bPlaying)
+            {
+                return;
+            }
+            int nSeat = room.SeatOf(session);
+            if (nSeat >= 0)
+            {
+                room.m_Seats[nSeat].m_nRate = msg.m_nRate;
+            }
+            GameMsg_S2C_LoadingStartRoomProgress progress = new GameMsg_S2C_LoadingStartRoomProgress { m_nRoleID = session.Role.m_nRoleID, m_nRate = msg.m_nRate };
+            foreach (Session other in room.Everyone())
+            {
+                if (other != session)
+                {
+                    other.Send(progress);
+                }
+            }
+            CheckLoaded(room);
+        }
+
+        void CheckLoaded(DanceRoom room)
+        {
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null && (seat.m_State != RoleRoomState.ToStart || seat.m_nRate < 100))
+                {
+                    return;
+                }
+            }
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null)
+                {
+                    seat.m_State = RoleRoomState.Start;
+                }
+            }
+            foreach (Session other in room.Everyone())
+            {
+                other.Send(new GameMsg_S2C_StartRoomSuc());
+            }
+        }
+
+        DanceRoom.Seat DancingSeat(Session session, out DanceRoom room, out int nSeat)
+        {
+            room = RoomOf(session);
+            nSeat = room != null ? room.SeatOf(session) : -1;
+            return nSeat >= 0 && room.m_bPlaying ? room.m_Seats[nSeat] : null;
+        }
+
+        void OnRoundMark(Session session, GameMsg_C2S_ReportRoundMark msg)
+        {
+            DanceRoom room;
+            int nSeat;
+            DanceRoom.Seat seat = DancingSeat(session, out room, out nSeat);
+            if (seat == null)
+            {
+                return;
+            }
+            seat.m_nMark += msg.m_nMark;
+            foreach (byte nRank in msg.m_lstRoundRank)
+            {
+                if (nRank < seat.m_Ranks.Length)
+                {
+                    seat.m_Ranks[nRank]++;
+                }
+            }
+            GameMsg_S2C_SyncRoundMark sync = new GameMsg_S2C_SyncRoundMark { m_nDancerPos = (byte)nSeat, m_nRound = msg.m_nRound, m_nRank = msg.m_nKeyRank, m_nMark = seat.m_nMark, m_nSpecial = seat.m_nSpecial };
+            foreach (Session other in room.Everyone())
+            {
+                if (other != session)
+                {
+                    other.Send(sync);
+                }
+            }
+        }
+
+        void OnEffectChange(Session session, GameMsg_C2S_ReportEffectChange msg)
+        {
+            DanceRoom room;
+            int nSeat;
+            DanceRoom.Seat seat = DancingSeat(session, out room, out nSeat);
+            if (seat == null)
+            {
+                return;
+            }
+            seat.m_nMark = msg.m_nMark;
+            seat.m_nSpecial = msg.m_nSpecial;
+            GameMsg_S2C_SyncEffectState sync = new GameMsg_S2C_SyncEffectState { m_nDancerPos = (byte)nSeat, m_nRound = msg.m_nRound, m_nMark = seat.m_nMark, m_nSpecial = seat.m_nSpecial };
+            foreach (Session other in room.Everyone())
+            {
+                if (other != session)
+                {
+                    other.Send(sync);
+                }
+            }
+        }
+
+        void OnEnd(Session session, GameMsg_C2S_EndRoom msg)
+        {
+            DanceRoom room;
+            int nSeat;
+            DanceRoom.Seat seat = DancingSeat(session, out room, out nSeat);
+            if (seat == null)
+            {
+                return;
+            }
+            seat.m_bEnded = true;
+            seat.m_State = RoleRoomState.ToEnd;
+            CheckEnded(room);
+        }
+
+        void CheckEnded(DanceRoom room)
+        {
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null && !seat.m_bEnded)
+                {
+                    return;
+                }
+            }
+            const int n = DanceRoom.SeatCount;
+            GameMsg_S2C_EndRoomSuc end = new GameMsg_S2C_EndRoomSuc();
+            end.m_szDancerPlace = new byte[n];
+            end.m_szDancerGrade = new byte[n];
+            end.m_szDancerMark = new uint[n];
+            end.m_szDancerExp = new uint[n];
+            end.m_szDancerPerfect = new ushort[n];
+            end.m_szDancerCool = new ushort[n];
+            end.m_szDancerGood = new ushort[n];
+            end.m_szDancerBad = new ushort[n];
+            end.m_szDancerMiss = new ushort[n];
+            end.m_szDancerSpecial = new ushort[n];
+            for (int i = 0; i < n; i++)
+            {
+                DanceRoom.Seat seat = room.m_Seats[i];
+                if (seat == null)
+                {
+                    continue;
+                }
+                byte nPlace = 1;
+                foreach (DanceRoom.Seat other in room.m_Seats)
+                {
+                    if (other != null && other.m_nMark > seat.m_nMark)
+                    {
+                        nPlace++;
+                    }
+                }
+                end.m_szDancerPlace[i] = nPlace;
+                end.m_szDancerMark[i] = seat.m_nMark;
+                end.m_szDancerPerfect[i] = seat.m_Ranks[(int)BeatResultRank.Perfect];
+                end.m_szDancerCool[i] = seat.m_Ranks[(int)BeatResultRank.Cool];
+                end.m_szDancerGood[i] = seat.m_Ranks[(int)BeatResultRank.Good];
+                end.m_szDancerBad[i] = seat.m_Ranks[(int)BeatResultRank.Bad];
+                end.m_szDancerMiss[i] = seat.m_Ranks[(int)BeatResultRank.Miss];
+                end.m_szDancerSpecial[i] = (ushort)Math.Max(0, Math.Min(ushort.MaxValue, seat.m_nSpecial));
+                end.m_szDancerGrade[i] = (byte)Grade(seat);
+                // Experience: a tenth of the mark, more for a better place.
+                uint nExp = seat.m_nMark / 10 + (uint)(n - nPlace) * 10;
+                end.m_szDancerExp[i] = nExp;
+                seat.m_Session.Role.m_nExp += nExp;
+                seat.m_State = RoleRoomState.End;
+            }
+            room.m_bPlaying = false;
+            ushort nMusic = (ushort)room.m_nMusic;
+            int nPlays;
+            m_Server.World.SongPlays.TryGetValue(nMusic, out nPlays);
+            m_Server.World.SongPlays[nMusic] = nPlays + 1;
+            foreach (Session other in room.Everyone())
+            {
+                other.Send(end);
+            }
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null)
+                {
+                    seat.m_State = RoleRoomState.Wait;
+                }
+            }
+        }
+
+        static RoomDanceGrade Grade(DanceRoom.Seat seat)
+        {
+            int nNotes = 0;
+            foreach (ushort nCount in seat.m_Ranks)
+            {
+                nNotes += nCount;
+            }
+            if (nNotes == 0)
+            {
+                return RoomDanceGrade.D;
+            }
+            double dScore = (seat.m_Ranks[(int)BeatResultRank.Perfect] + 0.8 * seat.m_Ranks[(int)BeatResultRank.Cool]
+                + 0.5 * seat.m_Ranks[(int)BeatResultRank.Good] + 0.2 * seat.m_Ranks[(int)BeatResultRank.Bad]) / nNotes;
+            return dScore >= 0.95 ? RoomDanceGrade.SS : dScore >= 0.85 ? RoomDanceGrade.S : dScore >= 0.7 ? RoomDanceGrade.A
+                : dScore >= 0.5 ? RoomDanceGrade.B : dScore >= 0.3 ? RoomDanceGrade.C : RoomDanceGrade.D;
+        }
+    }
+}
