@@ -43,10 +43,17 @@ public partial class UIMgr
     /// </summary>
     public static void ShowUISync(UIFlag uiFlag, object exData, UIFlag hideFlag)
     {
-        IEnumerator itor = ShowUIAsync(uiFlag, exData, hideFlag);
+        if (hideFlag != UIFlag.None && hideFlag != uiFlag)
+        {
+            HideUI(hideFlag);
+        }
+
+        IEnumerator itor = PrepareUIAsync(uiFlag);
         while (itor.MoveNext())
         {
         }
+
+        ShowWnd(uiFlag, exData);
     }
 
     public static IEnumerator ShowUIAsync(UIFlag uiFlag, object exData)
@@ -67,6 +74,23 @@ public partial class UIMgr
             yield return null;
         }
 
+        // A window that loads its parts as it shows sets ReadyShow when they are in: the show ends then.
+        UIWnd wnd = ShowWnd(uiFlag, exData);
+        while (wnd != null && !wnd.ReadyShow)
+        {
+            yield return null;
+            if (!IsUIShowing(uiFlag) || !ReferenceEquals(GetWnd(uiFlag), wnd))
+            {
+                yield break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the created window (active before OnShowWnd, which may start its loads on it).
+    /// </summary>
+    private static UIWnd ShowWnd(UIFlag uiFlag, object exData)
+    {
         UIWnd wnd = GetWnd(uiFlag);
         if (wnd != null)
         {
@@ -74,8 +98,11 @@ public partial class UIMgr
             {
                 s_ShowingWnds.Add(uiFlag);
             }
+            wnd.ReadyShow = false;
+            wnd.gameObject.SetActive(true);
             wnd.OnShowWnd(new WndData(exData));
         }
+        return wnd;
     }
 
     /// <summary>

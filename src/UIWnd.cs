@@ -11,7 +11,8 @@ public class UIWnd : NetMonoBehaviour
     private Callback m_HideWndHandler = null;
 
     /// <summary>
-    /// Set by a window once its textures and labels have loaded.
+    /// Set by a window once its textures and labels have loaded (by the base OnShowWnd for a window
+    /// that loads nothing first); UIMgr.ShowUIAsync ends then.
     /// </summary>
     protected bool m_bReadyShow = false;
 
@@ -39,6 +40,7 @@ public class UIWnd : NetMonoBehaviour
     /// </summary>
     public virtual void OnShowWnd(WndData wndData)
     {
+        m_bReadyShow = true;
         gameObject.SetActive(true);
     }
 

@@ -9,6 +9,17 @@ namespace Game.Tests
     {
         static readonly string s_DataDir = Player.FindDataFolder() + "/";
 
+        // The start screen's button: MainLogic.PrepareLogin shows the account login window through UIMgr.
+        [Fact]
+        public void TheStartButtonOpensTheLoginWindowThroughUIMgr()
+        {
+            Harness.Run("wait 1");
+            if (Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
+            Harness.Run("wait 1");
+            Assert.True(UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Assert.Contains("m_InputAccount input=\"", Harness.Run("tree UI_OwnLogin"));
+        }
+
         [Fact]
         public void ABundleStaysUntilItsLastUserReleasesIt()
         {
