@@ -79,13 +79,22 @@ namespace GameServer
         /// </summary>
         public static Server Start(string dataFolder)
         {
+            return Start(dataFolder, ReadEndPoints(dataFolder));
+        }
+
+        /// <summary>
+        /// Starts the server on the data folder, listening at the addresses given (port 0: one the system picks;
+        /// EndPoints tells where).
+        /// </summary>
+        public static Server Start(string dataFolder, List<IPEndPoint> endPoints)
+        {
             Server server = new Server(dataFolder);
-            foreach (IPEndPoint endPoint in ReadEndPoints(dataFolder))
+            foreach (IPEndPoint endPoint in endPoints)
             {
                 TcpListener listener = new TcpListener(endPoint);
                 listener.Start();
                 server.m_Listeners.Add(listener);
-                Log("server: listening on " + endPoint);
+                Log("server: listening on " + listener.LocalEndpoint);
                 Thread thread = new Thread(() => server.Accept(listener));
                 thread.IsBackground = true;
                 thread.Name = "GameServer accept";
@@ -117,6 +126,11 @@ namespace GameServer
                 }
             }
             return list;
+        }
+
+        public List<IPEndPoint> EndPoints
+        {
+            get { return m_Listeners.ConvertAll(listener => (IPEndPoint)listener.LocalEndpoint); }
         }
 
         public void Stop()

@@ -1,0 +1,161 @@
+// The server stand-in's rules, through the game's own client messages on the wire: a server in this process on a
+// port of its own, and clients that send what the game sends and read the answers with the game's message classes.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Mail;
+using PrideLor.Client.Network.Mall;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ServerTests
+    {
+        static readonly Lazy<Server> s_Server = new Lazy<Server>(() =>
+        {
+            _ = Harness.Player;
+            Server.Log = line => { };
+            return Server.Start(UnityPlayer.Player.FindDataFolder(), new List<IPEndPoint> { new IPEndPoint(IPAddress.Loopback, 0) });
+        });
+        static int s_nNext;
+
+        // A client that made an account and a role (named uniquely) and came into the world.
+        sealed class Client : IDisposable
+        {
+            readonly TcpClient m_Tcp = new TcpClient();
+            readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
+            public uint RoleID;
+            public string Name;
+
+            public Client(Sex_Type sex)
+            {
+                m_Tcp.Connect(s_Server.Value.EndPoints[0]);
+                new Thread(Read) { IsBackground = true }.Start();
+                Name = "Role" + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = Name, m_arPwd = "pw" });
+                Send(new GameMsg_C2S_CreateRole { m_strName = Name, m_nSex = sex, m_strYear = "2000", m_strMon = "5", m_strDay = "5" });
+                Expect<GameMsg_S2C_CreateRoleSuc>();
+                RoleID = s_Server.Value.World.FindRole(Name).m_nRoleID;
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                NetWriteBuffer body = new NetWriteBuffer();
+                msg.encodeMessage(body);
+                byte[] frame = new byte[4 + body.Length];
+                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            void Read()
+            {
+                try
+                {
+                    byte[] head = new byte[4];
+                    while (true)
+                    {
+                        ReadFull(head);
+                        byte[] payload = new byte[BitConverter.ToInt32(head, 0)];
+                        ReadFull(payload);
+                        NetReadBuffer DataIn = new NetReadBuffer(payload);
+                        GameMsgBase msg = MsgFactory.CreateMsg(DataIn.GetUShort());
+                        if (msg != null)
+                        {
+                            msg.decodeMessage(DataIn);
+                            m_In.Add(msg);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            void ReadFull(byte[] buffer)
+            {
+                for (int n = 0; n < buffer.Length;)
+                {
+                    int nRead = m_Tcp.GetStream().Read(buffer, n, buffer.Length - n);
+                    if (nRead <= 0) throw new System.IO.IOException("closed");
+                    n += nRead;
+                }
+            }
+
+            // The next message of that type (others before it are passed over).
+            public T Expect<T>(Func<T, bool> match = null) where T : GameMsgBase
+            {
+                GameMsgBase msg;
+                while (m_In.TryTake(out msg, 5000))
+                {
+                    T t = msg as T;
+                    if (t != null && (match == null || match(t)))
+                    {
+                        return t;
+                    }
+                }
+                throw new TimeoutException("no " + typeof(T).Name);
+            }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        static PeddleGood Line(uint nType, byte nTier, byte nPayType)
+        {
+            return new PeddleGood { m_nType = nType, m_nSelIndex = nTier, m_nPayType = nPayType };
+        }
+
+        [Fact]
+        public void BuyingLowersTheMoneyAndPutsTheItemInTheBag()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            {
+                a.Expect<GameMsg_S2C_AllMallGoodsInfo>(m => m.aGoodMap.ContainsKey(10201u));
+                GameMsg_C2S_MallBuy buy = new GameMsg_C2S_MallBuy();
+                buy.AddGood(Line(10201, 1, 3));      // a jacket for 30 days: 300 gold
+                a.Send(buy);
+                Assert.Equal(20000u - 300, a.Expect<GameMsg_S2C_RefreshMoney>().nMoney);
+                GameMsg_S2C_RefreshItem item = a.Expect<GameMsg_S2C_RefreshItem>();
+                Assert.Equal(10201u, item.nItemType);
+                Assert.Equal((ushort)Item_Column.ItemBagColumn_ClothCapsule, item.nColumn);
+                Assert.Equal(0, a.Expect<GameMsg_S2C_MallMallBuyResult>().nResult);
+
+                // Three badges for 500 M-coins each are more than the 1000 held: nothing is taken.
+                buy = new GameMsg_C2S_MallBuy();
+                buy.AddGood(Line(20002, 3, 1));
+                a.Send(buy);
+                a.Send(buy);
+                Assert.Equal(0, a.Expect<GameMsg_S2C_MallMallBuyResult>().nResult);
+                a.Send(buy);
+                Assert.Equal((byte)MallReturnType.MALL_BILL_CASH_NOTENOUGH, a.Expect<GameMsg_S2C_MallMallBuyResult>(m => m.nResult != 0).nResult);
+                Assert.Equal(0u, s_Server.Value.World.FindRole(a.Name).m_nPt);
+            }
+        }
+
+        [Fact]
+        public void AFriendRequestAndAGiftReachTheOtherRole()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            using (Client b = new Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = b.RoleID });
+                Assert.Equal(a.RoleID, b.Expect<GameMsg_S2C_FriendApplication>().m_FriendInfo.m_nRoleID);
+
+                GameMsg_C2S_MallSend gift = new GameMsg_C2S_MallSend { nDestRoleID = b.RoleID, strInfo = "for you" };
+                gift.AddGood(Line(10202, 0, 3));
+                a.Send(gift);
+                Assert.Equal(0, a.Expect<GameMsg_S2C_MallMallSendResult>().nResult);
+                b.Expect<GameMsg_S2C_ReceiveMail>();
+            }
+        }
+    }
+}
