@@ -1,10 +1,21 @@
 // The screens' own jobs that build so far: the special mall's auction page as the server's reply
 // brings it, and the mall's goods tabs.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Common;
+using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
+using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
+using UnityPlayer;
 using Xunit;
 
 namespace Game.Tests
@@ -74,6 +85,165 @@ namespace Game.Tests
             }
             Assert.Contains(GoodsType.JACKET, GoodsCategory.Cloths.GoodsTypes);
             Assert.Contains(GoodsType.WEDDINGRING, GoodsCategory.Decs.GoodsTypes);
+        }
+
+        // The game in the world: an account and a role made through the login and create-role windows against a
+        // server stand-in of this process (on a port of its own), as a player makes them.
+        static readonly Lazy<Server> s_Server = new Lazy<Server>(() =>
+        {
+            _ = Harness.Player;
+            Server.Log = line => { };
+            return Server.Start(Player.FindDataFolder(), new List<IPEndPoint> { new IPEndPoint(IPAddress.Loopback, 0) });
+        });
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(EnterWorld);
+
+        static bool EnterWorld()
+        {
+            // The account and its role are made beforehand by another client; the game logs in with them.
+            string name = "Screens" + Environment.ProcessId;
+            using (TcpClient maker = new TcpClient())
+            {
+                maker.Connect(s_Server.Value.EndPoints[0]);
+                Send(maker, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                Send(maker, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Pump(() => s_Server.Value.World.FindRole(name) != null);
+                Send(maker, new GameMsg_C2S_PlayerLogout());
+            }
+            Harness.Run("wait 1");
+            if (Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
+            ServerSetting.ServerIP = "127.0.0.1";
+            ServerSetting.ServerPort = s_Server.Value.EndPoints[0].Port;
+            MainLogic.ReConnectNet();
+            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            return Pump(() => NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null);
+        }
+
+        static void Send(TcpClient client, GameMsgBase msg)
+        {
+            NetWriteBuffer body = new NetWriteBuffer();
+            msg.encodeMessage(body);
+            byte[] frame = new byte[4 + body.Length];
+            BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+            Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+            client.GetStream().Write(frame, 0, frame.Length);
+        }
+
+        // Runs frames in real time until the server's answers have done what is awaited (at most 20 s).
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Thread.Sleep(20);
+                Harness.Run("wait 0.05");
+            }
+            return true;
+        }
+
+        // What the game's own callers hand each window as it opens it (null for the rest): a building of the world
+        // is entered from the world's window.
+        static object ExDataOf(UIFlag flag)
+        {
+            switch (flag)
+            {
+                case UIFlag.UI_Activity:
+                case UIFlag.UI_ClothEffect:
+                case UIFlag.UI_Festival:
+                case UIFlag.UI_LiveLobby:
+                case UIFlag.UI_Lobby:
+                case UIFlag.UI_Mall:
+                case UIFlag.UI_Ranking:
+                case UIFlag.UI_SpecialMall:
+                case UIFlag.UI_Studio_Create:
+                case UIFlag.UI_WeddingHall:
+                case UIFlag.UI_ItemBag:
+                    return UIFlag.UI_World;
+                case UIFlag.UI_Friend:
+                    return FriendType.FriendList;
+                case UIFlag.UI_Friend_Apply:
+                    return new FriendUIApplyData { m_nRoleId = 2, m_strRoleName = "Friend" };
+                case UIFlag.UI_Friend_Accept:
+                    return new FriendUIAcceptData { m_nRoleId = 2, m_strRoleName = "Friend" };
+                case UIFlag.UI_Chat:
+                    return new ChatWndParam { m_RoleId = 2, m_Name = "Friend", m_Channel = ChatChannel.Private };
+                case UIFlag.UI_MallCart:
+                    return new MallCartParam { CartType = CartControl.CartType.Default };
+                case UIFlag.UI_Reward:
+                    return new RewardWndParam { m_type = RewardWndType.LevelUp, m_str = "2", m_rewards = new List<RewardItemElem>() };
+                case UIFlag.UI_ReCharge:
+                    return ChargeData.FirstChargeRewardRuleList;
+                case UIFlag.UI_Couple_Apply:
+                case UIFlag.UI_Couple_Accept:
+                    return new CoupleApplyData { m_RoleId = 2, m_RoleName = "Friend" };
+                case UIFlag.UI_Couple_AppRes:
+                    return new CoupleApplyResData { m_RoleId = 2, m_RoleName = "Friend", m_IsAgree = true };
+                case UIFlag.UI_ActivityCenter:
+                    return new ActCenWndParam { m_UiId = UIFlag.UI_Activity };
+                case UIFlag.UI_TimeEggReward:
+                    return new TimeEggRewardWndParam { m_type = OpenEggType.OpenAlone };
+                case UIFlag.UI_TimeEggSetting:
+                    return new EggParam { m_nRoleID = 2, m_bIsInviter = true, m_CoupleName = "Friend", m_CoupleSex = Sex_Type.Male };
+                case UIFlag.UI_GuideDialog:
+                    return new GuideDialogInfo { m_strNPCImage = "npc", m_strNPCContent = "Hello" };
+                case UIFlag.UI_InfoCard:
+                    return new PlayerCardInfo { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_strName = NewPlayer.MainPlayer.RoleAttr.RoleName };
+                case UIFlag.UI_Divorce:
+                    return false;
+            }
+            return null;
+        }
+
+        // Each window of the screen config opens from the world through UIMgr, as the game's buttons open it, and
+        // shows without an exception.
+        [Fact]
+        public void EveryConfiguredWindowOpensFromTheWorld()
+        {
+            bool inWorld = s_InWorld.Value; if (Environment.GetEnvironmentVariable("SCREENS_EXPLORE") == null) Assert.True(inWorld, "the game did not come into the world:\n" + string.Join("\n", Harness.Log.FindAll(l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR"))));
+            List<string> faults = new List<string>();
+            foreach (string line in File.ReadAllLines(Player.FindDataFolder() + "/config/uiwnd.txt"))
+            {
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                UIFlag flag = (UIFlag)Enum.Parse(typeof(UIFlag), line.Split('\t')[0]);
+                int logged = Harness.Log.Count;
+                try
+                {
+                    UIMgr.ShowUISync(flag, ExDataOf(flag));
+                    Harness.Run("wait 0.2");
+                }
+                catch (Exception e)
+                {
+                    faults.Add(flag + ": thrown " + e);
+                }
+                if (!UIMgr.IsUIShowing(flag) || !Array.Exists(UnityEngine.Object.FindObjectsOfType(typeof(UIWnd)), o => ((UIWnd)o).UIID == flag && ((UIWnd)o).gameObject.activeInHierarchy))
+                {
+                    faults.Add(flag + ": not shown");
+                }
+                try
+                {
+                    UIMgr.HideUI(flag);
+                    Harness.Run("wait 0.1");
+                }
+                catch (Exception e)
+                {
+                    faults.Add(flag + ": hide thrown " + e);
+                }
+                List<string> log = Harness.Log;
+                for (int i = logged; i < log.Count; i++)
+                {
+                    if (log[i].StartsWith("EXCEPTION"))
+                    {
+                        faults.Add(flag + ": " + log[i]);
+                    }
+                }
+            }
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
         }
     }
 }
