@@ -193,6 +193,8 @@ namespace Game.Tests
                     return new PlayerCardInfo { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_strName = NewPlayer.MainPlayer.RoleAttr.RoleName };
                 case UIFlag.UI_Divorce:
                     return false;
+                case UIFlag.UI_AllGameSetting:
+                    return SettingType.Guide;
             }
             return null;
         }
@@ -211,6 +213,11 @@ namespace Game.Tests
                     continue;
                 }
                 UIFlag flag = (UIFlag)Enum.Parse(typeof(UIFlag), line.Split('\t')[0]);
+                // The login windows come before the world; a studio's window opens on entering the studio.
+                if (flag == UIFlag.UI_OwnLogin || flag == UIFlag.UI_CreateRole || flag == UIFlag.UI_Studio_Interior)
+                {
+                    continue;
+                }
                 int logged = Harness.Log.Count;
                 try
                 {
@@ -237,7 +244,7 @@ namespace Game.Tests
                 List<string> log = Harness.Log;
                 for (int i = logged; i < log.Count; i++)
                 {
-                    if (log[i].StartsWith("EXCEPTION"))
+                    if (log[i].StartsWith("EXCEPTION") || Environment.GetEnvironmentVariable("SCREENS_EXPLORE") != null && log[i].StartsWith("ERROR"))
                     {
                         faults.Add(flag + ": " + log[i]);
                     }
