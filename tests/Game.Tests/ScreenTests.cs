@@ -15,6 +15,7 @@ using PrideLor.Client.Logic.Charge;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Wedding;
 using UnityPlayer;
 using Xunit;
 
@@ -193,6 +194,10 @@ namespace Game.Tests
                     return new PlayerCardInfo { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_strName = NewPlayer.MainPlayer.RoleAttr.RoleName };
                 case UIFlag.UI_Divorce:
                     return false;
+                case UIFlag.UI_WeddingBlessCard:
+                    return new WeddingBlessCardInfo { m_coupleId = 1, m_maleRoleId = 2, m_maleRoleName = "Groom", m_femaleRoleId = 3, m_femaleRoleName = "Bride" };
+                case UIFlag.UI_SendRedEnvelope:
+                    return 1u;
                 case UIFlag.UI_AllGameSetting:
                     return SettingType.Guide;
             }
