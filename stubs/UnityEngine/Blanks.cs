@@ -50,7 +50,11 @@ namespace UnityEngine
             Type t = Concrete(type);
             if (t == null || !typeof(Component).IsAssignableFrom(t)) return null;
             if (t == typeof(Transform)) return go.m_Transform;
-            return Scene.AddComponent(go, t, true);
+            Component c = Scene.AddComponent(go, t, true);
+            // A prefab's mesh filter holds its mesh asset: a blank one, of a few blank vertices.
+            MeshFilter mf = c as MeshFilter;
+            if (mf != null) mf.mesh = new Mesh { name = go.name, vertices = new Vector3[ArrayBlanks] };
+            return c;
         }
 
         internal static Object BlankAsset(Type type, string name)
@@ -108,6 +112,15 @@ namespace UnityEngine
             return null;
         }
 
+        // NGUI's links to another object, which fall back to the object itself (or no group) when left empty in a
+        // prefab: a blank there would take the messages, so they stay null.
+        static readonly HashSet<string> s_Links = new HashSet<string> { "eventReceiver", "target", "tweenTarget", "radioButtonRoot", "draggablePanel" };
+
+        static bool IsLink(FieldInfo f)
+        {
+            return s_Links.Contains(f.Name) && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.Name == "draggablePanel");
+        }
+
         internal static void FillFields(Component c)
         {
             if (s_nDepth >= MaxDepth) return;
@@ -128,7 +141,7 @@ namespace UnityEngine
             string name = f.Name;
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                if ((Object)v != null) return;
+                if ((Object)v != null || IsLink(f)) return;
                 // A field of a kind the object or one above it carries points at that one, as in a prefab; one
                 // that could hold its own owner is a link to another object, not a part of this one.
                 Object named = Named(c, ft, name);

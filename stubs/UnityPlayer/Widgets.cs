@@ -26,6 +26,7 @@ namespace UnityPlayer
                 else if (c is UIButton) sb.Append(" button=").Append(((UIButton)c).isEnabled ? "on" : "off");
                 else if (c is UIImageButton) sb.Append(" button=").Append(((UIImageButton)c).isEnabled ? "on" : "off");
                 else if (c is UICheckbox) sb.Append(" checkbox=").Append(((UICheckbox)c).isChecked ? "on" : "off");
+                else if (c is UICheckboxExtern) sb.Append(" checkbox=").Append(((UICheckboxExtern)c).isChecked ? "on" : "off");
                 else if (c is PlayMakerFSM) sb.Append(" fsm=").Append(((PlayMakerFSM)c).ActiveStateName);
             }
             return sb.ToString();

@@ -7,8 +7,7 @@ namespace Game.Tests
 {
     public class EngineTests
     {
-        // Waits for GameStart to join the build (it needs MainCoroutine, MainGame and MainLogic's part).
-        [Fact(Skip = "GameStart is not in the build yet")]
+        [Fact]
         public void StartRunsFromTheLogoThroughGameStart()
         {
             Harness.Run("wait 1");

@@ -1,6 +1,7 @@
 // The test harness: one player runs the game in this process (the engine's state is one per process, as in the
 // engine), started from the first scene on the repository's data folder; the tests drive it with the player's
-// commands and read its log and tree.
+// commands and read its log and tree. The game runs on a copy of the data folder whose server list points at a
+// loopback address of this process's own, where the server stand-in runs in-process once a test needs it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ namespace Game.Tests
     public static class Harness
     {
         static Player s_Player;
+        static string s_DataFolder;
         static readonly object s_Lock = new object();
 
         // The running player, started on first use.
@@ -27,7 +29,8 @@ namespace Game.Tests
                     if (s_Player == null)
                     {
                         string persistent = Path.Combine(Path.GetTempPath(), "GameTests-" + Environment.ProcessId);
-                        s_Player = Player.Start(Player.FindDataFolder(), persistent, false);
+                        s_DataFolder = CopyData(persistent + "-data");
+                        s_Player = Player.Start(s_DataFolder, persistent, false);
                     }
                     return s_Player;
                 }
@@ -39,6 +42,49 @@ namespace Game.Tests
         internal static void StartFirst()
         {
             _ = Player;
+        }
+
+        // The data folder copied, its server list on an address of this process (127.x.y.z from the process id),
+        // so that test runs side by side each reach their own server.
+        static string CopyData(string to)
+        {
+            string from = Player.FindDataFolder();
+            foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(dir.Replace(from, to));
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(file, file.Replace(from, to), true);
+            int pid = Environment.ProcessId;
+            string ip = "127." + ((pid >> 16) & 255) + "." + ((pid >> 8) & 255) + "." + (pid & 255 | 1);
+            string list = Path.Combine(to, "config", "ServerList.json");
+            File.WriteAllText(list, File.ReadAllText(list).Replace("127.0.0.1", ip));
+            return to;
+        }
+
+        static GameServer.Server s_Server;
+        static readonly List<string> s_ServerLog = new List<string>();
+
+        // The server stand-in on the player's data folder, started on first use.
+        public static GameServer.Server Server
+        {
+            get
+            {
+                lock (s_Lock)
+                {
+                    if (s_Server == null)
+                    {
+                        GameServer.Server.Log = line => { lock (s_ServerLog) s_ServerLog.Add(line); };
+                        s_Server = GameServer.Server.Start(s_DataFolder);
+                    }
+                    return s_Server;
+                }
+            }
+        }
+
+        // What the server has logged, one message a line ("server: #1 <- GameMsg_C2S_Login").
+        public static List<string> ServerLog
+        {
+            get { lock (s_ServerLog) return new List<string>(s_ServerLog); }
         }
 
         // Runs a command line and the frames after it; answers its output and what the game logged meanwhile.
