@@ -212,28 +212,41 @@ namespace UnityPlayer
 
         // Objects
 
-        // The active object at PATH (names from a root, "/" between them), or null.
+        // The active object at PATH (names from a root, "/" between them; NAME[N] is the N-th active one of that
+        // name among its siblings, from 0, as tree shows it), or null.
         public GameObject Find(string path)
         {
             string[] parts = path.Trim('/').Split('/');
+            int n = 0;
+            string name = Name(parts[0], out n);
             foreach (GameObject root in Engine.Roots)
             {
-                if (root.name != parts[0] || !root.activeInHierarchy) continue;
-                GameObject go = FindUnder(root.transform, parts, 1);
-                if (go != null) return go;
+                if (root.name != name || !root.activeInHierarchy) continue;
+                if (n-- > 0) continue;
+                return FindUnder(root.transform, parts, 1);
             }
             return null;
+        }
+
+        static string Name(string part, out int index)
+        {
+            index = 0;
+            int at = part.LastIndexOf('[');
+            if (at > 0 && part.EndsWith("]") && int.TryParse(part.Substring(at + 1, part.Length - at - 2), out index)) return part.Substring(0, at);
+            return part;
         }
 
         static GameObject FindUnder(Transform t, string[] parts, int at)
         {
             if (at == parts.Length) return t.gameObject;
+            int n;
+            string name = Name(parts[at], out n);
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform c = t.GetChild(i);
-                if (c.name != parts[at] || !c.gameObject.activeSelf) continue;
-                GameObject go = FindUnder(c, parts, at + 1);
-                if (go != null) return go;
+                if (c.name != name || !c.gameObject.activeSelf) continue;
+                if (n-- > 0) continue;
+                return FindUnder(c, parts, at + 1);
             }
             return null;
         }
@@ -252,24 +265,41 @@ namespace UnityPlayer
             StringBuilder sb = new StringBuilder();
             if (string.IsNullOrEmpty(path))
             {
+                List<Transform> roots = new List<Transform>();
                 foreach (GameObject root in Engine.Roots)
-                    if (root.activeInHierarchy) Print(root.transform, 0, sb);
+                    if (root.activeInHierarchy) roots.Add(root.transform);
+                PrintAll(roots, 0, sb);
             }
             else
             {
-                Print(Require(path).transform, 0, sb);
+                Print(Require(path).transform, "", 0, sb);
             }
             return sb.ToString();
         }
 
-        static void Print(Transform t, int depth, StringBuilder sb)
+        // Siblings of one name are told apart by their index, NAME[N], from the second one on.
+        static void PrintAll(List<Transform> list, int depth, StringBuilder sb)
         {
-            sb.Append(' ', depth * 2).Append(t.name).Append(Widgets.Describe(t.gameObject)).Append('\n');
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (Transform t in list)
+            {
+                int n;
+                seen.TryGetValue(t.name, out n);
+                seen[t.name] = n + 1;
+                Print(t, n > 0 ? "[" + n + "]" : "", depth, sb);
+            }
+        }
+
+        static void Print(Transform t, string index, int depth, StringBuilder sb)
+        {
+            sb.Append(' ', depth * 2).Append(t.name).Append(index).Append(Widgets.Describe(t.gameObject)).Append('\n');
+            List<Transform> children = new List<Transform>();
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform c = t.GetChild(i);
-                if (c.gameObject.activeSelf) Print(c, depth + 1, sb);
+                if (c.gameObject.activeSelf) children.Add(c);
             }
+            PrintAll(children, depth + 1, sb);
         }
 
         // What a tap does: the object is pressed, released and clicked, as NGUI's event camera tells it. The
@@ -306,9 +336,13 @@ namespace UnityPlayer
             Engine.SetTouch(phase, pos);
         }
 
+        // Puts TEXT into the input; a TEXT ending in \n is then submitted, as the Enter key does.
         void Type(GameObject go, string text)
         {
+            bool submit = text.EndsWith("\\n");
+            if (submit) text = text.Substring(0, text.Length - 2);
             if (!Widgets.SetInput(go, text)) throw new ArgumentException("no input at " + go.name);
+            if (submit) Widgets.Notify(go, "OnInput", "\n");
         }
 
         // Runs the console player: frames at their steady rate, and the commands of standard input, one a line,

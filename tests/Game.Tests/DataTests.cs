@@ -102,7 +102,7 @@ namespace Game.Tests
         public void ServerListPointsAtThisMachine()
         {
             ServerSetting.InitServerSetting(s_DataDir + "config/");
-            Assert.Equal("127.0.0.1", ServerSetting.ServerIP);
+            Assert.StartsWith("127.", ServerSetting.ServerIP); // the running game's: the harness's own loopback address
             Assert.Equal(7750, ServerSetting.ServerPort);
 
             CParserServerInfo info = new CParserServerInfo();

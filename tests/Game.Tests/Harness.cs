@@ -8,8 +8,10 @@ using System.IO;
 using PrideLor.Client.Data.StaticData;
 using UnityPlayer;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Game.Tests.GamePathOrder", "Game.Tests")]
 
 namespace Game.Tests
 {
@@ -17,6 +19,12 @@ namespace Game.Tests
     {
         static Player s_Player;
         static string s_DataFolder;
+        static List<string> s_StartLog;
+        static string s_StartLevel;
+
+        // What the game logged while the player started, and the level it was in then.
+        public static List<string> StartLog { get { _ = Player; return new List<string>(s_StartLog); } }
+        public static string StartLevel { get { _ = Player; return s_StartLevel; } }
         static readonly object s_Lock = new object();
 
         // The running player, started on first use.
@@ -31,6 +39,11 @@ namespace Game.Tests
                         string persistent = Path.Combine(Path.GetTempPath(), "GameTests-" + Environment.ProcessId);
                         s_DataFolder = CopyData(persistent + "-data");
                         s_Player = Player.Start(s_DataFolder, persistent, false);
+                        // Frames at their steady rate in real time, so that the server's answers come in between them.
+                        s_Player.RealTime = true;
+                        s_Player.Run("wait 1");
+                        s_StartLog = s_Player.Log;
+                        s_StartLevel = UnityEngine.StandIn.Engine.LoadedLevel;
                     }
                     return s_Player;
                 }
@@ -101,5 +114,30 @@ namespace Game.Tests
         // tests that need them share one load.
         public static bool LoadRequiredData() { return s_Required.Value; }
         public static bool LoadClientData() { return s_Client.Value; }
+    }
+
+    // One game runs in the process, so the tests follow its path: the start and the login screen first, then
+    // the way into the world, then the rest.
+    public sealed class GamePathOrder : ITestCollectionOrderer
+    {
+        static readonly string[] s_First = { "EngineTests", "MainTests" };
+
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            List<ITestCollection> list = new List<ITestCollection>(testCollections);
+            list.Sort((a, b) =>
+            {
+                int c = Rank(a).CompareTo(Rank(b));
+                return c != 0 ? c : string.CompareOrdinal(a.DisplayName, b.DisplayName);
+            });
+            return list;
+        }
+
+        static int Rank(ITestCollection c)
+        {
+            for (int i = 0; i < s_First.Length; i++)
+                if (c.DisplayName.EndsWith("." + s_First[i])) return i;
+            return s_First.Length;
+        }
     }
 }
