@@ -76,6 +76,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NoDataFileIsMissingOrReadPastItsEnd()
+        {
+            Assert.True(Harness.LoadRequiredData());
+            Assert.True(Harness.LoadClientData());
+            Assert.DoesNotContain(Harness.Log, l => !l.StartsWith("ERROR: XQFileStream read past the end of " + Path.GetTempPath())
+                && (l.StartsWith("ERROR") || l.StartsWith("WARNING")) && (l.Contains("/res/") || l.Contains("/config/") || l.Contains("StaticData")));
+        }
+
+        [Fact]
         public void QuestsTheServerSendsLoadAndRewardItemsThatExist()
         {
             Assert.True(Harness.LoadClientData());

@@ -145,9 +145,9 @@ w.table([(1, 2, "pose_line", "line_a", "line_b", "line_c", "line_d", 1), (2, 2, 
 w.u16(3).s("single_wave").s("single_pose").s("single_jump")
 w.save('PhotoStudioInfo.bytes')
 
-# Lantern story NPCs: id, name, sex, then sixteen cloth item ids (skin to trans).
-W().table([(1, "Lily", 2, [0, 10102, 0, 10202, 0, 10402, 0, 0, 0, 0, 0, 0, 0, 0, 0, 11401]),
-           (2, "Max", 1, [0, 10101, 0, 10201, 0, 10401, 0, 0, 0, 0, 0, 0, 0, 0, 0, 11401])],
+# Lantern story NPCs: id, name, sex, then seventeen cloth item ids (skin to trans).
+W().table([(1, "Lily", 2, [0, 10102, 0, 10202, 0, 10402, 0, 0, 0, 0, 0, 0, 0, 0, 0, 11401, 0]),
+           (2, "Max", 1, [0, 10101, 0, 10201, 0, 10401, 0, 0, 0, 0, 0, 0, 0, 0, 0, 11401, 0])],
           lambda w, i, n, sex, cl: (w.u8(i).s(n).u8(sex), [w.u32(c) for c in cl])).save('MagicLamp.bytes')
 
 w = W()
