@@ -75,6 +75,8 @@ public partial class UIMgr
                 s_ShowingWnds.Add(uiFlag);
             }
             wnd.OnShowWnd(new WndData(exData));
+            // A window that loads its parts first does not call the base; it shows while they load.
+            if (s_ShowingWnds.Contains(uiFlag)) wnd.gameObject.SetActive(true);
         }
     }
 
