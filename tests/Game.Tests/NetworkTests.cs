@@ -1,53 +1,24 @@
-// The message layer: a request through the real connection to a listener on loopback and its reply in the
-// registered handler, then the wire rules every message rests on.
+// The message layer: the game's login request through its connection to the server stand-in on loopback and the
+// reply in the login window's handler, then the wire rules every message rests on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
+using UnityPlayer;
 using Xunit;
 
 namespace Game.Tests
 {
     public class NetworkTests
     {
-        // One frame: int length of what follows, ushort id, body.
-        static byte[] Frame(GameMsgBase msg)
-        {
-            NetWriteBuffer body = new NetWriteBuffer();
-            msg.encodeMessage(body);
-            NetWriteBuffer frame = new NetWriteBuffer();
-            frame.PutInt(body.Length);
-            byte[] bytes = frame.GetBytes();
-            byte[] all = new byte[4 + body.Length];
-            Buffer.BlockCopy(bytes, 0, all, 0, 4);
-            Buffer.BlockCopy(body.GetBytes(), 0, all, 4, body.Length);
-            return all;
-        }
-
-        static byte[] ReadFrame(NetworkStream stream)
-        {
-            byte[] head = ReadFull(stream, 4);
-            return ReadFull(stream, new NetReadBuffer(head).GetInt());
-        }
-
-        static byte[] ReadFull(NetworkStream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            int read = 0;
-            while (read < count)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0) throw new System.IO.IOException("closed");
-                read += n;
-            }
-            return buffer;
-        }
-
         // Pumps the connection as the frame loop does, until the condition holds.
         static void PumpUntil(NetConnection conn, Func<bool> done)
         {
@@ -59,56 +30,53 @@ namespace Game.Tests
             }
         }
 
+        // The game's own login from its first screen: the login window's request goes through MainLogic's
+        // connection to ServerSetting's server, the server stand-in answers, and the login window's handler shows
+        // the reason the server gave. The server list points the game at 127.0.0.1; the stand-in here listens on a
+        // loopback address of this process's own (its copy of the data folder says so) so that runs side by side
+        // do not meet.
         [Fact]
         public void LoginRequestOverLoopbackIsAnsweredIntoItsHandler()
         {
-            MsgFactoryBuilder.BuilderFactory();
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            string seen = null;
-            Thread server = new Thread(() =>
+            Harness.Run("wait 1");
+            Assert.Equal("127.0.0.1", ServerSetting.ServerIP);
+            string data = Path.Combine(Path.GetTempPath(), "NetworkTests-" + Environment.ProcessId);
+            CopyFolder(Player.FindDataFolder(), data);
+            string ip = "127.0.0." + (2 + Environment.ProcessId % 250);
+            string list = Path.Combine(data, "config", "ServerList.json");
+            File.WriteAllText(list, File.ReadAllText(list).Replace("127.0.0.1", ip));
+            List<string> served = new List<string>();
+            GameServer.Server.Log = line => { lock (served) served.Add(line); };
+            GameServer.Server server = GameServer.Server.Start(data);
+            try
             {
-                using (TcpClient peer = listener.AcceptTcpClient())
+                ServerSetting.ServerIP = ip;
+                if (Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
+                Harness.Run("type UI_OwnLogin/m_InputAccount stranger");
+                Harness.Run("type UI_OwnLogin/m_InputPwd secret");
+                Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+                string tip = SystemTips.GetTipsContent("Login_NoAccount");
+                DateTime end = DateTime.Now.AddSeconds(10);
+                while (!Harness.Run("tree").Contains("label=\"" + tip + "\"") && DateTime.Now < end) Thread.Sleep(20);
+                Assert.Contains("m_TipsLabel label=\"" + tip + "\"", Harness.Run("tree TipsBoxControl"));
+                lock (served)
                 {
-                    NetworkStream stream = peer.GetStream();
-                    NetReadBuffer request = new NetReadBuffer(ReadFrame(stream));
-                    GameMsg_C2S_Login login = (GameMsg_C2S_Login)MsgFactory.CreateClientMsg(request.GetUShort());
-                    login.decodeMessage(request);
-                    // The answer is computed from the request: an unknown account fails with its name.
-                    GameMsg_LoginResult result = new GameMsg_LoginResult();
-                    result.nResult = login.m_strAccountName == "dancer" ? 0 : 1;
-                    result.m_strError = "Login_NoAccount_" + login.m_strAccountName;
-                    stream.Write(Frame(result));
-                    Thread.Sleep(200);
+                    Assert.Contains(served, l => l.EndsWith("<- GameMsg_C2S_Login"));
+                    Assert.Contains(served, l => l.EndsWith("-> GameMsg_LoginResult"));
                 }
-            });
-            server.Start();
-
-            NetMsgObserver observer = new NetMsgObserver();
-            NetConnection conn = new NetConnection(NetMsgMap.DispatchNetMsg);
-            GameMsg_LoginResult answer = null;
-            observer.AddNetMsgProcessor(EVENT.EVENT_CONNECT_SUCCESS, msg =>
+            }
+            finally
             {
-                Assert.True(((GAMEMSG_SYSTEM_connect)msg).m_bSucceed);
-                conn.SendMessage(new GameMsg_C2S_Login() { m_strAccountName = "stranger", m_arPwd = "5f4dcc3b" });
-            });
-            observer.AddNetMsgProcessor(CMD.CMD_ROLE_LOGIN_RES, msg => answer = (GameMsg_LoginResult)msg);
-            bool lost = false;
-            observer.AddNetMsgProcessor(EVENT.EVENT_DISCONNECT, msg => lost = true);
+                server.Stop();
+                ServerSetting.ServerIP = "127.0.0.1";
+            }
+        }
 
-            conn.Connect("127.0.0.1", port);
-            PumpUntil(conn, () => answer != null);
-            Assert.NotNull(answer);
-            Assert.Equal(1, answer.nResult);
-            Assert.Equal("Login_NoAccount_stranger", answer.m_strError);
-
-            // The server hangs up: the handler hears of it.
-            PumpUntil(conn, () => lost);
-            Assert.True(lost);
-            Assert.False(conn.IsConnected);
-            observer.Release();
-            listener.Stop();
+        static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+            foreach (string dir in Directory.GetDirectories(from)) CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
         [Fact]
