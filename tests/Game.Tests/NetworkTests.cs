@@ -57,7 +57,11 @@ namespace Game.Tests
                 Harness.Run("send UI_OwnLogin OnLoginBtnClick");
                 string tip = SystemTips.GetTipsContent("Login_NoAccount");
                 DateTime end = DateTime.Now.AddSeconds(10);
-                while (!Harness.Run("tree").Contains("label=\"" + tip + "\"") && DateTime.Now < end) Thread.Sleep(20);
+                while (Harness.Player.Find("TipsBoxControl") == null && DateTime.Now < end)
+                {
+                    Thread.Sleep(20);
+                    Harness.Run("wait 0.1");
+                }
                 Assert.Contains("m_TipsLabel label=\"" + tip + "\"", Harness.Run("tree TipsBoxControl"));
                 lock (served)
                 {
