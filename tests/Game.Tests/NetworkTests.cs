@@ -1,18 +1,15 @@
-// The message layer: the game's login request through its connection to the server stand-in on loopback and the
-// reply in the login window's handler, then the wire rules every message rests on.
+// The message layer's rules (the game's login through its connection to the server stand-in and the reply in the
+// login window's handler is EngineTests.LoginScreenTakesTheTypedAccountAndSendsTheLogin): the connection's events,
+// the buffers' widths, every message's round trip and the ids.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
-using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
-using UnityPlayer;
 using Xunit;
 
 namespace Game.Tests
@@ -30,61 +27,9 @@ namespace Game.Tests
             }
         }
 
-        // The game's own login from its first screen: the login window's request goes through MainLogic's
-        // connection to ServerSetting's server, the server stand-in answers, and the login window's handler shows
-        // the reason the server gave. The server list points the game at 127.0.0.1; the stand-in here listens on a
-        // loopback address of this process's own (its copy of the data folder says so) so that runs side by side
-        // do not meet.
+        // The connection's events as the game's handlers get them: a refused connect, then a link the server drops.
         [Fact]
-        public void LoginRequestOverLoopbackIsAnsweredIntoItsHandler()
-        {
-            Harness.Run("wait 1");
-            Assert.Equal("127.0.0.1", ServerSetting.ServerIP);
-            string data = Path.Combine(Path.GetTempPath(), "NetworkTests-" + Environment.ProcessId);
-            CopyFolder(Player.FindDataFolder(), data);
-            string ip = "127.0.0." + (2 + Environment.ProcessId % 250);
-            string list = Path.Combine(data, "config", "ServerList.json");
-            File.WriteAllText(list, File.ReadAllText(list).Replace("127.0.0.1", ip));
-            List<string> served = new List<string>();
-            GameServer.Server.Log = line => { lock (served) served.Add(line); };
-            GameServer.Server server = GameServer.Server.Start(data);
-            try
-            {
-                ServerSetting.ServerIP = ip;
-                if (Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
-                Harness.Run("type UI_OwnLogin/m_InputAccount stranger");
-                Harness.Run("type UI_OwnLogin/m_InputPwd secret");
-                Harness.Run("send UI_OwnLogin OnLoginBtnClick");
-                string tip = SystemTips.GetTipsContent("Login_NoAccount");
-                DateTime end = DateTime.Now.AddSeconds(10);
-                while (Harness.Player.Find("TipsBoxControl") == null && DateTime.Now < end)
-                {
-                    Thread.Sleep(20);
-                    Harness.Run("wait 0.1");
-                }
-                Assert.Contains("m_TipsLabel label=\"" + tip + "\"", Harness.Run("tree TipsBoxControl"));
-                lock (served)
-                {
-                    Assert.Contains(served, l => l.EndsWith("<- GameMsg_C2S_Login"));
-                    Assert.Contains(served, l => l.EndsWith("-> GameMsg_LoginResult"));
-                }
-            }
-            finally
-            {
-                server.Stop();
-                ServerSetting.ServerIP = "127.0.0.1";
-            }
-        }
-
-        static void CopyFolder(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
-            foreach (string dir in Directory.GetDirectories(from)) CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
-        }
-
-        [Fact]
-        public void ConnectingToNobodyReportsFailureAndSendsNothing()
+        public void ARefusedConnectAndADroppedLinkReachTheHandlersAsEvents()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -98,6 +43,17 @@ namespace Game.Tests
             GAMEMSG_SYSTEM_connect result = Assert.IsType<GAMEMSG_SYSTEM_connect>(Assert.Single(events));
             Assert.False(result.m_bSucceed);
             Assert.Equal((ushort)EVENT.EVENT_CONNECT_SUCCESS, result.MsgType);
+
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            events.Clear();
+            conn.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            listener.AcceptTcpClient().Close();
+            PumpUntil(conn, () => events.Count > 1);
+            Assert.True(((GAMEMSG_SYSTEM_connect)events[0]).m_bSucceed);
+            Assert.Equal((ushort)EVENT.EVENT_DISCONNECT, Assert.Single(events.GetRange(1, events.Count - 1)).MsgType);
+            Assert.False(conn.IsConnected);
+            listener.Stop();
         }
 
         [Fact]
