@@ -9,6 +9,7 @@ using System.Threading;
 using GameServer;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Couple;
 using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
@@ -156,6 +157,78 @@ namespace Game.Tests
                 Assert.Equal(0, a.Expect<GameMsg_S2C_MallMallSendResult>().nResult);
                 b.Expect<GameMsg_S2C_ReceiveMail>();
             }
+        }
+
+        [Fact]
+        public void ALoveLetterBoughtMakesACoupleOnceTheOtherAccepts()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            using (Client b = new Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = b.RoleID });
+                Assert.Equal(5, a.Expect<GameMsg_S2C_SendCoupleApplyFail>().m_ErrorType);
+                GameMsg_C2S_MallBuy buy = new GameMsg_C2S_MallBuy();
+                buy.AddGood(Line(31017, 0, 3));
+                a.Send(buy);
+                a.Expect<GameMsg_S2C_MallMallBuyResult>();
+                a.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = b.RoleID });
+                a.Expect<GameMsg_S2C_SendCoupleApplySuc>();
+                Assert.Equal(a.RoleID, b.Expect<GameMsg_S2C_GetCoupleApply>().m_RoleId);
+                b.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = a.RoleID });
+                Assert.Equal(a.RoleID, b.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>().m_RoleId);
+                GameMsg_S2C_GetCoupleReply reply = a.Expect<GameMsg_S2C_GetCoupleReply>();
+                Assert.True(reply.m_Agree);
+                Assert.Equal(b.RoleID, reply.m_RoleId);
+
+                // The login answer tells each its couple, in the layout the game reads.
+                CoupleData.SerializeCoupleData(LoginPacket(a, "Couple"));
+                Assert.Equal(b.RoleID, CoupleData.m_MyCoupleInfo.m_CoupleRoleId);
+                CoupleData.ClearCoupleCache();
+            }
+        }
+
+        [Fact]
+        public void TheLoginAnswerHoldsEveryPacketTheGameReads()
+        {
+            using (Client a = new Client(Sex_Type.Female))
+            {
+                GameMsg_S2C_CreateRoleSuc suc = LoginAnswer(a);
+                PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.LoadSystemSetInfo(suc.GetPacketBuffer("SystemSetting"));
+                Assert.True(PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFunctionState(FunctionSwitch.PetSystem));
+                Assert.NotEmpty(PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFresherCloth(1, false));
+                VIPData.Instance.LoadVIPData(suc.GetPacketBuffer("VIP"));
+                Assert.NotNull(VIPData.Instance.GetVIPPrivilegeInfoByLevel(1));
+                PetData.SerializePetCommonInfo(suc);
+                MsgBoxData.SerializeMsgBoxData(suc.GetPacketBuffer("Notification"));
+                CMallCommendData.SerializeData(suc.GetPacketBuffer("MallDataMgr"));
+                foreach (string strName in new[] { "Attr", "Item", "Gene", "MusicBoard", "BGM", "AllActivitiesConfig", "Couple", "Pet" })
+                {
+                    Assert.NotNull(suc.GetPacketBuffer(strName));
+                }
+            }
+        }
+
+        static NetReadBuffer LoginPacket(Client client, string strName)
+        {
+            return LoginAnswer(client).GetPacketBuffer(strName);
+        }
+
+        // The role's login answer as the game receives it.
+        static GameMsg_S2C_CreateRoleSuc LoginAnswer(Client client)
+        {
+            Server server = s_Server.Value;
+            GameMsg_S2C_CreateRoleSuc suc = new GameMsg_S2C_CreateRoleSuc();
+            lock (server.Lock)
+            {
+                suc.m_PacketBuffers = server.MakeLoginPackets(server.World.FindRole(client.RoleID));
+            }
+            NetWriteBuffer DataOut = new NetWriteBuffer();
+            suc.encodeMessage(DataOut);
+            NetReadBuffer DataIn = new NetReadBuffer(DataOut.GetBytes());
+            DataIn.GetUShort();
+            GameMsg_S2C_CreateRoleSuc read = new GameMsg_S2C_CreateRoleSuc();
+            read.decodeMessage(DataIn);
+            return read;
         }
     }
 }

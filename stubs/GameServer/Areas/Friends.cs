@@ -38,6 +38,23 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_RemoveFriend>(OnRemove);
             server.On<GameMsg_C2S_AddBlackList>(OnAddBlack);
             server.On<GameMsg_C2S_RemoveBlackList>(OnRemoveBlack);
+            // Friend requests that came while the role was away (MsgBoxData's order), and no news.
+            server.LoginPackets += (role, packets) => packets["Notification"] = RoleArea.Packet(DataOut =>
+            {
+                Dictionary<uint, FriendBook.Link> asked = role.Get<FriendBook>().m_Applications;
+                DataOut.PutUShort((ushort)asked.Count);
+                foreach (KeyValuePair<uint, FriendBook.Link> entry in asked)
+                {
+                    Role from = m_Server.World.FindRole(entry.Key);
+                    DataOut.PutUInt(from.m_nRoleID);
+                    DataOut.PutString(from.m_strRoleName);
+                    DataOut.PutByte(entry.Value.m_nCallBy);
+                    DataOut.PutByte(entry.Value.m_nCallTo);
+                    DataOut.PutBool(from.m_nVIPLevel > 0);
+                    DataOut.PutUShort((ushort)from.m_nVIPLevel);
+                }
+                DataOut.PutUShort(0);
+            });
             server.LoginPackets += (role, packets) => packets["Notification"] = RoleArea.Packet(DataOut =>
             {
                 // Friend requests made while away, then the news keys (none here).

@@ -72,15 +72,24 @@ namespace GameServer.Areas
                 }
                 return;
             }
+            UseUp(session, item);
+        }
+
+        /// <summary>
+        /// One of the item is used up (the last one leaves its slot), and the role is told.
+        /// </summary>
+        public static void UseUp(Session session, CItemBase item)
+        {
+            Item_Column column = (Item_Column)item.m_nColumn;
             item.m_nCount--;
             if (item.m_nCount == 0)
             {
-                items.Remove(msg.nIndex);
-                SendSlot(session, column, msg.nIndex, null, item.m_ItemInfo.m_nType);
+                session.Role.Column(column).Remove(item.m_nIndex);
+                SendSlot(session, column, item.m_nIndex, null, item.m_ItemInfo.m_nType);
             }
             else
             {
-                SendSlot(session, column, msg.nIndex, item, 0);
+                SendSlot(session, column, item.m_nIndex, item, 0);
             }
         }
 

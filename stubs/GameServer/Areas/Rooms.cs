@@ -35,7 +35,8 @@ namespace GameServer.Areas
         public string m_strPwd = string.Empty;
         public byte m_nType;
         public byte m_nScene = 1;
-        public short m_nMusic;
+        public short m_nMusic;         // 0: a song picked at random at each start
+        public short m_nPlayMusic;     // the song being danced
         public byte m_nMode = 1;
         public byte m_nLevel = 1;
         public bool m_bPlaying;
@@ -196,6 +197,21 @@ namespace GameServer.Areas
                 }
             }
             return 0;
+        }
+
+        readonly Random m_Random = new Random();
+
+        ushort RandomSong()
+        {
+            List<ushort> songs = new List<ushort>();
+            foreach (CMusicInfo music in m_Server.World.Musics.List)
+            {
+                if (StageFiles(music).Length > 0)
+                {
+                    songs.Add(music.m_nMusicID);
+                }
+            }
+            return songs.Count > 0 ? songs[m_Random.Next(songs.Count)] : (ushort)0;
         }
 
         string[] StageFiles(CMusicInfo music)
@@ -414,7 +430,7 @@ namespace GameServer.Areas
         {
             DanceRoom room = RoomOf(session);
             CMusicInfo music = m_Server.World.Musics.Get((uint)msg.m_nMusic);
-            if (room == null || room.m_Host != session || room.m_bPlaying || music == null)
+            if (room == null || room.m_Host != session || room.m_bPlaying || (music == null && msg.m_nMusic != 0))
             {
                 session.Send(new GameMsg_S2C_ChangeMusicInfoFail());
                 return;
@@ -459,7 +475,7 @@ namespace GameServer.Areas
         {
             DanceRoom room = RoomOf(session);
             bool bAllReady = room != null && room.m_Host == session && !room.m_bPlaying;
-            CMusicInfo music = room != null ? m_Server.World.Musics.Get((uint)room.m_nMusic) : null;
+            CMusicInfo music = room != null ? m_Server.World.Musics.Get(room.m_nMusic != 0 ? (uint)room.m_nMusic : RandomSong()) : null;
             byte[] stage = music != null ? Stage(music, room.m_nMode) : null;
             if (bAllReady)
             {
@@ -474,9 +490,10 @@ namespace GameServer.Areas
                 return;
             }
             room.m_bPlaying = true;
+            room.m_nPlayMusic = (short)music.m_nMusicID;
             GameMsg_S2C_PrepareRoom prepare = new GameMsg_S2C_PrepareRoom();
             prepare.m_nScene = room.m_nScene;
-            prepare.m_nMusic = room.m_nMusic;
+            prepare.m_nMusic = room.m_nPlayMusic;
             prepare.m_nMode = room.m_nMode;
             prepare.m_nLevel = room.m_nLevel;
             prepare.m_szStage = stage;
@@ -688,7 +705,7 @@ namespace GameServer.Areas
                 seat.m_State = RoleRoomState.End;
             }
             room.m_bPlaying = false;
-            ushort nMusic = (ushort)room.m_nMusic;
+            ushort nMusic = (ushort)room.m_nPlayMusic;
             int nPlays;
             m_Server.World.SongPlays.TryGetValue(nMusic, out nPlays);
             m_Server.World.SongPlays[nMusic] = nPlays + 1;

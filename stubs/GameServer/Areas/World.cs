@@ -1,9 +1,12 @@
 // Stand-in for the game server, world area: the login packets of the world's own settings: the song boards
 // ("MusicBoard": new songs from the song table, the most danced one hot), the world's music player list ("BGM":
-// every song of the table) and the festival's dates ("AllActivitiesConfig": the Christmas days of this season).
+// every song of the table), the world's rules ("SystemSetting": the functions offered, the guide song, the new
+// role's cloths), the VIP levels' privileges ("VIP") and the festival's dates ("AllActivitiesConfig": the
+// Christmas days of this season).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Music;
+using PrideLor.Client.Network.VIP;
 
 namespace GameServer.Areas
 {
@@ -45,6 +48,26 @@ namespace GameServer.Areas
                         DataOut.PutUShort(music.m_nMusicID);
                     }
                 });
+                packets["SystemSetting"] = RoleArea.Packet(DataOut => WriteSystemSetting(DataOut, world));
+                packets["VIP"] = RoleArea.Packet(DataOut =>
+                {
+                    DataOut.PutUShort(VIPLevels);
+                    for (ushort nLevel = 1; nLevel <= VIPLevels; nLevel++)
+                    {
+                        CVIPPrivilegeInfo info = new CVIPPrivilegeInfo();
+                        info.m_nLevel = nLevel;
+                        info.m_nExpRateBonus = 10 * nLevel;
+                        info.m_bSpeakerFontEffe = nLevel >= 2;
+                        info.m_bCanKickRoomPlayer = nLevel >= 2;
+                        info.m_bExclusiveRoomAction = nLevel >= 3;
+                        info.m_bEnterRoomSoundEffe = nLevel >= 3;
+                        info.m_bVIPOnlineAnnounce = nLevel >= 3;
+                        info.m_nMaxFriendCount = 100 + 50 * nLevel;
+                        info.m_nMoney = 500 * nLevel;
+                        info.m_nBindMB = 10 * nLevel;
+                        info.doEncode(DataOut);
+                    }
+                });
                 packets["AllActivitiesConfig"] = RoleArea.Packet(DataOut =>
                 {
                     // From 20 December to 3 January of the season now or next.
@@ -56,6 +79,67 @@ namespace GameServer.Areas
                     DataOut.PutUInt(Seconds(start.AddDays(14)));
                 });
             };
+        }
+
+        const ushort VIPLevels = 3;
+
+        // The game's functions this world offers (FunctionSwitch values): all but the iOS hiding, recharging
+        // (billing), voice (a device), same-sex weddings and the ranking's relations.
+        static readonly ushort[] s_FunctionsOn = { 1, 2, 3, 6, 7, 8, 10, 11, 12, 14, 16, 17, 18, 19 };
+
+        /// <summary>
+        /// The world's settings (SystemManager.LoadSystemSetInfo's order): function switches, the couple and
+        /// group rules, the guide song, the new role's choice of cloths for each sex.
+        /// </summary>
+        static void WriteSystemSetting(PrideLor.Client.Network.NetWriteBuffer DataOut, World world)
+        {
+            DataOut.PutUShort((ushort)(PrideLor.Client.Common.FunctionSwitch.Max - 1));
+            for (ushort nKey = 1; nKey < (ushort)PrideLor.Client.Common.FunctionSwitch.Max; nKey++)
+            {
+                DataOut.PutUShort(nKey);
+                DataOut.PutBool(Array.IndexOf(s_FunctionsOn, nKey) >= 0);
+            }
+            DataOut.PutBool(false);                 // first recharge
+            DataOut.PutBool(false);                 // recharge
+            DataOut.PutUInt(100);                   // contribution a group member needs
+            DataOut.PutUShort(1);                   // level for a couple
+            DataOut.PutInt(0);                      // intimacy for a wedding
+            DataOut.PutInt(600);                    // studio activity seconds
+            DataOut.PutBool(true);                  // invitations
+            DataOut.PutString(world.Musics.List.Count > 0 ? world.Musics.List[0].m_strMusicSource : string.Empty);
+            DataOut.PutByte(1);                     // walking
+            DataOut.PutUShort(0);                   // loading adverts
+            DataOut.PutInt(1);                      // level to go live
+            DataOut.PutUInt(0);                     // vote card
+            DataOut.PutUShort(0);                   // heart beat effects
+            DataOut.PutUInt(0);                     // encounter photo card
+            DataOut.PutUShort(60);                  // seconds between position updates
+            DataOut.PutString("Come and dance with me!");
+            DataOut.PutInt(10);                     // bound M-coins for a share
+            DataOut.PutInt(0);                      // red envelope
+            foreach (PrideLor.Client.Common.Sex_Type sex in new[] { PrideLor.Client.Common.Sex_Type.Male, PrideLor.Client.Common.Sex_Type.Female })
+            {
+                // One fresher set: every forever cloth of the sex, one a position.
+                List<uint> set = new List<uint>();
+                List<byte> positions = new List<byte>();
+                foreach (PrideLor.Client.Data.Item.CItemInfo info in world.Items.List)
+                {
+                    if (info.IsCloth() && info.m_nMatune == -1 && (info.m_SexNeed == PrideLor.Client.Common.Sex_Type.None || info.m_SexNeed == sex) && !positions.Contains(info.GetClothPos()))
+                    {
+                        positions.Add(info.GetClothPos());
+                        set.Add(info.m_nType);
+                    }
+                }
+                DataOut.PutUShort(1);
+                DataOut.PutUShort((ushort)set.Count);
+                foreach (uint nType in set)
+                {
+                    DataOut.PutUInt(nType);
+                }
+            }
+            DataOut.PutUShort(0);                   // trial cloth use
+            DataOut.PutUShort(0);                   // trial cloth kinds
+            DataOut.PutUInt(0);                     // trial card
         }
 
         /// <summary>
