@@ -129,15 +129,16 @@ namespace UnityEngine
             {
                 for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(Fields))
-                        if (Copier.IsSerialized(f)) Fill(c, f);
+                        if (Copier.IsSerialized(f)) Fill(c, c, f);
             }
             finally { s_nDepth--; }
         }
 
-        static void Fill(Component c, FieldInfo f)
+        // The field f of holder: the component c itself or a serializable object that c's object holds.
+        static void Fill(Component c, object holder, FieldInfo f)
         {
             Type ft = f.FieldType;
-            object v = f.GetValue(c);
+            object v = f.GetValue(holder);
             string name = f.Name;
             if (typeof(Object).IsAssignableFrom(ft))
             {
@@ -146,9 +147,9 @@ namespace UnityEngine
                 // that could hold its own owner is a link to another object, not a part of this one.
                 Object named = Named(c, ft, name);
                 Component owner = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? Above(c, ft) : null;
-                if (named != null) f.SetValue(c, named);
-                else if (owner != null) f.SetValue(c, owner);
-                else if (!ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
+                if (named != null) f.SetValue(holder, named);
+                else if (owner != null) f.SetValue(holder, owner);
+                else if (!ft.IsInstanceOfType(holder)) f.SetValue(holder, Blank(c.gameObject, ft, name));
                 return;
             }
             if (ft.IsArray)
@@ -162,7 +163,7 @@ namespace UnityEngine
                         if ((Object)a.GetValue(i) == null) a.SetValue(Blank(c.gameObject, et, name + i), i);
                 }
                 else if (a == null) a = Array.CreateInstance(et, 0);
-                f.SetValue(c, a);
+                f.SetValue(holder, a);
                 return;
             }
             if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -172,12 +173,27 @@ namespace UnityEngine
                 IList l = (IList)Activator.CreateInstance(ft);
                 if (typeof(Object).IsAssignableFrom(et))
                     for (int i = 0; i < ArrayBlanks; i++) l.Add(Blank(c.gameObject, et, name + i));
-                f.SetValue(c, l);
+                f.SetValue(holder, l);
                 return;
             }
             if (v != null) return;
-            if (ft == typeof(string)) f.SetValue(c, "");
-            else if (ft.IsClass && s_nDepth < MaxDepth) f.SetValue(c, Copier.New(ft));
+            if (ft == typeof(string)) f.SetValue(holder, "");
+            else if (ft.IsClass && s_nDepth < MaxDepth)
+            {
+                // Its engine objects are parts of a child named after the field.
+                object o = Copier.New(ft);
+                f.SetValue(holder, o);
+                GameObject named = Named(c, typeof(GameObject), name) as GameObject;
+                Component inner = (named ?? BlankChild(c.gameObject, name)).m_Transform;
+                s_nDepth++;
+                try
+                {
+                    for (Type t = ft; t != null && t != typeof(object); t = t.BaseType)
+                        foreach (FieldInfo g in t.GetFields(Fields))
+                            if (Copier.IsSerialized(g)) Fill(inner, o, g);
+                }
+                finally { s_nDepth--; }
+            }
         }
     }
 }

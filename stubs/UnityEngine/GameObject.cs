@@ -121,8 +121,22 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type)
         {
             Component c = FindInChildren(type);
-            if (c == null && m_bPlaceholder && !m_bDestroyed) return Blanks.BlankComponent(this, type);
+            GameObject p = c == null && !m_bDestroyed ? FindPlaceholder() : null;
+            if (p != null) return Blanks.BlankComponent(p, type);
             return c;
+        }
+
+        // This object or its first active descendant that stands for a missing prefab (and so may hold anything).
+        GameObject FindPlaceholder()
+        {
+            if (m_bPlaceholder) return this;
+            if (!m_bActiveSelf) return null;
+            foreach (Transform t in m_Transform.m_Children)
+            {
+                GameObject p = t.m_GameObject.FindPlaceholder();
+                if (p != null) return p;
+            }
+            return null;
         }
 
         Component FindInChildren(Type type)
