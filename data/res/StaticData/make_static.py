@@ -36,6 +36,7 @@ ITEMS = [
     (11401, (1, 1, 14), "Sneakers", "White canvas sneakers.", "Icon_Cloth", "feet_11401", 0, -1, 0, 0, False, False, [], []),
     (11701, (1, 1, 17), "Stage Suit", "A sparkling suit for the stage.", "Icon_Cloth", "suit_11701", 0, 2592000, 3, 2, True, False, [2, 4], []),
     (20001, (1, 2, 1), "Silver Ring", "A wedding ring for two.", "Icon_Badge", "ring_20001", 0, -1, 0, 0, False, False, [], [(1, 100, 0, "")]),
+    (20003, (1, 2, 1), "Gold Ring", "A golden wedding ring for two.", "Icon_Badge", "ring_20003", 0, -1, 0, 0, False, False, [], [(1, 200, 0, "")]),
     (20002, (1, 2, 3), "VIP Badge", "Shows the VIP mark.", "Icon_Badge", "badge_20002", 0, 2592000, 0, 0, False, False, [], [(2, 1, 0, "")]),
     # Ids the game's code names: 31003 rename card, 31012-31014 dance group resources, 31017 couple
     # card, 31018 wedding card, 31019 divorce card, 31020/31021 studio cards, 31024/31025 festival
@@ -55,7 +56,9 @@ ITEMS = [
     (32002, (2, 1, 0), "Big Speaker", "Speaks to the whole server.", "Icon_Item", "item_32002", 0, 0, 0, 0, False, False, [], []),
     (32003, (2, 1, 0), "Star Speaker", "A big speaker with a starry line.", "Icon_Item", "item_32003", 0, 0, 0, 0, False, False, [], []),
     (34001, (2, 2, 0), "Kitty Egg", "Hatches into a kitty.", "Icon_Pet", "egg_34001", 0, 0, 0, 0, False, False, [], []),
+    (34002, (2, 2, 0), "Puppy Egg", "Hatches into a puppy.", "Icon_Pet", "egg_34002", 0, 0, 0, 0, False, False, [], []),
     (34101, (2, 3, 0), "Fish Snack", "Pet food: more for water pets.", "Icon_Pet", "food_34101", 0, 0, 0, 0, False, False, [], [(20, 50, 80, "2")]),
+    (34102, (2, 3, 0), "Meat Snack", "Pet food: more for fire pets.", "Icon_Pet", "food_34102", 0, 0, 0, 0, False, False, [], [(20, 50, 80, "1")]),
     (33001, (2, 4, 0), "Effect Seal", "Seals a cloth effect.", "Icon_Item", "seal_33001", 0, 0, 0, 0, False, False, [], []),
     (33002, (2, 4, 0), "Suit Seal", "Seals a suit's cloth effect.", "Icon_Item", "seal_33002", 0, 0, 0, 0, False, False, [], []),
     (40001, (3, 1, 0), "Gold", "Money.", "Icon_Money", "money", 0, 0, 0, 0, False, False, [], []),
@@ -101,7 +104,7 @@ w.table([(1, "Star Badge", 10, 0, 0), (2, "Heart Badge", 0, 10, 0), (3, "Crown B
         lambda w, i, n, a, d, c: w.u16(i).s(n).s("Icon_Tuanhui").s("badge_%d" % i).i32(a).i32(d).i32(c))
 w.table([(1, "fx_tuanhui_sparkle", 8, 0, 2), (2, "fx_tuanhui_flame", 0, 8, 2)],
         lambda w, i, n, a, d, c: w.u16(i).s(n).s("Icon_Tuanhui").s("effect_%d" % i).i32(a).i32(d).i32(c))
-w.table([(20001, "fx_ring_silver")], lambda w, i, n: w.u32(i).s(n))
+w.table([(20001, "fx_ring_silver"), (20003, "fx_ring_gold")], lambda w, i, n: w.u32(i).s(n))
 # Cloth effects: id, name, level, seal item (0 none), cloth slot, suit.
 w.table([(1, "Starlight Body I", 1, 33001, 2, 1), (2, "Starlight Suit I", 1, 33002, 17, 1), (3, "Starlight Body II", 2, 0, 2, 1),
          (4, "Starlight Suit II", 2, 0, 17, 1), (5, "Moonbeam Hair I", 1, 0, 0, 2)],
@@ -158,7 +161,7 @@ w.save('RandomRoleName.bytes')
 # Pets: incubator levels (level, money type, price), eggs (egg id = the egg item's id).
 w = W()
 w.table([(1, 1, 0), (2, 1, 5000), (3, 2, 50)], lambda w, l, t, v: w.u16(l).u8(t).u32(v))
-w.table([(34001, "egg_kitty", 600, 1, 1, 1000, 2, 10)], lambda w, i, m, t, lev, mt, mc, st, sc: w.u32(i).s(m).u32(t).u16(lev).u8(mt).u32(mc).u8(st).u32(sc))
+w.table([(34001, "egg_kitty", 600, 1, 1, 1000, 2, 10), (34002, "egg_puppy", 1200, 2, 1, 2000, 2, 20)], lambda w, i, m, t, lev, mt, mc, st, sc: w.u32(i).s(m).u32(t).u16(lev).u8(mt).u32(mc).u8(st).u32(sc))
 w.save('PetEgg.bytes')
 
 w = W()
