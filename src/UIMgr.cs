@@ -101,6 +101,8 @@ public partial class UIMgr
             wnd.ReadyShow = false;
             wnd.gameObject.SetActive(true);
             wnd.OnShowWnd(new WndData(exData));
+            // A window that loads its parts first does not call the base; it shows while they load.
+            if (s_ShowingWnds.Contains(uiFlag)) wnd.gameObject.SetActive(true);
         }
         return wnd;
     }

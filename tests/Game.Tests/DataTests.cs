@@ -76,6 +76,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NoDataFileIsMissingOrReadPastItsEnd()
+        {
+            Assert.True(Harness.LoadRequiredData());
+            Assert.True(Harness.LoadClientData());
+            Assert.DoesNotContain(Harness.Log, l => !l.StartsWith("ERROR: XQFileStream read past the end of " + Path.GetTempPath())
+                && (l.StartsWith("ERROR") || l.StartsWith("WARNING")) && (l.Contains("/res/") || l.Contains("/config/") || l.Contains("StaticData")));
+        }
+
+        [Fact]
         public void QuestsTheServerSendsLoadAndRewardItemsThatExist()
         {
             Assert.True(Harness.LoadClientData());
@@ -102,7 +111,7 @@ namespace Game.Tests
         public void ServerListPointsAtThisMachine()
         {
             ServerSetting.InitServerSetting(s_DataDir + "config/");
-            Assert.Equal("127.0.0.1", ServerSetting.ServerIP);
+            Assert.StartsWith("127.", ServerSetting.ServerIP); // the running game's: the harness's own loopback address
             Assert.Equal(7750, ServerSetting.ServerPort);
 
             CParserServerInfo info = new CParserServerInfo();

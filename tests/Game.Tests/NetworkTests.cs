@@ -1,5 +1,6 @@
-// The message layer: a request through the real connection to a listener on loopback and its reply in the
-// registered handler, then the wire rules every message rests on.
+// The message layer's rules (the game's login through its connection to the server stand-in and the reply in the
+// login window's handler is EngineTests.LoginScreenTakesTheTypedAccountAndSendsTheLogin): the connection's events,
+// the buffers' widths, every message's round trip and the ids.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,39 +16,6 @@ namespace Game.Tests
 {
     public class NetworkTests
     {
-        // One frame: int length of what follows, ushort id, body.
-        static byte[] Frame(GameMsgBase msg)
-        {
-            NetWriteBuffer body = new NetWriteBuffer();
-            msg.encodeMessage(body);
-            NetWriteBuffer frame = new NetWriteBuffer();
-            frame.PutInt(body.Length);
-            byte[] bytes = frame.GetBytes();
-            byte[] all = new byte[4 + body.Length];
-            Buffer.BlockCopy(bytes, 0, all, 0, 4);
-            Buffer.BlockCopy(body.GetBytes(), 0, all, 4, body.Length);
-            return all;
-        }
-
-        static byte[] ReadFrame(NetworkStream stream)
-        {
-            byte[] head = ReadFull(stream, 4);
-            return ReadFull(stream, new NetReadBuffer(head).GetInt());
-        }
-
-        static byte[] ReadFull(NetworkStream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            int read = 0;
-            while (read < count)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0) throw new System.IO.IOException("closed");
-                read += n;
-            }
-            return buffer;
-        }
-
         // Pumps the connection as the frame loop does, until the condition holds.
         static void PumpUntil(NetConnection conn, Func<bool> done)
         {
@@ -59,60 +27,9 @@ namespace Game.Tests
             }
         }
 
+        // The connection's events as the game's handlers get them: a refused connect, then a link the server drops.
         [Fact]
-        public void LoginRequestOverLoopbackIsAnsweredIntoItsHandler()
-        {
-            MsgFactoryBuilder.BuilderFactory();
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            string seen = null;
-            Thread server = new Thread(() =>
-            {
-                using (TcpClient peer = listener.AcceptTcpClient())
-                {
-                    NetworkStream stream = peer.GetStream();
-                    NetReadBuffer request = new NetReadBuffer(ReadFrame(stream));
-                    GameMsg_C2S_Login login = (GameMsg_C2S_Login)MsgFactory.CreateClientMsg(request.GetUShort());
-                    login.decodeMessage(request);
-                    // The answer is computed from the request: an unknown account fails with its name.
-                    GameMsg_LoginResult result = new GameMsg_LoginResult();
-                    result.nResult = login.m_strAccountName == "dancer" ? 0 : 1;
-                    result.m_strError = "Login_NoAccount_" + login.m_strAccountName;
-                    stream.Write(Frame(result));
-                    Thread.Sleep(200);
-                }
-            });
-            server.Start();
-
-            NetMsgObserver observer = new NetMsgObserver();
-            NetConnection conn = new NetConnection(NetMsgMap.DispatchNetMsg);
-            GameMsg_LoginResult answer = null;
-            observer.AddNetMsgProcessor(EVENT.EVENT_CONNECT_SUCCESS, msg =>
-            {
-                Assert.True(((GAMEMSG_SYSTEM_connect)msg).m_bSucceed);
-                conn.SendMessage(new GameMsg_C2S_Login() { m_strAccountName = "stranger", m_arPwd = "5f4dcc3b" });
-            });
-            observer.AddNetMsgProcessor(CMD.CMD_ROLE_LOGIN_RES, msg => answer = (GameMsg_LoginResult)msg);
-            bool lost = false;
-            observer.AddNetMsgProcessor(EVENT.EVENT_DISCONNECT, msg => lost = true);
-
-            conn.Connect("127.0.0.1", port);
-            PumpUntil(conn, () => answer != null);
-            Assert.NotNull(answer);
-            Assert.Equal(1, answer.nResult);
-            Assert.Equal("Login_NoAccount_stranger", answer.m_strError);
-
-            // The server hangs up: the handler hears of it.
-            PumpUntil(conn, () => lost);
-            Assert.True(lost);
-            Assert.False(conn.IsConnected);
-            observer.Release();
-            listener.Stop();
-        }
-
-        [Fact]
-        public void ConnectingToNobodyReportsFailureAndSendsNothing()
+        public void ARefusedConnectAndADroppedLinkReachTheHandlersAsEvents()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -126,6 +43,17 @@ namespace Game.Tests
             GAMEMSG_SYSTEM_connect result = Assert.IsType<GAMEMSG_SYSTEM_connect>(Assert.Single(events));
             Assert.False(result.m_bSucceed);
             Assert.Equal((ushort)EVENT.EVENT_CONNECT_SUCCESS, result.MsgType);
+
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            events.Clear();
+            conn.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            listener.AcceptTcpClient().Close();
+            PumpUntil(conn, () => events.Count > 1);
+            Assert.True(((GAMEMSG_SYSTEM_connect)events[0]).m_bSucceed);
+            Assert.Equal((ushort)EVENT.EVENT_DISCONNECT, Assert.Single(events.GetRange(1, events.Count - 1)).MsgType);
+            Assert.False(conn.IsConnected);
+            listener.Stop();
         }
 
         [Fact]
