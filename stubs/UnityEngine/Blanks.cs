@@ -160,7 +160,7 @@ namespace UnityEngine
                 {
                     if (a == null) a = Array.CreateInstance(et, ArrayBlanks);
                     for (int i = 0; i < a.Length; i++)
-                        if ((Object)a.GetValue(i) == null) a.SetValue(Blank(c.gameObject, et, name + i), i);
+                        if ((Object)a.GetValue(i) == null) a.SetValue(Named(c, et, name + i) ?? Blank(c.gameObject, et, name + i), i);
                 }
                 else if (a == null) a = Array.CreateInstance(et, 0);
                 f.SetValue(holder, a);

@@ -72,7 +72,10 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components)
                     if (type.IsInstanceOfType(c)) list.Add(c);
             }
-            return list.ToArray();
+            // An array of the type asked for, as the engine answers, so that callers may cast it.
+            Array a = Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), list.Count);
+            for (int i = 0; i < list.Count; i++) a.SetValue(list[i], i);
+            return (Object[])a;
         }
 
         public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
