@@ -41,6 +41,8 @@ namespace GameServer
         public bool m_bCompleteDanceAni;
         public uint m_nGuideData;
         public uint m_nVIPLevel;
+        public bool m_bSignChanged;
+        public bool m_bFaceChosen;
 
         // The items by column, each keyed by its index in the column.
         public readonly Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>> m_Items = new Dictionary<Item_Column, SortedDictionary<ushort, CItemBase>>();

@@ -27,6 +27,8 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_Chat>(OnChat);
         }
 
+        const int ChatMate = 1;
+
         void OnChat(Session session, GameMsg_C2S_Chat msg)
         {
             Role role = session.Role;
@@ -57,6 +59,8 @@ namespace GameServer.Areas
                             return;
                         }
                         to.Add(receiver);
+                        role.Get<FriendBook>().Met(ChatMate, other.m_nRoleID);
+                        other.Get<FriendBook>().Met(ChatMate, role.m_nRoleID);
                         GameMsg_S2C_Chat_Private2Self self = new GameMsg_S2C_Chat_Private2Self();
                         self.m_nRoleID = other.m_nRoleID;
                         self.m_strName = other.m_strRoleName;

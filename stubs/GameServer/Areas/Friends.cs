@@ -1,7 +1,12 @@
 // Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
-// blacklist come with each login (the blacklist is one of the three things world entry waits for).
+// blacklist come with each login (the blacklist is one of the three things world entry waits for); finding roles
+// by id or name, a role's card, notes on friends, and the roles met lately (danced or whispered with).
+using System;
 using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
 
 namespace GameServer.Areas
@@ -15,10 +20,27 @@ namespace GameServer.Areas
         {
             public byte m_nCallBy;     // what the friend calls this role
             public byte m_nCallTo;     // what this role calls the friend
+            public string m_strNotes = string.Empty;
         }
 
         public readonly Dictionary<uint, Link> m_Friends = new Dictionary<uint, Link>();
         public readonly List<uint> m_Black = new List<uint>();
+        // The roles met lately: danced with in a room (FriendTempType.PlayMate 0) and whispered with (ChatMate 1).
+        public readonly List<uint>[] m_Mates = { new List<uint>(), new List<uint>() };
+
+        /// <summary>
+        /// Puts the role first among the mates of the kind (the last 20 are kept).
+        /// </summary>
+        public void Met(int nKind, uint nRoleID)
+        {
+            List<uint> mates = m_Mates[nKind];
+            mates.Remove(nRoleID);
+            mates.Insert(0, nRoleID);
+            if (mates.Count > 20)
+            {
+                mates.RemoveAt(20);
+            }
+        }
         // Requests from others: the applicant and what it asked to be called.
         public readonly Dictionary<uint, Link> m_Applications = new Dictionary<uint, Link>();
     }
@@ -38,6 +60,46 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_RemoveFriend>(OnRemove);
             server.On<GameMsg_C2S_AddBlackList>(OnAddBlack);
             server.On<GameMsg_C2S_RemoveBlackList>(OnRemoveBlack);
+            server.On<GameMsg_C2S_AddBlackFriend>(OnBlackFriend);
+            server.On<GameMsg_C2S_GetBlackListOnlineInfo>((session, msg) =>
+            {
+                GameMsg_S2C_GetBlackListOnlineInfoSuc res = new GameMsg_S2C_GetBlackListOnlineInfoSuc();
+                foreach (uint nRoleID in session.Role.Get<FriendBook>().m_Black)
+                {
+                    res.list.Add(OnlineInfo(session.Role, nRoleID));
+                }
+                session.Send(res);
+            });
+            server.On<GameMsg_C2S_GetTempListPlayerOnlineInfo>((session, msg) =>
+            {
+                GameMsg_S2C_GetTempListPlayerOnlineInfoSuc res = new GameMsg_S2C_GetTempListPlayerOnlineInfoSuc { m_nListType = msg.m_nListType };
+                if (msg.m_nListType < 2)
+                {
+                    foreach (uint nRoleID in session.Role.Get<FriendBook>().m_Mates[msg.m_nListType])
+                    {
+                        res.list.Add(OnlineInfo(session.Role, nRoleID));
+                    }
+                }
+                session.Send(res);
+            });
+            server.On<GameMsg_C2S_ReworkFriendNotes>((session, msg) =>
+            {
+                FriendBook.Link link;
+                if (session.Role.Get<FriendBook>().m_Friends.TryGetValue(msg.m_nSelectRoleID, out link))
+                {
+                    link.m_strNotes = msg.m_strNotes;
+                    session.Send(new GameMsg_S2C_UpdateFriendInfo { m_FriendInfo = OnlineInfo(session.Role, msg.m_nSelectRoleID) });
+                }
+            });
+            server.On<GameMsg_C2S_FindPlayer>(OnFindPlayer);
+            server.On<GameMsg_C2S_AskPlayerInfo>((session, msg) =>
+            {
+                Role other = m_Server.World.FindRole(msg.m_nRoleID);
+                if (other != null)
+                {
+                    session.Send(new GameMsg_S2C_AskPlayInfo { pPlayerCardInfo = Card(other) });
+                }
+            });
             // Friend requests that came while the role was away (MsgBoxData's order), and no news.
             server.LoginPackets += (role, packets) => packets["Notification"] = RoleArea.Packet(DataOut =>
             {
@@ -108,7 +170,7 @@ namespace GameServer.Areas
             FriendMsgInfo info = new FriendMsgInfo();
             info.m_nRoleID = other.m_nRoleID;
             info.m_strName = other.m_strRoleName;
-            info.m_strNotes = string.Empty;
+            info.m_strNotes = link != null ? link.m_strNotes : string.Empty;
             info.m_nSex = (byte)other.m_Sex;
             info.m_nLevel = other.m_nLevel;
             info.m_nRelationType = link != null ? RelationFriend : (byte)0;
@@ -231,6 +293,91 @@ namespace GameServer.Areas
             {
                 otherSession.Send(new GameMsg_S2C_HasBeenRemovedFriend { m_nRoleId = role.m_nRoleID });
             }
+        }
+
+        /// <summary>
+        /// A friend goes on the blacklist: the friendship ends on both sides first.
+        /// </summary>
+        void OnBlackFriend(Session session, GameMsg_C2S_AddBlackFriend msg)
+        {
+            Role role = session.Role;
+            if (!role.Get<FriendBook>().m_Friends.ContainsKey(msg.m_nRoleID))
+            {
+                session.Send(new GameMsg_S2C_AddBlackFriendFail { m_strError = "Fri_NotFriend" });
+                return;
+            }
+            OnRemove(session, new GameMsg_C2S_RemoveFriend { m_nRoleId = msg.m_nRoleID });
+            OnAddBlack(session, new GameMsg_C2S_AddBlackList { m_nRoleId = msg.m_nRoleID });
+        }
+
+        /// <summary>
+        /// By id, or by a part of the name (and the sex chosen: 1 male, 2 female).
+        /// </summary>
+        void OnFindPlayer(Session session, GameMsg_C2S_FindPlayer msg)
+        {
+            GameMsg_S2C_FindPlayerResult res = new GameMsg_S2C_FindPlayerResult();
+            foreach (Role other in m_Server.World.Roles)
+            {
+                bool bMatch = msg.m_nFindFriendTypeIndex == 0 ? other.m_nRoleID == msg.m_nFindRoleID
+                    : msg.m_strFindRoleName.Length > 0 && other.m_strRoleName.IndexOf(msg.m_strFindRoleName, StringComparison.OrdinalIgnoreCase) >= 0
+                        && (msg.m_nFindSexIndex == 0 || msg.m_nFindSexIndex == (byte)other.m_Sex);
+                if (bMatch && other != session.Role && res.list.Count < 50)
+                {
+                    res.list.Add(new PlayerInfo { m_nRoleID = other.m_nRoleID, m_strName = other.m_strRoleName, m_nLevel = other.m_nLevel, m_nSex = (byte)other.m_Sex, m_nConstellation = other.m_nConstellation, m_nVIPLevel = (ushort)other.m_nVIPLevel });
+                }
+            }
+            if (res.list.Count == 0)
+            {
+                session.Send(new GameMsg_S2C_FindPlayerFail { m_strError = "Fri_FindNoPlayer" });
+                return;
+            }
+            session.Send(res);
+        }
+
+        /// <summary>
+        /// The role's card as others see it: its look, what it wears and wishes for, its couple.
+        /// </summary>
+        PlayerCardInfo Card(Role other)
+        {
+            PlayerCardInfo card = new PlayerCardInfo();
+            card.m_nRoleID = other.m_nRoleID;
+            card.m_strName = other.m_strRoleName;
+            card.m_nSex = (byte)other.m_Sex;
+            card.m_strBirthDay = other.m_strBirthday;
+            card.m_nConstellation = other.m_nConstellation;
+            card.m_strSign = other.m_strSignature;
+            card.m_bSkin = other.m_nSkin;
+            card.m_bVip = (byte)(other.m_nVIPLevel > 0 ? 1 : 0);
+            card.m_nVipLev = (byte)other.m_nVIPLevel;
+            card.m_nLev = other.m_nLevel;
+            card.m_nRenQi = other.m_nHot;
+            card.m_nExp = other.m_nExp;
+            bool bOnline = m_Server.SessionOf(other.m_nRoleID) != null;
+            card.m_nLineId = bOnline ? 1 : -1;
+            card.m_strLineName = bOnline ? "Line 1" : string.Empty;
+            foreach (Item_Column column in new[] { Item_Column.ItemPlayerColumn_DefaultCloth, Item_Column.ItemPlayerColumn_ClothCapsule })
+            {
+                foreach (CItemBase item in other.Column(column).Values)
+                {
+                    card.m_ListEquip.Add(item.m_ItemInfo.m_nType);
+                }
+            }
+            foreach (CItemBase item in other.Column(Item_Column.ItemBagColumn_Desire).Values)
+            {
+                card.m_ListDesire.Add(item.m_ItemInfo.m_nType);
+            }
+            card.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, other)));
+            card.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            CoupleState couple = other.Get<CoupleState>();
+            if (couple.m_Partner != null)
+            {
+                card.m_nCoupleRoleId = couple.m_Partner.m_nRoleID;
+                card.m_strCoupleRoleName = couple.m_Partner.m_strRoleName;
+                card.m_nCoupleDate = couple.m_nCoupleDate;
+                card.m_nWeddingDate = couple.m_nWeddingDate;
+                card.m_nSmallRoleId = Math.Min(other.m_nRoleID, couple.m_Partner.m_nRoleID);
+            }
+            return card;
         }
 
         void OnAddBlack(Session session, GameMsg_C2S_AddBlackList msg)

@@ -158,7 +158,7 @@ namespace GameServer.Areas
         /// <summary>
         /// The birthday as the game reads it (yyyyMMdd) and its sign (0 Aries ... 11 Pisces).
         /// </summary>
-        static string Birthday(string strYear, string strMon, string strDay, out byte nConstellation)
+        public static string Birthday(string strYear, string strMon, string strDay, out byte nConstellation)
         {
             int nYear, nMon, nDay;
             int.TryParse(strYear, out nYear);

@@ -1,11 +1,15 @@
 // Stand-in for the game server, role area: what a new role starts with, and the role's own packets of the login
 // answer: "Attr" (PlayerAttr.SerializeAttr's order), "Item" (PlayerItem.SerializeItem: column, index, type, then
-// the game's item body) and "Gene" (the role's genes).
+// the game's item body) and "Gene" (the role's genes); changing the name (with a rename card), the signature and
+// the birthday (once); the new role's guide steps and choice of cloths; walks relayed to the others in a place.
+using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Player;
 
 namespace GameServer.Areas
 {
@@ -19,8 +23,32 @@ namespace GameServer.Areas
         // The positions a new role is dressed at, from the item table's forever cloths of its sex.
         static readonly ItemCloth_Type[] s_StartPositions = { ItemCloth_Type.ItemCloth_Type_Hair, ItemCloth_Type.ItemCloth_Type_Body, ItemCloth_Type.ItemCloth_Type_Leg, ItemCloth_Type.ItemCloth_Type_Feet };
 
+        const uint RenameCard = 31003;
+
+        Server m_Server;
+
         public void Register(Server server)
         {
+            m_Server = server;
+            server.On<GameMsg_C2S_ChangeRoleName>(OnChangeName);
+            server.On<GameMsg_C2S_ChangeSignature>(OnChangeSignature);
+            server.On<GameMsg_C2S_ChangeConstellation>(OnChangeConstellation);
+            server.On<GameMsg_C2S_CompleteTeachGuide>((session, msg) =>
+            {
+                session.Role.m_bCompleteTeachGuide = true;
+                session.Send(new GameMsg_S2C_CompleteTeachGuideSec());
+            });
+            server.On<GameMsg_C2S_CompleteDanceAni>((session, msg) =>
+            {
+                session.Role.m_bCompleteDanceAni = true;
+                session.Send(new GameMsg_S2C_CompleteDanceAniSuc());
+            });
+            server.On<GameMsg_C2S_SelectFace>(OnSelectFace);
+            // A walk in a place with others (a wedding room, the amusement park, ...) is shown to them.
+            server.On<GameMsg_C2S_PlayerMoveTo>((session, msg) => ToOthers(session, new GameMsg_S2C_PlayerMoveTo { m_nSceneID = msg.m_nSceneID, m_nRoleID = session.Role.m_nRoleID, m_fPosX = msg.m_fPosX, m_fPosY = msg.m_fPosY, m_fPosZ = msg.m_fPosZ, m_fDirectionX = msg.m_fDirectionX, m_fDirectionZ = msg.m_fDirectionZ }));
+            server.On<GameMsg_C2S_PlayerMoveType>((session, msg) => ToOthers(session, new GameMsg_S2C_PlayerMoveType { m_nSceneID = (byte)msg.m_nSceneID, m_nRoleID = session.Role.m_nRoleID, m_nMoveType = msg.m_nMoveType }));
+            // No trial card is given in this world (SystemSetting names none).
+            server.On<GameMsg_C2S_ReceiveGuideExperienceCard>((session, msg) => session.Send(new GameMsg_S2C_ReceiveGuideExperienceCard { m_Res = 1 }));
             server.LoginPackets += (role, packets) =>
             {
                 packets["Attr"] = Packet(DataOut => WriteAttr(DataOut, role));
@@ -69,6 +97,144 @@ namespace GameServer.Areas
             }
         }
 
+        /// <summary>
+        /// Sends the message to the role and to the others in the place it is in (a room and the like).
+        /// </summary>
+        void ToPlace(Session session, GameMsgBase msg)
+        {
+            object place = m_Server.PlaceOf(session);
+            foreach (Session other in m_Server.InWorld())
+            {
+                if (other == session || (place != null && m_Server.PlaceOf(other) == place))
+                {
+                    other.Send(msg);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends the message to the others in the role's place (none in the world itself).
+        /// </summary>
+        void ToOthers(Session session, GameMsgBase msg)
+        {
+            object place = m_Server.PlaceOf(session);
+            if (place == null)
+            {
+                return;
+            }
+            foreach (Session other in m_Server.InWorld())
+            {
+                if (other != session && m_Server.PlaceOf(other) == place)
+                {
+                    other.Send(msg);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new name costs a rename card; the name must be free.
+        /// </summary>
+        void OnChangeName(Session session, GameMsg_C2S_ChangeRoleName msg)
+        {
+            Role role = session.Role;
+            string strName = msg.m_strRoleName.Trim();
+            GameMsg_S2C_ChangeRoleName res = new GameMsg_S2C_ChangeRoleName { m_nRoleId = role.m_nRoleID };
+            CItemBase card = role.FindItem(RenameCard);
+            if (strName.Length == 0)
+            {
+                res.m_nRes = 1;
+                res.m_str = "CreateRole_EmptyNick";
+            }
+            else if (m_Server.World.FindRole(strName) != null)
+            {
+                res.m_nRes = 2;
+                res.m_str = "CreateRole_DupName";
+            }
+            else if (card == null)
+            {
+                res.m_nRes = 3;
+                res.m_str = "ChangeName_NoCard";
+            }
+            if (res.m_nRes != 0)
+            {
+                session.Send(res);
+                return;
+            }
+            ItemsArea.UseUp(session, card);
+            role.m_strRoleName = strName;
+            res.m_str = strName;
+            ToPlace(session, res);
+        }
+
+        void OnChangeSignature(Session session, GameMsg_C2S_ChangeSignature msg)
+        {
+            session.Role.m_strSignature = msg.m_strChangeSignature;
+            ToPlace(session, new GameMsg_S2C_ChangeSignature { m_nRoleId = session.Role.m_nRoleID, m_str = msg.m_strChangeSignature });
+        }
+
+        /// <summary>
+        /// The birthday (and so the sign) may be changed once.
+        /// </summary>
+        void OnChangeConstellation(Session session, GameMsg_C2S_ChangeConstellation msg)
+        {
+            Role role = session.Role;
+            GameMsg_S2C_ChangeConstellationRes res = new GameMsg_S2C_ChangeConstellationRes();
+            int nYear, nMonth, nDay;
+            DateTime date;
+            bool bValid = int.TryParse(msg.m_szYear, out nYear) && int.TryParse(msg.m_szMonth, out nMonth) && int.TryParse(msg.m_szDay, out nDay)
+                && DateTime.TryParse(nYear.ToString("0000") + "-" + nMonth.ToString("00") + "-" + nDay.ToString("00"), out date) && date < DateTime.UtcNow;
+            byte nSign;
+            string strBirthday = bValid ? LoginArea.Birthday(msg.m_szYear, msg.m_szMonth, msg.m_szDay, out nSign) : null;
+            if (!bValid)
+            {
+                res.m_nRes = 1;
+            }
+            else if (strBirthday == role.m_strBirthday)
+            {
+                res.m_nRes = 2;
+            }
+            else if (role.m_bSignChanged)
+            {
+                res.m_nRes = 3;
+            }
+            else
+            {
+                role.m_bSignChanged = true;
+                role.m_strBirthday = strBirthday;
+                LoginArea.Birthday(msg.m_szYear, msg.m_szMonth, msg.m_szDay, out role.m_nConstellation);
+                res.m_constellation = role.m_nConstellation;
+                res.m_birthday = role.m_strBirthday;
+            }
+            session.Send(res);
+        }
+
+        /// <summary>
+        /// A new role's choice among the fresher cloth sets (SystemSetting): the set's cloths are given for ever.
+        /// </summary>
+        void OnSelectFace(Session session, GameMsg_C2S_SelectFace msg)
+        {
+            Role role = session.Role;
+            GameMsg_S2C_SelectFaceRes res = new GameMsg_S2C_SelectFaceRes();
+            List<uint> set = msg.m_style == 1 && !role.m_bFaceChosen ? WorldArea.FresherSet(m_Server.World, role.m_Sex) : null;
+            if (set == null)
+            {
+                res.m_result = 1;
+                session.Send(res);
+                return;
+            }
+            role.m_bFaceChosen = true;
+            foreach (uint nType in set)
+            {
+                if (role.FindItem(nType) == null)
+                {
+                    CItemBase item = m_Server.World.GiveItem(role, nType, 1, -1);
+                    ItemsArea.SendSlot(session, (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                    res.allRewarldItems.Add(new RewardItemElem { m_nItemID = nType, m_nCount = 1, m_nMatune = -1 });
+                }
+            }
+            session.Send(res);
+        }
+
         static void WriteAttr(NetWriteBuffer DataOut, Role role)
         {
             DataOut.PutUInt(role.m_nRoleID);
@@ -101,7 +267,7 @@ namespace GameServer.Areas
             DataOut.PutBool(false);                  // may listen to live rooms
             DataOut.PutBool(false);                  // has recharged once: nothing is paid here
             DataOut.PutInt(0);                       // no transform
-            DataOut.PutBool(false);                  // may not change the sign directly
+            DataOut.PutBool(!role.m_bSignChanged);   // may change the sign once
         }
 
         /// <summary>

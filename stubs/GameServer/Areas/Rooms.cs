@@ -718,9 +718,19 @@ namespace GameServer.Areas
                 if (seat != null)
                 {
                     seat.m_State = RoleRoomState.Wait;
+                    // The dancers become each other's play mates.
+                    foreach (DanceRoom.Seat mate in room.m_Seats)
+                    {
+                        if (mate != null && mate != seat)
+                        {
+                            seat.m_Session.Role.Get<FriendBook>().Met(PlayMate, mate.m_Session.Role.m_nRoleID);
+                        }
+                    }
                 }
             }
         }
+
+        const int PlayMate = 0;
 
         static RoomDanceGrade Grade(DanceRoom.Seat seat)
         {

@@ -119,17 +119,7 @@ namespace GameServer.Areas
             DataOut.PutInt(0);                      // red envelope
             foreach (PrideLor.Client.Common.Sex_Type sex in new[] { PrideLor.Client.Common.Sex_Type.Male, PrideLor.Client.Common.Sex_Type.Female })
             {
-                // One fresher set: every forever cloth of the sex, one a position.
-                List<uint> set = new List<uint>();
-                List<byte> positions = new List<byte>();
-                foreach (PrideLor.Client.Data.Item.CItemInfo info in world.Items.List)
-                {
-                    if (info.IsCloth() && info.m_nMatune == -1 && (info.m_SexNeed == PrideLor.Client.Common.Sex_Type.None || info.m_SexNeed == sex) && !positions.Contains(info.GetClothPos()))
-                    {
-                        positions.Add(info.GetClothPos());
-                        set.Add(info.m_nType);
-                    }
-                }
+                List<uint> set = FresherSet(world, sex);
                 DataOut.PutUShort(1);
                 DataOut.PutUShort((ushort)set.Count);
                 foreach (uint nType in set)
@@ -140,6 +130,24 @@ namespace GameServer.Areas
             DataOut.PutUShort(0);                   // trial cloth use
             DataOut.PutUShort(0);                   // trial cloth kinds
             DataOut.PutUInt(0);                     // trial card
+        }
+
+        /// <summary>
+        /// The one fresher cloth set of a sex: every forever cloth it may wear, one a position.
+        /// </summary>
+        public static List<uint> FresherSet(World world, PrideLor.Client.Common.Sex_Type sex)
+        {
+            List<uint> set = new List<uint>();
+            List<byte> positions = new List<byte>();
+            foreach (PrideLor.Client.Data.Item.CItemInfo info in world.Items.List)
+            {
+                if (info.IsCloth() && info.m_nMatune == -1 && (info.m_SexNeed == PrideLor.Client.Common.Sex_Type.None || info.m_SexNeed == sex) && !positions.Contains(info.GetClothPos()))
+                {
+                    positions.Add(info.GetClothPos());
+                    set.Add(info.m_nType);
+                }
+            }
+            return set;
         }
 
         /// <summary>
