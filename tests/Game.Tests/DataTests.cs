@@ -68,6 +68,7 @@ namespace Game.Tests
             Assert.Equal(4, PetMgr.PetTopQuality);
             Assert.Equal("Water", PetMgr.GetPetAttributeName(2));
             Assert.Equal(4, PetMgr.DataMgr.IncubatorMaxLevel);
+            Assert.Equal("trans_bear_boy", TransformAniDataMgr.GetTransAniById(2).ManAniName);
 
             Assert.True(RoleNameMgr.HasData);
             Assert.Equal("Version 1.0.0", SystemTips.GetTipsContent("GameVersion", new string[] { "", "1.0.0" }));

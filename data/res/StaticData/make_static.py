@@ -153,6 +153,9 @@ W().table([(1, "Lily", 2, [0, 10102, 0, 10202, 0, 10402, 0, 0, 0, 0, 0, 0, 0, 0,
            (2, "Max", 1, [0, 10101, 0, 10201, 0, 10401, 0, 0, 0, 0, 0, 0, 0, 0, 0, 11401, 0])],
           lambda w, i, n, sex, cl: (w.u8(i).s(n).u8(sex), [w.u32(c) for c in cl])).save('MagicLamp.bytes')
 
+# Transformed roles' stand clips: transform id, the woman's clip, the man's clip.
+W().table([(1, "trans_cat_girl", "trans_cat_boy"), (2, "trans_bear_girl", "trans_bear_boy")], lambda w, i, wo, m: w.i32(i).s(wo).s(m)).save('TransformAni.bytes')
+
 w = W()
 for names in (["Lee", "Park", "Kim"], ["Jun", "Tae", "Min"], ["Ara", "Yuna", "Sora"], ["*", "~"]):
     w.table(list(enumerate(names, 1)), lambda w, i, n: w.u32(i).s(n))

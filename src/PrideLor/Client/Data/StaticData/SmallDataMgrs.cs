@@ -3,6 +3,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Data.Lantern;
 using PrideLor.Client.Data.Model;
+using PrideLor.Client.Data.PlayerMotion;
 
 namespace PrideLor.Client.Data.StaticData
 {
@@ -93,6 +94,24 @@ namespace PrideLor.Client.Data.StaticData
         public static LanternNpcData GetLanternNpcInfoByID(byte nID)
         {
             return s_LanternData.GetLanternNpcInfoByID(nID);
+        }
+    }
+
+    /// <summary>
+    /// The stand clips of transformed roles (a woman's and a man's), from TransformAni.bytes.
+    /// </summary>
+    public static class TransformAniDataMgr
+    {
+        private static CTransformAniMgr s_TransformAni = new CTransformAniMgr();
+
+        public static bool LoadTransformAni(XQFileStream file)
+        {
+            return s_TransformAni.LoadTransformAniInfo(file);
+        }
+
+        public static CTransformAni GetTransAniById(int transformId)
+        {
+            return s_TransformAni.GetTransAniById(transformId);
         }
     }
 }

@@ -37,6 +37,7 @@ namespace PrideLor.Client.Data.StaticData
         public const string s_SDPetEggInfo = "PetEgg.bytes";
         public const string s_SDPetInfo = "PetDisplay.bytes";
         public const string s_SDModelInfo = "ModelInfo.bytes";
+        public const string s_SDTransAni = "TransformAni.bytes";
 
         /// <summary>
         /// The texts and names the login and create-role screens use.
@@ -78,6 +79,7 @@ namespace PrideLor.Client.Data.StaticData
             bRet &= LoadTable(strDir, s_SDLanternInfo, LanternMgr.LoadLanternInfo);
             bRet &= LoadTable(strDir, s_SDPetEggInfo, PetMgr.LoadPetEggConfig);
             bRet &= LoadTable(strDir, s_SDPetInfo, PetMgr.LoadPetConfig);
+            bRet &= LoadTable(strDir, s_SDTransAni, TransformAniDataMgr.LoadTransformAni);
             s_bClientLoaded = bRet;
             return bRet;
         }
