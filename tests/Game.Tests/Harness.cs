@@ -116,11 +116,11 @@ namespace Game.Tests
         public static bool LoadClientData() { return s_Client.Value; }
     }
 
-    // One game runs in the process, so the tests follow its path: the start and the login screen first, then
-    // the way into the world, then the rest.
+    // One game runs in the process, so the tests follow its path: the start and the login screen first
+    // (EngineTests, ModelTests), then the way into the world, then the rest.
     public sealed class GamePathOrder : ITestCollectionOrderer
     {
-        static readonly string[] s_First = { "EngineTests", "MainTests" };
+        static readonly string[] s_First = { "EngineTests", "ModelTests", "MainTests" };
 
         public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
         {
