@@ -15,6 +15,8 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mail;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Quest;
+using PrideLor.Client.Data.Quest;
 using Xunit;
 
 namespace Game.Tests
@@ -184,6 +186,26 @@ namespace Game.Tests
                 CoupleData.SerializeCoupleData(LoginPacket(a, "Couple"));
                 Assert.Equal(b.RoleID, CoupleData.m_MyCoupleInfo.m_CoupleRoleId);
                 CoupleData.ClearCoupleCache();
+            }
+        }
+
+        [Fact]
+        public void AQuestReportedDoneGivesItsRewardOnce()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            {
+                a.Send(new GameMsg_C2S_GetQuestList());
+                GameMsg_S2C_GetQuestList list = a.Expect<GameMsg_S2C_GetQuestList>();
+                Assert.Equal(new ushort[] { 1, 3 }, list.m_questList.ConvertAll(q => q.m_nQuestID).ToArray());   // quest 2 waits for quest 1
+                a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
+                Assert.Equal(1, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
+                a.Send(new GameMsg_C2S_ClientCompleteQuest { m_QuestID = 3, m_QuestType = Quest_Complete_Type.Quest_Complete_UseFunction });
+                Assert.Equal(4, a.Expect<GameMsg_S2C_QuestStateChange>().m_nState);
+                a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
+                Assert.Equal(20000u + 300, a.Expect<GameMsg_S2C_RefreshMoney>().nMoney);
+                Assert.Equal(0, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
+                a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
+                Assert.Equal(1, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
             }
         }
 
