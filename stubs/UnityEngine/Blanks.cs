@@ -158,9 +158,12 @@ namespace UnityEngine
                 Array a = (Array)v;
                 if (typeof(Object).IsAssignableFrom(et))
                 {
-                    if (a == null) a = Array.CreateInstance(et, ArrayBlanks);
+                    // The elements the layout made (children FIELD0, FIELD1, ...) are the array, else a few blanks.
+                    int made = 0;
+                    while (Named(c, et, name + made) != null) made++;
+                    if (a == null) a = Array.CreateInstance(et, made > 0 ? made : ArrayBlanks);
                     for (int i = 0; i < a.Length; i++)
-                        if ((Object)a.GetValue(i) == null) a.SetValue(Blank(c.gameObject, et, name + i), i);
+                        if ((Object)a.GetValue(i) == null) a.SetValue(Named(c, et, name + i) ?? Blank(c.gameObject, et, name + i), i);
                 }
                 else if (a == null) a = Array.CreateInstance(et, 0);
                 f.SetValue(holder, a);

@@ -72,7 +72,10 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components)
                     if (type.IsInstanceOfType(c)) list.Add(c);
             }
-            return list.ToArray();
+            // An array of the asked type, as the engine answers, so that the caller may cast it to T[].
+            Object[] found = typeof(Object).IsAssignableFrom(type) ? (Object[])Array.CreateInstance(type, list.Count) : new Object[list.Count];
+            list.CopyTo(found);
+            return found;
         }
 
         public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }

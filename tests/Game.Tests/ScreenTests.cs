@@ -203,7 +203,7 @@ namespace Game.Tests
 
         // Each window of the screen config opens from the world through UIMgr, as the game's buttons open it, and
         // shows without an exception.
-        [Fact(Skip = "waits on the engine stand-in: FindSceneObjectsOfType's array of the asked type (chat, amusement room) and the missing prefabs' serialized values (quest kinds, pet eggs per page, song grid per line)")]
+        [Fact]
         public void EveryConfiguredWindowOpensFromTheWorld()
         {
             Assert.True(s_InWorld.Value, "the game did not come into the world:\n" + string.Join("\n", Harness.Log.FindAll(l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR"))));
