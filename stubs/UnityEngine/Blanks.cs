@@ -89,17 +89,28 @@ namespace UnityEngine
             return BlankAsset(type, name);
         }
 
-        // A child named after the field is what the field points at in the prefab.
+        // An object named after the field below the component's (a child first, else the first one deeper that
+        // the prefab's layout file placed) is what the field points at in the prefab.
         static Object Named(Component c, Type type, string name)
         {
-            foreach (Transform t in c.transform.m_Children)
+            Transform t = Below(c.transform, name);
+            if (t == null) return null;
+            if (type == typeof(GameObject)) return t.m_GameObject;
+            if (!typeof(Component).IsAssignableFrom(type)) return null;
+            foreach (Component o in t.m_GameObject.m_Components)
+                if (type.IsInstanceOfType(o)) return o;
+            return BlankComponent(t.m_GameObject, type);
+        }
+
+        static Transform Below(Transform parent, string name, bool laidOutOnly = false)
+        {
+            foreach (Transform t in parent.m_Children)
+                if (t.m_GameObject.name == name && (!laidOutOnly || t.m_GameObject.m_bLaidOut)) return t;
+            foreach (Transform t in parent.m_Children)
             {
-                if (t.m_GameObject.name != name) continue;
-                if (type == typeof(GameObject)) return t.m_GameObject;
-                if (!typeof(Component).IsAssignableFrom(type)) return null;
-                foreach (Component o in t.m_GameObject.m_Components)
-                    if (type.IsInstanceOfType(o)) return o;
-                return BlankComponent(t.m_GameObject, type);
+                if (!t.m_GameObject.m_bLaidOut) continue;
+                Transform found = Below(t, name, true);
+                if (found != null) return found;
             }
             return null;
         }

@@ -58,6 +58,7 @@ namespace UnityEngine
             GameObject go = new GameObject(from.name, false);
             go.m_bActiveSelf = from.m_bActiveSelf;
             go.m_bPlaceholder = from.m_bPlaceholder;
+            go.m_bLaidOut = from.m_bLaidOut;
             go.layer = from.layer;
             go.tag = from.tag;
             map[from] = go;

@@ -11,6 +11,7 @@ namespace UnityEngine
         internal bool m_bActiveSelf = true;
         internal bool m_bAsset;          // a prefab or a loaded asset: not in the scene, gets no messages
         internal bool m_bPlaceholder;    // stands for what a missing prefab or scene held: answers with blanks
+        internal bool m_bLaidOut;        // named by a line of its prefab's layout file
         internal bool m_bKeepOnLoad;
 
         public int layer { get; set; }
