@@ -68,14 +68,23 @@ public partial class UIMgr
             HideUI(hideFlag);
         }
 
+        bool bNew = GetWnd(uiFlag) == null;
         IEnumerator itor = PrepareUIAsync(uiFlag);
         while (itor.MoveNext())
         {
             yield return null;
         }
 
+        // A new window starts (its Start runs) a frame before its first show.
+        UIWnd wnd = GetWnd(uiFlag);
+        if (bNew && wnd != null)
+        {
+            wnd.gameObject.SetActive(true);
+            yield return null;
+        }
+
         // A window that loads its parts as it shows sets ReadyShow when they are in: the show ends then.
-        UIWnd wnd = ShowWnd(uiFlag, exData);
+        wnd = ShowWnd(uiFlag, exData);
         while (wnd != null && !wnd.ReadyShow)
         {
             yield return null;
