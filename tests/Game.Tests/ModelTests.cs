@@ -1,4 +1,5 @@
 // The player model, items and the screen framework: the rules the jobs rest on.
+using System;
 using PrideLor.Client.Loader;
 using UnityPlayer;
 using Xunit;
@@ -48,6 +49,37 @@ namespace Game.Tests
             while (itor.MoveNext())
             {
             }
+        }
+    }
+
+    // The model in the world, after MainTests has brought a new role in.
+    public class ModelWorldTests
+    {
+        // Runs frames, letting the server's answers come in, until the condition holds (or 20 s have passed).
+        static bool Until(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < end)
+            {
+                Harness.Run("wait 0.1");
+            }
+            return done();
+        }
+
+        // The world's shop (MainTests brought a new role into the world): the world scene's own click handler opens
+        // the mall through UIMgr, and the mall shows the main player's money as the server gave it at login.
+        [Fact]
+        public void TheWorldsShopOpensTheMallWithTheRolesMoney()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            Harness.Run("send map_of_World OnShopClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            PlayerAttr attr = NewPlayer.MainPlayer.RoleAttr;
+            Assert.True(attr.Money > 0);
+            string tree = Harness.Run("tree UI_Mall");
+            Assert.Contains("m_lblGValue label=\"" + attr.Money + "\"", tree);
+            Assert.Contains("m_lblMValue label=\"" + attr.Pt + "\"", tree);
+            Assert.Contains("m_lblMbindValue label=\"" + attr.PtBind + "\"", tree);
         }
     }
 }
