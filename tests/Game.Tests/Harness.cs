@@ -38,6 +38,11 @@ namespace Game.Tests
                     {
                         string persistent = Path.Combine(Path.GetTempPath(), "GameTests-" + Environment.ProcessId);
                         s_DataFolder = CopyData(persistent + "-data");
+                        AppDomain.CurrentDomain.ProcessExit += (o, e) =>
+                        {
+                            try { Directory.Delete(s_DataFolder, true); Directory.Delete(persistent, true); }
+                            catch (IOException) { }
+                        };
                         s_Player = Player.Start(s_DataFolder, persistent, false);
                         // Frames at their steady rate in real time, so that the server's answers come in between them.
                         s_Player.RealTime = true;
