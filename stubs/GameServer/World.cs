@@ -2,6 +2,7 @@
 // tables it reads from the data folder with the game's own loaders. Each area keeps its own state in its class,
 // and what it keeps for one role in that role's Get<T>() slot.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using PrideLor.Client.Common;
@@ -97,8 +98,9 @@ namespace GameServer
 
     public sealed class World
     {
-        readonly Dictionary<string, Account> m_Accounts = new Dictionary<string, Account>();
-        readonly Dictionary<uint, Role> m_Roles = new Dictionary<uint, Role>();
+        // Concurrent: a test or a tool may look a role up while a handler adds one.
+        readonly ConcurrentDictionary<string, Account> m_Accounts = new ConcurrentDictionary<string, Account>();
+        readonly ConcurrentDictionary<uint, Role> m_Roles = new ConcurrentDictionary<uint, Role>();
         uint m_nNextRoleID = 10001;
 
         // The data folder and the game's tables as the server reads them (its own copies, apart from the game's).
@@ -139,7 +141,7 @@ namespace GameServer
         public Account AddAccount(string strName, string strPwd)
         {
             Account account = new Account { m_strName = strName, m_strPwd = strPwd };
-            m_Accounts.Add(strName, account);
+            m_Accounts[strName] = account;
             return account;
         }
 
@@ -167,7 +169,7 @@ namespace GameServer
         public Role AddRole(Account account, string strName, Sex_Type sex, byte nSkin)
         {
             Role role = new Role { m_nRoleID = m_nNextRoleID++, m_strRoleName = strName, m_Sex = sex, m_nSkin = nSkin };
-            m_Roles.Add(role.m_nRoleID, role);
+            m_Roles[role.m_nRoleID] = role;
             account.m_Role = role;
             return role;
         }
