@@ -322,6 +322,15 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
+    /// Back into the room after a match's result: the marks go, the roles stay.
+    /// </summary>
+    public static IEnumerator BackToRoom()
+    {
+        RoomData.ResetRoom();
+        return s_MainLogic.SwitchToRoom();
+    }
+
+    /// <summary>
     /// Into the room scene once the server has made or matched a room.
     /// </summary>
     private IEnumerator SwitchToRoom()
