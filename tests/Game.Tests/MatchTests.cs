@@ -1,6 +1,14 @@
-// The dance matches: each mode's stage as the data folder ships it, and the rating rules its scoring rests on.
+// The dance matches: each mode played from a room of the server stand-in to its result, each mode's stage as the
+// data folder ships it, and the rating rules its scoring rests on.
+using System;
 using System.IO;
 using System.Text;
+using System.Threading;
+using PrideLor.Client.Common;
+using PrideLor.Client.Loader;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Room;
 using UnityPlayer;
 using Xunit;
 
@@ -9,6 +17,115 @@ namespace Game.Tests
     public class MatchTests
     {
         static readonly string s_MusicDir = Player.FindDataFolder() + "/res/Music/";
+
+        // The server stand-in in this process, on a copy of the data folder whose server list names a loopback
+        // address of this process's own (other runs may serve 127.0.0.1 beside it).
+        static readonly Lazy<GameServer.Server> s_Server = new Lazy<GameServer.Server>(() =>
+        {
+            _ = Harness.Player;
+            string data = Path.Combine(Path.GetTempPath(), "MatchTests-" + Environment.ProcessId);
+            Copy(Player.FindDataFolder(), data);
+            string ip = "127.0.0." + (2 + Environment.ProcessId % 250);
+            string list = data + "/config/ServerList.json";
+            File.WriteAllText(list, File.ReadAllText(list).Replace("127.0.0.1", ip));
+            GameServer.Server server = GameServer.Server.Start(data);
+            // Until the stand-in sends the system settings at login: all switches off, no lists.
+            server.LoginPackets += (role, packets) => { if (!packets.ContainsKey("SystemSetting")) packets["SystemSetting"] = new byte[256]; };
+            s_strServerIP = ip;
+            return server;
+        });
+
+        static string s_strServerIP;
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
+            foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+
+        // Runs frames, giving the server time to answer, until the condition holds.
+        static void Until(Func<bool> done, string what)
+        {
+            for (int i = 0; i < 400 && !done(); ++i)
+            {
+                Thread.Sleep(10);
+                Harness.Run("wait 0.1");
+            }
+            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
+        }
+
+        // The role of this process, logged in, as host of a room of its own.
+        static void EnterRoom()
+        {
+            _ = s_Server.Value;
+            if (RoomData.IsHost)
+            {
+                return;
+            }
+            if (NewPlayer.MainPlayer == null)
+            {
+                string name = "Dancer" + Environment.ProcessId;
+                Harness.Run("wait 1");
+                bool connected = false;
+                new PrideLor.Client.Network.NetMsgObserver().AddNetMsgProcessor((int)PrideLor.Client.Network.GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
+                ServerSetting.ServerIP = s_strServerIP;
+                MainLogic.ReConnectNet();
+                Until(() => connected, "not connected");
+                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = PrideLor.Client.Common.XQMD5.getMd5Hash("secret1") });
+                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
+                Until(() => NewPlayer.MainPlayer != null, "no role");
+            }
+            // What the lobby's create-room dialog sends.
+            MainLogic.SendMsg(new GameMsg_C2S_CreateRoom { m_strRoomName = "Match", m_nRoomType = (byte)CreateRoomType.Normal });
+            Until(() => RoomData.IsHost && Harness.Player.Find("UI_Room") != null, "no room");
+        }
+
+        // Chooses the mode and a song in the room's song window, starts, taps with the command every half second
+        // of the match, and answers the role's result as the server counted the marks it reported.
+        static void Play(SongMode mode, string tap, Action<RoomMarkInfo> check)
+        {
+            EnterRoom();
+            Harness.Run("send UI_Room OnClickChooseMusicBtn");
+            Harness.Run("send UI_MusicChoose OnChooseMode " + (int)mode);
+            Harness.Player.Find("UI_MusicChoose").GetComponent<MusicChooseUI_Control>().mTempSong = 100;
+            Harness.Run("send UI_MusicChoose OnClickConfirmBtn");
+            Until(() => RoomData.PlaySongMode == mode && RoomData.PlayMusic == 100, "song not changed");
+            Harness.Run("send UI_Room OnClickStartBtn");
+            Until(() => Harness.Player.Find(CMatchBase.GetMatchUIFlag(mode).ToString()) != null, "no match");
+            for (int i = 0; i < 200 && Harness.Player.Find("UI_Score") == null; ++i)
+            {
+                Thread.Sleep(5);
+                Harness.Run(tap);
+            }
+            Until(() => Harness.Player.Find("UI_Score") != null, "no result");
+            RoomMarkInfo mark = RoomData.Me.MarkInfo;
+            Assert.Equal(1, mark.Place);
+            Assert.Contains("label=\"" + RoomData.Me.RoleName + "\"", Harness.Run("tree UI_Score"));
+            check(mark);
+
+            // The result closes back into the room.
+            Harness.Run("send UI_Score OnClickCloseBtn");
+            Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
+        }
+
+        [Fact]
+        public void AClassicMatchIsPlayedFromTheRoomToItsResult()
+        {
+            Play(SongMode.Tradition, "click UI_Tranditional/m_Ani/m_DrumBeatBtn", mark => Assert.True(mark.Perfect + mark.Cool + mark.Good + mark.Bad + mark.Miss > 0));
+        }
+
+        [Theory]
+        [InlineData(SongMode.Taiko)]
+        [InlineData(SongMode.Osu)]
+        [InlineData(SongMode.HeartBeat)]
+        [InlineData(SongMode.Audition)]
+        [InlineData(SongMode.Rainbow)]
+        [InlineData(SongMode.SuperOsu)]
+        public void EachModeIsPlayedFromTheRoomToItsResult(SongMode mode)
+        {
+            Play(mode, "wait 0.2", mark => { });
+        }
 
         static T Stage<T>(string file) where T : CMatchStageInfo, new()
         {
