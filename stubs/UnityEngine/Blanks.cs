@@ -50,7 +50,11 @@ namespace UnityEngine
             Type t = Concrete(type);
             if (t == null || !typeof(Component).IsAssignableFrom(t)) return null;
             if (t == typeof(Transform)) return go.m_Transform;
-            return Scene.AddComponent(go, t, true);
+            Component c = Scene.AddComponent(go, t, true);
+            // A prefab's mesh filter holds its mesh asset: a blank one, of a few blank vertices.
+            MeshFilter mf = c as MeshFilter;
+            if (mf != null) mf.mesh = new Mesh { name = go.name, vertices = new Vector3[ArrayBlanks] };
+            return c;
         }
 
         internal static Object BlankAsset(Type type, string name)
@@ -108,6 +112,15 @@ namespace UnityEngine
             return null;
         }
 
+        // NGUI's links to another object, which fall back to the object itself (or no group) when left empty in a
+        // prefab: a blank there would take the messages, so they stay null.
+        static readonly HashSet<string> s_Links = new HashSet<string> { "eventReceiver", "target", "tweenTarget", "radioButtonRoot", "draggablePanel" };
+
+        static bool IsLink(FieldInfo f)
+        {
+            return s_Links.Contains(f.Name) && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.Name == "draggablePanel");
+        }
+
         internal static void FillFields(Component c)
         {
             if (s_nDepth >= MaxDepth) return;
@@ -116,26 +129,27 @@ namespace UnityEngine
             {
                 for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(Fields))
-                        if (Copier.IsSerialized(f)) Fill(c, f);
+                        if (Copier.IsSerialized(f)) Fill(c, c, f);
             }
             finally { s_nDepth--; }
         }
 
-        static void Fill(Component c, FieldInfo f)
+        // The field f of holder: the component c itself or a serializable object that c's object holds.
+        static void Fill(Component c, object holder, FieldInfo f)
         {
             Type ft = f.FieldType;
-            object v = f.GetValue(c);
+            object v = f.GetValue(holder);
             string name = f.Name;
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                if ((Object)v != null) return;
+                if ((Object)v != null || IsLink(f)) return;
                 // A field of a kind the object or one above it carries points at that one, as in a prefab; one
                 // that could hold its own owner is a link to another object, not a part of this one.
                 Object named = Named(c, ft, name);
                 Component owner = typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) ? Above(c, ft) : null;
-                if (named != null) f.SetValue(c, named);
-                else if (owner != null) f.SetValue(c, owner);
-                else if (!ft.IsInstanceOfType(c)) f.SetValue(c, Blank(c.gameObject, ft, name));
+                if (named != null) f.SetValue(holder, named);
+                else if (owner != null) f.SetValue(holder, owner);
+                else if (!ft.IsInstanceOfType(holder)) f.SetValue(holder, Blank(c.gameObject, ft, name));
                 return;
             }
             if (ft.IsArray)
@@ -149,7 +163,7 @@ namespace UnityEngine
                         if ((Object)a.GetValue(i) == null) a.SetValue(Blank(c.gameObject, et, name + i), i);
                 }
                 else if (a == null) a = Array.CreateInstance(et, 0);
-                f.SetValue(c, a);
+                f.SetValue(holder, a);
                 return;
             }
             if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -159,12 +173,27 @@ namespace UnityEngine
                 IList l = (IList)Activator.CreateInstance(ft);
                 if (typeof(Object).IsAssignableFrom(et))
                     for (int i = 0; i < ArrayBlanks; i++) l.Add(Blank(c.gameObject, et, name + i));
-                f.SetValue(c, l);
+                f.SetValue(holder, l);
                 return;
             }
             if (v != null) return;
-            if (ft == typeof(string)) f.SetValue(c, "");
-            else if (ft.IsClass && s_nDepth < MaxDepth) f.SetValue(c, Copier.New(ft));
+            if (ft == typeof(string)) f.SetValue(holder, "");
+            else if (ft.IsClass && s_nDepth < MaxDepth)
+            {
+                // Its engine objects are parts of a child named after the field.
+                object o = Copier.New(ft);
+                f.SetValue(holder, o);
+                GameObject named = Named(c, typeof(GameObject), name) as GameObject;
+                Component inner = (named ?? BlankChild(c.gameObject, name)).m_Transform;
+                s_nDepth++;
+                try
+                {
+                    for (Type t = ft; t != null && t != typeof(object); t = t.BaseType)
+                        foreach (FieldInfo g in t.GetFields(Fields))
+                            if (Copier.IsSerialized(g)) Fill(inner, o, g);
+                }
+                finally { s_nDepth--; }
+            }
         }
     }
 }
