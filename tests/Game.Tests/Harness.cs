@@ -117,7 +117,7 @@ namespace Game.Tests
     }
 
     // One game runs in the process, so the tests follow its path: the start and the login screen first, then
-    // the way into the world, then the rest.
+    // the way into the world, then the rest; the matches, which leave the role in a room, last.
     public sealed class GamePathOrder : ITestCollectionOrderer
     {
         static readonly string[] s_First = { "EngineTests", "MainTests" };
@@ -137,7 +137,7 @@ namespace Game.Tests
         {
             for (int i = 0; i < s_First.Length; i++)
                 if (c.DisplayName.EndsWith("." + s_First[i])) return i;
-            return s_First.Length;
+            return c.DisplayName.EndsWith(".MatchTests") ? s_First.Length + 1 : s_First.Length;
         }
     }
 }

@@ -5,7 +5,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using PrideLor.Client.Common;
-using PrideLor.Client.Loader;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Room;
@@ -17,32 +16,6 @@ namespace Game.Tests
     public class MatchTests
     {
         static readonly string s_MusicDir = Player.FindDataFolder() + "/res/Music/";
-
-        // The server stand-in in this process, on a copy of the data folder whose server list names a loopback
-        // address of this process's own (other runs may serve 127.0.0.1 beside it).
-        static readonly Lazy<GameServer.Server> s_Server = new Lazy<GameServer.Server>(() =>
-        {
-            _ = Harness.Player;
-            string data = Path.Combine(Path.GetTempPath(), "MatchTests-" + Environment.ProcessId);
-            Copy(Player.FindDataFolder(), data);
-            string ip = "127.0.0." + (2 + Environment.ProcessId % 250);
-            string list = data + "/config/ServerList.json";
-            File.WriteAllText(list, File.ReadAllText(list).Replace("127.0.0.1", ip));
-            GameServer.Server server = GameServer.Server.Start(data);
-            // Until the stand-in sends the system settings at login: all switches off, no lists.
-            server.LoginPackets += (role, packets) => { if (!packets.ContainsKey("SystemSetting")) packets["SystemSetting"] = new byte[256]; };
-            s_strServerIP = ip;
-            return server;
-        });
-
-        static string s_strServerIP;
-
-        static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
-            foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
-        }
 
         // Runs frames, giving the server time to answer, until the condition holds.
         static void Until(Func<bool> done, string what)
@@ -58,7 +31,7 @@ namespace Game.Tests
         // The role of this process, logged in, as host of a room of its own.
         static void EnterRoom()
         {
-            _ = s_Server.Value;
+            _ = Harness.Server;
             if (RoomData.IsHost)
             {
                 return;
@@ -69,7 +42,6 @@ namespace Game.Tests
                 Harness.Run("wait 1");
                 bool connected = false;
                 new PrideLor.Client.Network.NetMsgObserver().AddNetMsgProcessor((int)PrideLor.Client.Network.GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
-                ServerSetting.ServerIP = s_strServerIP;
                 MainLogic.ReConnectNet();
                 Until(() => connected, "not connected");
                 MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = PrideLor.Client.Common.XQMD5.getMd5Hash("secret1") });
@@ -93,10 +65,19 @@ namespace Game.Tests
             Until(() => RoomData.PlaySongMode == mode && RoomData.PlayMusic == 100, "song not changed");
             Harness.Run("send UI_Room OnClickStartBtn");
             Until(() => Harness.Player.Find(CMatchBase.GetMatchUIFlag(mode).ToString()) != null, "no match");
-            for (int i = 0; i < 200 && Harness.Player.Find("UI_Score") == null; ++i)
+            // The match keeps its own clock: its frames need not wait for real time.
+            Harness.Player.RealTime = false;
+            try
             {
-                Thread.Sleep(5);
-                Harness.Run(tap);
+                for (int i = 0; i < 200 && Harness.Player.Find("UI_Score") == null; ++i)
+                {
+                    Thread.Sleep(5);
+                    Harness.Run(tap);
+                }
+            }
+            finally
+            {
+                Harness.Player.RealTime = true;
             }
             Until(() => Harness.Player.Find("UI_Score") != null, "no result");
             RoomMarkInfo mark = RoomData.Me.MarkInfo;
