@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PrideLor.Client.Common;
 using PrideLor.Client.Network.Room;
 
 /// <summary>
@@ -34,7 +35,10 @@ public class ScoreUI_Control : UIWnd
         List<RoomPlayer> players = (wndData != null) ? wndData.ExData as List<RoomPlayer> : null;
         if (players == null)
         {
-            m_HeartBeatResult.InitHeartBeatResult();
+            if (RoomData.PlaySongMode == SongMode.HeartBeat && RoomData.Me != null)
+            {
+                m_HeartBeatResult.InitHeartBeatResult();
+            }
             return;
         }
         players.Sort((a, b) => a.MarkInfo.Place.CompareTo(b.MarkInfo.Place));
