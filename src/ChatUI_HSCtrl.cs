@@ -31,8 +31,9 @@ public class ChatUI_HSCtrl : MonoBehaviour
 		}
 	}
 
+	// The chat window goes on in the channel of the last line sent, else in the current scene's.
 	void OnClick()
 	{
-		UIMgr.ShowUISync(UIFlag.UI_Chat, null);
+		UIMgr.ShowUISync(UIFlag.UI_Chat, ChatData.m_CurrentChatParam ?? new ChatWndParam { m_Channel = ChatChannel.Current });
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using PrideLor.Client.Data.Item;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
@@ -140,6 +141,36 @@ namespace Game.Tests
                 Harness.Run("wait 0.1");
             }
             return true;
+        }
+
+        // The cart leaves out the precious goods (with a tip) and prices each other good at the tier the player
+        // ticks, less its discount, in its own currency; the totals follow the tick.
+        [Fact]
+        public void TheCartPricesTheTickedTierAndLeavesOutPreciousGoods()
+        {
+            Assert.True(s_InWorld.Value);
+            Assert.True(Pump(() => MallGoodsData.IsGoodsLoaded));
+            MallGood cloth = null, precious = null;
+            foreach (MallGood good in MallGoodsData.GetGoodsListByTypeArray(new List<GoodsType>(GoodsCategory.All.GoodsTypes).ToArray(), GoodsCoinCategory.ALL))
+            {
+                if (good.m_ItemInfo.IsCloth() && good.m_nPrice > 0 && good.m_nPrice2 > 0 && !good.IsPrecious && cloth == null) cloth = good;
+                if (good.IsPrecious && precious == null) precious = good;
+            }
+            Assert.True(cloth != null && precious != null, "the mall sells no cloth or no precious good");
+
+            CartControl.CallMallCart(CartControl.CartType.Default, new List<uint> { cloth.m_nType, precious.m_nType });
+            Harness.Run("wait 0.5");
+            string tree = Harness.Run("tree UI_MallCart");
+            Assert.Contains("goodsName label=\"" + cloth.m_ItemInfo.m_strName + "\"", tree);
+            Assert.DoesNotContain("goodsName label=\"" + precious.m_ItemInfo.m_strName + "\"", tree);
+            Assert.Contains(SystemTips.GetTipsContent("Mall_CanNotAddPreciousGoodsInCart"), Harness.Run("tree TipsBoxControl"));
+            Assert.Contains("totalActPrice label=\"" + cloth.m_nPrice * cloth.m_nDiscount / 100 + "\"", tree);
+
+            Harness.Run("click UI_MallCart/cartGrid/prefabCartGoods(Clone)/m_TierBoxes2");
+            Harness.Run("send UI_MallCart/cartGrid/prefabCartGoods(Clone) OnActivate true");
+            Assert.Contains("totalActPrice label=\"" + cloth.m_nPrice2 * cloth.m_nDiscount / 100 + "\"", Harness.Run("tree UI_MallCart"));
+            cloth.m_nIndexInMap = 0;
+            UIMgr.HideUI(UIFlag.UI_MallCart);
         }
 
         // What the game's own callers hand each window as it opens it (null for the rest): a building of the world
