@@ -117,6 +117,11 @@ public class MainGame : MonoBehaviour
             AddScript(obj, s_RequiredUI[i]);
         }
         s_bRequiredResLoaded = true;
+        // The rest loads behind the login screen, so that a role's login answer finds the tables.
+        if (maingame != null)
+        {
+            maingame.StartCoroutine(LoadClientResource());
+        }
     }
 
     /// <summary>
