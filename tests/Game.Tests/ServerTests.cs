@@ -15,6 +15,7 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mail;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.Quest;
 using PrideLor.Client.Data.Quest;
 using Xunit;
@@ -206,6 +207,28 @@ namespace Game.Tests
                 Assert.Equal(0, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
                 a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
                 Assert.Equal(1, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
+            }
+        }
+
+        [Fact]
+        public void AnEggBoughtHatchesIntoAPet()
+        {
+            using (Client a = new Client(Sex_Type.Female))
+            {
+                GameMsg_C2S_MallBuy buy = new GameMsg_C2S_MallBuy();
+                buy.AddGood(Line(34001, 0, 3));
+                a.Send(buy);
+                a.Expect<GameMsg_S2C_MallMallBuyResult>();
+                a.Send(new GameMsg_C2S_PetStartIncubation { m_nIndex = s_Server.Value.World.FindRole(a.Name).FindItem(34001).m_nIndex });
+                Assert.Equal(0, a.Expect<GameMsg_S2C_PetStartIncubationRes>().m_nErrorCode);
+                a.Send(new GameMsg_C2S_PetOpenEgg());
+                Assert.NotEqual(0, a.Expect<GameMsg_S2C_PetOpenEggRes>().m_nErrorCode);     // not hatched yet
+                a.Send(new GameMsg_C2S_PetIncubationSpeedUp());
+                Assert.Equal(0, a.Expect<GameMsg_S2C_PetIncubationSpeedUpRes>().m_nErrorCode);
+                a.Send(new GameMsg_C2S_PetOpenEgg());
+                Assert.Equal("Kitty", a.Expect<GameMsg_S2C_PetOpenEggRes>().m_strPetDefaultName);
+                a.Send(new GameMsg_C2S_RequestMyPetList { m_nRequestPage = 0, m_nRequestCount = 6 });
+                Assert.Single(a.Expect<GameMsg_S2C_RequestMyPetListRes>().m_ListPetInfo);
             }
         }
 

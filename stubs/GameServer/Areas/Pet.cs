@@ -1,26 +1,78 @@
-// Stand-in for the game server, pet area: the login answer's "Pet" packet (GameMsg_S2C_SyncPetCommonInfo's layout):
-// the role's pet grids and what unlocking one and renaming a pet cost, and the pet foods of the item table.
+// Stand-in for the game server, pet area: the login answer's "Pet" packet (GameMsg_S2C_SyncPetCommonInfo's layout);
+// the incubator (an egg of the bag is put in, paying the egg's price; it hatches after the egg's time, sooner when
+// sped up for the egg's speed-up price; opened, it gives the pet), the incubator's levels, the pet list by page,
+// the pet carried, a pet's new name and more grids. The eggs and incubator levels are PetEgg.bytes, read with the
+// game's PetDataMgr; a pet's kind follows its egg's place among the eggs of the item table.
+using System;
+using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
+using PrideLor.Client.Data.Pet;
+using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Pet;
 
 namespace GameServer.Areas
 {
+    /// <summary>
+    /// A role's pets, grids and incubator.
+    /// </summary>
+    public sealed class PetHouse
+    {
+        public readonly List<PetBaseInfo> m_Pets = new List<PetBaseInfo>();
+        public int m_nGrids = PetArea.StartGrids;
+        public PetBaseInfo m_Carried;
+        public ushort m_nIncubatorLevel = 1;
+        public uint m_nEgg;                 // the egg incubating (0: none)
+        public DateTime m_HatchAt;
+    }
+
     public sealed class PetArea : IArea
     {
+        public const int StartGrids = 3;
+        const int MaxGrids = 10;
+        const uint GridPrice = 1000;
+        const uint RenamePrice = 10;
+
+        // Error codes of the answers.
+        const byte Ok = 0;
+        const byte ErrState = 1;
+        const byte ErrMoney = 2;
+        const byte ErrFull = 3;
+
+        Server m_Server;
+        readonly PetDataMgr m_Data = new PetDataMgr();
+        readonly List<uint> m_Eggs = new List<uint>();
+        uint m_nNextPetID = 1;
+
         public void Register(Server server)
         {
+            m_Server = server;
             World world = server.World;
+            XQFileStream file = new XQFileStream();
+            if (file.Open(world.StaticDir + "PetEgg.bytes"))
+            {
+                m_Data.LoadPetEggConfig(file);
+                file.Close();
+            }
+            foreach (CItemInfo item in world.Items.List)
+            {
+                if (item.IsPetEggExpandable() && m_Data.GetEggInfo(item.m_nType) != null)
+                {
+                    m_Eggs.Add(item.m_nType);
+                }
+            }
             server.LoginPackets += (role, packets) => packets["Pet"] = RoleArea.Packet(DataOut =>
             {
+                PetHouse house = role.Get<PetHouse>();
                 GameMsg_S2C_SyncPetCommonInfo info = new GameMsg_S2C_SyncPetCommonInfo();
-                info.m_nPetGridCount = 3;
-                info.m_nPetGridMaxCount = 10;
-                info.m_nPetGridMaxUnlockCount = 7;
+                info.m_nMyPetCount = house.m_Pets.Count;
+                info.m_nPetGridCount = house.m_nGrids;
+                info.m_nPetGridMaxCount = MaxGrids;
+                info.m_nPetGridMaxUnlockCount = MaxGrids - house.m_nGrids;
                 info.m_nPetGridUnlockMoneyType = (byte)Money_Type.GoldCoin;
-                info.m_nPetGridUnlockMoneyCount = 1000;
-                info.m_nPetChangeNameMoneyType = (byte)Money_Type.MB;
-                info.m_nPetCHangeNameMoneyCount = 10;
+                info.m_nPetGridUnlockMoneyCount = GridPrice;
+                info.m_nPetChangeNameMoneyType = (byte)Money_Type.GoldCoin;
+                info.m_nPetCHangeNameMoneyCount = RenamePrice;
                 info.m_strPetSkillRule = "Pet_SkillRule";
                 foreach (CItemInfo item in world.Items.List)
                 {
@@ -30,8 +82,193 @@ namespace GameServer.Areas
                         info.m_ListFeedEnduranceID.Add(item.m_nType);
                     }
                 }
+                info.m_PetInfoCurrentCarry = house.m_Carried;
                 info.doEncode(DataOut);
             });
+            server.On<GameMsg_C2S_PetEnterIncubationRoom>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                session.Send(new GameMsg_S2C_PetEnterIncubationRoomRes { m_nIncubatorLevel = house.m_nIncubatorLevel, m_isIncubating = house.m_nEgg != 0, m_nEggTypeID = house.m_nEgg, m_nLastTime = Left(house) });
+            });
+            server.On<GameMsg_C2S_Pet_IncubationRequest>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                session.Send(new GameMsg_S2C_PetIncubationRequestRes { m_isFinished = house.m_nEgg != 0 && Left(house) == 0, m_nLastTime = Left(house) });
+            });
+            server.On<GameMsg_C2S_PetStartIncubation>(OnStart);
+            server.On<GameMsg_C2S_PetIncubationSpeedUp>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                PetEggBaseInfo egg = house.m_nEgg != 0 ? m_Data.GetEggInfo(house.m_nEgg) : null;
+                byte nError = egg == null || Left(house) == 0 ? ErrState : Pay(session, egg.m_nSpeedupMoneyType, egg.m_nSpeedupMoneyCount) ? Ok : ErrMoney;
+                if (nError == Ok)
+                {
+                    house.m_HatchAt = DateTime.UtcNow;
+                }
+                session.Send(new GameMsg_S2C_PetIncubationSpeedUpRes { m_nErrorCode = nError });
+            });
+            server.On<GameMsg_C2S_PetIncubatorLevelUp>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                PetIncubatorLevelInfo next = m_Data.GetPetIncubatorLevelInfoByLevel((ushort)(house.m_nIncubatorLevel + 1));
+                byte nError = next == null ? ErrFull : Pay(session, next.m_nMoneyType, next.m_nPayValue) ? Ok : ErrMoney;
+                if (nError == Ok)
+                {
+                    house.m_nIncubatorLevel++;
+                }
+                session.Send(new GameMsg_S2C_PetIncubatorLevelUpRes { m_nErrorCode = nError });
+            });
+            server.On<GameMsg_C2S_PetOpenEgg>(OnOpenEgg);
+            server.On<GameMsg_C2S_RequestMyPetList>(OnPetList);
+            server.On<GameMsg_C2S_RequestChangeCarryPet>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                PetBaseInfo pet = house.m_Pets.Find(p => p.m_nPetID == msg.m_nNewPetID);
+                if (pet != null)
+                {
+                    house.m_Carried = pet;
+                }
+                session.Send(new GameMsg_S2C_RequestChangeCarryPetRes { m_nErrorType = pet != null ? Ok : ErrState, m_nSceneID = msg.m_nSceneID, m_NewPetInfo = pet ?? new PetBaseInfo() });
+            });
+            server.On<GameMsg_C2S_RequestUnloadCarryPet>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                byte nError = house.m_Carried != null ? Ok : ErrState;
+                house.m_Carried = null;
+                session.Send(new GameMsg_S2C_RequestUnloadCarryPetRes { m_nErrorType = nError, m_nSceneID = msg.m_nSceneID });
+            });
+            server.On<GameMsg_C2S_RequestChangePetName>((session, msg) =>
+            {
+                PetBaseInfo pet = session.Role.Get<PetHouse>().m_Pets.Find(p => p.m_nPetID == msg.m_nChangeNamePetID);
+                string strName = msg.m_strNewPetName.Trim();
+                byte nError = pet == null || strName.Length == 0 ? ErrState : Pay(session, (byte)Money_Type.GoldCoin, RenamePrice) ? Ok : ErrMoney;
+                if (nError == Ok)
+                {
+                    pet.m_strPetNickname = strName;
+                }
+                session.Send(new GameMsg_S2C_RequestChangePetNameRes { m_nErrorType = nError, m_nChangeNamePetID = msg.m_nChangeNamePetID, m_strNewPetName = nError == Ok ? strName : string.Empty });
+            });
+            server.On<GameMsg_C2S_RequestUnlockPetGrid>((session, msg) =>
+            {
+                PetHouse house = session.Role.Get<PetHouse>();
+                int nCount = Math.Max(1, msg.m_nRequestCount);
+                byte nError = house.m_nGrids + nCount > MaxGrids ? ErrFull : Pay(session, (byte)Money_Type.GoldCoin, GridPrice * (uint)nCount) ? Ok : ErrMoney;
+                if (nError == Ok)
+                {
+                    house.m_nGrids += nCount;
+                }
+                session.Send(new GameMsg_S2C_RequestUnlockPetGridRes { m_nErrorType = nError, m_nGridCount = house.m_nGrids });
+            });
+        }
+
+        static uint Left(PetHouse house)
+        {
+            return house.m_nEgg == 0 ? 0 : (uint)Math.Max(0, Math.Ceiling((house.m_HatchAt - DateTime.UtcNow).TotalSeconds));
+        }
+
+        /// <summary>
+        /// Takes the price in the money type (Money_Type) from the role, telling its client; false when it lacks it.
+        /// </summary>
+        static bool Pay(Session session, byte nMoneyType, uint nPrice)
+        {
+            Role role = session.Role;
+            switch ((Money_Type)nMoneyType)
+            {
+                case Money_Type.GoldCoin:
+                    if (role.m_nMoney < nPrice) return false;
+                    role.m_nMoney -= nPrice;
+                    session.Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
+                    return true;
+                case Money_Type.MBbind:
+                    if (role.m_nPtBind < nPrice) return false;
+                    role.m_nPtBind -= nPrice;
+                    session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = role.m_nPtBind });
+                    return true;
+                default:
+                    if (role.m_nPt < nPrice) return false;
+                    role.m_nPt -= nPrice;
+                    session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// An egg of the bag (its index in the expendables column) goes into the empty incubator.
+        /// </summary>
+        void OnStart(Session session, GameMsg_C2S_PetStartIncubation msg)
+        {
+            Role role = session.Role;
+            PetHouse house = role.Get<PetHouse>();
+            CItemBase item;
+            role.Column(Item_Column.ItemBagColumn_Expandable).TryGetValue((ushort)msg.m_nIndex, out item);
+            PetEggBaseInfo egg = item != null && item.m_ItemInfo.IsPetEggExpandable() ? m_Data.GetEggInfo(item.m_ItemInfo.m_nType) : null;
+            byte nError = Ok;
+            if (egg == null || house.m_nEgg != 0 || egg.m_nNeedIncubationLevel > house.m_nIncubatorLevel)
+            {
+                nError = ErrState;
+            }
+            else if (!Pay(session, egg.m_nHatchMoneyType, egg.m_nHatchMoneyCount))
+            {
+                nError = ErrMoney;
+            }
+            if (nError == Ok)
+            {
+                house.m_nEgg = egg.m_nEggId;
+                house.m_HatchAt = DateTime.UtcNow.AddSeconds(egg.m_nHatchTime);
+                ItemsArea.UseUp(session, item);
+            }
+            session.Send(new GameMsg_S2C_PetStartIncubationRes { m_nErrorCode = nError });
+        }
+
+        void OnOpenEgg(Session session, GameMsg_C2S_PetOpenEgg msg)
+        {
+            Role role = session.Role;
+            PetHouse house = role.Get<PetHouse>();
+            if (house.m_nEgg == 0 || Left(house) > 0 || house.m_Pets.Count >= house.m_nGrids)
+            {
+                session.Send(new GameMsg_S2C_PetOpenEggRes { m_nErrorCode = house.m_Pets.Count >= house.m_nGrids ? ErrFull : ErrState, m_strPetDefaultName = string.Empty });
+                return;
+            }
+            CItemInfo eggItem = m_Server.World.Items.Get(house.m_nEgg);
+            string strName = eggItem != null ? eggItem.m_strName.Replace(" Egg", string.Empty) : "Pet";
+            PetBaseInfo pet = new PetBaseInfo();
+            pet.m_nPetID = m_nNextPetID++;
+            pet.m_nPetTypeID = (ushort)(m_Eggs.IndexOf(house.m_nEgg) + 1);
+            pet.m_strPetOrgName = strName;
+            pet.m_strPetNickname = strName;
+            pet.m_nPotential = 1;
+            pet.m_nPetAttribute = 1;
+            pet.m_nPetLevel = 1;
+            pet.m_nPetMaxLevel = 30;
+            pet.m_nPetMaxExpCurLevel = 100;
+            pet.m_nPetCurEndurance = 100;
+            pet.m_nPetMaxEndurance = 100;
+            pet.m_nPetQuality = 1;
+            house.m_Pets.Add(pet);
+            house.m_nEgg = 0;
+            if (house.m_Carried == null)
+            {
+                house.m_Carried = pet;
+            }
+            session.Send(new GameMsg_S2C_PetOpenEggRes { m_nPetTypeID = pet.m_nPetTypeID, m_strPetDefaultName = strName });
+        }
+
+        void OnPetList(Session session, GameMsg_C2S_RequestMyPetList msg)
+        {
+            PetHouse house = session.Role.Get<PetHouse>();
+            int nCount = Math.Max(1, msg.m_nRequestCount);
+            int nPage = Math.Max(0, msg.m_nRequestPage);
+            GameMsg_S2C_RequestMyPetListRes res = new GameMsg_S2C_RequestMyPetListRes();
+            res.m_nCurPage = nPage;
+            res.m_nPetCount = house.m_Pets.Count;
+            res.m_nGridCount = house.m_nGrids;
+            res.m_nEmptyCount = house.m_nGrids - house.m_Pets.Count;
+            res.m_nCanUnlockGrid = house.m_nGrids < MaxGrids;
+            for (int i = nPage * nCount; i < house.m_Pets.Count && i < (nPage + 1) * nCount; i++)
+            {
+                res.m_ListPetInfo.Add(house.m_Pets[i]);
+            }
+            session.Send(res);
         }
     }
 }
