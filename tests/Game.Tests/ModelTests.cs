@@ -1,5 +1,8 @@
 // The player model, items and the screen framework: the rules the jobs rest on.
 using System;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
 using UnityPlayer;
 using Xunit;
@@ -80,6 +83,46 @@ namespace Game.Tests
             Assert.Contains("m_lblGValue label=\"" + attr.Money + "\"", tree);
             Assert.Contains("m_lblMValue label=\"" + attr.Pt + "\"", tree);
             Assert.Contains("m_lblMbindValue label=\"" + attr.PtBind + "\"", tree);
+            Harness.Run("send UI_Mall OnClick_Return");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+    
+        // A jacket bought in the mall comes into the bag where the server puts it; used from the bag (opened by the
+        // mall's bag button), it goes onto the body: the worn column holds it at its position, the bag no longer.
+        [Fact]
+        public void ABoughtJacketComesIntoTheBagAndWearingItPutsItOnTheBody()
+        {
+            Assert.True(Until(() => NewPlayer.MainPlayer != null && MallGoodsData.IsGoodsLoaded));
+            NewPlayer player = NewPlayer.MainPlayer;
+            Sex_Type sex = player.RoleAttr.IsBoy ? Sex_Type.Male : Sex_Type.Female;
+            MallGood good = MallGoodsData.GetGoodsListByTypeArray(new[] { GoodsType.JACKET }, GoodsCoinCategory.ALL)
+                .Find(g => (g.m_ItemInfo.m_SexNeed == sex || g.m_ItemInfo.m_SexNeed == Sex_Type.None) && player.RoleItem.GetItemByType(g.m_nType) == null);
+            Assert.NotNull(good);
+            GoodsBill bill = new GoodsBill();
+            bill.Add(good);
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => player.RoleItem.GetItemByType(good.m_nType) != null));
+            CItemBase bought = player.RoleItem.GetItemByType(good.m_nType);
+            Assert.Equal((ushort)Item_Column.ItemBagColumn_ClothCapsule, bought.m_nColumn);
+            Assert.Same(bought, player.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, bought.m_nIndex));
+
+            if (!UIMgr.IsUIShowing(UIFlag.UI_Mall)) Harness.Run("send map_of_World OnShopClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_ItemBag");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
+            Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(bought);
+            Assert.Contains("m_ItemName label=\"" + good.m_ItemInfo.m_strName + "\"", Harness.Run("tree UI_ItemBag"));
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            ItemCloth_Type pos = (ItemCloth_Type)good.m_ItemInfo.GetClothPos();
+            Assert.True(Until(() => player.RoleItem.GetItemByPos(Item_Column.ItemPlayerColumn_ClothCapsule, (ushort)pos) != null));
+            Assert.Equal(good.m_nType, player.RoleItem.GetCurrentEquip(pos).ItemInfo.m_nType);
+            Assert.DoesNotContain(player.RoleItem.GetItemList(Item_Column.ItemBagColumn_ClothCapsule), i => i.ItemInfo.m_nType == good.m_nType);
+
+            // Back through the mall into the world.
+            Harness.Run("send UI_ItemBag OnClickCloseBtn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_Return");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
     }
 }
