@@ -77,12 +77,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NoDataFileIsMissingOrReadPastItsEnd()
+        public void TheStartAndEveryTableLoadWithoutAnError()
         {
             Assert.True(Harness.LoadRequiredData());
             Assert.True(Harness.LoadClientData());
-            Assert.DoesNotContain(Harness.Log, l => !l.StartsWith("ERROR: XQFileStream read past the end of " + Path.GetTempPath())
-                && (l.StartsWith("ERROR") || l.StartsWith("WARNING")) && (l.Contains("/res/") || l.Contains("/config/") || l.Contains("StaticData")));
+            int nEnter = Harness.Log.IndexOf("----- Enter Game -----");
+            Assert.True(nEnter >= 0);
+            // The one error left is the Android bridge's: with no device, the game's Java font plug-in is not found.
+            Assert.Empty(Harness.Log.Take(nEnter).Where(l => IsProblem(l) && l != "ERROR: Init font method failed"));
+            Assert.DoesNotContain(Harness.Log, l => IsProblem(l) && !l.StartsWith("ERROR: XQFileStream read past the end of " + Path.GetTempPath())
+                && (l.Contains("/res/") || l.Contains("/config/") || l.Contains("StaticData")));
+        }
+
+        static bool IsProblem(string line)
+        {
+            return line.StartsWith("ERROR") || line.StartsWith("WARNING") || line.StartsWith("EXCEPTION");
         }
 
         [Fact]
