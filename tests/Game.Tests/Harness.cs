@@ -38,6 +38,11 @@ namespace Game.Tests
                     {
                         string persistent = Path.Combine(Path.GetTempPath(), "GameTests-" + Environment.ProcessId);
                         s_DataFolder = CopyData(persistent + "-data");
+                        AppDomain.CurrentDomain.ProcessExit += (o, e) =>
+                        {
+                            try { Directory.Delete(s_DataFolder, true); Directory.Delete(persistent, true); }
+                            catch (IOException) { }
+                        };
                         s_Player = Player.Start(s_DataFolder, persistent, false);
                         // Frames at their steady rate in real time, so that the server's answers come in between them.
                         s_Player.RealTime = true;
@@ -117,7 +122,7 @@ namespace Game.Tests
     }
 
     // One game runs in the process, so the tests follow its path: the start and the login screen first
-    // (EngineTests, ModelTests), then the way into the world, then the rest.
+    // (EngineTests, ModelTests), then the way into the world, then the rest; the matches, which leave the role in a room, last.
     public sealed class GamePathOrder : ITestCollectionOrderer
     {
         static readonly string[] s_First = { "EngineTests", "ModelTests", "MainTests" };
@@ -137,7 +142,7 @@ namespace Game.Tests
         {
             for (int i = 0; i < s_First.Length; i++)
                 if (c.DisplayName.EndsWith("." + s_First[i])) return i;
-            return s_First.Length;
+            return c.DisplayName.EndsWith(".MatchTests") ? s_First.Length + 1 : s_First.Length;
         }
     }
 }
