@@ -11,6 +11,7 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Network;
 using PrideLor.Client.Logic.Charge;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Wedding;
@@ -141,6 +142,27 @@ namespace Game.Tests
                 Harness.Run("wait 0.1");
             }
             return true;
+        }
+
+        // The room lobby opened from the world lists the room another player made, by its name.
+        [Fact]
+        public void TheLobbyListsARoomAnotherPlayerMade()
+        {
+            Assert.True(s_InWorld.Value);
+            string name = "Host" + Environment.ProcessId;
+            using (TcpClient host = new TcpClient())
+            {
+                host.Connect(Harness.Server.EndPoints[0]);
+                Send(host, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                Send(host, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Pump(() => Harness.Server.World.FindRole(name) != null);
+                Send(host, new GameMsg_C2S_CreateRoom { m_strRoomName = "Screens Room" });
+                Harness.Run("wait 0.5");
+
+                UIMgr.ShowUISync(UIFlag.UI_Lobby, UIFlag.UI_World);
+                Assert.True(Pump(() => Harness.Run("tree UI_Lobby").Contains("m_RoomName label=\"Screens Room\"")), Harness.Run("tree UI_Lobby"));
+                UIMgr.HideUI(UIFlag.UI_Lobby);
+            }
         }
 
         // The cart leaves out the precious goods (with a tip) and prices each other good at the tier the player
