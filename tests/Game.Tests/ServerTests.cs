@@ -16,6 +16,8 @@ using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mail;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Pet;
+using PrideLor.Client.Network.Room;
+using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Quest;
 using PrideLor.Client.Data.Quest;
 using Xunit;
@@ -229,6 +231,24 @@ namespace Game.Tests
                 Assert.Equal("Kitty", a.Expect<GameMsg_S2C_PetOpenEggRes>().m_strPetDefaultName);
                 a.Send(new GameMsg_C2S_RequestMyPetList { m_nRequestPage = 0, m_nRequestCount = 6 });
                 Assert.Single(a.Expect<GameMsg_S2C_RequestMyPetListRes>().m_ListPetInfo);
+            }
+        }
+
+        [Fact]
+        public void AnInvitedRoleAcceptingEntersTheRoom()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            using (Client b = new Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = "room", m_strRoomPwd = "secret" });
+                a.Expect<GameMsg_S2C_CreateRoomSuc>();
+                a.Send(new GameMsg_C2S_InvitePlayer { mInviteList = new List<uint> { b.RoleID } });
+                a.Expect<GameMsg_S2C_InvitePlayerSuc>();
+                GameMsg_S2C_InviteeNotice notice = b.Expect<GameMsg_S2C_InviteeNotice>();
+                Assert.Equal(a.RoleID, notice.m_nInviterId);
+                b.Send(new GameMsg_C2S_InviteeResponse { m_bAccept = true, m_nRoomID = notice.m_nRoomID });
+                b.Expect<GameMsg_S2C_CreateRoomSuc>();
+                Assert.Equal(b.RoleID, a.Expect<GameMsg_S2C_EnterPlayer>().m_PlayerInfo.m_nRoleID);
             }
         }
 

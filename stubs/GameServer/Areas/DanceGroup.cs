@@ -1,5 +1,5 @@
 // Stand-in for the game server, dance group area: the role's own group (none until one is made or joined), sent
-// after each login as world entry waits for it (GameMsg_S2C_DanceGroupInfo, entry place 0).
+// after each login as world entry waits for it (GameMsg_S2C_DanceGroupInfo, entry place 0) and when a screen asks.
 using PrideLor.Client.Network.DanceGroup;
 
 namespace GameServer.Areas
@@ -16,15 +16,19 @@ namespace GameServer.Areas
     {
         public void Register(Server server)
         {
-            server.RoleEntered += session =>
-            {
-                GameMsg_S2C_DanceGroupInfo info = new GameMsg_S2C_DanceGroupInfo();
-                info.m_nGroupID = session.Role.Get<GroupMembership>().m_nGroupID;
-                info.m_HasDanceGroup = info.m_nGroupID != 0;
-                info.m_bIsValid = info.m_HasDanceGroup;
-                info.m_ClickPlace = 0;
-                session.Send(info);
-            };
+            server.RoleEntered += session => SendInfo(session, 0);
+            // The same answer to a screen asking again, tagged with the place it asked from.
+            server.On<GameMsg_C2S_RequestMyDanceGroup>((session, msg) => SendInfo(session, msg.m_ClickPlace));
+        }
+
+        static void SendInfo(Session session, ushort nClickPlace)
+        {
+            GameMsg_S2C_DanceGroupInfo info = new GameMsg_S2C_DanceGroupInfo();
+            info.m_nGroupID = session.Role.Get<GroupMembership>().m_nGroupID;
+            info.m_HasDanceGroup = info.m_nGroupID != 0;
+            info.m_bIsValid = info.m_HasDanceGroup;
+            info.m_ClickPlace = nClickPlace;
+            session.Send(info);
         }
     }
 }

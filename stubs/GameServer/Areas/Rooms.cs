@@ -37,6 +37,7 @@ namespace GameServer.Areas
         public byte m_nScene = 1;
         public short m_nMusic;         // 0: a song picked at random at each start
         public short m_nPlayMusic;     // the song being danced
+        public readonly List<uint> m_Invited = new List<uint>();
         public byte m_nMode = 1;
         public byte m_nLevel = 1;
         public bool m_bPlaying;
@@ -126,6 +127,9 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_ReportEffectChange>(OnEffectChange);
             server.On<GameMsg_C2S_EndRoom>(OnEnd);
             server.On<GameMsg_C2S_QuitMarkAward>((session, msg) => { });
+            server.On<GameMsg_C2S_GetInviteeList>(OnGetInvitees);
+            server.On<GameMsg_C2S_InvitePlayer>(OnInvite);
+            server.On<GameMsg_C2S_InviteeResponse>(OnInviteeResponse);
             server.RoleLeft += session => Quit(session, RoomQuitType.Logout, (byte)RoomQuitTo.World);
             server.Places.Add(session => RoomOf(session));
         }
@@ -248,6 +252,89 @@ namespace GameServer.Areas
                 return;
             }
             TryEnter(session, room, msg.m_bAudience);
+        }
+
+        /// <summary>
+        /// Whom a dancer may invite: the roles in the world in no room.
+        /// </summary>
+        void OnGetInvitees(Session session, GameMsg_C2S_GetInviteeList msg)
+        {
+            if (RoomOf(session) == null)
+            {
+                session.Send(new GameMsg_S2C_GetInviteeListFail());
+                return;
+            }
+            GameMsg_S2C_GetInviteeListSuc res = new GameMsg_S2C_GetInviteeListSuc();
+            foreach (Session other in m_Server.InWorld())
+            {
+                if (other != session && RoomOf(other) == null)
+                {
+                    Role role = other.Role;
+                    res.m_InviteeInfoList.Add(new InviteePlayerInfo { m_nRoleID = role.m_nRoleID, m_strRoleName = role.m_strRoleName, m_nLevel = role.m_nLevel, m_nSex = (byte)role.m_Sex, m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel });
+                }
+            }
+            session.Send(res);
+        }
+
+        /// <summary>
+        /// Each role invited (in the world, in no room) is told; the room keeps the invitation until answered.
+        /// </summary>
+        void OnInvite(Session session, GameMsg_C2S_InvitePlayer msg)
+        {
+            DanceRoom room = RoomOf(session);
+            if (room == null || room.m_bPlaying)
+            {
+                session.Send(new GameMsg_S2C_InvitePlayerFail());
+                return;
+            }
+            int nSent = 0;
+            foreach (uint nRoleID in msg.mInviteList)
+            {
+                Session other = m_Server.SessionOf(nRoleID);
+                if (other == null || other == session || RoomOf(other) != null)
+                {
+                    continue;
+                }
+                room.m_Invited.Add(nRoleID);
+                other.Send(new GameMsg_S2C_InviteeNotice { m_nInviterId = session.Role.m_nRoleID, m_strInviterName = session.Role.m_strRoleName, m_bIsVIP = session.Role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)session.Role.m_nVIPLevel, m_nRoomID = room.m_nRoomID, m_nSongMode = room.m_nMode });
+                nSent++;
+            }
+            if (nSent > 0)
+            {
+                session.Send(new GameMsg_S2C_InvitePlayerSuc());
+            }
+            else
+            {
+                session.Send(new GameMsg_S2C_InvitePlayerFail());
+            }
+        }
+
+        /// <summary>
+        /// An invited role accepting comes in as a dancer (no password asked); a refusal just ends the invitation.
+        /// </summary>
+        void OnInviteeResponse(Session session, GameMsg_C2S_InviteeResponse msg)
+        {
+            DanceRoom room;
+            m_Rooms.TryGetValue(msg.m_nRoomID, out room);
+            if (room == null || !room.m_Invited.Remove(session.Role.m_nRoleID))
+            {
+                if (msg.m_bAccept)
+                {
+                    session.Send(new GameMsg_S2C_InviteeFail { m_strError = "Room_NotExist" });
+                }
+                return;
+            }
+            if (!msg.m_bAccept)
+            {
+                return;
+            }
+            string strError = EnterError(session, room, false);
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_InviteeFail { m_strError = strError });
+                return;
+            }
+            Enter(session, room, false);
         }
 
         bool CanEnter(Session session, DanceRoom room, bool bAudience)
