@@ -64,13 +64,14 @@ public class CHeartBeatTGAni : MonoBehaviour
     {
         for (Transform t = transform; t != null; t = t.parent)
         {
-            if (m_Match == null)
+            // The components the objects hold (GetComponent would answer a blank on a stand-in object).
+            if (m_Match == null && t.GetComponents<CHeartBeatMatch>().Length > 0)
             {
-                m_Match = t.GetComponent<CHeartBeatMatch>();
+                m_Match = t.GetComponents<CHeartBeatMatch>()[0];
             }
-            if (m_TaiguMatch == null)
+            if (m_TaiguMatch == null && t.GetComponents<CTaiguMatch>().Length > 0)
             {
-                m_TaiguMatch = t.GetComponent<CTaiguMatch>();
+                m_TaiguMatch = t.GetComponents<CTaiguMatch>()[0];
             }
         }
         for (int i = 0; i < m_BeatBtn.Length && i < s_BeatFunction.Length; ++i)

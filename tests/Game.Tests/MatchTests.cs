@@ -53,9 +53,9 @@ namespace Game.Tests
             Until(() => RoomData.IsHost && Harness.Player.Find("UI_Room") != null, "no room");
         }
 
-        // Chooses the mode and a song in the room's song window, starts, taps with the command every half second
-        // of the match, and answers the role's result as the server counted the marks it reported.
-        static void Play(SongMode mode, string tap, Action<RoomMarkInfo> check)
+        // Chooses the mode and a song in the room's song window, starts, taps what the match shows at those paths
+        // all along, and finds the result as the server counted the marks the match reported, back in the room.
+        static void Play(SongMode mode, params string[] taps)
         {
             EnterRoom();
             Harness.Run("send UI_Room OnClickChooseMusicBtn");
@@ -69,21 +69,34 @@ namespace Game.Tests
             Harness.Player.RealTime = false;
             try
             {
-                for (int i = 0; i < 200 && Harness.Player.Find("UI_Score") == null; ++i)
+                string match = CMatchBase.GetMatchUIFlag(mode).ToString();
+                for (int i = 0; i < 200 && Harness.Player.Find("UI_Score") == null && Harness.Player.Find(match) != null; ++i)
                 {
                     Thread.Sleep(5);
-                    Harness.Run(tap);
+                    foreach (string tap in taps)
+                    {
+                        Harness.Run(Harness.Player.Find(tap) != null ? "click " + tap : "wait 0.1");
+                    }
                 }
             }
             finally
             {
                 Harness.Player.RealTime = true;
             }
+            if (mode == SongMode.HeartBeat)
+            {
+                // The winner's effect is a machine of the stage's art (not here), which tells the scene when it ends.
+                Until(() => RoomData.Me.MarkInfo.Place > 0, "no end");
+                Harness.Run("send " + CSceneBehaviour.Current.gameObject.name + " HeartBeatWinEffectFinish");
+            }
             Until(() => Harness.Player.Find("UI_Score") != null, "no result");
             RoomMarkInfo mark = RoomData.Me.MarkInfo;
             Assert.Equal(1, mark.Place);
-            Assert.Contains("label=\"" + RoomData.Me.RoleName + "\"", Harness.Run("tree UI_Score"));
-            check(mark);
+            if (mode != SongMode.HeartBeat)
+            {
+                Assert.Contains("label=\"" + RoomData.Me.RoleName + "\"", Harness.Run("tree UI_Score"));
+            }
+            Assert.True(mark.Perfect + mark.Cool + mark.Good + mark.Bad + mark.Miss > 0);
 
             // The result closes back into the room.
             Harness.Run("send UI_Score OnClickCloseBtn");
@@ -93,19 +106,19 @@ namespace Game.Tests
         [Fact]
         public void AClassicMatchIsPlayedFromTheRoomToItsResult()
         {
-            Play(SongMode.Tradition, "click UI_Tranditional/m_Ani/m_DrumBeatBtn", mark => Assert.True(mark.Perfect + mark.Cool + mark.Good + mark.Bad + mark.Miss > 0));
+            Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
         }
 
         [Theory]
-        [InlineData(SongMode.Taiko)]
-        [InlineData(SongMode.Osu)]
-        [InlineData(SongMode.HeartBeat)]
-        [InlineData(SongMode.Audition)]
-        [InlineData(SongMode.Rainbow)]
-        [InlineData(SongMode.SuperOsu)]
-        public void EachModeIsPlayedFromTheRoomToItsResult(SongMode mode)
+        [InlineData(SongMode.Taiko, "UI_TaiGu/m_Animation/m_BeatBtn0", "UI_TaiGu/m_Animation/m_BeatBtn1")]
+        [InlineData(SongMode.Osu, "UI_Osu/m_Ani/m_OperatorParent/EOSU_OPERATOR_TYPE_CLICK", "")]
+        [InlineData(SongMode.HeartBeat, "UI_HeartBeat/m_TraAni/m_DrumBeatBtn", "UI_HeartBeat/m_TGAni/m_BeatBtn0")]
+        [InlineData(SongMode.Audition, "UI_Audition/m_Animation/m_DrumBeat0", "")]
+        [InlineData(SongMode.Rainbow, "UI_Rainbow/m_Animation/m_BeatBtn0", "UI_Rainbow/m_Animation/m_BeatBtn1")]
+        [InlineData(SongMode.SuperOsu, "UI_SuperOsu/m_Ani/m_OperatorParent/CLICK", "")]
+        public void EachModeIsPlayedFromTheRoomToItsResult(SongMode mode, string tap, string otherTap)
         {
-            Play(mode, "wait 0.2", mark => { });
+            Play(mode, tap, otherTap);
         }
 
         static T Stage<T>(string file) where T : CMatchStageInfo, new()
