@@ -1,6 +1,8 @@
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
+using PrideLor.Client.Data.PlayerMotion;
+using PrideLor.Client.Data.StaticData;
 
 /// <summary>
 /// How a player behaves in one kind of scene: which scripts move it and which clips it plays.
@@ -173,7 +175,13 @@ public class PlayerStyle : MonoBehaviour
 
     public void UseTransformAnimation()
     {
-        string clipName = "Transform_" + m_OwnerPlayer.RoleAttr.TransformID;
+        // The transformed role's stand clip, as the transform table names it for the role's sex.
+        CTransformAni transAni = TransformAniDataMgr.GetTransAniById(m_OwnerPlayer.RoleAttr.TransformID);
+        if (transAni == null)
+        {
+            return;
+        }
+        string clipName = m_OwnerPlayer.RoleAttr.IsBoy ? transAni.ManAniName : transAni.WomanAniName;
         AnimationClip clip = AnimationLoader.GetAnimationClip(clipName);
         if (clip != null && m_OwnerAni != null)
         {
