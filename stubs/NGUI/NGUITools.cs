@@ -10,8 +10,9 @@ public static class NGUITools
 		Transform t = go.transform;
 		while (t != null)
 		{
-			T comp = t.GetComponent<T>();
-			if (comp != null) return comp;
+			// Only what the objects hold: a placeholder's blank answer is not a parent's component.
+			T[] comps = t.GetComponents<T>();
+			if (comps.Length > 0) return comps[0];
 			t = t.parent;
 		}
 		return null;
