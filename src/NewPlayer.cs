@@ -520,6 +520,21 @@ public partial class NewPlayer : MonoBehaviour
                 dress[(ItemCloth_Type)equip.GetClothPos()] = equip.ItemInfo.m_nType;
             }
         }
+        // A cloth covering other positions (a suit over the jacket's) leaves nothing to wear there.
+        foreach (uint nType in new List<uint>(dress.Values))
+        {
+            CItemInfo itemInfo = StaticData.ItemDataMgr.GetByID(nType);
+            if (itemInfo != null)
+            {
+                foreach (ItemCloth_Type excludeType in itemInfo.ExcludeItems)
+                {
+                    if (excludeType != (ItemCloth_Type)itemInfo.GetClothPos())
+                    {
+                        dress.Remove(excludeType);
+                    }
+                }
+            }
+        }
         return dress;
     }
 

@@ -87,10 +87,11 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
     
-        // A jacket bought in the mall comes into the bag where the server puts it; used from the bag (opened by the
-        // mall's bag button), it goes onto the body: the worn column holds it at its position, the bag no longer.
+        // A cloth of the mall's jacket tab bought comes into the bag where the server puts it; used from the bag (opened
+        // by the mall's bag button), it goes onto the body: the worn column holds it at its position, the bag no longer,
+        // and the body wears it over what it covers.
         [Fact]
-        public void ABoughtJacketComesIntoTheBagAndWearingItPutsItOnTheBody()
+        public void ABoughtClothComesIntoTheBagAndWearingItDressesTheBody()
         {
             Assert.True(Until(() => NewPlayer.MainPlayer != null && MallGoodsData.IsGoodsLoaded));
             NewPlayer player = NewPlayer.MainPlayer;
@@ -123,6 +124,15 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+
+            // Back in the world the body wears it, and nothing at the positions it covers.
+            string body = Harness.Run("tree " + player.name + "/Body");
+            Assert.Contains(good.m_ItemInfo.m_strIcon + ".clh", body);
+            foreach (ItemCloth_Type covered in good.m_ItemInfo.ExcludeItems)
+            {
+                CEquipItem under = player.RoleItem.GetCurrentEquip(covered);
+                if (covered != pos && under != null) Assert.DoesNotContain(under.ItemInfo.m_strIcon + ".clh", body);
+            }
         }
     }
 }
