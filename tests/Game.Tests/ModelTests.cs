@@ -134,5 +134,40 @@ namespace Game.Tests
                 if (covered != pos && under != null) Assert.DoesNotContain(under.ItemInfo.m_strIcon + ".clh", body);
             }
         }
-    }
+    
+        // Goods of one kind that are not worn pile up in one bag slot as the server counts them, and the bag's use
+        // button takes one off the pile.
+        [Fact]
+        public void BoughtPropsPileUpInOneSlotAndUsingOneTakesOneOff()
+        {
+            Assert.True(Until(() => NewPlayer.MainPlayer != null && MallGoodsData.IsGoodsLoaded));
+            PlayerItem items = NewPlayer.MainPlayer.RoleItem;
+            MallGood good = MallGoodsData.GetGoodsListByTypeArray(new[] { GoodsType.PROPS }, GoodsCoinCategory.ALL)
+                .Find(g => !g.m_ItemInfo.IsEquip());
+            Assert.NotNull(good);
+            uint nHad = items.GetItemTotalCount(good.m_nType);
+            GoodsBill bill = new GoodsBill();
+            bill.Add(good);
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) > nHad));
+            uint nOne = items.GetItemTotalCount(good.m_nType) - nHad;
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) == nHad + 2 * nOne));
+            CItemBase pile = items.GetItemByType(good.m_nType);
+            Assert.Single(items.GetItemList((Item_Column)pile.m_nColumn), i => i.ItemInfo.m_nType == good.m_nType);
+
+            Harness.Run("send map_of_World OnShopClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_ItemBag");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
+            Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(pile);
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) == nHad + 2 * nOne - 1));
+
+            Harness.Run("send UI_ItemBag OnClickCloseBtn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_Return");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+}
 }
