@@ -75,7 +75,10 @@ namespace Game.Tests
                     Thread.Sleep(5);
                     foreach (string tap in taps)
                     {
-                        Harness.Run(Harness.Player.Find(tap) != null ? "click " + tap : "wait 0.1");
+                        // A touch or a message to an object, else a tap on the object at that path, while it shows.
+                        bool send = tap.StartsWith("send ");
+                        string path = send ? tap.Split(' ')[1] : tap;
+                        Harness.Run(tap.StartsWith("touch ") ? tap : Harness.Player.Find(path) == null ? "wait 0.1" : send ? tap : "click " + tap);
                     }
                 }
             }
@@ -112,13 +115,14 @@ namespace Game.Tests
         [Theory]
         [InlineData(SongMode.Taiko, "UI_TaiGu/m_Animation/m_BeatBtn0", "UI_TaiGu/m_Animation/m_BeatBtn1")]
         [InlineData(SongMode.Osu, "UI_Osu/m_Ani/m_OperatorParent/EOSU_OPERATOR_TYPE_CLICK", "")]
+        [InlineData(SongMode.Rhythm, "touch Began", "send UI_Rhythm/m_Animation OnPress_Blocking", "touch Ended", "send UI_Rhythm/m_Animation OnRelease_Blocking")]
         [InlineData(SongMode.HeartBeat, "UI_HeartBeat/m_TraAni/m_DrumBeatBtn", "UI_HeartBeat/m_TGAni/m_BeatBtn0")]
         [InlineData(SongMode.Audition, "UI_Audition/m_Animation/m_DrumBeat0", "")]
         [InlineData(SongMode.Rainbow, "UI_Rainbow/m_Animation/m_BeatBtn0", "UI_Rainbow/m_Animation/m_BeatBtn1")]
         [InlineData(SongMode.SuperOsu, "UI_SuperOsu/m_Ani/m_OperatorParent/CLICK", "")]
-        public void EachModeIsPlayedFromTheRoomToItsResult(SongMode mode, string tap, string otherTap)
+        public void EachModeIsPlayedFromTheRoomToItsResult(SongMode mode, params string[] taps)
         {
-            Play(mode, tap, otherTap);
+            Play(mode, taps);
         }
 
         static T Stage<T>(string file) where T : CMatchStageInfo, new()
