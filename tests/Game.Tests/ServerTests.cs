@@ -253,6 +253,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoRolesAskingAQuickMatchOfAModeDanceTogether()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            using (Client b = new Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_ApplyMatch { m_nMode = 3 });
+                b.Send(new GameMsg_C2S_ApplyMatch { m_nMode = 3 });
+                GameMsg_S2C_PrepareMatch ma = a.Expect<GameMsg_S2C_PrepareMatch>();
+                GameMsg_S2C_PrepareMatch mb = b.Expect<GameMsg_S2C_PrepareMatch>();
+                Assert.Equal(3, mb.m_nPlayMode);
+                Assert.Equal(ma.m_RoomInfo.m_nRoomID, mb.m_RoomInfo.m_nRoomID);
+                Assert.NotNull(mb.m_szStage);
+            }
+        }
+
+        [Fact]
         public void TheLoginAnswerHoldsEveryPacketTheGameReads()
         {
             using (Client a = new Client(Sex_Type.Female))

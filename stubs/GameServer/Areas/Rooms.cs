@@ -38,6 +38,7 @@ namespace GameServer.Areas
         public short m_nMusic;         // 0: a song picked at random at each start
         public short m_nPlayMusic;     // the song being danced
         public readonly List<uint> m_Invited = new List<uint>();
+        public string m_strCheckKey = string.Empty;
         public byte m_nMode = 1;
         public byte m_nLevel = 1;
         public bool m_bPlaying;
@@ -103,6 +104,10 @@ namespace GameServer.Areas
     {
         const int PageSize = 6;
         const ushort CountDownSeconds = 3;
+        const double MatchWaitSeconds = 5;
+
+        // The roles waiting for a quick match, with the mode asked.
+        readonly List<KeyValuePair<Session, byte>> m_Waiting = new List<KeyValuePair<Session, byte>>();
 
         Server m_Server;
         uint m_nNextRoomID = 1;
@@ -128,9 +133,15 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_EndRoom>(OnEnd);
             server.On<GameMsg_C2S_QuitMarkAward>((session, msg) => { });
             server.On<GameMsg_C2S_GetInviteeList>(OnGetInvitees);
+            server.On<GameMsg_C2S_ApplyMatch>(OnApplyMatch);
+            server.On<GameMsg_C2S_CancelMatch>((session, msg) => m_Waiting.RemoveAll(w => w.Key == session));
             server.On<GameMsg_C2S_InvitePlayer>(OnInvite);
             server.On<GameMsg_C2S_InviteeResponse>(OnInviteeResponse);
-            server.RoleLeft += session => Quit(session, RoomQuitType.Logout, (byte)RoomQuitTo.World);
+            server.RoleLeft += session =>
+            {
+                m_Waiting.RemoveAll(w => w.Key == session);
+                Quit(session, RoomQuitType.Logout, (byte)RoomQuitTo.World);
+            };
             server.Places.Add(session => RoomOf(session));
         }
 
@@ -576,6 +587,15 @@ namespace GameServer.Areas
                 session.Send(new GameMsg_S2C_StartRoomFail());
                 return;
             }
+            Begin(room, music, stage, null);
+        }
+
+        /// <summary>
+        /// The dance starts: every dancer is made ready to load and told the stage (PrepareRoom, or PrepareMatch with
+        /// the room itself when matched automatically).
+        /// </summary>
+        void Begin(DanceRoom room, CMusicInfo music, byte[] stage, Func<Session, GameMsgBase> matched)
+        {
             room.m_bPlaying = true;
             room.m_nPlayMusic = (short)music.m_nMusicID;
             GameMsg_S2C_PrepareRoom prepare = new GameMsg_S2C_PrepareRoom();
@@ -586,6 +606,7 @@ namespace GameServer.Areas
             prepare.m_szStage = stage;
             prepare.m_strCheckKey = Guid.NewGuid().ToString("N");
             prepare.m_CountDownTime = CountDownSeconds;
+            room.m_strCheckKey = prepare.m_strCheckKey;
             foreach (DanceRoom.Seat seat in room.m_Seats)
             {
                 if (seat != null)
@@ -600,8 +621,68 @@ namespace GameServer.Areas
             }
             foreach (Session other in room.Everyone())
             {
-                other.Send(prepare);
+                other.Send(matched != null ? matched(other) : prepare);
             }
+        }
+
+        /// <summary>
+        /// Quick play: a role waits for another asking for the same mode; two waiting are put in a new room and
+        /// start at once. One alone after a while dances alone.
+        /// </summary>
+        void OnApplyMatch(Session session, GameMsg_C2S_ApplyMatch msg)
+        {
+            if (session.Role == null || RoomOf(session) != null || m_Waiting.Exists(w => w.Key == session))
+            {
+                return;
+            }
+            KeyValuePair<Session, byte> other = m_Waiting.Find(w => w.Value == msg.m_nMode);
+            if (other.Key != null)
+            {
+                m_Waiting.Remove(other);
+                Match(msg.m_nMode, other.Key, session);
+                return;
+            }
+            KeyValuePair<Session, byte> waiting = new KeyValuePair<Session, byte>(session, msg.m_nMode);
+            m_Waiting.Add(waiting);
+            m_Server.After(MatchWaitSeconds, () =>
+            {
+                if (m_Waiting.Remove(waiting) && session.Role != null)
+                {
+                    Match(waiting.Value, session);
+                }
+            });
+        }
+
+        void Match(byte nMode, params Session[] dancers)
+        {
+            CMusicInfo music = m_Server.World.Musics.Get(RandomSong());
+            byte[] stage = music != null ? Stage(music, nMode) : null;
+            if (stage == null)
+            {
+                return;
+            }
+            DanceRoom room = new DanceRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_strName = dancers[0].Role.m_strRoleName;
+            room.m_nMode = nMode;
+            room.m_nMusic = 0;
+            room.m_Host = dancers[0];
+            m_Rooms[room.m_nRoomID] = room;
+            for (int i = 0; i < dancers.Length; i++)
+            {
+                room.m_Seats[i] = new DanceRoom.Seat { m_Session = dancers[i] };
+                m_RoomOf[dancers[i]] = room;
+            }
+            Begin(room, music, stage, dancer => new GameMsg_S2C_PrepareMatch
+            {
+                m_RoomInfo = WholeInfo(room, dancer),
+                m_nPlayScene = room.m_nScene,
+                m_nPlayMusic = room.m_nPlayMusic,
+                m_nPlayMode = room.m_nMode,
+                m_nPlayLevel = room.m_nLevel,
+                m_strCheckKey = room.m_strCheckKey,
+                m_szStage = stage,
+            });
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
-// Stand-in for the game server, sign-in area: seven daily awards (money, bound M-coins and one item of the item
-// table: the expendables in turn, a timed cloth on the seventh day); a role signs once a day, for the next award
-// of its round of seven, and is given it.
+// Stand-in for the game server, sign-in area: seven daily awards of one kind each (gold, bound M-coins or one item
+// of the item table: the expendables in turn, a timed cloth on the seventh day); a role signs once a day, for the
+// next award of its round of seven, and is given it.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -49,12 +49,14 @@ namespace GameServer.Areas
             }
             for (uint nDay = 1; nDay <= Days; nDay++)
             {
+                // One kind a day (the sign-in window shows one): an item every third day and on the last, else gold
+                // or bound M-coins in turn.
                 SigninParam award = new SigninParam();
                 award.m_nDayId = nDay;
-                award.m_nMoney = 100 * nDay;
-                award.m_nBindCoin = 5 * nDay;
-                CItemInfo item = nDay == Days && cloth != null ? cloth : expendables.Count > 0 ? expendables[(int)(nDay - 1) % expendables.Count] : null;
-                award.m_Item = new RewardItemElem { m_nItemID = item != null ? item.m_nType : 0, m_nCount = 1, m_nMatune = item != null && item.IsCloth() ? item.m_nMatune : -1 };
+                CItemInfo item = nDay == Days && cloth != null ? cloth : nDay % 3 == 2 && expendables.Count > 0 ? expendables[(int)(nDay / 3) % expendables.Count] : null;
+                award.m_Item = new RewardItemElem { m_nItemID = item != null ? item.m_nType : 0, m_nCount = (ushort)(item != null ? 1 : 0), m_nMatune = item != null && item.IsCloth() ? item.m_nMatune : -1 };
+                award.m_nMoney = item == null && nDay % 3 == 1 ? 100 * nDay : 0;
+                award.m_nBindCoin = item == null && nDay % 3 == 0 ? 5 * nDay : 0;
                 m_Awards.Add(award);
             }
             server.On<GameMsg_C2S_GetCheckInfo>((session, msg) =>
@@ -94,10 +96,16 @@ namespace GameServer.Areas
             }
             log.m_nDays = (ushort)(log.m_nDays % Days + 1);
             log.m_nLastTime = WorldArea.Seconds(DateTime.UtcNow);
-            role.m_nMoney += award.m_nMoney;
-            role.m_nPtBind += award.m_nBindCoin;
-            session.Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
-            session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = role.m_nPtBind });
+            if (award.m_nMoney > 0)
+            {
+                role.m_nMoney += award.m_nMoney;
+                session.Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
+            }
+            if (award.m_nBindCoin > 0)
+            {
+                role.m_nPtBind += award.m_nBindCoin;
+                session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = role.m_nPtBind });
+            }
             CItemBase item = award.m_Item.m_nItemID != 0 ? m_Server.World.GiveItem(role, award.m_Item.m_nItemID, award.m_Item.m_nCount, award.m_Item.m_nMatune) : null;
             if (item != null)
             {
