@@ -1,7 +1,7 @@
 // Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
 // blacklist come with each login (the blacklist is one of the three things world entry waits for); finding roles
-// by id or name, a role's card, notes on friends, and the roles met lately (danced or whispered with).
+// by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -27,6 +27,10 @@ namespace GameServer.Areas
         public readonly List<uint> m_Black = new List<uint>();
         // The roles met lately: danced with in a room (FriendTempType.PlayMate 0) and whispered with (ChatMate 1).
         public readonly List<uint>[] m_Mates = { new List<uint>(), new List<uint>() };
+        // Where the role's device last said it is (longitude, latitude).
+        public bool m_bHasPlace;
+        public float m_fX;
+        public float m_fY;
 
         /// <summary>
         /// Puts the role first among the mates of the kind (the last 20 are kept).
@@ -92,6 +96,14 @@ namespace GameServer.Areas
                 }
             });
             server.On<GameMsg_C2S_FindPlayer>(OnFindPlayer);
+            server.On<GameMsg_C2S_UpdateLBSPositon>((session, msg) =>
+            {
+                FriendBook book = session.Role.Get<FriendBook>();
+                book.m_bHasPlace = true;
+                book.m_fX = msg.m_fX;
+                book.m_fY = msg.m_fY;
+            });
+            server.On<GameMsg_C2S_GetNearbyPlayers>(OnNearby);
             server.On<GameMsg_C2S_AskPlayerInfo>((session, msg) =>
             {
                 Role other = m_Server.World.FindRole(msg.m_nRoleID);
@@ -308,6 +320,37 @@ namespace GameServer.Areas
             }
             OnRemove(session, new GameMsg_C2S_RemoveFriend { m_nRoleId = msg.m_nRoleID });
             OnAddBlack(session, new GameMsg_C2S_AddBlackList { m_nRoleId = msg.m_nRoleID });
+        }
+
+        /// <summary>
+        /// The roles in the world that told where they are, nearest first (km on the earth from longitude x and
+        /// latitude y).
+        /// </summary>
+        void OnNearby(Session session, GameMsg_C2S_GetNearbyPlayers msg)
+        {
+            FriendBook mine = session.Role.Get<FriendBook>();
+            GameMsg_S2C_NearbyPlayers res = new GameMsg_S2C_NearbyPlayers { m_LBSGetInfoType = msg.m_LBSGetInfoType };
+            foreach (Session other in m_Server.InWorld())
+            {
+                FriendBook book = other.Role.Get<FriendBook>();
+                if (other == session || !book.m_bHasPlace || !mine.m_bHasPlace)
+                {
+                    continue;
+                }
+                FriendBook.Link link;
+                mine.m_Friends.TryGetValue(other.Role.m_nRoleID, out link);
+                double dLat1 = mine.m_fY * Math.PI / 180, dLat2 = book.m_fY * Math.PI / 180;
+                double dLat = dLat2 - dLat1, dLon = (book.m_fX - mine.m_fX) * Math.PI / 180;
+                double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(dLat1) * Math.Cos(dLat2) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+                float fDist = (float)(6371 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a)));
+                res.m_NearbyPlayers.Add(new NearbyPlayer { m_nRoleID = other.Role.m_nRoleID, m_strRoleName = other.Role.m_strRoleName, m_nLevel = other.Role.m_nLevel, m_nVIPLevel = (ushort)other.Role.m_nVIPLevel, m_nSex = (byte)other.Role.m_Sex, m_nLine = 1, m_fDist = fDist, m_fX = book.m_fX, m_fY = book.m_fY, m_callTo = link != null ? link.m_nCallTo : (byte)0 });
+            }
+            res.m_NearbyPlayers.Sort((a, b) => a.m_fDist.CompareTo(b.m_fDist));
+            if (res.m_NearbyPlayers.Count > 50)
+            {
+                res.m_NearbyPlayers.RemoveRange(50, res.m_NearbyPlayers.Count - 50);
+            }
+            session.Send(res);
         }
 
         /// <summary>
