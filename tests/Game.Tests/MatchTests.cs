@@ -125,6 +125,19 @@ namespace Game.Tests
             Play(mode, taps);
         }
 
+        // Out of the room into the world, and from there into the pet room: its scene loads without a fault.
+        [Fact]
+        public void ThePetRoomLoadsFromTheWorld()
+        {
+            EnterRoom();
+            Harness.Run("send UI_Room DoLeaveRoom");
+            Until(() => !RoomData.IsHost && Harness.Player.Find("map_of_World") != null, "not back in the world");
+            int n = Harness.Log.Count;
+            Harness.Run("send map_of_World OnPetsClick");
+            Until(() => Harness.Player.Find("pet_room") != null && Harness.Player.Find("UI_PetRoom") != null, "no pet room");
+            Assert.DoesNotContain(Harness.Log.GetRange(n, Harness.Log.Count - n), l => l.StartsWith("EXCEPTION"));
+        }
+
         static T Stage<T>(string file) where T : CMatchStageInfo, new()
         {
             T info = new T();
