@@ -25,12 +25,14 @@ public class UIWidget : MonoBehaviour
 
 	public Transform cachedTransform { get { return transform; } }
 
-	// The panel that would draw this widget: the first one up the tree.
+	// The panel that would draw this widget: the first one up the tree, or (as NGUI does) a new one on the topmost
+	// parent when there is none.
 	public UIPanel panel
 	{
 		get
 		{
 			if (mPanel == null) mPanel = NGUITools.FindInParents<UIPanel>(gameObject);
+			if (mPanel == null) mPanel = transform.root.gameObject.AddComponent<UIPanel>();
 			return mPanel;
 		}
 	}

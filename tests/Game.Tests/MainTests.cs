@@ -69,6 +69,23 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("LoginUI"));
         }
 
+        // A line said in the lobby's chat goes to the server and comes back into the chat window as the role's.
+        [Fact]
+        public void ALineSaidInTheLobbyComesBackIntoTheChat()
+        {
+            string name = s_InWorld.Value;
+            Run("send map_of_World OnHallClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+            Run("send UI_Lobby/chatUI_HSCtrl OnClick");
+            Run("type UI_Chat/m_TxtInput Hello lobby");
+            Run("send UI_Chat OnSendBtnSubmit");
+            Assert.True(Until(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hello lobby" && c.SendRoleName == name)));
+            // Back to the world, where the other tests start.
+            Run("send UI_Chat OnSubBackBtn");
+            Run("send UI_Lobby OnBackBtnClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
         // Another role: a plain client that makes its account and role and sends what it is given.
         sealed class OtherRole : IDisposable
         {
