@@ -1,7 +1,7 @@
 // Stand-in for the game server, pet area: the login answer's "Pet" packet (GameMsg_S2C_SyncPetCommonInfo's layout);
 // the incubator (an egg of the bag is put in, paying the egg's price; it hatches after the egg's time, sooner when
 // sped up for the egg's speed-up price; opened, it gives the pet), the incubator's levels, the pet list by page,
-// the pet carried, a pet's new name and more grids. The eggs and incubator levels are PetEgg.bytes, read with the
+// the pet carried, a pet's new name, more grids and the pet guide's step. The eggs and incubator levels are PetEgg.bytes, read with the
 // game's PetDataMgr; a pet's kind follows its egg's place among the eggs of the item table.
 using System;
 using System.Collections.Generic;
@@ -24,6 +24,7 @@ namespace GameServer.Areas
         public ushort m_nIncubatorLevel = 1;
         public uint m_nEgg;                 // the egg incubating (0: none)
         public DateTime m_HatchAt;
+        public byte m_nGuideStep;           // how far the pet guide went
     }
 
     public sealed class PetArea : IArea
@@ -119,6 +120,11 @@ namespace GameServer.Areas
                 session.Send(new GameMsg_S2C_PetIncubatorLevelUpRes { m_nErrorCode = nError });
             });
             server.On<GameMsg_C2S_PetOpenEgg>(OnOpenEgg);
+            server.On<GameMsg_C2S_PetGuideRequest>((session, msg) =>
+            {
+                session.Role.Get<PetHouse>().m_nGuideStep = msg.m_nGuideStep;
+                session.Send(new GameMsg_S2C_PetGuideResponse { m_nGuideStep = msg.m_nGuideStep });
+            });
             server.On<GameMsg_C2S_RequestMyPetList>(OnPetList);
             server.On<GameMsg_C2S_RequestChangeCarryPet>((session, msg) =>
             {
