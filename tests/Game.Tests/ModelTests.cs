@@ -87,10 +87,11 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
     
-        // A jacket bought in the mall comes into the bag where the server puts it; used from the bag (opened by the
-        // mall's bag button), it goes onto the body: the worn column holds it at its position, the bag no longer.
+        // A cloth of the mall's jacket tab bought comes into the bag where the server puts it; used from the bag (opened
+        // by the mall's bag button), it goes onto the body: the worn column holds it at its position, the bag no longer,
+        // and the body wears it over what it covers.
         [Fact]
-        public void ABoughtJacketComesIntoTheBagAndWearingItPutsItOnTheBody()
+        public void ABoughtClothComesIntoTheBagAndWearingItDressesTheBody()
         {
             Assert.True(Until(() => NewPlayer.MainPlayer != null && MallGoodsData.IsGoodsLoaded));
             NewPlayer player = NewPlayer.MainPlayer;
@@ -110,6 +111,8 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_ItemBag");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
+            // Its tile on the bag's page shows its name; chosen, the bag names it too.
+            Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains("m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"")));
             Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(bought);
             Assert.Contains("m_ItemName label=\"" + good.m_ItemInfo.m_strName + "\"", Harness.Run("tree UI_ItemBag"));
             Harness.Run("send UI_ItemBag OnClickUseBtn");
@@ -123,6 +126,50 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+
+            // Back in the world the body wears it, and nothing at the positions it covers.
+            string body = Harness.Run("tree " + player.name + "/Body");
+            Assert.Contains(good.m_ItemInfo.m_strIcon + ".clh", body);
+            foreach (ItemCloth_Type covered in good.m_ItemInfo.ExcludeItems)
+            {
+                CEquipItem under = player.RoleItem.GetCurrentEquip(covered);
+                if (covered != pos && under != null) Assert.DoesNotContain(under.ItemInfo.m_strIcon + ".clh", body);
+            }
         }
-    }
+    
+        // Goods of one kind that are not worn pile up in one bag slot as the server counts them, and the bag's use
+        // button takes one off the pile.
+        [Fact]
+        public void BoughtPropsPileUpInOneSlotAndUsingOneTakesOneOff()
+        {
+            Assert.True(Until(() => NewPlayer.MainPlayer != null && MallGoodsData.IsGoodsLoaded));
+            PlayerItem items = NewPlayer.MainPlayer.RoleItem;
+            MallGood good = MallGoodsData.GetGoodsListByTypeArray(new[] { GoodsType.PROPS }, GoodsCoinCategory.ALL)
+                .Find(g => !g.m_ItemInfo.IsEquip());
+            Assert.NotNull(good);
+            uint nHad = items.GetItemTotalCount(good.m_nType);
+            GoodsBill bill = new GoodsBill();
+            bill.Add(good);
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) > nHad));
+            uint nOne = items.GetItemTotalCount(good.m_nType) - nHad;
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) == nHad + 2 * nOne));
+            CItemBase pile = items.GetItemByType(good.m_nType);
+            Assert.Single(items.GetItemList((Item_Column)pile.m_nColumn), i => i.ItemInfo.m_nType == good.m_nType);
+
+            Harness.Run("send map_of_World OnShopClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_ItemBag");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
+            Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(pile);
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) == nHad + 2 * nOne - 1));
+
+            Harness.Run("send UI_ItemBag OnClickCloseBtn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_Return");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+}
 }
