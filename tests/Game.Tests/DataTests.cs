@@ -84,7 +84,7 @@ namespace Game.Tests
             int nEnter = Harness.Log.IndexOf("----- Enter Game -----");
             Assert.True(nEnter >= 0);
             // The one error left is the Android bridge's: with no device, the game's Java font plug-in is not found.
-            Assert.Empty(Harness.Log.Take(nEnter).Where(l => IsProblem(l) && l != "ERROR: Init font method failed"));
+            Assert.DoesNotContain(Harness.Log.Take(nEnter), l => IsProblem(l) && l != "ERROR: Init font method failed");
             Assert.DoesNotContain(Harness.Log, l => IsProblem(l) && !l.StartsWith("ERROR: XQFileStream read past the end of " + Path.GetTempPath())
                 && (l.Contains("/res/") || l.Contains("/config/") || l.Contains("StaticData")));
         }
