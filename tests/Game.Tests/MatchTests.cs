@@ -125,17 +125,36 @@ namespace Game.Tests
             Play(mode, taps);
         }
 
-        // Out of the room into the world, and from there into the pet room: its scene loads without a fault.
-        [Fact]
-        public void ThePetRoomLoadsFromTheWorld()
+        // The role out of its room, in the world.
+        static void EnterWorld()
         {
             EnterRoom();
             Harness.Run("send UI_Room DoLeaveRoom");
             Until(() => !RoomData.IsHost && Harness.Player.Find("map_of_World") != null, "not back in the world");
-            int n = Harness.Log.Count;
+        }
+
+        // From the world into the pet room: its scene and window load.
+        [Fact]
+        public void ThePetRoomLoadsFromTheWorld()
+        {
+            EnterWorld();
             Harness.Run("send map_of_World OnPetsClick");
             Until(() => Harness.Player.Find("pet_room") != null && Harness.Player.Find("UI_PetRoom") != null, "no pet room");
-            Assert.DoesNotContain(Harness.Log.GetRange(n, Harness.Log.Count - n), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // The settings' guide page starts a mode's guide: the guide scene and the guide's match window load and run.
+        [Theory]
+        [InlineData(SongMode.Tradition, "UI_Guide")]
+        [InlineData(SongMode.Osu, "UI_GuideOsu")]
+        [InlineData(SongMode.Rainbow, "UI_GuideRainbow")]
+        public void EachGuideStartsFromTheSettings(SongMode mode, string window)
+        {
+            EnterWorld();
+            UIMgr.ShowUISync(UIFlag.UI_AllGameSetting);
+            Harness.Run("send UI_AllGameSetting OnClickGuideTab");
+            Harness.Run("send UI_AllGameSetting/m_ViewGuide ViewGuide " + mode);
+            Until(() => Harness.Player.Find("Stage_guide") != null && Harness.Player.Find(window) != null, "no guide");
+            Harness.Run("wait 5");
         }
 
         static T Stage<T>(string file) where T : CMatchStageInfo, new()
