@@ -162,13 +162,24 @@ namespace PrideLor.Client.Network.Mall
         } 
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            int n = aListType == null ? 0 : aListType.Count;
-            DataOut.PutUShort((UInt16)n);
-            for (int i = 0; i < n; i++)
+            if (DataOut != null && aListType != null)
             {
-                DataOut.PutUInt(aListType[i]);
+                // The count is cast to UInt16. With 65,536 ids the header would read 0 while the
+                // loop below writes nothing; with 65,537 it would read 1 and the loop would write
+                // only one id. The header and body therefore stay consistent, but the extra ids
+                // are silently dropped.
+                UInt16 nCount = (UInt16)aListType.Count;
+                DataOut.PutUShort(nCount);
+                if (nCount > 0)
+                {
+                    for (UInt16 nIndex = 0; (nIndex < nCount); nIndex++)
+                    {
+                        DataOut.PutUInt(aListType[nIndex]);
+                    }
+                }
+                return true;
             }
-            return true;
+            return false;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
@@ -246,9 +257,34 @@ namespace PrideLor.Client.Network.Mall
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutByte(nBuyFromType);
-            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
-            return true;
+            if (DataOut != null)
+            {
+                DataOut.PutByte(nBuyFromType);
+                // The count is written before the goods. If a null entry later stops encoding, the
+                // buffer already holds a count and some goods even though false is returned.
+                DataOut.PutUShort((UInt16)aGoodMap.Count);
+                if (aGoodMap.Count > 0)
+                {
+                    // Goods are written in the hashtable's key order, which need not match the
+                    // order in which AddGood was called.
+                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
+                    {
+                        // The map is declared with no element type, so every value must be a
+                        // PeddleGood; any other type makes this cast throw.
+                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
+                        if (aGood != null)
+                        {
+                            aGood.doEncode(DataOut);
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                }
+                return true;
+            }
+            return false;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
@@ -340,15 +376,33 @@ namespace PrideLor.Client.Network.Mall
             nbFirstUseChange = 0;
             strInfo = string.Empty;
         }
-        /// <summary>
-        /// Receiver, the goods, the message. (nbFirstUseChange is not sent.)
-        /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutUInt(nDestRoleID);
-            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
-            DataOut.PutString(strInfo);
-            return true;
+            if (DataOut != null)
+            {
+                DataOut.PutUInt(nDestRoleID);
+                DataOut.PutUShort((UInt16)aGoodMap.Count);
+                if (aGoodMap.Count > 0)
+                {
+                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
+                    {
+                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
+                        if (aGood != null)
+                        {
+                            aGood.doEncode(DataOut);
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                }
+                // The message text comes after the goods list. The server reads the fields in this
+                // order.
+                DataOut.PutString(strInfo);
+                return true;
+            }
+            return false;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
@@ -433,11 +487,30 @@ namespace PrideLor.Client.Network.Mall
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutUShort(nColumn);
-            DataOut.PutUShort(nIndex);
-            DataOut.PutByte(nbFirstUseChange);
-            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
-            return true;
+            if (DataOut != null)
+            {
+                DataOut.PutUShort(nColumn);
+                DataOut.PutUShort(nIndex);
+                DataOut.PutByte(nbFirstUseChange);
+                DataOut.PutUShort((UInt16)aGoodMap.Count);
+                if (aGoodMap.Count > 0)
+                {
+                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
+                    {
+                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
+                        if (aGood != null)
+                        {
+                            aGood.doEncode(DataOut);
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                }
+                return true;
+            }
+            return false;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
@@ -828,15 +901,31 @@ namespace PrideLor.Client.Network.Mall
             nbFirstUseChange = 0;
             strInfo = string.Empty;
         }
-        /// <summary>
-        /// Receiver, the goods, the message. (nbFirstUseChange is not sent.)
-        /// </summary>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutUInt(nDestRoleID);
-            MallWire.EncodePeddleGoods(DataOut, aGoodMap);
-            DataOut.PutString(strInfo);
-            return true;
+            if (DataOut != null)
+            {
+                DataOut.PutUInt(nDestRoleID);
+                DataOut.PutUShort((UInt16)aGoodMap.Count);
+                if (aGoodMap.Count > 0)
+                {
+                    foreach (System.UInt32 nKeyType in aGoodMap.Keys)
+                    {
+                        PeddleGood aGood = (PeddleGood)aGoodMap[nKeyType];
+                        if (aGood != null)
+                        {
+                            aGood.doEncode(DataOut);
+                        }
+                        else
+                        {
+                            return false;
+                        }
+                    }
+                }
+                DataOut.PutString(strInfo);
+                return true;
+            }
+            return false;
         }
 
         public override bool doDecode(NetReadBuffer DataIn)
