@@ -1,12 +1,12 @@
 /// <summary>
-/// Which lantern story is told (the story messages' m_StoryType, a byte): before a stage starts,
-/// a stage's first visit, after a stage, passing into a zone, restoring the star dust.
+/// Which lantern story is told (the story messages' m_StoryType, a byte): restoring the star dust,
+/// passing into a zone (its box), a stage's start (its first visit), after a stage.
 /// </summary>
 public enum LanternStoryType
 {
-	STAGE_START = 1,
-	LST_FIRSTSTAGE = 2,
-	LST_AFTERSTAGE = 3,
-	LST_PASSZONE = 4,
-	LST_RESTORESTARDUST = 5,
+	LST_RESTORESTARDUST = 1,
+	LST_PASSZONE = 2,
+	STAGE_START = 3,
+	LST_FIRSTSTAGE = 3,
+	LST_AFTERSTAGE = 4,
 }

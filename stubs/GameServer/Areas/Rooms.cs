@@ -46,6 +46,7 @@ namespace GameServer.Areas
         public readonly Seat[] m_Seats = new Seat[SeatCount];
         public readonly RoomPosState[] m_PosState = new RoomPosState[SeatCount];
         public readonly List<Session> m_Audience = new List<Session>();
+        public Action<DanceRoom> m_Ended;   // another area's dance (a lantern stage): it gives the result itself
 
         public IEnumerable<Session> Everyone()
         {
@@ -438,7 +439,7 @@ namespace GameServer.Areas
             return info;
         }
 
-        RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
+        public RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
         {
             Role role = session.Role;
             int nSeat = room.SeatOf(session);
@@ -655,34 +656,49 @@ namespace GameServer.Areas
 
         void Match(byte nMode, params Session[] dancers)
         {
-            CMusicInfo music = m_Server.World.Musics.Get(RandomSong());
+            DanceRoom room = Play(0, m_Server.World.Musics.Get(RandomSong()), nMode, 1, (match, dancer, stage) => new GameMsg_S2C_PrepareMatch
+            {
+                m_RoomInfo = WholeInfo(match, dancer),
+                m_nPlayScene = match.m_nScene,
+                m_nPlayMusic = match.m_nPlayMusic,
+                m_nPlayMode = match.m_nMode,
+                m_nPlayLevel = match.m_nLevel,
+                m_strCheckKey = match.m_strCheckKey,
+                m_szStage = stage,
+            }, null, dancers);
+            if (room != null)
+            {
+                m_Rooms[room.m_nRoomID] = room;
+            }
+        }
+
+        /// <summary>
+        /// The dancers go into a new room of that type and start the song at once, each told by start(room, dancer,
+        /// stage file). With ended (another area's dance, not listed in the lobby) the room closes when all have
+        /// ended, and ended gives the result from the room's marks. Null when the song has no stage file.
+        /// </summary>
+        public DanceRoom Play(byte nType, CMusicInfo music, byte nMode, byte nLevel, Func<DanceRoom, Session, byte[], GameMsgBase> start, Action<DanceRoom> ended, params Session[] dancers)
+        {
             byte[] stage = music != null ? Stage(music, nMode) : null;
             if (stage == null)
             {
-                return;
+                return null;
             }
             DanceRoom room = new DanceRoom();
             room.m_nRoomID = m_nNextRoomID++;
             room.m_strName = dancers[0].Role.m_strRoleName;
+            room.m_nType = nType;
             room.m_nMode = nMode;
-            room.m_nMusic = 0;
+            room.m_nLevel = nLevel;
             room.m_Host = dancers[0];
-            m_Rooms[room.m_nRoomID] = room;
+            room.m_Ended = ended;
             for (int i = 0; i < dancers.Length; i++)
             {
                 room.m_Seats[i] = new DanceRoom.Seat { m_Session = dancers[i] };
                 m_RoomOf[dancers[i]] = room;
             }
-            Begin(room, music, stage, dancer => new GameMsg_S2C_PrepareMatch
-            {
-                m_RoomInfo = WholeInfo(room, dancer),
-                m_nPlayScene = room.m_nScene,
-                m_nPlayMusic = room.m_nPlayMusic,
-                m_nPlayMode = room.m_nMode,
-                m_nPlayLevel = room.m_nLevel,
-                m_strCheckKey = room.m_strCheckKey,
-                m_szStage = stage,
-            });
+            Begin(room, music, stage, dancer => start(room, dancer, stage));
+            return room;
         }
 
         /// <summary>
@@ -829,6 +845,16 @@ namespace GameServer.Areas
                 {
                     return;
                 }
+            }
+            if (room.m_Ended != null)
+            {
+                room.m_bPlaying = false;
+                foreach (Session dancer in room.Everyone())
+                {
+                    m_RoomOf.Remove(dancer);
+                }
+                room.m_Ended(room);
+                return;
             }
             const int n = DanceRoom.SeatCount;
             GameMsg_S2C_EndRoomSuc end = new GameMsg_S2C_EndRoomSuc();
