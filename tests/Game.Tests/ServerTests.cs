@@ -26,7 +26,7 @@ namespace Game.Tests
 {
     public class ServerTests
     {
-        static readonly Lazy<Server> s_Server = new Lazy<Server>(() =>
+        internal static readonly Lazy<Server> s_Server = new Lazy<Server>(() =>
         {
             _ = Harness.Player;
             Server.Log = line => { };
@@ -35,7 +35,7 @@ namespace Game.Tests
         static int s_nNext;
 
         // A client that made an account and a role (named uniquely) and came into the world.
-        sealed class Client : IDisposable
+        internal sealed class Client : IDisposable
         {
             readonly TcpClient m_Tcp = new TcpClient();
             readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
