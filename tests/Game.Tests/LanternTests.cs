@@ -1,0 +1,223 @@
+// The magic lantern: from the world's lantern its screen lists the zones, a zone tells its story and shows its stages
+// and a stage's info, the stage is danced to its result (the marks against the targets, a crystal used) and, lost,
+// skipped from the result into the zone with the next stage open. On the wire: a won stage's stars and rewards, the
+// rubbing of the lantern, a star box and a piece exchange, with their rules.
+using System;
+using System.Threading;
+using GameServer;
+using GameServer.Areas;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Item;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Room;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LanternTests
+    {
+        // Runs frames, giving the server time to answer, until the condition holds (at most 20 s).
+        static void Until(Func<bool> done, string what)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done() && DateTime.UtcNow < end)
+            {
+                Thread.Sleep(5);
+                Harness.Run("wait 0.1");
+            }
+            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
+        }
+
+        // The game's role in the world scene (an earlier test's, else a new one made through the game's login).
+        static void EnterWorld()
+        {
+            _ = Harness.Server;
+            if (NewPlayer.MainPlayer == null)
+            {
+                string name = "Lantern" + Environment.ProcessId;
+                bool connected = false;
+                new PrideLor.Client.Network.NetMsgObserver().AddNetMsgProcessor((int)PrideLor.Client.Network.GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
+                MainLogic.ReConnectNet();
+                Until(() => connected, "not connected");
+                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
+            }
+            Until(() => NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
+        }
+
+        [Fact]
+        public void AStageIsDancedFromTheLanternScreenAndSkippedAfterItsLoss()
+        {
+            EnterWorld();
+            Harness.Run("send map_of_World OnLanternClick");
+            Until(() => Harness.Player.Find("UI_LanternWorld") != null, "no lantern screen");
+            Harness.Run("send UI_LanternWorld OnClickBook");
+            // The book's opening and its pages' turning are animations of the scene's art, which tell the scene their end.
+            Harness.Run("send map_of_Lantern FinishPlayAnimation");
+            Harness.Run("send UI_LanternWorld OnClickMainPlotBtn");
+            Until(() => LanternData.m_InstanceZoneList.Count > 0, "no zone list");
+            Harness.Run("wait 0.5");
+            Harness.Run("send map_of_Lantern FinishPlayAnimation");
+            Until(() => Harness.Run("tree UI_LanternWorld").Contains("label=\"Hard Road\""), "no zones");
+            Assert.Contains("m_LabelCrystalCount label=\"10/10\"", Harness.Run("tree UI_LanternWorld"));
+
+            // The first zone tells its story the first time, then shows its stages and its first stage's info.
+            Harness.Run("send UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone) OnClickSectionItem");
+            Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
+            Assert.Contains("m_StroyLine label=\"Easy Road\"", Harness.Run("tree UI_LanternStory"));
+            Harness.Run("send UI_LanternStory OnClickSkipBtn");
+            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_StageSong label=\"Warm Up\""), "no stage info");
+            Assert.Contains("m_LabelStageName label=\"Warm Up\"", Harness.Run("tree UI_LanternZone"));
+
+            // What the help window (no class of it ships) sends on its start button; the dance is played untouched.
+            MainLogic.SendMsg(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = LanternData.m_ChoosedStage });
+            Until(() => Harness.Player.Find("UI_Tranditional") != null, "no match");
+            Harness.Player.RealTime = false;
+            try
+            {
+                for (int i = 0; i < 300 && Harness.Player.Find("UI_LanternStageScore") == null; ++i)
+                {
+                    Harness.Run("wait 0.1");
+                }
+            }
+            finally
+            {
+                Harness.Player.RealTime = true;
+            }
+            Until(() => Harness.Player.Find("UI_LanternStageScore") != null, "no result");
+            string score = Harness.Run("tree UI_LanternStageScore");
+            Assert.Contains("[FF5F15]0[-][FFD61D]/2000[-]", score);
+            Assert.False(LanternData.m_IsSuc);
+            Assert.Equal(9, LanternData.m_CurCrystalCount);
+
+            // Lost: the skip card (given to the role here) passes the stage with all its stars, and the zone opens the next.
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            lock (Harness.Server.Lock)
+            {
+                CItemBase card = Harness.Server.World.GiveItem(role, 31003, 1, -1);
+                ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)card.m_nColumn, card.m_nIndex, card, 0);
+            }
+            Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(31003) != null, "no skip card");
+            Harness.Run("send UI_LanternStageScore OnClickSkipBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => LanternData.m_StarCount == 3 && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not skipped");
+            Harness.Run("wait 0.5");
+            Harness.Run("send map_of_Lantern FinishPlayAnimation");
+            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"City Lights\""), "the next stage not open");
+            Assert.Null(NewPlayer.MainPlayer.RoleItem.GetItemByType(31003));
+
+            // And back to the world, where the other tests go on.
+            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
+        // A role on the wire dances a stage with these marks in one round; answers the stage's end.
+        static GameMsg_S2C_LanternStageEnd Dance(ServerTests.Client client, bool bMain, byte nZone, byte nStage, uint nMark)
+        {
+            client.Send(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = bMain, m_ZoneIndex = nZone, m_StageIndex = nStage });
+            client.Expect<GameMsg_S2C_EnterStageSuc>();
+            client.Send(new GameMsg_C2S_ReportRoundMark { m_nRound = 1, m_nMark = nMark, m_nRoomType = (byte)CreateRoomType.Lantern });
+            client.Send(new GameMsg_C2S_EndRoom { m_nRoomType = (byte)CreateRoomType.Lantern });
+            return client.Expect<GameMsg_S2C_LanternStageEnd>();
+        }
+
+        [Fact]
+        public void AWonStageGivesItsStarsAndRewardsAndOpensTheNext()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                // The second stage is not open yet.
+                a.Send(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = 2 });
+                Assert.Equal((uint)EnterStageFailType.FT_NOTFINISHPREVIOUSSTAGE, a.Expect<GameMsg_S2C_EnterStageFail>().m_ErrorType);
+
+                GameMsg_S2C_LanternStageEnd end = Dance(a, true, 1, 1, 4500);
+                Assert.True(end.m_IsSuc);
+                Assert.Equal(2, end.m_Star);
+                Assert.Equal(100, end.m_Money);
+                Assert.Equal(31003u, Assert.Single(end.m_RewardList).m_nItemID);
+                Assert.Equal((short)9, a.Expect<GameMsg_S2C_CrystalRecover>().m_CurCrystal);
+
+                a.Send(new GameMsg_C2S_RequestInstanceZoneInfo { m_IsMainStage = true, m_ZoneIndex = 1 });
+                LanternInstanceZoneCompleteInfo zone = a.Expect<GameMsg_S2C_SendInstanceZoneInfo>().m_ZoneInfo;
+                Assert.Equal(2, zone.m_StageList[0].m_StarGained);
+                Assert.True(zone.m_StageList[1].m_IsActived);
+                Assert.False(zone.m_StageList[2].m_IsActived);
+                a.Send(new GameMsg_C2S_RequestInstanceZoneInfo { m_IsMainStage = true, m_ZoneIndex = 2 });
+                Assert.Equal("LanternZone_NotOpen", a.Expect<GameMsg_S2C_SendInstanceZoneInfoFail>().m_strError);
+
+                // A second win gives its stars but no first-win reward.
+                end = Dance(a, true, 1, 1, 7000);
+                Assert.Equal(3, end.m_Star);
+                Assert.Equal(0, end.m_Money);
+                Assert.Empty(end.m_RewardList);
+            }
+        }
+
+        [Fact]
+        public void TheCrystalsRunOutAndTheStageIsNotEntered()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                for (int i = 0; i < LanternArea.MaxCrystals; i++)
+                {
+                    Assert.False(Dance(a, true, 1, 1, 0).m_IsSuc);
+                }
+                a.Send(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = 1 });
+                Assert.Equal((uint)LanternErrorType.CRYSTAL_NOT_ENOUGH, a.Expect<GameMsg_S2C_EnterStageFail>().m_ErrorType);
+            }
+        }
+
+        [Fact]
+        public void StarDustRubsTheLanternOnceEnoughIsWon()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_RequestRubLantern());
+                a.Expect<GameMsg_S2C_RubLanternFail>();
+                Dance(a, true, 1, 1, 7000);
+                a.Send(new GameMsg_C2S_RequestRubLantern());
+                GameMsg_S2C_RubLanternSuc rub = a.Expect<GameMsg_S2C_RubLanternSuc>(m => true);
+                Assert.Equal(0, rub.m_StarDustRemain);
+                Assert.Single(rub.m_RewardList);
+                a.Send(new GameMsg_C2S_RequestRubLantern());
+                a.Expect<GameMsg_S2C_RubLanternFail>();
+            }
+        }
+
+        [Fact]
+        public void AStarBoxOpensOnceWithItsStars()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                Dance(a, true, 1, 1, 7000);
+                a.Send(new GameMsg_C2S_RequestStarReward { m_RewardIndex = 1 });
+                Assert.Equal("LanternStar_RewardNeed", a.Expect<GameMsg_S2C_GetStarRewardFail>().m_strError);
+                Dance(a, true, 1, 2, 7000);
+                a.Send(new GameMsg_C2S_RequestStarReward { m_RewardIndex = 1 });
+                Assert.Equal(20000u + 100 + 200 + 500, a.Expect<GameMsg_S2C_RefreshMoney>(m => m.nMoney > 20300).nMoney);
+                Assert.Equal(500, a.Expect<GameMsg_S2C_GetStarRewardSuc>().m_Money);
+                a.Send(new GameMsg_C2S_RequestStarReward { m_RewardIndex = 1 });
+                Assert.Equal("LanternStar_RewardGained", a.Expect<GameMsg_S2C_GetStarRewardFail>().m_strError);
+            }
+        }
+
+        [Fact]
+        public void ThemedStagesGivePiecesThatMakeACloth()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                uint nPiece = Dance(a, false, 1, 1, 3000).m_PieceRewardList[0].m_PieceIndex;
+                a.Send(new GameMsg_C2S_ExchangePieceReward { m_RewardIndex = nPiece });
+                Assert.Equal(2, a.Expect<GameMsg_S2C_ExchangePieceRewardFail>().m_nErrorType);
+                Dance(a, false, 1, 1, 3000);
+                Dance(a, false, 1, 1, 3000);
+                a.Send(new GameMsg_C2S_ExchangePieceReward { m_RewardIndex = nPiece });
+                Assert.True(a.Expect<GameMsg_S2C_RefreshItem>().nItemType < 20000u);
+                GameMsg_S2C_ExchangePieceRewardSuc suc = a.Expect<GameMsg_S2C_ExchangePieceRewardSuc>();
+                Assert.Equal(0u, suc.m_PieceCount);
+            }
+        }
+    }
+}
