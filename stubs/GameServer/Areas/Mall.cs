@@ -228,6 +228,7 @@ namespace GameServer.Areas
                 {
                     role.m_nPt -= cost.Value;
                     session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                    ActivitiesArea.Spent(session, cost.Value);
                 }
             }
             return MallReturnType.MALL_OK;

@@ -870,6 +870,7 @@ namespace GameServer.Areas
                 uint nExp = seat.m_nMark / 10 + (uint)(n - nPlace) * 10;
                 end.m_szDancerExp[i] = nExp;
                 seat.m_Session.Role.m_nExp += nExp;
+                seat.m_Session.Role.Get<ActivityLog>().m_nSongs++;
                 seat.m_State = RoleRoomState.End;
             }
             room.m_bPlaying = false;

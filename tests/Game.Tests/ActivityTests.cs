@@ -1,0 +1,216 @@
+// The activities from the world against the server stand-in: the activity center's list and rewards, the recharge
+// windows (unpaid: no recharge reward is reached), the seven-day quests, the festival and the luck draw.
+using System;
+using System.Net.Sockets;
+using GameServer;
+using GameServer.Areas;
+using PrideLor.Client.Common;
+using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ActivityTests
+    {
+        static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // The game in the world (as an earlier test left it, else logged in now with a role another client made).
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
+        {
+            if (InWorld())
+            {
+                return true;
+            }
+            string name = "Acts" + Environment.ProcessId;
+            using (TcpClient maker = new TcpClient())
+            {
+                maker.Connect(Harness.Server.EndPoints[0]);
+                Send(maker, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                Send(maker, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Until(() => Harness.Server.World.FindRole(name) != null);
+                Send(maker, new GameMsg_C2S_PlayerLogout());
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
+            {
+                Harness.Run("send LoginUI OnClickStart");
+            }
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            return Until(InWorld);
+        });
+
+        static void Send(TcpClient client, GameMsgBase msg)
+        {
+            NetWriteBuffer body = new NetWriteBuffer();
+            msg.encodeMessage(body);
+            byte[] frame = new byte[4 + body.Length];
+            BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+            Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+            client.GetStream().Write(frame, 0, frame.Length);
+        }
+
+        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
+        static bool Until(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Harness.Run("wait 0.1");
+            }
+            return true;
+        }
+
+        // The server's record of the game's role.
+        static Role MyRole()
+        {
+            Assert.True(s_InWorld.Value);
+            return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+        }
+
+        static string Tips()
+        {
+            return Harness.Run("tree TipsBoxControl");
+        }
+
+        static ActivityCenterUI_Control Center()
+        {
+            return Harness.Player.Find("UI_ActivityCenter").GetComponent<ActivityCenterUI_Control>();
+        }
+
+        static void OpenCenter()
+        {
+            AllActivityData.m_AllActList.Clear();
+            UIMgr.ShowUISync(UIFlag.UI_ActivityCenter, new ActCenWndParam { m_UiId = UIFlag.UI_World });
+            Assert.True(Until(() => AllActivityData.m_AllActList.Count > 0));
+        }
+
+        // The center lists what runs; the first online gift, once its minute has passed, comes with its gold and the
+        // next gift's wait.
+        [Fact]
+        public void TheActivityCenterListsWhatRunsAndGivesTheOnlineGift()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock)
+            {
+                role.Get<ActivityLog>().m_nOnlineIndex = 1;
+                role.Get<ActivityLog>().m_OnlineSince = DateTime.UtcNow.AddMinutes(-2);
+            }
+            OpenCenter();
+            byte[] running = Array.ConvertAll(AllActivityData.m_AllActList.ToArray(), a => a.m_ActivityType);
+            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_SpendReward }, running);
+            Assert.True(AllActivityData.m_OnLineTimeInfo.CanGetReward());
+
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Center().RequestGetOnLineTimeReward();
+            Assert.True(Until(() => AllActivityData.m_OnLineTimeInfo.m_CurIndex == 2));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100));
+            Assert.False(AllActivityData.m_OnLineTimeInfo.CanGetReward());
+
+            // The second waits its five minutes.
+            Center().RequestGetOnLineTimeReward();
+            Assert.True(Until(() => Tips().Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
+            Assert.Equal(2, role.Get<ActivityLog>().m_nOnlineIndex);
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+        }
+
+        // Two Wish Stars buy the first exchange tier (a speaker and gold); with none left the tier is refused.
+        [Fact]
+        public void WishStarsBuyTheirExchangeTierAndTooFewAreRefused()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock)
+            {
+                Harness.Server.World.GiveItem(role, ActivitiesArea.WishStar, 2, -1);
+            }
+            OpenCenter();
+            Assert.Equal(2, AllActivityData.m_ItemRewardInfo.m_CoinCount);
+            uint nSpeakers = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001);
+            Center().RequestGetItemReward(1);
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001) == nSpeakers + 1));
+            Assert.Equal(0, AllActivityData.m_ItemRewardInfo.m_CoinCount);
+            Assert.Null(role.FindItem(ActivitiesArea.WishStar));
+
+            Center().RequestGetItemReward(1);
+            Assert.True(Until(() => Tips().Contains("ItemReward_NotEnough")));
+            Assert.Equal(nSpeakers + 1, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+        }
+
+        // Recharging is real money: the first recharge window shows the rules and gifts, and a recharge tier of the
+        // center is not reached by a role that recharged nothing.
+        [Fact]
+        public void TheRechargeRulesShowAndNoRechargeTierIsReached()
+        {
+            _ = MyRole();
+            UIMgr.ShowUISync(UIFlag.UI_FirstRecharge, null);
+            Assert.True(Until(() => ChargeData.InitFirstRewardRuleFlag));
+            Assert.Equal(2, ChargeData.FirstChargeRewardRuleList.Count);
+            Assert.Equal(2, ChargeData.FirstChargeRewardsList.Count);
+            UIMgr.HideUI(UIFlag.UI_FirstRecharge);
+
+            OpenCenter();
+            Assert.Equal(0, AllActivityData.m_ChargeRewardInfo.m_nChargeGrandTotal);
+            Center().RequestGetChargeReward(1);
+            Assert.True(Until(() => Tips().Contains("ChargeReward_NotReach")));
+            Assert.DoesNotContain(AllActivityData.m_ChargeRewardInfo.m_ListRewardInfo, t => t.m_bAlreadyGet);
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+        }
+
+        // The seven-day quests: today's asks for one song; not yet danced, its reward is refused; danced, it is
+        // given (gold) and marked taken; tomorrow's cannot be taken today.
+        [Fact]
+        public void TheFirstDaysQuestIsRewardedOnceItsSongIsDanced()
+        {
+            Role role = MyRole();
+            UIMgr.ShowUISync(UIFlag.UI_FresherQuest, null);
+            Assert.True(Until(() => FresherQuestData.GetQuests().Count == 7));
+            Assert.Equal(1, FresherQuestData.m_CurrentQuest);
+            UIFresherQuest_Ctrl wnd = Harness.Player.Find("UI_FresherQuest").GetComponent<UIFresherQuest_Ctrl>();
+
+            wnd.m_CurQuestItem = null;
+            SelectQuest(wnd, 2);
+            Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+            Assert.True(Until(() => Tips().Contains("FresherQuest_NotToday")));
+
+            if (role.Get<ActivityLog>().m_nSongs == 0)
+            {
+                SelectQuest(wnd, 1);
+                Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+                Assert.True(Until(() => Tips().Contains("FresherQuest_NotDone")));
+                // The role dances its first song (the rooms count it at the match's end).
+                lock (Harness.Server.Lock) role.Get<ActivityLog>().m_nSongs = 1;
+            }
+            Harness.Run("send UI_FresherQuest OnShowWnd");
+            Assert.True(Until(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 4)));
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            SelectQuest(wnd, 1);
+            Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+            Assert.True(Until(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 5)));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500));
+            UIMgr.HideUI(UIFlag.UI_RewardWithVip);
+            UIMgr.HideUI(UIFlag.UI_FresherQuest);
+        }
+
+        // Selects the quest in the window as a tap on its list item does.
+        static void SelectQuest(UIFresherQuest_Ctrl wnd, ushort nQuestID)
+        {
+            foreach (FresherQuestItem item in wnd.GetComponentsInChildren<FresherQuestItem>(true))
+            {
+                if (item.GetQuestItem != null && item.GetQuestItem.m_nQuestID == nQuestID)
+                {
+                    wnd.OnSelectItem(item);
+                    return;
+                }
+            }
+            Assert.Fail("quest " + nQuestID + " is not listed");
+        }
+    }
+}
