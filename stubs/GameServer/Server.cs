@@ -66,10 +66,13 @@ namespace GameServer
             {
                 if (!type.IsAbstract && typeof(IArea).IsAssignableFrom(type))
                 {
-                    IArea area = (IArea)Activator.CreateInstance(type);
-                    m_Areas[type] = area;
-                    area.Register(this);
+                    m_Areas[type] = (IArea)Activator.CreateInstance(type);
                 }
+            }
+            // All made before any registers, so that one area may reach another's events.
+            foreach (IArea area in m_Areas.Values)
+            {
+                area.Register(this);
             }
         }
 

@@ -40,7 +40,7 @@ ITEMS = [
     (20002, (1, 2, 3), "VIP Badge", "Shows the VIP mark.", "Icon_Badge", "badge_20002", 0, 2592000, 0, 0, False, False, [], [(2, 1, 0, "")]),
     # Ids the game's code names: 31003 rename card, 31012-31014 dance group resources, 31017 couple
     # card, 31018 wedding card, 31019 divorce card, 31020/31021 studio cards, 31024/31025 festival
-    # wish and bless items, 32001/32002 the small and big speakers.
+    # wish and bless items, 31030 the live room's vote card, 32001/32002 the small and big speakers.
     (31003, (2, 1, 0), "Rename Card", "Changes your role name once.", "Icon_Item", "item_31003", 0, 0, 0, 0, False, False, [], []),
     (31012, (2, 1, 0), "Group Brick", "Builds up a dance group.", "Icon_Item", "item_31012", 0, 0, 0, 0, False, False, [], []),
     (31013, (2, 1, 0), "Group Lamp", "Lights up a dance group.", "Icon_Item", "item_31013", 0, 0, 0, 0, False, False, [], []),
@@ -52,6 +52,7 @@ ITEMS = [
     (31021, (2, 1, 0), "Energy Card", "Plays a timed group pose in a studio.", "Icon_Item", "item_31021", 0, 0, 0, 0, False, False, [], []),
     (31024, (2, 1, 0), "Wish Star", "Makes a festival wish.", "Icon_Item", "item_31024", 0, 0, 0, 0, False, False, [], []),
     (31025, (2, 1, 0), "Bless Card", "Sends a festival blessing.", "Icon_Item", "item_31025", 0, 0, 0, 0, False, False, [], []),
+    (31030, (2, 1, 0), "Vote Card", "One vote for a live room's dancer.", "Icon_Item", "item_31030", 0, 0, 0, 0, False, False, [], []),
     (32001, (2, 1, 0), "Small Speaker", "Speaks on the global channel.", "Icon_Item", "item_32001", 0, 0, 0, 0, False, False, [], []),
     (32002, (2, 1, 0), "Big Speaker", "Speaks to the whole server.", "Icon_Item", "item_32002", 0, 0, 0, 0, False, False, [], []),
     (32003, (2, 1, 0), "Star Speaker", "A big speaker with a starry line.", "Icon_Item", "item_32003", 0, 0, 0, 0, False, False, [], []),

@@ -114,6 +114,9 @@ namespace GameServer.Areas
         readonly SortedDictionary<uint, DanceRoom> m_Rooms = new SortedDictionary<uint, DanceRoom>();
         readonly Dictionary<Session, DanceRoom> m_RoomOf = new Dictionary<Session, DanceRoom>();
 
+        // A room's dance has ended (its seats hold the marks).
+        public event Action<DanceRoom> DanceEnded;
+
         public void Register(Server server)
         {
             m_Server = server;
@@ -459,7 +462,7 @@ namespace GameServer.Areas
             return info;
         }
 
-        void Quit(Session session, RoomQuitType type, byte nQuitTo)
+        public void Quit(Session session, RoomQuitType type, byte nQuitTo)
         {
             DanceRoom room = RoomOf(session);
             if (room == null)
@@ -639,7 +642,7 @@ namespace GameServer.Areas
             if (other.Key != null)
             {
                 m_Waiting.Remove(other);
-                Match(msg.m_nMode, other.Key, session);
+                Match(msg.m_nMode, 0, null, other.Key, session);
                 return;
             }
             KeyValuePair<Session, byte> waiting = new KeyValuePair<Session, byte>(session, msg.m_nMode);
@@ -648,22 +651,27 @@ namespace GameServer.Areas
             {
                 if (m_Waiting.Remove(waiting) && session.Role != null)
                 {
-                    Match(waiting.Value, session);
+                    Match(waiting.Value, 0, null, session);
                 }
             });
         }
 
-        void Match(byte nMode, params Session[] dancers)
+        /// <summary>
+        /// The dancers in a new room of that type, started at once: told by PrepareMatch, or (entered given) by
+        /// the message entered makes of the room and then PrepareRoom. Null when no song has a stage.
+        /// </summary>
+        public DanceRoom Match(byte nMode, byte nType, Func<RoomWholeInfo, GameMsgBase> entered, params Session[] dancers)
         {
             CMusicInfo music = m_Server.World.Musics.Get(RandomSong());
             byte[] stage = music != null ? Stage(music, nMode) : null;
             if (stage == null)
             {
-                return;
+                return null;
             }
             DanceRoom room = new DanceRoom();
             room.m_nRoomID = m_nNextRoomID++;
             room.m_strName = dancers[0].Role.m_strRoleName;
+            room.m_nType = nType;
             room.m_nMode = nMode;
             room.m_nMusic = 0;
             room.m_Host = dancers[0];
@@ -672,6 +680,15 @@ namespace GameServer.Areas
             {
                 room.m_Seats[i] = new DanceRoom.Seat { m_Session = dancers[i] };
                 m_RoomOf[dancers[i]] = room;
+            }
+            if (entered != null)
+            {
+                foreach (Session dancer in dancers)
+                {
+                    dancer.Send(entered(WholeInfo(room, dancer)));
+                }
+                Begin(room, music, stage, null);
+                return room;
             }
             Begin(room, music, stage, dancer => new GameMsg_S2C_PrepareMatch
             {
@@ -683,6 +700,7 @@ namespace GameServer.Areas
                 m_strCheckKey = room.m_strCheckKey,
                 m_szStage = stage,
             });
+            return room;
         }
 
         /// <summary>
@@ -880,6 +898,10 @@ namespace GameServer.Areas
             foreach (Session other in room.Everyone())
             {
                 other.Send(end);
+            }
+            if (DanceEnded != null)
+            {
+                DanceEnded(room);
             }
             foreach (DanceRoom.Seat seat in room.m_Seats)
             {

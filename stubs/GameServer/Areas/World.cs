@@ -109,8 +109,8 @@ namespace GameServer.Areas
             DataOut.PutString(world.Musics.List.Count > 0 ? world.Musics.List[0].m_strMusicSource : string.Empty);
             DataOut.PutByte(1);                     // walking
             DataOut.PutUShort(0);                   // loading adverts
-            DataOut.PutInt(1);                      // level to go live
-            DataOut.PutUInt(0);                     // vote card
+            DataOut.PutInt(LiveRoomArea.RequiredLevel);   // level to go live
+            DataOut.PutUInt(LiveRoomArea.VoteCard);       // vote card
             DataOut.PutUShort(0);                   // heart beat effects
             DataOut.PutUInt(0);                     // encounter photo card
             DataOut.PutUShort(60);                  // seconds between position updates
