@@ -330,16 +330,17 @@ namespace GameServer.Areas
             room.m_Present.Remove(session);
             room.m_AudiencePos.Remove(session);
             m_RoomOf.Remove(session);
-            if (session == room.m_Operator)
+            if (session == room.m_Operator && m_Rooms.Remove(room.m_nRoomID))
             {
                 CloseNow(room);
             }
         }
 
+        /// <summary>
+        /// Everyone left in the room (taken off the list) goes out.
+        /// </summary>
         void CloseNow(LiveRoom room)
         {
-            m_Rooms.Remove(room.m_nRoomID);
-            room.m_Operator = null;
             foreach (Session other in new List<Session>(room.m_Present))
             {
                 Leave(other, RoomQuitType.NoRoom, (byte)RoomQuitTo.World);
@@ -373,7 +374,7 @@ namespace GameServer.Areas
             }
             m_Server.After(CloseSeconds, () =>
             {
-                if (m_Rooms.ContainsKey(room.m_nRoomID))
+                if (m_Rooms.Remove(room.m_nRoomID))
                 {
                     CloseNow(room);
                 }

@@ -1,0 +1,249 @@
+// Live rooms and the amusement park against the server stand-in: roles on the wire (ServerTests.Client) send what
+// the game's windows send and read the answers with the game's message classes.
+using System.Collections.Generic;
+using GameServer;
+using GameServer.Areas;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Amusement;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Room;
+using Xunit;
+using Client = Game.Tests.ServerTests.Client;
+
+namespace Game.Tests
+{
+    public class LiveTests
+    {
+        // An operator (a role of the top VIP level) with a live room for the dancer named.
+        static Client Operator(uint nDancerID)
+        {
+            Client op = new Client(Sex_Type.Male);
+            Server server = ServerTests.s_Server.Value;
+            lock (server.Lock)
+            {
+                server.World.FindRole(op.RoleID).m_nVIPLevel = 3;
+            }
+            op.Send(new GameMsg_C2S_EnterLiveLobby());
+            Assert.True(op.Expect<GameMsg_S2C_EnterLiveLobbyRes>().m_bIsGM);
+            op.Send(new GameMsg_C2S_CreateLiveRoom { mLiveMode = (byte)CreateRoomType.Personal, mPlayerID = new uint[] { nDancerID, 0, 0, 0 } });
+            Assert.Equal((byte)RoleRoomType.Operator, op.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo.m_nSelfRoomType);
+            return op;
+        }
+
+        [Fact]
+        public void ALiveRoomIsListedAndEnteredByItsDancerAndTheAudience()
+        {
+            using (Client dancer = new Client(Sex_Type.Female))
+            using (Client fan = new Client(Sex_Type.Male))
+            using (Client op = Operator(dancer.RoleID))
+            {
+                // Only an operator opens live rooms.
+                fan.Send(new GameMsg_C2S_EnterLiveLobby());
+                Assert.False(fan.Expect<GameMsg_S2C_EnterLiveLobbyRes>().m_bIsGM);
+                fan.Send(new GameMsg_C2S_CreateLiveRoom());
+                Assert.Equal("CreateLiveRoom_NotOperator", fan.Expect<GameMsg_S2C_CreateLiveRoomFail>().mErrorString);
+
+                fan.Send(new GameMsg_C2S_GetLiveRoomList());
+                LiveRoomBriefInfo brief = fan.Expect<GameMsg_S2C_GetLiveRoomListRes>().m_RoomInfoList.Find(r => r.m_nRoomName == op.Name);
+                Assert.Equal(new List<string> { dancer.Name }, brief.m_szPlayerName);
+
+                dancer.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = brief.m_nRoomID });
+                Assert.Equal((byte)RoleRoomType.Dancer, dancer.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo.m_nSelfRoomType);
+                Assert.Equal(dancer.RoleID, op.Expect<GameMsg_S2C_LiveRoomEnterPlayer>().m_PlayerInfo.m_nRoleID);
+                fan.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = brief.m_nRoomID });
+                RoomWholeInfo room = fan.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo;
+                Assert.Equal(dancer.RoleID, Assert.Single(room.m_Dancers).m_nRoleID);
+                Assert.Equal(fan.RoleID, dancer.Expect<GameMsg_S2C_LiveRoomEnterAudience>().m_PlayerInfo.m_nRoleID);
+
+                fan.Send(new GameMsg_C2S_QuitLiveRoom { m_nQuitTo = (byte)RoomQuitTo.World });
+                Assert.Equal(fan.RoleID, dancer.Expect<GameMsg_S2C_QuitLiveRoomSuc>().m_nRoleID);
+            }
+        }
+
+        [Fact]
+        public void TheOperatorSendsADancerToTheAudienceAndClosesTheRoom()
+        {
+            using (Client dancer = new Client(Sex_Type.Female))
+            using (Client op = Operator(dancer.RoleID))
+            {
+                dancer.Send(new GameMsg_C2S_GetLiveRoomList());
+                uint nRoomID = dancer.Expect<GameMsg_S2C_GetLiveRoomListRes>().m_RoomInfoList.Find(r => r.m_nRoomName == op.Name).m_nRoomID;
+                dancer.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = nRoomID });
+                dancer.Expect<GameMsg_S2C_CreateLiveRoomSuc>();
+
+                dancer.Send(new GameMsg_C2S_SetDancerToAudience { mDancerRoldId = dancer.RoleID });
+                dancer.Expect<GameMsg_S2C_SetDancerToAudienceFail>();
+                op.Send(new GameMsg_C2S_SetDancerToAudience { mDancerRoldId = dancer.RoleID });
+                GameMsg_S2C_UpdateLiveRoomDancerSuc update = dancer.Expect<GameMsg_S2C_UpdateLiveRoomDancerSuc>();
+                Assert.Equal((byte)RoleRoomType.Audience, update.mSelfRoomType);
+                Assert.Empty(update.mDancerList);
+                Assert.Equal(dancer.RoleID, Assert.Single(op.Expect<GameMsg_S2C_UpdateLiveRoomDancerSuc>().mAudienceList).m_nRoleID);
+
+                op.Send(new GameMsg_C2S_CloseLiveRoom());
+                Assert.True(dancer.Expect<GameMsg_S2C_CloseLiveRoomSuc>().m_nCountDownTime > 0);
+                Assert.Equal((byte)RoomQuitType.NoRoom, dancer.Expect<GameMsg_S2C_QuitLiveRoomSuc>(q => q.m_nRoleID == dancer.RoleID).m_nQuitType);
+            }
+        }
+
+        [Fact]
+        public void TheAudiencesVotesSpendVoteCardsAndCountForTheDancer()
+        {
+            using (Client dancer = new Client(Sex_Type.Female))
+            using (Client fan = new Client(Sex_Type.Male))
+            using (Client op = Operator(dancer.RoleID))
+            {
+                fan.Send(new GameMsg_C2S_GetLiveRoomList());
+                uint nRoomID = fan.Expect<GameMsg_S2C_GetLiveRoomListRes>().m_RoomInfoList.Find(r => r.m_nRoomName == op.Name).m_nRoomID;
+                fan.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = nRoomID });
+                fan.Expect<GameMsg_S2C_CreateLiveRoomSuc>();
+                GameMsg_C2S_MallBuy buy = new GameMsg_C2S_MallBuy();
+                buy.AddGood(new PeddleGood { m_nType = LiveRoomArea.VoteCard, m_nSelIndex = 1, m_nPayType = 3 });  // five cards for gold
+                fan.Send(buy);
+                Assert.Equal(0, fan.Expect<GameMsg_S2C_MallMallBuyResult>().nResult);
+
+                // Closed vote: nothing is taken.
+                fan.Send(new GameMsg_C2S_Vote { m_RoleID = dancer.RoleID, m_VoteNum = 2 });
+                fan.Expect<GameMsg_S2C_VoteFail>();
+                op.Send(new GameMsg_C2S_OpenVote { m_OpenVote = true });
+                Assert.True(fan.Expect<GameMsg_S2C_OpenVoteSuc>().m_OpenVote);
+                fan.Send(new GameMsg_C2S_Vote { m_RoleID = dancer.RoleID, m_VoteNum = 2 });
+                fan.Expect<GameMsg_S2C_VoteSuc>();
+                DancerHotInfo hot = Assert.Single(op.Expect<GameMsg_S2C_DancerVoteInfo>().m_ListPlayerHotInfo);
+                Assert.Equal(dancer.RoleID, hot.m_RoleId);
+                Assert.Equal(2, hot.m_HotCount);
+                // Three cards are left: four votes are too many.
+                fan.Send(new GameMsg_C2S_Vote { m_RoleID = dancer.RoleID, m_VoteNum = 4 });
+                fan.Expect<GameMsg_S2C_VoteFail>();
+                Assert.Equal(3, ServerTests.s_Server.Value.World.FindRole(fan.RoleID).FindItem(LiveRoomArea.VoteCard).m_nCount);
+            }
+        }
+
+        [Fact]
+        public void TwoAuditioningRolesDanceAndTheirMarksRankThem()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            using (Client b = new Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_LiveRoomJoinAudition());
+                b.Send(new GameMsg_C2S_LiveRoomJoinAudition());
+                uint nMark = 500;
+                foreach (Client c in new[] { a, b })
+                {
+                    c.Expect<GameMsg_S2C_LiveRoomPrepareAudition>();
+                    Assert.Equal((byte)CreateRoomType.Audition, c.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo.m_nRoomType);
+                    Assert.Equal((byte)SongMode.Audition, c.Expect<GameMsg_S2C_PrepareRoom>().m_nMode);
+                }
+                foreach (Client c in new[] { a, b })
+                {
+                    c.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                    c.Send(new GameMsg_C2S_ReportRoundMark { m_nRound = 1, m_nMark = nMark += 100 });
+                    c.Send(new GameMsg_C2S_EndRoom());
+                }
+                GameMsg_S2C_SyncMyAuditionScore score = b.Expect<GameMsg_S2C_SyncMyAuditionScore>();
+                Assert.Equal(700, score.m_PerScore);
+                Assert.Equal(700, score.m_TotalScore);
+
+                b.Send(new GameMsg_C2S_GetMyAuditionScore());
+                GameMsg_S2C_GetMyAuditionScore mine = b.Expect<GameMsg_S2C_GetMyAuditionScore>();
+                Assert.Equal(700u, mine.m_Score);
+                a.Send(new GameMsg_C2S_GetMyAuditionScore());
+                Assert.Equal(mine.m_Place + 1, a.Expect<GameMsg_S2C_GetMyAuditionScore>().m_Place);
+                a.Send(new GameMsg_C2S_GetLiveRoomAuditionScoreList { m_nPage = (ushort)((mine.m_Place - 1) / 6) });
+                List<LiveRoomAuditionScoreInfo> rows = a.Expect<GameMsg_S2C_GetLiveRoomAuditionScoreListRes>().mLiveRoomHotList;
+                Assert.Equal(b.Name, rows.Find(r => r.m_Place == mine.m_Place).m_RoleName);
+
+                // Back out of the audition room as the live room's window leaves it.
+                a.Send(new GameMsg_C2S_QuitLiveRoom { m_nQuitTo = (byte)RoomQuitTo.World });
+                a.Expect<GameMsg_S2C_QuitRoomSuc>();
+            }
+        }
+
+        // A park room its host made, with an invited role come in.
+        static Client Park(Client guest, out Client host)
+        {
+            host = new Client(Sex_Type.Male);
+            host.Send(new GameMsg_C2S_AmuseApplyMatch { m_bCreate = true, m_strRoomName = "park", m_intTitleID = 1, m_intSceneID = 1 });
+            AmusementRoomInfo room = host.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo;
+            Assert.True(room.m_IsHost);
+            host.Send(new GameMsg_C2S_InviteAmusementPlayer { mInviteList = new List<uint> { guest.RoleID } });
+            host.Expect<GameMsg_S2C_InviteAmusementPlayerSuc>();
+            GameMsg_S2C_AmusementInviteNotice notice = guest.Expect<GameMsg_S2C_AmusementInviteNotice>();
+            Assert.Equal(room.m_RoomID, notice.m_RoomID);
+            guest.Send(new GameMsg_C2S_AmusementInviteResponse { m_bAccept = true, m_nRoomID = notice.m_RoomID });
+            Assert.Equal(2, guest.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_PlayerList.Count);
+            Assert.Equal(guest.RoleID, host.Expect<GameMsg_S2C_EnterAmusementPlayer>().m_PlayerInfo.m_RoleId);
+            return guest;
+        }
+
+        [Fact]
+        public void AnInvitedRoleComesIntoTheParkAndTheMerryGoRoundTurnsForBoth()
+        {
+            Client host;
+            using (Client guest = Park(new Client(Sex_Type.Female), out host))
+            using (host)
+            {
+                foreach (Client c in new[] { host, guest })
+                {
+                    GameMsg_S2C_AmusementEventNotic round = c.Expect<GameMsg_S2C_AmusementEventNotic>();
+                    Assert.Equal((byte)AmusementEvent.MerryGoRound, round.m_EventID);
+                    Assert.NotEmpty(((AmusementEventParam_MerryGoRound)round.m_Param).m_MusicName);
+                }
+                guest.Send(new GameMsg_C2S_QuitAmusementRoom());
+                Assert.Equal((byte)AmusementQuitType.Active, guest.Expect<GameMsg_S2C_QuitAmusementRoomSuc>().m_QuitType);
+                Assert.Equal(guest.RoleID, host.Expect<GameMsg_S2C_QuitAmusementPlayer>().m_QuitPlayerId);
+            }
+        }
+
+        [Fact]
+        public void AGuestsPoseAndDeviceReachTheOthers()
+        {
+            Client host;
+            using (Client guest = Park(new Client(Sex_Type.Female), out host))
+            using (host)
+            {
+                guest.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.Pose, m_Param = new AmusementActionParam_Pose { m_PoseAniID = 2 } });
+                AmusementActionParam_Pose pose = (AmusementActionParam_Pose)host.Expect<GameMsg_S2C_DoAmusementActionSuc>().m_Param;
+                Assert.Equal(guest.RoleID, pose.m_RoleID);
+                Assert.Equal(2, pose.m_PoseAniID);
+                // Amusement.bytes has no pose 9.
+                guest.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.Pose, m_Param = new AmusementActionParam_Pose { m_PoseAniID = 9 } });
+                Assert.Equal("Amusement_NoPose", guest.Expect<GameMsg_S2C_DoAmusementActionFail>().m_strError);
+
+                // The host on a device asks the guest to join it; the guest accepts and sits beside it.
+                host.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.UseDevice, m_Param = new AmusementActionParam_UseItem { m_ItemIndex = 4 } });
+                host.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.InviteDevice, m_Param = new AmusementActionParam_Invite { m_RoleID = guest.RoleID } });
+                AmusementActionParam_GetRequest request = (AmusementActionParam_GetRequest)guest.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.RequestDevice).m_Param;
+                Assert.Equal(host.RoleID, request.m_RoleID);
+                guest.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.ResponseDevice, m_Param = new AmusementActionParam_Response { m_RoleID = request.m_RoleID, m_ItemIndex = request.m_ItemIndex, m_Accept = true } });
+                AmusementActionParam_UseItem use = (AmusementActionParam_UseItem)host.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_Param is AmusementActionParam_UseItem u && u.m_RoleID == guest.RoleID).m_Param;
+                Assert.Equal(4, use.m_ItemIndex);
+            }
+        }
+
+        [Fact]
+        public void TheHostRenamesHandsOverAndSendsAGuestOut()
+        {
+            Client host;
+            using (Client guest = Park(new Client(Sex_Type.Female), out host))
+            using (host)
+            {
+                guest.Send(new GameMsg_C2S_ChangeAmusementRoomInfo { m_NewName = "mine" });
+                Assert.Equal("Amusement_NotHost", guest.Expect<GameMsg_S2C_ChangeAmusementRoomInfoFail>().m_strError);
+                host.Send(new GameMsg_C2S_ChangeAmusementRoomInfo { m_NewName = "fair", m_NewPwd = "pw" });
+                GameMsg_S2C_ChangeAmusementRoomInfoSuc info = guest.Expect<GameMsg_S2C_ChangeAmusementRoomInfoSuc>();
+                Assert.Equal("fair", info.m_NewName);
+                Assert.True(info.m_HasPwd);
+                Assert.Equal(string.Empty, info.m_NewPwd);
+
+                host.Send(new GameMsg_C2S_ChangeAmusementRoomHost { m_NewHostID = guest.RoleID });
+                Assert.Equal("pw", guest.Expect<GameMsg_S2C_ChangeAmusementRoomHostSuc>().m_RoomPwd);
+                guest.Send(new GameMsg_C2S_KickAmusementPlayer { m_RoleId = host.RoleID });
+                GameMsg_S2C_QuitAmusementRoomSuc kicked = host.Expect<GameMsg_S2C_QuitAmusementRoomSuc>();
+                Assert.Equal((byte)AmusementQuitType.HostKick, kicked.m_QuitType);
+                Assert.Equal(guest.RoleID, kicked.m_KickerID);
+            }
+        }
+    }
+}
