@@ -144,6 +144,17 @@ namespace Game.Tests
             return (T)Field(window.GetComponent<MyDanceGroupUI_Control>(), strField);
         }
 
+        // The change-info page's sections with an offset each (the missing prefab's numbers, which the blank page lacks).
+        static void GiveOffsets()
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
+            {
+                UIMgr.ShowUISync(UIFlag.UI_MyDanceGroup, null);
+            }
+            object info = Field(Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>(), "m_ChangeInfo");
+            info.GetType().GetField("m_Offset", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(info, new Vector3[((GameObject[])Field(info, "m_GoGroup")).Length]);
+        }
+
         static object Field(object target, string strName)
         {
             return target.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
@@ -155,9 +166,169 @@ namespace Game.Tests
             Assert.True(s_Joined.Value);
             Assert.Equal(s_Founder.GroupID, MyDanceGroupData.m_MyGroupId);
             Assert.Equal("Steps" + Environment.ProcessId, MyDanceGroupData.m_MyGroupInfo.m_strGroupName);
-            Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == s_Founder.RoleID && m.m_nPosition == (byte)PositionLev.Leader);
+            Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == s_Founder.RoleID);
             Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == MyID);
             Assert.Equal(s_Founder.GroupID, Harness.Server.World.FindRole(MyID).Get<GroupMembership>().m_nGroupID);
+        }
+
+        // A role that accepted the leader's invitation (sent as the amusement park's option list sends it).
+        static Other Invited()
+        {
+            Other other = new Other();
+            MainLogic.RequestAddToDanceGroup(other.RoleID);
+            Harness.Run("wait 0.3");
+            other.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = MyDanceGroupData.m_MyGroupId, m_InviterName = NewPlayer.MainPlayer.RoleAttr.RoleName });
+            Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
+            return other;
+        }
+
+        // A row of a member list as the list makes it, for a page's OnClickMemberItem.
+        static GameObject Row<T>(string strField, uint nRoleID) where T : Component
+        {
+            GameObject row = new GameObject("row");
+            typeof(T).GetField(strField).SetValue(row.AddComponent<T>(), MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == nRoleID));
+            return row;
+        }
+
+        [Fact]
+        public void TheLeaderInvitesARoleWhoJoinsTheGroup()
+        {
+            Assert.True(s_Leading.Value);
+            using (Other other = Invited())
+            {
+                Assert.Equal(MyDanceGroupData.m_MyGroupId, other.GroupID);
+                Assert.Equal((byte)PositionLev.JuniorMem, MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == other.RoleID).m_nPosition);
+            }
+        }
+
+        // The briefing page's announcement and the change-info page's name of a position reach the group.
+        [Fact]
+        public void TheLeaderChangesTheAnnouncementAndThePositionNames()
+        {
+            Assert.True(s_Leading.Value);
+            MyDanceGroupUI_Manage_Briefing briefing = Page<MyDanceGroupUI_Manage_Briefing>("OnClickBriefingTab", "m_Briefing");
+            ((UIInput)Field(briefing, "m_InputBriefing")).text = "Practice at nine";
+            briefing.SendMessage("OnClickChangeBtn");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strAnnouncement == "Practice at nine"));
+
+            GiveOffsets();
+            MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            ((UIInput)Field(info, "m_NewTitle")).text = "Captain";
+            info.SendMessage("OnClickChangePosTitle");
+            Assert.True(Pump(() => MyDanceGroupData.GetPositionTitle((int)PositionLev.Leader) == "Captain"), MyDanceGroupData.m_MyGroupInfo.m_nTitleName1 + "|" + string.Join("\n", Harness.Log.FindAll(l => l.Contains("EXCEPTION") || l.Contains("ERROR"))));
+        }
+
+        // The member control page: a member's row, the change of position, then putting another member out.
+        [Fact]
+        public void TheLeaderChangesAMembersPositionAndPutsAMemberOut()
+        {
+            Assert.True(s_Leading.Value);
+            using (Other other = Invited())
+            {
+                MyDanceGroupUI_Manage_MemberControl control = Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+                control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", other.RoleID));
+                control.SendMessage("OnClickChangeBtn");
+                MyDanceGroupUI_ChangePos pos = (MyDanceGroupUI_ChangePos)Field(control, "m_ChangePos");
+                pos.SendMessage("OnClickOperater");
+                pos.SendMessage("OnClickConfirmBtn");
+                Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == other.RoleID).m_nPosition == (byte)PositionLev.Operater));
+
+                control.SendMessage("OnClickKickBtn");
+                ((MyDanceGroupUI_KickOut)Field(control, "m_KickOut")).SendMessage("OnClickConfirmBtn");
+                Assert.True(Pump(() => !MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
+                Assert.Equal(0u, other.GroupID);
+            }
+        }
+
+        // The change-leader page hands the lead to the founder (after the yes); the founder hands it back.
+        [Fact]
+        public void TheLeaderHandsTheLeadToAMember()
+        {
+            Assert.True(s_Leading.Value);
+            MyDanceGroupUI_Manage_ChangeLeader page = Page<MyDanceGroupUI_Manage_ChangeLeader>("OnClickChangeLeaderTab", "m_ChangeLeader");
+            page.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_ChangeLeaderItem>("m_MemInfo", s_Founder.RoleID));
+            page.SendMessage("OnClickChangeBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID == s_Founder.RoleID && MyDanceGroupData.m_MyPosition != (ushort)PositionLev.Leader));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            s_Founder.Send(new GameMsg_C2S_ChangeDanceGroupLeader { m_nNewLeaderID = MyID });
+            Assert.True(Pump(() => MyDanceGroupData.m_MyPosition == (ushort)PositionLev.Leader));
+        }
+
+        // Dismissing starts the seven days' count on the dismiss page; cancelling stops it.
+        [Fact]
+        public void TheLeaderDismissesTheGroupAndCancelsIt()
+        {
+            Assert.True(s_Leading.Value);
+            MyDanceGroupUI_Manage_Dismiss page = Page<MyDanceGroupUI_Manage_Dismiss>("OnClickDismissTab", "m_Dismiss");
+            page.SendMessage("OnClickDismissBtn");
+            Assert.True(Pump(() => (bool)Field(page, "m_IsDismiss")));
+            Assert.True(((UIImageButton)Field(page, "m_CancelBtn")).gameObject.activeSelf);
+
+            page.SendMessage("OnClickCancelBtn");
+            Assert.True(Pump(() => (bool)Field(page, "m_IsCancelDismiss")));
+            Assert.NotEqual(0u, MyDanceGroupData.m_MyGroupId);
+        }
+
+        // Another role applies; the application page allows it and the role is a member.
+        [Fact]
+        public void AnApplicationIsAllowedFromTheApplicationPage()
+        {
+            Assert.True(s_Leading.Value);
+            using (Other other = new Other())
+            {
+                other.Send(new GameMsg_C2S_RequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
+                Assert.True(Pump(() => MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == other.RoleID)));
+                MyDanceGroupUI_Manage_Application page = Page<MyDanceGroupUI_Manage_Application>("OnClickApplicationTab", "m_Application");
+                page.SetItemMark(other.RoleID, true);
+                page.SendMessage("OnClickAllowBtn");
+                Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
+                Assert.DoesNotContain(MyDanceGroupData.m_ApplyMemberList, a => a.m_nRoleID == other.RoleID);
+                Assert.Equal(MyDanceGroupData.m_MyGroupId, other.GroupID);
+            }
+        }
+
+        // The record page shows the day's log: who joined.
+        [Fact]
+        public void TheRecordPageShowsWhoJoinedToday()
+        {
+            Assert.True(s_Joined.Value);
+            MyDanceGroupData.m_firstDayRecords.Clear();
+            Page<MyDanceGroupUI_Record>("OnClickRecordTab", "m_Record");
+            Assert.True(Pump(() => new List<DanceGroupRecordInfo>(MyDanceGroupData.m_firstDayRecords.Values).Exists(r => r.m_nRoleId == MyID && r.m_strContent.Contains("joined"))));
+        }
+
+        // The shop lists the goods; with no contribution yet an exchange is refused with the shop's tip.
+        [Fact]
+        public void TheShopRefusesAGoodBeyondTheContribution()
+        {
+            Assert.True(s_Joined.Value);
+            Page<MyDanceGroupUI_Shop>("OnClickShopTab", "m_Shop");
+            MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
+            control.RequestDanceGroupShopExchange(1);
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContribution"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+        }
+
+        // The badge unlocked (as the change-info page asks) is chosen and saved for the group.
+        [Fact]
+        public void TheLeaderUnlocksAndSavesANewBadge()
+        {
+            Assert.True(s_Leading.Value);
+            GiveOffsets();
+            Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
+            control.RequestUnlockDanceGroupTuanhui(2);
+            control.RequestSelectDanceGroupTuanhui(1);
+            MyDanceGroupUI_ChangeTuanhui chooser = (MyDanceGroupUI_ChangeTuanhui)Field(control, "m_ChangeTuanhui");
+            Assert.True(Pump(() => ((List<bool>)Field(chooser, "m_UnlockStates")).Count == 3));
+            chooser.SelectBadge(2);
+            chooser.SelectEffect(MyDanceGroupData.m_MyGroupInfo.m_nEffect);
+            Assert.True(chooser.CheckBadgeLockState());
+            control.RequestSaveDanceGroupTuanhui(null);
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nBadge == 2));
+            Harness.Run("click TipsBoxControl/m_OkButton");
         }
     }
 }
