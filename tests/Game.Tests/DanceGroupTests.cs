@@ -330,5 +330,126 @@ namespace Game.Tests
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nBadge == 2));
             Harness.Run("click TipsBoxControl/m_OkButton");
         }
+
+        // On the wire: a client's own group (made by it), its id.
+        static uint Found(ServerTests.Client client)
+        {
+            client.Send(new GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Crew " + client.Name });
+            return client.Expect<GameMsg_S2C_EnterDanceGroupSuccess>().m_nGroupID;
+        }
+
+        static void Give(ServerTests.Client client, uint nType, ushort nCount)
+        {
+            lock (ServerTests.s_Server.Value.Lock)
+            {
+                ServerTests.s_Server.Value.World.GiveItem(ServerTests.s_Server.Value.World.FindRole(client.RoleID), nType, nCount, -1);
+            }
+        }
+
+        // Resource items given count to the member's contribution, which buys goods up to it, each at most five times.
+        [Fact]
+        public void ContributionBuysTheShopsGoods()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                Found(a);
+                Give(a, 31012, 15);
+                a.Send(new GameMsg_C2S_RequestContribute { m_nResACount = 15 });
+                Assert.Equal(0, a.Expect<GameMsg_S2C_RequestContributeResult>().m_nResult);
+                a.Send(new GameMsg_C2S_DanceGroupShopGetInfo());
+                DanceGroupShopItemInfo first = a.Expect<GameMsg_S2C_DanceGroupShopGetInfoResult>().m_shopItemList[1];
+
+                a.Send(new GameMsg_C2S_DanceGroupShopExchange { m_nIndex = 1 });
+                Assert.Equal(first.m_itemId, a.Expect<GameMsg_S2C_RefreshItem>().nItemType);
+                GameMsg_S2C_DanceGroupShopExchangeResult res = a.Expect<GameMsg_S2C_DanceGroupShopExchangeResult>();
+                Assert.Equal(0, res.m_nErrorCode);
+                Assert.Equal(15u - first.m_nNeedContributionValue, res.m_nContribution);
+                Assert.Equal(1, res.m_nUseCount);
+
+                a.Send(new GameMsg_C2S_DanceGroupShopExchange { m_nIndex = 1 });
+                Assert.Equal(4, a.Expect<GameMsg_S2C_DanceGroupShopExchangeResult>().m_nErrorCode);
+                a.Send(new GameMsg_C2S_RequestContribute { m_nResBCount = 1 });
+                Assert.Equal(2, a.Expect<GameMsg_S2C_RequestContributeResult>().m_nResult);
+            }
+        }
+
+        // The group rises a level once each resource reaches its maximum, spending it; short of that it stays.
+        [Fact]
+        public void TheGroupRisesALevelWhenItsResourcesAreFull()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                Found(a);
+                a.Send(new GameMsg_C2S_RequestUpgradeGroup());
+                Assert.Equal(2, a.Expect<GameMsg_S2C_RequestUpgradeGroupResult>().m_nResult);
+                foreach (uint nType in new uint[] { 31012, 31013, 31014 }) Give(a, nType, 100);
+                a.Send(new GameMsg_C2S_RequestContribute { m_nResACount = 100, m_nResBCount = 100, m_nResCCount = 100 });
+                Assert.Equal(0, a.Expect<GameMsg_S2C_RequestContributeResult>().m_nResult);
+                a.Send(new GameMsg_C2S_RequestUpgradeGroup());
+                GameMsg_S2C_RequestUpgradeGroupResult res = a.Expect<GameMsg_S2C_RequestUpgradeGroupResult>();
+                Assert.Equal(0, res.m_nResult);
+                Assert.Equal(2, res.m_nCurLevel);
+                Assert.Equal(200u, res.m_nNewMaxResA);
+                MyDanceGroupInfo info = a.Expect<GameMsg_S2C_UpdateDanceGroupBaseInfo>().m_MyGroupInfo;
+                Assert.Equal(0u, info.m_nResA);
+            }
+        }
+
+        // Inviting needs a group and an officer's position; accepting needs the invitation; a junior puts nobody out.
+        [Fact]
+        public void OnlyOfficersInviteAndOnlyTheInvitedJoin()
+        {
+            using (ServerTests.Client lead = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client junior = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client stranger = new ServerTests.Client(Sex_Type.Female))
+            {
+                junior.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = stranger.RoleID });
+                Assert.Equal((ushort)EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_NoInGroup, junior.Expect<GameMsg_S2C_InviteDanceGroupMemberResult>().m_nError);
+                uint nGroupID = Found(lead);
+                stranger.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = nGroupID });
+                Assert.Equal((ushort)EAcceptDanceGroupMemberResult.EAcceptDanceGroupMemberResult_GroupNotExist, stranger.Expect<GameMsg_S2C_AcceptDanceGroupMemberInvitationResult>().m_nError);
+
+                lead.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = junior.RoleID });
+                Assert.Equal(nGroupID, junior.Expect<GameMsg_S2C_BeInvitedAsDanceGroupMember>().m_DanceGroupId);
+                junior.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = nGroupID });
+                Assert.Equal(2, junior.Expect<GameMsg_S2C_SendDanceGroupInfo>().m_DanceGroupMemberList.Count);
+                Assert.Equal(junior.RoleID, lead.Expect<GameMsg_S2C_AddDanceGroupMember>().m_MemberInfo.m_nRoleId);
+
+                junior.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = stranger.RoleID });
+                Assert.Equal((ushort)EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_NoAuthority, junior.Expect<GameMsg_S2C_InviteDanceGroupMemberResult>().m_nError);
+                junior.Send(new GameMsg_C2S_KickOutDanceGroupMember { m_nTargetRoleID = lead.RoleID });
+                Assert.Equal(1, junior.Expect<GameMsg_S2C_KickOutDanceGroupMemberResult>().m_nResult);
+                lead.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = junior.RoleID });
+                Assert.Equal((ushort)EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_InviteeHasGroup, lead.Expect<GameMsg_S2C_InviteDanceGroupMemberResult>().m_nError);
+            }
+        }
+
+        // A group's card (an info card's group link) shows its name and members; the ceremony cannot be entered
+        // while the group holds none, and a role's ceremony introduction is kept.
+        [Fact]
+        public void AGroupsCardAndTheCeremonyEntry()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Male))
+            {
+                b.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_NotMember, b.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+                uint nGroupID = Found(a);
+                b.Send(new GameMsg_C2S_GetDanceGroupInfo { m_nGroupID = nGroupID });
+                Assert.Equal(0, b.Expect<GameMsg_S2C_GetDanceGroupInfoResult>().m_nResult);
+                DanceGroupInfo card = b.Expect<GameMsg_S2C_SendSimpleDanceGroupInfo>().m_GroupInfo;
+                Assert.Equal("Crew " + a.Name, card.m_strGroupName);
+                Assert.Equal(a.RoleID, card.m_nLeaderRoleID);
+                Assert.Equal(1, card.m_nMemberCount);
+                b.Send(new GameMsg_C2S_GetDanceGroupInfo { m_nGroupID = 999999 });
+                Assert.Equal(1, b.Expect<GameMsg_S2C_GetDanceGroupInfoResult>().m_nResult);
+
+                a.Send(new GameMsg_C2S_SaveCeremonyIntruduction { m_strIntruduction = "Hello, group" });
+                a.Expect<GameMsg_S2C_SaveCeremonyIntruductionRes>();
+                Assert.Equal("Hello, group", ServerTests.s_Server.Value.World.FindRole(a.RoleID).Get<GroupMembership>().m_strCeremonyIntro);
+                a.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_StateErr, a.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+            }
+        }
     }
 }
