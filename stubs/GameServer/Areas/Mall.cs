@@ -288,7 +288,7 @@ namespace GameServer.Areas
             return res == MallReturnType.MALL_OK ? "Mall_SendOK" : Tip(res);
         }
 
-        MallReturnType Give(Session session, uint nDestRoleID, System.Collections.IDictionary lines, string strInfo)
+        public MallReturnType Give(Session session, uint nDestRoleID, System.Collections.IDictionary lines, string strInfo)
         {
             Role to = m_Server.World.FindRole(nDestRoleID);
             MallReturnType res = MallReturnType.MALL_PARAM_ERROR;

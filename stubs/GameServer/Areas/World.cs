@@ -83,6 +83,8 @@ namespace GameServer.Areas
 
         const ushort VIPLevels = 3;
 
+        public const uint RedEnvelopeValue = 10;
+
         // The game's functions this world offers (FunctionSwitch values): all but the iOS hiding, recharging
         // (billing), voice (a device), same-sex weddings and the ranking's relations.
         static readonly ushort[] s_FunctionsOn = { 1, 2, 3, 6, 7, 8, 10, 11, 12, 14, 16, 17, 18, 19 };
@@ -116,7 +118,7 @@ namespace GameServer.Areas
             DataOut.PutUShort(60);                  // seconds between position updates
             DataOut.PutString("Come and dance with me!");
             DataOut.PutInt(10);                     // bound M-coins for a share
-            DataOut.PutInt(0);                      // red envelope
+            DataOut.PutInt((int)RedEnvelopeValue);  // M-coins a red envelope for a couple is worth
             foreach (PrideLor.Client.Common.Sex_Type sex in new[] { PrideLor.Client.Common.Sex_Type.Male, PrideLor.Client.Common.Sex_Type.Female })
             {
                 List<uint> set = FresherSet(world, sex);
