@@ -285,7 +285,8 @@ public partial class NewPlayer : MonoBehaviour
         }
 
         NewPlayer player = targetGO.GetComponent<NewPlayer>();
-        if (player == null)
+        // A stand point holds no player, or a bare one without its parts.
+        if (player == null || player.m_RoleAttr == null)
         {
             player = AddPlayerComponents(targetGO);
         }
@@ -323,7 +324,11 @@ public partial class NewPlayer : MonoBehaviour
 
     private static NewPlayer AddPlayerComponents(GameObject playerObj)
     {
-        NewPlayer player = playerObj.AddComponent<NewPlayer>();
+        NewPlayer player = playerObj.GetComponent<NewPlayer>();
+        if (player == null)
+        {
+            player = playerObj.AddComponent<NewPlayer>();
+        }
         player.m_RoleAttr = playerObj.AddComponent<PlayerAttr>();
         player.m_RoleItem = playerObj.AddComponent<PlayerItem>();
         player.m_RoleGene = playerObj.AddComponent<PlayerGene>();

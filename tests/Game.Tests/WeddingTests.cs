@@ -1,0 +1,222 @@
+// Wedding rooms, the ceremony, divorce and the couple's extras, from the game's own screens against the server
+// stand-in (the harness's, in this process), with other roles as plain clients on the wire.
+using System;
+using System.Collections.Concurrent;
+using System.Net.Sockets;
+using System.Threading;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Couple;
+using PrideLor.Client.Network.Divorce;
+using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Wedding;
+using GameServer.Areas;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WeddingTests
+    {
+        // Runs frames, giving the server time to answer, until the condition holds.
+        static void Until(Func<bool> done, string what)
+        {
+            for (int i = 0; i < 300 && !done(); ++i)
+            {
+                Thread.Sleep(10);
+                Harness.Run("wait 0.1");
+            }
+            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
+        }
+
+        // Another role: a plain client on the harness's server that makes its account and role.
+        sealed class Other : IDisposable
+        {
+            static int s_nNext;
+            readonly TcpClient m_Tcp = new TcpClient();
+            readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
+            public readonly uint RoleID;
+            public readonly GameServer.Role Role;
+
+            public Other(Sex_Type sex)
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                new Thread(Read) { IsBackground = true }.Start();
+                string name = "Wed" + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = "pw" });
+                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = sex, m_strYear = "2000", m_strMon = "5", m_strDay = "5" });
+                Expect<GameMsg_S2C_CreateRoleSuc>();
+                Role = Harness.Server.World.FindRole(name);
+                RoleID = Role.m_nRoleID;
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                NetWriteBuffer body = new NetWriteBuffer();
+                msg.encodeMessage(body);
+                byte[] frame = new byte[4 + body.Length];
+                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            void Read()
+            {
+                try
+                {
+                    byte[] head = new byte[4];
+                    while (true)
+                    {
+                        ReadFull(head);
+                        byte[] payload = new byte[BitConverter.ToInt32(head, 0)];
+                        ReadFull(payload);
+                        NetReadBuffer DataIn = new NetReadBuffer(payload);
+                        GameMsgBase msg = MsgFactory.CreateMsg(DataIn.GetUShort());
+                        if (msg != null)
+                        {
+                            msg.decodeMessage(DataIn);
+                            m_In.Add(msg);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            void ReadFull(byte[] buffer)
+            {
+                for (int n = 0; n < buffer.Length;)
+                {
+                    int nRead = m_Tcp.GetStream().Read(buffer, n, buffer.Length - n);
+                    if (nRead <= 0) throw new System.IO.IOException("closed");
+                    n += nRead;
+                }
+            }
+
+            // The next message of that type (others before it are passed over), while frames run.
+            public T Expect<T>(Func<T, bool> match = null) where T : GameMsgBase
+            {
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (DateTime.Now < end)
+                {
+                    GameMsgBase msg;
+                    if (m_In.TryTake(out msg, 50))
+                    {
+                        T t = msg as T;
+                        if (t != null && (match == null || match(t)))
+                        {
+                            return t;
+                        }
+                    }
+                    else if (Harness.Player != null)
+                    {
+                        Harness.Run("wait 0.05");
+                    }
+                }
+                throw new TimeoutException("no " + typeof(T).Name);
+            }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        // The game's role, logged in and in the world.
+        static GameServer.Role EnterWorld()
+        {
+            _ = Harness.Server;
+            if (NewPlayer.MainPlayer == null)
+            {
+                string name = "Groom" + Environment.ProcessId;
+                Harness.Run("wait 1");
+                bool connected = false;
+                new NetMsgObserver().AddNetMsgProcessor((int)GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
+                MainLogic.ReConnectNet();
+                Until(() => connected, "not connected");
+                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
+                Until(() => NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World), "no role in the world");
+            }
+            return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+        }
+
+        // Hands the role an item in the server's world (what a purchase would have done).
+        static void Give(GameServer.Role role, uint nType)
+        {
+            lock (Harness.Server.Lock)
+            {
+                Harness.Server.World.GiveItem(role, nType, 1, -1);
+            }
+        }
+
+        // Once in the process: the game's role becomes the couple of another role, creates its wedding room from the
+        // hall, a guest and the partner come in, the ceremony marries them and the room is left for the world.
+        sealed class Wedding
+        {
+            public Other Partner;
+            public Other Guest;
+            public bool GuestSeen;
+            public bool CeremonyShown;
+            public bool BackInWorld;
+        }
+
+        static readonly Lazy<Wedding> s_Wedding = new Lazy<Wedding>(Wed);
+
+        static Wedding Wed()
+        {
+            GameServer.Role me = EnterWorld();
+            Wedding wedding = new Wedding();
+            wedding.Partner = new Other(me.IsBoy ? Sex_Type.Female : Sex_Type.Male);
+            Give(wedding.Partner.Role, 31017);
+            wedding.Partner.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = me.m_nRoleID });
+            MsgBoxInfo request = null;
+            Until(() => (request = MsgBoxData.GetMsgBoxList().Find(i => i.m_UIFlag == UIFlag.UI_Couple_Accept)) != null, "no couple request");
+            UIMgr.ShowUISync(request.m_UIFlag, request.m_WndData, UIFlag.UI_MsgBox);
+            Harness.Run("send UI_Couple_Accept RequestAgree");
+            Until(() => CoupleData.m_HasCouple, "no couple");
+
+            // The hall's create panel: a style, a name, no password.
+            Give(me, 31018);
+            Harness.Run("send map_of_World OnWeddingClick");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
+            Harness.Run("send UI_WeddingHall OnClickCreateBtn");
+            Harness.Run("click UI_WeddingHall/m_RoomCreateUI/m_TypeList/m_TypeGrid/m_ItemPreb(Clone)");
+            Harness.Run("type UI_WeddingHall/m_RoomCreateUI/m_RoomName Our day");
+            Harness.Run("send UI_WeddingHall/m_RoomCreateUI OnClickCreateBtn");
+            Until(() => MyWeddingRoomData.m_WeddingRoomId != 0 && Harness.Player.Find("Stage_wedding_outdoor") != null && UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the wedding room");
+            uint nRoomID = MyWeddingRoomData.m_WeddingRoomId;
+
+            // A guest comes in from the hall's list and sees the groom; the game sees the guest.
+            wedding.Guest = new Other(Sex_Type.Female);
+            wedding.Guest.Send(new GameMsg_C2S_RequestWeddingRoomList());
+            Assert.Contains(wedding.Guest.Expect<GameMsg_S2C_RequestWeddingRoomListRes>().m_RoomList, r => r.m_nRoomID == nRoomID && r.m_strRoomName == "Our day");
+            wedding.Guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID });
+            wedding.GuestSeen = wedding.Guest.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_Players.Exists(p => p.m_RoleId == me.m_nRoleID);
+            Until(() => MyWeddingRoomData.GetWeddingGuestById(wedding.Guest.RoleID) != null, "the guest is not seen");
+
+            // The partner comes into the couple's own room: the ceremony starts for everyone in it.
+            wedding.Partner.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+            wedding.Partner.Expect<GameMsg_S2C_EnterWeddingRoomSuc>();
+            Until(() => Harness.Player.Find("Stage_wedding_Indoor") != null && CoupleData.m_MyCoupleInfo.m_HasMarried, "no ceremony");
+            wedding.CeremonyShown = wedding.Guest.Expect<GameMsg_S2C_NotifyWeddingStart>().m_GroomId == (me.IsBoy ? me.m_nRoleID : wedding.Partner.RoleID);
+
+            // When it is over the room is no longer valid: its tip's OK leaves it for the world.
+            Until(() => Harness.Player.Find("TipsBoxControl") != null, "the room stays valid");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            wedding.BackInWorld = true;
+            return wedding;
+        }
+
+        [Fact]
+        public void ACoupleCreatesItsRoomInTheHallAndIsMarriedThere()
+        {
+            Wedding wedding = s_Wedding.Value;
+            Assert.True(wedding.GuestSeen);
+            Assert.True(wedding.CeremonyShown);
+            Assert.True(wedding.BackInWorld);
+            Assert.True(Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID).Get<CoupleState>().m_bMarried);
+        }
+    }
+}
