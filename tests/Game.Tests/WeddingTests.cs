@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.Net.Sockets;
 using System.Threading;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
 using PrideLor.Client.Network.Divorce;
@@ -202,7 +203,8 @@ namespace Game.Tests
             wedding.CeremonyShown = wedding.Guest.Expect<GameMsg_S2C_NotifyWeddingStart>().m_GroomId == (me.IsBoy ? me.m_nRoleID : wedding.Partner.RoleID);
 
             // When it is over the room is no longer valid: its tip's OK leaves it for the world.
-            Until(() => Harness.Player.Find("TipsBoxControl") != null, "the room stays valid");
+            string notValid = SystemTips.GetTipsContent("Wedding_RoomNotValid");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains(notValid), "the room stays valid");
             Harness.Run("click TipsBoxControl/m_OkButton");
             Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             wedding.BackInWorld = true;
