@@ -15,6 +15,7 @@ using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Wedding;
 using GameServer.Areas;
+using PrideLor.Client.Network.Mail;
 using Xunit;
 
 namespace Game.Tests
@@ -160,6 +161,7 @@ namespace Game.Tests
             public bool GuestSeen;
             public bool CeremonyShown;
             public bool BackInWorld;
+            public bool Married;
         }
 
         static readonly Lazy<Wedding> s_Wedding = new Lazy<Wedding>(Wed);
@@ -208,6 +210,7 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_OkButton");
             Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             wedding.BackInWorld = true;
+            wedding.Married = me.Get<CoupleState>().m_bMarried && wedding.Partner.Role.Get<CoupleState>().m_bMarried;
             return wedding;
         }
 
@@ -218,7 +221,81 @@ namespace Game.Tests
             Assert.True(wedding.GuestSeen);
             Assert.True(wedding.CeremonyShown);
             Assert.True(wedding.BackInWorld);
-            Assert.True(Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID).Get<CoupleState>().m_bMarried);
+            Assert.True(wedding.Married);
+        }
+
+        // The married role files from its divorce window (with a parting letter); the partner says a word and agrees:
+        // both are single, the divorce done, and the game's role asks for the ex's wish list and gets its gift.
+        [Fact]
+        public void AMarriedRoleFilesForDivorceAndThePartnerAgrees()
+        {
+            Wedding wedding = s_Wedding.Value;
+            GameServer.Role me = EnterWorld();
+            Give(me, 31019);
+            UIMgr.ShowUISync(UIFlag.UI_Divorce, true);
+            Harness.Run("send UI_Divorce RequestDivorce");
+            Until(() => DivorceData.m_DivorceState == 1 && DivorceData.m_DivorceeID == me.m_nRoleID, "no divorce filed");
+            wedding.Partner.Expect<GameMsg_S2C_ReciveDivorceAction>(m => m.m_ActInfo.m_ActionType == (int)DivorceActionType.DA_RequestDivorce);
+
+            wedding.Partner.Send(new GameMsg_C2S_DivorceChat { m_ChatContent = "So be it" });
+            wedding.Partner.Send(new GameMsg_C2S_AgreeDivorce());
+            wedding.Partner.Expect<GameMsg_S2C_AgreeDivorceSuc>();
+            Until(() => !CoupleData.m_HasCouple && DivorceData.m_DivorceState == 2 && DivorceData.m_MaleHasSign && DivorceData.m_FemaleHasSign, "not divorced");
+            Assert.Contains(DivorceData.m_SubDivorceActList, a => a.m_Content == "So be it");
+            Assert.Null(wedding.Partner.Role.Get<CoupleState>().m_Partner);
+
+            // The ex's wish, then a gift from it, bought in the mall and mailed to the game's role.
+            wedding.Partner.Send(new GameMsg_C2S_MallDesire { nTypeID = 31017 });
+            wedding.Partner.Expect<GameMsg_S2C_MallDesireResult>();
+            Harness.Run("send UI_Divorce OnClickGiftBtn");
+            Until(() => Harness.Player.Find("UI_Divorce/m_GiftInfo") != null, "no wish list");
+            GameMsg_C2S_DivorceSendGift gift = new GameMsg_C2S_DivorceSendGift { m_TargetId = me.m_nRoleID };
+            gift.AddGood(new PeddleGood { m_nType = 31017, m_nSelIndex = 0, m_nPayType = 3 });
+            wedding.Partner.Send(gift);
+            wedding.Partner.Expect<GameMsg_S2C_DivorceSendGiftSuc>();
+            Until(() => DivorceData.m_SubDivorceActList.Exists(a => a.m_GiftInfo.m_nItemID == 31017), "no gift");
+            UIMgr.HideUI(UIFlag.UI_Divorce);
+        }
+
+        // Red envelopes from the game's window for another couple: the M-coins leave the sender and the two share them.
+        // A friend's wish fulfilled: the goods reach it by mail and leave its wish list.
+        [Fact]
+        public void RedEnvelopesAndAFulfilledWishReachTheirRoles()
+        {
+            GameServer.Role me = EnterWorld();
+            using (Other boy = new Other(Sex_Type.Male))
+            using (Other girl = new Other(Sex_Type.Female))
+            {
+                Give(boy.Role, 31017);
+                boy.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = girl.RoleID });
+                girl.Expect<GameMsg_S2C_GetCoupleApply>();
+                girl.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = boy.RoleID });
+                uint nPairID = girl.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>().m_PairId;
+
+                lock (Harness.Server.Lock)
+                {
+                    me.m_nPt = 100;
+                    Harness.Server.SessionOf(me.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = me.m_nPt, m_nMCoinCount = me.m_nPt });
+                }
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 100, "no M-coins");
+                uint nBoyPt = boy.Role.m_nPt;
+                UIMgr.ShowUISync(UIFlag.UI_SendRedEnvelope, nPairID);
+                Harness.Run("type UI_SendRedEnvelope/m_input 3");
+                Harness.Run("send UI_SendRedEnvelope OnClickSend");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 70, "the envelopes are not paid");
+                Assert.Equal(nBoyPt + 15, boy.Expect<GameMsg_S2C_RefreshPt>().nPt);
+                Assert.Equal(30u, girl.Expect<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>().m_nRedEnvelopeValue);
+
+                girl.Send(new GameMsg_C2S_MallDesire { nTypeID = 31017 });
+                girl.Expect<GameMsg_S2C_MallDesireResult>();
+                GameMsg_C2S_SendFriendDesire wish = new GameMsg_C2S_SendFriendDesire { m_nFriendRoleID = girl.RoleID, m_strInfo = "For you" };
+                wish.AddGood(new PeddleGood { m_nType = 31017, m_nSelIndex = 0, m_nPayType = 3 });
+                boy.Send(wish);
+                Assert.Equal(31017u, boy.Expect<GameMsg_S2C_SendFriendDesireSec>().m_nItemID);
+                Assert.Empty(girl.Role.Column(Item_Column.ItemBagColumn_Desire));
+                Assert.Contains(girl.Role.Get<MailBox>().m_Mails, m => m.m_mapItems.Contains(31017u));
+            }
         }
     }
 }
