@@ -297,5 +297,81 @@ namespace Game.Tests
                 Assert.Contains(girl.Role.Get<MailBox>().m_Mails, m => m.m_mapItems.Contains(31017u));
             }
         }
+
+        // The rules on the wire, on the server of ServerTests.
+        static void GiveOnWire(ServerTests.Client client, uint nType)
+        {
+            GameServer.Server server = ServerTests.s_Server.Value;
+            lock (server.Lock)
+            {
+                server.World.GiveItem(server.World.FindRole(client.RoleID), nType, 1, -1);
+            }
+        }
+
+        // A couple, its room created by the man with a wedding card (pass: its password).
+        static uint CoupleWithRoom(ServerTests.Client man, ServerTests.Client woman, string pass)
+        {
+            GiveOnWire(man, 31017);
+            man.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = woman.RoleID });
+            woman.Expect<GameMsg_S2C_GetCoupleApply>();
+            woman.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = man.RoleID });
+            woman.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>();
+            // Without a wedding card the creator is told how many it takes.
+            man.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Ours", m_strRoomPwd = pass, m_nWeddingType = 1 });
+            GameMsg_S2C_RequestCreateWeddingRoomFail fail = man.Expect<GameMsg_S2C_RequestCreateWeddingRoomFail>();
+            Assert.Equal(5, fail.m_ErrorType);
+            Assert.Equal(1, fail.m_ItemNum);
+            GiveOnWire(man, 31018);
+            man.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Ours", m_strRoomPwd = pass, m_nWeddingType = 1 });
+            return man.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_nRoomID;
+        }
+
+        [Fact]
+        public void AWeddingRoomIsTheCouplesOnlyOneAndALockedOneTakesItsPassword()
+        {
+            using (ServerTests.Client man = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client woman = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client guest = new ServerTests.Client(Sex_Type.Female))
+            {
+                man.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Ours", m_nWeddingType = 1 });
+                Assert.Equal("Wedding_NoCouple", man.Expect<GameMsg_S2C_RequestCreateWeddingRoomFail>().m_strError);
+                uint nRoomID = CoupleWithRoom(man, woman, "key");
+                woman.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Again", m_nWeddingType = 1 });
+                Assert.Equal(4, woman.Expect<GameMsg_S2C_RequestCreateWeddingRoomFail>().m_ErrorType);
+
+                guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID, m_strRoomPwd = "kez" });
+                Assert.Equal("Wedding_WrongPwd", guest.Expect<GameMsg_S2C_TryEnterWeddingRoomFail>().m_strError);
+                guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID, m_strRoomPwd = "key" });
+                Assert.Equal((byte)6, guest.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_nSelfPlayerType);
+                Assert.Equal(guest.RoleID, man.Expect<GameMsg_S2C_EnterWeddingPlayer>().m_PlayerInfo.m_RoleId);
+            }
+        }
+
+        // Filing takes a parting letter; only the filer takes the divorce back, and then the two are still married.
+        [Fact]
+        public void FilingADivorceTakesAPartingLetterAndOnlyTheFilerTakesItBack()
+        {
+            using (ServerTests.Client man = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client woman = new ServerTests.Client(Sex_Type.Female))
+            {
+                CoupleWithRoom(man, woman, string.Empty);
+                woman.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+                man.Expect<GameMsg_S2C_NotifyWeddingStart>();
+
+                man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
+                Assert.Equal((byte)4, man.Expect<GameMsg_S2C_RequestDivorceFail>().m_ErrorType);
+                GiveOnWire(man, 31019);
+                man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
+                man.Expect<GameMsg_S2C_RequestDivorceSuc>();
+                woman.Send(new GameMsg_C2S_RequestCancelDivorce());
+                Assert.Equal((byte)1, woman.Expect<GameMsg_S2C_RequestCancelDivorceFail>().m_ErrorType);
+                man.Send(new GameMsg_C2S_RequestCancelDivorce());
+                man.Expect<GameMsg_S2C_RequestCancelDivorceSuc>();
+                Assert.Equal((int)DivorceActionType.DA_CancelDivorce, woman.Expect<GameMsg_S2C_ReciveDivorceAction>(m => m.m_ActInfo.m_ActionType != (int)DivorceActionType.DA_RequestDivorce).m_ActInfo.m_ActionType);
+                GameServer.Role role = ServerTests.s_Server.Value.World.FindRole(man.RoleID);
+                Assert.True(role.Get<CoupleState>().m_bMarried);
+                Assert.Null(role.Get<CoupleState>().m_Divorce);
+            }
+        }
     }
 }
