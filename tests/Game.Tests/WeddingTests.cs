@@ -140,6 +140,11 @@ namespace Game.Tests
                 MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
                 Until(() => NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World), "no role in the world");
             }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_World))
+            {
+                MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_World, new BackToWorldData()));
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            }
             return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
         }
 
@@ -166,9 +171,16 @@ namespace Game.Tests
 
         static readonly Lazy<Wedding> s_Wedding = new Lazy<Wedding>(Wed);
 
+        // What the game logged since then, with no exception in it.
+        static void NoException(int nLogStart)
+        {
+            Assert.DoesNotContain(Harness.Log.GetRange(nLogStart, Harness.Log.Count - nLogStart), l => l.StartsWith("EXCEPTION"));
+        }
+
         static Wedding Wed()
         {
             GameServer.Role me = EnterWorld();
+            int nLogStart = Harness.Log.Count;
             Wedding wedding = new Wedding();
             wedding.Partner = new Other(me.IsBoy ? Sex_Type.Female : Sex_Type.Male);
             Give(wedding.Partner.Role, 31017);
@@ -211,6 +223,7 @@ namespace Game.Tests
             Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             wedding.BackInWorld = true;
             wedding.Married = me.Get<CoupleState>().m_bMarried && wedding.Partner.Role.Get<CoupleState>().m_bMarried;
+            NoException(nLogStart);
             return wedding;
         }
 
@@ -231,6 +244,7 @@ namespace Game.Tests
         {
             Wedding wedding = s_Wedding.Value;
             GameServer.Role me = EnterWorld();
+            int nLogStart = Harness.Log.Count;
             Give(me, 31019);
             UIMgr.ShowUISync(UIFlag.UI_Divorce, true);
             Harness.Run("send UI_Divorce RequestDivorce");
@@ -254,7 +268,14 @@ namespace Game.Tests
             wedding.Partner.Send(gift);
             wedding.Partner.Expect<GameMsg_S2C_DivorceSendGiftSuc>();
             Until(() => DivorceData.m_SubDivorceActList.Exists(a => a.m_GiftInfo.m_nItemID == 31017), "no gift");
-            UIMgr.HideUI(UIFlag.UI_Divorce);
+
+            // The divorce's animation plays the two in its scene, and its back button leaves for the world.
+            Harness.Run("send UI_Divorce OnClickPlayBtn");
+            Until(() => Harness.Player.Find("Divorce") != null && UIMgr.IsUIShowing(UIFlag.UI_DivorceAnimation), "no divorce animation");
+            Assert.Equal(wedding.Partner.RoleID, (DivorceData.m_MalePlayer.m_Info.m_nRoleID == me.m_nRoleID ? DivorceData.m_FemalePlayer : DivorceData.m_MalePlayer).m_Info.m_nRoleID);
+            Harness.Run("send UI_DivorceAnimation OnClickBackBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            NoException(nLogStart);
         }
 
         // Red envelopes from the game's window for another couple: the M-coins leave the sender and the two share them.
@@ -347,9 +368,10 @@ namespace Game.Tests
             }
         }
 
-        // Filing takes a parting letter; only the filer takes the divorce back, and then the two are still married.
+        // Filing takes a parting letter; only the filer takes the divorce back (the two stay married) or forces it
+        // with another letter.
         [Fact]
-        public void FilingADivorceTakesAPartingLetterAndOnlyTheFilerTakesItBack()
+        public void FilingADivorceTakesAPartingLetterAndOnlyTheFilerTakesItBackOrForcesIt()
         {
             using (ServerTests.Client man = new ServerTests.Client(Sex_Type.Male))
             using (ServerTests.Client woman = new ServerTests.Client(Sex_Type.Female))
@@ -371,6 +393,18 @@ namespace Game.Tests
                 GameServer.Role role = ServerTests.s_Server.Value.World.FindRole(man.RoleID);
                 Assert.True(role.Get<CoupleState>().m_bMarried);
                 Assert.Null(role.Get<CoupleState>().m_Divorce);
+
+                // Forcing it takes another letter; then the other is told it is divorced.
+                GiveOnWire(man, 31019);
+                man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
+                man.Expect<GameMsg_S2C_RequestDivorceSuc>();
+                man.Send(new GameMsg_C2S_RequestCompulsoryDivorce());
+                Assert.Equal((byte)5, man.Expect<GameMsg_S2C_RequestCompulsoryDivorceFail>().m_ErrorType);
+                GiveOnWire(man, 31019);
+                man.Send(new GameMsg_C2S_RequestCompulsoryDivorce());
+                man.Expect<GameMsg_S2C_RequestCompulsoryDivorceSuc>();
+                Assert.Equal(man.RoleID, woman.Expect<GameMsg_S2C_NotifyBeDivorced>().m_RoleId);
+                Assert.Null(role.Get<CoupleState>().m_Partner);
             }
         }
     }
