@@ -375,10 +375,16 @@ namespace Game.Tests
         {
             using (ServerTests.Client man = new ServerTests.Client(Sex_Type.Male))
             using (ServerTests.Client woman = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client friend = new ServerTests.Client(Sex_Type.Male))
             {
+                friend.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = man.RoleID });
+                man.Expect<GameMsg_S2C_FriendApplication>();
+                man.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = friend.RoleID });
                 CoupleWithRoom(man, woman, string.Empty);
                 woman.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
                 man.Expect<GameMsg_S2C_NotifyWeddingStart>();
+                // The groom's friend, elsewhere, hears of the ceremony.
+                Assert.Equal(man.Name, friend.Expect<GameMsg_S2C_BlessingNotify>().m_FirstPeople);
 
                 man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
                 Assert.Equal((byte)4, man.Expect<GameMsg_S2C_RequestDivorceFail>().m_ErrorType);

@@ -4,7 +4,7 @@
 // Wedding rooms: a couple not yet married creates one with a wedding card (31018) and a style of WeddingInfo.bytes,
 // others enter it (with its password when it has one) and see each other; once the groom and the bride are both
 // in, the ceremony starts by itself: they are married, everyone in the room goes to the ceremony, and when it is
-// over the room is no longer valid and everyone leaves it.
+// over the room is no longer valid and everyone leaves it. The couple's friends elsewhere hear of the ceremony.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -406,6 +406,17 @@ namespace GameServer.Areas
             foreach (Session player in room.m_Players)
             {
                 player.Send(start);
+            }
+            // The couple's friends away from the room hear of it.
+            HashSet<uint> friends = new HashSet<uint>(room.m_Groom.Get<FriendBook>().m_Friends.Keys);
+            friends.UnionWith(room.m_Bride.Get<FriendBook>().m_Friends.Keys);
+            foreach (uint nFriendID in friends)
+            {
+                Session friend = m_Server.SessionOf(nFriendID);
+                if (friend != null && !room.m_Players.Contains(friend))
+                {
+                    friend.Send(new GameMsg_S2C_BlessingNotify { m_FirstPeople = room.m_Groom.m_strRoleName, m_SecondPeople = room.m_Bride.m_strRoleName });
+                }
             }
             m_Server.After(CeremonySeconds, () =>
             {
