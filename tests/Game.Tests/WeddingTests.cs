@@ -202,11 +202,17 @@ namespace Game.Tests
             Until(() => MyWeddingRoomData.m_WeddingRoomId != 0 && Harness.Player.Find("Stage_wedding_outdoor") != null && UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the wedding room");
             uint nRoomID = MyWeddingRoomData.m_WeddingRoomId;
 
-            // A guest comes in from the hall's list and sees the groom; the game sees the guest.
+            // The room's window locks it with a password.
+            Harness.Run("send UI_WeddingRoom OnClickPasswordBtn");
+            Harness.Run("type UI_WeddingRoom/m_ChangePwd/m_RoomPwd rose");
+            Harness.Run("send UI_WeddingRoom/m_ChangePwd OnConfirmClick");
+            Until(() => MyWeddingRoomData.m_bHasPwd && MyWeddingRoomData.m_WeddingRoomPwd == "rose", "no password");
+
+            // A guest finds it locked in the hall's list, comes in with the password and sees the groom; the game sees the guest.
             wedding.Guest = new Other(Sex_Type.Female);
             wedding.Guest.Send(new GameMsg_C2S_RequestWeddingRoomList());
-            Assert.Contains(wedding.Guest.Expect<GameMsg_S2C_RequestWeddingRoomListRes>().m_RoomList, r => r.m_nRoomID == nRoomID && r.m_strRoomName == "Our day");
-            wedding.Guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID });
+            Assert.Contains(wedding.Guest.Expect<GameMsg_S2C_RequestWeddingRoomListRes>().m_RoomList, r => r.m_nRoomID == nRoomID && r.m_strRoomName == "Our day" && r.m_bHasPwd);
+            wedding.Guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID, m_strRoomPwd = "rose" });
             wedding.GuestSeen = wedding.Guest.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_Players.Exists(p => p.m_RoleId == me.m_nRoleID);
             Until(() => MyWeddingRoomData.GetWeddingGuestById(wedding.Guest.RoleID) != null, "the guest is not seen");
 
