@@ -115,6 +115,9 @@ namespace GameServer.Areas
         readonly SortedDictionary<uint, DanceRoom> m_Rooms = new SortedDictionary<uint, DanceRoom>();
         readonly Dictionary<Session, DanceRoom> m_RoomOf = new Dictionary<Session, DanceRoom>();
 
+        // A room's dance has ended (its seats hold the marks).
+        public event Action<DanceRoom> DanceEnded;
+
         public void Register(Server server)
         {
             m_Server = server;
@@ -460,7 +463,7 @@ namespace GameServer.Areas
             return info;
         }
 
-        void Quit(Session session, RoomQuitType type, byte nQuitTo)
+        public void Quit(Session session, RoomQuitType type, byte nQuitTo)
         {
             DanceRoom room = RoomOf(session);
             if (room == null)
@@ -640,7 +643,7 @@ namespace GameServer.Areas
             if (other.Key != null)
             {
                 m_Waiting.Remove(other);
-                Match(msg.m_nMode, other.Key, session);
+                Match(msg.m_nMode, 0, null, other.Key, session);
                 return;
             }
             KeyValuePair<Session, byte> waiting = new KeyValuePair<Session, byte>(session, msg.m_nMode);
@@ -649,27 +652,56 @@ namespace GameServer.Areas
             {
                 if (m_Waiting.Remove(waiting) && session.Role != null)
                 {
-                    Match(waiting.Value, session);
+                    Match(waiting.Value, 0, null, session);
                 }
             });
         }
 
-        void Match(byte nMode, params Session[] dancers)
+        /// <summary>
+        /// The dancers in a new room of that type, started at once: told by PrepareMatch, or (entered given) by
+        /// the message entered makes of the room and then PrepareRoom. Null when no song has a stage.
+        /// </summary>
+        public DanceRoom Match(byte nMode, byte nType, Func<RoomWholeInfo, GameMsgBase> entered, params Session[] dancers)
         {
-            DanceRoom room = Play(0, m_Server.World.Musics.Get(RandomSong()), nMode, 1, (match, dancer, stage) => new GameMsg_S2C_PrepareMatch
+            CMusicInfo music = m_Server.World.Musics.Get(RandomSong());
+            byte[] stage = music != null ? Stage(music, nMode) : null;
+            if (stage == null)
             {
-                m_RoomInfo = WholeInfo(match, dancer),
-                m_nPlayScene = match.m_nScene,
-                m_nPlayMusic = match.m_nPlayMusic,
-                m_nPlayMode = match.m_nMode,
-                m_nPlayLevel = match.m_nLevel,
-                m_strCheckKey = match.m_strCheckKey,
-                m_szStage = stage,
-            }, null, dancers);
-            if (room != null)
-            {
-                m_Rooms[room.m_nRoomID] = room;
+                return null;
             }
+            DanceRoom room = new DanceRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_strName = dancers[0].Role.m_strRoleName;
+            room.m_nType = nType;
+            room.m_nMode = nMode;
+            room.m_nMusic = 0;
+            room.m_Host = dancers[0];
+            m_Rooms[room.m_nRoomID] = room;
+            for (int i = 0; i < dancers.Length; i++)
+            {
+                room.m_Seats[i] = new DanceRoom.Seat { m_Session = dancers[i] };
+                m_RoomOf[dancers[i]] = room;
+            }
+            if (entered != null)
+            {
+                foreach (Session dancer in dancers)
+                {
+                    dancer.Send(entered(WholeInfo(room, dancer)));
+                }
+                Begin(room, music, stage, null);
+                return room;
+            }
+            Begin(room, music, stage, dancer => new GameMsg_S2C_PrepareMatch
+            {
+                m_RoomInfo = WholeInfo(room, dancer),
+                m_nPlayScene = room.m_nScene,
+                m_nPlayMusic = room.m_nPlayMusic,
+                m_nPlayMode = room.m_nMode,
+                m_nPlayLevel = room.m_nLevel,
+                m_strCheckKey = room.m_strCheckKey,
+                m_szStage = stage,
+            });
+            return room;
         }
 
         /// <summary>
@@ -907,6 +939,10 @@ namespace GameServer.Areas
             foreach (Session other in room.Everyone())
             {
                 other.Send(end);
+            }
+            if (DanceEnded != null)
+            {
+                DanceEnded(room);
             }
             foreach (DanceRoom.Seat seat in room.m_Seats)
             {
