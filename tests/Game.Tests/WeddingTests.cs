@@ -325,6 +325,46 @@ namespace Game.Tests
             }
         }
 
+        // A guest finds a couple's locked room in the hall's list, is asked its password and comes in, sees the groom
+        // there, and leaves by the room's back button for the world.
+        [Fact]
+        public void AGuestEntersALockedRoomFromTheHallsListAndLeavesIt()
+        {
+            GameServer.Role me = EnterWorld();
+            int nLogStart = Harness.Log.Count;
+            using (Other groom = new Other(Sex_Type.Male))
+            using (Other bride = new Other(Sex_Type.Female))
+            {
+                Give(groom.Role, 31017);
+                groom.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = bride.RoleID });
+                bride.Expect<GameMsg_S2C_GetCoupleApply>();
+                bride.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = groom.RoleID });
+                bride.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>();
+                Give(groom.Role, 31018);
+                groom.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Garden", m_strRoomPwd = "lily", m_nWeddingType = 2 });
+                uint nRoomID = groom.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_nRoomID;
+
+                Harness.Run("send map_of_World OnWeddingClick");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
+                Harness.Run("send UI_WeddingHall OnClickEnterHallBtn");
+                string room = "UI_WeddingHall/m_WeddingUI/m_RoomList/m_RoomGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_LeftRoomPrefab(Clone)";
+                Until(() => Harness.Run("tree " + room).Contains("Garden"), "the room is not listed");
+                Harness.Run("click " + room);
+                Until(() => Harness.Player.Find("UI_WeddingHall/m_WeddingUI/m_PwdPanel") != null, "no password asked");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                Harness.Run("type UI_WeddingHall/m_WeddingUI/m_PwdInput lily");
+                Harness.Run("send UI_WeddingHall/m_WeddingUI OnPwdConfirmClick");
+                Until(() => MyWeddingRoomData.m_WeddingRoomId == nRoomID && Harness.Player.Find("Stage_wedding_outdoor") != null && UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the room");
+                Assert.Equal(MyWeddingRoomData.WeddingPlayerType.Groom, (MyWeddingRoomData.WeddingPlayerType)MyWeddingRoomData.GetWeddingGuestById(groom.RoleID).m_PlayerType);
+                Assert.Equal(me.m_nRoleID, groom.Expect<GameMsg_S2C_EnterWeddingPlayer>().m_PlayerInfo.m_RoleId);
+
+                Harness.Run("send UI_WeddingRoom DoLeaveRoom");
+                Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+                Assert.Equal(me.m_nRoleID, groom.Expect<GameMsg_S2C_QuitWeddingPlayer>().m_QuitPlayerId);
+                NoException(nLogStart);
+            }
+        }
+
         // The rules on the wire, on the server of ServerTests.
         static void GiveOnWire(ServerTests.Client client, uint nType)
         {

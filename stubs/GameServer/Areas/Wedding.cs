@@ -37,7 +37,7 @@ namespace GameServer.Areas
     {
         const int RankPage = 10;
         const int RoomPage = 6;             // WeddingHallUI_WeddingRoomUnit's rooms a page
-        const int GuestSeats = 10;          // guests a room takes besides its couple
+        const int GuestSeats = 8;           // guests a room takes besides its couple: the ceremony's audience stands
         const uint WeddingCard = 31018;
         const double StartDelay = 3;        // seconds from the couple being together to the ceremony
         const double CeremonySeconds = 8;
