@@ -104,7 +104,7 @@ namespace GameServer.Areas
             DataOut.PutUInt(100);                   // contribution a group member needs
             DataOut.PutUShort(1);                   // level for a couple
             DataOut.PutInt(0);                      // intimacy for a wedding
-            DataOut.PutInt(600);                    // studio activity seconds
+            DataOut.PutInt(0);                      // studio activity (0: the studio is open, WorldScene.OnStudioClick)
             DataOut.PutBool(true);                  // invitations
             DataOut.PutString(world.Musics.List.Count > 0 ? world.Musics.List[0].m_strMusicSource : string.Empty);
             DataOut.PutByte(1);                     // walking
