@@ -42,6 +42,12 @@ public partial class MainLogic : NetMonoBehaviour
         {
             yield return null;
         }
+        // The roles' stand and greeting clips, as in a room (PlayerStudioStyle adds them).
+        itor = AnimationLoader.LoadRoomSceneAnimation();
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
         itor = StudioData.CreateStudioPlayer();
         while (itor.MoveNext())
         {

@@ -42,15 +42,20 @@ namespace Game.Tests
             public uint RoleID;
             public string Name;
 
-            public Client(Sex_Type sex)
+            public Client(Sex_Type sex) : this(sex, s_Server.Value)
             {
-                m_Tcp.Connect(s_Server.Value.EndPoints[0]);
+            }
+
+            // On another server (the harness's, where the game's own role is).
+            public Client(Sex_Type sex, Server server)
+            {
+                m_Tcp.Connect(server.EndPoints[0]);
                 new Thread(Read) { IsBackground = true }.Start();
                 Name = "Role" + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
                 Send(new GameMsg_C2S_CreateAccount { m_strAccount = Name, m_arPwd = "pw" });
                 Send(new GameMsg_C2S_CreateRole { m_strName = Name, m_nSex = sex, m_strYear = "2000", m_strMon = "5", m_strDay = "5" });
                 Expect<GameMsg_S2C_CreateRoleSuc>();
-                RoleID = s_Server.Value.World.FindRole(Name).m_nRoleID;
+                RoleID = server.World.FindRole(Name).m_nRoleID;
             }
 
             public void Send(GameMsgBase msg)

@@ -1,0 +1,228 @@
+// The photo studio, the encounter and the constellation lobby: the game's own role goes in from the world against
+// the harness's server, another role plays along on the wire; and the rules the server keeps for them.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using GameServer;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Data.Studio;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Studio;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StudioTests
+    {
+        const uint StudioCard = 31020;
+        const uint EnergyCard = 31021;
+
+        static void Until(Func<bool> done, string what)
+        {
+            for (int i = 0; i < 300 && !done(); ++i)
+            {
+                Thread.Sleep(10);
+                Harness.Run("wait 0.1");
+            }
+            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 30), Math.Min(30, Harness.Log.Count))));
+        }
+
+        // The game's role in the world (logged in here when no test before did), grown to the level the studio's
+        // themes ask (the server's record of it and what the game holds).
+        static uint InWorld()
+        {
+            _ = Harness.Server;
+            if (NewPlayer.MainPlayer == null)
+            {
+                string name = "Star" + Environment.ProcessId;
+                bool connected = false;
+                new NetMsgObserver().AddNetMsgProcessor((int)GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
+                MainLogic.ReConnectNet();
+                Until(() => connected, "not connected");
+                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "03", m_strDay = "03" });
+            }
+            Until(() => NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
+            uint me = NewPlayer.MainPlayer.RoleAttr.RoleID;
+            Harness.Server.World.FindRole(me).m_nLevel = 20;
+            NewPlayer.MainPlayer.RoleAttr.Level = 20;
+            return me;
+        }
+
+        // Nothing the game logged since then was a fault.
+        static void NoFaultSince(int nLog)
+        {
+            List<string> faults = Harness.Log.GetRange(nLog, Harness.Log.Count - nLog).FindAll(l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR"));
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        static uint Count(uint nType)
+        {
+            return NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType);
+        }
+
+        // The game's role rents a studio from the studio building (the theme's cards go), leaves it and comes back
+        // to it, renews it (cards again, more time) and closes it.
+        [Fact]
+        public void ARoleRentsItsStudioComesBackToItRenewsAndClosesIt()
+        {
+            InWorld();
+            int nLog = Harness.Log.Count;
+            // Studio cards from the mall: what its buy button sends for five of them.
+            uint nCards = Count(StudioCard);
+            GameMsg_C2S_MallBuy buy = new GameMsg_C2S_MallBuy();
+            buy.AddGood(new PeddleGood { m_nType = StudioCard, m_nSelIndex = 1, m_nPayType = 3 });
+            MainLogic.SendMsg(buy);
+            Until(() => Count(StudioCard) == nCards + 5, "no cards bought");
+
+            Harness.Run("send map_of_World OnStudioClick");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create), "no studio building");
+            StudioUI_CreateCtrl create = Harness.Player.Find("UI_Studio_Create").GetComponent<StudioUI_CreateCtrl>();
+            create.OnItemClickEvent(StudioType.Single, false);
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioType == StudioType.Single, "not in the studio");
+            CStudioThemeInfo theme = StudioInfoMgr.GetThemeInfoByID((uint)StudioType.Single);
+            Assert.Equal(nCards + 5 - theme.m_nRequiredItemCount, Count(StudioCard));
+            Assert.True(StudioData.m_Me.m_bHost);
+
+            // Out of it by the back button, and in again from the building, where the theme shows as open.
+            Harness.Run("send UI_Studio_Interior OnBackClickEvent");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the studio");
+            create = Harness.Player.Find("UI_Studio_Create").GetComponent<StudioUI_CreateCtrl>();
+            create.OnItemClickEvent(StudioType.Single, true);
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioId != 0, "not back in the studio");
+
+            float fBefore = StudioData.m_StudioTimeRemain;
+            Harness.Run("send UI_Studio_Interior OnClickRenew");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => StudioData.m_StudioTimeRemain > fBefore, "not renewed");
+            Assert.Equal(nCards + 5 - theme.m_nRequiredItemCount - theme.m_nRenewRequirtedItemCount, Count(StudioCard));
+
+            Harness.Run("send UI_Studio_Interior OnCloseSutdioClickEvent");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the closed studio");
+            Harness.Run("send UI_Studio_Create OnBackBtnClickEvent");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            NoFaultSince(nLog);
+        }
+
+        // Another role's studio: its invitation reaches the game's role, which comes in from the message box; the
+        // guest's readiness reaches the host, the host's shooting, curtain and pose reach the guest, the guest's
+        // photo is counted, and the host's kick puts the guest back into the world.
+        [Fact]
+        public void AnInvitedRoleComesInFollowsTheHostsShootingAndIsKicked()
+        {
+            uint me = InWorld();
+            int nLog = Harness.Log.Count;
+            using (ServerTests.Client host = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                Role hostRole = Harness.Server.World.FindRole(host.RoleID);
+                hostRole.m_nLevel = 20;
+                Harness.Server.World.GiveItem(hostRole, StudioCard, 5, -1);
+                Harness.Server.World.GiveItem(hostRole, EnergyCard, 5, -1);
+                host.Send(new GameMsg_C2S_CreateStudio { m_nStudioType = (byte)StudioType.Multiple });
+                GameMsg_S2C_EnterStudioSuc studio = host.Expect<GameMsg_S2C_EnterStudioSuc>();
+                host.Send(new GameMsg_C2S_InviteStudioPlayer { mInviteList = { me }, mInviteType = (byte)InviteeType.Studio });
+                host.Expect<GameMsg_S2C_InviteStudioPlayerSuc>();
+
+                MsgBoxInfo invitation = null;
+                Until(() => (invitation = MsgBoxData.GetMsgBoxList().Find(i => i.m_FunctionName == "ShowStudioInvite")) != null, "no invitation");
+                invitation.m_Target.SendMessage(invitation.m_FunctionName, invitation.m_WndData);
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioId == studio.m_StudioMsgInfo.m_nStudioId, "not in the host's studio");
+                Assert.Equal(me, host.Expect<GameMsg_S2C_EnterStudioPlayer>().m_PlayerInfo.m_nRoleId);
+                Assert.True(StudioData.IsHost(host.RoleID));
+                Assert.False(StudioData.m_Me.m_bHost);
+
+                Harness.Run("send UI_Studio_Interior OnBeginClickEvent");
+                GameMsg_S2C_NotifyStudioPlayerState ready = host.Expect<GameMsg_S2C_NotifyStudioPlayerState>();
+                Assert.Equal(me, ready.m_nRoleID);
+                Assert.Equal((byte)StudioPlayerState.Ready, ready.m_nRoleState);
+                host.Send(new GameMsg_C2S_StudioChangeState { m_StudioState = (byte)StudioState.Ready });
+                host.Expect<GameMsg_S2C_StudioChangeStateSuc>();
+                Until(() => StudioData.StudioState == StudioState.Ready, "the shooting did not start");
+
+                // The theme's other curtain: the guest's next one is the first again.
+                ushort nFirst = studio.m_StudioMsgInfo.m_StudioCurtainID;
+                ushort nOther = StudioData.GetNextCurtainID();
+                Assert.NotEqual(nFirst, nOther);
+                host.Send(new GameMsg_C2S_ChangeCurtain { m_CurtainIndex = nOther });
+                host.Expect<GameMsg_S2C_ChangeCurtainSuc>();
+                Until(() => StudioData.GetNextCurtainID() == nFirst, "the curtain did not change");
+
+                // A group pose of the theme, paid with an energy card.
+                byte nPose = (byte)StudioInfoMgr.GetThemeGroupActionList(StudioType.Multiple)[0].m_ID;
+                host.Send(new GameMsg_C2S_ChangeMovement { m_bMovementID = nPose });
+                host.Expect<GameMsg_S2C_ChangeMovementSuc>();
+                Assert.Equal(4, hostRole.FindItem(EnergyCard).m_nCount);
+                Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_NotifyChangeMovement")), "the pose was not told");
+
+                Harness.Run("send UI_Studio_Interior OnEndPhotoCallback");
+                Until(() => Harness.Server.World.FindRole(me).Get<GameServer.Areas.StudioPhotos>().m_nCount > 0, "the photo was not counted");
+
+                host.Send(new GameMsg_C2S_StudioKickOutPlayer { m_PlayerRoleId = me });
+                Assert.Equal(me, host.Expect<GameMsg_S2C_StudioKickOutPlayerSuc>().m_PlayerRoleId);
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the studio");
+                Harness.Run("send UI_Studio_Create OnBackBtnClickEvent");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            }
+            NoFaultSince(nLog);
+        }
+
+        // A rent needs the theme's level and its cards; none is taken when one is missing.
+        [Fact]
+        public void ARentNeedsTheThemesLevelAndCards()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                Role role = ServerTests.s_Server.Value.World.FindRole(a.RoleID);
+                a.Send(new GameMsg_C2S_CreateStudio { m_nStudioType = (byte)StudioType.Single });
+                Assert.Equal(2, a.Expect<GameMsg_S2C_CreateStudioFail>().m_ErrorType);     // LevelNotEnough
+                role.m_nLevel = 20;
+                a.Send(new GameMsg_C2S_CreateStudio { m_nStudioType = (byte)StudioType.Star });
+                Assert.Equal(3, a.Expect<GameMsg_S2C_CreateStudioFail>().m_ErrorType);     // NotHasRequireItem
+                ServerTests.s_Server.Value.World.GiveItem(role, StudioCard, 2, -1);
+                a.Send(new GameMsg_C2S_CreateStudio { m_nStudioType = (byte)StudioType.Star });
+                Assert.Equal(3, a.Expect<GameMsg_S2C_CreateStudioFail>().m_ErrorType);
+                Assert.Equal(2, role.FindItem(StudioCard).m_nCount);
+                a.Send(new GameMsg_C2S_CreateStudio { m_nStudioType = (byte)StudioType.Multiple });
+                Assert.Equal((byte)StudioType.Multiple, a.Expect<GameMsg_S2C_EnterStudioSuc>().m_StudioMsgInfo.m_nStudioType);
+                Assert.Null(role.FindItem(StudioCard));
+            }
+        }
+
+        // The host starts the shooting only when every guest is ready, and only the host may.
+        [Fact]
+        public void TheShootingStartsWhenEveryGuestIsReady()
+        {
+            using (ServerTests.Client host = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client guest = new ServerTests.Client(Sex_Type.Female))
+            {
+                Role role = ServerTests.s_Server.Value.World.FindRole(host.RoleID);
+                role.m_nLevel = 20;
+                ServerTests.s_Server.Value.World.GiveItem(role, StudioCard, 2, -1);
+                host.Send(new GameMsg_C2S_CreateStudio { m_nStudioType = (byte)StudioType.Multiple });
+                uint nStudio = host.Expect<GameMsg_S2C_EnterStudioSuc>().m_StudioMsgInfo.m_nStudioId;
+                host.Send(new GameMsg_C2S_InviteStudioPlayer { mInviteList = { guest.RoleID }, mInviteType = (byte)InviteeType.Studio });
+                guest.Send(new GameMsg_C2S_InviteeStudioResponse { m_bAccept = true, m_nRoomID = guest.Expect<GameMsg_S2C_InviteeStudioNotice>().m_nRoomID });
+                StudioMsgInfo inside = guest.Expect<GameMsg_S2C_EnterStudioSuc>().m_StudioMsgInfo;
+                Assert.Equal(nStudio, inside.m_nStudioId);
+                Assert.Equal(new[] { host.RoleID, guest.RoleID }, inside.m_GuestList.ConvertAll(p => p.m_nRoleId));
+
+                host.Send(new GameMsg_C2S_StudioChangeState { m_StudioState = (byte)StudioState.Ready });
+                Assert.Equal(3, host.Expect<GameMsg_S2C_StudioChangeStateFail>().m_ErrorType);    // NotAllPlayerReady
+                guest.Send(new GameMsg_C2S_StudioChangeState { m_StudioState = (byte)StudioState.Ready });
+                Assert.Equal(2, guest.Expect<GameMsg_S2C_StudioChangeStateFail>().m_ErrorType);   // NotHost
+                guest.Send(new GameMsg_C2S_StudioChangePlayerState { m_State = (byte)StudioPlayerState.Ready });
+                guest.Expect<GameMsg_S2C_StudioChangePlayerStateSuc>();
+                host.Send(new GameMsg_C2S_StudioChangeState { m_StudioState = (byte)StudioState.Ready });
+                Assert.Equal((byte)StudioState.Ready, host.Expect<GameMsg_S2C_StudioChangeStateSuc>().m_StudioState);
+                Assert.Equal((byte)StudioState.Ready, guest.Expect<GameMsg_S2C_NotifyChangeStudioState>().m_StudioState);
+            }
+        }
+    }
+}
