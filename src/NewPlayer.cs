@@ -289,6 +289,13 @@ public partial class NewPlayer : MonoBehaviour
         {
             player = AddPlayerComponents(targetGO);
         }
+        else if (player.m_RoleAttr == null)
+        {
+            // A scene's stand that held no player yet gets its parts.
+            player.m_RoleAttr = targetGO.AddComponent<PlayerAttr>();
+            player.m_RoleItem = targetGO.AddComponent<PlayerItem>();
+            player.m_RoleGene = targetGO.AddComponent<PlayerGene>();
+        }
         player.m_RoleAttr.Serialize(srcPlayer.GetBriefAttr());
         player.m_RoleItem.CopyFrom(srcPlayer.m_RoleItem);
         player.m_RoleGene.CopyFrom(srcPlayer.m_RoleGene);

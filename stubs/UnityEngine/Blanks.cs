@@ -176,6 +176,12 @@ namespace UnityEngine
                     for (int i = 0; i < a.Length; i++)
                         if ((Object)a.GetValue(i) == null) a.SetValue(Named(c, et, name + i) ?? Blank(c.gameObject, et, name + i), i);
                 }
+                else if (a == null && et.IsClass && et.IsDefined(typeof(SerializableAttribute), false) && s_nDepth < MaxDepth)
+                {
+                    // A few serializable parts, each on a child FIELD0, FIELD1, ...
+                    a = Array.CreateInstance(et, ArrayBlanks);
+                    for (int i = 0; i < a.Length; i++) a.SetValue(Part(c, et, name + i), i);
+                }
                 else if (a == null) a = Array.CreateInstance(et, 0);
                 f.SetValue(holder, a);
                 return;
@@ -192,22 +198,24 @@ namespace UnityEngine
             }
             if (v != null) return;
             if (ft == typeof(string)) f.SetValue(holder, "");
-            else if (ft.IsClass && s_nDepth < MaxDepth)
+            else if (ft.IsClass && s_nDepth < MaxDepth) f.SetValue(holder, Part(c, ft, name));
+        }
+
+        // A serializable object of c's: its engine objects are parts of a child named after the field.
+        static object Part(Component c, Type ft, string name)
+        {
+            object o = Copier.New(ft);
+            GameObject named = Named(c, typeof(GameObject), name) as GameObject;
+            Component inner = (named ?? BlankChild(c.gameObject, name)).m_Transform;
+            s_nDepth++;
+            try
             {
-                // Its engine objects are parts of a child named after the field.
-                object o = Copier.New(ft);
-                f.SetValue(holder, o);
-                GameObject named = Named(c, typeof(GameObject), name) as GameObject;
-                Component inner = (named ?? BlankChild(c.gameObject, name)).m_Transform;
-                s_nDepth++;
-                try
-                {
-                    for (Type t = ft; t != null && t != typeof(object); t = t.BaseType)
-                        foreach (FieldInfo g in t.GetFields(Fields))
-                            if (Copier.IsSerialized(g)) Fill(inner, o, g);
-                }
-                finally { s_nDepth--; }
+                for (Type t = ft; t != null && t != typeof(object); t = t.BaseType)
+                    foreach (FieldInfo g in t.GetFields(Fields))
+                        if (Copier.IsSerialized(g)) Fill(inner, o, g);
             }
+            finally { s_nDepth--; }
+            return o;
         }
     }
 }

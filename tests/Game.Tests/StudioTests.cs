@@ -2,6 +2,7 @@
 // the harness's server, another role plays along on the wire; and the rules the server keeps for them.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using PrideLor.Client.Common;
@@ -10,6 +11,9 @@ using PrideLor.Client.Data.Studio;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Constellation;
+using PrideLor.Client.Network.Encounter;
+using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Studio;
 using Xunit;
 
@@ -45,7 +49,13 @@ namespace Game.Tests
                 MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
                 MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "03", m_strDay = "03" });
             }
-            Until(() => NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
+            Until(() => NewPlayer.MainPlayer != null, "no role");
+            if (!UIMgr.IsUIShowing(UIFlag.UI_World))
+            {
+                // Back from wherever the tests before left the role, as the game goes back.
+                MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_World, null));
+            }
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
             uint me = NewPlayer.MainPlayer.RoleAttr.RoleID;
             Harness.Server.World.FindRole(me).m_nLevel = 20;
             NewPlayer.MainPlayer.RoleAttr.Level = 20;
@@ -159,7 +169,8 @@ namespace Game.Tests
                 host.Send(new GameMsg_C2S_ChangeMovement { m_bMovementID = nPose });
                 host.Expect<GameMsg_S2C_ChangeMovementSuc>();
                 Assert.Equal(4, hostRole.FindItem(EnergyCard).m_nCount);
-                Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_NotifyChangeMovement")), "the pose was not told");
+                FieldInfo pose = typeof(StudioData).GetField("mGroupActionIndex", BindingFlags.NonPublic | BindingFlags.Static);
+                Until(() => (byte)pose.GetValue(null) == nPose, "the pose was not played");
 
                 Harness.Run("send UI_Studio_Interior OnEndPhotoCallback");
                 Until(() => Harness.Server.World.FindRole(me).Get<GameServer.Areas.StudioPhotos>().m_nCount > 0, "the photo was not counted");
@@ -222,6 +233,134 @@ namespace Game.Tests
                 host.Send(new GameMsg_C2S_StudioChangeState { m_StudioState = (byte)StudioState.Ready });
                 Assert.Equal((byte)StudioState.Ready, host.Expect<GameMsg_S2C_StudioChangeStateSuc>().m_StudioState);
                 Assert.Equal((byte)StudioState.Ready, guest.Expect<GameMsg_S2C_NotifyChangeStudioState>().m_StudioState);
+            }
+        }
+
+        static Sex_Type OtherSex()
+        {
+            return NewPlayer.MainPlayer.RoleAttr.IsBoy ? Sex_Type.Female : Sex_Type.Male;
+        }
+
+        // Two roles asking for an encounter are matched onto one stage; each one's photo reaches the other, and
+        // the end pays each one for the photos both took.
+        [Fact]
+        public void TwoRolesAskingForAnEncounterAreMatchedTakePhotosAndArePaid()
+        {
+            InWorld();
+            int nLog = Harness.Log.Count;
+            ServerTests.Client other = new ServerTests.Client(OtherSex(), Harness.Server);
+            try
+            {
+                // The festival window's encounter button (the world opens the window while the festival runs).
+                UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang);
+                Harness.Run("send UI_ActivityXuliang OnGotoEncounterClickEvent");
+                Harness.Run("wait 0.5");
+                other.Send(new GameMsg_C2S_RequestEncounterMatch());
+                GameMsg_S2C_RequestEncounterMatchSuc matched = other.Expect<GameMsg_S2C_RequestEncounterMatchSuc>();
+                Assert.Equal(2, matched.m_RoomInfo.m_Dancers.Count);
+                // On the stage when its machine has started.
+                Until(() => UnityEngine.StandIn.Engine.LoadedLevel == "Stage_encounter" && CSceneBehaviour.Current != null
+                    && CSceneBehaviour.Current.GetComponent<EncounterSceneBehaviour>().EncounterCtrlFSM.ActiveStateName == "start", "not on the stage");
+                Assert.Equal(2, EncounterData.m_GuestList.Count);
+
+                // The stage's machine shows the photo window and asks for the first photo; the role takes it.
+                UIMgr.ShowUISync(UIFlag.UI_EncounterStart);
+                EncounterScene scene = CSceneBehaviour.Current.GetComponent<EncounterScene>();
+                scene.OnShowPhoto(true);
+                Harness.Run("wait 0.2");
+                Harness.Run("send UI_EncounterStart OnClickPhotoBtn");
+                int nIndex = other.Expect<GameMsg_S2C_SendEncounterTakePhotoSuc>().m_PhotoIndex;
+                other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = nIndex });
+                Until(() => EncounterData.GetEncounterPhotoInfo(nIndex) != null && EncounterData.GetEncounterPhotoInfo(nIndex).m_bMalePhoto && EncounterData.GetEncounterPhotoInfo(nIndex).m_bFemalePhoto, "the photo is not both's");
+
+                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+                Harness.Run("send " + CSceneBehaviour.Current.gameObject.name + " OnEncounterEndEvent");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward), "no reward");
+                Assert.Equal(100, EncounterData.m_nMoney);
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100, "no gold");
+
+                // The other leaves; the role goes back from its stage.
+                other.Send(new GameMsg_C2S_LeaveEncounterRoom());
+            }
+            finally
+            {
+                other.Dispose();
+                MainLogic.SendMsg(new GameMsg_C2S_LeaveEncounterRoom());
+                MainGame.maingame.StartCoroutine(EncounterData.QuitRoom());
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            }
+            NoFaultSince(nLog);
+        }
+
+        // Two roles of the same sex are no pair: the first waits on; a photo off the stage is refused.
+        [Fact]
+        public void AnEncounterPairsABoyAndAGirl()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client c = new ServerTests.Client(Sex_Type.Female))
+            {
+                // Each one's answered photo tells that what it sent before has been taken.
+                a.Send(new GameMsg_C2S_RequestEncounterMatch());
+                a.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = 1 });
+                a.Expect<GameMsg_S2C_SendEncounterTakePhotoFail>();
+                b.Send(new GameMsg_C2S_RequestEncounterMatch());
+                b.Send(new GameMsg_C2S_CancelEncounterMatch());
+                b.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = 1 });
+                b.Expect<GameMsg_S2C_SendEncounterTakePhotoFail>();
+                c.Send(new GameMsg_C2S_RequestEncounterMatch());
+                RoomWholeInfo stage = c.Expect<GameMsg_S2C_RequestEncounterMatchSuc>().m_RoomInfo;
+                Assert.Equal(new[] { a.RoleID, c.RoleID }, stage.m_Dancers.ConvertAll(d => d.m_nRoleID));
+                Assert.Equal(stage.m_nRoomID, a.Expect<GameMsg_S2C_RequestEncounterMatchSuc>().m_RoomInfo.m_nRoomID);
+            }
+        }
+
+        // The constellation lobby from the world: its cards show the sign of another role in it; picking that card
+        // matches the two, who both get the other's card and the questions.
+        [Fact]
+        public void TheConstellationLobbyMatchesARoleWithOneOfTheSignPicked()
+        {
+            uint me = InWorld();
+            int nLog = Harness.Log.Count;
+            using (ServerTests.Client other = new ServerTests.Client(OtherSex(), Harness.Server))
+            {
+                Harness.Server.World.FindRole(other.RoleID).m_nLevel = 20;
+                other.Send(new GameMsg_C2S_EnterConstellationLobby());
+                other.Expect<GameMsg_S2C_EnterConstellationLobbySuc>();
+                byte nSign = Harness.Server.World.FindRole(other.RoleID).m_nConstellation;
+
+                Harness.Run("send map_of_World OnConstellationClick");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_ConstellationLobby) && ConstellationLobbyData.ListCard.Count == 3, "not in the lobby");
+                Assert.Equal(nSign, ConstellationLobbyData.ListCard[0].m_nConstellation);
+                ushort nLeft = ConstellationLobbyData.NLeftUseCount;
+
+                Harness.Run("send " + CSceneBehaviour.Current.gameObject.name + " OnClickCardOne");
+                Until(() => ConstellationLobbyData.CMatchSucInfo.m_nRoleID == other.RoleID, "no match");
+                Assert.Equal(nLeft - 1, ConstellationLobbyData.NLeftUseCount);
+                Assert.True(ConstellationLobbyData.questionInfos.Count > 0);
+                Assert.Equal(me, other.Expect<GameMsg_S2C_ConstellationMatchSuc>().m_cMatchSucInfo.m_nRoleID);
+
+                Harness.Run("send UI_ConstellationLobby OnClickBackBtn");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            }
+            NoFaultSince(nLog);
+        }
+
+        // The lobby asks its level; a card with nobody of its sign in the lobby finds no match.
+        [Fact]
+        public void TheLobbyAsksItsLevelAndACardNeedsSomeoneOfItsSign()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                a.Expect<GameMsg_S2C_GetConstellationMatchInfoRes>();
+                a.Send(new GameMsg_C2S_EnterConstellationLobby());
+                Assert.Equal("ConstellationMatch_Level_Too_Low", a.Expect<GameMsg_S2C_EnterConstellationLobbyFail>().m_strError);
+                ServerTests.s_Server.Value.World.FindRole(a.RoleID).m_nLevel = 20;
+                a.Send(new GameMsg_C2S_EnterConstellationLobby());
+                GameMsg_S2C_EnterConstellationLobbySuc lobby = a.Expect<GameMsg_S2C_EnterConstellationLobbySuc>();
+                Assert.True(lobby.m_bFirstEnter);
+                a.Send(new GameMsg_C2S_ConstellationMatch { m_nIndex = 0 });
+                Assert.Equal("ConstellationMatch_Fail", a.Expect<GameMsg_S2C_ConstellationMatchFail>().m_strError);
             }
         }
     }
