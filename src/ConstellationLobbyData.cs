@@ -67,11 +67,5 @@ public class ConstellationLobbyData
         CMatchSucInfo = new ConstellationMatchSucInfo();
         questionInfos = new List<ConstellationQuestionInfo>();
         m_isMatchSuc = false;
-        // The main player stood in the lobby: it is kept for the world, back at the origin.
-        if (NewPlayer.MainPlayer != null)
-        {
-            NewPlayer.MainPlayer.transform.parent = null;
-            NewPlayer.MainPlayer.transform.position = Vector3.zero;
-        }
     }
 }

@@ -239,6 +239,11 @@ public partial class MainLogic : NetMonoBehaviour
     private static IEnumerator LoadScene(string sceneName)
     {
         UIMgr.DestoryAllUI();
+        // The main player may stand on a stand of the scene left (the constellation lobby's): it is kept.
+        if (NewPlayer.MainPlayer != null)
+        {
+            NewPlayer.MainPlayer.transform.parent = null;
+        }
         AnimationLoader.ClearRoomSceneAnimation();
         AnimationLoader.ClearStageSceneAnimation();
         AnimationLoader.ClearStudioSceneAnimation();

@@ -11,6 +11,7 @@ using PrideLor.Client.Data.Studio;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Constellation;
 using PrideLor.Client.Network.Encounter;
 using PrideLor.Client.Network.Lantern;
@@ -279,15 +280,19 @@ namespace Game.Tests
                 Assert.Equal(100, EncounterData.m_nMoney);
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100, "no gold");
 
-                // The other leaves; the role goes back from its stage.
-                other.Send(new GameMsg_C2S_LeaveEncounterRoom());
+                // Both go on talking from the reward window: into an amusement room of the two.
+                other.Send(new GameMsg_C2S_EndEncounter());
+                Assert.Equal(100, other.Expect<GameMsg_S2C_GetEncounterReward>().m_Money);
+                Harness.Run("send UI_EncounterReward OnContinueClickEvent");
+                other.Send(new GameMsg_C2S_EnterEncounterRoom());
+                uint nRoom = other.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && AmusementData.m_RoomId == nRoom && AmusementData.m_GuestList.Count == 2, "not in the amusement room");
+                MainLogic.SendMsg(new GameMsg_C2S_QuitAmusementRoom());
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             }
             finally
             {
                 other.Dispose();
-                MainLogic.SendMsg(new GameMsg_C2S_LeaveEncounterRoom());
-                MainGame.maingame.StartCoroutine(EncounterData.QuitRoom());
-                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             }
             NoFaultSince(nLog);
         }
@@ -340,7 +345,11 @@ namespace Game.Tests
                 Assert.True(ConstellationLobbyData.questionInfos.Count > 0);
                 Assert.Equal(me, other.Expect<GameMsg_S2C_ConstellationMatchSuc>().m_cMatchSucInfo.m_nRoleID);
 
-                Harness.Run("send UI_ConstellationLobby OnClickBackBtn");
+                // The pair's chatting room: an amusement room of the two.
+                Harness.Run("send UI_ConstellationLobby OnEnterChattingRoom");
+                uint nRoom = other.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && AmusementData.m_RoomId == nRoom && AmusementData.m_GuestList.Count == 2, "not in the amusement room");
+                MainLogic.SendMsg(new GameMsg_C2S_QuitAmusementRoom());
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             }
             NoFaultSince(nLog);

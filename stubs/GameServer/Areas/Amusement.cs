@@ -132,6 +132,21 @@ namespace GameServer.Areas
         }
 
         /// <summary>
+        /// A new room of the scene for the roles together (the first its host): where a pair matched elsewhere (an
+        /// encounter, the constellation lobby) goes on talking.
+        /// </summary>
+        public void Open(byte nScene, string strName, params Session[] roles)
+        {
+            AmusementRoom room = new AmusementRoom { m_nRoomID = m_nNextRoomID++, m_strName = strName, m_nScene = nScene, m_Host = roles[0] };
+            m_Rooms[room.m_nRoomID] = room;
+            Turn(room, FirstRoundSeconds);
+            foreach (Session role in roles)
+            {
+                Enter(role, room);
+            }
+        }
+
+        /// <summary>
         /// The merry-go-round turns after the wait, for the room's guests, and again and again while the room is.
         /// </summary>
         void Turn(AmusementRoom room, double dAfter)

@@ -5,6 +5,7 @@
 // talking in an amusement room.
 using System;
 using System.Collections.Generic;
+using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Constellation;
 
 namespace GameServer.Areas
@@ -170,12 +171,20 @@ namespace GameServer.Areas
         /// </summary>
         void OnEnterRoom(Session session, GameMsg_C2S_EnterConstellationRoom msg)
         {
-            ConstellationCards cards = m_Lobby.Contains(session) ? session.Role.Get<ConstellationCards>() : null;
-            if (cards == null || cards.m_Mate == null)
+            if (!m_Lobby.Contains(session))
             {
+                // Gone already, with the mate that asked first.
+                return;
+            }
+            Session mate = session.Role.Get<ConstellationCards>().m_Mate;
+            if (mate == null || !m_Lobby.Contains(mate))
+            {
+                session.Send(new GameMsg_S2C_EnterAmusementRoomFail { m_strError = "ConstellationMatch_Fail" });
                 return;
             }
             Leave(session);
+            Leave(mate);
+            m_Server.Area<AmusementArea>().Open((byte)ChatScene, mate.Role.m_strRoleName + " & " + session.Role.m_strRoleName, mate, session);
         }
 
         void Leave(Session session)

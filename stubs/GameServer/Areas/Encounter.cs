@@ -21,6 +21,8 @@ namespace GameServer.Areas
         // The photo indexes each one took.
         public readonly Dictionary<Session, HashSet<int>> m_Photos = new Dictionary<Session, HashSet<int>>();
         public readonly HashSet<Session> m_Ended = new HashSet<Session>();
+        // Those who asked to go on talking.
+        public readonly List<Session> m_Going = new List<Session>();
 
         public Session Other(Session session)
         {
@@ -33,6 +35,8 @@ namespace GameServer.Areas
         const double WaitSeconds = 60;
         // Gold for each photo both took.
         const int PhotoGold = 100;
+        // The amusement scene where the pair goes on.
+        const byte ChatScene = 1;
 
         Server m_Server;
         uint m_nNextID = 1;
@@ -168,16 +172,31 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// After its end, the pair goes on in an amusement room of the two.
+        /// After its end, the pair goes on in an amusement room of the two, once both ask (or the other has gone).
         /// </summary>
         void OnEnterRoom(Session session, GameMsg_C2S_EnterEncounterRoom msg)
         {
             EncounterStage stage = StageOf(session);
-            if (stage == null || !stage.m_Ended.Contains(session))
+            if (stage == null || !stage.m_Ended.Contains(session) || stage.m_Going.Contains(session))
             {
                 return;
             }
-            Leave(session);
+            stage.m_Going.Add(session);
+            GoOn(stage);
+        }
+
+        void GoOn(EncounterStage stage)
+        {
+            if (stage.m_Going.Count == 0 || stage.m_Going.Count < stage.m_Pair.Count)
+            {
+                return;
+            }
+            foreach (Session one in stage.m_Going)
+            {
+                m_StageOf.Remove(one);
+            }
+            stage.m_Pair.Clear();
+            m_Server.Area<AmusementArea>().Open(ChatScene, stage.m_strName, stage.m_Going.ToArray());
         }
 
         void Leave(Session session)
@@ -189,6 +208,8 @@ namespace GameServer.Areas
             }
             m_StageOf.Remove(session);
             stage.m_Pair.Remove(session);
+            stage.m_Going.Remove(session);
+            GoOn(stage);
         }
     }
 }
