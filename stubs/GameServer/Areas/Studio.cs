@@ -390,11 +390,11 @@ namespace GameServer.Areas
             Role partner = session.Role.Get<CoupleState>().m_Partner;
             foreach (uint nRoleID in msg.mInviteList)
             {
-                Session other = m_Server.SessionOf(nRoleID);
                 if (nError != 0)
                 {
                     break;
                 }
+                Session other = m_Server.SessionOf(nRoleID);
                 nError = other == null ? InviteInvalid : other == session ? InviteSelf
                     : studio.Type == StudioType.Lover && other.Role != partner ? InviteNotCouple
                     : PlaceError(other, InviteInStudio, InviteInOtherPlace, InviteInOtherPlace);
