@@ -240,6 +240,29 @@ namespace Game.Tests
             }
         }
 
+        // A member's info card (the member control page's view) names the member's group; its group link asks
+        // the server for the group's card.
+        [Fact]
+        public void AMembersInfoCardNamesItsGroup()
+        {
+            Assert.True(s_Leading.Value);
+            // The card opens through the handler the lobby registers once it has been up (the group window has none).
+            UIMgr.ShowUISync(UIFlag.UI_Lobby, UIFlag.UI_World);
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+            Harness.Run("wait 0.2");
+            UIMgr.HideUI(UIFlag.UI_Lobby);
+            MyDanceGroupUI_Manage_MemberControl control = Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+            control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", s_Founder.RoleID));
+            control.SendMessage("OnClickViewBtn");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
+            InfocardUI_Infomation card = (InfocardUI_Infomation)Field(Harness.Player.Find("UI_InfoCard").GetComponent<InfocardUI_Control>(), "m_Infomation");
+            Assert.Equal(MyDanceGroupData.m_MyGroupInfo.m_strGroupName, ((UILabel)Field(card, "m_DanceGroup")).text);
+            int nLog = Harness.ServerLog.Count;
+            card.SendMessage("OnClickDanceGroup");
+            Assert.True(Pump(() => Harness.ServerLog.GetRange(nLog, Harness.ServerLog.Count - nLog).Exists(l => l.EndsWith("-> GameMsg_S2C_SendSimpleDanceGroupInfo"))));
+            UIMgr.HideUI(UIFlag.UI_InfoCard);
+        }
+
         // The change-leader page hands the lead to the founder (after the yes); the founder hands it back.
         [Fact]
         public void TheLeaderHandsTheLeadToAMember()

@@ -148,6 +148,20 @@ namespace GameServer.Areas
         }
 
         /// <summary>
+        /// What a role's title shows of its group (for the other areas' player records): the group's name (empty for
+        /// none), the role's position and the group's badge and effect.
+        /// </summary>
+        public string Title(Role role, out byte nPosition, out ushort nBadge, out ushort nEffect)
+        {
+            Group group = GroupOf(role);
+            DanceGroupMember member = group != null ? group.Member(role.m_nRoleID) : null;
+            nPosition = member != null ? member.m_nPosition : (byte)0;
+            nBadge = group != null ? group.m_Info.m_nBadge : (ushort)0;
+            nEffect = group != null ? group.m_Info.m_nEffect : (ushort)0;
+            return group != null ? group.m_Info.m_strGroupName : string.Empty;
+        }
+
+        /// <summary>
         /// The member's entry with what the world holds of its role now.
         /// </summary>
         DanceGroupMember Refresh(DanceGroupMember member)

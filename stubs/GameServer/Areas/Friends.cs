@@ -409,6 +409,10 @@ namespace GameServer.Areas
             {
                 card.m_ListDesire.Add(item.m_ItemInfo.m_nType);
             }
+            byte nPos;
+            ushort nBadge, nEffect;
+            card.m_nDanceGroupId = other.Get<GroupMembership>().m_nGroupID;
+            card.m_strDanceGroup = m_Server.Area<DanceGroupArea>().Title(other, out nPos, out nBadge, out nEffect);
             card.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, other)));
             card.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
             CoupleState couple = other.Get<CoupleState>();
