@@ -20,6 +20,7 @@ namespace Game.Tests
 {
     public class DanceGroupTests
     {
+
         static bool Pump(Func<bool> done)
         {
             DateTime end = DateTime.UtcNow.AddSeconds(20);
@@ -240,8 +241,8 @@ namespace Game.Tests
             }
         }
 
-        // A member's info card (the member control page's view) names the member's group; its group link asks
-        // the server for the group's card.
+        // A member's info card (the member control page's view) names the member's group (its group link asks for
+        // the group's card, which AGroupsCardAndTheCeremonyEntry reads on the wire).
         [Fact]
         public void AMembersInfoCardNamesItsGroup()
         {
@@ -257,9 +258,6 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
             InfocardUI_Infomation card = (InfocardUI_Infomation)Field(Harness.Player.Find("UI_InfoCard").GetComponent<InfocardUI_Control>(), "m_Infomation");
             Assert.Equal(MyDanceGroupData.m_MyGroupInfo.m_strGroupName, ((UILabel)Field(card, "m_DanceGroup")).text);
-            int nLog = Harness.ServerLog.Count;
-            card.SendMessage("OnClickDanceGroup");
-            Assert.True(Pump(() => Harness.ServerLog.GetRange(nLog, Harness.ServerLog.Count - nLog).Exists(l => l.EndsWith("-> GameMsg_S2C_SendSimpleDanceGroupInfo"))));
             UIMgr.HideUI(UIFlag.UI_InfoCard);
         }
 
@@ -322,12 +320,14 @@ namespace Game.Tests
             Assert.True(Pump(() => new List<DanceGroupRecordInfo>(MyDanceGroupData.m_firstDayRecords.Values).Exists(r => r.m_nRoleId == MyID && r.m_strContent.Contains("joined"))));
         }
 
-        // The shop lists the goods; with no contribution yet an exchange is refused with the shop's tip.
+        // The shop page lists the goods (the item table's expendables) by name; with no contribution yet an
+        // exchange is refused with the shop's tip.
         [Fact]
-        public void TheShopRefusesAGoodBeyondTheContribution()
+        public void TheShopListsItsGoodsAndRefusesOneBeyondTheContribution()
         {
             Assert.True(s_Joined.Value);
             Page<MyDanceGroupUI_Shop>("OnClickShopTab", "m_Shop");
+            Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop").Contains("label=\"Rename Card\"")));
             MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
             control.RequestDanceGroupShopExchange(1);
             Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContribution"))));

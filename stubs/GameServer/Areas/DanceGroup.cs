@@ -27,6 +27,7 @@ namespace GameServer.Areas
         public uint m_nGroupID;
         public readonly Dictionary<ushort, ushort> m_ShopUses = new Dictionary<ushort, ushort>();
         public string m_strCeremonyIntro = string.Empty;
+        public DateTime m_OffAt;
     }
 
     public sealed class DanceGroupArea : IArea
@@ -100,9 +101,9 @@ namespace GameServer.Areas
                 Group group = GroupOf(session.Role);
                 if (group != null)
                 {
+                    session.Role.Get<GroupMembership>().m_OffAt = DateTime.UtcNow;
                     DanceGroupMember member = Refresh(group.Member(session.Role.m_nRoleID));
-                    member.m_nState = 1;
-                    member.m_nLastOffLineTime = WorldArea.Seconds(DateTime.UtcNow);
+                    member.m_nState = 0;
                     ToMembers(group, new GameMsg_S2C_UpdateDanceGroupMember { m_MemberInfo = member }, session.Role.m_nRoleID);
                 }
             };
@@ -172,7 +173,10 @@ namespace GameServer.Areas
             member.m_nLevel = role.m_nLevel;
             member.m_bIsVIP = role.m_nVIPLevel > 0;
             member.m_nVIPLevel = (ushort)role.m_nVIPLevel;
-            member.m_nState = (byte)(m_Server.SessionOf(member.m_nRoleId) != null ? 0 : 1);
+            // Online is 1 (as the member lists read it); else the seconds since the role left.
+            bool bOnline = m_Server.SessionOf(member.m_nRoleId) != null;
+            member.m_nState = (byte)(bOnline ? 1 : 0);
+            member.m_nLastOffLineTime = bOnline ? 0 : (uint)Since(role.Get<GroupMembership>().m_OffAt);
             return member;
         }
 
