@@ -43,7 +43,8 @@ public class PlayerWorldStyle : PlayerStyle
     public override void AddMovingScript()
     {
         GameObject playerObj = OwnerPlayer.gameObject;
-        if (playerObj.GetComponent<PlayerMovementMotor>() == null)
+        // A motor the style before let go of goes at the frame's end: a fresh one takes its place.
+        if (playerObj.GetComponent<PlayerMovementMotor>() == null || OwnerPlayer.MovementMotor == null)
         {
             OwnerPlayer.MovementMotor = playerObj.AddComponent<PlayerMovementMotor>();
         }

@@ -1,12 +1,16 @@
-// Live rooms and the amusement park against the server stand-in: roles on the wire (ServerTests.Client) send what
-// the game's windows send and read the answers with the game's message classes.
+// Live rooms and the amusement park against the server stand-in: the game's own role from the world through the
+// windows, and roles on the wire (ServerTests.Client) that send what the game's windows send and read the answers
+// with the game's message classes.
+using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
 using GameServer;
 using GameServer.Areas;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Room;
 using Xunit;
@@ -16,6 +20,122 @@ namespace Game.Tests
 {
     public class LiveTests
     {
+        static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
+        static bool Until(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Harness.Run("wait 0.1");
+            }
+            return true;
+        }
+
+        // A role on the harness's server (the game's own role's world): made, in the world, sending what it is given.
+        sealed class Other : IDisposable
+        {
+            readonly TcpClient m_Tcp = new TcpClient();
+            public readonly uint RoleID;
+
+            public Other(string name)
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Assert.True(Until(() => Harness.Server.World.FindRole(name) != null));
+                RoleID = Harness.Server.World.FindRole(name).m_nRoleID;
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                NetWriteBuffer body = new NetWriteBuffer();
+                msg.encodeMessage(body);
+                byte[] frame = new byte[4 + body.Length];
+                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        // The game in the world (as an earlier test left it, else logged in now with a role another client made).
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
+        {
+            if (InWorld())
+            {
+                return true;
+            }
+            string name = "Live" + Environment.ProcessId;
+            using (Other maker = new Other(name))
+            {
+                maker.Send(new GameMsg_C2S_PlayerLogout());
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
+            {
+                Harness.Run("send LoginUI OnClickStart");
+            }
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            return Until(InWorld);
+        });
+
+        // The game's role, an operator, opens a live room from the live lobby for a dancer, who comes in; it opens
+        // the vote from the room's window and leaves, which closes the room.
+        [Fact]
+        public void TheGamesOperatorOpensALiveRoomFromTheLobbyForADancer()
+        {
+            Assert.True(s_InWorld.Value);
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+            uint nVIPLevel = role.m_nVIPLevel;
+            lock (Harness.Server.Lock)
+            {
+                role.m_nVIPLevel = 3;
+            }
+            int logStart = Harness.Log.Count;
+            try
+            {
+                using (Other dancer = new Other("Star" + Environment.ProcessId))
+                {
+                    Harness.Run("send map_of_World OnLivingRoomClick");
+                    Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnCreateRoom")));
+                    Harness.Run("send UI_LiveLobby OnClickCreate");
+                    Harness.Run("type UI_LiveLobby/mCreateUI/mPersonlInput0 " + dancer.RoleID);
+                    Harness.Run("send UI_LiveLobby/mCreateUI OnConfirmClick");
+                    Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom)));
+                    Assert.Equal(RoleRoomType.Operator, RoomData.SelfRoomType);
+
+                    dancer.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = RoomData.RoomID });
+                    Assert.True(Until(() => RoomData.GetRoomDancerById(dancer.RoleID) != null));
+                    Harness.Run("send UI_LiveRoom OnClickOpenVoteBtn");
+                    Assert.True(Until(() => RoomData.OpenVote));
+
+                    Harness.Run("send UI_LiveRoom OnClickBackBtn");
+                    Harness.Run("click TipsBoxControl/m_YesButton");
+                    Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+                    Harness.Run("send UI_Lobby OnBackBtnClick");
+                    Assert.True(Until(InWorld));
+                }
+            }
+            finally
+            {
+                // The other tests' role is no operator.
+                lock (Harness.Server.Lock)
+                {
+                    role.m_nVIPLevel = nVIPLevel;
+                }
+            }
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
         // An operator (a role of the top VIP level) with a live room for the dancer named.
         static Client Operator(uint nDancerID)
         {
@@ -158,6 +278,36 @@ namespace Game.Tests
                 a.Send(new GameMsg_C2S_QuitLiveRoom { m_nQuitTo = (byte)RoomQuitTo.World });
                 a.Expect<GameMsg_S2C_QuitRoomSuc>();
             }
+        }
+
+        // The game's role asks for a park room (as the activity window's button does) and comes into the park;
+        // it invites another role, who comes in; its pose reaches the room; it leaves for the world.
+        [Fact]
+        public void TheGamesRoleOpensAParkRoomWhereItsGuestAndPoseArrive()
+        {
+            Assert.True(s_InWorld.Value);
+            int logStart = Harness.Log.Count;
+            using (Other guest = new Other("Fair" + Environment.ProcessId))
+            {
+                UnityEngine.GameObject window = new UnityEngine.GameObject("Xuliang");
+                window.AddComponent<ActivityXuliangUI_Control>();
+                Harness.Run("send Xuliang OnFindHimClickEvent");
+                UnityEngine.Object.Destroy(window);
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom));
+                Assert.True(AmusementData.m_IsHost);
+
+                AmusementUI_Control.amusementcontrol.RequestInvitePlayer(new List<uint> { guest.RoleID });
+                Assert.True(Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_InviteAmusementPlayerSuc"))));
+                guest.Send(new GameMsg_C2S_AmusementInviteResponse { m_bAccept = true, m_nRoomID = AmusementData.m_RoomId });
+                Assert.True(Until(() => AmusementData.GetAmusementPlayerById(guest.RoleID) != null));
+
+                Harness.Run("send UI_AmusementRoom OnClickActionBtn");
+                Assert.True(Until(() => AmusementData.m_MePoseID != 0));
+
+                Harness.Run("send UI_AmusementRoom DoLeaveRoom");
+                Assert.True(Until(() => AmusementData.m_RoomId == 0 && InWorld()));
+            }
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
         // A park room its host made, with an invited role come in.
