@@ -240,6 +240,9 @@ namespace Game.Tests
                     GameMsgBase sent = (GameMsgBase)Activator.CreateInstance(type);
                     int seed = 0;
                     Fill(sent, 3, ref seed);
+                    // The amusement action's type byte names its param's class (its encoder casts to it).
+                    PrideLor.Client.Network.Amusement.GameMsg_C2S_DoAmusementAction action = sent as PrideLor.Client.Network.Amusement.GameMsg_C2S_DoAmusementAction;
+                    if (action != null) action.m_Param = PrideLor.Client.Network.Amusement.AmusementActionParam.Create(action.m_ActionType);
                     NetWriteBuffer first = new NetWriteBuffer();
                     sent.encodeMessage(first);
                     NetReadBuffer input = new NetReadBuffer(first.GetBytes());

@@ -942,13 +942,63 @@ namespace PrideLor.Client.Network.Amusement
         /// <param name="DataOut">输出包</param>
         public override bool doEncode(NetWriteBuffer DataOut)
         {
+            // The type byte goes first and also chooses the cast below, so it must agree with the
+            // runtime type of m_Param. A mismatch throws InvalidCastException.
             DataOut.PutByte(m_ActionType);
-            // The param the type names, in the request's layout (a type without one: the byte alone).
-            AmusementActionParam param = AmusementActionParam.ForType(m_ActionType, m_Param);
-            if (param != null)
+            // m_Param's own ActionType is not consulted here; m_ActionType alone decides which
+            // branch runs.
+            if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_POSE)
             {
-                param.DoEncode(DataOut);
+                AmusementActionParam_Pose param1 = (AmusementActionParam_Pose)m_Param;
+                param1.DoEncode(DataOut);
             }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_STOP_POSE)
+            {
+                AmusementActionParam_StopPose param1 = (AmusementActionParam_StopPose)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_USE_ITEM)
+            {
+                AmusementActionParam_UseItem param1 = (AmusementActionParam_UseItem)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_STOP_ITEM)
+            {
+                AmusementActionParam_StopUseItem param1 = (AmusementActionParam_StopUseItem)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_INVITE_BATTLE)
+            {
+                AmusementActionParam_Invite param1 = (AmusementActionParam_Invite)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_INVITE_RESPONSE)
+            {
+                AmusementActionParam_Response param1 = (AmusementActionParam_Response)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_GET_TIMEEGG_GIFTLIST)
+            {
+                AmusementActionParam_GetTimeEggGiftList param1 = (AmusementActionParam_GetTimeEggGiftList)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_COMMIT_TIMEEGG_INFO)
+            {
+                AmusementActionParam_CommitTimeEggInfo param1 = (AmusementActionParam_CommitTimeEggInfo)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_CREATE_TIMEEGG)
+            {
+                AmusementActionParam_CreateEgg param1 = (AmusementActionParam_CreateEgg)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            else if (m_ActionType == (byte)AMUSEMENT_ACTION_TYPE.AMUSEMENT_ACTION_OPEN_TIMEEGG)
+            {
+                AmusementActionParam_OpenTimeEgg param1 = (AmusementActionParam_OpenTimeEgg)m_Param;
+                param1.DoEncode(DataOut);
+            }
+            // A type not matched above is sent as the type byte alone, and the method still
+            // returns true.
             return true;
         }
 
