@@ -1,0 +1,423 @@
+// Wedding rooms, the ceremony, divorce and the couple's extras, from the game's own screens against the server
+// stand-in (the harness's, in this process), with other roles as plain clients on the wire.
+using System;
+using System.Collections.Concurrent;
+using System.Net.Sockets;
+using System.Threading;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Couple;
+using PrideLor.Client.Network.Divorce;
+using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Wedding;
+using GameServer.Areas;
+using PrideLor.Client.Network.Mail;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WeddingTests
+    {
+        // Runs frames, giving the server time to answer, until the condition holds.
+        static void Until(Func<bool> done, string what)
+        {
+            for (int i = 0; i < 300 && !done(); ++i)
+            {
+                Thread.Sleep(10);
+                Harness.Run("wait 0.1");
+            }
+            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
+        }
+
+        // Another role: a plain client on the harness's server that makes its account and role.
+        sealed class Other : IDisposable
+        {
+            static int s_nNext;
+            readonly TcpClient m_Tcp = new TcpClient();
+            readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
+            public readonly uint RoleID;
+            public readonly GameServer.Role Role;
+
+            public Other(Sex_Type sex)
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                new Thread(Read) { IsBackground = true }.Start();
+                string name = "Wed" + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = "pw" });
+                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = sex, m_strYear = "2000", m_strMon = "5", m_strDay = "5" });
+                Expect<GameMsg_S2C_CreateRoleSuc>();
+                Role = Harness.Server.World.FindRole(name);
+                RoleID = Role.m_nRoleID;
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                NetWriteBuffer body = new NetWriteBuffer();
+                msg.encodeMessage(body);
+                byte[] frame = new byte[4 + body.Length];
+                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            void Read()
+            {
+                try
+                {
+                    byte[] head = new byte[4];
+                    while (true)
+                    {
+                        ReadFull(head);
+                        byte[] payload = new byte[BitConverter.ToInt32(head, 0)];
+                        ReadFull(payload);
+                        NetReadBuffer DataIn = new NetReadBuffer(payload);
+                        GameMsgBase msg = MsgFactory.CreateMsg(DataIn.GetUShort());
+                        if (msg != null)
+                        {
+                            msg.decodeMessage(DataIn);
+                            m_In.Add(msg);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            void ReadFull(byte[] buffer)
+            {
+                for (int n = 0; n < buffer.Length;)
+                {
+                    int nRead = m_Tcp.GetStream().Read(buffer, n, buffer.Length - n);
+                    if (nRead <= 0) throw new System.IO.IOException("closed");
+                    n += nRead;
+                }
+            }
+
+            // The next message of that type (others before it are passed over), while frames run.
+            public T Expect<T>(Func<T, bool> match = null) where T : GameMsgBase
+            {
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (DateTime.Now < end)
+                {
+                    GameMsgBase msg;
+                    if (m_In.TryTake(out msg, 50))
+                    {
+                        T t = msg as T;
+                        if (t != null && (match == null || match(t)))
+                        {
+                            return t;
+                        }
+                    }
+                    else if (Harness.Player != null)
+                    {
+                        Harness.Run("wait 0.05");
+                    }
+                }
+                throw new TimeoutException("no " + typeof(T).Name);
+            }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        // The game's role, logged in and in the world.
+        static GameServer.Role EnterWorld()
+        {
+            _ = Harness.Server;
+            if (NewPlayer.MainPlayer == null)
+            {
+                string name = "Groom" + Environment.ProcessId;
+                Harness.Run("wait 1");
+                bool connected = false;
+                new NetMsgObserver().AddNetMsgProcessor((int)GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
+                MainLogic.ReConnectNet();
+                Until(() => connected, "not connected");
+                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
+                Until(() => NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World), "no role in the world");
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_World))
+            {
+                MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_World, new BackToWorldData()));
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            }
+            return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+        }
+
+        // Hands the role an item in the server's world (what a purchase would have done).
+        static void Give(GameServer.Role role, uint nType)
+        {
+            lock (Harness.Server.Lock)
+            {
+                Harness.Server.World.GiveItem(role, nType, 1, -1);
+            }
+        }
+
+        // Once in the process: the game's role becomes the couple of another role, creates its wedding room from the
+        // hall, a guest and the partner come in, the ceremony marries them and the room is left for the world.
+        sealed class Wedding
+        {
+            public Other Partner;
+            public Other Guest;
+            public bool GuestSeen;
+            public bool CeremonyShown;
+            public bool BackInWorld;
+            public bool Married;
+        }
+
+        static readonly Lazy<Wedding> s_Wedding = new Lazy<Wedding>(Wed);
+
+        // What the game logged since then, with no exception in it.
+        static void NoException(int nLogStart)
+        {
+            Assert.DoesNotContain(Harness.Log.GetRange(nLogStart, Harness.Log.Count - nLogStart), l => l.StartsWith("EXCEPTION"));
+        }
+
+        static Wedding Wed()
+        {
+            GameServer.Role me = EnterWorld();
+            int nLogStart = Harness.Log.Count;
+            Wedding wedding = new Wedding();
+            wedding.Partner = new Other(me.IsBoy ? Sex_Type.Female : Sex_Type.Male);
+            Give(wedding.Partner.Role, 31017);
+            wedding.Partner.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = me.m_nRoleID });
+            MsgBoxInfo request = null;
+            Until(() => (request = MsgBoxData.GetMsgBoxList().Find(i => i.m_UIFlag == UIFlag.UI_Couple_Accept)) != null, "no couple request");
+            UIMgr.ShowUISync(request.m_UIFlag, request.m_WndData, UIFlag.UI_MsgBox);
+            Harness.Run("send UI_Couple_Accept RequestAgree");
+            Until(() => CoupleData.m_HasCouple, "no couple");
+
+            // The hall's create panel: a style, a name, no password.
+            Give(me, 31018);
+            Harness.Run("send map_of_World OnWeddingClick");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
+            Harness.Run("send UI_WeddingHall OnClickCreateBtn");
+            Harness.Run("click UI_WeddingHall/m_RoomCreateUI/m_TypeList/m_TypeGrid/m_ItemPreb(Clone)");
+            Harness.Run("type UI_WeddingHall/m_RoomCreateUI/m_RoomName Our day");
+            Harness.Run("send UI_WeddingHall/m_RoomCreateUI OnClickCreateBtn");
+            Until(() => MyWeddingRoomData.m_WeddingRoomId != 0 && Harness.Player.Find("Stage_wedding_outdoor") != null && UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the wedding room");
+            uint nRoomID = MyWeddingRoomData.m_WeddingRoomId;
+
+            // The room's window locks it with a password.
+            Harness.Run("send UI_WeddingRoom OnClickPasswordBtn");
+            Harness.Run("type UI_WeddingRoom/m_ChangePwd/m_RoomPwd rose");
+            Harness.Run("send UI_WeddingRoom/m_ChangePwd OnConfirmClick");
+            Until(() => MyWeddingRoomData.m_bHasPwd && MyWeddingRoomData.m_WeddingRoomPwd == "rose", "no password");
+
+            // A guest finds it locked in the hall's list, comes in with the password and sees the groom; the game sees the guest.
+            wedding.Guest = new Other(Sex_Type.Female);
+            wedding.Guest.Send(new GameMsg_C2S_RequestWeddingRoomList());
+            Assert.Contains(wedding.Guest.Expect<GameMsg_S2C_RequestWeddingRoomListRes>().m_RoomList, r => r.m_nRoomID == nRoomID && r.m_strRoomName == "Our day" && r.m_bHasPwd);
+            wedding.Guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID, m_strRoomPwd = "rose" });
+            wedding.GuestSeen = wedding.Guest.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_Players.Exists(p => p.m_RoleId == me.m_nRoleID);
+            Until(() => MyWeddingRoomData.GetWeddingGuestById(wedding.Guest.RoleID) != null, "the guest is not seen");
+
+            // The partner comes into the couple's own room: the ceremony starts for everyone in it.
+            wedding.Partner.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+            wedding.Partner.Expect<GameMsg_S2C_EnterWeddingRoomSuc>();
+            Until(() => Harness.Player.Find("Stage_wedding_Indoor") != null && CoupleData.m_MyCoupleInfo.m_HasMarried, "no ceremony");
+            wedding.CeremonyShown = wedding.Guest.Expect<GameMsg_S2C_NotifyWeddingStart>().m_GroomId == (me.IsBoy ? me.m_nRoleID : wedding.Partner.RoleID);
+
+            // When it is over the room is no longer valid: its tip's OK leaves it for the world.
+            string notValid = SystemTips.GetTipsContent("Wedding_RoomNotValid");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains(notValid), "the room stays valid");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            wedding.BackInWorld = true;
+            wedding.Married = me.Get<CoupleState>().m_bMarried && wedding.Partner.Role.Get<CoupleState>().m_bMarried;
+            NoException(nLogStart);
+            return wedding;
+        }
+
+        [Fact]
+        public void ACoupleCreatesItsRoomInTheHallAndIsMarriedThere()
+        {
+            Wedding wedding = s_Wedding.Value;
+            Assert.True(wedding.GuestSeen);
+            Assert.True(wedding.CeremonyShown);
+            Assert.True(wedding.BackInWorld);
+            Assert.True(wedding.Married);
+        }
+
+        // The married role files from its divorce window (with a parting letter); the partner says a word and agrees:
+        // both are single, the divorce done, and the game's role asks for the ex's wish list and gets its gift.
+        [Fact]
+        public void AMarriedRoleFilesForDivorceAndThePartnerAgrees()
+        {
+            Wedding wedding = s_Wedding.Value;
+            GameServer.Role me = EnterWorld();
+            int nLogStart = Harness.Log.Count;
+            Give(me, 31019);
+            UIMgr.ShowUISync(UIFlag.UI_Divorce, true);
+            Harness.Run("send UI_Divorce RequestDivorce");
+            Until(() => DivorceData.m_DivorceState == 1 && DivorceData.m_DivorceeID == me.m_nRoleID, "no divorce filed");
+            wedding.Partner.Expect<GameMsg_S2C_ReciveDivorceAction>(m => m.m_ActInfo.m_ActionType == (int)DivorceActionType.DA_RequestDivorce);
+
+            wedding.Partner.Send(new GameMsg_C2S_DivorceChat { m_ChatContent = "So be it" });
+            wedding.Partner.Send(new GameMsg_C2S_AgreeDivorce());
+            wedding.Partner.Expect<GameMsg_S2C_AgreeDivorceSuc>();
+            Until(() => !CoupleData.m_HasCouple && DivorceData.m_DivorceState == 2 && DivorceData.m_MaleHasSign && DivorceData.m_FemaleHasSign, "not divorced");
+            Assert.Contains(DivorceData.m_SubDivorceActList, a => a.m_Content == "So be it");
+            Assert.Null(wedding.Partner.Role.Get<CoupleState>().m_Partner);
+
+            // The ex's wish, then a gift from it, bought in the mall and mailed to the game's role.
+            wedding.Partner.Send(new GameMsg_C2S_MallDesire { nTypeID = 31017 });
+            wedding.Partner.Expect<GameMsg_S2C_MallDesireResult>();
+            Harness.Run("send UI_Divorce OnClickGiftBtn");
+            Until(() => Harness.Player.Find("UI_Divorce/m_GiftInfo") != null, "no wish list");
+            GameMsg_C2S_DivorceSendGift gift = new GameMsg_C2S_DivorceSendGift { m_TargetId = me.m_nRoleID };
+            gift.AddGood(new PeddleGood { m_nType = 31017, m_nSelIndex = 0, m_nPayType = 3 });
+            wedding.Partner.Send(gift);
+            wedding.Partner.Expect<GameMsg_S2C_DivorceSendGiftSuc>();
+            Until(() => DivorceData.m_SubDivorceActList.Exists(a => a.m_GiftInfo.m_nItemID == 31017), "no gift");
+
+            // The divorce's animation plays the two in its scene, and its back button leaves for the world.
+            Harness.Run("send UI_Divorce OnClickPlayBtn");
+            Until(() => Harness.Player.Find("Divorce") != null && UIMgr.IsUIShowing(UIFlag.UI_DivorceAnimation), "no divorce animation");
+            Assert.Equal(wedding.Partner.RoleID, (DivorceData.m_MalePlayer.m_Info.m_nRoleID == me.m_nRoleID ? DivorceData.m_FemalePlayer : DivorceData.m_MalePlayer).m_Info.m_nRoleID);
+            Harness.Run("send UI_DivorceAnimation OnClickBackBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            NoException(nLogStart);
+        }
+
+        // Red envelopes from the game's window for another couple: the M-coins leave the sender and the two share them.
+        // A friend's wish fulfilled: the goods reach it by mail and leave its wish list.
+        [Fact]
+        public void RedEnvelopesAndAFulfilledWishReachTheirRoles()
+        {
+            GameServer.Role me = EnterWorld();
+            using (Other boy = new Other(Sex_Type.Male))
+            using (Other girl = new Other(Sex_Type.Female))
+            {
+                Give(boy.Role, 31017);
+                boy.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = girl.RoleID });
+                girl.Expect<GameMsg_S2C_GetCoupleApply>();
+                girl.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = boy.RoleID });
+                uint nPairID = girl.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>().m_PairId;
+
+                lock (Harness.Server.Lock)
+                {
+                    me.m_nPt = 100;
+                    Harness.Server.SessionOf(me.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = me.m_nPt, m_nMCoinCount = me.m_nPt });
+                }
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 100, "no M-coins");
+                uint nBoyPt = boy.Role.m_nPt;
+                UIMgr.ShowUISync(UIFlag.UI_SendRedEnvelope, nPairID);
+                Harness.Run("type UI_SendRedEnvelope/m_input 3");
+                Harness.Run("send UI_SendRedEnvelope OnClickSend");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 70, "the envelopes are not paid");
+                Assert.Equal(nBoyPt + 15, boy.Expect<GameMsg_S2C_RefreshPt>().nPt);
+                Assert.Equal(30u, girl.Expect<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>().m_nRedEnvelopeValue);
+
+                girl.Send(new GameMsg_C2S_MallDesire { nTypeID = 31017 });
+                girl.Expect<GameMsg_S2C_MallDesireResult>();
+                GameMsg_C2S_SendFriendDesire wish = new GameMsg_C2S_SendFriendDesire { m_nFriendRoleID = girl.RoleID, m_strInfo = "For you" };
+                wish.AddGood(new PeddleGood { m_nType = 31017, m_nSelIndex = 0, m_nPayType = 3 });
+                boy.Send(wish);
+                Assert.Equal(31017u, boy.Expect<GameMsg_S2C_SendFriendDesireSec>().m_nItemID);
+                Assert.Empty(girl.Role.Column(Item_Column.ItemBagColumn_Desire));
+                Assert.Contains(girl.Role.Get<MailBox>().m_Mails, m => m.m_mapItems.Contains(31017u));
+            }
+        }
+
+        // The rules on the wire, on the server of ServerTests.
+        static void GiveOnWire(ServerTests.Client client, uint nType)
+        {
+            GameServer.Server server = ServerTests.s_Server.Value;
+            lock (server.Lock)
+            {
+                server.World.GiveItem(server.World.FindRole(client.RoleID), nType, 1, -1);
+            }
+        }
+
+        // A couple, its room created by the man with a wedding card (pass: its password).
+        static uint CoupleWithRoom(ServerTests.Client man, ServerTests.Client woman, string pass)
+        {
+            GiveOnWire(man, 31017);
+            man.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = woman.RoleID });
+            woman.Expect<GameMsg_S2C_GetCoupleApply>();
+            woman.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = man.RoleID });
+            woman.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>();
+            // Without a wedding card the creator is told how many it takes.
+            man.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Ours", m_strRoomPwd = pass, m_nWeddingType = 1 });
+            GameMsg_S2C_RequestCreateWeddingRoomFail fail = man.Expect<GameMsg_S2C_RequestCreateWeddingRoomFail>();
+            Assert.Equal(5, fail.m_ErrorType);
+            Assert.Equal(1, fail.m_ItemNum);
+            GiveOnWire(man, 31018);
+            man.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Ours", m_strRoomPwd = pass, m_nWeddingType = 1 });
+            return man.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_nRoomID;
+        }
+
+        [Fact]
+        public void AWeddingRoomIsTheCouplesOnlyOneAndALockedOneTakesItsPassword()
+        {
+            using (ServerTests.Client man = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client woman = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client guest = new ServerTests.Client(Sex_Type.Female))
+            {
+                man.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Ours", m_nWeddingType = 1 });
+                Assert.Equal("Wedding_NoCouple", man.Expect<GameMsg_S2C_RequestCreateWeddingRoomFail>().m_strError);
+                uint nRoomID = CoupleWithRoom(man, woman, "key");
+                woman.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Again", m_nWeddingType = 1 });
+                Assert.Equal(4, woman.Expect<GameMsg_S2C_RequestCreateWeddingRoomFail>().m_ErrorType);
+
+                guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID, m_strRoomPwd = "kez" });
+                Assert.Equal("Wedding_WrongPwd", guest.Expect<GameMsg_S2C_TryEnterWeddingRoomFail>().m_strError);
+                guest.Send(new GameMsg_C2S_TryEnterWeddingRoom { m_nRoomID = nRoomID, m_strRoomPwd = "key" });
+                Assert.Equal((byte)6, guest.Expect<GameMsg_S2C_EnterWeddingRoomSuc>().m_RoomInfo.m_nSelfPlayerType);
+                Assert.Equal(guest.RoleID, man.Expect<GameMsg_S2C_EnterWeddingPlayer>().m_PlayerInfo.m_RoleId);
+            }
+        }
+
+        // Filing takes a parting letter; only the filer takes the divorce back (the two stay married) or forces it
+        // with another letter.
+        [Fact]
+        public void FilingADivorceTakesAPartingLetterAndOnlyTheFilerTakesItBackOrForcesIt()
+        {
+            using (ServerTests.Client man = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client woman = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client friend = new ServerTests.Client(Sex_Type.Male))
+            {
+                friend.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = man.RoleID });
+                man.Expect<GameMsg_S2C_FriendApplication>();
+                man.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = friend.RoleID });
+                CoupleWithRoom(man, woman, string.Empty);
+                woman.Send(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+                man.Expect<GameMsg_S2C_NotifyWeddingStart>();
+                // The groom's friend, elsewhere, hears of the ceremony.
+                Assert.Equal(man.Name, friend.Expect<GameMsg_S2C_BlessingNotify>().m_FirstPeople);
+
+                man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
+                Assert.Equal((byte)4, man.Expect<GameMsg_S2C_RequestDivorceFail>().m_ErrorType);
+                GiveOnWire(man, 31019);
+                man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
+                man.Expect<GameMsg_S2C_RequestDivorceSuc>();
+                woman.Send(new GameMsg_C2S_RequestCancelDivorce());
+                Assert.Equal((byte)1, woman.Expect<GameMsg_S2C_RequestCancelDivorceFail>().m_ErrorType);
+                man.Send(new GameMsg_C2S_RequestCancelDivorce());
+                man.Expect<GameMsg_S2C_RequestCancelDivorceSuc>();
+                Assert.Equal((int)DivorceActionType.DA_CancelDivorce, woman.Expect<GameMsg_S2C_ReciveDivorceAction>(m => m.m_ActInfo.m_ActionType != (int)DivorceActionType.DA_RequestDivorce).m_ActInfo.m_ActionType);
+                GameServer.Role role = ServerTests.s_Server.Value.World.FindRole(man.RoleID);
+                Assert.True(role.Get<CoupleState>().m_bMarried);
+                Assert.Null(role.Get<CoupleState>().m_Divorce);
+
+                // Forcing it takes another letter; then the other is told it is divorced.
+                GiveOnWire(man, 31019);
+                man.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = woman.RoleID });
+                man.Expect<GameMsg_S2C_RequestDivorceSuc>();
+                man.Send(new GameMsg_C2S_RequestCompulsoryDivorce());
+                Assert.Equal((byte)5, man.Expect<GameMsg_S2C_RequestCompulsoryDivorceFail>().m_ErrorType);
+                GiveOnWire(man, 31019);
+                man.Send(new GameMsg_C2S_RequestCompulsoryDivorce());
+                man.Expect<GameMsg_S2C_RequestCompulsoryDivorceSuc>();
+                Assert.Equal(man.RoleID, woman.Expect<GameMsg_S2C_NotifyBeDivorced>().m_RoleId);
+                Assert.Null(role.Get<CoupleState>().m_Partner);
+            }
+        }
+    }
+}
