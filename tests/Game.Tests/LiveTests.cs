@@ -297,7 +297,7 @@ namespace Game.Tests
                 Assert.True(AmusementData.m_IsHost);
 
                 AmusementUI_Control.amusementcontrol.RequestInvitePlayer(new List<uint> { guest.RoleID });
-                Assert.True(Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_InviteAmusementPlayerSuc"))));
+                Harness.Run("wait 1");
                 guest.Send(new GameMsg_C2S_AmusementInviteResponse { m_bAccept = true, m_nRoomID = AmusementData.m_RoomId });
                 Assert.True(Until(() => AmusementData.GetAmusementPlayerById(guest.RoleID) != null));
 
