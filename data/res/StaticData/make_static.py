@@ -65,6 +65,12 @@ ITEMS = [
     (40002, (3, 2, 0), "M-Coin", "Bought coins.", "Icon_Money", "mcoin", 0, 0, 0, 0, False, False, [], []),
     (40003, (3, 3, 0), "Bound M-Coin", "Coins earned in the game.", "Icon_Money", "mbcoin", 0, 0, 0, 0, False, False, [], []),
     (40004, (3, 4, 0), "Experience", "Role experience.", "Icon_Money", "exp", 0, 0, 0, 0, False, False, [], []),
+    # Pet items by slot: 0 exp food (gene 20: exp, exp for its attribute), 1 endurance food (gene 20: endurance),
+    # 2 quality stone, 3 upgrade crystal, 4 upgrade charm (gene 21: success rate added, in 1/100 %).
+    (34103, (2, 3, 1), "Spring Water", "Pet drink: restores endurance.", "Icon_Pet", "food_34103", 0, 0, 0, 0, False, False, [], [(20, 30, 0, "")]),
+    (34201, (2, 3, 2), "Quality Stone", "Raises a pet's quality.", "Icon_Pet", "stone_34201", 0, 0, 0, 0, False, False, [], []),
+    (34202, (2, 3, 3), "Star Crystal", "Upgrades a pet.", "Icon_Pet", "crystal_34202", 0, 0, 0, 0, False, False, [], []),
+    (34203, (2, 3, 4), "Lucky Charm", "Makes a pet's upgrade likelier.", "Icon_Pet", "charm_34203", 0, 0, 0, 0, False, False, [], [(21, 2500, 0, "")]),
 ]
 
 def item(w, iid, t, name, intro, atlas, icon, sex, matune, color, effect, new, old, hidden, genes):

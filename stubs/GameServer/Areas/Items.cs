@@ -76,12 +76,12 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// One of the item is used up (the last one leaves its slot), and the role is told.
+        /// One (or that many) of the item is used up (the last one leaves its slot), and the role is told.
         /// </summary>
-        public static void UseUp(Session session, CItemBase item)
+        public static void UseUp(Session session, CItemBase item, int nCount = 1)
         {
             Item_Column column = (Item_Column)item.m_nColumn;
-            item.m_nCount--;
+            item.m_nCount -= (ushort)nCount;
             if (item.m_nCount == 0)
             {
                 session.Role.Column(column).Remove(item.m_nIndex);

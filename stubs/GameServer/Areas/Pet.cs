@@ -1,8 +1,9 @@
 // Stand-in for the game server, pet area: the login answer's "Pet" packet (GameMsg_S2C_SyncPetCommonInfo's layout);
 // the incubator (an egg of the bag is put in, paying the egg's price; it hatches after the egg's time, sooner when
 // sped up for the egg's speed-up price; opened, it gives the pet), the incubator's levels, the pet list by page,
-// the pet carried, a pet's new name, more grids and the pet guide's step. The eggs and incubator levels are PetEgg.bytes, read with the
-// game's PetDataMgr; a pet's kind follows its egg's place among the eggs of the item table.
+// the pet carried, a pet's new name, more grids and the pet guide's step (the pets' care is in PetCare.cs). The eggs and
+// incubator levels are PetEgg.bytes, read with the game's PetDataMgr; a pet's kind follows its egg's place among the
+// eggs of the item table.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -27,7 +28,7 @@ namespace GameServer.Areas
         public byte m_nGuideStep;           // how far the pet guide went
     }
 
-    public sealed class PetArea : IArea
+    public sealed partial class PetArea : IArea
     {
         public const int StartGrids = 3;
         const int MaxGrids = 10;
@@ -44,6 +45,7 @@ namespace GameServer.Areas
         readonly PetDataMgr m_Data = new PetDataMgr();
         readonly List<uint> m_Eggs = new List<uint>();
         uint m_nNextPetID = 1;
+        readonly Random m_Random = new Random();
 
         public void Register(Server server)
         {
@@ -77,9 +79,12 @@ namespace GameServer.Areas
                 info.m_strPetSkillRule = "Pet_SkillRule";
                 foreach (CItemInfo item in world.Items.List)
                 {
-                    if (item.IsPetItemExpandable())
+                    if (item.IsPetItemExpandable() && item.m_anType[2] == ExpFood)
                     {
                         info.m_ListFeedExpID.Add(item.m_nType);
+                    }
+                    else if (item.IsPetItemExpandable() && item.m_anType[2] == EnduranceFood)
+                    {
                         info.m_ListFeedEnduranceID.Add(item.m_nType);
                     }
                 }
@@ -126,6 +131,7 @@ namespace GameServer.Areas
                 session.Send(new GameMsg_S2C_PetGuideResponse { m_nGuideStep = msg.m_nGuideStep });
             });
             server.On<GameMsg_C2S_RequestMyPetList>(OnPetList);
+            RegisterCare(server);
             server.On<GameMsg_C2S_RequestChangeCarryPet>((session, msg) =>
             {
                 PetHouse house = session.Role.Get<PetHouse>();
@@ -237,19 +243,7 @@ namespace GameServer.Areas
             }
             CItemInfo eggItem = m_Server.World.Items.Get(house.m_nEgg);
             string strName = eggItem != null ? eggItem.m_strName.Replace(" Egg", string.Empty) : "Pet";
-            PetBaseInfo pet = new PetBaseInfo();
-            pet.m_nPetID = m_nNextPetID++;
-            pet.m_nPetTypeID = (ushort)(m_Eggs.IndexOf(house.m_nEgg) + 1);
-            pet.m_strPetOrgName = strName;
-            pet.m_strPetNickname = strName;
-            pet.m_nPotential = 1;
-            pet.m_nPetAttribute = 1;
-            pet.m_nPetLevel = 1;
-            pet.m_nPetMaxLevel = 30;
-            pet.m_nPetMaxExpCurLevel = 100;
-            pet.m_nPetCurEndurance = 100;
-            pet.m_nPetMaxEndurance = 100;
-            pet.m_nPetQuality = 1;
+            PetBaseInfo pet = NewPet((ushort)(m_Eggs.IndexOf(house.m_nEgg) + 1), strName);
             house.m_Pets.Add(pet);
             house.m_nEgg = 0;
             if (house.m_Carried == null)

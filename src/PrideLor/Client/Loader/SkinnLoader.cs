@@ -71,6 +71,8 @@ namespace PrideLor.Client.Loader
                     {
                         GameObject mesh = (GameObject)Object.Instantiate(src);
                         mesh.name = m_strName;
+                        // What this loader makes draws with a skinned mesh renderer.
+                        if (mesh.GetComponent<SkinnedMeshRenderer>() == null) mesh.AddComponent<SkinnedMeshRenderer>();
                         meshes.Add(mesh);
                     }
                     m_MainGameObject = new object[] { meshes, new Dictionary<ParticleSystem, float>() };

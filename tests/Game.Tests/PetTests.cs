@@ -1,0 +1,275 @@
+// The pets' care from the game's own windows against the server stand-in: the role in the world hatches its pets
+// through the game's messages, then the feeding, quality, upgrade and skill windows send their requests and take the
+// answers; the library comes through MainLogic's handlers.
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using GameServer;
+using GameServer.Areas;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Pet;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PetTests
+    {
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Harness.Run("wait 0.1");
+            }
+            return true;
+        }
+
+        static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // The game in the world (as an earlier test left it, else logged in now with a role made on the wire).
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
+        {
+            if (InWorld()) return true;
+            string name = "Pets" + Environment.ProcessId;
+            using (TcpClient maker = new TcpClient())
+            {
+                maker.Connect(Harness.Server.EndPoints[0]);
+                foreach (GameMsgBase msg in new GameMsgBase[] { new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") },
+                    new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" } })
+                {
+                    NetWriteBuffer body = new NetWriteBuffer();
+                    msg.encodeMessage(body);
+                    byte[] frame = new byte[4 + body.Length];
+                    BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                    Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                    maker.GetStream().Write(frame, 0, frame.Length);
+                }
+                Pump(() => Harness.Server.World.FindRole(name) != null);
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
+            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            return Pump(InWorld);
+        });
+
+        static Role ServerRole { get { return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID); } }
+
+        // What the test hands the role on the server (items, money), told to the game as the server tells it.
+        static void Give(uint nType, int nCount)
+        {
+            lock (Harness.Server.Lock)
+            {
+                Session session = Harness.Server.SessionOf(ServerRole.m_nRoleID);
+                CItemBase item = Harness.Server.World.GiveItem(ServerRole, nType, (ushort)nCount, -1);
+                ItemsArea.SendSlot(session, (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                ServerRole.m_nMoney += 20000;
+                ServerRole.m_nPt += 5000;
+                ServerRole.m_nPtBind += 1000;
+                session.Send(new GameMsg_S2C_RefreshMoney { nMoney = ServerRole.m_nMoney });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = ServerRole.m_nPt, m_nMCoinCount = ServerRole.m_nPt });
+                session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = ServerRole.m_nPtBind });
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType) >= nCount));
+        }
+
+        static string Trace()
+        {
+            List<string> log = Harness.ServerLog;
+            return string.Join("\n", log.GetRange(Math.Max(0, log.Count - 15), Math.Min(15, log.Count))) + "\n" + string.Join("\n", Harness.Log.FindAll(l => l.StartsWith("EXCEPTION")));
+        }
+
+        // A window's part as its prefab wired it (a private serialized field).
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+        }
+
+        static uint Held(uint nType) { return NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType); }
+
+        // A pet hatched from the egg through the game's incubator messages, then carried.
+        static PetBaseInfo Hatch(uint nEgg)
+        {
+            Assert.True(s_InWorld.Value);
+            Give(nEgg, 1);
+            PetHouse house = ServerRole.Get<PetHouse>();
+            if (house.m_Pets.Count >= house.m_nGrids)
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_RequestUnlockPetGrid { m_nRequestCount = 1 });
+                Assert.True(Pump(() => house.m_Pets.Count < house.m_nGrids));
+            }
+            if (PetData.GetEggInfo(nEgg).m_nNeedIncubationLevel > house.m_nIncubatorLevel)
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_PetIncubatorLevelUp());
+            }
+            int nPets = house.m_Pets.Count;
+            MainLogic.SendMsg(new GameMsg_C2S_PetStartIncubation { m_nIndex = ServerRole.FindItem(nEgg).m_nIndex });
+            Assert.True(Pump(() => house.m_nEgg == nEgg));
+            MainLogic.SendMsg(new GameMsg_C2S_PetIncubationSpeedUp());
+            MainLogic.SendMsg(new GameMsg_C2S_PetOpenEgg());
+            Assert.True(Pump(() => house.m_Pets.Count > nPets));
+            return Carry(house.m_Pets[nPets].m_nPetID);
+        }
+
+        static PetBaseInfo Carry(uint nPetID)
+        {
+            MainLogic.SendMsg(new GameMsg_C2S_RequestChangeCarryPet { m_nNewPetID = nPetID });
+            Assert.True(Pump(() => PetData.CurrentCarryPetID == nPetID));
+            return PetData.m_PetInfoCurrentCarry;
+        }
+
+        static readonly Lazy<uint> s_Kitty = new Lazy<uint>(() => Hatch(34001).m_nPetID);
+
+        // Feeds the carried pet up to its level cap through the game's feeding message.
+        static void FeedToTheCap()
+        {
+            PetBaseInfo pet = PetData.m_PetInfoCurrentCarry;
+            int nFood = (int)((pet.m_nPetMaxLevel * (pet.m_nPetMaxLevel + 1) / 2) * 100 / 50 + 1);
+            Give(34101, nFood);
+            MainLogic.SendMsg(new GameMsg_C2S_RequestFeeding { m_nFeedPetID = pet.m_nPetID, m_nFeedItemID = 34101, m_nFeedItemCount = nFood });
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == PetData.m_PetInfoCurrentCarry.m_nPetMaxLevel));
+        }
+
+        static GameObject Window(UIFlag flag)
+        {
+            UIMgr.ShowUISync(flag, null);
+            Harness.Run("wait 0.3");
+            return Harness.Player.Find(flag.ToString());
+        }
+
+        // The feeding window: an exp food chosen with its count leaves the bag and the pet grows a level (the kitty
+        // is no water pet, so each fish snack gives the food's plain exp).
+        [Fact]
+        public void FeedingFromTheWindowTakesTheFoodAndTheKittyGrows()
+        {
+            PetBaseInfo pet = Carry(s_Kitty.Value);
+            ushort nLevel = pet.m_nPetLevel;
+            Give(34101, 2);
+            uint nHeld = Held(34101);
+            GameObject wnd = Window(UIFlag.UI_PetFeeding);
+            wnd.SendMessage("RequestChooseItem", 34101u);
+            wnd.SendMessage("RequestUseItem", 2);
+            wnd.SendMessage("OnClickFeedingBtn");
+            Assert.True(Pump(() => Held(34101) == nHeld - 2));
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == nLevel + 1));
+            UIMgr.HideUI(UIFlag.UI_PetFeeding);
+        }
+
+        // Endurance food on a pet whose endurance is full is refused and stays in the bag.
+        [Fact]
+        public void AFullPetIsNotGivenEnduranceFood()
+        {
+            PetBaseInfo pet = Carry(s_Kitty.Value);
+            Assert.Equal(pet.m_nPetMaxEndurance, pet.m_nPetCurEndurance);
+            Give(34103, 1);
+            uint nHeld = Held(34103);
+            MainLogic.SendMsg(new GameMsg_C2S_RequestFeeding { m_nFeedPetID = pet.m_nPetID, m_nFeedItemID = 34103, m_nFeedItemCount = 1 });
+            Harness.Run("wait 0.5");
+            Assert.Equal(nHeld, Held(34103));
+        }
+
+        // The quality window asks for the stones and gold of the pet's next quality; at the level cap the kitty
+        // rises a quality for them. Without the stones it is refused.
+        [Fact]
+        public void AKittyAtItsCapRisesAQualityFromTheWindow()
+        {
+            PetBaseInfo pet = Hatch(34001);
+            FeedToTheCap();
+            MainLogic.SendMsg(new GameMsg_C2S_RequestImproveQuality { m_nImprovePetID = pet.m_nPetID });
+            Harness.Run("wait 0.5");
+            Assert.Equal(1, PetData.m_PetInfoCurrentCarry.m_nPetQuality);
+
+            Give(34201, 1);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            GameObject wnd = Window(UIFlag.UI_PetImproveQuality);
+            Assert.True(Pump(() => Harness.Run("tree UI_PetImproveQuality").Contains("m_BtnImprove button=on")));
+            wnd.SendMessage("DoImprove");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetQuality == 2));
+            Assert.Equal(0u, Held(34201));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 1000));
+            UIMgr.HideUI(UIFlag.UI_PetImproveQuality);
+        }
+        // The upgrade window: a puppy of the top quality at its cap goes up a stage for the crystal, the bound
+        // M-coins and the two charms that make it certain.
+        [Fact]
+        public void ATopQualityPuppyIsUpgradedFromTheWindow()
+        {
+            PetBaseInfo pet = Hatch(34002);
+            for (byte nQuality = 1; nQuality < 4; nQuality++)
+            {
+                FeedToTheCap();
+                Give(34201, nQuality);
+                MainLogic.SendMsg(new GameMsg_C2S_RequestImproveQuality { m_nImprovePetID = pet.m_nPetID });
+                Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetQuality == nQuality + 1));
+            }
+            FeedToTheCap();
+            Give(34202, 1);
+            Give(34203, 2);
+            uint nBound = NewPlayer.MainPlayer.RoleAttr.PtBind;
+            GameObject wnd = Window(UIFlag.UI_PetUpgrade);
+            Assert.True(Pump(() => Harness.Run("tree UI_PetUpgrade").Contains("m_BtnUpgrade button=on")));
+            wnd.SendMessage("RequestUseItem", 2);
+            wnd.SendMessage("DoUpgrade");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetUpgradeProgress == 1));
+            Assert.Equal(0u, Held(34202) + Held(34203));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.PtBind == nBound - 50));
+            UIMgr.HideUI(UIFlag.UI_PetUpgrade);
+        }
+
+        // The skill window: an active skill is trained a level for its gold.
+        [Fact]
+        public void AnActiveSkillIsTrainedFromTheSkillWindow()
+        {
+            Carry(s_Kitty.Value);
+            GameObject wnd = Window(UIFlag.UI_PetSkillTraining);
+            wnd.SendMessage("OnCheckSkillTraining", true);
+            PetSkillInfo skill = PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList().Find(s => s.m_bSkillActived && s.m_nSkillCurLevel < s.m_nSkillMaxLevel);
+            ushort nLevel = skill.m_nSkillCurLevel;
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Pet_SkillTrainingControl control = Field<Pet_SkillTrainingControl>(wnd.GetComponent<Pet_SkillWnd>(), "m_SkillTrainingControl");
+            control.ChooseSkill(skill);
+            Harness.Run("wait 0.2");
+            control.gameObject.SendMessage("DoTraining");
+            Assert.True(Pump(() => skill.m_nSkillCurLevel == nLevel + 1), Trace());
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 200 * nLevel));
+            UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
+        }
+
+        // The skill window's reset: the locked skill stays, the other is swapped for one the pet had not learned.
+        [Fact]
+        public void AResetKeepsTheLockedSkillAndSwapsTheOther()
+        {
+            Carry(s_Kitty.Value);
+            GameObject wnd = Window(UIFlag.UI_PetSkillTraining);
+            wnd.SendMessage("OnCheckSkillReset", true);
+            Harness.Run("wait 0.3");
+            List<PetSkillInfo> before = PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList();
+            // The reset page has chosen the first skill; it is locked.
+            Pet_SkillResetControl control = Field<Pet_SkillResetControl>(wnd.GetComponent<Pet_SkillWnd>(), "m_SkillResetControl");
+            control.gameObject.SendMessage("DoLockSkill");
+            control.gameObject.SendMessage("DoResetSkill");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[1].m_nSkillID != before[1].m_nSkillID), Trace());
+            Assert.Equal(before[0].m_nSkillID, PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[0].m_nSkillID);
+            UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
+        }
+
+        // The library through MainLogic's handlers: every pet kind, the kitty met among its attribute's.
+        [Fact]
+        public void TheLibraryListsEveryKindAndTheKittyMet()
+        {
+            PetBaseInfo kitty = Carry(s_Kitty.Value);
+            MainLogic.SendMsg(new GameMsg_C2S_GetPetLibraryTypeList { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID });
+            Assert.True(Pump(() => PetData.GetLibraryPetList(kitty.m_nPetAttribute).Exists(p => p != null && p.m_nPetTypeID == kitty.m_nPetTypeID)));
+            Assert.True(PetData.CheckHasLibraryIDList());
+        }
+    }
+}
