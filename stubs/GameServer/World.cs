@@ -184,7 +184,7 @@ namespace GameServer
             {
                 return null;
             }
-            CItemBase item = info.IsCloth() ? new CEquipItem() : new CItemBase();
+            CItemBase item = info.IsCloth() ? new CEquipItem { m_EffectId = info.m_nClothEffect } : new CItemBase();
             item.m_ItemInfo = info;
             item.m_nCount = nCount;
             item.m_nValidTime = nValidTime;

@@ -119,7 +119,7 @@ namespace Game.Tests
             ItemCloth_Type pos = (ItemCloth_Type)good.m_ItemInfo.GetClothPos();
             Assert.True(Until(() => player.RoleItem.GetItemByPos(Item_Column.ItemPlayerColumn_ClothCapsule, (ushort)pos) != null));
             Assert.Equal(good.m_nType, player.RoleItem.GetCurrentEquip(pos).ItemInfo.m_nType);
-            Assert.DoesNotContain(player.RoleItem.GetItemList(Item_Column.ItemBagColumn_ClothCapsule), i => i.ItemInfo.m_nType == good.m_nType);
+            Assert.True(Until(() => ((CEquipItem)player.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, bought.m_nIndex)).IsEquiped));
 
             // Back through the mall into the world.
             Harness.Run("send UI_ItemBag OnClickCloseBtn");

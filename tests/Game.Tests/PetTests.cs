@@ -1,6 +1,7 @@
-// The pets' care from the game's own windows against the server stand-in: the role in the world hatches its pets
-// through the game's messages, then the feeding, quality, upgrade and skill windows send their requests and take the
-// answers; the library comes through MainLogic's handlers.
+// The pets' care and the role's cloths from the game's own windows against the server stand-in: the role in the world
+// hatches its pets through the game's messages, then the feeding, quality, upgrade and skill windows send their
+// requests and take the answers (the library comes through MainLogic's handlers); the bag wears and takes off a cloth,
+// and the cloth effect window levels an effect up and puts a seal's effect on a cloth.
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -113,7 +114,7 @@ namespace Game.Tests
             }
             int nPets = house.m_Pets.Count;
             MainLogic.SendMsg(new GameMsg_C2S_PetStartIncubation { m_nIndex = ServerRole.FindItem(nEgg).m_nIndex });
-            Assert.True(Pump(() => house.m_nEgg == nEgg));
+            Assert.True(Pump(() => house.m_nEgg == nEgg), Trace());
             MainLogic.SendMsg(new GameMsg_C2S_PetIncubationSpeedUp());
             MainLogic.SendMsg(new GameMsg_C2S_PetOpenEgg());
             Assert.True(Pump(() => house.m_Pets.Count > nPets));
@@ -270,6 +271,96 @@ namespace Game.Tests
             MainLogic.SendMsg(new GameMsg_C2S_GetPetLibraryTypeList { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID });
             Assert.True(Pump(() => PetData.GetLibraryPetList(kitty.m_nPetAttribute).Exists(p => p != null && p.m_nPetTypeID == kitty.m_nPetTypeID)));
             Assert.True(PetData.CheckHasLibraryIDList());
+        }
+
+        // A cloth given to the role's bag: its index in the bag.
+        static ushort GiveCloth(uint nType)
+        {
+            ushort nIndex;
+            lock (Harness.Server.Lock)
+            {
+                CItemBase item = Harness.Server.World.GiveItem(ServerRole, nType, 1, -1);
+                ItemsArea.SendSlot(Harness.Server.SessionOf(ServerRole.m_nRoleID), (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                nIndex = item.m_nIndex;
+            }
+            Assert.True(Pump(() => BagCloth(nIndex) != null));
+            return nIndex;
+        }
+
+        static CEquipItem BagCloth(ushort nIndex)
+        {
+            return (CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, nIndex);
+        }
+
+        // The bag wears a cloth chosen in it, and the same cloth, still in its bag slot, chosen again comes off.
+        [Fact]
+        public void AWornClothIsTakenOffFromTheBag()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(11701);
+            UIMgr.ShowUISync(UIFlag.UI_ItemBag, UIFlag.UI_World);
+            Harness.Run("wait 0.3");
+            ItemBagControl bag = Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>();
+            bag.OnClickItem(BagCloth(nIndex));
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Assert.True(Pump(() => BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) != null));
+
+            bag.OnClickItem(BagCloth(nIndex));
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Assert.True(Pump(() => !BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) == null));
+            UIMgr.HideUI(UIFlag.UI_ItemBag);
+        }
+
+        static GameObject ClothEffectWindow()
+        {
+            Give(33002, 1);
+            return Window(UIFlag.UI_ClothEffect);
+        }
+
+        // The level-up page: the suit's effect goes to the next of the level-up table for the table's gold and seal.
+        [Fact]
+        public void TheLevelUpPageRaisesTheSuitsEffect()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(11701);
+            GameObject wnd = ClothEffectWindow();
+            uint nSeals = Held(33002);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            ClothEffect_LevelUpCtrl levelUp = Field<ClothEffect_LevelUpCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_LevelUpCtrl");
+            levelUp.Show();
+            Harness.Run("wait 0.2");
+            MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
+            Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 4));
+            Assert.True(Pump(() => Held(33002) == nSeals - 1 && NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 3000));
+
+            // At the top level there is no next effect: refused.
+            MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
+            Harness.Run("wait 0.5");
+            Assert.Equal(4u, BagCloth(nIndex).m_EffectId);
+            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+        }
+
+        // The replace page: the cloth and the seal picked, the seal's effect goes on the cloth and the seal is used.
+        [Fact]
+        public void TheReplacePagePutsTheSealsEffectOnTheCloth()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(11701);
+            Give(33002, 1);
+            MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
+            Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 4));
+            GameObject wnd = ClothEffectWindow();
+            uint nSeals = Held(33002);
+            ClothEffect_ReplaceCtrl replace = Field<ClothEffect_ReplaceCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_ReplaceCtrl");
+            replace.Show();
+            replace.OnChooseItem(11701);
+            replace.gameObject.SendMessage("OnClickPickSeal");
+            replace.OnChooseItem(33002);
+            replace.gameObject.SendMessage("OnClickReplace");
+            CItemBase cloth = NewPlayer.MainPlayer.RoleItem.GetItemByType(11701);
+            Assert.True(Pump(() => ((CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos((Item_Column)cloth.m_nColumn, cloth.m_nIndex)).m_EffectId == 2), Trace());
+            Assert.True(Pump(() => Held(33002) == nSeals - 1));
+            UIMgr.HideUI(UIFlag.UI_ClothEffect);
         }
     }
 }

@@ -1,6 +1,7 @@
-// Stand-in for the game server, items area: using an item from the bag. A cloth is put on (it moves to the worn
-// cloth column at its position, and what was worn there goes back to the bag) or, used from the worn column, taken
-// off; anything else is used up one at a time. Each changed slot is told back as GameMsg_S2C_RefreshItem.
+// Stand-in for the game server, items area: using an item from the bag. A cloth is put on or, when worn, taken off:
+// as the game's bag expects (ItemBagFitting), a worn cloth stays in its bag slot marked worn and is also found in the
+// worn cloth column at its position; anything else is used up one at a time. Each changed slot is told back as
+// GameMsg_S2C_RefreshItem, the bag's slots before the worn column's.
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
@@ -21,6 +22,8 @@ namespace GameServer.Areas
             m_Server = server;
             server.On<GameMsg_C2S_UseItem>(OnUseItem);
             server.On<GameMsg_C2S_ItemRemove>(OnRemove);
+            // No item of this world gives a buff (none has a duration gene), so there is none to take off.
+            server.On<GameMsg_C2S_UnApplyBuff>((session, msg) => session.Send(new GameMsg_S2C_UnApplyBuff { m_GeneId = msg.m_GeneId, m_strError = "No such buff." }));
         }
 
         /// <summary>
@@ -62,7 +65,7 @@ namespace GameServer.Areas
                     session.Send(new GameMsg_S2C_UseItemFailed { m_nErrorCode = ErrWrongSex });
                     return;
                 }
-                if (column == Item_Column.ItemPlayerColumn_ClothCapsule)
+                if (((CEquipItem)item).m_bEquiped)
                 {
                     TakeOff(session, (CEquipItem)item);
                 }
@@ -95,48 +98,26 @@ namespace GameServer.Areas
 
         void PutOn(Session session, CEquipItem cloth)
         {
-            Role role = session.Role;
-            Item_Column bagColumn = (Item_Column)cloth.m_nColumn;
-            ushort nBagIndex = cloth.m_nIndex;
             ushort nPos = cloth.m_ItemInfo.GetClothPos();
-            SortedDictionary<ushort, CItemBase> worn = role.Column(Item_Column.ItemPlayerColumn_ClothCapsule);
-            SortedDictionary<ushort, CItemBase> bag = role.Column(bagColumn);
             CItemBase former;
-            worn.TryGetValue(nPos, out former);
-            bag.Remove(nBagIndex);
-            if (former != null)
+            if (session.Role.Column(Item_Column.ItemPlayerColumn_ClothCapsule).TryGetValue(nPos, out former))
             {
-                // What was worn takes the freed place in the bag.
                 ((CEquipItem)former).m_bEquiped = false;
-                former.m_nColumn = (ushort)bagColumn;
-                former.m_nIndex = nBagIndex;
-                bag[nBagIndex] = former;
+                SendSlot(session, (Item_Column)former.m_nColumn, former.m_nIndex, former, 0);
             }
             cloth.m_bEquiped = true;
-            cloth.m_nColumn = (ushort)Item_Column.ItemPlayerColumn_ClothCapsule;
-            cloth.m_nIndex = nPos;
-            worn[nPos] = cloth;
-            SendSlot(session, bagColumn, nBagIndex, former, cloth.m_ItemInfo.m_nType);
+            SendSlot(session, (Item_Column)cloth.m_nColumn, cloth.m_nIndex, cloth, 0);
+            session.Role.Column(Item_Column.ItemPlayerColumn_ClothCapsule)[nPos] = cloth;
             SendSlot(session, Item_Column.ItemPlayerColumn_ClothCapsule, nPos, cloth, 0);
         }
 
         void TakeOff(Session session, CEquipItem cloth)
         {
-            Role role = session.Role;
-            ushort nPos = cloth.m_nIndex;
-            role.Column(Item_Column.ItemPlayerColumn_ClothCapsule).Remove(nPos);
-            SortedDictionary<ushort, CItemBase> bag = role.Column(Item_Column.ItemBagColumn_ClothCapsule);
-            ushort nIndex = 0;
-            while (bag.ContainsKey(nIndex))
-            {
-                nIndex++;
-            }
+            ushort nPos = cloth.m_ItemInfo.GetClothPos();
             cloth.m_bEquiped = false;
-            cloth.m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule;
-            cloth.m_nIndex = nIndex;
-            bag[nIndex] = cloth;
+            SendSlot(session, (Item_Column)cloth.m_nColumn, cloth.m_nIndex, cloth, 0);
+            session.Role.Column(Item_Column.ItemPlayerColumn_ClothCapsule).Remove(nPos);
             SendSlot(session, Item_Column.ItemPlayerColumn_ClothCapsule, nPos, null, cloth.m_ItemInfo.m_nType);
-            SendSlot(session, Item_Column.ItemBagColumn_ClothCapsule, nIndex, cloth, 0);
         }
 
         void OnRemove(Session session, GameMsg_C2S_ItemRemove msg)

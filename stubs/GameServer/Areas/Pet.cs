@@ -181,7 +181,7 @@ namespace GameServer.Areas
         /// <summary>
         /// Takes the price in the money type (Money_Type) from the role, telling its client; false when it lacks it.
         /// </summary>
-        static bool Pay(Session session, byte nMoneyType, uint nPrice)
+        public static bool Pay(Session session, byte nMoneyType, uint nPrice)
         {
             Role role = session.Role;
             switch ((Money_Type)nMoneyType)

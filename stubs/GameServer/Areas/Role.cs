@@ -275,18 +275,22 @@ namespace GameServer.Areas
         /// </summary>
         public static void WriteItems(NetWriteBuffer DataOut, Role role)
         {
-            List<CItemBase> items = new List<CItemBase>();
+            int nCount = 0;
             foreach (SortedDictionary<ushort, CItemBase> column in role.m_Items.Values)
             {
-                items.AddRange(column.Values);
+                nCount += column.Count;
             }
-            DataOut.PutUShort((ushort)items.Count);
-            foreach (CItemBase item in items)
+            DataOut.PutUShort((ushort)nCount);
+            // By the slot each is kept at (a worn cloth is in its bag slot and at its worn position).
+            foreach (KeyValuePair<Item_Column, SortedDictionary<ushort, CItemBase>> column in role.m_Items)
             {
-                DataOut.PutUShort(item.m_nColumn);
-                DataOut.PutUShort(item.m_nIndex);
-                DataOut.PutUInt(item.m_ItemInfo.m_nType);
-                ItemWire.EncodeBody(DataOut, item);
+                foreach (KeyValuePair<ushort, CItemBase> slot in column.Value)
+                {
+                    DataOut.PutUShort((ushort)column.Key);
+                    DataOut.PutUShort(slot.Key);
+                    DataOut.PutUInt(slot.Value.m_ItemInfo.m_nType);
+                    ItemWire.EncodeBody(DataOut, slot.Value);
+                }
             }
         }
     }

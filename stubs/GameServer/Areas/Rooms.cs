@@ -126,6 +126,9 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_QuitRoom>((session, msg) => Quit(session, RoomQuitType.Active, msg.m_nQuitTo));
             server.On<GameMsg_C2S_ChangeMusicInfo>(OnChangeMusic);
             server.On<GameMsg_C2S_ReadyRoom>(OnReady);
+            // A dancer gone to the mall to change is shown changing until back.
+            server.On<GameMsg_C2S_InEquip>((session, msg) => SetState(session, RoleRoomState.Equip));
+            server.On<GameMsg_C2S_OutEquip>((session, msg) => SetState(session, RoleRoomState.Wait));
             server.On<GameMsg_C2S_StartRoom>(OnStart);
             server.On<GameMsg_C2S_LoadingStartRoomProgress>(OnLoading);
             server.On<GameMsg_C2S_ReportRoundMark>(OnRoundMark);
@@ -553,6 +556,17 @@ namespace GameServer.Areas
             foreach (Session other in room.Everyone())
             {
                 other.Send(state);
+            }
+        }
+
+        void SetState(Session session, RoleRoomState state)
+        {
+            DanceRoom room = RoomOf(session);
+            int nSeat = room != null ? room.SeatOf(session) : -1;
+            if (nSeat >= 0 && !room.m_bPlaying)
+            {
+                room.m_Seats[nSeat].m_State = state;
+                SendState(room, nSeat);
             }
         }
 
