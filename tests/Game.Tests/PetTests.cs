@@ -1,7 +1,8 @@
 // The pets' care and the role's cloths from the game's own windows against the server stand-in: the role in the world
 // hatches its pets through the game's messages, then the feeding, quality, upgrade and skill windows send their
 // requests and take the answers (the library comes through MainLogic's handlers); the bag wears and takes off a cloth,
-// and the cloth effect window levels an effect up and puts a seal's effect on a cloth.
+// and the cloth effect window levels an effect up and puts a seal's effect on a cloth; the security questions are set
+// from their window, the role switches lines from the ceremony notice, the star-sign answers reach the server.
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -361,6 +362,60 @@ namespace Game.Tests
             Assert.True(Pump(() => ((CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos((Item_Column)cloth.m_nColumn, cloth.m_nIndex)).m_EffectId == 2), Trace());
             Assert.True(Pump(() => Held(33002) == nSeals - 1));
             UIMgr.HideUI(UIFlag.UI_ClothEffect);
+        }
+
+        // Answers the security questions' window: three questions, each chosen and answered, the third sends them.
+        static void AnswerTheQuiz()
+        {
+            GameObject wnd = Window(UIFlag.UI_SecurityQuiz);
+            SecurityQuizUI_Ctrl quiz = wnd.GetComponent<SecurityQuizUI_Ctrl>();
+            for (byte nQuiz = 1; nQuiz <= 3; nQuiz++)
+            {
+                quiz.SetCurrentQuizIndex(nQuiz, SecurityQuizData.SecurityQuizInfoList[nQuiz - 1].m_QuizContent);
+                Field<UIInput>(quiz, "m_AnswerLabel").text = "Answer " + nQuiz;
+                wnd.SendMessage("OnClickNextStep");
+            }
+        }
+
+        // The security questions set from their window bring the reward's gold, once only.
+        [Fact]
+        public void TheSecurityQuestionsAreSetOnceForTheirReward()
+        {
+            Assert.True(s_InWorld.Value);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            AnswerTheQuiz();
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500 && UIMgr.IsUIShowing(UIFlag.UI_Reward)), Trace());
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_SecurityQuiz);
+
+            AnswerTheQuiz();
+            Harness.Run("wait 0.5");
+            Assert.Equal(nMoney + 500, NewPlayer.MainPlayer.RoleAttr.Money);
+            UIMgr.HideUI(UIFlag.UI_SecurityQuiz);
+        }
+
+        // The ceremony notice's switch to another line of the server list: the role comes into the world again there.
+        [Fact]
+        public void TheRoleSwitchesToAnotherLineAndComesBackIntoTheWorld()
+        {
+            Assert.True(s_InWorld.Value);
+            int nLine = NewPlayer.MainPlayer.RoleAttr.CurLineID == 1 ? 2 : 1;
+            DanceGroupCeremonyData.m_nMyGroupCeremonyLineID = nLine;
+            ((MainLogic)UnityEngine.Object.FindObjectsOfType(typeof(MainLogic))[0]).gameObject.SendMessage("DoSwitchLine");
+            Assert.True(Pump(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == nLine), Trace());
+            Assert.Equal("Local " + nLine, NewPlayer.MainPlayer.RoleAttr.CurLineName);
+        }
+
+        // The star-sign match's three answers, as the question panel sends them, are kept on the server.
+        [Fact]
+        public void TheStarSignAnswersReachTheServer()
+        {
+            Assert.True(s_InWorld.Value);
+            PrideLor.Client.Network.Constellation.GameMsg_C2S_SendAnswer answers = new PrideLor.Client.Network.Constellation.GameMsg_C2S_SendAnswer();
+            answers.answers = new ushort[] { 2, 0, 1 };
+            MainLogic.SendMsg(answers);
+            Assert.True(Pump(() => ServerRole.Get<RoleArea.RoleSettings>().m_Answers != null));
+            Assert.Equal(new ushort[] { 2, 0, 1 }, ServerRole.Get<RoleArea.RoleSettings>().m_Answers);
         }
     }
 }

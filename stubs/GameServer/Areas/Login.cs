@@ -145,7 +145,7 @@ namespace GameServer.Areas
         /// <summary>
         /// The role's login answer, then what each area tells a role coming into the world.
         /// </summary>
-        void RoleLogin(Session session, Role role)
+        public void RoleLogin(Session session, Role role)
         {
             session.Role = role;
             GameMsg_S2C_CreateRoleSuc suc = new GameMsg_S2C_CreateRoleSuc();

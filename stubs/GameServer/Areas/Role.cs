@@ -1,15 +1,22 @@
 // Stand-in for the game server, role area: what a new role starts with, and the role's own packets of the login
 // answer: "Attr" (PlayerAttr.SerializeAttr's order), "Item" (PlayerItem.SerializeItem: column, index, type, then
 // the game's item body) and "Gene" (the role's genes); changing the name (with a rename card), the signature and
-// the birthday (once); the new role's guide steps and choice of cloths; walks relayed to the others in a place.
+// the birthday (once); the new role's guide steps and choice of cloths; walks relayed to the others in a place; the
+// security questions (set once, for a reward of gold); switching to another line of the server list (the role leaves
+// the world and logs in again on that line, as on another server); the star-sign match's answers kept.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using PrideLor.Client.Common;
+using PrideLor.Client.Common.Json;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Guide;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Constellation;
 using PrideLor.Client.Network.Player;
+using PrideLor.Client.Network.SecurityQuiz;
+using PrideLor.Client.Network.SwitchLine;
 
 namespace GameServer.Areas
 {
@@ -24,8 +31,22 @@ namespace GameServer.Areas
         static readonly ItemCloth_Type[] s_StartPositions = { ItemCloth_Type.ItemCloth_Type_Hair, ItemCloth_Type.ItemCloth_Type_Body, ItemCloth_Type.ItemCloth_Type_Leg, ItemCloth_Type.ItemCloth_Type_Feet };
 
         const uint RenameCard = 31003;
+        const int QuizAnswers = 3;
+        const int QuizReward = 500;
 
         Server m_Server;
+        // The lines: the server list's game servers.
+        readonly List<CParserServerInfo.ServerInfo> m_Lines = new List<CParserServerInfo.ServerInfo>();
+
+        /// <summary>
+        /// A role's own settings of this area: its security answers, its line, its star-sign match answers.
+        /// </summary>
+        public sealed class RoleSettings
+        {
+            public List<SecurityQuizInfo> m_Quiz;
+            public int m_nLine;
+            public ushort[] m_Answers;
+        }
 
         public void Register(Server server)
         {
@@ -49,9 +70,15 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_PlayerMoveType>((session, msg) => ToOthers(session, new GameMsg_S2C_PlayerMoveType { m_nSceneID = (byte)msg.m_nSceneID, m_nRoleID = session.Role.m_nRoleID, m_nMoveType = msg.m_nMoveType }));
             // No trial card is given in this world (SystemSetting names none).
             server.On<GameMsg_C2S_ReceiveGuideExperienceCard>((session, msg) => session.Send(new GameMsg_S2C_ReceiveGuideExperienceCard { m_Res = 1 }));
+            CParserServerInfo list = new CParserServerInfo();
+            list.Parse((JsonNode_Object)Json.Parse(File.ReadAllText(Path.Combine(server.World.DataFolder, "config", "ServerList.json"))));
+            m_Lines.AddRange(list.GetServerList());
+            server.On<GameMsg_C2S_SetSecurityQuiz>(OnSetSecurityQuiz);
+            server.On<GameMsg_C2S_SwitchLine>(OnSwitchLine);
+            server.On<GameMsg_C2S_SendAnswer>((session, msg) => session.Role.Get<RoleSettings>().m_Answers = msg.answers);
             server.LoginPackets += (role, packets) =>
             {
-                packets["Attr"] = Packet(DataOut => WriteAttr(DataOut, role));
+                packets["Attr"] = Packet(DataOut => WriteAttr(DataOut, role, Line(role)));
                 packets["Item"] = Packet(DataOut => WriteItems(DataOut, role));
                 packets["Gene"] = Packet(DataOut => DataOut.PutUShort(0));
             };
@@ -235,7 +262,62 @@ namespace GameServer.Areas
             session.Send(res);
         }
 
-        static void WriteAttr(NetWriteBuffer DataOut, Role role)
+        /// <summary>
+        /// Three answers to three different questions of the game's list, none empty, set once: the reward's gold.
+        /// </summary>
+        void OnSetSecurityQuiz(Session session, GameMsg_C2S_SetSecurityQuiz msg)
+        {
+            RoleSettings settings = session.Role.Get<RoleSettings>();
+            List<byte> ids = msg.mSecurityQuizInfo.ConvertAll(q => q.m_QuizId);
+            string strError = null;
+            if (settings.m_Quiz != null)
+            {
+                strError = "Security_HasSet";
+            }
+            else if (ids.Count != QuizAnswers || ids.Exists(id => id < 1 || id > SecurityQuizData.QUIZ_COUNT || ids.IndexOf(id) != ids.LastIndexOf(id))
+                || msg.mSecurityQuizInfo.Exists(q => q.m_QuizContent.Trim().Length == 0))
+            {
+                strError = "Security_NoInput";
+            }
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_SetSecurityQuizFail { m_ErrorString = strError });
+                return;
+            }
+            settings.m_Quiz = msg.mSecurityQuizInfo;
+            session.Role.m_nMoney += QuizReward;
+            session.Send(new GameMsg_S2C_RefreshMoney { nMoney = session.Role.m_nMoney });
+            session.Send(new GameMsg_S2C_SetSecurityQuizSuc { m_Money = QuizReward });
+        }
+
+        CParserServerInfo.ServerInfo Line(Role role)
+        {
+            int nLine = role.Get<RoleSettings>().m_nLine;
+            return m_Lines.Find(l => l.m_ServerId == nLine) ?? m_Lines[0];
+        }
+
+        /// <summary>
+        /// To another line of the list: the role leaves the world and comes in again there (its login answer anew).
+        /// </summary>
+        void OnSwitchLine(Session session, GameMsg_C2S_SwitchLine msg)
+        {
+            Role role = session.Role;
+            CParserServerInfo.ServerInfo line = m_Lines.Find(l => l.m_ServerId == msg.m_LineId);
+            GameMsg_S2C_SwitchLineRes res = new GameMsg_S2C_SwitchLineRes { m_NewLineID = msg.m_LineId, m_Location = msg.m_Location };
+            if (line == null)
+            {
+                res.m_Res = (byte)GameMsg_S2C_SwitchLineRes.EResType.ENoLineExist;
+            }
+            session.Send(res);
+            if (line != null && line != Line(role))
+            {
+                role.Get<RoleSettings>().m_nLine = line.m_ServerId;
+                m_Server.LeaveWorld(session);
+                m_Server.Area<LoginArea>().RoleLogin(session, role);
+            }
+        }
+
+        static void WriteAttr(NetWriteBuffer DataOut, Role role, CParserServerInfo.ServerInfo line)
         {
             DataOut.PutUInt(role.m_nRoleID);
             DataOut.PutString(role.m_strRoleName);
@@ -262,8 +344,8 @@ namespace GameServer.Areas
             DataOut.PutByte(role.m_nProcGuide);
             DataOut.PutBool(role.m_bCompleteDanceAni);
             DataOut.PutUInt(role.m_nGuideData);
-            DataOut.PutInt(1);                       // the line: this server's only one
-            DataOut.PutString("Line 1");
+            DataOut.PutInt(line.m_ServerId);
+            DataOut.PutString(line.m_ServerName);
             DataOut.PutBool(false);                  // may listen to live rooms
             DataOut.PutBool(false);                  // has recharged once: nothing is paid here
             DataOut.PutInt(0);                       // no transform
