@@ -764,6 +764,10 @@ namespace GameServer.Areas
             {
                 other.Send(new GameMsg_S2C_StartRoomSuc());
             }
+            if (room.m_nMode == (byte)SongMode.HeartBeat)
+            {
+                m_Server.Area<HeartBeatArea>().Started(room, Stage(m_Server.World.Musics.Get((ushort)room.m_nPlayMusic), room.m_nMode));
+            }
         }
 
         DanceRoom.Seat DancingSeat(Session session, out DanceRoom room, out int nSeat)
