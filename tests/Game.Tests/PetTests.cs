@@ -2,7 +2,8 @@
 // hatches its pets through the game's messages, then the feeding, quality, upgrade and skill windows send their
 // requests and take the answers (the library comes through MainLogic's handlers); the bag wears and takes off a cloth,
 // and the cloth effect window levels an effect up and puts a seal's effect on a cloth; the security questions are set
-// from their window, the role switches lines from the ceremony notice, the star-sign answers reach the server.
+// from their window, the role switches lines from the ceremony notice, the star-sign answers reach the server; on the
+// wire (ServerTests' clients), a heart beat match's partners pick each other and a pet's mood reaches the room.
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -13,6 +14,8 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Pet;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Room;
 using UnityEngine;
 using Xunit;
 
@@ -416,6 +419,52 @@ namespace Game.Tests
             MainLogic.SendMsg(answers);
             Assert.True(Pump(() => ServerRole.Get<RoleArea.RoleSettings>().m_Answers != null));
             Assert.Equal(new ushort[] { 2, 0, 1 }, ServerRole.Get<RoleArea.RoleSettings>().m_Answers);
+        }
+
+        // Two roles of a quick heart beat match: in its select phase each picks the other, the room sees both picks,
+        // and at its close the two make one team; a pick outside the phase is refused.
+        [Fact]
+        public void HeartBeatDancersPickEachOtherAndMakeATeam()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.HeartBeat });
+                b.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.HeartBeat });
+                a.Expect<GameMsg_S2C_PrepareMatch>();
+                b.Expect<GameMsg_S2C_PrepareMatch>();
+                a.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = b.RoleID });
+                a.Expect<GameMsg_S2C_SelectPartnerFail>();
+                a.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                b.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                // The select phase of the song's stage opens some seconds in.
+                System.Threading.Thread.Sleep(9000);
+                a.Expect<GameMsg_S2C_BeginToSelectPartner>();
+                a.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = b.RoleID });
+                Assert.Equal(a.RoleID, b.Expect<GameMsg_S2C_SelectPartner>().m_SelectorID);
+                b.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = a.RoleID });
+                Assert.Equal(b.RoleID, a.Expect<GameMsg_S2C_SelectPartner>(m => m.m_SelectorID == b.RoleID).m_SelectorID);
+                HeartBeatTeamInfo team = Assert.Single(a.Expect<GameMsg_S2C_EndToSelectPartner>().m_HBTeamInfo);
+                Assert.True(team.m_SelectEachOther);
+                Assert.Equal(new[] { a.RoleID, b.RoleID }, team.m_TeamMember.ToArray());
+            }
+        }
+
+        // A pet's mood in a dance, as its stage style reports it, reaches the other dancer of the room.
+        [Fact]
+        public void APetsDanceMoodReachesTheOtherDancer()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.Osu });
+                b.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.Osu });
+                b.Expect<GameMsg_S2C_PrepareMatch>();
+                a.Send(new GameMsg_C2S_ReportPetDanceEmotion { m_nPetEmotionType = 2 });
+                GameMsg_S2C_SyncPetDanceEmotion mood = b.Expect<GameMsg_S2C_SyncPetDanceEmotion>();
+                Assert.Equal(a.RoleID, mood.m_nRoleID);
+                Assert.Equal(2, mood.m_nPetEmotionType);
+            }
         }
     }
 }
