@@ -36,22 +36,21 @@ namespace GameServer.Areas
                 return;
             }
             HeartBeatSelectTime time = info.SelectTimeList[0];
+            // The close is timed from the opening, so that the phase lasts its rounds even when the opening is late.
             m_Server.After(info.mOffset + info.RoundTime * (time.BeginTime - 1), () =>
             {
-                if (room.m_bPlaying)
+                if (!room.m_bPlaying)
                 {
-                    m_Picks[room] = new Dictionary<uint, uint>();
-                    Tell(room, new GameMsg_S2C_BeginToSelectPartner());
+                    return;
                 }
-            });
-            m_Server.After(info.mOffset + info.RoundTime * (time.EndTime - 1), () =>
-            {
-                Dictionary<uint, uint> picks;
-                if (m_Picks.TryGetValue(room, out picks))
+                Dictionary<uint, uint> picks = new Dictionary<uint, uint>();
+                m_Picks[room] = picks;
+                Tell(room, new GameMsg_S2C_BeginToSelectPartner());
+                m_Server.After(info.RoundTime * (time.EndTime - time.BeginTime), () =>
                 {
                     m_Picks.Remove(room);
                     Tell(room, Teams(room, picks));
-                }
+                });
             });
         }
 
