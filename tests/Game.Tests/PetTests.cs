@@ -466,5 +466,23 @@ namespace Game.Tests
                 Assert.Equal(2, mood.m_nPetEmotionType);
             }
         }
+
+        // A dancer gone from the room to the mall's fitting shows changing to the room, and waiting once back.
+        [Fact]
+        public void ADancerInTheMallShowsChangingToTheRoom()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = "fitting" });
+                uint nRoom = a.Expect<GameMsg_S2C_CreateRoomSuc>().m_RoomInfo.m_nRoomID;
+                b.Send(new GameMsg_C2S_EnterRoom { m_nRoomID = nRoom });
+                b.Expect<GameMsg_S2C_CreateRoomSuc>();
+                b.Send(new GameMsg_C2S_InEquip { m_nRoomType = 1 });
+                Assert.Equal((byte)RoleRoomState.Equip, a.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>().m_nRoleRoomState);
+                b.Send(new GameMsg_C2S_OutEquip { m_nRoomType = 1 });
+                Assert.Equal((byte)RoleRoomState.Wait, a.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>().m_nRoleRoomState);
+            }
+        }
     }
 }
