@@ -154,7 +154,7 @@ namespace GameServer.Areas
 
         PetPotentialInfo Potential(PetBaseInfo pet)
         {
-            return m_Data.GetPetPotentialInfoByID(pet.m_nPotential) ?? new PetPotentialInfo { m_nPetMaxLevel = 30, m_nPetMaxQuality = 1, m_nPetMaxSkillCount = 2 };
+            return m_Data.GetPetPotentialInfoByID(pet.m_nPotential);
         }
 
         /// <summary>
