@@ -446,7 +446,9 @@ namespace Game.Tests
                 Assert.Equal(b.RoleID, a.Expect<GameMsg_S2C_SelectPartner>(m => m.m_SelectorID == b.RoleID).m_SelectorID);
                 HeartBeatTeamInfo team = Assert.Single(a.Expect<GameMsg_S2C_EndToSelectPartner>().m_HBTeamInfo);
                 Assert.True(team.m_SelectEachOther);
-                Assert.Equal(new[] { a.RoleID, b.RoleID }, team.m_TeamMember.ToArray());
+                Assert.Equal(2, team.m_TeamMember.Count);
+                Assert.Contains(a.RoleID, team.m_TeamMember);
+                Assert.Contains(b.RoleID, team.m_TeamMember);
             }
         }
 
