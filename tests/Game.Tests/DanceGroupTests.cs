@@ -1,0 +1,455 @@
+// The dance group: the game's role joins a group that another role (a plain client of the in-process server) made,
+// through the invitation in its message box, is handed the lead, and runs the group from the group window's pages;
+// then the server's rules on the wire (ServerTests' server and clients).
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Reflection;
+using GameServer.Areas;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.DanceGroup;
+using PrideLor.Client.Network.DanceGroupCeremony;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Login;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DanceGroupTests
+    {
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Harness.Run("wait 0.1");
+            }
+            return true;
+        }
+
+        static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // Another role of the game's server: a plain client that makes its account and role and sends requests.
+        sealed class Other : IDisposable
+        {
+            static int s_nNext;
+            readonly TcpClient m_Tcp = new TcpClient();
+            public readonly string Name = "Dancer" + (++s_nNext) + "_" + Environment.ProcessId;
+            public readonly uint RoleID;
+
+            public Other()
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = Name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                Send(new GameMsg_C2S_CreateRole { m_strName = Name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Assert.True(Pump(() => Harness.Server.World.FindRole(Name) != null && Harness.Server.SessionOf(Harness.Server.World.FindRole(Name).m_nRoleID) != null));
+                RoleID = Harness.Server.World.FindRole(Name).m_nRoleID;
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                NetWriteBuffer body = new NetWriteBuffer();
+                msg.encodeMessage(body);
+                byte[] frame = new byte[4 + body.Length];
+                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            public uint GroupID { get { return Harness.Server.World.FindRole(Name).Get<GroupMembership>().m_nGroupID; } }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        static uint MyID { get { return NewPlayer.MainPlayer.RoleAttr.RoleID; } }
+
+        // The game in the world with a role of its own (as an earlier test left it, else logged in now).
+        static void EnterWorld()
+        {
+            if (InWorld())
+            {
+                return;
+            }
+            string name = "Groups" + Environment.ProcessId;
+            using (TcpClient maker = new TcpClient())
+            {
+                maker.Connect(Harness.Server.EndPoints[0]);
+                NetWriteBuffer body = new NetWriteBuffer();
+                foreach (GameMsgBase msg in new GameMsgBase[] { new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") },
+                    new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" } })
+                {
+                    body = new NetWriteBuffer();
+                    msg.encodeMessage(body);
+                    maker.GetStream().Write(BitConverter.GetBytes(body.Length), 0, 4);
+                    maker.GetStream().Write(body.GetBytes(), 0, body.Length);
+                }
+                Pump(() => Harness.Server.World.FindRole(name) != null);
+            }
+            Pump(() => Harness.Server.SessionOf(Harness.Server.World.FindRole(name).m_nRoleID) == null);
+            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
+            {
+                Harness.Run("send LoginUI OnClickStart");
+            }
+            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            Assert.True(Pump(InWorld));
+        }
+
+        // The founder of the group the game's role joined, and the group.
+        static Other s_Founder;
+        static readonly Lazy<bool> s_Joined = new Lazy<bool>(() =>
+        {
+            EnterWorld();
+            Assert.False(MyDanceGroupData.HasDanceGroup);
+            s_Founder = new Other();
+            s_Founder.Send(new GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Steps" + Environment.ProcessId, m_nGroupLogo = 1, m_GroupIntro = "We dance." });
+            Assert.True(Pump(() => s_Founder.GroupID != 0));
+            s_Founder.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = MyID });
+
+            // The invitation lands in the message box; opening it asks, and yes accepts.
+            MsgBoxInfo invitation = null;
+            Assert.True(Pump(() => (invitation = MsgBoxData.GetMsgBoxList().Find(i => i.m_WndData is TipInfo && ((TipInfo)i.m_WndData).type == TipMsgType.DanceGroupInvitationAlert)) != null));
+            invitation.m_Target.SendMessage(invitation.m_FunctionName, invitation.m_WndData);
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            return Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Count == 2);
+        });
+
+        // Then the founder hands the lead to the game's role.
+        static readonly Lazy<bool> s_Leading = new Lazy<bool>(() =>
+        {
+            Assert.True(s_Joined.Value);
+            s_Founder.Send(new GameMsg_C2S_ChangeDanceGroupLeader { m_nNewLeaderID = MyID });
+            return Pump(() => MyDanceGroupData.m_MyPosition == (ushort)PositionLev.Leader && MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID == MyID);
+        });
+
+        // The group window open on the page of that tab; answers the page (the window's field of that name).
+        static T Page<T>(string strTab, string strField) where T : Component
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
+            {
+                UIMgr.ShowUISync(UIFlag.UI_MyDanceGroup, null);
+            }
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
+            GameObject window = Harness.Player.Find("UI_MyDanceGroup");
+            window.SendMessage(strTab);
+            return (T)Field(window.GetComponent<MyDanceGroupUI_Control>(), strField);
+        }
+
+        // The change-info page's sections with an offset each (the missing prefab's numbers, which the blank page lacks).
+        static void GiveOffsets()
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
+            {
+                UIMgr.ShowUISync(UIFlag.UI_MyDanceGroup, null);
+            }
+            object info = Field(Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>(), "m_ChangeInfo");
+            info.GetType().GetField("m_Offset", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(info, new Vector3[((GameObject[])Field(info, "m_GoGroup")).Length]);
+        }
+
+        static object Field(object target, string strName)
+        {
+            return target.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        [Fact]
+        public void AnInvitationIsAcceptedFromTheMessageBoxAndTheMembersSeeEachOther()
+        {
+            Assert.True(s_Joined.Value);
+            Assert.Equal(s_Founder.GroupID, MyDanceGroupData.m_MyGroupId);
+            Assert.Equal("Steps" + Environment.ProcessId, MyDanceGroupData.m_MyGroupInfo.m_strGroupName);
+            Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == s_Founder.RoleID);
+            Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == MyID);
+            Assert.Equal(s_Founder.GroupID, Harness.Server.World.FindRole(MyID).Get<GroupMembership>().m_nGroupID);
+        }
+
+        // A role that accepted the leader's invitation (sent as the amusement park's option list sends it).
+        static Other Invited()
+        {
+            Other other = new Other();
+            MainLogic.RequestAddToDanceGroup(other.RoleID);
+            Harness.Run("wait 0.3");
+            other.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = MyDanceGroupData.m_MyGroupId, m_InviterName = NewPlayer.MainPlayer.RoleAttr.RoleName });
+            Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
+            return other;
+        }
+
+        // A row of a member list as the list makes it, for a page's OnClickMemberItem.
+        static GameObject Row<T>(string strField, uint nRoleID) where T : Component
+        {
+            GameObject row = new GameObject("row");
+            typeof(T).GetField(strField).SetValue(row.AddComponent<T>(), MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == nRoleID));
+            return row;
+        }
+
+        [Fact]
+        public void TheLeaderInvitesARoleWhoJoinsTheGroup()
+        {
+            Assert.True(s_Leading.Value);
+            using (Other other = Invited())
+            {
+                Assert.Equal(MyDanceGroupData.m_MyGroupId, other.GroupID);
+                Assert.Equal((byte)PositionLev.JuniorMem, MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == other.RoleID).m_nPosition);
+            }
+        }
+
+        // The briefing page's announcement and the change-info page's name of a position reach the group.
+        [Fact]
+        public void TheLeaderChangesTheAnnouncementAndThePositionNames()
+        {
+            Assert.True(s_Leading.Value);
+            MyDanceGroupUI_Manage_Briefing briefing = Page<MyDanceGroupUI_Manage_Briefing>("OnClickBriefingTab", "m_Briefing");
+            ((UIInput)Field(briefing, "m_InputBriefing")).text = "Practice at nine";
+            briefing.SendMessage("OnClickChangeBtn");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strAnnouncement == "Practice at nine"));
+
+            GiveOffsets();
+            MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            ((UIInput)Field(info, "m_NewTitle")).text = "Captain";
+            info.SendMessage("OnClickChangePosTitle");
+            Assert.True(Pump(() => MyDanceGroupData.GetPositionTitle((int)PositionLev.Leader) == "Captain"), MyDanceGroupData.m_MyGroupInfo.m_nTitleName1 + "|" + string.Join("\n", Harness.Log.FindAll(l => l.Contains("EXCEPTION") || l.Contains("ERROR"))));
+        }
+
+        // The member control page: a member's row, the change of position, then putting another member out.
+        [Fact]
+        public void TheLeaderChangesAMembersPositionAndPutsAMemberOut()
+        {
+            Assert.True(s_Leading.Value);
+            using (Other other = Invited())
+            {
+                MyDanceGroupUI_Manage_MemberControl control = Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+                control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", other.RoleID));
+                control.SendMessage("OnClickChangeBtn");
+                MyDanceGroupUI_ChangePos pos = (MyDanceGroupUI_ChangePos)Field(control, "m_ChangePos");
+                pos.SendMessage("OnClickOperater");
+                pos.SendMessage("OnClickConfirmBtn");
+                Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == other.RoleID).m_nPosition == (byte)PositionLev.Operater));
+
+                control.SendMessage("OnClickKickBtn");
+                ((MyDanceGroupUI_KickOut)Field(control, "m_KickOut")).SendMessage("OnClickConfirmBtn");
+                Assert.True(Pump(() => !MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
+                Assert.Equal(0u, other.GroupID);
+            }
+        }
+
+        // The change-leader page hands the lead to the founder (after the yes); the founder hands it back.
+        [Fact]
+        public void TheLeaderHandsTheLeadToAMember()
+        {
+            Assert.True(s_Leading.Value);
+            MyDanceGroupUI_Manage_ChangeLeader page = Page<MyDanceGroupUI_Manage_ChangeLeader>("OnClickChangeLeaderTab", "m_ChangeLeader");
+            page.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_ChangeLeaderItem>("m_MemInfo", s_Founder.RoleID));
+            page.SendMessage("OnClickChangeBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID == s_Founder.RoleID && MyDanceGroupData.m_MyPosition != (ushort)PositionLev.Leader));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            s_Founder.Send(new GameMsg_C2S_ChangeDanceGroupLeader { m_nNewLeaderID = MyID });
+            Assert.True(Pump(() => MyDanceGroupData.m_MyPosition == (ushort)PositionLev.Leader));
+        }
+
+        // Dismissing starts the seven days' count on the dismiss page; cancelling stops it.
+        [Fact]
+        public void TheLeaderDismissesTheGroupAndCancelsIt()
+        {
+            Assert.True(s_Leading.Value);
+            MyDanceGroupUI_Manage_Dismiss page = Page<MyDanceGroupUI_Manage_Dismiss>("OnClickDismissTab", "m_Dismiss");
+            page.SendMessage("OnClickDismissBtn");
+            Assert.True(Pump(() => (bool)Field(page, "m_IsDismiss")));
+            Assert.True(((UIImageButton)Field(page, "m_CancelBtn")).gameObject.activeSelf);
+
+            page.SendMessage("OnClickCancelBtn");
+            Assert.True(Pump(() => (bool)Field(page, "m_IsCancelDismiss")));
+            Assert.NotEqual(0u, MyDanceGroupData.m_MyGroupId);
+        }
+
+        // Another role applies; the application page allows it and the role is a member.
+        [Fact]
+        public void AnApplicationIsAllowedFromTheApplicationPage()
+        {
+            Assert.True(s_Leading.Value);
+            using (Other other = new Other())
+            {
+                other.Send(new GameMsg_C2S_RequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
+                Assert.True(Pump(() => MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == other.RoleID)));
+                MyDanceGroupUI_Manage_Application page = Page<MyDanceGroupUI_Manage_Application>("OnClickApplicationTab", "m_Application");
+                page.SetItemMark(other.RoleID, true);
+                page.SendMessage("OnClickAllowBtn");
+                Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
+                Assert.DoesNotContain(MyDanceGroupData.m_ApplyMemberList, a => a.m_nRoleID == other.RoleID);
+                Assert.Equal(MyDanceGroupData.m_MyGroupId, other.GroupID);
+            }
+        }
+
+        // The record page shows the day's log: who joined.
+        [Fact]
+        public void TheRecordPageShowsWhoJoinedToday()
+        {
+            Assert.True(s_Joined.Value);
+            MyDanceGroupData.m_firstDayRecords.Clear();
+            Page<MyDanceGroupUI_Record>("OnClickRecordTab", "m_Record");
+            Assert.True(Pump(() => new List<DanceGroupRecordInfo>(MyDanceGroupData.m_firstDayRecords.Values).Exists(r => r.m_nRoleId == MyID && r.m_strContent.Contains("joined"))));
+        }
+
+        // The shop lists the goods; with no contribution yet an exchange is refused with the shop's tip.
+        [Fact]
+        public void TheShopRefusesAGoodBeyondTheContribution()
+        {
+            Assert.True(s_Joined.Value);
+            Page<MyDanceGroupUI_Shop>("OnClickShopTab", "m_Shop");
+            MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
+            control.RequestDanceGroupShopExchange(1);
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContribution"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+        }
+
+        // The badge unlocked (as the change-info page asks) is chosen and saved for the group.
+        [Fact]
+        public void TheLeaderUnlocksAndSavesANewBadge()
+        {
+            Assert.True(s_Leading.Value);
+            GiveOffsets();
+            Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
+            control.RequestUnlockDanceGroupTuanhui(2);
+            control.RequestSelectDanceGroupTuanhui(1);
+            MyDanceGroupUI_ChangeTuanhui chooser = (MyDanceGroupUI_ChangeTuanhui)Field(control, "m_ChangeTuanhui");
+            Assert.True(Pump(() => ((List<bool>)Field(chooser, "m_UnlockStates")).Count == 3));
+            chooser.SelectBadge(2);
+            chooser.SelectEffect(MyDanceGroupData.m_MyGroupInfo.m_nEffect);
+            Assert.True(chooser.CheckBadgeLockState());
+            control.RequestSaveDanceGroupTuanhui(null);
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nBadge == 2));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+        }
+
+        // On the wire: a client's own group (made by it), its id.
+        static uint Found(ServerTests.Client client)
+        {
+            client.Send(new GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Crew " + client.Name });
+            return client.Expect<GameMsg_S2C_EnterDanceGroupSuccess>().m_nGroupID;
+        }
+
+        static void Give(ServerTests.Client client, uint nType, ushort nCount)
+        {
+            lock (ServerTests.s_Server.Value.Lock)
+            {
+                ServerTests.s_Server.Value.World.GiveItem(ServerTests.s_Server.Value.World.FindRole(client.RoleID), nType, nCount, -1);
+            }
+        }
+
+        // Resource items given count to the member's contribution, which buys goods up to it, each at most five times.
+        [Fact]
+        public void ContributionBuysTheShopsGoods()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                Found(a);
+                Give(a, 31012, 15);
+                a.Send(new GameMsg_C2S_RequestContribute { m_nResACount = 15 });
+                Assert.Equal(0, a.Expect<GameMsg_S2C_RequestContributeResult>().m_nResult);
+                a.Send(new GameMsg_C2S_DanceGroupShopGetInfo());
+                DanceGroupShopItemInfo first = a.Expect<GameMsg_S2C_DanceGroupShopGetInfoResult>().m_shopItemList[1];
+
+                a.Send(new GameMsg_C2S_DanceGroupShopExchange { m_nIndex = 1 });
+                Assert.Equal(first.m_itemId, a.Expect<GameMsg_S2C_RefreshItem>().nItemType);
+                GameMsg_S2C_DanceGroupShopExchangeResult res = a.Expect<GameMsg_S2C_DanceGroupShopExchangeResult>();
+                Assert.Equal(0, res.m_nErrorCode);
+                Assert.Equal(15u - first.m_nNeedContributionValue, res.m_nContribution);
+                Assert.Equal(1, res.m_nUseCount);
+
+                a.Send(new GameMsg_C2S_DanceGroupShopExchange { m_nIndex = 1 });
+                Assert.Equal(4, a.Expect<GameMsg_S2C_DanceGroupShopExchangeResult>().m_nErrorCode);
+                a.Send(new GameMsg_C2S_RequestContribute { m_nResBCount = 1 });
+                Assert.Equal(2, a.Expect<GameMsg_S2C_RequestContributeResult>().m_nResult);
+            }
+        }
+
+        // The group rises a level once each resource reaches its maximum, spending it; short of that it stays.
+        [Fact]
+        public void TheGroupRisesALevelWhenItsResourcesAreFull()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                Found(a);
+                a.Send(new GameMsg_C2S_RequestUpgradeGroup());
+                Assert.Equal(2, a.Expect<GameMsg_S2C_RequestUpgradeGroupResult>().m_nResult);
+                foreach (uint nType in new uint[] { 31012, 31013, 31014 }) Give(a, nType, 100);
+                a.Send(new GameMsg_C2S_RequestContribute { m_nResACount = 100, m_nResBCount = 100, m_nResCCount = 100 });
+                Assert.Equal(0, a.Expect<GameMsg_S2C_RequestContributeResult>().m_nResult);
+                a.Send(new GameMsg_C2S_RequestUpgradeGroup());
+                GameMsg_S2C_RequestUpgradeGroupResult res = a.Expect<GameMsg_S2C_RequestUpgradeGroupResult>();
+                Assert.Equal(0, res.m_nResult);
+                Assert.Equal(2, res.m_nCurLevel);
+                Assert.Equal(200u, res.m_nNewMaxResA);
+                MyDanceGroupInfo info = a.Expect<GameMsg_S2C_UpdateDanceGroupBaseInfo>().m_MyGroupInfo;
+                Assert.Equal(0u, info.m_nResA);
+            }
+        }
+
+        // Inviting needs a group and an officer's position; accepting needs the invitation; a junior puts nobody out.
+        [Fact]
+        public void OnlyOfficersInviteAndOnlyTheInvitedJoin()
+        {
+            using (ServerTests.Client lead = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client junior = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client stranger = new ServerTests.Client(Sex_Type.Female))
+            {
+                junior.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = stranger.RoleID });
+                Assert.Equal((ushort)EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_NoInGroup, junior.Expect<GameMsg_S2C_InviteDanceGroupMemberResult>().m_nError);
+                uint nGroupID = Found(lead);
+                stranger.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = nGroupID });
+                Assert.Equal((ushort)EAcceptDanceGroupMemberResult.EAcceptDanceGroupMemberResult_GroupNotExist, stranger.Expect<GameMsg_S2C_AcceptDanceGroupMemberInvitationResult>().m_nError);
+
+                lead.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = junior.RoleID });
+                Assert.Equal(nGroupID, junior.Expect<GameMsg_S2C_BeInvitedAsDanceGroupMember>().m_DanceGroupId);
+                junior.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = nGroupID });
+                Assert.Equal(2, junior.Expect<GameMsg_S2C_SendDanceGroupInfo>().m_DanceGroupMemberList.Count);
+                Assert.Equal(junior.RoleID, lead.Expect<GameMsg_S2C_AddDanceGroupMember>().m_MemberInfo.m_nRoleId);
+
+                junior.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = stranger.RoleID });
+                Assert.Equal((ushort)EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_NoAuthority, junior.Expect<GameMsg_S2C_InviteDanceGroupMemberResult>().m_nError);
+                junior.Send(new GameMsg_C2S_KickOutDanceGroupMember { m_nTargetRoleID = lead.RoleID });
+                Assert.Equal(1, junior.Expect<GameMsg_S2C_KickOutDanceGroupMemberResult>().m_nResult);
+                lead.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = junior.RoleID });
+                Assert.Equal((ushort)EInviteDanceGroupMemberResult.EInviteDanceGroupMemberResult_InviteeHasGroup, lead.Expect<GameMsg_S2C_InviteDanceGroupMemberResult>().m_nError);
+            }
+        }
+
+        // A group's card (an info card's group link) shows its name and members; the ceremony cannot be entered
+        // while the group holds none, and a role's ceremony introduction is kept.
+        [Fact]
+        public void AGroupsCardAndTheCeremonyEntry()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Male))
+            {
+                b.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_NotMember, b.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+                uint nGroupID = Found(a);
+                b.Send(new GameMsg_C2S_GetDanceGroupInfo { m_nGroupID = nGroupID });
+                Assert.Equal(0, b.Expect<GameMsg_S2C_GetDanceGroupInfoResult>().m_nResult);
+                DanceGroupInfo card = b.Expect<GameMsg_S2C_SendSimpleDanceGroupInfo>().m_GroupInfo;
+                Assert.Equal("Crew " + a.Name, card.m_strGroupName);
+                Assert.Equal(a.RoleID, card.m_nLeaderRoleID);
+                Assert.Equal(1, card.m_nMemberCount);
+                b.Send(new GameMsg_C2S_GetDanceGroupInfo { m_nGroupID = 999999 });
+                Assert.Equal(1, b.Expect<GameMsg_S2C_GetDanceGroupInfoResult>().m_nResult);
+
+                a.Send(new GameMsg_C2S_SaveCeremonyIntruduction { m_strIntruduction = "Hello, group" });
+                a.Expect<GameMsg_S2C_SaveCeremonyIntruductionRes>();
+                Assert.Equal("Hello, group", ServerTests.s_Server.Value.World.FindRole(a.RoleID).Get<GroupMembership>().m_strCeremonyIntro);
+                a.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_StateErr, a.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+            }
+        }
+    }
+}
