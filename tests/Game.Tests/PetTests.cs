@@ -438,8 +438,12 @@ namespace Game.Tests
                 a.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
                 b.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
                 // The select phase of the song's stage opens some seconds in.
-                System.Threading.Thread.Sleep(9000);
-                a.Expect<GameMsg_S2C_BeginToSelectPartner>();
+                GameMsg_S2C_BeginToSelectPartner begin = null;
+                for (int i = 0; i < 6 && begin == null; i++)
+                {
+                    try { begin = a.Expect<GameMsg_S2C_BeginToSelectPartner>(); } catch (TimeoutException) { }
+                }
+                Assert.NotNull(begin);
                 a.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = b.RoleID });
                 Assert.Equal(a.RoleID, b.Expect<GameMsg_S2C_SelectPartner>().m_SelectorID);
                 b.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = a.RoleID });
