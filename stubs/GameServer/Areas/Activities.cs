@@ -30,7 +30,6 @@ namespace GameServer.Areas
             });
             server.On<GameMsg_C2S_GetAllActivitiesInfo>((session, msg) => session.Send(new GameMsg_S2C_GetAllActivitiesInfoSuc()));
             server.On<GameMsg_C2S_GetAllBuff>((session, msg) => session.Send(new GameMsg_S2C_GetAllBuff()));
-            server.On<GameMsg_C2S_RequestSpecialMallState>((session, msg) => session.Send(new GameMsg_S2C_RequestSpecialMallStateRes()));
         }
     }
 }

@@ -1,0 +1,193 @@
+// The special mall, the rankings, the puzzles and the social requests, driven through the game's own screens and
+// logic in the world against the server stand-in; another role is a plain client on the wire.
+using System;
+using System.Net.Sockets;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Mall;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MallSpecialTests
+    {
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(EnterWorld);
+
+        static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // The game in the world: as an earlier test left it, else logged in with a role another client made.
+        static bool EnterWorld()
+        {
+            if (InWorld())
+            {
+                return true;
+            }
+            string name = "Shopper" + Environment.ProcessId;
+            using (OtherRole maker = new OtherRole(name))
+            {
+                maker.Send(new GameMsg_C2S_PlayerLogout());
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
+            {
+                Harness.Run("send LoginUI OnClickStart");
+            }
+            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            return Pump(InWorld);
+        }
+
+        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Harness.Run("wait 0.1");
+            }
+            return true;
+        }
+
+        // Another role: a plain client that makes its account and role and sends what it is given.
+        sealed class OtherRole : IDisposable
+        {
+            readonly TcpClient m_Tcp = new TcpClient();
+            public readonly GameServer.Role Role;
+
+            public OtherRole(string name)
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Assert.True(Pump(() => Harness.Server.World.FindRole(name) != null));
+                Role = Harness.Server.World.FindRole(name);
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                NetWriteBuffer body = new NetWriteBuffer();
+                msg.encodeMessage(body);
+                byte[] frame = new byte[4 + body.Length];
+                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        static GameServer.Role Me { get { return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID); } }
+
+        // The special mall opened from the world, on the page of one of its sales.
+        static string OpenSale(string strEntranceClick, string strPage)
+        {
+            Assert.True(s_InWorld.Value);
+            UIMgr.ShowUISync(UIFlag.UI_SpecialMall, UIFlag.UI_World);
+            Assert.True(Pump(() => Harness.Run("tree UI_SpecialMall/m_Entrance").Contains("label=\"On sale\"")));
+            Harness.Run("send UI_SpecialMall/m_Entrance " + strEntranceClick);
+            string tree = null;
+            Assert.True(Pump(() => (tree = Harness.Run("tree UI_SpecialMall/" + strPage)).Contains("(Clone)")));
+            return tree;
+        }
+
+        // Another role bids on a lot; the player outbids it from the auction page (the money goes, the other is
+        // repaid and told); when the auction ends the lot comes into the player's bag.
+        [Fact]
+        public void AnAuctionBidOutbidsTheOtherRoleAndTheTopBidWinsTheLot()
+        {
+            OpenSale("OnClcikAuction", "m_Auction");
+            using (OtherRole rival = new OtherRole("Rival" + Environment.ProcessId))
+            {
+                uint rivalMoney = rival.Role.m_nMoney;
+                rival.Send(new GameMsg_C2S_RequestAuctionBid { m_ItemIndex = 0, m_ItemID = 20001, m_BidPrice = 1100 });
+                Assert.True(Pump(() => rival.Role.m_nMoney == rivalMoney - 1100));
+                Harness.Run("send UI_SpecialMall/m_Auction OnClickRefreshBtn");
+                string lot = "UI_SpecialMall/m_Auction/m_AuctionList/m_AuctionGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_AuctionItemPrefab(Clone)";
+                Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_TopBidder label=\"" + rival.Role.m_strRoleName + "\"")));
+                Assert.Contains("m_BtnWord label=\"Bid 1200\"", Harness.Run("tree " + lot));
+
+                uint money = NewPlayer.MainPlayer.RoleAttr.Money;
+                Harness.Run("send " + lot + " OnClickBidBtn");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - 1200));
+                Assert.Equal(rivalMoney, rival.Role.m_nMoney);
+                Assert.Contains(Harness.ServerLog, l => l.EndsWith("-> GameMsg_S2C_NoticeAuctionBidSurpassed"));
+                Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_TopBidder label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"")));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+
+                Harness.Server.Area<GameServer.Areas.MallSpecialArea>().SettleAuction();
+                Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(20001) == 1));
+                Assert.Null(rival.Role.FindItem(20001));
+            }
+            UIMgr.HideUI(UIFlag.UI_SpecialMall);
+        }
+
+        // A cloth bought in the group buying from its page comes into the bag for half its price; the buyers count up.
+        [Fact]
+        public void AGroupBuyingClothIsBoughtIntoTheBag()
+        {
+            OpenSale("OnClickGroupBuying", "m_GroupBuying");
+            string good = "UI_SpecialMall/m_GroupBuying/m_GroupBuyingList/m_GroupBuyingGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_GroupBuyingItemPrefab(Clone)";
+            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_NameLabel label=\"Spiky Hair\"")));
+            uint money = NewPlayer.MainPlayer.RoleAttr.Money;
+            uint held = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(10101);
+            Harness.Run("send " + good + " OnClickBuyBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(10101) == held + 1));
+            Assert.Equal(money - 1000, NewPlayer.MainPlayer.RoleAttr.Money);
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_CustomCount label=\"" + SystemTips.GetTipsContent("SpecialMall_GroupBuyingCustomCount", string.Empty, "1") + "\"")), Harness.Run("tree UI_SpecialMall/m_GroupBuying"));
+            UIMgr.HideUI(UIFlag.UI_SpecialMall);
+        }
+
+        // A limited edition bought from its page comes into the bag, and one fewer is left.
+        [Fact]
+        public void ALimitedEditionIsBoughtAndItsStockGoesDown()
+        {
+            Assert.True(s_InWorld.Value);
+            UIMgr.ShowUISync(UIFlag.UI_SpecialMall, UIFlag.UI_World);
+            Assert.True(Pump(() => Harness.Run("tree UI_SpecialMall/m_Entrance").Contains("label=\"On sale\"")));
+            Harness.Run("send UI_SpecialMall/m_Entrance OnClickLimitedEdition");
+            string good = "UI_SpecialMall/m_LimitedEdition/m_Items0";
+            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_Remainder label=\"3 left\"")));
+            Assert.Contains("m_NameLabel label=\"Rename Card\"", Harness.Run("tree " + good));
+            uint held = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31003);
+            Harness.Run("send " + good + " OnClickBuyBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31003) == held + 1));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_Remainder label=\"2 left\"")));
+            UIMgr.HideUI(UIFlag.UI_SpecialMall);
+        }
+
+        // What a buyer lacks in gold is paid in bound M-coins, then M-coins; short of all three, nothing is taken.
+        [Fact]
+        public void AGroupBuyShortOfGoldIsPaidInBoundCoinsThenCoins()
+        {
+            using (OtherRole buyer = new OtherRole("Thrifty" + Environment.ProcessId))
+            {
+                lock (Harness.Server.Lock)
+                {
+                    buyer.Role.m_nMoney = 100;
+                    buyer.Role.m_nPtBind = 500;
+                    buyer.Role.m_nPt = 1000;
+                }
+                buyer.Send(new GameMsg_C2S_RequestGroupBuyingBuyItem { m_ItemIndex = 1, m_ItemID = 10102 });
+                Assert.True(Pump(() => { lock (Harness.Server.Lock) return buyer.Role.FindItem(10102) != null; }));
+                Assert.Equal(new uint[] { 0, 0, 600 }, new[] { buyer.Role.m_nMoney, buyer.Role.m_nPtBind, buyer.Role.m_nPt });
+
+                buyer.Send(new GameMsg_C2S_RequestGroupBuyingBuyItem { m_ItemIndex = 7, m_ItemID = 11701 });
+                Assert.True(Pump(() => Harness.ServerLog.FindAll(l => l.EndsWith("-> GameMsg_S2C_RequestGroupBuyingBuyItemRes")).Count >= 2));
+                Assert.Null(buyer.Role.FindItem(11701));
+                Assert.Equal(600u, buyer.Role.m_nPt);
+            }
+        }
+    }
+}
