@@ -189,5 +189,28 @@ namespace Game.Tests
                 Assert.Equal(600u, buyer.Role.m_nPt);
             }
         }
+
+        // The ranking opened from the world lists its kinds with their leaders; a kind opens the world's roles in order.
+        [Fact]
+        public void TheRankingListsItsKindsAndTheRolesInOrder()
+        {
+            Assert.True(s_InWorld.Value);
+            using (OtherRole rich = new OtherRole("Rich" + Environment.ProcessId))
+            {
+                lock (Harness.Server.Lock)
+                {
+                    rich.Role.m_nMoney = 9000000;
+                }
+                UIMgr.ShowUISync(UIFlag.UI_Ranking, UIFlag.UI_World);
+                string kind = "UI_Ranking/m_TypeGrid/m_CellPrefab(Clone)/m_ItemPrefab(Clone)[2]";
+                string leader = "m_Data1 label=\"" + rich.Role.m_strRoleName + "\"";
+                Assert.True(Pump(() => Harness.Run("tree " + kind).Contains(leader)));
+                Harness.Run("send " + kind + " OnClickRankingType");
+                string first = "UI_Ranking/m_RankingDetailCtrl/m_DetailGrid/m_DetailCell(Clone)/m_DetailItemPrefab(Clone)";
+                Assert.True(Pump(() => Harness.Run("tree " + first).Contains("m_Data0 label=\"" + rich.Role.m_strRoleName + "\"")));
+                Assert.Contains("m_Data1 label=\"9000000\"", Harness.Run("tree " + first));
+                UIMgr.HideUI(UIFlag.UI_Ranking);
+            }
+        }
     }
 }
