@@ -4,9 +4,11 @@ using System;
 using System.Net.Sockets;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Logic.Puzzle;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Puzzle;
 using Xunit;
 
 namespace Game.Tests
@@ -211,6 +213,75 @@ namespace Game.Tests
                 Assert.Contains("m_Data1 label=\"9000000\"", Harness.Run("tree " + first));
                 UIMgr.HideUI(UIFlag.UI_Ranking);
             }
+        }
+
+        // Wish Stars come into the player's bag (as the mall would sell them).
+        static void GiveWishStars(int count)
+        {
+            uint held = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31024);
+            lock (Harness.Server.Lock)
+            {
+                PrideLor.Client.Network.Item.CItemBase item = Harness.Server.World.GiveItem(Me, 31024, (ushort)count, -1);
+                GameServer.Areas.ItemsArea.SendSlot(Harness.Server.SessionOf(Me.m_nRoleID), (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31024) == held + count));
+        }
+
+        static PuzzleUI_Control OpenPuzzles()
+        {
+            Assert.True(s_InWorld.Value);
+            Assert.NotEmpty(PuzzleData.m_PuzzleList);
+            UIMgr.ShowUISync(UIFlag.UI_Puzzle, UIFlag.UI_World);
+            Harness.Run("wait 0.3");
+            return (PuzzleUI_Control)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(PuzzleUI_Control)), o => ((PuzzleUI_Control)o).gameObject.activeInHierarchy);
+        }
+
+        // The puzzles came with the way in; each piece tapped takes a Wish Star, and the last one completes the
+        // puzzle: its reward window shows and the reward comes into the bag.
+        [Fact]
+        public void FillingEveryPieceOfAPuzzleCompletesItWithItsReward()
+        {
+            PuzzleUI_Control window = OpenPuzzles();
+            PuzzleInfo puzzle = PuzzleData.m_PuzzleList.Find(p => p.m_CompleteTime == 0 && p.m_PieceState.TrueForAll(c => c == '1'));
+            GiveWishStars(puzzle.m_PieceState.Count);
+            uint money = NewPlayer.MainPlayer.RoleAttr.Money;
+            uint reward = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(puzzle.m_Reward[0].m_nItemID);
+            for (int i = 0; i < puzzle.m_PieceState.Count; i++)
+            {
+                window.RequestOpenPiece(puzzle.m_PuzzleID, i);
+                int piece = i;
+                Assert.True(Pump(() => puzzle.m_PieceState[piece] == '0'));
+            }
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
+            Assert.True(puzzle.m_CompleteTime > 0);
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(puzzle.m_Reward[0].m_nItemID) == reward + 1));
+            Assert.Equal(money + (uint)puzzle.m_Money, NewPlayer.MainPlayer.RoleAttr.Money);
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_Puzzle);
+        }
+
+        // Without a Wish Star a piece stays closed and the window tells why.
+        [Fact]
+        public void APieceWithoutItsItemStaysClosed()
+        {
+            PuzzleUI_Control window = OpenPuzzles();
+            PuzzleInfo puzzle = PuzzleData.m_PuzzleList.Find(p => p.m_CompleteTime == 0);
+            lock (Harness.Server.Lock)
+            {
+                PrideLor.Client.Network.Item.CItemBase stars = Me.FindItem(31024);
+                if (stars != null)
+                {
+                    Me.Column((Item_Column)stars.m_nColumn).Remove(stars.m_nIndex);
+                    GameServer.Areas.ItemsArea.SendSlot(Harness.Server.SessionOf(Me.m_nRoleID), (Item_Column)stars.m_nColumn, stars.m_nIndex, null, 31024);
+                }
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31024) == 0));
+            int piece = puzzle.m_PieceState.IndexOf('1');
+            window.RequestOpenPiece(puzzle.m_PuzzleID, piece);
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Puzzle_Error_3"))));
+            Assert.Equal('1', puzzle.m_PieceState[piece]);
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            UIMgr.HideUI(UIFlag.UI_Puzzle);
         }
     }
 }
