@@ -7,8 +7,10 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Logic.Puzzle;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Puzzle;
+using PrideLor.Client.Network.VIP;
 using Xunit;
 
 namespace Game.Tests
@@ -282,6 +284,97 @@ namespace Game.Tests
             Assert.Equal('1', puzzle.m_PieceState[piece]);
             Harness.Run("click TipsBoxControl/m_OkButton");
             UIMgr.HideUI(UIFlag.UI_Puzzle);
+        }
+
+        // A share made from the open mall (the share kit's callback) earns the first share's and the mall share's
+        // bound M-coins, with the reward window; a second share earns nothing more.
+        [Fact]
+        public void AFirstShareFromTheMallIsRewardedOnce()
+        {
+            Assert.True(s_InWorld.Value);
+            Assert.True(Pump(() => ShareData.GetShareState(ShareUIFlag.None) && ShareData.GetShareState(ShareUIFlag.Mall)));
+            UIMgr.ShowUISync(UIFlag.UI_Mall, UIFlag.UI_World);
+            Harness.Run("wait 0.3");
+            uint bound = NewPlayer.MainPlayer.RoleAttr.PtBind;
+            MainLogic.ShareSuc((int)ShareUIFlag.Mall + "&10101");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Reward) && NewPlayer.MainPlayer.RoleAttr.PtBind == bound + 2 * GameServer.Areas.SocialArea.ShareReward));
+            Assert.False(ShareData.GetShareState(ShareUIFlag.None));
+            Assert.False(ShareData.GetShareState(ShareUIFlag.Mall));
+            UIMgr.HideUI(UIFlag.UI_Reward);
+
+            MainLogic.ShareSuc((int)ShareUIFlag.Mall + "&10101");
+            Harness.Run("wait 0.5");
+            Assert.Equal(bound + 2 * GameServer.Areas.SocialArea.ShareReward, NewPlayer.MainPlayer.RoleAttr.PtBind);
+            UIMgr.HideUI(UIFlag.UI_Mall);
+        }
+
+        // The message box's news tab asks for the texts of the news listed at login; opened again, it shows them.
+        [Fact]
+        public void TheNewsTabFetchesTheNewsTexts()
+        {
+            Assert.True(s_InWorld.Value);
+            Assert.True(MsgBoxData.NewsCount > 0);
+            UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
+            Harness.Run("send UI_MsgBox OnClickNewsTab");
+            Assert.True(Pump(() => MsgBoxData.GetNewsInfo(1) != null), Harness.Run("tree UI_MsgBox"));
+            // Once fetched, the tab shows them from what it keeps.
+            Harness.Run("send UI_MsgBox OnClickNewsTab");
+            Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")), Harness.Run("tree UI_MsgBox/m_News"));
+            UIMgr.HideUI(UIFlag.UI_MsgBox);
+        }
+
+        // The platform's VIP rewards are not this world's: asking for a level's rewards tells the role it is no such VIP.
+        [Fact]
+        public void APlatformVIPRewardIsRefusedToARoleThatIsNoSuchVIP()
+        {
+            Assert.True(s_InWorld.Value);
+            MainLogic.SendMsg(new GameMsg_C2S_GetUCVIPRewardDetail { UCVIPlevel = 1 });
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("UCVIP_NotVIP"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+        }
+
+        // Another role binds the player's invitation code; the player's recruiting window counts it and its first
+        // reward is taken (gold comes in), once.
+        [Fact]
+        public void AnInviterTakesTheRewardForARoleThatBoundItsCode()
+        {
+            Assert.True(s_InWorld.Value);
+            using (OtherRole friend = new OtherRole("Recruit" + Environment.ProcessId))
+            {
+                friend.Send(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + NewPlayer.MainPlayer.RoleAttr.RoleID });
+                Assert.True(Pump(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_BindInvitationCodeSuc"))));
+            }
+            MainLogic.SendMsg(new GameMsg_C2S_GetInvitationInviterInfo());
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Recruit)));
+            Assert.Equal(1, RecruitData.m_nInvitePeopNum);
+            Assert.Equal((byte)RecruitRewardFlag.UnRecivied, RecruitData.m_AcculumateRewardDic[1].m_nReceivedFlag);
+
+            uint money = NewPlayer.MainPlayer.RoleAttr.Money;
+            MainLogic.SendMsg(new GameMsg_C2S_GetInvitationInviterReward { m_nType = (byte)RecruitRewardType.Acclumulate, m_nLevel = 1 });
+            Assert.True(Pump(() => RecruitData.m_AcculumateRewardDic[1].m_nReceivedFlag == (byte)RecruitRewardFlag.HaveReward));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money + (uint)RecruitData.m_AcculumateRewardDic[1].m_nMoney));
+
+            MainLogic.SendMsg(new GameMsg_C2S_GetInvitationInviterReward { m_nType = (byte)RecruitRewardType.Acclumulate, m_nLevel = 1 });
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Recruit_Reward_Taken"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            UIMgr.HideUI(UIFlag.UI_Recruit);
+        }
+
+        // The player binds another role's code from the binding page once; a second code is refused.
+        [Fact]
+        public void AnInvitationCodeIsBoundOnce()
+        {
+            Assert.True(s_InWorld.Value);
+            using (OtherRole first = new OtherRole("Host" + Environment.ProcessId))
+            using (OtherRole second = new OtherRole("Other" + Environment.ProcessId))
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + first.Role.m_nRoleID });
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("BindInvitation_Suc"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                MainLogic.SendMsg(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + second.Role.m_nRoleID });
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("BindInvitation_AlreadyBound"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
         }
     }
 }

@@ -112,7 +112,7 @@ namespace GameServer.Areas
                     session.Send(new GameMsg_S2C_AskPlayInfo { pPlayerCardInfo = Card(other) });
                 }
             });
-            // Friend requests that came while the role was away (MsgBoxData's order), and no news.
+            // Friend requests that came while the role was away (MsgBoxData's order), and the news keys.
             server.LoginPackets += (role, packets) => packets["Notification"] = RoleArea.Packet(DataOut =>
             {
                 Dictionary<uint, FriendBook.Link> asked = role.Get<FriendBook>().m_Applications;
@@ -127,11 +127,11 @@ namespace GameServer.Areas
                     DataOut.PutBool(from.m_nVIPLevel > 0);
                     DataOut.PutUShort((ushort)from.m_nVIPLevel);
                 }
-                DataOut.PutUShort(0);
+                m_Server.Area<SocialArea>().WriteInfoKeys(DataOut);
             });
             server.LoginPackets += (role, packets) => packets["Notification"] = RoleArea.Packet(DataOut =>
             {
-                // Friend requests made while away, then the news keys (none here).
+                // Friend requests made while away, then the news keys.
                 FriendBook book = role.Get<FriendBook>();
                 DataOut.PutUShort((ushort)book.m_Applications.Count);
                 foreach (KeyValuePair<uint, FriendBook.Link> application in book.m_Applications)
@@ -144,7 +144,7 @@ namespace GameServer.Areas
                     DataOut.PutBool(applicant.m_nVIPLevel > 0);
                     DataOut.PutUShort((ushort)applicant.m_nVIPLevel);
                 }
-                DataOut.PutUShort(0);
+                m_Server.Area<SocialArea>().WriteInfoKeys(DataOut);
             });
             server.RoleEntered += OnRoleEntered;
         }

@@ -115,7 +115,7 @@ namespace GameServer.Areas
             DataOut.PutUInt(0);                     // encounter photo card
             DataOut.PutUShort(60);                  // seconds between position updates
             DataOut.PutString("Come and dance with me!");
-            DataOut.PutInt(10);                     // bound M-coins for a share
+            DataOut.PutInt(SocialArea.ShareReward); // bound M-coins for a share
             DataOut.PutInt(0);                      // red envelope
             foreach (PrideLor.Client.Common.Sex_Type sex in new[] { PrideLor.Client.Common.Sex_Type.Male, PrideLor.Client.Common.Sex_Type.Female })
             {
