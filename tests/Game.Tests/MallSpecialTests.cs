@@ -365,8 +365,8 @@ namespace Game.Tests
         public void AnInvitationCodeIsBoundOnce()
         {
             Assert.True(s_InWorld.Value);
-            using (OtherRole first = new OtherRole("Host" + Environment.ProcessId))
-            using (OtherRole second = new OtherRole("Other" + Environment.ProcessId))
+            using (OtherRole first = new OtherRole("Binder" + Environment.ProcessId))
+            using (OtherRole second = new OtherRole("Binder2" + Environment.ProcessId))
             {
                 MainLogic.SendMsg(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + first.Role.m_nRoleID });
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("BindInvitation_Suc"))));
