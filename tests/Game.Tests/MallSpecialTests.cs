@@ -63,11 +63,15 @@ namespace Game.Tests
         sealed class OtherRole : IDisposable
         {
             readonly TcpClient m_Tcp = new TcpClient();
+            readonly System.Collections.Generic.List<ushort> m_Got = new System.Collections.Generic.List<ushort>();
             public readonly GameServer.Role Role;
 
             public OtherRole(string name)
             {
                 m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                System.Threading.Thread reader = new System.Threading.Thread(Read);
+                reader.IsBackground = true;
+                reader.Start();
                 Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
                 Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
                 Assert.True(Pump(() => Harness.Server.World.FindRole(name) != null));
@@ -82,6 +86,43 @@ namespace Game.Tests
                 BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
                 Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
                 m_Tcp.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            // The ids of the messages the server sent it, as they come.
+            void Read()
+            {
+                try
+                {
+                    System.IO.Stream stream = m_Tcp.GetStream();
+                    byte[] head = new byte[4];
+                    while (true)
+                    {
+                        ReadFull(stream, head);
+                        byte[] body = new byte[BitConverter.ToInt32(head, 0)];
+                        ReadFull(stream, body);
+                        lock (m_Got) m_Got.Add(BitConverter.ToUInt16(body, 0));
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            static void ReadFull(System.IO.Stream stream, byte[] buffer)
+            {
+                for (int n = 0; n < buffer.Length; )
+                {
+                    int got = stream.Read(buffer, n, buffer.Length - n);
+                    if (got <= 0) throw new System.IO.IOException("closed");
+                    n += got;
+                }
+            }
+
+            // How many messages of that type it has been sent.
+            public int Got<T>() where T : GameMsgBase, new()
+            {
+                ushort id = new T().MsgType;
+                lock (m_Got) return m_Got.FindAll(i => i == id).Count;
             }
 
             public void Dispose() { m_Tcp.Close(); }
@@ -122,7 +163,7 @@ namespace Game.Tests
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - 1200));
                 Assert.Equal(rivalMoney, rival.Role.m_nMoney);
-                Assert.Contains(Harness.ServerLog, l => l.EndsWith("-> GameMsg_S2C_NoticeAuctionBidSurpassed"));
+                Assert.True(Pump(() => rival.Got<GameMsg_S2C_NoticeAuctionBidSurpassed>() == 1));
                 Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_TopBidder label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"")));
                 Harness.Run("click TipsBoxControl/m_OkButton");
 
@@ -188,7 +229,7 @@ namespace Game.Tests
                 Assert.Equal(new uint[] { 0, 0, 600 }, new[] { buyer.Role.m_nMoney, buyer.Role.m_nPtBind, buyer.Role.m_nPt });
 
                 buyer.Send(new GameMsg_C2S_RequestGroupBuyingBuyItem { m_ItemIndex = 7, m_ItemID = 11701 });
-                Assert.True(Pump(() => Harness.ServerLog.FindAll(l => l.EndsWith("-> GameMsg_S2C_RequestGroupBuyingBuyItemRes")).Count >= 2));
+                Assert.True(Pump(() => buyer.Got<GameMsg_S2C_RequestGroupBuyingBuyItemRes>() == 2));
                 Assert.Null(buyer.Role.FindItem(11701));
                 Assert.Equal(600u, buyer.Role.m_nPt);
             }
@@ -342,7 +383,7 @@ namespace Game.Tests
             using (OtherRole friend = new OtherRole("Recruit" + Environment.ProcessId))
             {
                 friend.Send(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + NewPlayer.MainPlayer.RoleAttr.RoleID });
-                Assert.True(Pump(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_BindInvitationCodeSuc"))));
+                Assert.True(Pump(() => friend.Got<GameMsg_S2C_BindInvitationCodeSuc>() == 1));
             }
             MainLogic.SendMsg(new GameMsg_C2S_GetInvitationInviterInfo());
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Recruit)));

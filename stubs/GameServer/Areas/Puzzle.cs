@@ -49,8 +49,8 @@ namespace GameServer.Areas
 
         static readonly Puzzle[] s_Puzzles =
         {
-            new Puzzle { m_Id = 1, m_Name = "Stage Lights", m_Texture = "puzzle_1", m_RewardItem = 11701, m_Money = 1000 },
-            new Puzzle { m_Id = 2, m_Name = "Summer Beach", m_Texture = "puzzle_2", m_RewardItem = 11401, m_Money = 2000 },
+            new Puzzle { m_Id = 1, m_Name = "Stage Lights", m_Texture = "puzzle_1", m_RewardItem = 11401, m_Money = 1000 },
+            new Puzzle { m_Id = 2, m_Name = "Summer Beach", m_Texture = "puzzle_2", m_RewardItem = 32002, m_Money = 2000 },
         };
 
         Server m_Server;
@@ -108,7 +108,8 @@ namespace GameServer.Areas
             {
                 res.m_CompleteTime = WorldArea.Seconds(DateTime.UtcNow);
                 filled.m_Completed[puzzle.m_Id] = res.m_CompleteTime;
-                CItemBase reward = m_Server.World.GiveItem(role, puzzle.m_RewardItem, 1, m_Server.World.Items.Get(puzzle.m_RewardItem).m_nMatune);
+                int nMatune = m_Server.World.Items.Get(puzzle.m_RewardItem).m_nMatune;
+                CItemBase reward = m_Server.World.GiveItem(role, puzzle.m_RewardItem, 1, nMatune > 0 ? nMatune : -1);
                 ItemsArea.SendSlot(session, (Item_Column)reward.m_nColumn, reward.m_nIndex, reward, 0);
                 role.m_nMoney += (uint)puzzle.m_Money;
                 session.Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
