@@ -212,6 +212,26 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_SpecialMall);
         }
 
+        // A limited edition's stock runs out: once the last is sold, the next buyer is refused and pays nothing.
+        [Fact]
+        public void ASoldOutLimitedEditionIsRefused()
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                using (OtherRole buyer = new OtherRole("Collector" + i + "x" + Environment.ProcessId))
+                {
+                    uint money = buyer.Role.m_nMoney;
+                    buyer.Send(new GameMsg_C2S_RequestLimitedEditionBuyItem { m_ItemIndex = 1, m_ItemID = 31012 });
+                    Assert.True(Pump(() => buyer.Got<GameMsg_S2C_RequestLimitedEditionBuyItemRes>() == 1));
+                    lock (Harness.Server.Lock)
+                    {
+                        Assert.Equal(i < 3, buyer.Role.FindItem(31012) != null);
+                        Assert.Equal(i < 3 ? money - 200 : money, buyer.Role.m_nMoney);
+                    }
+                }
+            }
+        }
+
         // What a buyer lacks in gold is paid in bound M-coins, then M-coins; short of all three, nothing is taken.
         [Fact]
         public void AGroupBuyShortOfGoldIsPaidInBoundCoinsThenCoins()
