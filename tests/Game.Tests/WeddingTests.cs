@@ -415,7 +415,7 @@ namespace Game.Tests
         }
 
         // Filing takes a parting letter; only the filer takes the divorce back (the two stay married) or forces it
-        // with another letter.
+        // with another letter; the divorce is over once one of the two has a new couple.
         [Fact]
         public void FilingADivorceTakesAPartingLetterAndOnlyTheFilerTakesItBackOrForcesIt()
         {
@@ -457,6 +457,15 @@ namespace Game.Tests
                 man.Expect<GameMsg_S2C_RequestCompulsoryDivorceSuc>();
                 Assert.Equal(man.RoleID, woman.Expect<GameMsg_S2C_NotifyBeDivorced>().m_RoleId);
                 Assert.Null(role.Get<CoupleState>().m_Partner);
+
+                // Once she has a new couple, the divorce is over for both.
+                GiveOnWire(woman, 31017);
+                woman.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = friend.RoleID });
+                friend.Expect<GameMsg_S2C_GetCoupleApply>();
+                friend.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = woman.RoleID });
+                man.Expect<GameMsg_S2C_DivorceHaveNewCouple>();
+                woman.Expect<GameMsg_S2C_DivorceHaveNewCouple>();
+                Assert.Null(role.Get<CoupleState>().m_Divorce);
             }
         }
     }

@@ -1,8 +1,9 @@
 // Stand-in for the game server, couple area: a role asks another (of the other sex, both single, the asker holding a
 // love letter, which the asking uses up) to be its couple; the other accepts or refuses; either may part. A married
 // role files for divorce with a parting letter (31019); the other agrees, or the filer takes it back or forces it
-// with another letter; the two chat, send gifts and see the divorce's animation. The login answer's "Couple" packet
-// tells a role its couple and its divorce (CoupleData's and DivorceData's order), then the divorce's actions again.
+// with another letter; the two chat, send gifts and see the divorce's animation, until either has a new couple. The
+// login answer's "Couple" packet tells a role its couple and its divorce (CoupleData's and DivorceData's order),
+// then the divorce's actions again.
 // The couple's extras: the partner's wish list, and a friend's wish fulfilled by buying it the goods.
 using System;
 using System.Collections.Generic;
@@ -199,6 +200,10 @@ namespace GameServer.Areas
             }
             mine.m_Partner = asker;
             theirs.m_Partner = role;
+            foreach (CoupleState state in new[] { mine, theirs })
+            {
+                EndDivorce(state.m_Divorce);
+            }
             uint nSmall = SmallRoleID(role, asker);
             session.Send(new GameMsg_S2C_AcceptCoupleRequestSuc { m_PairId = nPairID, m_RoleId = asker.m_nRoleID, m_RoleName = asker.m_strRoleName, m_CoupleDate = nDate, m_nSmallRoleId = nSmall });
             Session askerSession = m_Server.SessionOf(asker.m_nRoleID);
@@ -323,6 +328,26 @@ namespace GameServer.Areas
                 {
                     Role other = divorce.Other(role);
                     session.Send(new GameMsg_S2C_NotifyBeDivorced { m_RoleId = other.m_nRoleID, m_RoleName = other.m_strRoleName });
+                }
+            }
+        }
+
+        /// <summary>
+        /// A done divorce ends once either of its two has a new couple; both are told.
+        /// </summary>
+        void EndDivorce(DivorceCase divorce)
+        {
+            if (divorce == null || divorce.m_nState != 2)
+            {
+                return;
+            }
+            foreach (Role role in new[] { divorce.m_Filer, divorce.m_Other })
+            {
+                role.Get<CoupleState>().m_Divorce = null;
+                Session session = m_Server.SessionOf(role.m_nRoleID);
+                if (session != null)
+                {
+                    session.Send(new GameMsg_S2C_DivorceHaveNewCouple());
                 }
             }
         }
