@@ -297,7 +297,7 @@ namespace Game.Tests
             NoFaultSince(nLog);
         }
 
-        // Two roles of the same sex are no pair: the first waits on; a photo off the stage is refused.
+        // Two roles of the same sex are no pair: the first waits on; one left alone on the stage goes on alone.
         [Fact]
         public void AnEncounterPairsABoyAndAGirl()
         {
@@ -317,6 +317,15 @@ namespace Game.Tests
                 RoomWholeInfo stage = c.Expect<GameMsg_S2C_RequestEncounterMatchSuc>().m_RoomInfo;
                 Assert.Equal(new[] { a.RoleID, c.RoleID }, stage.m_Dancers.ConvertAll(d => d.m_nRoleID));
                 Assert.Equal(stage.m_nRoomID, a.Expect<GameMsg_S2C_RequestEncounterMatchSuc>().m_RoomInfo.m_nRoomID);
+
+                // One leaves the stage (off it, its photo is refused); the other, at the end, goes on alone.
+                c.Send(new GameMsg_C2S_LeaveEncounterRoom());
+                c.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = 1 });
+                c.Expect<GameMsg_S2C_SendEncounterTakePhotoFail>();
+                a.Send(new GameMsg_C2S_EndEncounter());
+                Assert.Equal(0, a.Expect<GameMsg_S2C_GetEncounterReward>().m_Money);
+                a.Send(new GameMsg_C2S_EnterEncounterRoom());
+                Assert.Single(a.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_PlayerList);
             }
         }
 
@@ -355,7 +364,7 @@ namespace Game.Tests
             NoFaultSince(nLog);
         }
 
-        // The lobby asks its level; a card with nobody of its sign in the lobby finds no match.
+        // The lobby asks its level; a card with nobody of its sign in the lobby finds no match and uses none.
         [Fact]
         public void TheLobbyAsksItsLevelAndACardNeedsSomeoneOfItsSign()
         {
@@ -370,6 +379,12 @@ namespace Game.Tests
                 Assert.True(lobby.m_bFirstEnter);
                 a.Send(new GameMsg_C2S_ConstellationMatch { m_nIndex = 0 });
                 Assert.Equal("ConstellationMatch_Fail", a.Expect<GameMsg_S2C_ConstellationMatchFail>().m_strError);
+                // Out of the lobby and in again: no first entry any more, the day's matches all left.
+                a.Send(new GameMsg_C2S_QuitConstellationLobby());
+                a.Send(new GameMsg_C2S_EnterConstellationLobby());
+                lobby = a.Expect<GameMsg_S2C_EnterConstellationLobbySuc>();
+                Assert.False(lobby.m_bFirstEnter);
+                Assert.Equal(lobby.m_nMaxUseCount, lobby.m_nLeftUseCount);
             }
         }
     }
