@@ -27,6 +27,7 @@ namespace GameServer.Areas
         public uint m_nGroupID;
         public readonly Dictionary<ushort, ushort> m_ShopUses = new Dictionary<ushort, ushort>();
         public string m_strCeremonyIntro = string.Empty;
+        public DateTime m_OffAt;
     }
 
     public sealed class DanceGroupArea : IArea
@@ -100,9 +101,9 @@ namespace GameServer.Areas
                 Group group = GroupOf(session.Role);
                 if (group != null)
                 {
+                    session.Role.Get<GroupMembership>().m_OffAt = DateTime.UtcNow;
                     DanceGroupMember member = Refresh(group.Member(session.Role.m_nRoleID));
-                    member.m_nState = 1;
-                    member.m_nLastOffLineTime = WorldArea.Seconds(DateTime.UtcNow);
+                    member.m_nState = 0;
                     ToMembers(group, new GameMsg_S2C_UpdateDanceGroupMember { m_MemberInfo = member }, session.Role.m_nRoleID);
                 }
             };
@@ -148,6 +149,20 @@ namespace GameServer.Areas
         }
 
         /// <summary>
+        /// What a role's title shows of its group (for the other areas' player records): the group's name (empty for
+        /// none), the role's position and the group's badge and effect.
+        /// </summary>
+        public string Title(Role role, out byte nPosition, out ushort nBadge, out ushort nEffect)
+        {
+            Group group = GroupOf(role);
+            DanceGroupMember member = group != null ? group.Member(role.m_nRoleID) : null;
+            nPosition = member != null ? member.m_nPosition : (byte)0;
+            nBadge = group != null ? group.m_Info.m_nBadge : (ushort)0;
+            nEffect = group != null ? group.m_Info.m_nEffect : (ushort)0;
+            return group != null ? group.m_Info.m_strGroupName : string.Empty;
+        }
+
+        /// <summary>
         /// The member's entry with what the world holds of its role now.
         /// </summary>
         DanceGroupMember Refresh(DanceGroupMember member)
@@ -158,7 +173,10 @@ namespace GameServer.Areas
             member.m_nLevel = role.m_nLevel;
             member.m_bIsVIP = role.m_nVIPLevel > 0;
             member.m_nVIPLevel = (ushort)role.m_nVIPLevel;
-            member.m_nState = (byte)(m_Server.SessionOf(member.m_nRoleId) != null ? 0 : 1);
+            // Online is 1 (as the member lists read it); else the seconds since the role left.
+            bool bOnline = m_Server.SessionOf(member.m_nRoleId) != null;
+            member.m_nState = (byte)(bOnline ? 1 : 0);
+            member.m_nLastOffLineTime = bOnline ? 0 : (uint)Since(role.Get<GroupMembership>().m_OffAt);
             return member;
         }
 
