@@ -526,6 +526,8 @@ namespace GameServer.Areas
                 session.Send(new GameMsg_S2C_LiveRoomJoinAutitionFail { m_strError = strError });
                 return;
             }
+            // One who went elsewhere while waiting waits no more.
+            m_Waiting.RemoveAll(other => m_Server.PlaceOf(other) != null);
             if (m_Waiting.Count > 0)
             {
                 Session other = m_Waiting[0];
@@ -536,7 +538,7 @@ namespace GameServer.Areas
             m_Waiting.Add(session);
             m_Server.After(AuditionWaitSeconds, () =>
             {
-                if (m_Waiting.Remove(session) && session.Role != null)
+                if (m_Waiting.Remove(session) && session.Role != null && m_Server.PlaceOf(session) == null)
                 {
                     StartAudition(session);
                 }
