@@ -1189,6 +1189,7 @@ public class CHeartBeatMatch : CMatchBase {
     //结束选人
     private void OnEndSelectTime(PrideLor.Client.Network.GameMsgBase msgbase)
     {
+        RoomData.SetHeartBeatTeams(((PrideLor.Client.Network.Room.GameMsg_S2C_EndToSelectPartner)msgbase).m_HBTeamInfo);
         m_bIsStartSelect = false;
         // From here on, every mark refresh uses the heart-beat board. The marks are reset before
         // the dancers move into team positions, and the shell effect plays when the move finishes.

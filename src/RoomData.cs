@@ -701,6 +701,24 @@ public class RoomData
         s_HeartBeatMarkInfo = new List<HeartBeatMarkInfo>(markInfo);
     }
 
+    /// <summary>
+    /// The heart beat teams the select phase ended with: each member dancer's team.
+    /// </summary>
+    public static void SetHeartBeatTeams(List<HeartBeatTeamInfo> teams)
+    {
+        foreach (HeartBeatTeamInfo team in teams)
+        {
+            foreach (uint roleID in team.m_TeamMember)
+            {
+                RoomPlayer player = GetRoomDancerById(roleID);
+                if (player != null)
+                {
+                    player.HBTeam = (HeartBeatTeam)team.m_HeartBeatTeam;
+                }
+            }
+        }
+    }
+
     public static List<HeartBeatMarkInfo> GetHeartBeatMarkList()
     {
         return s_HeartBeatMarkInfo;

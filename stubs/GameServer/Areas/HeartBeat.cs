@@ -1,8 +1,8 @@
 // Stand-in for the game server, the heart beat match's partner choice: once a heart beat match starts (the rooms area
 // tells), the select phase of its stage (the song's heart beat stage file, read with the game's CHeartBeatStageInfo,
 // at the times its match counts them) opens and closes for the room; meanwhile each dancer may pick another dancer of
-// the room once, which the room sees; at the close the dancers are put in two teams, those that picked each other
-// together first.
+// the room once, which the room sees; at the close (at the latest when the match ends, whose result shows the
+// teams) the dancers are put in two teams, those that picked each other together first.
 using System.Collections.Generic;
 using PrideLor.Client.Network.Room;
 
@@ -11,8 +11,16 @@ namespace GameServer.Areas
     public sealed class HeartBeatArea : IArea
     {
         Server m_Server;
-        // The rooms in their select phase, and the picks made there (picker's role id to partner's).
-        readonly Dictionary<DanceRoom, Dictionary<uint, uint>> m_Picks = new Dictionary<DanceRoom, Dictionary<uint, uint>>();
+
+        // A match's select phase: the picks made in it (picker's role id to partner's) while it is open.
+        sealed class Phase
+        {
+            public readonly Dictionary<uint, uint> m_Picks = new Dictionary<uint, uint>();
+            public bool m_bOpen;
+        }
+
+        // The heart beat matches being played, by room.
+        readonly Dictionary<DanceRoom, Phase> m_Phases = new Dictionary<DanceRoom, Phase>();
 
         public void Register(Server server)
         {
@@ -25,6 +33,8 @@ namespace GameServer.Areas
         /// </summary>
         public void Started(DanceRoom room, byte[] stage)
         {
+            Phase phase = new Phase();
+            m_Phases[room] = phase;
             CHeartBeatStageInfo info = new CHeartBeatStageInfo();
             if (stage == null)
             {
@@ -39,19 +49,37 @@ namespace GameServer.Areas
             // The close is timed from the opening, so that the phase lasts its rounds even when the opening is late.
             m_Server.After(info.mOffset + info.RoundTime * (time.BeginTime - 1), () =>
             {
-                if (!room.m_bPlaying)
+                Phase now;
+                if (!m_Phases.TryGetValue(room, out now) || now != phase)
                 {
                     return;
                 }
-                Dictionary<uint, uint> picks = new Dictionary<uint, uint>();
-                m_Picks[room] = picks;
+                phase.m_bOpen = true;
                 Tell(room, new GameMsg_S2C_BeginToSelectPartner());
-                m_Server.After(info.RoundTime * (time.EndTime - time.BeginTime), () =>
-                {
-                    m_Picks.Remove(room);
-                    Tell(room, Teams(room, picks));
-                });
+                m_Server.After(info.RoundTime * (time.EndTime - time.BeginTime), () => Ended(room, phase));
             });
+        }
+
+        /// <summary>
+        /// The room's match ended (or its phase closed): the teams are told once.
+        /// </summary>
+        public void Ended(DanceRoom room)
+        {
+            Phase phase;
+            if (m_Phases.TryGetValue(room, out phase))
+            {
+                Ended(room, phase);
+            }
+        }
+
+        void Ended(DanceRoom room, Phase phase)
+        {
+            Phase now;
+            if (m_Phases.TryGetValue(room, out now) && now == phase)
+            {
+                m_Phases.Remove(room);
+                Tell(room, Teams(room, phase.m_Picks));
+            }
         }
 
         static void Tell(DanceRoom room, PrideLor.Client.Network.GameMsgBase msg)
@@ -78,15 +106,15 @@ namespace GameServer.Areas
         void OnSelectPartner(Session session, GameMsg_C2S_SelectPartner msg)
         {
             DanceRoom room = m_Server.PlaceOf(session) as DanceRoom;
-            Dictionary<uint, uint> picks;
+            Phase phase;
             uint nMe = session.Role.m_nRoleID;
-            if (room == null || !m_Picks.TryGetValue(room, out picks) || picks.ContainsKey(nMe) || msg.m_PartnerID == nMe
+            if (room == null || !m_Phases.TryGetValue(room, out phase) || !phase.m_bOpen || phase.m_Picks.ContainsKey(nMe) || msg.m_PartnerID == nMe
                 || !Dancers(room).Contains(nMe) || !Dancers(room).Contains(msg.m_PartnerID))
             {
                 session.Send(new GameMsg_S2C_SelectPartnerFail());
                 return;
             }
-            picks[nMe] = msg.m_PartnerID;
+            phase.m_Picks[nMe] = msg.m_PartnerID;
             Tell(room, new GameMsg_S2C_SelectPartner { m_SelectorID = nMe, m_PartnerID = msg.m_PartnerID });
         }
 

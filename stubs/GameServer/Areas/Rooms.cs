@@ -907,6 +907,10 @@ namespace GameServer.Areas
                 room.m_Ended(room);
                 return;
             }
+            if (room.m_nMode == (byte)SongMode.HeartBeat)
+            {
+                m_Server.Area<HeartBeatArea>().Ended(room);
+            }
             const int n = DanceRoom.SeatCount;
             GameMsg_S2C_EndRoomSuc end = new GameMsg_S2C_EndRoomSuc();
             end.m_szDancerPlace = new byte[n];
