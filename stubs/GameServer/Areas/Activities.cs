@@ -2,8 +2,8 @@
 // told so), the activity center's activities and their rules (written here, as only the server holds them: the
 // online-time gifts, the Wish Star exchange, the M-coin spending tiers, the recharge tiers; the medal activities do
 // not run), the recharge rules (real money: a role here has recharged nothing, so no recharge reward is reached),
-// the seven-day quests of a new role (fresherquest.bytes: day N asks for N songs danced), the role's buffs (none
-// are given here) and the special mall's sales (none open).
+// the seven-day quests of a new role (fresherquest.bytes: day N asks for N songs danced) and the role's buffs (none
+// are given here).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -113,7 +113,6 @@ namespace GameServer.Areas
             });
             server.On<GameMsg_C2S_GetAllActivitiesInfo>((session, msg) => session.Send(AllActivities(session.Role)));
             server.On<GameMsg_C2S_GetAllBuff>((session, msg) => session.Send(new GameMsg_S2C_GetAllBuff()));
-            server.On<GameMsg_C2S_RequestSpecialMallState>((session, msg) => session.Send(new GameMsg_S2C_RequestSpecialMallStateRes()));
             server.On<GameMsg_C2S_GetOnlineReward>(OnOnlineReward);
             server.On<GameMsg_C2S_ExchangeItem>(OnExchange);
             server.On<GameMsg_C2S_GetCumulativeSpendReward>(OnSpendReward);
