@@ -166,7 +166,9 @@ namespace Game.Tests
         {
             Assert.True(s_Joined.Value);
             Assert.Equal(s_Founder.GroupID, MyDanceGroupData.m_MyGroupId);
-            Assert.Equal("Steps" + Environment.ProcessId, MyDanceGroupData.m_MyGroupInfo.m_strGroupName);
+            byte nPos;
+            ushort nBadge, nEffect;
+            Assert.Equal(Harness.Server.Area<DanceGroupArea>().Title(Harness.Server.World.FindRole(s_Founder.RoleID), out nPos, out nBadge, out nEffect), MyDanceGroupData.m_MyGroupInfo.m_strGroupName);
             Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == s_Founder.RoleID);
             Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == MyID);
             Assert.Equal(s_Founder.GroupID, Harness.Server.World.FindRole(MyID).Get<GroupMembership>().m_nGroupID);
@@ -202,7 +204,8 @@ namespace Game.Tests
             }
         }
 
-        // The briefing page's announcement and the change-info page's name of a position reach the group.
+        // The briefing page's announcement, the change-info page's name of a position and the group's profile reach
+        // the group.
         [Fact]
         public void TheLeaderChangesTheAnnouncementAndThePositionNames()
         {
@@ -217,6 +220,9 @@ namespace Game.Tests
             ((UIInput)Field(info, "m_NewTitle")).text = "Captain";
             info.SendMessage("OnClickChangePosTitle");
             Assert.True(Pump(() => MyDanceGroupData.GetPositionTitle((int)PositionLev.Leader) == "Captain"), MyDanceGroupData.m_MyGroupInfo.m_nTitleName1 + "|" + string.Join("\n", Harness.Log.FindAll(l => l.Contains("EXCEPTION") || l.Contains("ERROR"))));
+            ((UIInput)Field(info, "m_GroupIntro")).text = "Dancing every night";
+            info.SendMessage("OnClickChangeIntro");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strProfile == "Dancing every night"));
         }
 
         // The member control page: a member's row, the change of position, then putting another member out.
@@ -239,6 +245,19 @@ namespace Game.Tests
                 Assert.True(Pump(() => !MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
                 Assert.Equal(0u, other.GroupID);
             }
+        }
+
+        // The change-info page renames the group (a name no other group has); the role's title takes the new name.
+        [Fact]
+        public void TheLeaderRenamesTheGroup()
+        {
+            Assert.True(s_Leading.Value);
+            GiveOffsets();
+            MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            string name = "Beats" + Environment.ProcessId;
+            ((UIInput)Field(info, "m_ChangeName")).text = name;
+            info.SendMessage("OnClickChangeName");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strGroupName == name && NewPlayer.MainPlayer.RoleAttr.DanceGroup == name));
         }
 
         // A member's info card (the member control page's view) names the member's group (its group link asks for

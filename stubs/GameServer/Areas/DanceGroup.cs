@@ -714,7 +714,8 @@ namespace GameServer.Areas
             TellBaseInfo(group);
         }
 
-        // 2: no name or the name is taken. Every member gets the new name.
+        // Only the leader renames (its position alone may hand over the lead). 2: no name or the name is taken. Every
+        // member gets the new name, and everyone in the world the members' new titles.
         void OnRename(Session session, GameMsg_C2S_RequestChangeDanceGroupName msg)
         {
             DanceGroupMember member;
