@@ -46,6 +46,7 @@ namespace GameServer.Areas
         public readonly Seat[] m_Seats = new Seat[SeatCount];
         public readonly RoomPosState[] m_PosState = new RoomPosState[SeatCount];
         public readonly List<Session> m_Audience = new List<Session>();
+        public Action<DanceRoom> m_Ended;   // another area's dance (a lantern stage): it gives the result itself
 
         public IEnumerable<Session> Everyone()
         {
@@ -441,7 +442,7 @@ namespace GameServer.Areas
             return info;
         }
 
-        RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
+        public RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
         {
             Role role = session.Role;
             int nSeat = room.SeatOf(session);
@@ -705,6 +706,35 @@ namespace GameServer.Areas
         }
 
         /// <summary>
+        /// The dancers go into a new room of that type and start the song at once, each told by start(room, dancer,
+        /// stage file). With ended (another area's dance, not listed in the lobby) the room closes when all have
+        /// ended, and ended gives the result from the room's marks. Null when the song has no stage file.
+        /// </summary>
+        public DanceRoom Play(byte nType, CMusicInfo music, byte nMode, byte nLevel, Func<DanceRoom, Session, byte[], GameMsgBase> start, Action<DanceRoom> ended, params Session[] dancers)
+        {
+            byte[] stage = music != null ? Stage(music, nMode) : null;
+            if (stage == null)
+            {
+                return null;
+            }
+            DanceRoom room = new DanceRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_strName = dancers[0].Role.m_strRoleName;
+            room.m_nType = nType;
+            room.m_nMode = nMode;
+            room.m_nLevel = nLevel;
+            room.m_Host = dancers[0];
+            room.m_Ended = ended;
+            for (int i = 0; i < dancers.Length; i++)
+            {
+                room.m_Seats[i] = new DanceRoom.Seat { m_Session = dancers[i] };
+                m_RoomOf[dancers[i]] = room;
+            }
+            Begin(room, music, stage, dancer => start(room, dancer, stage));
+            return room;
+        }
+
+        /// <summary>
         /// The song's stage file for the mode (by the mode's name; the song's first one when the mode has no
         /// file of its own), or null when the song has none.
         /// </summary>
@@ -848,6 +878,16 @@ namespace GameServer.Areas
                 {
                     return;
                 }
+            }
+            if (room.m_Ended != null)
+            {
+                room.m_bPlaying = false;
+                foreach (Session dancer in room.Everyone())
+                {
+                    m_RoomOf.Remove(dancer);
+                }
+                room.m_Ended(room);
+                return;
             }
             const int n = DanceRoom.SeatCount;
             GameMsg_S2C_EndRoomSuc end = new GameMsg_S2C_EndRoomSuc();
