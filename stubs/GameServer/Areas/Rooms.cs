@@ -130,6 +130,9 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_QuitRoom>((session, msg) => Quit(session, RoomQuitType.Active, msg.m_nQuitTo));
             server.On<GameMsg_C2S_ChangeMusicInfo>(OnChangeMusic);
             server.On<GameMsg_C2S_ReadyRoom>(OnReady);
+            // A dancer gone to the mall to change is shown changing until back.
+            server.On<GameMsg_C2S_InEquip>((session, msg) => SetState(session, RoleRoomState.Equip));
+            server.On<GameMsg_C2S_OutEquip>((session, msg) => SetState(session, RoleRoomState.Wait));
             server.On<GameMsg_C2S_StartRoom>(OnStart);
             server.On<GameMsg_C2S_LoadingStartRoomProgress>(OnLoading);
             server.On<GameMsg_C2S_ReportRoundMark>(OnRoundMark);
@@ -561,6 +564,17 @@ namespace GameServer.Areas
             }
         }
 
+        void SetState(Session session, RoleRoomState state)
+        {
+            DanceRoom room = RoomOf(session);
+            int nSeat = room != null ? room.SeatOf(session) : -1;
+            if (nSeat >= 0 && !room.m_bPlaying)
+            {
+                room.m_Seats[nSeat].m_State = state;
+                SendState(room, nSeat);
+            }
+        }
+
         void OnReady(Session session, GameMsg_C2S_ReadyRoom msg)
         {
             DanceRoom room = RoomOf(session);
@@ -798,6 +812,10 @@ namespace GameServer.Areas
             foreach (Session other in room.Everyone())
             {
                 other.Send(new GameMsg_S2C_StartRoomSuc());
+            }
+            if (room.m_nMode == (byte)SongMode.HeartBeat)
+            {
+                m_Server.Area<HeartBeatArea>().Started(room, Stage(m_Server.World.Musics.Get((ushort)room.m_nPlayMusic), room.m_nMode));
             }
         }
 
