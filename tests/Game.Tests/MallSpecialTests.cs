@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         // Another role bids on a lot; the player outbids it from the auction page (the money goes, the other is
-        // repaid and told); when the auction ends the lot comes into the player's bag.
+        // repaid and told), and the other way round; when the auction ends the lot comes into the top bidder's bag.
         [Fact]
         public void AnAuctionBidOutbidsTheOtherRoleAndTheTopBidWinsTheLot()
         {
@@ -165,6 +165,18 @@ namespace Game.Tests
                 Assert.Equal(rivalMoney, rival.Role.m_nMoney);
                 Assert.True(Pump(() => rival.Got<GameMsg_S2C_NoticeAuctionBidSurpassed>() == 1));
                 Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_TopBidder label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"")));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+
+                // The rival bids higher: the player is repaid and finds the notice in its message box.
+                string title = SystemTips.GetTipsContent("SpecialMall_AuctionBidTitle");
+                int notices = MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == title).Count;
+                rival.Send(new GameMsg_C2S_RequestAuctionBid { m_ItemIndex = 0, m_ItemID = 20001, m_BidPrice = 1300 });
+                Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money && MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == title).Count == notices + 1));
+                Harness.Run("send UI_SpecialMall/m_Auction OnClickRefreshBtn");
+                Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_BtnWord label=\"Bid 1400\"")));
+                Harness.Run("send " + lot + " OnClickBidBtn");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - 1400));
                 Harness.Run("click TipsBoxControl/m_OkButton");
 
                 Harness.Server.Area<GameServer.Areas.MallSpecialArea>().SettleAuction();
