@@ -47,32 +47,42 @@ namespace Game.Tests
             Until(() => NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
         }
 
-        [Fact]
-        public void AStageIsDancedFromTheLanternScreenAndSkippedAfterItsLoss()
+        // From the world's lantern into the book's main plot (or the themed one), its zones listed.
+        static void OpenMainPlot(string plot = "OnClickMainPlotBtn", string zone = "Hard Road")
         {
-            EnterWorld();
             Harness.Run("send map_of_World OnLanternClick");
             Until(() => Harness.Player.Find("UI_LanternWorld") != null, "no lantern screen");
             Harness.Run("send UI_LanternWorld OnClickBook");
             // The book's opening and its pages' turning are animations of the scene's art, which tell the scene their end.
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
-            Harness.Run("send UI_LanternWorld OnClickMainPlotBtn");
+            Harness.Run("send UI_LanternWorld " + plot);
             Until(() => LanternData.m_InstanceZoneList.Count > 0, "no zone list");
             Harness.Run("wait 0.5");
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
-            Until(() => Harness.Run("tree UI_LanternWorld").Contains("label=\"Hard Road\""), "no zones");
-            Assert.Contains("m_LabelCrystalCount label=\"10/10\"", Harness.Run("tree UI_LanternWorld"));
+            Until(() => Harness.Run("tree UI_LanternWorld").Contains("label=\"" + zone + "\""), "no zones");
+        }
 
-            // The first zone tells its story the first time, then shows its stages and its first stage's info.
+        [Fact]
+        public void AStageIsDancedFromTheLanternScreenAndSkippedAfterItsLoss()
+        {
+            EnterWorld();
+            OpenMainPlot();
+            short nCrystals = LanternData.m_CurCrystalCount;
+            Assert.Contains("m_LabelCrystalCount label=\"" + nCrystals + "/10\"", Harness.Run("tree UI_LanternWorld"));
+
+            // The first zone tells its story the first time, then shows its stages and its current stage's info.
             Harness.Run("send UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone) OnClickSectionItem");
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
             Assert.Contains("m_StroyLine label=\"Easy Road\"", Harness.Run("tree UI_LanternStory"));
             Harness.Run("send UI_LanternStory OnClickSkipBtn");
-            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_StageSong label=\"Warm Up\""), "no stage info");
-            Assert.Contains("m_LabelStageName label=\"Warm Up\"", Harness.Run("tree UI_LanternZone"));
+            Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
+            byte nStage = LanternData.m_ChoosedStage;
+            string song = LanternData.m_CurZoneInfo.m_StageList[nStage - 1].m_StageName;
+            Assert.Contains("m_StageSong label=\"" + song + "\"", Harness.Run("tree UI_LanternZone"));
+            Assert.Contains("m_LabelStageName label=\"" + song + "\"", Harness.Run("tree UI_LanternZone"));
 
             // What the help window (no class of it ships) sends on its start button; the dance is played untouched.
-            MainLogic.SendMsg(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = LanternData.m_ChoosedStage });
+            MainLogic.SendMsg(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = nStage });
             Until(() => Harness.Player.Find("UI_Tranditional") != null, "no match");
             Harness.Player.RealTime = false;
             try
@@ -90,7 +100,8 @@ namespace Game.Tests
             string score = Harness.Run("tree UI_LanternStageScore");
             Assert.Contains("[FF5F15]0[-][FFD61D]/2000[-]", score);
             Assert.False(LanternData.m_IsSuc);
-            Assert.Equal(9, LanternData.m_CurCrystalCount);
+            Assert.Equal(nCrystals - LanternData.m_CurStageInfo.m_CrystalNeed, LanternData.m_CurCrystalCount);
+            ushort nStars = LanternData.m_StarCount;
 
             // Lost: the skip card (given to the role here) passes the stage with all its stars, and the zone opens the next.
             Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
@@ -102,13 +113,100 @@ namespace Game.Tests
             Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(31003) != null, "no skip card");
             Harness.Run("send UI_LanternStageScore OnClickSkipBtn");
             Harness.Run("click TipsBoxControl/m_YesButton");
-            Until(() => LanternData.m_StarCount == 3 && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not skipped");
+            Until(() => LanternData.m_StarCount == nStars + 3 && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not skipped");
             Harness.Run("wait 0.5");
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
-            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"City Lights\""), "the next stage not open");
+            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"" + LanternData.m_CurZoneInfo.m_StageList[nStage].m_StageName + "\""), "the next stage not open");
             Assert.Null(NewPlayer.MainPlayer.RoleItem.GetItemByType(31003));
 
             // And back to the world, where the other tests go on.
+            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
+        // Star dust rubs the lantern from its screen (the first time after the star dust's story): the reward comes
+        // into the purse and the bag, and the dust shown goes down.
+        [Fact]
+        public void TheLanternIsRubbedWithStarDustFromItsScreen()
+        {
+            EnterWorld();
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            uint nMoney = role.m_nMoney;
+            lock (Harness.Server.Lock)
+            {
+                // As won in stages before.
+                role.Get<LanternState>().m_nStarDust = 40;
+            }
+            OpenMainPlot();
+            Assert.Contains("m_LabelDustCount label=\"40\"", Harness.Run("tree UI_LanternWorld"));
+            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickDustBtn");
+            Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
+            Harness.Run("send UI_LanternStory OnClickSkipBtn");
+            Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_StarDust") != null, "no lantern to rub");
+            // Rubbed to and fro enough times.
+            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarDust OnRubSuc");
+            Until(() => Harness.Run("tree UI_LanternWorld").Contains("m_LabelDustCount label=\"10\""), "not rubbed");
+            Assert.Equal(nMoney + 300, role.m_nMoney);
+            Assert.NotNull(NewPlayer.MainPlayer.RoleItem.GetItemByType(Harness.Server.World.Items.List.FindLast(info => info.IsExpandable()).m_nType));
+
+            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
+        // The role's skip cards pass the first two stages (as the result window asks); the six stars open the first
+        // star box from the lantern screen, its gold and cloth given.
+        [Fact]
+        public void TheFirstStarBoxOpensFromTheLanternScreen()
+        {
+            EnterWorld();
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            lock (Harness.Server.Lock)
+            {
+                CItemBase cards = Harness.Server.World.GiveItem(role, 31003, 2, -1);
+                ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)cards.m_nColumn, cards.m_nIndex, cards, 0);
+            }
+            for (byte nStage = 1; nStage <= 2; nStage++)
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_RequestSkipStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = nStage });
+                Until(() => LanternData.m_StarCount >= 3 * nStage, "not skipped");
+            }
+            uint nMoney = role.m_nMoney;
+            OpenMainPlot();
+            Assert.Contains("m_LabelStarCount label=\"6\"", Harness.Run("tree UI_LanternWorld"));
+            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickStarBtn");
+            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarReward/m_RewardList/m_SimpleGrid/m_GoRewardPrefab(Clone) OnClickOpenBox");
+            Until(() => LanternData.m_StarRewardList[0].m_HasGained, "the box not opened");
+            Assert.Equal(nMoney + 500, role.m_nMoney);
+            Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(LanternData.m_StarRewardList[0].m_Reward[0].m_nItemID) != null, "no cloth");
+
+            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
+        // Pieces won in the themed stages are exchanged on the themed page for their cloth, the gold paid.
+        [Fact]
+        public void PiecesAreExchangedForTheirClothFromTheLanternScreen()
+        {
+            EnterWorld();
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            uint nMoney = role.m_nMoney;
+            lock (Harness.Server.Lock)
+            {
+                // As won in themed stages before.
+                role.Get<LanternState>().m_Pieces[1] = 4;
+            }
+            OpenMainPlot("OnClickThemedAreaBtn", "Taiko Land");
+            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickPiecesBtn");
+            Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)[1]") != null, "no pieces");
+            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)[1] OnCheckPiece true");
+            Until(() => Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_Piece").Contains("m_LabelPieceName label=\"Stage Suit\""), "the piece not chosen");
+            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece OnClickExchangeBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => LanternData.GetPieceInfoByIndex(1).m_PieceCount == 1, "not exchanged");
+            Assert.Equal(nMoney - 500, role.m_nMoney);
+            Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(11701) != null, "no cloth");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");
             Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
         }
