@@ -106,7 +106,7 @@ namespace GameServer.Areas
             DataOut.PutUInt(100);                   // contribution a group member needs
             DataOut.PutUShort(1);                   // level for a couple
             DataOut.PutInt(0);                      // intimacy for a wedding
-            DataOut.PutInt(600);                    // studio activity seconds
+            DataOut.PutInt(0);                      // studio activity (0: the studio is open, WorldScene.OnStudioClick)
             DataOut.PutBool(true);                  // invitations
             DataOut.PutString(world.Musics.List.Count > 0 ? world.Musics.List[0].m_strMusicSource : string.Empty);
             DataOut.PutByte(1);                     // walking
@@ -117,7 +117,7 @@ namespace GameServer.Areas
             DataOut.PutUInt(0);                     // encounter photo card
             DataOut.PutUShort(60);                  // seconds between position updates
             DataOut.PutString("Come and dance with me!");
-            DataOut.PutInt(10);                     // bound M-coins for a share
+            DataOut.PutInt(SocialArea.ShareReward); // bound M-coins for a share
             DataOut.PutInt((int)RedEnvelopeValue);  // M-coins a red envelope for a couple is worth
             foreach (PrideLor.Client.Common.Sex_Type sex in new[] { PrideLor.Client.Common.Sex_Type.Male, PrideLor.Client.Common.Sex_Type.Female })
             {
