@@ -147,7 +147,7 @@ namespace Game.Tests
             Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarDust OnRubSuc");
             Until(() => Harness.Run("tree UI_LanternWorld").Contains("m_LabelDustCount label=\"10\""), "not rubbed");
             Assert.Equal(nMoney + 300, role.m_nMoney);
-            Assert.NotNull(NewPlayer.MainPlayer.RoleItem.GetItemByType(Harness.Server.World.Items.List.FindLast(info => info.IsExpandable()).m_nType));
+            Assert.NotNull(NewPlayer.MainPlayer.RoleItem.GetItemByType(Harness.Server.World.Items.List.FindLast(info => info.IsExpandable() && info.m_anType[1] == CItemInfo.Expendable_Normal).m_nType));
 
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");
             Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
@@ -190,21 +190,22 @@ namespace Game.Tests
             EnterWorld();
             Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
             uint nMoney = role.m_nMoney;
+            uint nHeld = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(11401);
             lock (Harness.Server.Lock)
             {
                 // As won in themed stages before.
-                role.Get<LanternState>().m_Pieces[1] = 4;
+                role.Get<LanternState>().m_Pieces[0] = 4;
             }
             OpenMainPlot("OnClickThemedAreaBtn", "Taiko Land");
             Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickPiecesBtn");
             Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)[1]") != null, "no pieces");
-            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)[1] OnCheckPiece true");
-            Until(() => Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_Piece").Contains("m_LabelPieceName label=\"Stage Suit\""), "the piece not chosen");
+            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone) OnCheckPiece true");
+            Until(() => Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_Piece").Contains("m_LabelPieceName label=\"Sneakers\""), "the piece not chosen");
             Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece OnClickExchangeBtn");
             Harness.Run("click TipsBoxControl/m_YesButton");
-            Until(() => LanternData.GetPieceInfoByIndex(1).m_PieceCount == 1, "not exchanged");
+            Until(() => LanternData.GetPieceInfoByIndex(0).m_PieceCount == 1, "not exchanged");
             Assert.Equal(nMoney - 500, role.m_nMoney);
-            Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(11701) != null, "no cloth");
+            Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(11401) == nHeld + 1, "no cloth");
             Harness.Run("click TipsBoxControl/m_OkButton");
 
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");

@@ -133,7 +133,7 @@ namespace GameServer.Areas
         /// </summary>
         void Build(World world)
         {
-            List<CItemInfo> expendables = world.Items.List.FindAll(info => info.IsExpandable());
+            List<CItemInfo> expendables = world.Items.List.FindAll(info => info.IsExpandable() && info.m_anType[1] == CItemInfo.Expendable_Normal);
             List<CItemInfo> cloths = world.Items.List.FindAll(info => info.IsCloth() && info.m_SexNeed == Sex_Type.None);
             m_SkipItem = expendables.Count > 0 ? expendables[0] : null;
             m_RubReward = expendables.Count > 1 ? Reward(expendables[expendables.Count - 1]) : null;
