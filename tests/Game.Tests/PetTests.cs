@@ -127,7 +127,7 @@ namespace Game.Tests
 
         static PetBaseInfo Carry(uint nPetID)
         {
-            MainLogic.SendMsg(new GameMsg_C2S_RequestChangeCarryPet { m_nNewPetID = nPetID });
+            MainLogic.SendMsg(new GameMsg_C2S_RequestChangeCarryPet { m_nNewPetID = nPetID, m_nSceneID = (byte)NewPlayer.MainPlayer.CurrentStyle });
             Assert.True(Pump(() => PetData.CurrentCarryPetID == nPetID));
             return PetData.m_PetInfoCurrentCarry;
         }
