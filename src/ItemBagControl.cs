@@ -164,9 +164,13 @@ public class ItemBagControl : UIWnd
         m_ItemIntro.text = item != null ? item.ItemInfo.m_strIntro : string.Empty;
     }
 
-    // The main player's items changed: the page and the fitting follow.
+    // The main player's items changed: the page and the fitting follow (a hidden bag refreshes on its next show).
     private void OnRefreshItem(GameMsgBase msg)
     {
+        if (!gameObject.activeInHierarchy)
+        {
+            return;
+        }
         GameMsg_S2C_RefreshItem refresh = (GameMsg_S2C_RefreshItem)msg;
         foreach (KeyValuePair<ushort, CItemBase> kvp in refresh.nDicItems)
         {
