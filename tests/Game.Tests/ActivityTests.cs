@@ -6,7 +6,9 @@ using GameServer;
 using GameServer.Areas;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Login;
 using Xunit;
 
@@ -116,7 +118,7 @@ namespace Game.Tests
 
             // The second waits its five minutes.
             Center().RequestGetOnLineTimeReward();
-            Assert.True(Until(() => Tips().Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
             Assert.Equal(2, role.Get<ActivityLog>().m_nOnlineIndex);
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
@@ -211,6 +213,158 @@ namespace Game.Tests
                 }
             }
             Assert.Fail("quest " + nQuestID + " is not listed");
+        }
+
+        // Another role on the wire, in the world of the game's server.
+        sealed class OtherRole : IDisposable
+        {
+            readonly TcpClient m_Tcp = new TcpClient();
+            public readonly Role Role;
+
+            public OtherRole(string name)
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                ActivityTests.Send(m_Tcp, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                ActivityTests.Send(m_Tcp, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Assert.True(Until(() => Harness.Server.World.FindRole(name) != null && Harness.Server.SessionOf(Harness.Server.World.FindRole(name).m_nRoleID) != null));
+                Role = Harness.Server.World.FindRole(name);
+            }
+
+            public void Send(GameMsgBase msg) { ActivityTests.Send(m_Tcp, msg); }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        // The festival runs (its days moved to now) and the window opens afresh from the world, as the world's
+        // Christmas tree opens it while the festival runs.
+        static FestivalUI_Control OpenFestival()
+        {
+            _ = MyRole();
+            FestivalArea festival = Harness.Server.Area<FestivalArea>();
+            lock (Harness.Server.Lock)
+            {
+                festival.m_Start = DateTime.UtcNow.AddDays(-1);
+                festival.m_End = DateTime.UtcNow.AddDays(1);
+            }
+            AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
+            AllActivityData.m_WishInfo = new FestivalWishInfo();
+            AllActivityData.m_BlessInfo = new FestivalBlessInfo();
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            UIMgr.ShowUISync(UIFlag.UI_Festival, UIFlag.UI_World);
+            Assert.True(Until(() => AllActivityData.m_BlessInfo.m_HasSerialize && AllActivityData.m_WishInfo.m_HasSerialize && AllActivityData.m_FreeGiftInfo.m_HasSerialize));
+            Harness.Run("wait 0.2");
+            return Harness.Player.Find("UI_Festival").GetComponent<FestivalUI_Control>();
+        }
+
+        static void TakeFreeGift(FestivalUI_Control wnd, byte nIndex)
+        {
+            foreach (FestivalUI_FreeGiftType slot in wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>())
+            {
+                if (slot.FreeGiftType == nIndex)
+                {
+                    // What the slot's button does when tapped.
+                    wnd.gameObject.SendMessage("OnClickFreeGiftBtn", slot.gameObject);
+                    return;
+                }
+            }
+            Assert.Fail("free gift " + nIndex + " is not shown");
+        }
+
+        // A free gift of the festival is given once: its gold comes, its slot shows it taken, a second try is refused.
+        [Fact]
+        public void AFestivalFreeGiftIsGivenOnce()
+        {
+            FestivalUI_Control wnd = OpenFestival();
+            Assert.True(AllActivityData.m_FreeGiftInfo.m_ActivityOpen);
+            Assert.Equal(3, AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Count);
+            bool bTaken = MyRole().Get<FestivalLog>().m_GiftsTaken.Contains(1);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            TakeFreeGift(wnd, 1);
+            if (!bTaken)
+            {
+                Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200));
+                Assert.Equal(1, AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Find(g => g.m_Index == 1).m_State);
+                UIMgr.HideUI(UIFlag.UI_Reward);
+                TakeFreeGift(wnd, 1);
+            }
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_FreeGift_Error_2"))));
+            Assert.Equal(nMoney + (bTaken ? 0u : 200u), NewPlayer.MainPlayer.RoleAttr.Money);
+            UIMgr.HideUI(UIFlag.UI_Festival);
+        }
+
+        // A wish spends a Wish Star and gives the wish's gift; the window shows the wishes left and what the next
+        // gives; with no star left the wish is refused.
+        [Fact]
+        public void AFestivalWishSpendsAWishStarForItsGift()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock)
+            {
+                ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), ActivitiesArea.WishStar, ActivitiesArea.Held(role, ActivitiesArea.WishStar));
+                Harness.Server.World.GiveItem(role, ActivitiesArea.WishStar, 1, -1);
+                role.Get<FestivalLog>().m_nWishes = 0;
+            }
+            OpenFestival();
+            Assert.Equal(5, AllActivityData.m_WishInfo.m_WishCount);
+            Assert.Equal(1, AllActivityData.m_WishInfo.m_WishCard);
+            Assert.Equal(300, AllActivityData.m_WishInfo.m_WishMoney);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Harness.Run("send UI_Festival DoWish");
+            Assert.True(Until(() => AllActivityData.m_WishInfo.m_WishCount == 4));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 300));
+            Assert.Equal(0, AllActivityData.m_WishInfo.m_WishCard);
+            Assert.Equal(32001u, Assert.Single(AllActivityData.m_WishInfo.m_WishItemList).m_nItemID);
+            UIMgr.HideUI(UIFlag.UI_Reward);
+
+            Harness.Run("send UI_Festival DoWish");
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_Wish_Error_3"))));
+            Assert.Equal(4, AllActivityData.m_WishInfo.m_WishCount);
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.HideUI(UIFlag.UI_Festival);
+        }
+
+        // A friend blesses the role with a Bless Card: the role hears it and counts it, and takes the reward of one
+        // blessing (not yet that of three); the friend is thanked with gold, and cannot bless it again today.
+        [Fact]
+        public void AFriendsBlessingCountsAndReachesTheFirstBlessReward()
+        {
+            Role role = MyRole();
+            OpenFestival();
+            using (OtherRole friend = new OtherRole("Blesser" + Environment.ProcessId))
+            {
+                lock (Harness.Server.Lock)
+                {
+                    role.Get<FriendBook>().m_Friends[friend.Role.m_nRoleID] = new FriendBook.Link();
+                    friend.Role.Get<FriendBook>().m_Friends[role.m_nRoleID] = new FriendBook.Link();
+                    Harness.Server.World.GiveItem(friend.Role, FestivalArea.BlessCard, 2, -1);
+                }
+                int nBefore = AllActivityData.m_BlessInfo.m_BeBlessed;
+                uint nFriendMoney = friend.Role.m_nMoney;
+                friend.Send(new GameMsg_C2S_BlessFriend { m_FriendId = role.m_nRoleID, m_BlessWord = 1 });
+                Assert.True(Until(() => AllActivityData.m_BlessInfo.m_BeBlessed == nBefore + 1));
+                Assert.Contains(AllActivityData.m_BlessInfo.m_BlessItemList, b => b.m_RoleName == friend.Role.m_strRoleName && b.m_BlessWord == 1);
+                Assert.Equal(nFriendMoney + 50, friend.Role.m_nMoney);
+                Assert.Equal(1, ActivitiesArea.Held(friend.Role, FestivalArea.BlessCard));
+
+                friend.Send(new GameMsg_C2S_BlessFriend { m_FriendId = role.m_nRoleID, m_BlessWord = 2 });
+                Harness.Run("wait 0.5");
+                Assert.Equal(nBefore + 1, AllActivityData.m_BlessInfo.m_BeBlessed);
+                Assert.Equal(1, ActivitiesArea.Held(friend.Role, FestivalArea.BlessCard));
+            }
+
+            FestivalUI_Control wnd = Harness.Player.Find("UI_Festival").GetComponent<FestivalUI_Control>();
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            wnd.RequestGetBlessReward(1);
+            Assert.True(Until(() => AllActivityData.m_BlessInfo.m_BlessGiftItemList.Find(g => g.m_Index == 1).m_AlreadyGet));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100));
+            TipsBoxControl.HideAllTipsBox();
+            if (AllActivityData.m_BlessInfo.m_BeBlessed < 3)
+            {
+                wnd.RequestGetBlessReward(2);
+                Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_BlessReward_Error_2"))));
+                TipsBoxControl.HideAllTipsBox();
+            }
+            UIMgr.HideUI(UIFlag.UI_Festival);
         }
     }
 }

@@ -177,7 +177,10 @@ namespace GameServer.Areas
             return res;
         }
 
-        static int Held(Role role, uint nType)
+        /// <summary>
+        /// How many of the item the role holds in its bag.
+        /// </summary>
+        public static int Held(Role role, uint nType)
         {
             int n = 0;
             foreach (SortedDictionary<ushort, CItemBase> column in role.m_Items.Values)

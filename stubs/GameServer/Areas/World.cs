@@ -2,7 +2,7 @@
 // ("MusicBoard": new songs from the song table, the most danced one hot), the world's music player list ("BGM":
 // every song of the table), the world's rules ("SystemSetting": the functions offered, the guide song, the new
 // role's cloths), the VIP levels' privileges ("VIP") and the festival's dates ("AllActivitiesConfig": the
-// Christmas days of this season).
+// festival area's days).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Music;
@@ -70,13 +70,10 @@ namespace GameServer.Areas
                 });
                 packets["AllActivitiesConfig"] = RoleArea.Packet(DataOut =>
                 {
-                    // From 20 December to 3 January of the season now or next.
-                    DateTime now = DateTime.UtcNow;
-                    int nYear = now.Month == 1 ? now.Year - 1 : now.Year;
-                    DateTime start = new DateTime(nYear, 12, 20, 0, 0, 0, DateTimeKind.Utc);
-                    DataOut.PutUInt(Seconds(now));
-                    DataOut.PutUInt(Seconds(start));
-                    DataOut.PutUInt(Seconds(start.AddDays(14)));
+                    FestivalArea festival = server.Area<FestivalArea>();
+                    DataOut.PutUInt(Seconds(DateTime.UtcNow));
+                    DataOut.PutUInt(Seconds(festival.m_Start));
+                    DataOut.PutUInt(Seconds(festival.m_End));
                 });
             };
         }
