@@ -1,11 +1,13 @@
 // The activities from the world against the server stand-in: the activity center's list and rewards, the recharge
 // windows (unpaid: no recharge reward is reached), the seven-day quests, the festival and the luck draw.
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using GameServer;
 using GameServer.Areas;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Logic.LuckDraw;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
@@ -365,6 +367,91 @@ namespace Game.Tests
                 TipsBoxControl.HideAllTipsBox();
             }
             UIMgr.HideUI(UIFlag.UI_Festival);
+        }
+
+        static LuckDrawUI_Control OpenLuckDraw()
+        {
+            _ = MyRole();
+            LuckDrawData.m_LuckDrawVersion = -1;
+            UIMgr.ShowUISync(UIFlag.UI_LuckDraw, UIFlag.UI_World);
+            Assert.True(Until(() => LuckDrawData.m_LuckDrawVersion >= 0));
+            return Harness.Player.Find("UI_LuckDraw").GetComponent<LuckDrawUI_Control>();
+        }
+
+        // The day's free draw takes a prize of the pool and a Lucky Coin, and the draw's record names the role.
+        [Fact]
+        public void TheFreeDrawGivesAPrizeAndACoinAndIsRecorded()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock) role.Get<LuckDrawLog>().m_FreeDay = DateTime.MinValue;
+            OpenLuckDraw();
+            Assert.Equal(8, LuckDrawData.m_LuckDrawItemList.Count);
+            Assert.Equal(1, LuckDrawData.m_FreeChance);
+            uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
+            Harness.Run("send UI_LuckDraw OnClickStartBtn");
+            Assert.True(Until(() => LuckDrawData.m_FreeChance == 0));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 1));
+
+            Harness.Run("send UI_LuckDraw OnClickRecord");
+            Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_LuckDraw);
+        }
+
+        // Once the free draw is taken a draw needs a Lucky Card; ten cards make ten draws at once.
+        [Fact]
+        public void DrawsAfterTheFreeOneSpendLuckyCards()
+        {
+            Role role = MyRole();
+            Session session = Harness.Server.SessionOf(role.m_nRoleID);
+            lock (Harness.Server.Lock)
+            {
+                role.Get<LuckDrawLog>().m_FreeDay = DateTime.UtcNow.Date;
+                ActivitiesArea.Take(session, LuckDrawArea.LuckyCard, ActivitiesArea.Held(role, LuckDrawArea.LuckyCard));
+            }
+            OpenLuckDraw();
+            Assert.Equal(0, LuckDrawData.m_FreeChance);
+            Harness.Run("send UI_LuckDraw OnClickStartBtn");
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("LuckDraw_Error_1", string.Empty, "Lucky Card"))));
+            TipsBoxControl.HideAllTipsBox();
+
+            lock (Harness.Server.Lock) ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = LuckDrawArea.LuckyCard, m_nCount = 10 } }, 0, 0);
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard) == 10));
+            uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
+            Harness.Run("send UI_LuckDraw OnClickStartBtnTen");
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 10));
+            Assert.Equal(0u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard));
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_LuckDraw);
+        }
+
+        // Lucky Coins trade for the exchange list's prizes; too few are refused.
+        [Fact]
+        public void LuckyCoinsTradeForTheExchangesPrize()
+        {
+            Role role = MyRole();
+            Session session = Harness.Server.SessionOf(role.m_nRoleID);
+            lock (Harness.Server.Lock)
+            {
+                ActivitiesArea.Take(session, LuckDrawArea.LuckyCoin, ActivitiesArea.Held(role, LuckDrawArea.LuckyCoin));
+                ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = LuckDrawArea.LuckyCoin, m_nCount = 4 } }, 0, 0);
+            }
+            LuckDrawUI_Control wnd = OpenLuckDraw();
+            Harness.Run("send UI_LuckDraw OnClickExchangeBtn");
+            Assert.True(Until(() => LuckDrawData.m_AlreadySyncExchange));
+            Assert.Equal(LuckDrawArea.LuckyCoin, LuckDrawData.m_ExchangeId);
+            Assert.Equal(3, LuckDrawData.m_LuckExchangeItemList.Count);
+
+            uint nSpeakers = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001);
+            wnd.RequestExchangeReward(0);
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001) == nSpeakers + 2));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == 1));
+            TipsBoxControl.HideAllTipsBox();
+            wnd.RequestExchangeReward(0);
+            Assert.True(Until(() => Tips().Contains("LuckDraw_CoinNotEnough")));
+            Assert.Equal(nSpeakers + 2, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.HideUI(UIFlag.UI_LuckDraw);
         }
     }
 }

@@ -52,6 +52,9 @@ ITEMS = [
     (31021, (2, 1, 0), "Energy Card", "Plays a timed group pose in a studio.", "Icon_Item", "item_31021", 0, 0, 0, 0, False, False, [], []),
     (31024, (2, 1, 0), "Wish Star", "Makes a festival wish.", "Icon_Item", "item_31024", 0, 0, 0, 0, False, False, [], []),
     (31025, (2, 1, 0), "Bless Card", "Sends a festival blessing.", "Icon_Item", "item_31025", 0, 0, 0, 0, False, False, [], []),
+    # The luck draw's card and coin (the server stand-in's draw names them).
+    (31026, (2, 1, 0), "Lucky Card", "Draws once at the luck draw.", "Icon_Item", "item_31026", 0, 0, 0, 0, False, False, [], []),
+    (31027, (2, 1, 0), "Lucky Coin", "Trades for prizes at the luck draw.", "Icon_Item", "item_31027", 0, 0, 0, 0, False, False, [], []),
     (32001, (2, 1, 0), "Small Speaker", "Speaks on the global channel.", "Icon_Item", "item_32001", 0, 0, 0, 0, False, False, [], []),
     (32002, (2, 1, 0), "Big Speaker", "Speaks to the whole server.", "Icon_Item", "item_32002", 0, 0, 0, 0, False, False, [], []),
     (32003, (2, 1, 0), "Star Speaker", "A big speaker with a starry line.", "Icon_Item", "item_32003", 0, 0, 0, 0, False, False, [], []),
