@@ -11,6 +11,8 @@ using PrideLor.Client.Logic.LuckDraw;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Login;
 using Xunit;
 
@@ -148,6 +150,48 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
 
+        // M-coins spent in the mall count for the spending gifts: short of a tier it is refused, past it given once.
+        [Fact]
+        public void MCoinsSpentInTheMallReachTheSpendingGift()
+        {
+            Role role = MyRole();
+            Session session = Harness.Server.SessionOf(role.m_nRoleID);
+            Assert.True(Until(() => MallGoodsData.IsGoodsLoaded));
+            // The role holds M-coins (bought ones come from recharging, which is billing).
+            lock (Harness.Server.Lock)
+            {
+                role.m_nPt += 500;
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+            }
+            OpenCenter();
+            int nSpent = AllActivityData.m_SpendRewardInfo.m_nSpendGrandTotal;
+            if (nSpent < 100)
+            {
+                Center().RequestGetSpendReward(1);
+                Assert.True(Until(() => Tips().Contains("SpendReward_NotReach")));
+                TipsBoxControl.HideAllTipsBox();
+            }
+
+            // The badge is sold for M-coins, for ever at 500.
+            MallGood badge = MallGoodsData.GetMallGoods(20002);
+            badge.m_nIndexInMap = 3;
+            GoodsBill bill = new GoodsBill();
+            bill.Add(badge);
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => AllActivityData.m_SpendRewardInfo.m_nSpendGrandTotal == nSpent + 500));
+            badge.m_nIndexInMap = 0;
+
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Center().RequestGetSpendReward(1);
+            Assert.True(Until(() => AllActivityData.m_SpendRewardInfo.m_ListSpendInfo.Find(t => t.m_nIndex == 1).m_bAlreadyGet));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500));
+            TipsBoxControl.HideAllTipsBox();
+            Center().RequestGetSpendReward(1);
+            Assert.True(Until(() => Tips().Contains("SpendReward_AlreadyGet")));
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+        }
+
         // Recharging is real money: the first recharge window shows the rules and gifts, and a recharge tier of the
         // center is not reached by a role that recharged nothing.
         [Fact]
@@ -159,6 +203,15 @@ namespace Game.Tests
             Assert.Equal(2, ChargeData.FirstChargeRewardRuleList.Count);
             Assert.Equal(2, ChargeData.FirstChargeRewardsList.Count);
             UIMgr.HideUI(UIFlag.UI_FirstRecharge);
+
+            // The long-time recharge stages came at the entry; the window asks who took one (nobody could).
+            UIMgr.ShowUISync(UIFlag.UI_ReChargeCumulation, null);
+            Assert.True(Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_GetLongActingRechargeBroadcast"))));
+            Harness.Run("wait 0.3");
+            Assert.Equal(3, ReChargeCumulationData.RewardParams.Count);
+            Assert.Equal(0u, ReChargeCumulationData.CurLevel);
+            Assert.Empty(ReChargeCumulationData.UserIDList);
+            UIMgr.HideUI(UIFlag.UI_ReChargeCumulation);
 
             OpenCenter();
             Assert.Equal(0, AllActivityData.m_ChargeRewardInfo.m_nChargeGrandTotal);

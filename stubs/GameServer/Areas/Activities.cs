@@ -1,7 +1,8 @@
 // Stand-in for the game server, activities area: the world's announcements (one version; a client that has it is
 // told so), the activity center's activities and their rules (written here, as only the server holds them: the
 // online-time gifts, the Wish Star exchange, the M-coin spending tiers, the recharge tiers; the medal activities do
-// not run), the recharge rules (real money: a role here has recharged nothing, so no recharge reward is reached),
+// not run), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
+// so no recharge reward is reached),
 // the seven-day quests of a new role (fresherquest.bytes: day N asks for N songs danced), the role's buffs (none
 // are given here) and the special mall's sales (none open).
 using System;
@@ -55,6 +56,7 @@ namespace GameServer.Areas
         readonly List<ChargeRewardInfo> m_ChargeTiers = new List<ChargeRewardInfo>();
         readonly List<ChargeRuleMsg> m_ChargeRules = new List<ChargeRuleMsg>();
         readonly List<RewardItemElem> m_FirstChargeGifts = new List<RewardItemElem>();
+        readonly List<ReChargeRewardParam> m_LongTiers = new List<ReChargeRewardParam>();
         DateTime m_Start, m_End;
 
         static RewardItemElem Elem(uint nItem, ushort nCount, int nValid)
@@ -88,6 +90,10 @@ namespace GameServer.Areas
             m_ChargeRules.Add(new ChargeRuleMsg { m_nChargeRangeLower = 300, m_nChargeRangeUpper = int.MaxValue, m_nChargeMcoinRatio = 20, m_nChargeMoneyRatio = 200 });
             m_FirstChargeGifts.Add(Elem(11701, 1, -1));
             m_FirstChargeGifts.Add(Elem(32002, 2, 0));
+            // The long-time recharge stages: M-coins recharged in all.
+            m_LongTiers.Add(new ReChargeRewardParam { m_nRewardIndex = 1, m_nNeedMCoin = 100, m_nMoney = 1000, m_nBindMoney = 20 });
+            m_LongTiers.Add(new ReChargeRewardParam { m_nRewardIndex = 2, m_nNeedMCoin = 500, m_RewardList = { Elem(32003, 2, 0) }, m_nBindMoney = 100 });
+            m_LongTiers.Add(new ReChargeRewardParam { m_nRewardIndex = 3, m_nNeedMCoin = 2000, m_RewardList = { Elem(11701, 1, -1) }, m_nBindMoney = 300 });
 
             XQFileStream file = new XQFileStream();
             if (!file.Open(server.World.StaticDir + "fresherquest.bytes") || !m_Fresher.Load(file, "GameServer fresher quests"))
@@ -100,6 +106,8 @@ namespace GameServer.Areas
             {
                 ActivityLog log = session.Role.Get<ActivityLog>();
                 log.m_OnlineSince = DateTime.UtcNow;
+                // No stage is reached: nothing was recharged.
+                session.Send(new GameMsg_S2C_GetLongActingRechargeInfo { m_ReChargeParams = m_LongTiers, m_nRewardLevel = 0 });
                 session.Send(new GameMsg_S2C_UnRewardFresherQuest { m_nCount = (ushort)FresherQuests(session.Role).FindAll(q => q.m_nState == UnAward).Count });
             };
             server.On<GameMsg_C2S_GetAnnouncement>((session, msg) =>
