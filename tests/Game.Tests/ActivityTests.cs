@@ -378,6 +378,22 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_Festival);
         }
 
+        // The rainbow festival window also asks for the scene of the festival's amusement event (where its find
+        // button opens a room), and shows once everything has come.
+        [Fact]
+        public void TheRainbowFestivalWindowLearnsItsAmusementScene()
+        {
+            OpenFestival();
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            ActivityExtraData.m_HasSerialize = false;
+            ActivityExtraData.m_AmuseSceneID = 0;
+            UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang, null);
+            Assert.True(Until(() => ActivityExtraData.m_HasSerialize));
+            Assert.Equal(FestivalArea.AmuseScene, ActivityExtraData.m_AmuseSceneID);
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityXuliang").GetComponent<ActivityXuliangUI_Control>().ReadyShow));
+            UIMgr.HideUI(UIFlag.UI_ActivityXuliang);
+        }
+
         // A friend blesses the role with a Bless Card: the role hears it and counts it, and takes the reward of one
         // blessing (not yet that of three); the friend is thanked with gold, and cannot bless it again today.
         [Fact]
