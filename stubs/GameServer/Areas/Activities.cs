@@ -2,9 +2,8 @@
 // told so), the activity center's activities and their rules (written here, as only the server holds them: the
 // online-time gifts, the Wish Star exchange, the M-coin spending tiers, the recharge tiers; the medal activities do
 // not run), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
-// so no recharge reward is reached),
-// the seven-day quests of a new role (fresherquest.bytes: day N asks for N songs danced), the role's buffs (none
-// are given here) and the special mall's sales (none open).
+// so no recharge reward is reached), the seven-day quests of a new role (fresherquest.bytes: day N asks for N
+// songs danced), the role's buffs (none are given here) and the special mall's sales (none open).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
