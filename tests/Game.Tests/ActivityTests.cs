@@ -134,6 +134,7 @@ namespace Game.Tests
             Role role = MyRole();
             lock (Harness.Server.Lock)
             {
+                ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), ActivitiesArea.WishStar, ActivitiesArea.Held(role, ActivitiesArea.WishStar));
                 Harness.Server.World.GiveItem(role, ActivitiesArea.WishStar, 2, -1);
             }
             OpenCenter();
@@ -447,19 +448,22 @@ namespace Game.Tests
             return Harness.Player.Find("UI_LuckDraw").GetComponent<LuckDrawUI_Control>();
         }
 
-        // The day's free draw takes a prize of the pool and a Lucky Coin, and the draw's record names the role.
+        // The day's free draw takes a prize of the pool and a Lucky Coin, shows it once the highlight stops on its cell,
+        // and the draw's record names the role.
         [Fact]
         public void TheFreeDrawGivesAPrizeAndACoinAndIsRecorded()
         {
             Role role = MyRole();
             lock (Harness.Server.Lock) role.Get<LuckDrawLog>().m_FreeDay = DateTime.MinValue;
             OpenLuckDraw();
-            Assert.Equal(8, LuckDrawData.m_LuckDrawItemList.Count);
+            Assert.Equal(20, LuckDrawData.m_LuckDrawItemList.Count);
             Assert.Equal(1, LuckDrawData.m_FreeChance);
             uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
             Harness.Run("send UI_LuckDraw OnClickStartBtn");
             Assert.True(Until(() => LuckDrawData.m_FreeChance == 0));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 1));
+            // The highlight walks the grid to the prize's cell, then the prize shows.
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
 
             Harness.Run("send UI_LuckDraw OnClickRecord");
             Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));
@@ -490,6 +494,7 @@ namespace Game.Tests
             Harness.Run("send UI_LuckDraw OnClickStartBtnTen");
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 10));
             Assert.Equal(0u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard));
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
             UIMgr.HideUI(UIFlag.UI_Reward);
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
         }

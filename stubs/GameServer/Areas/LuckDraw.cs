@@ -53,14 +53,27 @@ namespace GameServer.Areas
         public void Register(Server server)
         {
             m_Server = server;
+            // One prize a cell of the window's grid (4 rows of 5, in row order), with its weight.
             AddMoney(ELuckDrawItemType.White, 30, Money_Type.GoldCoin, 100);
             AddItem(ELuckDrawItemType.White, 20, 32001, 1, 0);
-            AddMoney(ELuckDrawItemType.Green, 15, Money_Type.GoldCoin, 500);
+            AddMoney(ELuckDrawItemType.White, 20, Money_Type.GoldCoin, 200);
             AddItem(ELuckDrawItemType.Green, 12, FestivalArea.BlessCard, 1, 0);
-            AddMoney(ELuckDrawItemType.Blue, 10, Money_Type.MBbind, 20);
-            AddItem(ELuckDrawItemType.Purple, 6, 32002, 1, 0);
-            AddItem(ELuckDrawItemType.Purple, 5, 32003, 1, 0);
-            AddItem(ELuckDrawItemType.Orange, 2, 11701, 1, 2592000);
+            AddMoney(ELuckDrawItemType.Green, 10, Money_Type.GoldCoin, 500);
+            AddItem(ELuckDrawItemType.Green, 12, ActivitiesArea.WishStar, 1, 0);
+            AddMoney(ELuckDrawItemType.Blue, 8, Money_Type.MBbind, 20);
+            AddItem(ELuckDrawItemType.Blue, 8, 32001, 3, 0);
+            AddItem(ELuckDrawItemType.Purple, 5, 32002, 1, 0);
+            AddMoney(ELuckDrawItemType.Blue, 6, Money_Type.GoldCoin, 1000);
+            AddMoney(ELuckDrawItemType.White, 30, Money_Type.GoldCoin, 100);
+            AddItem(ELuckDrawItemType.Green, 10, FestivalArea.BlessCard, 2, 0);
+            AddItem(ELuckDrawItemType.Purple, 4, 32003, 1, 0);
+            AddMoney(ELuckDrawItemType.Purple, 4, Money_Type.MBbind, 50);
+            AddMoney(ELuckDrawItemType.White, 20, Money_Type.GoldCoin, 200);
+            AddItem(ELuckDrawItemType.Orange, 1, 11701, 1, 2592000);
+            AddItem(ELuckDrawItemType.Blue, 8, ActivitiesArea.WishStar, 2, 0);
+            AddItem(ELuckDrawItemType.Purple, 3, 32002, 2, 0);
+            AddItem(ELuckDrawItemType.White, 20, 32001, 1, 0);
+            AddItem(ELuckDrawItemType.Orange, 1, 11701, 1, -1);
             m_Exchanges.Add(new LuckExchangeItem { m_LuckExchangeItem = new RewardItemElem { m_nItemID = 32001, m_nCount = 2 }, m_LwCoin = 3 });
             m_Exchanges.Add(new LuckExchangeItem { m_LuckExchangeItem = new RewardItemElem { m_nItemID = 32002, m_nCount = 1 }, m_LwCoin = 10 });
             m_Exchanges.Add(new LuckExchangeItem { m_LuckExchangeItem = new RewardItemElem { m_nItemID = 11701, m_nCount = 1, m_nMatune = -1 }, m_LwCoin = 30 });
