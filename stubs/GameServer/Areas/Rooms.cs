@@ -46,6 +46,7 @@ namespace GameServer.Areas
         public readonly Seat[] m_Seats = new Seat[SeatCount];
         public readonly RoomPosState[] m_PosState = new RoomPosState[SeatCount];
         public readonly List<Session> m_Audience = new List<Session>();
+        public Action<DanceRoom> m_Ended;   // another area's dance (a lantern stage): it gives the result itself
 
         public IEnumerable<Session> Everyone()
         {
@@ -129,6 +130,9 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_QuitRoom>((session, msg) => Quit(session, RoomQuitType.Active, msg.m_nQuitTo));
             server.On<GameMsg_C2S_ChangeMusicInfo>(OnChangeMusic);
             server.On<GameMsg_C2S_ReadyRoom>(OnReady);
+            // A dancer gone to the mall to change is shown changing until back.
+            server.On<GameMsg_C2S_InEquip>((session, msg) => SetState(session, RoleRoomState.Equip));
+            server.On<GameMsg_C2S_OutEquip>((session, msg) => SetState(session, RoleRoomState.Wait));
             server.On<GameMsg_C2S_StartRoom>(OnStart);
             server.On<GameMsg_C2S_LoadingStartRoomProgress>(OnLoading);
             server.On<GameMsg_C2S_ReportRoundMark>(OnRoundMark);
@@ -441,7 +445,7 @@ namespace GameServer.Areas
             return info;
         }
 
-        RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
+        public RoomPlayerInfo PlayerInfo(DanceRoom room, Session session)
         {
             Role role = session.Role;
             int nSeat = room.SeatOf(session);
@@ -457,6 +461,7 @@ namespace GameServer.Areas
             info.m_nLevel = role.m_nLevel;
             info.m_bIsVIP = role.m_nVIPLevel > 0;
             info.m_nVIPLevel = (ushort)role.m_nVIPLevel;
+            info.m_strDanceGroupName = m_Server.Area<DanceGroupArea>().Title(role, out info.m_nDanceGroupPos, out info.m_nDanceGroupBadgeId, out info.m_nDanceGroupEffectId);
             info.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
             info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
             return info;
@@ -556,6 +561,17 @@ namespace GameServer.Areas
             foreach (Session other in room.Everyone())
             {
                 other.Send(state);
+            }
+        }
+
+        void SetState(Session session, RoleRoomState state)
+        {
+            DanceRoom room = RoomOf(session);
+            int nSeat = room != null ? room.SeatOf(session) : -1;
+            if (nSeat >= 0 && !room.m_bPlaying)
+            {
+                room.m_Seats[nSeat].m_State = state;
+                SendState(room, nSeat);
             }
         }
 
@@ -704,6 +720,35 @@ namespace GameServer.Areas
         }
 
         /// <summary>
+        /// The dancers go into a new room of that type and start the song at once, each told by start(room, dancer,
+        /// stage file). With ended (another area's dance, not listed in the lobby) the room closes when all have
+        /// ended, and ended gives the result from the room's marks. Null when the song has no stage file.
+        /// </summary>
+        public DanceRoom Play(byte nType, CMusicInfo music, byte nMode, byte nLevel, Func<DanceRoom, Session, byte[], GameMsgBase> start, Action<DanceRoom> ended, params Session[] dancers)
+        {
+            byte[] stage = music != null ? Stage(music, nMode) : null;
+            if (stage == null)
+            {
+                return null;
+            }
+            DanceRoom room = new DanceRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_strName = dancers[0].Role.m_strRoleName;
+            room.m_nType = nType;
+            room.m_nMode = nMode;
+            room.m_nLevel = nLevel;
+            room.m_Host = dancers[0];
+            room.m_Ended = ended;
+            for (int i = 0; i < dancers.Length; i++)
+            {
+                room.m_Seats[i] = new DanceRoom.Seat { m_Session = dancers[i] };
+                m_RoomOf[dancers[i]] = room;
+            }
+            Begin(room, music, stage, dancer => start(room, dancer, stage));
+            return room;
+        }
+
+        /// <summary>
         /// The song's stage file for the mode (by the mode's name; the song's first one when the mode has no
         /// file of its own), or null when the song has none.
         /// </summary>
@@ -767,6 +812,10 @@ namespace GameServer.Areas
             foreach (Session other in room.Everyone())
             {
                 other.Send(new GameMsg_S2C_StartRoomSuc());
+            }
+            if (room.m_nMode == (byte)SongMode.HeartBeat)
+            {
+                m_Server.Area<HeartBeatArea>().Started(room, Stage(m_Server.World.Musics.Get((ushort)room.m_nPlayMusic), room.m_nMode));
             }
         }
 
@@ -847,6 +896,16 @@ namespace GameServer.Areas
                 {
                     return;
                 }
+            }
+            if (room.m_Ended != null)
+            {
+                room.m_bPlaying = false;
+                foreach (Session dancer in room.Everyone())
+                {
+                    m_RoomOf.Remove(dancer);
+                }
+                room.m_Ended(room);
+                return;
             }
             const int n = DanceRoom.SeatCount;
             GameMsg_S2C_EndRoomSuc end = new GameMsg_S2C_EndRoomSuc();

@@ -1,0 +1,494 @@
+// The pets' care and the role's cloths from the game's own windows against the server stand-in: the role in the world
+// hatches its pets through the game's messages, then the feeding, quality, upgrade and skill windows send their
+// requests and take the answers (the library comes through MainLogic's handlers); the bag wears and takes off a cloth,
+// and the cloth effect window levels an effect up and puts a seal's effect on a cloth; the security questions are set
+// from their window, the role switches lines from the ceremony notice, the star-sign answers reach the server; on the
+// wire (ServerTests' clients), a heart beat match's partners pick each other and a pet's mood reaches the room.
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using GameServer;
+using GameServer.Areas;
+using PrideLor.Client.Common;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Pet;
+using PrideLor.Client.Network.Lantern;
+using PrideLor.Client.Network.Room;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PetTests
+    {
+        static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Harness.Run("wait 0.1");
+            }
+            return true;
+        }
+
+        static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // The game in the world (as an earlier test left it, else logged in now with a role made on the wire).
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
+        {
+            if (InWorld()) return true;
+            string name = "Pets" + Environment.ProcessId;
+            using (TcpClient maker = new TcpClient())
+            {
+                maker.Connect(Harness.Server.EndPoints[0]);
+                foreach (GameMsgBase msg in new GameMsgBase[] { new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") },
+                    new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" } })
+                {
+                    NetWriteBuffer body = new NetWriteBuffer();
+                    msg.encodeMessage(body);
+                    byte[] frame = new byte[4 + body.Length];
+                    BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+                    Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+                    maker.GetStream().Write(frame, 0, frame.Length);
+                }
+                Pump(() => Harness.Server.World.FindRole(name) != null);
+            }
+            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
+            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
+            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
+            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
+            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
+            return Pump(InWorld);
+        });
+
+        static Role ServerRole { get { return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID); } }
+
+        // What the test hands the role on the server (items, money), told to the game as the server tells it.
+        static void Give(uint nType, int nCount)
+        {
+            lock (Harness.Server.Lock)
+            {
+                Session session = Harness.Server.SessionOf(ServerRole.m_nRoleID);
+                CItemBase item = Harness.Server.World.GiveItem(ServerRole, nType, (ushort)nCount, -1);
+                ItemsArea.SendSlot(session, (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                ServerRole.m_nMoney += 20000;
+                ServerRole.m_nPt += 5000;
+                ServerRole.m_nPtBind += 1000;
+                session.Send(new GameMsg_S2C_RefreshMoney { nMoney = ServerRole.m_nMoney });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = ServerRole.m_nPt, m_nMCoinCount = ServerRole.m_nPt });
+                session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = ServerRole.m_nPtBind });
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType) >= nCount));
+        }
+
+        static string Trace()
+        {
+            List<string> log = Harness.ServerLog;
+            return string.Join("\n", log.GetRange(Math.Max(0, log.Count - 15), Math.Min(15, log.Count))) + "\n" + string.Join("\n", Harness.Log.FindAll(l => l.StartsWith("EXCEPTION")));
+        }
+
+        // A window's part as its prefab wired it (a private serialized field).
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+        }
+
+        static uint Held(uint nType) { return NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType); }
+
+        // A pet hatched from the egg through the game's incubator messages, then carried.
+        static PetBaseInfo Hatch(uint nEgg)
+        {
+            Assert.True(s_InWorld.Value);
+            Give(nEgg, 1);
+            PetHouse house = ServerRole.Get<PetHouse>();
+            if (house.m_Pets.Count >= house.m_nGrids)
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_RequestUnlockPetGrid { m_nRequestCount = 1 });
+                Assert.True(Pump(() => house.m_Pets.Count < house.m_nGrids));
+            }
+            if (PetData.GetEggInfo(nEgg).m_nNeedIncubationLevel > house.m_nIncubatorLevel)
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_PetIncubatorLevelUp());
+            }
+            int nPets = house.m_Pets.Count;
+            MainLogic.SendMsg(new GameMsg_C2S_PetStartIncubation { m_nIndex = ServerRole.FindItem(nEgg).m_nIndex });
+            Assert.True(Pump(() => house.m_nEgg == nEgg), Trace());
+            MainLogic.SendMsg(new GameMsg_C2S_PetIncubationSpeedUp());
+            MainLogic.SendMsg(new GameMsg_C2S_PetOpenEgg());
+            Assert.True(Pump(() => house.m_Pets.Count > nPets));
+            return Carry(house.m_Pets[nPets].m_nPetID);
+        }
+
+        static PetBaseInfo Carry(uint nPetID)
+        {
+            MainLogic.SendMsg(new GameMsg_C2S_RequestChangeCarryPet { m_nNewPetID = nPetID });
+            Assert.True(Pump(() => PetData.CurrentCarryPetID == nPetID));
+            return PetData.m_PetInfoCurrentCarry;
+        }
+
+        static readonly Lazy<uint> s_Kitty = new Lazy<uint>(() => Hatch(34001).m_nPetID);
+
+        // Feeds the carried pet up to its level cap through the game's feeding message.
+        static void FeedToTheCap()
+        {
+            PetBaseInfo pet = PetData.m_PetInfoCurrentCarry;
+            int nFood = (int)((pet.m_nPetMaxLevel * (pet.m_nPetMaxLevel + 1) / 2) * 100 / 50 + 1);
+            Give(34101, nFood);
+            MainLogic.SendMsg(new GameMsg_C2S_RequestFeeding { m_nFeedPetID = pet.m_nPetID, m_nFeedItemID = 34101, m_nFeedItemCount = nFood });
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == PetData.m_PetInfoCurrentCarry.m_nPetMaxLevel));
+        }
+
+        static GameObject Window(UIFlag flag)
+        {
+            UIMgr.ShowUISync(flag, null);
+            Harness.Run("wait 0.3");
+            return Harness.Player.Find(flag.ToString());
+        }
+
+        // The feeding window: an exp food chosen with its count leaves the bag and the pet grows a level (the kitty
+        // is no water pet, so each fish snack gives the food's plain exp).
+        [Fact]
+        public void FeedingFromTheWindowTakesTheFoodAndTheKittyGrows()
+        {
+            PetBaseInfo pet = Carry(s_Kitty.Value);
+            ushort nLevel = pet.m_nPetLevel;
+            Give(34101, 2);
+            uint nHeld = Held(34101);
+            GameObject wnd = Window(UIFlag.UI_PetFeeding);
+            wnd.SendMessage("RequestChooseItem", 34101u);
+            wnd.SendMessage("RequestUseItem", 2);
+            wnd.SendMessage("OnClickFeedingBtn");
+            Assert.True(Pump(() => Held(34101) == nHeld - 2));
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == nLevel + 1));
+            UIMgr.HideUI(UIFlag.UI_PetFeeding);
+        }
+
+        // Endurance food on a pet whose endurance is full is refused and stays in the bag.
+        [Fact]
+        public void AFullPetIsNotGivenEnduranceFood()
+        {
+            PetBaseInfo pet = Carry(s_Kitty.Value);
+            Assert.Equal(pet.m_nPetMaxEndurance, pet.m_nPetCurEndurance);
+            Give(34103, 1);
+            uint nHeld = Held(34103);
+            MainLogic.SendMsg(new GameMsg_C2S_RequestFeeding { m_nFeedPetID = pet.m_nPetID, m_nFeedItemID = 34103, m_nFeedItemCount = 1 });
+            Harness.Run("wait 0.5");
+            Assert.Equal(nHeld, Held(34103));
+        }
+
+        // The quality window asks for the stones and gold of the pet's next quality; at the level cap the kitty
+        // rises a quality for them. Without the stones it is refused.
+        [Fact]
+        public void AKittyAtItsCapRisesAQualityFromTheWindow()
+        {
+            PetBaseInfo pet = Hatch(34001);
+            FeedToTheCap();
+            MainLogic.SendMsg(new GameMsg_C2S_RequestImproveQuality { m_nImprovePetID = pet.m_nPetID });
+            Harness.Run("wait 0.5");
+            Assert.Equal(1, PetData.m_PetInfoCurrentCarry.m_nPetQuality);
+
+            Give(34201, 1);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            GameObject wnd = Window(UIFlag.UI_PetImproveQuality);
+            Assert.True(Pump(() => Harness.Run("tree UI_PetImproveQuality").Contains("m_BtnImprove button=on")));
+            wnd.SendMessage("DoImprove");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetQuality == 2));
+            Assert.Equal(0u, Held(34201));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 1000));
+            UIMgr.HideUI(UIFlag.UI_PetImproveQuality);
+        }
+        // The upgrade window: a puppy of the top quality at its cap goes up a stage for the crystal, the bound
+        // M-coins and the two charms that make it certain.
+        [Fact]
+        public void ATopQualityPuppyIsUpgradedFromTheWindow()
+        {
+            PetBaseInfo pet = Hatch(34002);
+            for (byte nQuality = 1; nQuality < 4; nQuality++)
+            {
+                FeedToTheCap();
+                Give(34201, nQuality);
+                MainLogic.SendMsg(new GameMsg_C2S_RequestImproveQuality { m_nImprovePetID = pet.m_nPetID });
+                Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetQuality == nQuality + 1));
+            }
+            FeedToTheCap();
+            Give(34202, 1);
+            Give(34203, 2);
+            uint nBound = NewPlayer.MainPlayer.RoleAttr.PtBind;
+            GameObject wnd = Window(UIFlag.UI_PetUpgrade);
+            Assert.True(Pump(() => Harness.Run("tree UI_PetUpgrade").Contains("m_BtnUpgrade button=on")));
+            wnd.SendMessage("RequestUseItem", 2);
+            wnd.SendMessage("DoUpgrade");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetUpgradeProgress == 1));
+            Assert.Equal(0u, Held(34202) + Held(34203));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.PtBind == nBound - 50));
+            UIMgr.HideUI(UIFlag.UI_PetUpgrade);
+        }
+
+        // The skill window: an active skill is trained a level for its gold.
+        [Fact]
+        public void AnActiveSkillIsTrainedFromTheSkillWindow()
+        {
+            Carry(s_Kitty.Value);
+            GameObject wnd = Window(UIFlag.UI_PetSkillTraining);
+            wnd.SendMessage("OnCheckSkillTraining", true);
+            PetSkillInfo skill = PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList().Find(s => s.m_bSkillActived && s.m_nSkillCurLevel < s.m_nSkillMaxLevel);
+            ushort nLevel = skill.m_nSkillCurLevel;
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Pet_SkillTrainingControl control = Field<Pet_SkillTrainingControl>(wnd.GetComponent<Pet_SkillWnd>(), "m_SkillTrainingControl");
+            control.ChooseSkill(skill);
+            Harness.Run("wait 0.2");
+            control.gameObject.SendMessage("DoTraining");
+            Assert.True(Pump(() => skill.m_nSkillCurLevel == nLevel + 1), Trace());
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 200 * nLevel));
+            UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
+        }
+
+        // The skill window's reset: the locked skill stays, the other is swapped for one the pet had not learned.
+        [Fact]
+        public void AResetKeepsTheLockedSkillAndSwapsTheOther()
+        {
+            Carry(s_Kitty.Value);
+            GameObject wnd = Window(UIFlag.UI_PetSkillTraining);
+            wnd.SendMessage("OnCheckSkillReset", true);
+            Harness.Run("wait 0.3");
+            List<PetSkillInfo> before = PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList();
+            // The reset page has chosen the first skill; it is locked.
+            Pet_SkillResetControl control = Field<Pet_SkillResetControl>(wnd.GetComponent<Pet_SkillWnd>(), "m_SkillResetControl");
+            control.gameObject.SendMessage("DoLockSkill");
+            control.gameObject.SendMessage("DoResetSkill");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[1].m_nSkillID != before[1].m_nSkillID), Trace());
+            Assert.Equal(before[0].m_nSkillID, PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[0].m_nSkillID);
+            UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
+        }
+
+        // The library through MainLogic's handlers: every pet kind, the kitty met among its attribute's.
+        [Fact]
+        public void TheLibraryListsEveryKindAndTheKittyMet()
+        {
+            PetBaseInfo kitty = Carry(s_Kitty.Value);
+            MainLogic.SendMsg(new GameMsg_C2S_GetPetLibraryTypeList { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID });
+            Assert.True(Pump(() => PetData.GetLibraryPetList(kitty.m_nPetAttribute).Exists(p => p != null && p.m_nPetTypeID == kitty.m_nPetTypeID)));
+            Assert.True(PetData.CheckHasLibraryIDList());
+        }
+
+        // A cloth given to the role's bag: its index in the bag.
+        static ushort GiveCloth(uint nType)
+        {
+            ushort nIndex;
+            lock (Harness.Server.Lock)
+            {
+                CItemBase item = Harness.Server.World.GiveItem(ServerRole, nType, 1, -1);
+                ItemsArea.SendSlot(Harness.Server.SessionOf(ServerRole.m_nRoleID), (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                nIndex = item.m_nIndex;
+            }
+            Assert.True(Pump(() => BagCloth(nIndex) != null));
+            return nIndex;
+        }
+
+        static CEquipItem BagCloth(ushort nIndex)
+        {
+            return (CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, nIndex);
+        }
+
+        // The bag wears a cloth chosen in it, and the same cloth, still in its bag slot, chosen again comes off.
+        [Fact]
+        public void AWornClothIsTakenOffFromTheBag()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(11701);
+            UIMgr.ShowUISync(UIFlag.UI_ItemBag, UIFlag.UI_World);
+            Harness.Run("wait 0.3");
+            ItemBagControl bag = Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>();
+            bag.OnClickItem(BagCloth(nIndex));
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Assert.True(Pump(() => BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) != null));
+
+            bag.OnClickItem(BagCloth(nIndex));
+            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Assert.True(Pump(() => !BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) == null));
+            UIMgr.HideUI(UIFlag.UI_ItemBag);
+        }
+
+        static GameObject ClothEffectWindow()
+        {
+            Give(33002, 1);
+            return Window(UIFlag.UI_ClothEffect);
+        }
+
+        // The level-up page: the suit's effect goes to the next of the level-up table for the table's gold and seal.
+        [Fact]
+        public void TheLevelUpPageRaisesTheSuitsEffect()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(11701);
+            GameObject wnd = ClothEffectWindow();
+            uint nSeals = Held(33002);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            ClothEffect_LevelUpCtrl levelUp = Field<ClothEffect_LevelUpCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_LevelUpCtrl");
+            levelUp.Show();
+            Harness.Run("wait 0.2");
+            MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
+            Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 4));
+            Assert.True(Pump(() => Held(33002) == nSeals - 1 && NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 3000));
+
+            // At the top level there is no next effect: refused.
+            MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
+            Harness.Run("wait 0.5");
+            Assert.Equal(4u, BagCloth(nIndex).m_EffectId);
+            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+        }
+
+        // The replace page: the cloth and the seal picked, the seal's effect goes on the cloth and the seal is used.
+        [Fact]
+        public void TheReplacePagePutsTheSealsEffectOnTheCloth()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(11701);
+            Give(33002, 1);
+            MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
+            Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 4));
+            GameObject wnd = ClothEffectWindow();
+            uint nSeals = Held(33002);
+            ClothEffect_ReplaceCtrl replace = Field<ClothEffect_ReplaceCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_ReplaceCtrl");
+            replace.Show();
+            replace.OnChooseItem(11701);
+            replace.gameObject.SendMessage("OnClickPickSeal");
+            replace.OnChooseItem(33002);
+            replace.gameObject.SendMessage("OnClickReplace");
+            CItemBase cloth = NewPlayer.MainPlayer.RoleItem.GetItemByType(11701);
+            Assert.True(Pump(() => ((CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos((Item_Column)cloth.m_nColumn, cloth.m_nIndex)).m_EffectId == 2), Trace());
+            Assert.True(Pump(() => Held(33002) == nSeals - 1));
+            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+        }
+
+        // Answers the security questions' window: three questions, each chosen and answered, the third sends them.
+        static void AnswerTheQuiz()
+        {
+            GameObject wnd = Window(UIFlag.UI_SecurityQuiz);
+            SecurityQuizUI_Ctrl quiz = wnd.GetComponent<SecurityQuizUI_Ctrl>();
+            for (byte nQuiz = 1; nQuiz <= 3; nQuiz++)
+            {
+                quiz.SetCurrentQuizIndex(nQuiz, SecurityQuizData.SecurityQuizInfoList[nQuiz - 1].m_QuizContent);
+                Field<UIInput>(quiz, "m_AnswerLabel").text = "Answer " + nQuiz;
+                wnd.SendMessage("OnClickNextStep");
+            }
+        }
+
+        // The security questions set from their window bring the reward's gold, once only.
+        [Fact]
+        public void TheSecurityQuestionsAreSetOnceForTheirReward()
+        {
+            Assert.True(s_InWorld.Value);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            AnswerTheQuiz();
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500 && UIMgr.IsUIShowing(UIFlag.UI_Reward)), Trace());
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_SecurityQuiz);
+
+            AnswerTheQuiz();
+            Harness.Run("wait 0.5");
+            Assert.Equal(nMoney + 500, NewPlayer.MainPlayer.RoleAttr.Money);
+            UIMgr.HideUI(UIFlag.UI_SecurityQuiz);
+        }
+
+        // The ceremony notice's switch to another line of the server list: the role comes into the world again there.
+        [Fact]
+        public void TheRoleSwitchesToAnotherLineAndComesBackIntoTheWorld()
+        {
+            Assert.True(s_InWorld.Value);
+            int nLine = NewPlayer.MainPlayer.RoleAttr.CurLineID == 1 ? 2 : 1;
+            DanceGroupCeremonyData.m_nMyGroupCeremonyLineID = nLine;
+            ((MainLogic)UnityEngine.Object.FindObjectsOfType(typeof(MainLogic))[0]).gameObject.SendMessage("DoSwitchLine");
+            Assert.True(Pump(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == nLine), Trace());
+            Assert.Equal("Local " + nLine, NewPlayer.MainPlayer.RoleAttr.CurLineName);
+        }
+
+        // The star-sign match's three answers, as the question panel sends them, are kept on the server.
+        [Fact]
+        public void TheStarSignAnswersReachTheServer()
+        {
+            Assert.True(s_InWorld.Value);
+            PrideLor.Client.Network.Constellation.GameMsg_C2S_SendAnswer answers = new PrideLor.Client.Network.Constellation.GameMsg_C2S_SendAnswer();
+            answers.answers = new ushort[] { 2, 0, 1 };
+            MainLogic.SendMsg(answers);
+            Assert.True(Pump(() => ServerRole.Get<RoleArea.RoleSettings>().m_Answers != null));
+            Assert.Equal(new ushort[] { 2, 0, 1 }, ServerRole.Get<RoleArea.RoleSettings>().m_Answers);
+        }
+
+        // Two roles of a quick heart beat match: in its select phase each picks the other, the room sees both picks,
+        // and at its close the two make one team; a pick outside the phase is refused.
+        [Fact]
+        public void HeartBeatDancersPickEachOtherAndMakeATeam()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.HeartBeat });
+                b.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.HeartBeat });
+                a.Expect<GameMsg_S2C_PrepareMatch>();
+                b.Expect<GameMsg_S2C_PrepareMatch>();
+                a.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = b.RoleID });
+                a.Expect<GameMsg_S2C_SelectPartnerFail>();
+                a.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                b.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                // The select phase of the song's stage opens some seconds in.
+                GameMsg_S2C_BeginToSelectPartner begin = null;
+                for (int i = 0; i < 6 && begin == null; i++)
+                {
+                    try { begin = a.Expect<GameMsg_S2C_BeginToSelectPartner>(); } catch (TimeoutException) { }
+                }
+                Assert.NotNull(begin);
+                a.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = b.RoleID });
+                Assert.Equal(a.RoleID, b.Expect<GameMsg_S2C_SelectPartner>().m_SelectorID);
+                b.Send(new GameMsg_C2S_SelectPartner { m_PartnerID = a.RoleID });
+                Assert.Equal(b.RoleID, a.Expect<GameMsg_S2C_SelectPartner>(m => m.m_SelectorID == b.RoleID).m_SelectorID);
+                HeartBeatTeamInfo team = Assert.Single(a.Expect<GameMsg_S2C_EndToSelectPartner>().m_HBTeamInfo);
+                Assert.True(team.m_SelectEachOther);
+                Assert.Equal(2, team.m_TeamMember.Count);
+                Assert.Contains(a.RoleID, team.m_TeamMember);
+                Assert.Contains(b.RoleID, team.m_TeamMember);
+            }
+        }
+
+        // A pet's mood in a dance, as its stage style reports it, reaches the other dancer of the room.
+        [Fact]
+        public void APetsDanceMoodReachesTheOtherDancer()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.Osu });
+                b.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.Osu });
+                b.Expect<GameMsg_S2C_PrepareMatch>();
+                a.Send(new GameMsg_C2S_ReportPetDanceEmotion { m_nPetEmotionType = 2 });
+                GameMsg_S2C_SyncPetDanceEmotion mood = b.Expect<GameMsg_S2C_SyncPetDanceEmotion>();
+                Assert.Equal(a.RoleID, mood.m_nRoleID);
+                Assert.Equal(2, mood.m_nPetEmotionType);
+            }
+        }
+
+        // A dancer gone from the room to the mall's fitting shows changing to the room, and waiting once back.
+        [Fact]
+        public void ADancerInTheMallShowsChangingToTheRoom()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = "fitting" });
+                uint nRoom = a.Expect<GameMsg_S2C_CreateRoomSuc>().m_RoomInfo.m_nRoomID;
+                b.Send(new GameMsg_C2S_EnterRoom { m_nRoomID = nRoom });
+                b.Expect<GameMsg_S2C_CreateRoomSuc>();
+                b.Send(new GameMsg_C2S_InEquip { m_nRoomType = 1 });
+                Assert.Equal((byte)RoleRoomState.Equip, a.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>().m_nRoleRoomState);
+                b.Send(new GameMsg_C2S_OutEquip { m_nRoomType = 1 });
+                Assert.Equal((byte)RoleRoomState.Wait, a.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>().m_nRoleRoomState);
+            }
+        }
+    }
+}
