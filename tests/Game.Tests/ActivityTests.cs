@@ -149,6 +149,7 @@ namespace Game.Tests
             Assert.True(Until(() => Tips().Contains("ItemReward_NotEnough")));
             Assert.Equal(nSpeakers + 1, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            DropSpeakers();
         }
 
         // M-coins spent in the mall count for the spending gifts: short of a tier it is refused, past it given once.
@@ -312,6 +313,28 @@ namespace Game.Tests
             return Harness.Player.Find("UI_Festival").GetComponent<FestivalUI_Control>();
         }
 
+        // The festival's days go back to the season's, and the game forgets what it was told of them (later tests
+        // open windows that show the festival's panels).
+        static void CloseFestival()
+        {
+            FestivalArea festival = Harness.Server.Area<FestivalArea>();
+            lock (Harness.Server.Lock)
+            {
+                festival.m_Start = s_Season[0];
+                festival.m_End = s_Season[1];
+            }
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            UIMgr.HideUI(UIFlag.UI_ActivityXuliang);
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            TipsBoxControl.HideAllTipsBox();
+            AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
+            AllActivityData.m_WishInfo = new FestivalWishInfo();
+            AllActivityData.m_BlessInfo = new FestivalBlessInfo();
+            ActivityExtraData.m_HasSerialize = false;
+        }
+
+        static readonly DateTime[] s_Season = { Harness.Server.Area<FestivalArea>().m_Start, Harness.Server.Area<FestivalArea>().m_End };
+
         static void TakeFreeGift(FestivalUI_Control wnd, byte nIndex)
         {
             foreach (FestivalUI_FreeGiftType slot in wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>())
@@ -345,7 +368,7 @@ namespace Game.Tests
             }
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_FreeGift_Error_2"))));
             Assert.Equal(nMoney + (bTaken ? 0u : 200u), NewPlayer.MainPlayer.RoleAttr.Money);
-            UIMgr.HideUI(UIFlag.UI_Festival);
+            CloseFestival();
         }
 
         // A wish spends a Wish Star and gives the wish's gift; the window shows the wishes left and what the next
@@ -376,7 +399,7 @@ namespace Game.Tests
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_Wish_Error_3"))));
             Assert.Equal(4, AllActivityData.m_WishInfo.m_WishCount);
             TipsBoxControl.HideAllTipsBox();
-            UIMgr.HideUI(UIFlag.UI_Festival);
+            CloseFestival();
         }
 
         // The rainbow festival window also asks for the scene of the festival's amusement event (where its find
@@ -392,7 +415,7 @@ namespace Game.Tests
             Assert.True(Until(() => ActivityExtraData.m_HasSerialize));
             Assert.Equal(FestivalArea.AmuseScene, ActivityExtraData.m_AmuseSceneID);
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityXuliang").GetComponent<ActivityXuliangUI_Control>().ReadyShow));
-            UIMgr.HideUI(UIFlag.UI_ActivityXuliang);
+            CloseFestival();
         }
 
         // A friend blesses the role with a Bless Card: the role hears it and counts it, and takes the reward of one
@@ -436,7 +459,21 @@ namespace Game.Tests
                 Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_BlessReward_Error_2"))));
                 TipsBoxControl.HideAllTipsBox();
             }
-            UIMgr.HideUI(UIFlag.UI_Festival);
+            CloseFestival();
+        }
+
+        // The speakers the tests' prizes gave are used up again (a held speaker shows in the chat of later tests).
+        static void DropSpeakers()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock)
+            {
+                foreach (uint nType in new uint[] { 32001, 32002, 32003 })
+                {
+                    ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), nType, ActivitiesArea.Held(role, nType));
+                }
+            }
+            Harness.Run("wait 0.3");
         }
 
         static LuckDrawUI_Control OpenLuckDraw()
@@ -469,6 +506,7 @@ namespace Game.Tests
             Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));
             UIMgr.HideUI(UIFlag.UI_Reward);
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
+            DropSpeakers();
         }
 
         // Once the free draw is taken a draw needs a Lucky Card; ten cards make ten draws at once.
@@ -497,6 +535,7 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
             UIMgr.HideUI(UIFlag.UI_Reward);
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
+            DropSpeakers();
         }
 
         // Lucky Coins trade for the exchange list's prizes; too few are refused.
@@ -526,6 +565,7 @@ namespace Game.Tests
             Assert.Equal(nSpeakers + 2, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
             TipsBoxControl.HideAllTipsBox();
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
+            DropSpeakers();
         }
     }
 }
