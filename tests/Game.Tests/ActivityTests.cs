@@ -1,12 +1,18 @@
 // The activities from the world against the server stand-in: the activity center's list and rewards, the recharge
 // windows (unpaid: no recharge reward is reached), the seven-day quests, the festival and the luck draw.
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using GameServer;
 using GameServer.Areas;
 using PrideLor.Client.Common;
 using PrideLor.Client.Logic.Charge;
+using PrideLor.Client.Logic.LuckDraw;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.Item;
+using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Login;
 using Xunit;
 
@@ -116,7 +122,7 @@ namespace Game.Tests
 
             // The second waits its five minutes.
             Center().RequestGetOnLineTimeReward();
-            Assert.True(Until(() => Tips().Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
             Assert.Equal(2, role.Get<ActivityLog>().m_nOnlineIndex);
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
@@ -128,6 +134,7 @@ namespace Game.Tests
             Role role = MyRole();
             lock (Harness.Server.Lock)
             {
+                ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), ActivitiesArea.WishStar, ActivitiesArea.Held(role, ActivitiesArea.WishStar));
                 Harness.Server.World.GiveItem(role, ActivitiesArea.WishStar, 2, -1);
             }
             OpenCenter();
@@ -142,6 +149,49 @@ namespace Game.Tests
             Assert.True(Until(() => Tips().Contains("ItemReward_NotEnough")));
             Assert.Equal(nSpeakers + 1, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            DropSpeakers();
+        }
+
+        // M-coins spent in the mall count for the spending gifts: short of a tier it is refused, past it given once.
+        [Fact]
+        public void MCoinsSpentInTheMallReachTheSpendingGift()
+        {
+            Role role = MyRole();
+            Session session = Harness.Server.SessionOf(role.m_nRoleID);
+            Assert.True(Until(() => MallGoodsData.IsGoodsLoaded));
+            // The role holds M-coins (bought ones come from recharging, which is billing).
+            lock (Harness.Server.Lock)
+            {
+                role.m_nPt += 500;
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+            }
+            OpenCenter();
+            int nSpent = AllActivityData.m_SpendRewardInfo.m_nSpendGrandTotal;
+            if (nSpent < 100)
+            {
+                Center().RequestGetSpendReward(1);
+                Assert.True(Until(() => Tips().Contains("SpendReward_NotReach")));
+                TipsBoxControl.HideAllTipsBox();
+            }
+
+            // The badge is sold for M-coins, for ever at 500.
+            MallGood badge = MallGoodsData.GetMallGoods(20002);
+            badge.m_nIndexInMap = 3;
+            GoodsBill bill = new GoodsBill();
+            bill.Add(badge);
+            MallUtil.OnBuy(bill, 0);
+            Assert.True(Until(() => AllActivityData.m_SpendRewardInfo.m_nSpendGrandTotal == nSpent + 500));
+            badge.m_nIndexInMap = 0;
+
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Center().RequestGetSpendReward(1);
+            Assert.True(Until(() => AllActivityData.m_SpendRewardInfo.m_ListSpendInfo.Find(t => t.m_nIndex == 1).m_bAlreadyGet));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500));
+            TipsBoxControl.HideAllTipsBox();
+            Center().RequestGetSpendReward(1);
+            Assert.True(Until(() => Tips().Contains("SpendReward_AlreadyGet")));
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
 
         // Recharging is real money: the first recharge window shows the rules and gifts, and a recharge tier of the
@@ -155,6 +205,15 @@ namespace Game.Tests
             Assert.Equal(2, ChargeData.FirstChargeRewardRuleList.Count);
             Assert.Equal(2, ChargeData.FirstChargeRewardsList.Count);
             UIMgr.HideUI(UIFlag.UI_FirstRecharge);
+
+            // The long-time recharge stages came at the entry; the window asks who took one (nobody could).
+            UIMgr.ShowUISync(UIFlag.UI_ReChargeCumulation, null);
+            Assert.True(Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_GetLongActingRechargeBroadcast"))));
+            Harness.Run("wait 0.3");
+            Assert.Equal(3, ReChargeCumulationData.RewardParams.Count);
+            Assert.Equal(0u, ReChargeCumulationData.CurLevel);
+            Assert.Empty(ReChargeCumulationData.UserIDList);
+            UIMgr.HideUI(UIFlag.UI_ReChargeCumulation);
 
             OpenCenter();
             Assert.Equal(0, AllActivityData.m_ChargeRewardInfo.m_nChargeGrandTotal);
@@ -211,6 +270,302 @@ namespace Game.Tests
                 }
             }
             Assert.Fail("quest " + nQuestID + " is not listed");
+        }
+
+        // Another role on the wire, in the world of the game's server.
+        sealed class OtherRole : IDisposable
+        {
+            readonly TcpClient m_Tcp = new TcpClient();
+            public readonly Role Role;
+
+            public OtherRole(string name)
+            {
+                m_Tcp.Connect(Harness.Server.EndPoints[0]);
+                ActivityTests.Send(m_Tcp, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
+                ActivityTests.Send(m_Tcp, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Assert.True(Until(() => Harness.Server.World.FindRole(name) != null && Harness.Server.SessionOf(Harness.Server.World.FindRole(name).m_nRoleID) != null));
+                Role = Harness.Server.World.FindRole(name);
+            }
+
+            public void Send(GameMsgBase msg) { ActivityTests.Send(m_Tcp, msg); }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
+
+        // The festival runs (its days moved to now) and the window opens afresh from the world, as the world's
+        // Christmas tree opens it while the festival runs.
+        static FestivalUI_Control OpenFestival()
+        {
+            _ = MyRole();
+            FestivalArea festival = Harness.Server.Area<FestivalArea>();
+            lock (Harness.Server.Lock)
+            {
+                festival.m_Start = DateTime.UtcNow.AddDays(-1);
+                festival.m_End = DateTime.UtcNow.AddDays(1);
+            }
+            AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
+            AllActivityData.m_WishInfo = new FestivalWishInfo();
+            AllActivityData.m_BlessInfo = new FestivalBlessInfo();
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            UIMgr.ShowUISync(UIFlag.UI_Festival, UIFlag.UI_World);
+            Assert.True(Until(() => AllActivityData.m_BlessInfo.m_HasSerialize && AllActivityData.m_WishInfo.m_HasSerialize && AllActivityData.m_FreeGiftInfo.m_HasSerialize));
+            Harness.Run("wait 0.2");
+            return Harness.Player.Find("UI_Festival").GetComponent<FestivalUI_Control>();
+        }
+
+        // The festival's days go back to the season's, and the game forgets what it was told of them (later tests
+        // open windows that show the festival's panels).
+        static void CloseFestival()
+        {
+            FestivalArea festival = Harness.Server.Area<FestivalArea>();
+            lock (Harness.Server.Lock)
+            {
+                festival.m_Start = s_Season[0];
+                festival.m_End = s_Season[1];
+            }
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            UIMgr.HideUI(UIFlag.UI_ActivityXuliang);
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            TipsBoxControl.HideAllTipsBox();
+            AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
+            AllActivityData.m_WishInfo = new FestivalWishInfo();
+            AllActivityData.m_BlessInfo = new FestivalBlessInfo();
+            ActivityExtraData.m_HasSerialize = false;
+        }
+
+        static readonly DateTime[] s_Season = { Harness.Server.Area<FestivalArea>().m_Start, Harness.Server.Area<FestivalArea>().m_End };
+
+        static void TakeFreeGift(FestivalUI_Control wnd, byte nIndex)
+        {
+            foreach (FestivalUI_FreeGiftType slot in wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>())
+            {
+                if (slot.FreeGiftType == nIndex)
+                {
+                    // What the slot's button does when tapped.
+                    wnd.gameObject.SendMessage("OnClickFreeGiftBtn", slot.gameObject);
+                    return;
+                }
+            }
+            Assert.Fail("free gift " + nIndex + " is not shown");
+        }
+
+        // A free gift of the festival is given once: its gold comes, its slot shows it taken, a second try is refused.
+        [Fact]
+        public void AFestivalFreeGiftIsGivenOnce()
+        {
+            FestivalUI_Control wnd = OpenFestival();
+            Assert.True(AllActivityData.m_FreeGiftInfo.m_ActivityOpen);
+            Assert.Equal(3, AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Count);
+            bool bTaken = MyRole().Get<FestivalLog>().m_GiftsTaken.Contains(1);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            TakeFreeGift(wnd, 1);
+            if (!bTaken)
+            {
+                Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200));
+                Assert.Equal(1, AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Find(g => g.m_Index == 1).m_State);
+                UIMgr.HideUI(UIFlag.UI_Reward);
+                TakeFreeGift(wnd, 1);
+            }
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_FreeGift_Error_2"))));
+            Assert.Equal(nMoney + (bTaken ? 0u : 200u), NewPlayer.MainPlayer.RoleAttr.Money);
+            CloseFestival();
+        }
+
+        // A wish spends a Wish Star and gives the wish's gift; the window shows the wishes left and what the next
+        // gives; with no star left the wish is refused.
+        [Fact]
+        public void AFestivalWishSpendsAWishStarForItsGift()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock)
+            {
+                ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), ActivitiesArea.WishStar, ActivitiesArea.Held(role, ActivitiesArea.WishStar));
+                Harness.Server.World.GiveItem(role, ActivitiesArea.WishStar, 1, -1);
+                role.Get<FestivalLog>().m_nWishes = 0;
+            }
+            OpenFestival();
+            Assert.Equal(5, AllActivityData.m_WishInfo.m_WishCount);
+            Assert.Equal(1, AllActivityData.m_WishInfo.m_WishCard);
+            Assert.Equal(300, AllActivityData.m_WishInfo.m_WishMoney);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Harness.Run("send UI_Festival DoWish");
+            Assert.True(Until(() => AllActivityData.m_WishInfo.m_WishCount == 4));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 300));
+            Assert.Equal(0, AllActivityData.m_WishInfo.m_WishCard);
+            Assert.Equal(32001u, Assert.Single(AllActivityData.m_WishInfo.m_WishItemList).m_nItemID);
+            UIMgr.HideUI(UIFlag.UI_Reward);
+
+            Harness.Run("send UI_Festival DoWish");
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_Wish_Error_3"))));
+            Assert.Equal(4, AllActivityData.m_WishInfo.m_WishCount);
+            TipsBoxControl.HideAllTipsBox();
+            CloseFestival();
+        }
+
+        // The rainbow festival window also asks for the scene of the festival's amusement event (where its find
+        // button opens a room), and shows once everything has come.
+        [Fact]
+        public void TheRainbowFestivalWindowLearnsItsAmusementScene()
+        {
+            OpenFestival();
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            ActivityExtraData.m_HasSerialize = false;
+            ActivityExtraData.m_AmuseSceneID = 0;
+            UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang, null);
+            Assert.True(Until(() => ActivityExtraData.m_HasSerialize));
+            Assert.Equal(FestivalArea.AmuseScene, ActivityExtraData.m_AmuseSceneID);
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityXuliang").GetComponent<ActivityXuliangUI_Control>().ReadyShow));
+            CloseFestival();
+        }
+
+        // A friend blesses the role with a Bless Card: the role hears it and counts it, and takes the reward of one
+        // blessing (not yet that of three); the friend is thanked with gold, and cannot bless it again today.
+        [Fact]
+        public void AFriendsBlessingCountsAndReachesTheFirstBlessReward()
+        {
+            Role role = MyRole();
+            OpenFestival();
+            using (OtherRole friend = new OtherRole("Blesser" + Environment.ProcessId))
+            {
+                lock (Harness.Server.Lock)
+                {
+                    role.Get<FriendBook>().m_Friends[friend.Role.m_nRoleID] = new FriendBook.Link();
+                    friend.Role.Get<FriendBook>().m_Friends[role.m_nRoleID] = new FriendBook.Link();
+                    Harness.Server.World.GiveItem(friend.Role, FestivalArea.BlessCard, 2, -1);
+                }
+                int nBefore = AllActivityData.m_BlessInfo.m_BeBlessed;
+                uint nFriendMoney = friend.Role.m_nMoney;
+                friend.Send(new GameMsg_C2S_BlessFriend { m_FriendId = role.m_nRoleID, m_BlessWord = 1 });
+                Assert.True(Until(() => AllActivityData.m_BlessInfo.m_BeBlessed == nBefore + 1));
+                Assert.Contains(AllActivityData.m_BlessInfo.m_BlessItemList, b => b.m_RoleName == friend.Role.m_strRoleName && b.m_BlessWord == 1);
+                Assert.Equal(nFriendMoney + 50, friend.Role.m_nMoney);
+                Assert.Equal(1, ActivitiesArea.Held(friend.Role, FestivalArea.BlessCard));
+
+                friend.Send(new GameMsg_C2S_BlessFriend { m_FriendId = role.m_nRoleID, m_BlessWord = 2 });
+                Harness.Run("wait 0.5");
+                Assert.Equal(nBefore + 1, AllActivityData.m_BlessInfo.m_BeBlessed);
+                Assert.Equal(1, ActivitiesArea.Held(friend.Role, FestivalArea.BlessCard));
+            }
+
+            FestivalUI_Control wnd = Harness.Player.Find("UI_Festival").GetComponent<FestivalUI_Control>();
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            wnd.RequestGetBlessReward(1);
+            Assert.True(Until(() => AllActivityData.m_BlessInfo.m_BlessGiftItemList.Find(g => g.m_Index == 1).m_AlreadyGet));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100));
+            TipsBoxControl.HideAllTipsBox();
+            if (AllActivityData.m_BlessInfo.m_BeBlessed < 3)
+            {
+                wnd.RequestGetBlessReward(2);
+                Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_BlessReward_Error_2"))));
+                TipsBoxControl.HideAllTipsBox();
+            }
+            CloseFestival();
+        }
+
+        // The speakers the tests' prizes gave are used up again (a held speaker shows in the chat of later tests).
+        static void DropSpeakers()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock)
+            {
+                foreach (uint nType in new uint[] { 32001, 32002, 32003 })
+                {
+                    ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), nType, ActivitiesArea.Held(role, nType));
+                }
+            }
+            Harness.Run("wait 0.3");
+        }
+
+        static LuckDrawUI_Control OpenLuckDraw()
+        {
+            _ = MyRole();
+            LuckDrawData.m_LuckDrawVersion = -1;
+            UIMgr.ShowUISync(UIFlag.UI_LuckDraw, UIFlag.UI_World);
+            Assert.True(Until(() => LuckDrawData.m_LuckDrawVersion >= 0));
+            return Harness.Player.Find("UI_LuckDraw").GetComponent<LuckDrawUI_Control>();
+        }
+
+        // The day's free draw takes a prize of the pool and a Lucky Coin, shows it once the highlight stops on its cell,
+        // and the draw's record names the role.
+        [Fact]
+        public void TheFreeDrawGivesAPrizeAndACoinAndIsRecorded()
+        {
+            Role role = MyRole();
+            lock (Harness.Server.Lock) role.Get<LuckDrawLog>().m_FreeDay = DateTime.MinValue;
+            OpenLuckDraw();
+            Assert.Equal(20, LuckDrawData.m_LuckDrawItemList.Count);
+            Assert.Equal(1, LuckDrawData.m_FreeChance);
+            uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
+            Harness.Run("send UI_LuckDraw OnClickStartBtn");
+            Assert.True(Until(() => LuckDrawData.m_FreeChance == 0));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 1));
+            // The highlight walks the grid to the prize's cell, then the prize shows.
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
+
+            Harness.Run("send UI_LuckDraw OnClickRecord");
+            Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_LuckDraw);
+            DropSpeakers();
+        }
+
+        // Once the free draw is taken a draw needs a Lucky Card; ten cards make ten draws at once.
+        [Fact]
+        public void DrawsAfterTheFreeOneSpendLuckyCards()
+        {
+            Role role = MyRole();
+            Session session = Harness.Server.SessionOf(role.m_nRoleID);
+            lock (Harness.Server.Lock)
+            {
+                role.Get<LuckDrawLog>().m_FreeDay = DateTime.UtcNow.Date;
+                ActivitiesArea.Take(session, LuckDrawArea.LuckyCard, ActivitiesArea.Held(role, LuckDrawArea.LuckyCard));
+            }
+            OpenLuckDraw();
+            Assert.Equal(0, LuckDrawData.m_FreeChance);
+            Harness.Run("send UI_LuckDraw OnClickStartBtn");
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("LuckDraw_Error_1", string.Empty, "Lucky Card"))));
+            TipsBoxControl.HideAllTipsBox();
+
+            lock (Harness.Server.Lock) ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = LuckDrawArea.LuckyCard, m_nCount = 10 } }, 0, 0);
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard) == 10));
+            uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
+            Harness.Run("send UI_LuckDraw OnClickStartBtnTen");
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 10));
+            Assert.Equal(0u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard));
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
+            UIMgr.HideUI(UIFlag.UI_Reward);
+            UIMgr.HideUI(UIFlag.UI_LuckDraw);
+            DropSpeakers();
+        }
+
+        // Lucky Coins trade for the exchange list's prizes; too few are refused.
+        [Fact]
+        public void LuckyCoinsTradeForTheExchangesPrize()
+        {
+            Role role = MyRole();
+            Session session = Harness.Server.SessionOf(role.m_nRoleID);
+            lock (Harness.Server.Lock)
+            {
+                ActivitiesArea.Take(session, LuckDrawArea.LuckyCoin, ActivitiesArea.Held(role, LuckDrawArea.LuckyCoin));
+                ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = LuckDrawArea.LuckyCoin, m_nCount = 4 } }, 0, 0);
+            }
+            LuckDrawUI_Control wnd = OpenLuckDraw();
+            Harness.Run("send UI_LuckDraw OnClickExchangeBtn");
+            Assert.True(Until(() => LuckDrawData.m_AlreadySyncExchange));
+            Assert.Equal(LuckDrawArea.LuckyCoin, LuckDrawData.m_ExchangeId);
+            Assert.Equal(3, LuckDrawData.m_LuckExchangeItemList.Count);
+
+            uint nSpeakers = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001);
+            wnd.RequestExchangeReward(0);
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001) == nSpeakers + 2));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == 1));
+            TipsBoxControl.HideAllTipsBox();
+            wnd.RequestExchangeReward(0);
+            Assert.True(Until(() => Tips().Contains("LuckDraw_CoinNotEnough")));
+            Assert.Equal(nSpeakers + 2, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
+            TipsBoxControl.HideAllTipsBox();
+            UIMgr.HideUI(UIFlag.UI_LuckDraw);
+            DropSpeakers();
         }
     }
 }
