@@ -24,7 +24,7 @@ public class MainGame : MonoBehaviour
         "CommonUI", "TipsBoxControl", "GameExitControl", "BubbleTipsControl", "MsgWaitControl",
         "LoadingControl", "Loading_StageCtrl", "SwitchingControl", "MediaPlayerControl",
         "ProcGuideControl", "GuideBlockControl", "GuideArrowControl", "PhotoCaptureControl",
-        "DivorceUI_Notice", "CameraClearExtend" };
+        "DivorceUI_Notice", "CameraClearExtend", "MsgBoxUI_BoxCtrl" };
 
     private static bool s_bRequiredResLoaded = false;
     private static bool s_bClientResLoaded = false;
@@ -85,6 +85,15 @@ public class MainGame : MonoBehaviour
         }
         GameObject loginUI = CreateFromPrefab(c_LoginUI);
         AddScript(loginUI, "LoginUI_Control");
+    }
+
+    // The phone's back key (Escape) asks to quit, wherever the game is.
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            MainLogic.OnPressEsc();
+        }
     }
 
     void OnApplicationPause(bool pause)

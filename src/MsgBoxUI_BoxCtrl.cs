@@ -4,7 +4,7 @@ using UnityEngine;
 /// The message box button that the main windows carry (lobby, amusement room): AttachMsgBox puts
 /// it at the window's dock, DettachMsgBox takes it back. It shows how many messages wait
 /// (MsgBoxData) and opens the message box window (UI_MsgBox) when tapped. The static calls do
-/// nothing while no button exists.
+/// nothing while no button exists. MainGame makes it with the screens that live for the whole run.
 /// </summary>
 public class MsgBoxUI_BoxCtrl : MonoBehaviour
 {
@@ -20,6 +20,7 @@ public class MsgBoxUI_BoxCtrl : MonoBehaviour
 	void Awake()
 	{
 		s_MsgBox = this;
+		DontDestroyOnLoad(gameObject);
 		if (m_BoxParentTran == null)
 		{
 			m_BoxParentTran = transform;
