@@ -24,6 +24,8 @@ public class WeddingRoomUI_Control : UIWnd
 	[SerializeField]
 	Transform m_PhotoCaptureDock = null;
 
+	bool m_bAskRedEnvelope = false;
+
 	void Start()
 	{
 		NetObserver.AddNetMsgProcessor(5417, OnQuitRoomFail);
@@ -31,6 +33,7 @@ public class WeddingRoomUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor(5425, OnSetPlayerTypeFail);
 		NetObserver.AddNetMsgProcessor(5431, OnKickPlayerFail);
 		NetObserver.AddNetMsgProcessor(5421, OnChangePwdSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetWeddingRecordListResult, OnWeddingRecordList);
 	}
 
 	public override void OnShowWnd(WndData wndData)
@@ -113,9 +116,37 @@ public class WeddingRoomUI_Control : UIWnd
 		UIMgr.ShowUISync(UIFlag.UI_Mall, UIID, UIID);
 	}
 
+	/// <summary>
+	/// Red envelopes for this room's couple: the room carries no pair id, so the couple is found
+	/// among the wedding records by its room (OnWeddingRecordList).
+	/// </summary>
+	void OnClickRedEnvelopeBtn()
+	{
+		m_bAskRedEnvelope = true;
+		MainLogic.SendMsg(new GameMsg_C2S_GetWeddingRecordList());
+		MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_GetWeddingRecordListResult);
+	}
+
 	#endregion
 
 	#region Answers
+
+	void OnWeddingRecordList(GameMsgBase msg)
+	{
+		if (!m_bAskRedEnvelope)
+		{
+			return;
+		}
+		m_bAskRedEnvelope = false;
+		foreach (WeddingStatusItemInfo item in ((GameMsg_S2C_GetWeddingRecordListResult)msg).m_WeddingInfoList)
+		{
+			if (item.m_nRoomId == MyWeddingRoomData.m_WeddingRoomId)
+			{
+				UIMgr.ShowUISync(UIFlag.UI_SendRedEnvelope, item.m_nPairId);
+				return;
+			}
+		}
+	}
 
 	void OnChangePwdSuc(GameMsgBase msg)
 	{
