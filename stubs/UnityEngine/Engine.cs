@@ -66,6 +66,9 @@ namespace UnityEngine.StandIn
                 : new Touch[] { new Touch { fingerId = 0, phase = phase.Value, position = position } };
         }
 
+        // Reports the key down for the frames until the next call; None lifts it.
+        public static void SetKeyDown(KeyCode key) { Input.s_KeyDown = key; }
+
         // Kinds of component that a prefab's field points at as an asset (a font, an atlas): a blank for such a
         // field is one shared object kept outside the scene, not a part of the object.
         public static void ShareBlanksOf(Type type) { Blanks.s_SharedTypes.Add(type); }

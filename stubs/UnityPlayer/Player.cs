@@ -1,5 +1,5 @@
 // Stand-in for the engine player: points the engine at the data folder, loads the first scene and runs the game's
-// frames; takes the commands tree, click, send, type, wait and quit. The console program, the server stand-in
+// frames; takes the commands tree, click, send, type, key, wait and quit. The console program, the server stand-in
 // and the tests drive the game through this class.
 using System;
 using System.Collections.Generic;
@@ -127,6 +127,10 @@ namespace UnityPlayer
                     Need(args, 3, "type PATH TEXT");
                     Type(Require(args[1]), Rest(line, 2));
                     break;
+                case "key":
+                    Need(args, 2, "key NAME");
+                    Key((KeyCode)Enum.Parse(typeof(KeyCode), args[1], true));
+                    break;
                 case "wait":
                     Need(args, 2, "wait SECONDS");
                     RunFrames(Math.Max(1, (int)Math.Ceiling(float.Parse(args[1], CultureInfo.InvariantCulture) / Engine.FrameTime)));
@@ -135,7 +139,7 @@ namespace UnityPlayer
                     Application.Quit();
                     return;
                 default:
-                    output.AppendLine("error: unknown command " + cmd + " (tree, click, send, type, wait, quit)");
+                    output.AppendLine("error: unknown command " + cmd + " (tree, click, send, type, key, wait, quit)");
                     return;
             }
             RunFrames(FramesPerCommand);
@@ -334,6 +338,14 @@ namespace UnityPlayer
                 ? new Vector2(float.Parse(args[2], CultureInfo.InvariantCulture), float.Parse(args[3], CultureInfo.InvariantCulture))
                 : new Vector2(Screen.width / 2f, Screen.height / 2f);
             Engine.SetTouch(phase, pos);
+        }
+
+        // Presses the key for one frame, as the keyboard (or the phone's back key) does.
+        void Key(KeyCode key)
+        {
+            Engine.SetKeyDown(key);
+            try { RunFrames(1); }
+            finally { Engine.SetKeyDown(KeyCode.None); }
         }
 
         // Puts TEXT into the input; a TEXT ending in \n is then submitted, as the Enter key does.
