@@ -1,9 +1,10 @@
 // The screens' own jobs that build so far: the special mall's auction page as the server's reply
-// brings it, and the mall's goods tabs.
+// brings it, and the mall's goods tabs; the world's window as it is tapped, and the back key.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection;
 using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Common;
@@ -193,6 +194,61 @@ namespace Game.Tests
             Assert.Contains("totalActPrice label=\"" + cloth.m_nPrice2 * cloth.m_nDiscount / 100 + "\"", Harness.Run("tree UI_MallCart"));
             cloth.m_nIndexInMap = 0;
             UIMgr.HideUI(UIFlag.UI_MallCart);
+        }
+
+        // The world's window as a user taps it: the personal board shows the role's own name and level and opens its
+        // info card, where a new name without the rename card is refused; the recruiting button opens its window with
+        // the server's invitation code; the shortcut bar's lobby button enters the lobby, whose message box button
+        // opens the message box; the lobby's back leads to a live world.
+        [Fact]
+        public void TheWorldsButtonsOpenTheirWindowsAsTapped()
+        {
+            Assert.True(s_InWorld.Value);
+            if (!UIMgr.IsUIShowing(UIFlag.UI_World))
+            {
+                UIMgr.ShowUISync(UIFlag.UI_World);
+            }
+            string board = "UI_World/m_PersonalBoard";
+            Harness.Run("click " + board + "/m_BoardBtn");
+            string card = Harness.Run("tree " + board + "/m_Infomation");
+            Assert.Contains("m_PlayerName label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", card);
+            Assert.Contains("m_PlayerLevel label=\"Lv " + NewPlayer.MainPlayer.RoleAttr.Level + "\"", card);
+            Harness.Run("click " + board + "/m_Infomation/m_BtnName");
+            Harness.Run("type " + board + "/m_Infomation/m_ChangeName/m_PlayerNewName Renamed");
+            Harness.Run("click " + board + "/m_Infomation/m_ChangeName/m_BtnOK");
+            Assert.Contains(SystemTips.GetTipsContent("World_NoChangeNameCard"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            Harness.Run("click UI_World/m_BtnRecruit");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Recruit)), "no recruiting window");
+            Assert.NotEmpty(RecruitData.m_strInviteCode);
+            Assert.Contains("m_InvitationCodeLabel label=\"" + RecruitData.m_strInviteCode + "\"", Harness.Run("tree UI_Recruit"));
+            UIMgr.HideUI(UIFlag.UI_Recruit);
+
+            Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)), "no lobby");
+            Harness.Run("click MsgBoxUI_BoxCtrl");
+            Assert.True(UIMgr.IsUIShowing(UIFlag.UI_MsgBox), "no message box");
+            UIMgr.HideUI(UIFlag.UI_MsgBox);
+            Harness.Run("send UI_Lobby OnBackBtnClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World) && Harness.Player.Find("UI_World/m_ShortCutBoard") != null), "not back in the world");
+        }
+
+        // The phone's back key asks whether to quit; No keeps the game, Yes ends it.
+        [Fact]
+        public void TheBackKeyAsksToQuitAndYesEndsTheGame()
+        {
+            Assert.True(s_InWorld.Value);
+            Harness.Run("key Escape");
+            Assert.Contains("m_TipsLabel label=\"" + SystemTips.GetTipsContent("All_EscPressed") + "\"", Harness.Run("tree GameExitControl"));
+            Harness.Run("click GameExitControl/m_HideObject/m_YesNoBtns/m_BtnNo");
+            Assert.Null(Harness.Player.Find("GameExitControl/m_HideObject"));
+            Assert.False(Harness.Player.Quit);
+            Harness.Run("key Escape");
+            Harness.Run("click GameExitControl/m_HideObject/m_YesNoBtns/m_BtnYes");
+            Assert.True(Harness.Player.Quit);
+            // The game runs on for the tests after this one.
+            typeof(UnityEngine.Application).GetField("s_bQuit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         // What the game's own callers hand each window as it opens it (null for the rest): a building of the world
