@@ -2,7 +2,8 @@
 // frames (int length, ushort id, body: the game's NetConnection framing), decodes each request with the game's own
 // message classes, hands it to the handler an area registered for its type, and logs every message by name.
 // The areas (Areas/*.cs, one per job area) find themselves: each class implementing IArea is created once and
-// registers its handlers and its parts of a role's login.
+// registers its handlers and its parts of a role's login. Started on a data folder, it starts the photo server
+// (stubs/PhotoServer) beside it, at the server list's upload and download address.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +31,8 @@ namespace GameServer
         readonly Dictionary<Type, IArea> m_Areas = new Dictionary<Type, IArea>();
         int m_nNextSession = 0;
         volatile bool m_bStopped = false;
+        // The photo server that the server list names beside it (started with Start(dataFolder)).
+        PhotoServer.PhotoServer m_Photos;
 
         // Everything the requests change; handlers run one at a time under this lock.
         public readonly object Lock = new object();
@@ -82,7 +85,24 @@ namespace GameServer
         /// </summary>
         public static Server Start(string dataFolder)
         {
-            return Start(dataFolder, ReadEndPoints(dataFolder));
+            Server server = Start(dataFolder, ReadEndPoints(dataFolder));
+            server.m_Photos = PhotoServer.PhotoServer.Start(ReadPhotoEndPoints(dataFolder), line => Log(line));
+            return server;
+        }
+
+        /// <summary>
+        /// The server list's upload and download addresses (the photo server's).
+        /// </summary>
+        static List<IPEndPoint> ReadPhotoEndPoints(string dataFolder)
+        {
+            CParserServerInfo info = new CParserServerInfo();
+            info.Parse((JsonNode_Object)Json.Parse(File.ReadAllText(Path.Combine(dataFolder, "config", "ServerList.json"))));
+            List<IPEndPoint> list = new List<IPEndPoint>();
+            foreach (CParserServerInfo.IPInfo ip in new[] { info.UploadIPInfo, info.DownloadIPInfo })
+            {
+                list.Add(new IPEndPoint(IPAddress.Parse(ip.m_IP), ip.m_Port));
+            }
+            return list;
         }
 
         /// <summary>
@@ -142,6 +162,10 @@ namespace GameServer
             foreach (TcpListener listener in m_Listeners)
             {
                 listener.Stop();
+            }
+            if (m_Photos != null)
+            {
+                m_Photos.Stop();
             }
             List<Session> sessions;
             lock (m_Sessions)
