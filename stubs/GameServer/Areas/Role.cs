@@ -2,8 +2,10 @@
 // answer: "Attr" (PlayerAttr.SerializeAttr's order), "Item" (PlayerItem.SerializeItem: column, index, type, then
 // the game's item body) and "Gene" (the role's genes); changing the name (with a rename card), the signature and
 // the birthday (once); the new role's guide steps and choice of cloths; walks relayed to the others in a place; the
-// security questions (set once, for a reward of gold); switching to another line of the server list (the role leaves
-// the world and logs in again on that line, as on another server); the star-sign match's answers kept.
+// security questions (set once, for a reward of gold); the lines (the server list's game servers, each with its roles
+// in the world, up to LineLimit: a full line takes no more; the last line of the list is kept for the live rooms'
+// auditions, whose roles alone may join one: the login answer's EnableAudition) and switching to another (the role
+// leaves the world and logs in again on that line, as on another server); the star-sign match's answers kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +35,7 @@ namespace GameServer.Areas
         const uint RenameCard = 31003;
         const int QuizAnswers = 3;
         const int QuizReward = 500;
+        const int LineLimit = 200;
 
         Server m_Server;
         // The lines: the server list's game servers.
@@ -74,11 +77,12 @@ namespace GameServer.Areas
             list.Parse((JsonNode_Object)Json.Parse(File.ReadAllText(Path.Combine(server.World.DataFolder, "config", "ServerList.json"))));
             m_Lines.AddRange(list.GetServerList());
             server.On<GameMsg_C2S_SetSecurityQuiz>(OnSetSecurityQuiz);
+            server.On<GameMsg_Account_C2S_GetGameServersInfo>(OnGetLines);
             server.On<GameMsg_C2S_SwitchLine>(OnSwitchLine);
             server.On<GameMsg_C2S_SendAnswer>((session, msg) => session.Role.Get<RoleSettings>().m_Answers = msg.answers);
             server.LoginPackets += (role, packets) =>
             {
-                packets["Attr"] = Packet(DataOut => WriteAttr(DataOut, role, Line(role)));
+                packets["Attr"] = Packet(DataOut => WriteAttr(DataOut, role, Line(role), IsAuditionLine(Line(role))));
                 packets["Item"] = Packet(DataOut => WriteItems(DataOut, role));
                 packets["Gene"] = Packet(DataOut => DataOut.PutUShort(0));
             };
@@ -296,6 +300,37 @@ namespace GameServer.Areas
             return m_Lines.Find(l => l.m_ServerId == nLine) ?? m_Lines[0];
         }
 
+        bool IsAuditionLine(CParserServerInfo.ServerInfo line)
+        {
+            return line == m_Lines[m_Lines.Count - 1];
+        }
+
+        int OnLine(CParserServerInfo.ServerInfo line)
+        {
+            return m_Server.InWorld().FindAll(other => Line(other.Role) == line).Count;
+        }
+
+        /// <summary>
+        /// The lines, each with its roles in the world, and the role's own.
+        /// </summary>
+        void OnGetLines(Session session, GameMsg_Account_C2S_GetGameServersInfo msg)
+        {
+            GameMsg_Account_S2C_GetGameServersInfoRes res = new GameMsg_Account_S2C_GetGameServersInfoRes { m_nCurLine = Line(session.Role).m_ServerId };
+            foreach (CParserServerInfo.ServerInfo line in m_Lines)
+            {
+                res.m_listGameServersInfo.Add(new CGameServerInfo
+                {
+                    m_nLineId = line.m_ServerId,
+                    m_strServerName = line.m_ServerName,
+                    m_nOnlinePlayersNum = OnLine(line),
+                    m_nLimitNum = LineLimit,
+                    m_nServerType = (byte)ServerType.All,
+                    m_bIsAuditionLine = IsAuditionLine(line),
+                });
+            }
+            session.Send(res);
+        }
+
         /// <summary>
         /// To another line of the list: the role leaves the world and comes in again there (its login answer anew).
         /// </summary>
@@ -308,6 +343,11 @@ namespace GameServer.Areas
             {
                 res.m_Res = (byte)GameMsg_S2C_SwitchLineRes.EResType.ENoLineExist;
             }
+            else if (line != Line(role) && OnLine(line) >= LineLimit)
+            {
+                res.m_Res = (byte)GameMsg_S2C_SwitchLineRes.EResType.EFull;
+                line = null;
+            }
             session.Send(res);
             if (line != null && line != Line(role))
             {
@@ -317,7 +357,7 @@ namespace GameServer.Areas
             }
         }
 
-        static void WriteAttr(NetWriteBuffer DataOut, Role role, CParserServerInfo.ServerInfo line)
+        static void WriteAttr(NetWriteBuffer DataOut, Role role, CParserServerInfo.ServerInfo line, bool bAuditionLine)
         {
             DataOut.PutUInt(role.m_nRoleID);
             DataOut.PutString(role.m_strRoleName);
@@ -346,7 +386,7 @@ namespace GameServer.Areas
             DataOut.PutUInt(role.m_nGuideData);
             DataOut.PutInt(line.m_ServerId);
             DataOut.PutString(line.m_ServerName);
-            DataOut.PutBool(false);                  // may listen to live rooms
+            DataOut.PutBool(bAuditionLine);          // may join the live rooms' auditions
             DataOut.PutBool(false);                  // has recharged once: nothing is paid here
             DataOut.PutInt(0);                       // no transform
             DataOut.PutBool(!role.m_bSignChanged);   // may change the sign once
