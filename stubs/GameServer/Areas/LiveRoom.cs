@@ -4,7 +4,8 @@
 // and by anyone else (as audience); the operator sets the dancers again or sends one back to the audience, opens
 // the vote, and closes the room after a count-down; the audience's votes spend vote cards and are counted for each
 // dancer. The auditions: roles waiting are matched two at a time (one alone after a while) into an audition room
-// of the rooms area, which dances at once; each dancer's mark adds to its audition score, ranked in the list.
+// of the rooms area, which dances at once; each dancer's mark adds to its audition score, ranked in the list. The
+// dancers' hot ranking (the game asks for the whole server's): the roles with hot from votes, hottest first.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -70,6 +71,7 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_LiveRoomCancelAudition>((session, msg) => m_Waiting.Remove(session));
             server.On<GameMsg_C2S_GetLiveRoomAuditionScoreList>(OnGetScoreList);
             server.On<GameMsg_C2S_GetMyAuditionScore>(OnGetMyScore);
+            server.On<GameMsg_C2S_GetLiveRoomHotList>(OnGetHotList);
             server.Area<RoomsArea>().DanceEnded += OnDanceEnded;
             server.RoleLeft += session =>
             {
@@ -630,6 +632,23 @@ namespace GameServer.Areas
                 row.m_bTide = audition.m_nFormerPlace == 0 || audition.m_nFormerPlace > i + 1 ? LiveRoomAuditionScoreTide.Up
                     : audition.m_nFormerPlace < i + 1 ? LiveRoomAuditionScoreTide.Down : LiveRoomAuditionScoreTide.NoChange;
                 res.mLiveRoomHotList.Add(row);
+            }
+            session.Send(res);
+        }
+
+        /// <summary>
+        /// A page of the roles with hot, hottest first; the total counts them.
+        /// </summary>
+        void OnGetHotList(Session session, GameMsg_C2S_GetLiveRoomHotList msg)
+        {
+            List<Role> ranking = new List<Role>(m_Server.World.Roles).FindAll(role => role.m_nHot > 0);
+            ranking.Sort((a, b) => a.m_nHot != b.m_nHot ? b.m_nHot.CompareTo(a.m_nHot) : a.m_nRoleID.CompareTo(b.m_nRoleID));
+            GameMsg_S2C_GetLiveRoomHotListRes res = new GameMsg_S2C_GetLiveRoomHotListRes();
+            res.m_nCurPage = msg.m_nPage;
+            res.m_nTotalCount = (ushort)ranking.Count;
+            for (int i = msg.m_nPage * PageSize; i < ranking.Count && i < (msg.m_nPage + 1) * PageSize; i++)
+            {
+                res.mLiveRoomHotList.Add(new LiveRoomHotInfo { m_RoleID = ranking[i].m_nRoleID, m_RoleName = ranking[i].m_strRoleName, m_Place = (ushort)(i + 1), m_Hot = ranking[i].m_nHot });
             }
             session.Send(res);
         }
