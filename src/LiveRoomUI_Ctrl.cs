@@ -1,16 +1,30 @@
+using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;
 
 /// <summary>
 /// Window of a live room (a VIP show room with dancers and an audience): the room's name, the
 /// operator's tools (setting the four dancers in LiveRoomUI_SetPlayer, sending a dancer back to
 /// the audience, opening the vote, closing the room) and the audience's vote for a dancer
-/// (LiveRoomVoteUI_Ctrl). The room lives in RoomData.
+/// (LiveRoomVoteUI_Ctrl). The room lives in RoomData. The four dancers show with the votes each
+/// got in this room; a tap on a dancer opens the option list (view card, vote, send to the
+/// audience, as the viewer may).
 /// </summary>
 public class LiveRoomUI_Ctrl : UIWnd
 {
+	private static LiveRoomUI_Ctrl s_LiveRoomControl = null;
+
+	/// <summary>
+	/// Null before the window is made and after it is destroyed.
+	/// </summary>
+	public static LiveRoomUI_Ctrl liveroomcontrol
+	{
+		get { return s_LiveRoomControl; }
+	}
+
 	[SerializeField]
 	UILabel m_RoomName = null;
 	[SerializeField]
@@ -19,11 +33,62 @@ public class LiveRoomUI_Ctrl : UIWnd
 	LiveRoomUI_SetPlayer m_SetPlayer = null;
 	[SerializeField]
 	LiveRoomVoteUI_Ctrl m_VoteUI = null;
+	[SerializeField]
+	LiveRoomUI_OptionList m_OptionList = null;
+
+	/// <summary>
+	/// One a dancer's place (RoomData.MaxDancer): its name, a tap on it opens the option list.
+	/// </summary>
+	[SerializeField]
+	UILabel[] m_DancerNames = null;
+	[SerializeField]
+	UILabel[] m_DancerVotes = null;
+
+	readonly Dictionary<uint, int> m_Votes = new Dictionary<uint, int>();
+
+	public override void OnAwake()
+	{
+		s_LiveRoomControl = this;
+	}
+
+	public override void OnDestroyWnd()
+	{
+		if (s_LiveRoomControl == this)
+		{
+			s_LiveRoomControl = null;
+		}
+	}
+
+	void Start()
+	{
+		NetObserver.AddNetMsgProcessor(CMD.CMD_LIVEROOM_ENTER_PLAYER, OnRoomChanged);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_QUIT_LIVEROOM, OnRoomChanged);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_LIVE_ROOM_UPDATE_DANCER, OnRoomChanged);
+	}
 
 	public override void OnShowWnd(WndData wndData)
 	{
+		m_Votes.Clear();
+		m_OptionList.OnHideObject();
 		RefreshRoom();
 		base.OnShowWnd(wndData);
+	}
+
+	void OnRoomChanged(GameMsgBase msg)
+	{
+		RefreshRoom();
+	}
+
+	/// <summary>
+	/// Each dancer's votes in this room, as the server counts them.
+	/// </summary>
+	public void ShowVotes(List<DancerHotInfo> votes)
+	{
+		foreach (DancerHotInfo info in votes)
+		{
+			m_Votes[info.m_RoleId] = info.m_HotCount;
+		}
+		RefreshRoom();
 	}
 
 	public void RefreshRoom()
@@ -35,6 +100,32 @@ public class LiveRoomUI_Ctrl : UIWnd
 		if (m_OperatorTools != null)
 		{
 			m_OperatorTools.SetActive(IsOperator);
+		}
+		for (int pos = 0; pos < RoomData.MaxDancer && pos < m_DancerNames.Length && pos < m_DancerVotes.Length; pos++)
+		{
+			RoomPlayer player = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, pos);
+			int votes = 0;
+			if (player != null)
+			{
+				m_Votes.TryGetValue(player.RoleID, out votes);
+			}
+			m_DancerNames[pos].text = player != null ? player.RoleName : string.Empty;
+			m_DancerVotes[pos].text = player != null ? votes.ToString() : string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// A tap on a dancer's name: its options, as the viewer's place in the room allows.
+	/// </summary>
+	void OnClickDancer(GameObject dancer)
+	{
+		for (int pos = 0; pos < m_DancerNames.Length; pos++)
+		{
+			RoomPlayer player = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, pos);
+			if (m_DancerNames[pos].gameObject == dancer && player != null)
+			{
+				m_OptionList.ShowOptionList(dancer.transform, player, RoomData.Me, RoomData.SelfRoomType);
+			}
 		}
 	}
 

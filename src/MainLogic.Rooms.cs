@@ -398,6 +398,10 @@ public partial class MainLogic : NetMonoBehaviour
     /// </summary>
     private void OnDancerVoteInfo(GameMsgBase msg)
     {
+        if (LiveRoomUI_Ctrl.liveroomcontrol != null)
+        {
+            LiveRoomUI_Ctrl.liveroomcontrol.ShowVotes(((GameMsg_S2C_DancerVoteInfo)msg).m_ListPlayerHotInfo);
+        }
     }
 
     /// <summary>
