@@ -45,6 +45,8 @@ public class LiveLobbyUI_Ctrl : UIWnd
 
     public CreateRoomType Mode { get { return m_CurMode; } }
 
+    public LiveLobbyUI_DRoomUnit RequestRoomUnit { get { return m_RequestRoomUnit; } }
+
     public static LiveLobbyUI_Ctrl liveLobbycontrol
     {
         get { return s_liveLobbyControl; }

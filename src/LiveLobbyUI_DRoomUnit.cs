@@ -40,9 +40,13 @@ public class LiveLobbyUI_DRoomUnit : UIOverlappedCell
         }
     }
 
+    /// <summary>
+    /// Only the unit still waiting drops the search: the new units of a list made anew (whose old
+    /// units go at the end of the frame) keep theirs.
+    /// </summary>
     void OnDestroy()
     {
-        if (mLobbyControl != null)
+        if (mLobbyControl != null && mLobbyControl.RequestRoomUnit == this)
         {
             mLobbyControl.DestorySearch();
         }
