@@ -7,12 +7,15 @@ using System.Net.Sockets;
 using GameServer;
 using GameServer.Areas;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
+using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Room;
+using PrideLor.Client.Network.SwitchLine;
 using Xunit;
 using Client = Game.Tests.ServerTests.Client;
 
@@ -136,6 +139,216 @@ namespace Game.Tests
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
+        // Off the audition line the live lobby sends the game's role to the lines; it moves to the audition line
+        // (logging in there anew), where the audition takes it; it cancels the wait and moves back.
+        [Fact]
+        public void TheGamesRoleMovesToTheAuditionLineToJoinAnAudition()
+        {
+            Assert.True(s_InWorld.Value);
+            int logStart = Harness.Log.Count;
+            Harness.Run("send map_of_World OnLivingRoomClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
+            Harness.Run("click UI_LiveLobby/m_BtnJoinAudition");
+            Assert.Contains(SystemTips.GetTipsContent("LiveRoomNotInAuditionLine"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.True(Until(() => Harness.Run("tree UI_SwitchLine").Contains("Local 2")));
+            string lines = Harness.Run("tree UI_SwitchLine");
+            Assert.True(lines.IndexOf("Local 1") < lines.IndexOf("m_CurLineMark") && lines.IndexOf("m_CurLineMark") < lines.IndexOf("Local 2")
+                && lines.IndexOf("Local 2") < lines.IndexOf("m_AuditionMark"), lines);
+
+            Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)[1]");
+            Assert.True(Until(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == 2));
+            Assert.True(SwitchLineData.m_IsEnableAudition);
+            Harness.Run("send map_of_World OnLivingRoomClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
+            int serverStart = Harness.ServerLog.Count;
+            Harness.Run("click UI_LiveLobby/m_BtnJoinAudition");
+            Assert.Contains("m_MatchWaitUI", Harness.Run("tree UI_LiveLobby"));
+            Harness.Run("click UI_LiveLobby/m_MatchWaitUI/m_BtnCancel");
+            Assert.True(Until(() => Harness.ServerLog.GetRange(serverStart, Harness.ServerLog.Count - serverStart).Exists(l => l.EndsWith("<- GameMsg_C2S_LiveRoomCancelAudition"))));
+            Assert.DoesNotContain(Harness.ServerLog.GetRange(serverStart, Harness.ServerLog.Count - serverStart), l => l.EndsWith("-> GameMsg_S2C_LiveRoomPrepareAudition"));
+            Harness.Run("click UI_LiveLobby/m_BtnBack");
+            Assert.True(Until(InWorld));
+
+            // Back to the first line, as the other tests found the role.
+            UIMgr.ShowUISync(UIFlag.UI_SwitchLine, null);
+            Assert.True(Until(() => Harness.Run("tree UI_SwitchLine").Contains("Local 2")));
+            Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)");
+            Assert.True(Until(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == 1 && !SwitchLineData.m_IsEnableAudition));
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
+        [Fact]
+        public void TheLinesCountTheirRolesAndAMoveNeedsALineOfTheList()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            {
+                a.Send(new GameMsg_Account_C2S_GetGameServersInfo());
+                GameMsg_Account_S2C_GetGameServersInfoRes lines = a.Expect<GameMsg_Account_S2C_GetGameServersInfoRes>();
+                Assert.Equal(1, lines.m_nCurLine);
+                Assert.Equal(new[] { false, true }, lines.m_listGameServersInfo.ConvertAll(l => l.m_bIsAuditionLine).ToArray());
+                int nOnLine2 = lines.m_listGameServersInfo[1].m_nOnlinePlayersNum;
+
+                a.Send(new GameMsg_C2S_SwitchLine { m_LineId = 3 });
+                Assert.Equal((byte)GameMsg_S2C_SwitchLineRes.EResType.ENoLineExist, a.Expect<GameMsg_S2C_SwitchLineRes>().m_Res);
+                a.Send(new GameMsg_C2S_SwitchLine { m_LineId = 2 });
+                Assert.Equal(0, a.Expect<GameMsg_S2C_SwitchLineRes>().m_Res);
+                a.Expect<GameMsg_S2C_CreateRoleSuc>();
+                a.Send(new GameMsg_Account_C2S_GetGameServersInfo());
+                lines = a.Expect<GameMsg_Account_S2C_GetGameServersInfoRes>();
+                Assert.Equal(2, lines.m_nCurLine);
+                Assert.Equal(nOnLine2 + 1, lines.m_listGameServersInfo[1].m_nOnlinePlayersNum);
+            }
+        }
+
+        // The game's role opens the dancers' hot ranking from the live lobby: the two hottest roles, in order.
+        [Fact]
+        public void TheLiveLobbyShowsTheDancersHotRanking()
+        {
+            Assert.True(s_InWorld.Value);
+            int logStart = Harness.Log.Count;
+            using (Other first = new Other("HotA" + Environment.ProcessId))
+            using (Other second = new Other("HotB" + Environment.ProcessId))
+            {
+                lock (Harness.Server.Lock)
+                {
+                    // As the audience's votes would make them.
+                    Harness.Server.World.FindRole(first.RoleID).m_nHot = 900000;
+                    Harness.Server.World.FindRole(second.RoleID).m_nHot = 800000;
+                }
+                try
+                {
+                    Harness.Run("send map_of_World OnLivingRoomClick");
+                    Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnShowHot")));
+                    Harness.Run("click UI_LiveLobby/m_BtnShowHot");
+                    Assert.True(Until(() => Harness.Run("tree UI_LiveRoomDancerHot/m_Items0").Contains("HotA")));
+                    string second0 = Harness.Run("tree UI_LiveRoomDancerHot/m_Items1");
+                    Assert.Contains("\"HotB" + Environment.ProcessId + "\"", second0);
+                    Assert.Contains("\"2\"", second0);
+                    Assert.Contains("\"800000\"", second0);
+                    Harness.Run("click UI_LiveRoomDancerHot/m_BtnClose");
+                    Harness.Run("click UI_LiveLobby/m_BtnBack");
+                    Assert.True(Until(InWorld));
+                }
+                finally
+                {
+                    lock (Harness.Server.Lock)
+                    {
+                        Harness.Server.World.FindRole(first.RoleID).m_nHot = 0;
+                        Harness.Server.World.FindRole(second.RoleID).m_nHot = 0;
+                    }
+                }
+            }
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // The game's role, in a live room's audience, taps a dancer's name and votes for it with its vote cards
+        // (none is no vote); the room shows the dancer's votes.
+        [Fact]
+        public void TheGamesRoleInTheAudienceVotesForADancerFromItsName()
+        {
+            Assert.True(s_InWorld.Value);
+            int logStart = Harness.Log.Count;
+            using (Other op = new Other("Host" + Environment.ProcessId))
+            using (Other dancer = new Other("Idol" + Environment.ProcessId))
+            {
+                Role me = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+                lock (Harness.Server.Lock)
+                {
+                    Harness.Server.World.FindRole(op.RoleID).m_nVIPLevel = 3;
+                    // Three vote cards, as the mall sells them.
+                    CItemBase cards = Harness.Server.World.GiveItem(me, LiveRoomArea.VoteCard, 3, -1);
+                    ItemsArea.SendSlot(Harness.Server.SessionOf(me.m_nRoleID), (Item_Column)cards.m_nColumn, cards.m_nIndex, cards, 0);
+                }
+                int serverStart = Harness.ServerLog.Count;
+                op.Send(new GameMsg_C2S_CreateLiveRoom { mLiveMode = (byte)CreateRoomType.Personal, mPlayerID = new uint[] { dancer.RoleID, 0, 0, 0 } });
+                Assert.True(Until(() => Harness.ServerLog.GetRange(serverStart, Harness.ServerLog.Count - serverStart).Exists(l => l.EndsWith("-> GameMsg_S2C_CreateLiveRoomSuc"))));
+                Harness.Run("send map_of_World OnLivingRoomClick");
+                Assert.True(Until(() => Harness.Run("tree UI_LiveLobby").Contains("\"Host" + Environment.ProcessId + "\"")));
+                Harness.Run("click " + RoomItemPath("Host" + Environment.ProcessId));
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom)));
+                Assert.Equal(RoleRoomType.Audience, RoomData.SelfRoomType);
+                dancer.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = RoomData.RoomID });
+                Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerNames0").Contains("Idol")));
+                op.Send(new GameMsg_C2S_OpenVote { m_OpenVote = true });
+                Assert.True(Until(() => RoomData.OpenVote));
+
+                Harness.Run("click UI_LiveRoom/m_DancerNames0");
+                Assert.Contains("mVoteBtn", Harness.Run("tree UI_LiveRoom/m_OptionList"));
+                Harness.Run("click UI_LiveRoom/m_OptionList/mVoteBtn");
+                Harness.Run("type UI_LiveRoom/m_VoteUI/m_VoteInput 0");
+                Harness.Run("click UI_LiveRoom/m_VoteUI/m_BtnSure");
+                Assert.Contains(SystemTips.GetTipsContent("LiveRoom_VoteInputInValidID"), Harness.Run("tree TipsBoxControl"));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                Harness.Run("type UI_LiveRoom/m_VoteUI/m_VoteInput 2");
+                Harness.Run("click UI_LiveRoom/m_VoteUI/m_BtnSure");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerVotes0").Contains("\"2\"")));
+                Assert.Equal(1u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LiveRoomArea.VoteCard));
+
+                Harness.Run("click UI_LiveRoom/m_BtnBack");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+                Harness.Run("send UI_Lobby OnBackBtnClick");
+                Assert.True(Until(InWorld));
+            }
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // The path of the live lobby's room item showing that room name.
+        static string RoomItemPath(string roomName)
+        {
+            string[] lines = Harness.Run("tree UI_LiveLobby").Split('\n');
+            List<string> path = new List<string>();
+            foreach (string line in lines)
+            {
+                string name = line.Trim().Split(' ')[0];
+                int depth = (line.Length - line.TrimStart().Length) / 2;
+                if (name.Length == 0)
+                {
+                    continue;
+                }
+                path.RemoveRange(depth, path.Count - depth);
+                path.Add(name);
+                if (line.Contains("m_RoomName label=\"" + roomName + "\""))
+                {
+                    path.RemoveAt(path.Count - 1);
+                    return string.Join("/", path);
+                }
+            }
+            return null;
+        }
+
+        // The game's role takes a photo of itself and uploads it (having first tried with none, which the photo
+        // server refuses); its card shows it, and a tap on it shows it large.
+        [Fact]
+        public void TheGamesRoleUploadsItsPhotoAndItsCardShowsItLarge()
+        {
+            Assert.True(s_InWorld.Value);
+            int logStart = Harness.Log.Count;
+            UnityEngine.GameObject board = new UnityEngine.GameObject("Board");
+            board.AddComponent<PersonalBoard_Information>();
+            Harness.Run("send Board OnChangeImageClickEvent");
+            UnityEngine.Object.Destroy(board);
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PhotoUpload)));
+            Harness.Run("click UI_PhotoUpload/m_BtnUpload");
+            Assert.True(Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Upload_Error_Data"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_PhotoUpload/m_BtnTakePhoto");
+            Harness.Run("click UI_PhotoUpload/m_BtnUpload");
+            Assert.True(Until(() => !UIMgr.IsUIShowing(UIFlag.UI_PhotoUpload)));
+
+            MainLogic.RequestViewInfocard(NewPlayer.MainPlayer.RoleAttr.RoleID);
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard) && Harness.Run("tree UI_InfoCard/m_Infomation").Contains("m_PhotoTexture")));
+            Harness.Run("click UI_InfoCard/m_Infomation/m_PhotoTexture");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PhotoScan) && Harness.Run("tree UI_PhotoScan").Contains("m_PhotoTexture")));
+            Assert.DoesNotContain("m_NoPhoto", Harness.Run("tree UI_PhotoScan"));
+            Harness.Run("click UI_PhotoScan/m_BtnClose");
+            Harness.Run("click UI_InfoCard/m_BtnClose");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_InfoCard));
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
         // An operator (a role of the top VIP level) with a live room for the dancer named.
         static Client Operator(uint nDancerID)
         {
@@ -237,6 +450,10 @@ namespace Game.Tests
                 fan.Send(new GameMsg_C2S_Vote { m_RoleID = dancer.RoleID, m_VoteNum = 4 });
                 fan.Expect<GameMsg_S2C_VoteFail>();
                 Assert.Equal(3, ServerTests.s_Server.Value.World.FindRole(fan.RoleID).FindItem(LiveRoomArea.VoteCard).m_nCount);
+                // The votes are the dancer's hot, ranked.
+                fan.Send(new GameMsg_C2S_GetLiveRoomHotList { m_HotType = HotType.AllServer });
+                LiveRoomHotInfo row = fan.Expect<GameMsg_S2C_GetLiveRoomHotListRes>().mLiveRoomHotList.Find(r => r.m_RoleID == dancer.RoleID);
+                Assert.Equal(2u, row.m_Hot);
             }
         }
 
