@@ -146,6 +146,7 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             int logStart = Harness.Log.Count;
+            MoveToLine(0);
             Harness.Run("send map_of_World OnLivingRoomClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
             Harness.Run("click UI_LiveLobby/m_BtnJoinAudition");
@@ -170,12 +171,18 @@ namespace Game.Tests
             Harness.Run("click UI_LiveLobby/m_BtnBack");
             Assert.True(Until(InWorld));
 
-            // Back to the first line, as the other tests found the role.
+            MoveToLine(0);
+            Assert.False(SwitchLineData.m_IsEnableAudition);
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // The game's role on the line of that row of the switch-line window (tapped there).
+        static void MoveToLine(int nRow)
+        {
             UIMgr.ShowUISync(UIFlag.UI_SwitchLine, null);
             Assert.True(Until(() => Harness.Run("tree UI_SwitchLine").Contains("Local 2")));
-            Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)");
-            Assert.True(Until(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == 1 && !SwitchLineData.m_IsEnableAudition));
-            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+            Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)" + (nRow > 0 ? "[" + nRow + "]" : string.Empty));
+            Assert.True(Until(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == nRow + 1));
         }
 
         [Fact]
