@@ -93,7 +93,9 @@ public class PhotoCaptureControl : NetMonoBehaviour
 
     private void AddNoticer()
     {
-        CAniEventNoticer animEventScrpStep1 = m_CaptureEffect.gameObject.GetComponent<CAniEventNoticer>();
+        // The noticer the effect's object holds (GetComponent would answer a blank on a stand-in object).
+        CAniEventNoticer[] noticers = m_CaptureEffect.gameObject.GetComponents<CAniEventNoticer>();
+        CAniEventNoticer animEventScrpStep1 = noticers.Length > 0 ? noticers[0] : null;
         if (animEventScrpStep1 == null)
         {
             animEventScrpStep1 = m_CaptureEffect.gameObject.AddComponent<CAniEventNoticer>();

@@ -15,7 +15,9 @@ public class SigninData
     public static string m_HelpText = string.Empty;
 
     /// <summary>
-    /// The days signed come first; the next day can be signed unless a check-in was made today.
+    /// m_nDayID is today's day of the round (signed today when the last check-in was today, else
+    /// the one to sign now); m_nDays counts the awards. The days signed come first; the next day
+    /// can be signed unless a check-in was made today.
     /// </summary>
     public static void SetSigninInfo(GameMsg_S2C_GetCheckInInfoResult msg)
     {
@@ -24,14 +26,16 @@ public class SigninData
         m_CurTime = CommonFunc.GetDateTimeByInt32From1970((int)msg.m_nNowTime);
         bool bSignedToday = msg.m_nCheckInTime != 0
             && CommonFunc.GetDateTimeByInt32From1970((int)msg.m_nCheckInTime).Date == m_CurTime.Date;
+        int nToday = GetIdByDayIdInAwards(msg.m_nDayID);
+        int nDays = bSignedToday ? nToday + 1 : nToday;
         m_DailyStates = new List<SigninState>();
         for (int i = 0; i < m_DailyAwards.Count; i++)
         {
-            if (i < msg.m_nDays)
+            if (i < nDays)
             {
                 m_DailyStates.Add(SigninState.FullSign);
             }
-            else if (i == msg.m_nDays && !bSignedToday)
+            else if (i == nDays && !bSignedToday)
             {
                 m_DailyStates.Add(SigninState.NeedSign);
             }

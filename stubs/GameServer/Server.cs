@@ -408,6 +408,9 @@ namespace GameServer
 
         public Server Server { get { return m_Server; } }
 
+        // The address the client reached this server at (which of the server list's servers it chose).
+        public IPEndPoint LocalEndPoint { get { return (IPEndPoint)m_Client.Client.LocalEndPoint; } }
+
         /// <summary>
         /// Encodes the message in its frame and sends it.
         /// </summary>

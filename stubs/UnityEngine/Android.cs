@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: the Android bridge. There is no device here: a call does nothing and answers
-// null, zero or false.
+// null, zero or false. The player's activity (UnityPlayer.currentActivity) is a plain object whose calls do the
+// same; what a device would answer to the game's callbacks (the date picker's GetAndroidMsgYear/Month/Day, ...)
+// the player's `send` plays.
 using System;
 
 namespace UnityEngine
@@ -33,7 +35,12 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { }
         public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-        public ReturnType GetStatic<ReturnType>(string fieldName) { return default(ReturnType); }
+        public ReturnType GetStatic<ReturnType>(string fieldName)
+        {
+            if (fieldName == "currentActivity" && typeof(ReturnType) == typeof(AndroidJavaObject))
+                return (ReturnType)(object)new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
+            return default(ReturnType);
+        }
         public void CallStatic(string methodName, params object[] args) { }
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
         public void Dispose() { }

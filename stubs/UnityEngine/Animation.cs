@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: animation. Nothing moves here; an Animation keeps its clips and states, and a
-// state plays for its clip's length (blank clips have none) or, looping, until stopped. Events do not fire.
+// state plays for its clip's length (blank clips have none) or, looping, until stopped. An event added to a clip
+// (AddEvent) is sent to the animation's object (SendMessage of its functionName) in the frame a playing state
+// passes its time.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,7 +12,9 @@ namespace UnityEngine
         public float length { get; internal set; }
         public WrapMode wrapMode { get; set; }
 
-        public void AddEvent(AnimationEvent evt) { }
+        internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+        public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
     }
 
     public sealed class AnimationEvent
@@ -24,6 +28,7 @@ namespace UnityEngine
     {
         internal Animation m_Owner;
         internal float m_fStartedAt = -1f;
+        internal float m_fSampled = -1f;     // how far its events have fired since it started (-1: none yet)
 
         public AnimationClip clip { get; internal set; }
         public string name { get; internal set; }
@@ -40,6 +45,34 @@ namespace UnityEngine
             AnimationState s = (AnimationState)MemberwiseClone();
             s.m_Owner = owner;
             return s;
+        }
+
+        bool looping
+        {
+            get
+            {
+                WrapMode w = wrapMode != WrapMode.Default ? wrapMode : m_Owner.wrapMode;
+                return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever;
+            }
+        }
+
+        // Sends the events whose time the state passed since the last frame; false once it has ended.
+        internal bool FireEvents()
+        {
+            if (m_fStartedAt < 0f || clip == null) return false;
+            bool bLoop = looping && length > 0f;
+            float from = m_fSampled;
+            float to = (Time.time - m_fStartedAt) * System.Math.Abs(speed);
+            if (!bLoop) to = System.Math.Min(to, length);
+            m_fSampled = to;
+            foreach (AnimationEvent e in clip.m_Events.ToArray())
+            {
+                int n = bLoop ? (int)(System.Math.Floor((to - e.time) / length) - System.Math.Floor((from - e.time) / length))
+                    : (from < e.time && e.time <= to ? 1 : 0);
+                for (int i = 0; i < n && m_fStartedAt >= 0f; i++)
+                    m_Owner.gameObject.SendMessage(e.functionName, e, SendMessageOptions.DontRequireReceiver);
+            }
+            return bLoop || to < length;
         }
 
         internal bool playing
@@ -107,7 +140,9 @@ namespace UnityEngine
             if (s == null) return false;
             foreach (AnimationState o in m_States) o.m_fStartedAt = -1f;
             s.m_fStartedAt = Time.time;
+            s.m_fSampled = -1f;
             s.time = 0f;
+            Sampled(s);
             return true;
         }
 
@@ -135,13 +170,21 @@ namespace UnityEngine
 
         public void Rewind()
         {
-            foreach (AnimationState s in m_States) if (s.m_fStartedAt >= 0f) s.m_fStartedAt = Time.time;
+            foreach (AnimationState s in m_States) Rewind(s);
         }
 
         public void Rewind(string name)
         {
             AnimationState s = State(name);
-            if (s != null && s.m_fStartedAt >= 0f) s.m_fStartedAt = Time.time;
+            if (s != null) Rewind(s);
+        }
+
+        static void Rewind(AnimationState s)
+        {
+            if (s.m_fStartedAt < 0f) return;
+            s.m_fStartedAt = Time.time;
+            s.m_fSampled = -1f;
+            Sampled(s);
         }
 
         // Blending weighs a state in without stopping the others.
@@ -153,7 +196,12 @@ namespace UnityEngine
             AnimationState s = State(animation);
             if (s == null) return;
             s.weight = targetWeight;
-            if (s.m_fStartedAt < 0f) s.m_fStartedAt = Time.time;
+            if (s.m_fStartedAt < 0f)
+            {
+                s.m_fStartedAt = Time.time;
+                s.m_fSampled = -1f;
+                Sampled(s);
+            }
         }
 
         public bool isPlaying { get { return m_States.Exists(s => s.playing); } }
@@ -165,5 +213,24 @@ namespace UnityEngine
         }
 
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+
+        // The started states whose clips have events, sampled each frame after the scripts' Update.
+        static readonly List<AnimationState> s_Sampled = new List<AnimationState>();
+
+        static void Sampled(AnimationState s)
+        {
+            if (s.clip != null && s.clip.m_Events.Count > 0 && !s_Sampled.Contains(s)) s_Sampled.Add(s);
+        }
+
+        internal static void FireEvents()
+        {
+            foreach (AnimationState s in s_Sampled.ToArray())
+            {
+                Animation a = s.m_Owner;
+                if (a == null) { s_Sampled.Remove(s); continue; }
+                if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+                if (!s.FireEvents()) s_Sampled.Remove(s);
+            }
+        }
     }
 }

@@ -54,6 +54,9 @@ namespace UnityEngine
             // A prefab's mesh filter holds its mesh asset: a blank one, of a few blank vertices.
             MeshFilter mf = c as MeshFilter;
             if (mf != null) mf.mesh = new Mesh { name = go.name, vertices = new Vector3[ArrayBlanks] };
+            // A prefab's animation holds its clip: a blank one.
+            Animation anim = c as Animation;
+            if (anim != null) anim.clip = (AnimationClip)BlankAsset(typeof(AnimationClip), go.name);
             return c;
         }
 

@@ -224,6 +224,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_bStarted && mb.m_bOnEnabled && !mb.m_bDestroyed) Messages.CallOwn(mb, "Update");
             Coroutines.Step(false);
+            Animation.FireEvents();
             foreach (MonoBehaviour mb in Live())
                 if (mb.m_bStarted && mb.m_bOnEnabled && !mb.m_bDestroyed) Messages.CallOwn(mb, "LateUpdate");
             FlushDestroys();

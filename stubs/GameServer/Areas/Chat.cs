@@ -1,8 +1,14 @@
 // Stand-in for the game server, chat area: a line said in a channel reaches those the channel names: a whisper
 // its one receiver (and comes back to the sender as GameMsg_S2C_Chat_Private2Self), the current channel those in
-// the same place, the global and world channels everyone in the world (a speaker item is used up for the global
-// one when the role holds one), the dance group channel the group's members.
+// the same place, the global and world channels everyone in the world (a speaker item is used up, as the game's
+// chat window asks for one: the small speaker for the global channel, for the world channel the item of the horn
+// style chosen, from EffectInfo.bytes' horn table, or the big speaker for the classic horn), the dance group
+// channel the group's members.
 using System.Collections.Generic;
+using PrideLor.Client.Common;
+using PrideLor.Client.Data.ClothEffect;
+using PrideLor.Client.Data.GeneEffect;
+using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network.Chat;
 
 namespace GameServer.Areas
@@ -16,14 +22,26 @@ namespace GameServer.Areas
         const byte World = 4;
         const byte DanceGroup = 5;
 
-        // The speaker items by horn type (0 small, 1 big, 2 star).
-        static readonly uint[] s_Speakers = { 32001, 32002, 32003 };
+        const uint SmallSpeaker = 32001;
+        const uint BigSpeaker = 32002;
 
         Server m_Server;
+        readonly StaticDataTable<ChatHornInfo> m_Horns = new StaticDataTable<ChatHornInfo>();
 
         public void Register(Server server)
         {
             m_Server = server;
+            XQFileStream file = new XQFileStream();
+            // The horn styles follow the badges, the dance group effects, the ring effects and the cloth effects.
+            if (file.Open(server.World.StaticDir + "EffectInfo.bytes"))
+            {
+                new StaticDataTable<CTuanhuiBadgeInfo>().Load(file, "GameServer badges");
+                new StaticDataTable<CTuanhuiEffectInfo>().Load(file, "GameServer group effects");
+                new StaticDataTable<CWeddingRingEffectInfo>().Load(file, "GameServer rings");
+                new ClothEffectStaticDataMgr().Load(file);
+                m_Horns.Load(file, "GameServer horns");
+                file.Close();
+            }
             server.On<GameMsg_C2S_Chat>(OnChat);
         }
 
@@ -87,15 +105,16 @@ namespace GameServer.Areas
                         break;
                     }
                 case Global:
-                    if (msg.m_nHornType < s_Speakers.Length)
-                    {
-                        UseSpeaker(session, s_Speakers[msg.m_nHornType]);
-                    }
+                    UseSpeaker(session, SmallSpeaker);
                     to.AddRange(m_Server.InWorld());
                     break;
                 case World:
-                    to.AddRange(m_Server.InWorld());
-                    break;
+                    {
+                        ChatHornInfo horn = m_Horns.Get(msg.m_nHornType);
+                        UseSpeaker(session, horn != null ? horn.m_HornItemID : BigSpeaker);
+                        to.AddRange(m_Server.InWorld());
+                        break;
+                    }
                 case DanceGroup:
                     {
                         uint nGroupID = role.Get<GroupMembership>().m_nGroupID;

@@ -1,10 +1,13 @@
-// Stand-in for the game server, festival area: the Christmas festival of the season (20 December to 3 January; the
-// login's "AllActivitiesConfig" packet tells its days) and its rules, written here as only the server holds them:
+// Stand-in for the game server, festival area: the Christmas festival of the season (its days from the data folder's
+// config/Festival.ini, First and Days; the login's "AllActivitiesConfig" packet tells them) and its rules, written here as only the server holds them:
 // three free gifts taken once each, five wishes (each costs a Wish Star and gives the next gift of the list, the last
 // a mysterious one drawn from a pool), and blessings: a Bless Card blesses a friend once a day with one of the
 // words, the blesser is thanked with gold, and the blessed one takes the rewards of the counts it reached.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 
@@ -68,9 +71,13 @@ namespace GameServer.Areas
         public void Register(Server server)
         {
             m_Server = server;
-            DateTime now = DateTime.UtcNow;
-            m_Start = new DateTime(now.Month == 1 ? now.Year - 1 : now.Year, 12, 20, 0, 0, 0, DateTimeKind.Utc);
-            m_End = m_Start.AddDays(14);
+            XQIni season = new XQIni();
+            season.LoadIni(Path.Combine(server.World.DataFolder, "config", "Festival.ini"), false, false);
+            string strFirst = season.GetString("Festival", "First", "today");
+            DateTime first;
+            m_Start = DateTime.TryParseExact(strFirst, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out first)
+                ? first : DateTime.UtcNow.Date;
+            m_End = m_Start.AddDays(season.GetInt("Festival", "Days", 14));
             m_FreeGifts.Add(Gift(1, 0, 0, 0, 0, 200));
             m_FreeGifts.Add(Gift(2, 0, ActivitiesArea.WishStar, 2, 0, 0));
             m_FreeGifts.Add(Gift(3, 0, BlessCard, 2, 0, 0));

@@ -1,9 +1,14 @@
 // Stand-in for the game server, login area: accounts register and log in (the game's own accounts; a third
 // platform's token has no sign-in service here), a role is created with the name, sex and skin chosen, and a
-// role's login answers GameMsg_S2C_CreateRoleSuc with every area's packets before the areas tell it the world.
+// role's login answers GameMsg_S2C_CreateRoleSuc with every area's packets before the areas tell it the world. Its
+// payment string ("account_server") names the server of the data folder's server list that the game reached, the
+// one chosen on the title screen (the first listed at the address the client connected to).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using PrideLor.Client.Common;
+using PrideLor.Client.Common.Json;
 using PrideLor.Client.Network.Login;
 
 namespace GameServer.Areas
@@ -14,10 +19,18 @@ namespace GameServer.Areas
         const int OwnPlatform = 1;
 
         Server m_Server;
+        readonly List<CParserServerInfo.ServerInfo> m_ServerList = new List<CParserServerInfo.ServerInfo>();
 
         public void Register(Server server)
         {
             m_Server = server;
+            JsonNode_Object json = Json.Parse(File.ReadAllText(Path.Combine(server.World.DataFolder, "config", "ServerList.json"))) as JsonNode_Object;
+            if (json != null)
+            {
+                CParserServerInfo info = new CParserServerInfo();
+                info.Parse(json);
+                m_ServerList.AddRange(info.GetServerList());
+            }
             server.On<GameMsg_C2S_CreateAccount>(OnCreateAccount);
             server.On<GameMsg_C2S_Login>(OnLogin);
             server.On<GameMsg_C2S_CreateRole>(OnCreateRole);
@@ -149,14 +162,23 @@ namespace GameServer.Areas
         {
             session.Role = role;
             GameMsg_S2C_CreateRoleSuc suc = new GameMsg_S2C_CreateRoleSuc();
-            suc.m_strPayment = session.Account.m_strName + "_1";
+            suc.m_strPayment = session.Account.m_strName + "_" + ServerId(session);
             suc.m_PacketBuffers = m_Server.MakeLoginPackets(role);
             session.Send(suc);
             m_Server.EnterWorld(session);
         }
 
         /// <summary>
-        /// The birthday as the game reads it (yyyyMMdd) and its sign (0 Aries ... 11 Pisces).
+        /// The id of the listed server the session reached (the first one when none is listed at its address).
+        /// </summary>
+        int ServerId(Session session)
+        {
+            CParserServerInfo.ServerInfo reached = m_ServerList.Find(s => IPAddress.Parse(s.m_ServerIp).Equals(session.LocalEndPoint.Address));
+            return reached != null ? reached.m_ServerId : m_ServerList.Count > 0 ? m_ServerList[0].m_ServerId : 1;
+        }
+
+        /// <summary>
+        /// The birthday as the game reads it (yyyyMMdd) and its sign as the game numbers them (0 Aquarius ... 11 Capricorn).
         /// </summary>
         public static string Birthday(string strYear, string strMon, string strDay, out byte nConstellation)
         {
@@ -166,10 +188,10 @@ namespace GameServer.Areas
             int.TryParse(strDay, out nDay);
             nMon = Math.Max(1, Math.Min(12, nMon));
             nDay = Math.Max(1, Math.Min(31, nDay));
-            // The first day of each sign, from Aries (21 March) on.
-            int[] starts = { 321, 420, 521, 622, 723, 823, 923, 1024, 1123, 1222, 120, 219 };
+            // The first day of each sign, from Aquarius (20 January) on.
+            int[] starts = { 120, 219, 321, 420, 521, 622, 723, 823, 923, 1024, 1123, 1222 };
             int nDate = nMon * 100 + nDay;
-            nConstellation = 9;
+            nConstellation = 11;
             for (int i = 0; i < starts.Length; i++)
             {
                 int nEnd = starts[(i + 1) % starts.Length];

@@ -49,14 +49,10 @@ namespace GameServer.Areas
                 session.Send(new GameMsg_S2C_SendQuestNewStaticBinData { m_szQuestBinData = m_QuestTable });
                 session.Send(new GameMsg_S2C_SendQuestStaticBinData { m_szQuestBinData = m_FresherTable });
                 session.Send(new GameMsg_S2C_UnRewardQuest { m_nCount = (ushort)Quests(session.Role).FindAll(q => q.m_nState == UnAward).Count });
+                // The game fills its mission list only from this list.
+                SendList(session);
             };
-            server.On<GameMsg_C2S_GetQuestList>((session, msg) =>
-            {
-                GameMsg_S2C_GetQuestList list = new GameMsg_S2C_GetQuestList();
-                list.m_questList = Quests(session.Role);
-                list.m_nCount = (ushort)list.m_questList.Count;
-                session.Send(list);
-            });
+            server.On<GameMsg_C2S_GetQuestList>((session, msg) => SendList(session));
             server.On<GameMsg_C2S_GetQuestState>((session, msg) =>
             {
                 GameMsg_S2C_GetQuestStateRes res = new GameMsg_S2C_GetQuestStateRes();
@@ -69,6 +65,14 @@ namespace GameServer.Areas
             });
             server.On<GameMsg_C2S_ClientCompleteQuest>(OnClientComplete);
             server.On<GameMsg_C2S_GetReward>(OnGetReward);
+        }
+
+        void SendList(Session session)
+        {
+            GameMsg_S2C_GetQuestList list = new GameMsg_S2C_GetQuestList();
+            list.m_questList = Quests(session.Role);
+            list.m_nCount = (ushort)list.m_questList.Count;
+            session.Send(list);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for the game server, sign-in area: seven daily awards of one kind each (gold, bound M-coins or one item
 // of the item table: the expendables in turn, a timed cloth on the seventh day); a role signs once a day, for the
-// next award of its round of seven, and is given it.
+// next award of its round of seven, and is given it. The window is told today's day of the round (the one signed
+// today, else the one to sign) and when the role last signed; the game counts the days signed from those.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -65,9 +66,8 @@ namespace GameServer.Areas
                 GameMsg_S2C_GetCheckInInfoResult res = new GameMsg_S2C_GetCheckInInfoResult();
                 res.m_strHelp = "Signin_Help";
                 res.m_nNowTime = WorldArea.Seconds(DateTime.UtcNow);
-                res.m_nDayID = (uint)(log.m_nDays % Days) + 1;
+                res.m_nDayID = m_Awards[SignedToday(log) ? log.m_nDays - 1 : log.m_nDays % Days].m_nDayId;
                 res.m_nCheckInTime = log.m_nLastTime;
-                res.m_nDays = (ushort)(log.m_nDays % Days);
                 res.m_DailyAwards = m_Awards;
                 session.Send(res);
             });

@@ -82,9 +82,10 @@ namespace GameServer.Areas
 
         public const uint RedEnvelopeValue = 10;
 
-        // The game's functions this world offers (FunctionSwitch values): all but the iOS hiding, recharging
-        // (billing), voice (a device), same-sex weddings and the ranking's relations.
-        static readonly ushort[] s_FunctionsOn = { 1, 2, 3, 6, 7, 8, 10, 11, 12, 14, 16, 17, 18, 19 };
+        // The game's functions this world offers (FunctionSwitch values): all but the iOS hiding, voice (a device),
+        // same-sex weddings and the ranking's relations. Recharging is on: its screens show the tiers, and a payment
+        // goes to the platform's billing, which answers unpaid.
+        static readonly ushort[] s_FunctionsOn = { 1, 2, 3, 5, 6, 7, 8, 10, 11, 12, 14, 16, 17, 18, 19 };
 
         /// <summary>
         /// The world's settings (SystemManager.LoadSystemSetInfo's order): function switches, the couple and
@@ -98,8 +99,8 @@ namespace GameServer.Areas
                 DataOut.PutUShort(nKey);
                 DataOut.PutBool(Array.IndexOf(s_FunctionsOn, nKey) >= 0);
             }
-            DataOut.PutBool(false);                 // first recharge
-            DataOut.PutBool(false);                 // recharge
+            DataOut.PutBool(true);                  // first recharge
+            DataOut.PutBool(true);                  // recharge
             DataOut.PutUInt(100);                   // contribution a group member needs
             DataOut.PutUShort(1);                   // level for a couple
             DataOut.PutInt(0);                      // intimacy for a wedding
