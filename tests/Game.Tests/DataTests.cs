@@ -117,6 +117,22 @@ namespace Game.Tests
             Assert.NotNull(ItemDataMgr.GetByID(day3.m_listReward[0].m_ListRewardItems[0].m_nItemID));
         }
 
+        // The tips the server stand-in answers with (error keys the game's windows look up) and the names the game
+        // looks up as tips are in the table, not shown raw.
+        [Fact]
+        public void TheTipsTheServerAnswersWithAreInTheTable()
+        {
+            Assert.True(Harness.LoadRequiredData());
+            int nLogStart = Harness.Log.Count;
+            foreach (string strKey in new[] { "Fri_FindNoPlayer", "Wedding_NoCouple", "OnlineReward_TimeNotReach", "FresherQuest_NotDone",
+                "FresherQuest_NotToday", "FresherQuest_NotFound", "ItemError_1", "ItemError_2", "Chat_XiaoLaba", "Chat_DaLaba", "Gold" })
+            {
+                SystemTips.GetTipsContent(strKey);
+            }
+            Assert.DoesNotContain(Harness.Log.Skip(nLogStart), l => l.Contains("no tip"));
+            Assert.Equal("You have too little Gold.", SystemTips.GetTipsContent("ItemError_55", string.Empty, "Gold"));
+        }
+
         [Fact]
         public void ServerListPointsAtThisMachine()
         {

@@ -41,5 +41,29 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_OkButton");
             Assert.Null(Harness.Player.Find("TipsBoxControl"));
         }
+
+        // The create-role window's birthday button asks the phone's date picker (no device: the activity's call does
+        // nothing); the picker's answers, played by send, show as the birthday the create button sends. Without a
+        // nickname the window says so and sends nothing.
+        [Fact]
+        public void TheBirthdayButtonTakesThePhonesDatePickerAnswers()
+        {
+            int nLog = Harness.Log.Count;
+            UIMgr.ShowUISync(UIFlag.UI_CreateRole, null);
+            Harness.Run("send UI_CreateRole OnClickBirthdayBtn");
+            Harness.Run("send UI_CreateRole GetAndroidMsgDay 7");
+            Harness.Run("send UI_CreateRole GetAndroidMsgMonth 3");
+            Harness.Run("send UI_CreateRole GetAndroidMsgYear 1995");
+            string tree = Harness.Run("tree UI_CreateRole");
+            Assert.Contains("m_LabelYear label=\"1995\"", tree);
+            Assert.Contains("m_LabelMonth label=\"03\"", tree);
+            Assert.Contains("m_LabelDay label=\"07\"", tree);
+            Harness.Run("type UI_CreateRole/m_InputNickName \"\"");
+            Harness.Run("send UI_CreateRole OnClickCreateBtn");
+            Assert.Contains("Create role empty nick", Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            UIMgr.HideUI(UIFlag.UI_CreateRole);
+            Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));
+        }
     }
 }

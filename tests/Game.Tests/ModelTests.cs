@@ -4,6 +4,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
+using PrideLor.Client.Logic.Quest;
 using UnityPlayer;
 using Xunit;
 
@@ -168,6 +169,186 @@ namespace Game.Tests
 
             Harness.Run("send UI_ItemBag OnClickCloseBtn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            Harness.Run("send UI_Mall OnClick_Return");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
+        static void NoExceptionSince(int nLog)
+        {
+            Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // The change-constellation window's date button asks the phone's date picker (no device: the activity's call
+        // does nothing); the picker's answers, played by send, show as the birthday and its sign; confirmed, the
+        // server keeps it and the role's sign is the one the window showed (Pisces, numbered as the game does).
+        [Fact]
+        public void ABirthdayPickedOnThePhoneChangesTheRolesSign()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            int nLog = Harness.Log.Count;
+            UIMgr.ShowUISync(UIFlag.UI_ChangeConstellation, null);
+            Harness.Run("send UI_ChangeConstellation OnChangeConstellation");
+            Harness.Run("send UI_ChangeConstellation GetAndroidMsgDay 7");
+            Harness.Run("send UI_ChangeConstellation GetAndroidMsgMonth 3");
+            Harness.Run("send UI_ChangeConstellation GetAndroidMsgYear 1995");
+            Assert.Contains("m_LabelMonth label=\"03\"", Harness.Run("tree UI_ChangeConstellation"));
+            string strSign = Harness.Player.Find("UI_ChangeConstellation/m_IconCons").GetComponent<UISprite>().spriteName;
+            Harness.Run("send UI_ChangeConstellation OnSecondChangeConstellation");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            PlayerAttr attr = NewPlayer.MainPlayer.RoleAttr;
+            Assert.True(Until(() => attr.Birthday == "19950307"));
+            Assert.Equal(1, attr.Constellation);
+            Assert.Equal("xingzuo_" + (attr.Constellation + 2), strSign);
+            Assert.Equal("19950307", Harness.Server.World.FindRole(attr.RoleID).m_strBirthday);
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            NoExceptionSince(nLog);
+        }
+
+        // The photo button takes a photo; the end of the capture effect (an event the game adds to its clip) opens the
+        // community sharing screen with it, which its close button closes; twice.
+        [Fact]
+        public void APhotoOpensTheCommunitySharingScreen()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            int nLog = Harness.Log.Count;
+            for (int i = 0; i < 2; i++)
+            {
+                Harness.Run("send PhotoCaptureControl OnClickPhotoBtn");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_CommunitySharing)));
+                Harness.Run("send UI_CommunitySharing OnCloseClickEvent");
+                Assert.False(UIMgr.IsUIShowing(UIFlag.UI_CommunitySharing));
+            }
+            NoExceptionSince(nLog);
+        }
+
+        // The mission window lists the quests the server sent at world entry; a photo finishes "Meet the Guide", whose
+        // reward the window's button takes; the reward of a quest not done is refused with the game's tip.
+        [Fact]
+        public void TheMissionListShowsItsQuestsAndAFinishedOnesRewardIsTaken()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            UIMgr.ShowUISync(UIFlag.UI_Quest, null);
+            Assert.True(Until(() => Harness.Run("tree UI_Quest/m_ItemList").Contains("m_txtName label=\"First Steps\"")));
+            Harness.Run("send UI_Quest OnClick_GetReward");
+            Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
+            Assert.Contains("Quest have reward error", Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            Harness.Run("send PhotoCaptureControl OnClickPhotoBtn");
+            Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 4));
+            Harness.Run("send UI_CommunitySharing OnCloseClickEvent");
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Harness.Player.Find("UI_Quest").GetComponent<Mission_Ctrl>().Click_ItemNode(3);
+            Harness.Run("send UI_Quest OnClick_GetReward");
+            Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 5));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 300));
+            Harness.Run("send UI_Quest OnClick_Close");
+        }
+
+        // The sign-in window shows the round's seven days; a tap on today's signs it (the award's tip), after which it
+        // shows signed, and so it does when the window opens again, the next day not yet to sign; a tap on it signs
+        // nothing.
+        [Fact]
+        public void TodaysSignInIsTakenAndTheNextDayShowsNext()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            int nLog = Harness.Log.Count;
+            const string day = "UI_Signin/m_ItemList/m_ItemsGrid/m_Preb(Clone)";
+            UIMgr.ShowUISync(UIFlag.UI_Signin, null);
+            Assert.True(Until(() => Harness.Player.Find(day + "[6]") != null));
+            Assert.NotNull(Harness.Player.Find(day + "/m_Signin"));
+            Harness.Run("click " + day);
+            Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.NotNull(Harness.Player.Find(day + "/m_Signed"));
+            UIMgr.HideUI(UIFlag.UI_Signin);
+
+            UIMgr.ShowUISync(UIFlag.UI_Signin, null);
+            Assert.True(Until(() => Harness.Player.Find(day + "[6]") != null));
+            Assert.NotNull(Harness.Player.Find(day + "/m_Signed"));
+            Assert.Equal(SigninState.NotYet, SigninData.m_DailyStates[1]);
+            int nChecks = Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_Check")).Count;
+            Harness.Run("click " + day + "[2]");
+            Harness.Run("wait 1");
+            Assert.Equal(nChecks, Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_Check")).Count);
+            Assert.Null(Harness.Player.Find(day + "[1]/m_Signed"));
+            UIMgr.HideUI(UIFlag.UI_Signin);
+            NoExceptionSince(nLog);
+        }
+
+        // A day of the seven-day quests is chosen by tapping it: its checkbox alone is on and the window shows its
+        // quest; its reward, a later day's, is refused with the game's tip.
+        [Fact]
+        public void AFresherQuestDayIsChosenByTappingIt()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            const string days = "UI_FresherQuest/mFresherQuestList/m_SelfGrid/m_ItemPrefab(Clone)";
+            UIMgr.ShowUISync(UIFlag.UI_FresherQuest, null);
+            Assert.True(Until(() => Harness.Player.Find(days + "[6]") != null));
+            Harness.Run("click " + days + "[1]");
+            string tree = Harness.Run("tree UI_FresherQuest/mFresherQuestList");
+            Assert.Contains("m_ItemPrefab(Clone)[1] checkbox=on", tree);
+            Assert.Contains("m_ItemPrefab(Clone) checkbox=off", tree);
+            Assert.Contains("m_TargetTxtLabel label=\"Day 2: finish 2 songs.\"", Harness.Run("tree UI_FresherQuest"));
+            Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+            Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
+            Assert.Contains("That day has not come yet.", Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("send UI_FresherQuest OnClickReturn");
+        }
+
+        // In the pet room an incubating egg is sped up (the tip's Yes); the server's answer plays the egg's animation,
+        // whose clip is a blank one (the egg art is missing), with no exception; the hatched egg is opened.
+        [Fact]
+        public void AnEggSpedUpInThePetRoomThrowsNothing()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            GameServer.Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+            lock (Harness.Server.Lock)
+            {
+                CItemBase egg = Harness.Server.World.GiveItem(role, 34001, 1, -1);
+                GameServer.Areas.ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)egg.m_nColumn, egg.m_nIndex, egg, 0);
+            }
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(34001) != null));
+            MainLogic.SendMsg(new PrideLor.Client.Network.Pet.GameMsg_C2S_PetStartIncubation { m_nIndex = role.FindItem(34001).m_nIndex });
+            Assert.True(Until(() => role.Get<GameServer.Areas.PetHouse>().m_nEgg == 34001));
+            int nLog = Harness.Log.Count;
+            Harness.Run("send map_of_World OnPetsClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PetRoom)));
+            PetScene scene = CSceneBehaviour.Current.GetComponent<PetScene>();
+            Assert.True(Until(() => scene.IsIncubating));
+            Harness.Run("send " + scene.name + " OnClickHatchSpeedUp");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Until(() => Harness.Run("tree TipsBoxControl").Contains("m_OkButton")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            NoExceptionSince(nLog);
+            int nPets = role.Get<GameServer.Areas.PetHouse>().m_Pets.Count;
+            Harness.Run("send " + scene.name + " OnClickOpenEgg");
+            Assert.True(Until(() => role.Get<GameServer.Areas.PetHouse>().m_Pets.Count == nPets + 1));
+            Harness.Run("send UI_PetRoom OnClick_BackToWorld");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
+        // Recharging is on: the mall's recharge button opens the first recharge's window, whose details show the
+        // tiers; a payment goes to the platform's billing, which answers unpaid: no M-coins come.
+        [Fact]
+        public void TheRechargeScreensShowTheirTiersAndAPaymentStaysUnpaid()
+        {
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            Harness.Run("send map_of_World OnShopClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+            uint nPt = NewPlayer.MainPlayer.RoleAttr.Pt;
+            Harness.Run("send UI_Mall OnClick_Charge");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
+            Harness.Run("send UI_FirstRecharge OnClickDetail");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ReCharge)));
+            Assert.Equal(2, PrideLor.Client.Logic.Charge.ChargeData.FirstChargeRewardRuleList.Count);
+            int nLog = Harness.Log.Count;
+            Harness.Run("send UI_ReCharge OnRechargeClickEvent");
+            Assert.Contains("PlatformSDK: Recharge not available", Harness.Log.GetRange(nLog, Harness.Log.Count - nLog));
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
+            Harness.Run("wait 1");
+            Assert.Equal(nPt, NewPlayer.MainPlayer.RoleAttr.Pt);
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }

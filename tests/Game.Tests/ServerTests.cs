@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using GameServer;
+using GameServer.Areas;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Couple;
@@ -19,6 +20,9 @@ using PrideLor.Client.Network.Pet;
 using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Quest;
+using PrideLor.Client.Network.Chat;
+using PrideLor.Client.Network.Player;
+using PrideLor.Client.Network.SignIn;
 using PrideLor.Client.Data.Quest;
 using Xunit;
 
@@ -202,7 +206,7 @@ namespace Game.Tests
         {
             using (Client a = new Client(Sex_Type.Male))
             {
-                a.Send(new GameMsg_C2S_GetQuestList());
+                // The list comes at world entry, unasked: the game's mission list is filled from it alone.
                 GameMsg_S2C_GetQuestList list = a.Expect<GameMsg_S2C_GetQuestList>();
                 Assert.Equal(new ushort[] { 1, 3 }, list.m_questList.ConvertAll(q => q.m_nQuestID).ToArray());   // quest 2 waits for quest 1
                 a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
@@ -215,6 +219,108 @@ namespace Game.Tests
                 a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
                 Assert.Equal(1, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
             }
+        }
+
+        // The signs as the game numbers them (All_Constell_1 is Aquarius): 5 May is Taurus (3), and a birthday changed
+        // to 1 January is Capricorn (11), the sign across the year's end.
+        [Fact]
+        public void ASignIsNumberedFromAquariusAsTheGameShowsIt()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            {
+                Assert.Equal(3, s_Server.Value.World.FindRole(a.Name).m_nConstellation);
+                a.Send(new GameMsg_C2S_ChangeConstellation { m_szYear = "1990", m_szMonth = "01", m_szDay = "01" });
+                Assert.Equal(11, a.Expect<GameMsg_S2C_ChangeConstellationRes>().m_constellation);
+            }
+        }
+
+        // A line on the world channel uses up the speaker its horn style names: the big speaker for the classic horn,
+        // the star speaker for the star style (EffectInfo.bytes' horn 1).
+        [Fact]
+        public void TheBigHornUsesUpItsSpeaker()
+        {
+            using (Client a = new Client(Sex_Type.Female))
+            {
+                Role role = s_Server.Value.World.FindRole(a.Name);
+                lock (s_Server.Value.Lock)
+                {
+                    s_Server.Value.World.GiveItem(role, 32002, 2, -1);
+                    s_Server.Value.World.GiveItem(role, 32003, 1, -1);
+                }
+                a.Send(new GameMsg_C2S_Chat { m_nChannel = 4, m_strText = "Hello all", m_nHornType = 0 });
+                a.Expect<GameMsg_S2C_Chat>();
+                Assert.Equal(1, role.FindItem(32002).m_nCount);
+                a.Send(new GameMsg_C2S_Chat { m_nChannel = 4, m_strText = "Stars", m_nHornType = 1 });
+                a.Expect<GameMsg_S2C_Chat>();
+                Assert.Null(role.FindItem(32003));
+                Assert.Equal(1, role.FindItem(32002).m_nCount);
+            }
+        }
+
+        // Signing takes today's day of the round; the window is told that day and the time it was signed, from which
+        // the game counts the day signed and the next one not yet; a second sign the same day fails.
+        [Fact]
+        public void TodaysSignInIsTakenAndTheNextDayIsNotYet()
+        {
+            using (Client a = new Client(Sex_Type.Male))
+            {
+                a.Send(new GameMsg_C2S_GetCheckInfo());
+                GameMsg_S2C_GetCheckInInfoResult info = a.Expect<GameMsg_S2C_GetCheckInInfoResult>();
+                Assert.Equal(7, info.m_nDays);
+                a.Send(new GameMsg_C2S_Check { m_nDayId = 2 });
+                Assert.Equal(2u, a.Expect<GameMsg_S2C_CheckInFail>().m_ErrorId);
+                a.Send(new GameMsg_C2S_Check { m_nDayId = info.m_nDayID });
+                Assert.Equal(info.m_nDayID, a.Expect<GameMsg_S2C_CheckInSuc>().m_nDayId);
+                a.Send(new GameMsg_C2S_GetCheckInfo());
+                SigninData.SetSigninInfo(a.Expect<GameMsg_S2C_GetCheckInInfoResult>());
+                Assert.Equal(new[] { SigninState.FullSign, SigninState.NotYet }, SigninData.m_DailyStates.GetRange(0, 2));
+                a.Send(new GameMsg_C2S_Check { m_nDayId = 2 });
+                Assert.Equal(1u, a.Expect<GameMsg_S2C_CheckInFail>().m_ErrorId);
+            }
+        }
+
+        // A server on a copy of the data folder whose server list puts a second server at an address of this
+        // process's own, and whose festival setting names a past season.
+        static readonly Lazy<Server> s_Copy = new Lazy<Server>(() =>
+        {
+            string from = UnityPlayer.Player.FindDataFolder();
+            string to = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ServerTests-" + Environment.ProcessId);
+            foreach (string file in System.IO.Directory.GetFiles(from, "*", System.IO.SearchOption.AllDirectories))
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file.Replace(from, to)));
+                System.IO.File.Copy(file, file.Replace(from, to), true);
+            }
+            AppDomain.CurrentDomain.ProcessExit += (o, e) => System.IO.Directory.Delete(to, true);
+            string list = System.IO.File.ReadAllText(to + "/config/ServerList.json");
+            System.IO.File.WriteAllText(to + "/config/ServerList.json", list.Replace("\"ip\": \"127.0.0.1\", \"str\": \"This machine\", \"section\": \"0\"", "\"ip\": \"" + Second + "\", \"str\": \"This machine\", \"section\": \"0\""));
+            System.IO.File.WriteAllText(to + "/config/Festival.ini", "[Festival]\nFirst=2020-12-20\nDays=14\n");
+            return Server.Start(to, new List<IPEndPoint> { new IPEndPoint(Second, 0) });
+        });
+
+        static IPAddress Second { get { return new IPAddress(new byte[] { 127, 42, (byte)(Environment.ProcessId >> 8), (byte)(Environment.ProcessId | 1) }); } }
+
+        // The login's payment string ("account_server") names the listed server the game reached.
+        [Fact]
+        public void ThePaymentStringNamesTheServerReached()
+        {
+            using (Client a = new Client(Sex_Type.Male, s_Copy.Value))
+            {
+                a.Send(new GameMsg_C2S_Login { m_nPID = 1, m_strAccountName = a.Name, m_arPwd = "pw" });
+                Assert.Equal(a.Name + "_2", a.Expect<GameMsg_S2C_CreateRoleSuc>().m_strPayment);
+            }
+        }
+
+        // The festival's season is the data folder's setting: the shipped one opens it on the day the server starts,
+        // another names its first day and length.
+        [Fact]
+        public void TheFestivalsSeasonIsTheDataFoldersSetting()
+        {
+            FestivalArea festival = s_Server.Value.Area<FestivalArea>();
+            Assert.True(festival.Open);
+            Assert.Equal(DateTime.UtcNow.Date, festival.m_Start);
+            FestivalArea past = s_Copy.Value.Area<FestivalArea>();
+            Assert.False(past.Open);
+            Assert.Equal(new DateTime(2021, 1, 3), past.m_End);
         }
 
         [Fact]

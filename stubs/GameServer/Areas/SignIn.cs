@@ -64,7 +64,7 @@ namespace GameServer.Areas
             {
                 SignInLog log = session.Role.Get<SignInLog>();
                 GameMsg_S2C_GetCheckInInfoResult res = new GameMsg_S2C_GetCheckInInfoResult();
-                res.m_strHelp = "Signin_Help";
+                res.m_strHelp = "Sign in once a day to take that day's award. A round has seven days; after the seventh, a new round begins.";
                 res.m_nNowTime = WorldArea.Seconds(DateTime.UtcNow);
                 res.m_nDayID = m_Awards[SignedToday(log) ? log.m_nDays - 1 : log.m_nDays % Days].m_nDayId;
                 res.m_nCheckInTime = log.m_nLastTime;
