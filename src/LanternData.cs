@@ -33,6 +33,7 @@ public class LanternData
     public static List<LanternPieceInfo> m_ListPiece = new List<LanternPieceInfo>();
     public static List<LanternPictureInfo> m_ListTotlePicName = new List<LanternPictureInfo>();
     public static List<LanternFriendRank> m_FriendRankList = new List<LanternFriendRank>();
+    public static List<LanternCrystalTradeInfo> m_CrystalTradeList = new List<LanternCrystalTradeInfo>();
     public static int m_nInviteCount = 0;
     public static List<uint> m_ListInvalidFriendID = new List<uint>();
 
@@ -89,6 +90,7 @@ public class LanternData
         m_ListPiece = msg.m_ListPiece;
         m_ListTotlePicName = msg.m_ListTotlePicName;
         m_FriendRankList = msg.m_FriendRankList;
+        m_CrystalTradeList = msg.m_CrystalTradeList;
     }
 
     public static void SerializeStageEndData(GameMsg_S2C_LanternStageEnd msg)

@@ -5,7 +5,9 @@
 // (one at least wins), the crystals it needs are used then, and a first win brings the stage's item and gold, star
 // dust and (themed) a piece. Crystals come back one by one; star dust rubs the lantern for a reward; the stars won
 // open star boxes; pieces are exchanged for a cloth with gold; a skip item passes a stage with all its stars. Stories
-// (the lantern NPCs of MagicLamp.bytes, read with the game's LanternDataInfoMgr) are told once each.
+// (the lantern NPCs of MagicLamp.bytes, read with the game's LanternDataInfoMgr) are told once each. Crystals are
+// bought with gold by the trades below (a trade adds its crystals, even past the most); the lantern's help props,
+// shown before a stage, are the first two expendable items.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,6 +58,12 @@ namespace GameServer.Areas
         const int PieceGold = 500;
         const byte PayGold = 2;             // LanternPieceInfo.m_MoneyType: 1 M-coins, 2 gold, 3 bound M-coins
         const int StoryDust = 1 << 24;      // story keys beside the stage keys
+        // The crystal trades: so many crystals for so much gold.
+        static readonly LanternCrystalTradeInfo[] Trades =
+        {
+            new LanternCrystalTradeInfo { m_TradeIndex = 1, m_CrystalCount = 5, m_Price = 500 },
+            new LanternCrystalTradeInfo { m_TradeIndex = 2, m_CrystalCount = 10, m_Price = 900 },
+        };
 
         public sealed class Zone
         {
@@ -90,6 +98,7 @@ namespace GameServer.Areas
         readonly List<byte> m_Npcs = new List<byte>();
         CItemInfo m_SkipItem;
         RewardItemElem m_RubReward;
+        readonly List<uint> m_HelpProps = new List<uint>();
 
         public void Register(Server server)
         {
@@ -126,6 +135,7 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_RequestRubLantern>(OnRub);
             server.On<GameMsg_C2S_RequestStarReward>(OnStarReward);
             server.On<GameMsg_C2S_ExchangePieceReward>(OnExchangePiece);
+            server.On<GameMsg_C2S_RequestBuyCrystal>(OnBuyCrystal);
         }
 
         /// <summary>
@@ -137,6 +147,10 @@ namespace GameServer.Areas
             List<CItemInfo> cloths = world.Items.List.FindAll(info => info.IsCloth() && info.m_SexNeed == Sex_Type.None);
             m_SkipItem = expendables.Count > 0 ? expendables[0] : null;
             m_RubReward = expendables.Count > 1 ? Reward(expendables[expendables.Count - 1]) : null;
+            for (int i = 0; i < 2 && i < expendables.Count; i++)
+            {
+                m_HelpProps.Add(expendables[i].m_nType);
+            }
             for (byte nMode = (byte)SongMode.Taiko; nMode < (byte)SongMode.Max; nMode++)
             {
                 List<CMusicInfo> songs = world.Musics.List.FindAll(music => File.Exists(Path.Combine(world.DataFolder, "res", "Music", music.m_strMusicSource + "_" + (SongMode)nMode + ".txt")));
@@ -307,7 +321,29 @@ namespace GameServer.Areas
                 res.m_ListPiece.Add(new LanternPieceInfo { m_PieceIndex = piece.m_PieceIndex, m_PieceName = piece.m_PieceName, m_PieceIconName = piece.m_PieceIconName, m_PieceAtlasName = piece.m_PieceAtlasName, m_PieceDemanded = piece.m_PieceDemanded, m_PieceCount = nHeld, m_MoneyType = piece.m_MoneyType, m_MoneyCount = piece.m_MoneyCount, m_ListRewardItem = piece.m_ListRewardItem });
             }
             res.m_ListTotlePicName = Pictures(state);
+            res.m_StageHelpPropList.AddRange(m_HelpProps);
+            res.m_CrystalTradeList.AddRange(Trades);
             session.Send(res);
+        }
+
+        /// <summary>
+        /// A trade's crystals for its gold; an unknown trade or too little gold fails.
+        /// </summary>
+        void OnBuyCrystal(Session session, GameMsg_C2S_RequestBuyCrystal msg)
+        {
+            Role role = session.Role;
+            LanternState state = role.Get<LanternState>();
+            LanternCrystalTradeInfo trade = Array.Find(Trades, t => t.m_TradeIndex == msg.m_TradeIndex);
+            if (trade == null || role.m_nMoney < trade.m_Price)
+            {
+                session.Send(new GameMsg_S2C_BuyCrystalFail());
+                return;
+            }
+            Recover(state);
+            role.m_nMoney -= trade.m_Price;
+            session.Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
+            state.m_nCrystals += trade.m_CrystalCount;
+            session.Send(new GameMsg_S2C_BuyCrystalSuc { m_CurCrystal = state.m_nCrystals });
         }
 
         /// <summary>

@@ -248,6 +248,30 @@ namespace PrideLor.Client.Network.Lantern
     }
 
     /// <summary>
+    /// 购买水晶：水晶交易的序号
+    /// </summary>
+    public class GameMsg_C2S_RequestBuyCrystal : GameMsgBase
+    {
+        public byte m_TradeIndex = 0;
+
+        public GameMsg_C2S_RequestBuyCrystal() : base(8216)
+        {
+        }
+
+        public override bool doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutByte(m_TradeIndex);
+            return true;
+        }
+
+        public override bool doDecode(NetReadBuffer DataIn)
+        {
+            m_TradeIndex = DataIn.GetByte();
+            return true;
+        }
+    }
+
+    /// <summary>
     /// 一键过关
     /// </summary>
     public class GameMsg_C2S_RequestSkipStage : GameMsgBase
