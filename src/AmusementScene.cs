@@ -1,4 +1,5 @@
 using System.Collections;
+using PrideLor.Client.Network.Amusement;
 using UnityEngine;
 
 /// <summary>
@@ -36,6 +37,38 @@ public class AmusementScene : MonoBehaviour
                 player.CurrentStyle = PlayerStyleType.Amusement;
             }
         }
+    }
+
+    /// <summary>
+    /// The player's own use of a device begins (the scene's SceneBehaviourHandler tells): the
+    /// amusement window shows the device's panel.
+    /// </summary>
+    void PrepareUseAmusementItem(BehaviourUIType behaviourUIType)
+    {
+        if (AmusementUI_Control.amusementcontrol != null)
+        {
+            AmusementUI_Control.amusementcontrol.ChangeToDeviceUI(behaviourUIType);
+        }
+    }
+
+    /// <summary>
+    /// The player's own use of a device ends: the amusement window is the room's again.
+    /// </summary>
+    void FinishUseAmusementItem()
+    {
+        if (AmusementUI_Control.amusementcontrol != null)
+        {
+            AmusementUI_Control.amusementcontrol.ChangeToRoomUI();
+        }
+    }
+
+    /// <summary>
+    /// The amusement window's stop button: the player leaves its device.
+    /// </summary>
+    void RequestStopUseAmusementItem()
+    {
+        AmusementActionParam_StopUseItem stopUseItem = new AmusementActionParam_StopUseItem();
+        MainLogic.SendMsg(new GameMsg_C2S_DoAmusementAction { m_ActionType = stopUseItem.ActionType, m_Param = stopUseItem });
     }
 
     public Transform GetUnderseaBoatDockTrans()

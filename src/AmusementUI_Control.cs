@@ -577,6 +577,8 @@ public class AmusementUI_Control : UIWnd
                 SetDeviceInviteBtn();   //刷新邀请按钮状态
                 SetRequestCoupleBtn();  //刷新请求缔结情侣按钮状态
 
+                // What making a time egg on the device takes.
+                TimeEggData.SetCostList(useItemParam.mListCost);
                 bool bInviter = useItemParam.m_bIsInviter;
                 if (NewPlayer.MainPlayer.RoleAttr.RoleID != useItemParam.m_RoleID)
                 {
@@ -594,6 +596,24 @@ public class AmusementUI_Control : UIWnd
             {
                 m_ForbiddenInvite = false;
             }
+        }
+        else if (sucMsg.m_ActionType == (int)AmusementActionType.RequestDevice)
+        {
+            // Another guest asks the player onto its device.
+            UIMgr.ShowUISync(UIFlag.UI_AmusementInvite, sucMsg.m_Param);
+        }
+        else if (sucMsg.m_ActionType == (int)AmusementActionType.OpenTimeEgg)
+        {
+            // What the egg gave: the partner's message and gift besides its own reward.
+            AmusementActionParam_OpenTimeEgg openParam = (AmusementActionParam_OpenTimeEgg)sucMsg.m_Param;
+            TimeEggRewardWndParam rewardParam = new TimeEggRewardWndParam();
+            rewardParam.m_type = (OpenEggType)openParam.m_bOpenType;
+            rewardParam.m_str = openParam.m_strPartnerName;
+            rewardParam.m_rewards = openParam.m_listFixedReward;
+            rewardParam.m_money = openParam.m_nFixedMoneyReward + openParam.m_nExtraMoneyReward;
+            rewardParam.m_extraRewards = openParam.m_listExtraReward;
+            rewardParam.m_CoupleId = openParam.m_nPartnerID;
+            UIMgr.ShowUISync(UIFlag.UI_TimeEggReward, rewardParam);
         }
         else if (sucMsg.m_ActionType == (int)AmusementActionType.ResponseDevice)
         {

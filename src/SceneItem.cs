@@ -1,3 +1,4 @@
+using PrideLor.Client.Network.Amusement;
 using UnityEngine;
 
 /// <summary>
@@ -28,4 +29,25 @@ public class SceneItem : MonoBehaviour
     public Transform Center { get { return m_Center; } }
     public float Distance { get { return m_fDistance; } }
     public SceneItemBehaviour SceneBehaviour { get { return m_SceneBehaviour; } }
+
+    /// <summary>
+    /// The device tapped (its button's message): the player stops its pose, walks to the device and
+    /// asks to use it there.
+    /// </summary>
+    void OnClickItem()
+    {
+        if (AmusementData.m_MePoseID != 0 && AmusementUI_Control.amusementcontrol != null)
+        {
+            AmusementUI_Control.amusementcontrol.RequestStopPose();
+        }
+        NewPlayer.MainPlayer.MovementMotor.StopAutoMove();
+        NewPlayer.MainPlayer.MovementMotor.AutoMove(m_Center.position, m_fDistance, new MovementMotor.OnFinished(RequestUseItem));
+    }
+
+    void RequestUseItem()
+    {
+        AmusementActionParam_UseItem useItem = new AmusementActionParam_UseItem();
+        useItem.m_ItemIndex = (byte)m_nItemIndex;
+        MainLogic.SendMsg(new GameMsg_C2S_DoAmusementAction { m_ActionType = useItem.ActionType, m_Param = useItem });
+    }
 }

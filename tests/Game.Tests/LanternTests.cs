@@ -19,7 +19,7 @@ namespace Game.Tests
     public class LanternTests
     {
         // Runs frames, giving the server time to answer, until the condition holds (at most 20 s).
-        static void Until(Func<bool> done, string what)
+        internal static void Until(Func<bool> done, string what)
         {
             DateTime end = DateTime.UtcNow.AddSeconds(20);
             while (!done() && DateTime.UtcNow < end)
@@ -31,7 +31,7 @@ namespace Game.Tests
         }
 
         // The game's role in the world scene (an earlier test's, else a new one made through the game's login).
-        static void EnterWorld()
+        internal static void EnterWorld()
         {
             _ = Harness.Server;
             if (NewPlayer.MainPlayer == null)

@@ -4,14 +4,22 @@
 // guest out; guests invite roles of the world, who come in by accepting. What a guest does reaches everyone in the
 // room: a pose (one of Amusement.bytes) and its end, a device taken or left, a partner invited onto the device,
 // who accepts or refuses. The merry-go-round turns now and then, with one of the world's songs, for the whole room.
+// The hall lists the rooms six a page; a room with a password asks for it before letting a role in.
+// The time egg: two guests on one device (the scene's egg; the server knows no device's kind) each commit a message
+// (and a gift the other gets, its price not taken here), then the inviter seals the egg; it costs nothing (the game
+// ships no cost table) and opens a minute later. Each of the two opens its share once, at the device or from the egg's
+// window (QueryTimeEggReward: every egg of the role ready to open): the other's message and gift, 200 gold and one of
+// the first expendable item. The role's eggs are told at login and on each change.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Item;
 using PrideLor.Client.Data.Amusement;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Music;
+using PrideLor.Client.Network.TimeEgg;
 
 namespace GameServer.Areas
 {
@@ -23,6 +31,9 @@ namespace GameServer.Areas
             public int m_nItemIndex = -1;
             public byte m_nPose;
             public byte m_nSlot;
+            // The time egg's message and gift committed on the device, until the egg is sealed or the device left.
+            public string m_strEggWords;
+            public List<RewardItemElem> m_EggGift = new List<RewardItemElem>();
         }
 
         public uint m_nRoomID;
@@ -44,6 +55,39 @@ namespace GameServer.Areas
         }
     }
 
+    /// <summary>
+    /// A time egg two roles sealed in a park scene: each one's message and gift for the other; who opened a share.
+    /// </summary>
+    public sealed class TimeEgg
+    {
+        public int m_nID;
+        public byte m_nScene;
+        public DateTime m_End;
+        public readonly Dictionary<uint, string> m_Names = new Dictionary<uint, string>();
+        public readonly Dictionary<uint, string> m_Words = new Dictionary<uint, string>();
+        public readonly Dictionary<uint, List<RewardItemElem>> m_Gifts = new Dictionary<uint, List<RewardItemElem>>();
+
+        public uint PartnerOf(uint nRoleID)
+        {
+            foreach (uint nID in m_Names.Keys)
+            {
+                if (nID != nRoleID)
+                {
+                    return nID;
+                }
+            }
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// The role's time eggs not yet opened by it.
+    /// </summary>
+    public sealed class TimeEggState
+    {
+        public readonly List<TimeEgg> m_Eggs = new List<TimeEgg>();
+    }
+
     public sealed class AmusementArea : IArea
     {
         const int Capacity = 8;
@@ -51,6 +95,9 @@ namespace GameServer.Areas
         const double RoundEverySeconds = 20;
         const int RoundSeconds = 10;
         const int DeviceSeconds = 60;
+        const int RoomsPerPage = 6;
+        public static int EggSeconds = 60;
+        const int EggGold = 200;
 
         Server m_Server;
         uint m_nNextRoomID = 1;
@@ -58,6 +105,9 @@ namespace GameServer.Areas
         readonly SortedDictionary<uint, AmusementRoom> m_Rooms = new SortedDictionary<uint, AmusementRoom>();
         readonly Dictionary<Session, AmusementRoom> m_RoomOf = new Dictionary<Session, AmusementRoom>();
         readonly Random m_Random = new Random();
+        int m_nNextEggID = 1;
+        readonly List<uint> m_EggGifts = new List<uint>();
+        RewardItemElem m_EggReward;
 
         public void Register(Server server)
         {
@@ -69,6 +119,10 @@ namespace GameServer.Areas
                 file.Close();
             }
             server.On<GameMsg_C2S_AmuseApplyMatch>(OnApplyMatch);
+            server.On<GameMsg_C2S_RequestAmusementRoomList>(OnRoomList);
+            server.On<GameMsg_C2S_RequestCreateAmusementRoom>(OnCreateRoom);
+            server.On<GameMsg_C2S_TryEnterAmusementRoom>((session, msg) => OnEnterRoom(session, msg.m_RoomId, null));
+            server.On<GameMsg_C2S_RequestEnterAmusementRoom>((session, msg) => OnEnterRoom(session, msg.m_RoomId, msg.m_RoomPwd ?? string.Empty));
             server.On<GameMsg_C2S_QuitAmusementRoom>((session, msg) =>
             {
                 if (RoomOf(session) == null)
@@ -84,6 +138,19 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_InviteAmusementPlayer>(OnInvite);
             server.On<GameMsg_C2S_AmusementInviteResponse>(OnInviteResponse);
             server.On<GameMsg_C2S_DoAmusementAction>(OnAction);
+            server.On<GameMsg_C2S_QueryTimeEggReward>(OnQueryEggReward);
+            server.RoleEntered += SyncEggs;
+            foreach (CItemInfo info in server.World.Items.List)
+            {
+                if (info.IsCloth() && info.m_SexNeed == Sex_Type.None && m_EggGifts.Count < 2)
+                {
+                    m_EggGifts.Add(info.m_nType);
+                }
+                if (m_EggReward == null && info.IsExpandable() && info.m_anType[1] == CItemInfo.Expendable_Normal)
+                {
+                    m_EggReward = new RewardItemElem { m_nItemID = info.m_nType, m_nCount = 1, m_nMatune = -1 };
+                }
+            }
             server.RoleLeft += session => Leave(session, AmusementQuitType.Logout, 0);
             server.Places.Add(session => RoomOf(session));
         }
@@ -119,14 +186,82 @@ namespace GameServer.Areas
             }
             if (room == null)
             {
-                room = new AmusementRoom();
-                room.m_nRoomID = m_nNextRoomID++;
-                room.m_strName = msg.m_strRoomName ?? string.Empty;
-                room.m_nTitle = msg.m_intTitleID;
-                room.m_nScene = msg.m_intSceneID;
-                room.m_Host = session;
-                m_Rooms[room.m_nRoomID] = room;
-                Turn(room, FirstRoundSeconds);
+                room = NewRoom(session, msg.m_strRoomName, string.Empty, msg.m_intTitleID, msg.m_intSceneID);
+            }
+            Enter(session, room);
+        }
+
+        AmusementRoom NewRoom(Session host, string strName, string strPwd, byte nTitle, byte nScene)
+        {
+            AmusementRoom room = new AmusementRoom();
+            room.m_nRoomID = m_nNextRoomID++;
+            room.m_strName = strName ?? string.Empty;
+            room.m_strPwd = strPwd ?? string.Empty;
+            room.m_nTitle = nTitle;
+            room.m_nScene = nScene;
+            room.m_Host = host;
+            m_Rooms[room.m_nRoomID] = room;
+            Turn(room, FirstRoundSeconds);
+            return room;
+        }
+
+        /// <summary>
+        /// A page of the hall's rooms, by number.
+        /// </summary>
+        void OnRoomList(Session session, GameMsg_C2S_RequestAmusementRoomList msg)
+        {
+            List<AmusementRoom> rooms = new List<AmusementRoom>(m_Rooms.Values);
+            GameMsg_S2C_RequestAmusementRoomListRes res = new GameMsg_S2C_RequestAmusementRoomListRes();
+            res.m_nTotalCount = (ushort)rooms.Count;
+            res.m_nCurPage = rooms.Count > msg.m_RequestPage * RoomsPerPage ? msg.m_RequestPage : (ushort)0;
+            for (int i = res.m_nCurPage * RoomsPerPage; i < rooms.Count && i < (res.m_nCurPage + 1) * RoomsPerPage; i++)
+            {
+                AmusementRoom room = rooms[i];
+                AmusementRoomBrief brief = new AmusementRoomBrief { m_RoomID = room.m_nRoomID, m_RoomName = room.m_strName, m_HasPwd = room.m_strPwd.Length > 0, m_Title = room.m_nTitle, m_Scene = room.m_nScene };
+                for (int n = 0; n < room.m_Guests.Count && n < brief.m_PlayerSex.Length; n++)
+                {
+                    brief.m_PlayerSex[n] = (byte)room.m_Guests[n].m_Session.Role.m_Sex;
+                }
+                res.m_RoomInfoList.Add(brief);
+            }
+            session.Send(res);
+        }
+
+        /// <summary>
+        /// A new room of the hall, named and (or not) locked, which the role hosts.
+        /// </summary>
+        void OnCreateRoom(Session session, GameMsg_C2S_RequestCreateAmusementRoom msg)
+        {
+            string strError = m_Server.PlaceOf(session) != null ? "Amusement_AlreadyIn" : string.IsNullOrEmpty(msg.m_RoomName) ? "Amusement_NameEmpty" : null;
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_RequestCreateAmusementRoomFail { m_strError = strError });
+                return;
+            }
+            Enter(session, NewRoom(session, msg.m_RoomName, msg.m_Password, msg.m_TitleID, msg.m_SceneID));
+        }
+
+        /// <summary>
+        /// A room of the hall entered: its password asked first (null: not given yet) when it has one.
+        /// </summary>
+        void OnEnterRoom(Session session, uint nRoomID, string strPwd)
+        {
+            AmusementRoom room;
+            m_Rooms.TryGetValue(nRoomID, out room);
+            string strError = m_Server.PlaceOf(session) != null ? "Amusement_AlreadyIn" : room == null ? "Amusement_RoomNotExist" : room.m_Guests.Count >= Capacity ? "Amusement_RoomFull" : null;
+            if (strError == null && room.m_strPwd.Length > 0 && strPwd == null)
+            {
+                session.Send(new GameMsg_S2C_RequestAmusementRoomPwd { m_RoomId = nRoomID });
+                return;
+            }
+            if (strError == null && room.m_strPwd.Length > 0 && strPwd != room.m_strPwd)
+            {
+                strError = "Amusement_WrongPwd";
+            }
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_EnterAmusementRoomFail { m_strError = strError });
+                return;
             }
             Enter(session, room);
         }
@@ -478,6 +613,7 @@ namespace GameServer.Areas
                             break;
                         }
                         guest.m_nItemIndex = -1;
+                        guest.m_strEggWords = null;
                         done = new AmusementActionParam_StopUseItem { m_RoleID = session.Role.m_nRoleID };
                         break;
                     case AmusementActionType.InviteDevice:
@@ -512,6 +648,46 @@ namespace GameServer.Areas
                         guest.m_nItemIndex = inviter.m_nItemIndex;
                         done = UseItem(guest, false);
                         break;
+                    case AmusementActionType.GetTimeEggGiftList:
+                        AmusementActionParam_GetTimeEggGiftList gifts = new AmusementActionParam_GetTimeEggGiftList { m_Rebate = 100 };
+                        gifts.m_listGift.AddRange(m_EggGifts);
+                        session.Send(new GameMsg_S2C_DoAmusementActionSuc { m_ActionType = msg.m_ActionType, m_Param = gifts });
+                        return;
+                    case AmusementActionType.CommitTimeEggInfo:
+                        if (Partner(room, guest) == null)
+                        {
+                            strError = "TimeEgg_CoupleNoReady";
+                            break;
+                        }
+                        AmusementActionParam_CommitTimeEggInfo commit = (AmusementActionParam_CommitTimeEggInfo)msg.m_Param;
+                        guest.m_strEggWords = commit.m_strWords ?? string.Empty;
+                        guest.m_EggGift.Clear();
+                        foreach (PrideLor.Client.Network.Mall.PeddleGood good in commit.m_PeddleGoodList)
+                        {
+                            guest.m_EggGift.Add(new RewardItemElem { m_nItemID = good.m_nType, m_nCount = 1, m_nMatune = -1 });
+                        }
+                        GameMsg_S2C_DoAmusementActionSuc committed = new GameMsg_S2C_DoAmusementActionSuc { m_ActionType = msg.m_ActionType, m_Param = new AmusementActionParam_CommitTimeEggInfo { m_nRoleID = session.Role.m_nRoleID } };
+                        session.Send(committed);
+                        Partner(room, guest).m_Session.Send(committed);
+                        return;
+                    case AmusementActionType.CreateTimeEgg:
+                        strError = SealEgg(room, guest);
+                        if (strError == null)
+                        {
+                            return;
+                        }
+                        break;
+                    case AmusementActionType.OpenTimeEgg:
+                        AmusementActionParam_OpenTimeEgg open = (AmusementActionParam_OpenTimeEgg)msg.m_Param;
+                        TimeEgg egg = session.Role.Get<TimeEggState>().m_Eggs.Find(e => e.m_nScene == room.m_nScene);
+                        strError = egg == null ? "TimeEgg_NoEgg" : egg.m_End > DateTime.UtcNow ? "TimeEgg_NotYet" : null;
+                        if (strError != null)
+                        {
+                            break;
+                        }
+                        session.Send(new GameMsg_S2C_DoAmusementActionSuc { m_ActionType = msg.m_ActionType, m_Param = OpenEgg(session, egg, open.m_bOpenType) });
+                        SyncEggs(session);
+                        return;
                     default:
                         strError = "Amusement_NoAction";
                         break;
@@ -527,6 +703,119 @@ namespace GameServer.Areas
             {
                 other.m_Session.Send(suc);
             }
+        }
+    
+        /// <summary>
+        /// The other guest on the guest's device, or null.
+        /// </summary>
+        static AmusementRoom.Guest Partner(AmusementRoom room, AmusementRoom.Guest guest)
+        {
+            return guest.m_nItemIndex < 0 ? null : room.m_Guests.Find(g => g != guest && g.m_nItemIndex == guest.m_nItemIndex);
+        }
+
+        /// <summary>
+        /// Both on the device have committed: the egg is sealed for the two and told to each (the egg's windows
+        /// close). Else the error's tip key.
+        /// </summary>
+        string SealEgg(AmusementRoom room, AmusementRoom.Guest guest)
+        {
+            AmusementRoom.Guest partner = Partner(room, guest);
+            if (partner == null || guest.m_strEggWords == null || partner.m_strEggWords == null)
+            {
+                return "TimeEgg_CoupleNoReady";
+            }
+            foreach (AmusementRoom.Guest one in new[] { guest, partner })
+            {
+                if (one.m_Session.Role.Get<TimeEggState>().m_Eggs.Exists(e => e.m_nScene == room.m_nScene))
+                {
+                    return "TimeEgg_HasEgg";
+                }
+            }
+            TimeEgg egg = new TimeEgg { m_nID = m_nNextEggID++, m_nScene = room.m_nScene, m_End = DateTime.UtcNow.AddSeconds(EggSeconds) };
+            foreach (AmusementRoom.Guest one in new[] { guest, partner })
+            {
+                Role role = one.m_Session.Role;
+                egg.m_Names[role.m_nRoleID] = role.m_strRoleName;
+                egg.m_Words[role.m_nRoleID] = one.m_strEggWords;
+                egg.m_Gifts[role.m_nRoleID] = new List<RewardItemElem>(one.m_EggGift);
+                role.Get<TimeEggState>().m_Eggs.Add(egg);
+            }
+            foreach (AmusementRoom.Guest one in new[] { guest, partner })
+            {
+                one.m_strEggWords = null;
+                SyncEggs(one.m_Session);
+                one.m_Session.Send(new GameMsg_S2C_DoAmusementActionSuc { m_ActionType = (byte)AmusementActionType.QuitTimeEggDevice });
+            }
+            // The egg's opening is told when it comes.
+            m_Server.After(EggSeconds, () =>
+            {
+                foreach (uint nRoleID in egg.m_Names.Keys)
+                {
+                    Session session = m_Server.SessionOf(nRoleID);
+                    if (session != null)
+                    {
+                        SyncEggs(session);
+                    }
+                }
+            });
+            return null;
+        }
+
+        /// <summary>
+        /// The role's share of the egg, given and told: the partner's message and gift, the gold and the item.
+        /// </summary>
+        AmusementActionParam_OpenTimeEgg OpenEgg(Session session, TimeEgg egg, byte nOpenType)
+        {
+            Role role = session.Role;
+            uint nPartner = egg.PartnerOf(role.m_nRoleID);
+            AmusementActionParam_OpenTimeEgg open = new AmusementActionParam_OpenTimeEgg { m_bOpenType = nOpenType, m_nSelfID = role.m_nRoleID, m_nPartnerID = nPartner };
+            open.m_strPartnerName = egg.m_Names[nPartner];
+            open.m_strWords = egg.m_Words[nPartner];
+            open.m_listExtraReward.AddRange(egg.m_Gifts[nPartner]);
+            if (m_EggReward != null)
+            {
+                open.m_listFixedReward.Add(m_EggReward);
+            }
+            open.m_nFixedMoneyReward = EggGold;
+            role.Get<TimeEggState>().m_Eggs.Remove(egg);
+            List<RewardItemElem> items = new List<RewardItemElem>(open.m_listFixedReward);
+            items.AddRange(open.m_listExtraReward);
+            ActivitiesArea.Give(session, items, EggGold, 0);
+            return open;
+        }
+
+        /// <summary>
+        /// Every egg of the role ready to open, opened (its shares summed); nothing ready answers nothing.
+        /// </summary>
+        void OnQueryEggReward(Session session, GameMsg_C2S_QueryTimeEggReward msg)
+        {
+            GameMsg_S2C_QueryTimeEggReward res = new GameMsg_S2C_QueryTimeEggReward();
+            foreach (TimeEgg egg in session.Role.Get<TimeEggState>().m_Eggs.FindAll(e => e.m_End <= DateTime.UtcNow))
+            {
+                AmusementActionParam_OpenTimeEgg open = OpenEgg(session, egg, (byte)OpenEggType.OpenAlone);
+                res.mListReward.AddRange(open.m_listFixedReward);
+                res.mExtraListReward.AddRange(open.m_listExtraReward);
+                res.m_nMoney += open.m_nFixedMoneyReward;
+            }
+            if (res.m_nMoney > 0)
+            {
+                session.Send(res);
+                SyncEggs(session);
+            }
+        }
+
+        /// <summary>
+        /// The role's eggs with the seconds left to each.
+        /// </summary>
+        void SyncEggs(Session session)
+        {
+            GameMsg_S2C_SyncRoleTimeEggInfo sync = new GameMsg_S2C_SyncRoleTimeEggInfo { m_strEggTitle = "Time Egg", m_strEggContent = "A message for each other, sealed in the park until the egg opens." };
+            foreach (TimeEgg egg in session.Role.Get<TimeEggState>().m_Eggs)
+            {
+                uint nPartner = egg.PartnerOf(session.Role.m_nRoleID);
+                sync.m_TimeEggList.Add(new TimeEggInfo { m_bEggID = egg.m_nID, m_AmusementSceneID = egg.m_nScene, m_EndTime = (float)Math.Max(0, Math.Ceiling((egg.m_End - DateTime.UtcNow).TotalSeconds)), m_CoupleRoleID = nPartner, m_CoupleRoleName = egg.m_Names[nPartner] });
+            }
+            session.Send(sync);
         }
     }
 }
