@@ -43,16 +43,19 @@ namespace Game.Tests
             return null;
         }
 
-        static void LeaveRoom()
+        // Out of the room into the world, no fault logged since the log's line.
+        static void LeaveRoom(int logStart)
         {
             Harness.Run("click UI_AmusementRoom/m_BackBtn");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => AmusementData.m_RoomId == 0 && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), line => line.StartsWith("EXCEPTION"));
         }
 
         [Fact]
         public void TheHallListsTheParksRoomsAndEntersALockedOneWithItsPassword()
         {
+            int logStart = Harness.Log.Count;
             using (ServerTests.Client open = new ServerTests.Client(Sex_Type.Female, Harness.Server))
             using (ServerTests.Client locked = new ServerTests.Client(Sex_Type.Male, Harness.Server))
             {
@@ -77,17 +80,18 @@ namespace Game.Tests
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
                 Assert.Contains("m_RoomName label=\"Locked Fair\"", Harness.Run("tree UI_AmusementRoom"));
                 Assert.Equal(NewPlayer.MainPlayer.RoleAttr.RoleID, locked.Expect<GameMsg_S2C_EnterAmusementPlayer>().m_PlayerInfo.m_RoleId);
-                LeaveRoom();
+                LeaveRoom(logStart);
             }
         }
 
-        // What the park's scene (not here) holds: the time egg, a device the player walks to.
+        // What the park's scene (not here) holds: the time egg, a device for two the player walks to and sits on.
         static void AddEggDevice()
         {
             GameObject go = new GameObject("m_TimeEgg");
             go.transform.parent = CSceneBehaviour.Current.transform;
             SceneItemBehaviour behaviour = go.AddComponent<SceneItemBehaviour>();
-            Set(behaviour, "m_BehaviourID", BehaviourID.PlayerTimeEgg);
+            Set(behaviour, "m_BehaviourID", BehaviourID.PlayerCoupleBehaviour);
+            Set(behaviour, "m_BehaviourUIType", BehaviourUIType.OnDeviceUI);
             SceneItem item = go.AddComponent<SceneItem>();
             Set(item, "m_nItemIndex", 9);
             Set(item, "m_nDeviceID", (int)AmusementDevice.ShiGuangDan);
@@ -105,6 +109,7 @@ namespace Game.Tests
         [Fact]
         public void ATimeEggIsSealedWithAGuestOnTheParksEggAndOpensToItsReward()
         {
+            int logStart = Harness.Log.Count;
             OpenHall();
             AmusementArea.EggSeconds = 2;
             Harness.Run("click UI_AmusementHall/m_CreateBtn");
@@ -126,6 +131,13 @@ namespace Game.Tests
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
             using (ServerTests.Client partner = new ServerTests.Client(Sex_Type.Male, Harness.Server))
             {
+                // Alone on the egg the game's role is told it takes two; it gets off.
+                Harness.Run("click Stage_amusement/m_TimeEgg");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains("Time egg use time egg tips"), "no tip");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                Harness.Run("click UI_AmusementRoom/m_OnDeviceUI/m_StopBtn");
+                Until(() => AmusementData.m_MeItemIndex < 0 && Harness.Player.Find("UI_AmusementRoom/m_OnDeviceUI") == null, "still on the egg");
+
                 partner.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = AmusementData.m_RoomId });
                 Until(() => AmusementData.GetAmusementPlayerById(partner.RoleID) != null, "the partner not in");
 
@@ -146,22 +158,120 @@ namespace Game.Tests
                 partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.CommitTimeEggInfo, m_Param = new AmusementActionParam_CommitTimeEggInfo { m_strWords = "Me too" } });
                 partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.CreateTimeEgg, m_Param = new AmusementActionParam_CreateEgg() });
                 Until(() => TimeEggData.GetTimeEggByID(AmusementData.m_SceneId) != null && !UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting), "no egg");
+                partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.LeaveDevice, m_Param = new AmusementActionParam_StopUseItem() });
+                Harness.Run("click UI_AmusementRoom/m_OnDeviceUI/m_StopBtn");
+                Until(() => AmusementData.m_MeItemIndex < 0, "still on the egg");
 
-                // The room's egg button shows the egg sealed, then ready; opened, its reward comes.
-                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+                // The room's egg button shows the egg sealed, then ready.
                 Harness.Run("click UI_AmusementRoom/m_TimeEggCtrl");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggState), "no egg state");
                 Assert.NotNull(Harness.Player.Find("UI_TimeEggState/m_RoomState/m_CreateingEgg"));
                 Until(() => Harness.Player.Find("UI_TimeEggState/m_RoomState/m_OpenEgg") != null, "the egg not ready");
-                Harness.Run("click UI_TimeEggState/m_RoomState/m_OpenEgg/m_OpenBtn");
+                Harness.Run("click UI_TimeEggState/m_CloseBtn");
+
+                // On the egg again the role opens it alone: the partner's message, gold and an item.
+                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+                Harness.Run("click Stage_amusement/m_TimeEgg");
+                Until(() => Harness.Player.Find("UI_AmusementRoom/m_RequestOpenSelfTimeEggBtn") != null, "no open button");
+                Harness.Run("click UI_AmusementRoom/m_RequestOpenSelfTimeEggBtn");
+                Harness.Run("click TipsBoxControl/m_YesButton");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggReward), "no reward");
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200, "no gold");
                 Assert.Null(TimeEggData.GetTimeEggByID(AmusementData.m_SceneId));
+                // Closing the reward gets the role off the egg.
                 Harness.Run("send UI_TimeEggReward OnClickConfirmBtn");
-                Harness.Run("click UI_TimeEggState/m_CloseBtn");
-                LeaveRoom();
+                Until(() => AmusementData.m_MeItemIndex < 0, "still on the egg");
+                LeaveRoom(logStart);
             }
             AmusementArea.EggSeconds = 60;
+        }
+    
+        static void Act(ServerTests.Client client, AmusementActionParam param)
+        {
+            client.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = param.ActionType, m_Param = param });
+        }
+
+        [Fact]
+        public void TheHallPagesItsRoomsAndALockedRoomLetsInOnlyWithItsPassword()
+        {
+            using (ServerTests.Client host = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client guest = new ServerTests.Client(Sex_Type.Male))
+            {
+                host.Send(new GameMsg_C2S_RequestCreateAmusementRoom { m_RoomName = "", m_SceneID = 1 });
+                Assert.Equal("Amusement_NameEmpty", host.Expect<GameMsg_S2C_RequestCreateAmusementRoomFail>().m_strError);
+                host.Send(new GameMsg_C2S_RequestCreateAmusementRoom { m_RoomName = "Locked", m_Password = "abc", m_SceneID = 1 });
+                uint nRoom = host.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;
+
+                guest.Send(new GameMsg_C2S_RequestAmusementRoomList { m_RequestPage = 0 });
+                GameMsg_S2C_RequestAmusementRoomListRes list = guest.Expect<GameMsg_S2C_RequestAmusementRoomListRes>();
+                Assert.InRange(list.m_RoomInfoList.Count, 1, 6);
+                AmusementRoomBrief brief = list.m_RoomInfoList.Find(r => r.m_RoomID == nRoom) ?? list.m_RoomInfoList[list.m_RoomInfoList.Count - 1];
+                Assert.True(brief.m_HasPwd);
+                Assert.Equal(new byte[] { (byte)Sex_Type.Female, 0, 0, 0, 0, 0, 0, 0 }, brief.m_PlayerSex);
+                // A page past the last is the first.
+                guest.Send(new GameMsg_C2S_RequestAmusementRoomList { m_RequestPage = 99 });
+                Assert.Equal(0, guest.Expect<GameMsg_S2C_RequestAmusementRoomListRes>().m_nCurPage);
+
+                guest.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = nRoom });
+                Assert.Equal(nRoom, guest.Expect<GameMsg_S2C_RequestAmusementRoomPwd>().m_RoomId);
+                guest.Send(new GameMsg_C2S_RequestEnterAmusementRoom { m_RoomId = nRoom, m_RoomPwd = "abd" });
+                Assert.Equal("Amusement_WrongPwd", guest.Expect<GameMsg_S2C_EnterAmusementRoomFail>().m_strError);
+                guest.Send(new GameMsg_C2S_RequestEnterAmusementRoom { m_RoomId = nRoom, m_RoomPwd = "abc" });
+                Assert.Equal(2, guest.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_PlayerList.Count);
+                guest.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = nRoom });
+                Assert.Equal("Amusement_AlreadyIn", guest.Expect<GameMsg_S2C_EnterAmusementRoomFail>().m_strError);
+            }
+        }
+
+        [Fact]
+        public void AnEggIsSealedOnlyWhenBothHaveWrittenAndEachOpensItsShareOnceItsTimeHasCome()
+        {
+            AmusementArea.EggSeconds = 60;
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client b = new ServerTests.Client(Sex_Type.Male))
+            {
+                a.Send(new GameMsg_C2S_RequestCreateAmusementRoom { m_RoomName = "Eggs", m_SceneID = 3 });
+                uint nRoom = a.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;
+                b.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = nRoom });
+                b.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>();
+                Act(a, new AmusementActionParam_UseItem { m_ItemIndex = 4 });
+                // Alone on the device nothing is written.
+                Act(a, new AmusementActionParam_CommitTimeEggInfo { m_strWords = "Hi" });
+                Assert.Equal("TimeEgg_CoupleNoReady", a.Expect<GameMsg_S2C_DoAmusementActionFail>().m_strError);
+                Act(a, new AmusementActionParam_Invite { m_RoleID = b.RoleID });
+                b.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.RequestDevice);
+                Act(b, new AmusementActionParam_Response { m_Accept = true, m_RoleID = a.RoleID, m_ItemIndex = 4 });
+                Act(a, new AmusementActionParam_CommitTimeEggInfo { m_strWords = "Hi" });
+                Assert.Equal(a.RoleID, ((AmusementActionParam_CommitTimeEggInfo)b.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.CommitTimeEggInfo).m_Param).m_nRoleID);
+                // Not sealed before the other has written.
+                Act(a, new AmusementActionParam_CreateEgg());
+                Assert.Equal("TimeEgg_CoupleNoReady", a.Expect<GameMsg_S2C_DoAmusementActionFail>().m_strError);
+                Act(b, new AmusementActionParam_CommitTimeEggInfo { m_strWords = "Hello" });
+                Act(a, new AmusementActionParam_CreateEgg());
+                TimeEggInfo egg = Assert.Single(b.Expect<GameMsg_S2C_SyncRoleTimeEggInfo>(m => m.m_TimeEggList.Count > 0).m_TimeEggList);
+                Assert.Equal(3, egg.m_AmusementSceneID);
+                Assert.Equal(a.RoleID, egg.m_CoupleRoleID);
+                Assert.InRange(egg.m_EndTime, 59, 60);
+                b.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.QuitTimeEggDevice);
+
+                // Not before its time; then each opens its own share once: the other's message, the gold.
+                Act(b, new AmusementActionParam_OpenTimeEgg { m_bOpenType = (byte)OpenEggType.OpenAlone });
+                Assert.Equal("TimeEgg_NotYet", b.Expect<GameMsg_S2C_DoAmusementActionFail>().m_strError);
+                lock (ServerTests.s_Server.Value.Lock)
+                {
+                    ServerTests.s_Server.Value.World.FindRole(b.Name).Get<TimeEggState>().m_Eggs[0].m_End = DateTime.UtcNow;
+                }
+                Act(b, new AmusementActionParam_OpenTimeEgg { m_bOpenType = (byte)OpenEggType.OpenAlone });
+                AmusementActionParam_OpenTimeEgg open = (AmusementActionParam_OpenTimeEgg)b.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.OpenTimeEgg).m_Param;
+                Assert.Equal("Hi", open.m_strWords);
+                Assert.Equal(200, open.m_nFixedMoneyReward);
+                Act(b, new AmusementActionParam_OpenTimeEgg { m_bOpenType = (byte)OpenEggType.OpenAlone });
+                Assert.Equal("TimeEgg_NoEgg", b.Expect<GameMsg_S2C_DoAmusementActionFail>().m_strError);
+                // The other's share waits for it, from its egg window.
+                a.Send(new GameMsg_C2S_QueryTimeEggReward());
+                Assert.Equal(200, a.Expect<GameMsg_S2C_QueryTimeEggReward>().m_nMoney);
+                Assert.Empty(a.Expect<GameMsg_S2C_SyncRoleTimeEggInfo>(m => m.m_TimeEggList.Count == 0).m_TimeEggList);
+            }
         }
     }
 }
