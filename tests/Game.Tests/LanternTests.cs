@@ -12,6 +12,7 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Room;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -81,8 +82,9 @@ namespace Game.Tests
             Assert.Contains("m_StageSong label=\"" + song + "\"", Harness.Run("tree UI_LanternZone"));
             Assert.Contains("m_LabelStageName label=\"" + song + "\"", Harness.Run("tree UI_LanternZone"));
 
-            // What the help window (no class of it ships) sends on its start button; the dance is played untouched.
-            MainLogic.SendMsg(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = nStage });
+            // Through the help props into the stage; the dance is played untouched.
+            Harness.Run("send UI_LanternZone/m_StageInfo OnClickNextBtn");
+            Harness.Run("click UI_LanternHelpProp/m_StartBtn");
             Until(() => Harness.Player.Find("UI_Tranditional") != null, "no match");
             Harness.Player.RealTime = false;
             try
@@ -98,7 +100,7 @@ namespace Game.Tests
             }
             Until(() => Harness.Player.Find("UI_LanternStageScore") != null, "no result");
             string score = Harness.Run("tree UI_LanternStageScore");
-            Assert.Contains("[FF5F15]0[-][FFD61D]/2000[-]", score);
+            Assert.Contains("[FF5F15]0[-][FFD61D]/500[-]", score);
             Assert.False(LanternData.m_IsSuc);
             Assert.Equal(nCrystals - LanternData.m_CurStageInfo.m_CrystalNeed, LanternData.m_CurCrystalCount);
             ushort nStars = LanternData.m_StarCount;
@@ -120,6 +122,117 @@ namespace Game.Tests
             Assert.Null(NewPlayer.MainPlayer.RoleItem.GetItemByType(31003));
 
             // And back to the world, where the other tests go on.
+            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
+        // The themed plot's taiko stage: its info's start button opens the help props (the lantern's two, with how many
+        // the role holds) whose start enters the stage; the drums are struck all along and the result shows its stars.
+        [Fact]
+        public void AThemedStageIsDancedFromItsInfoThroughTheHelpPropsToItsStars()
+        {
+            EnterWorld();
+            int logStart = Harness.Log.Count;
+            OpenMainPlot("OnClickThemedAreaBtn", "Taiko Land");
+            Harness.Run("send UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone) OnClickSectionItem");
+            Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
+            Harness.Run("send UI_LanternZone/m_StageInfo OnClickNextBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_LanternHelpProp), "no help props");
+            string props = Harness.Run("tree UI_LanternHelpProp");
+            Assert.Contains("m_LabelName label=\"Rename Card\"", props);
+            Assert.Contains("m_LabelName label=\"Group Brick\"", props);
+            Assert.Contains("m_LabelCrystal label=\"1/" + LanternData.m_CurCrystalCount + "\"", props);
+            Harness.Run("click UI_LanternHelpProp/m_StartBtn");
+            Until(() => Harness.Player.Find("UI_TaiGu") != null, "no match");
+            // The drums are struck as each ball reaches the check point: the left for red, the right for blue, both for
+            // a mixed one; the match keeps its own clock, run a frame at a time.
+            Harness.Player.RealTime = false;
+            Harness.Player.FramesPerCommand = 1;
+            try
+            {
+                Transform check = Harness.Player.Find("UI_TaiGu/m_Animation/m_CheckPos").transform;
+                for (int i = 0; i < 3000 && Harness.Player.Find("UI_LanternStageScore") == null; ++i)
+                {
+                    Transform ball = null;
+                    foreach (UISprite sprite in Harness.Player.Find("UI_TaiGu").GetComponentsInChildren<UISprite>())
+                    {
+                        if (sprite.spriteName != null && sprite.spriteName.StartsWith("taigu_") && sprite.gameObject.activeInHierarchy && Math.Abs(sprite.transform.position.x - check.position.x) < 0.05f)
+                        {
+                            ball = sprite.transform;
+                        }
+                    }
+                    if (ball != null && ball.name != "Blue")
+                    {
+                        Harness.Run("click UI_TaiGu/m_Animation/m_BeatBtn0");
+                    }
+                    if (ball != null && ball.name != "Red")
+                    {
+                        Harness.Run("click UI_TaiGu/m_Animation/m_BeatBtn1");
+                    }
+                    Harness.Run("wait 0");
+                }
+            }
+            finally
+            {
+                Harness.Player.FramesPerCommand = 15;
+                Harness.Player.RealTime = true;
+            }
+            Until(() => Harness.Player.Find("UI_LanternStageScore") != null, "no result");
+            Assert.True(LanternData.m_IsSuc);
+            Assert.True(LanternData.m_Star > 0);
+            Assert.Equal(LanternData.m_Star, Harness.Player.Find("UI_LanternStageScore/m_ResFsm").GetComponent<PlayMakerFSM>().FsmVariables.GetFsmInt("StarCount").Value);
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), line => line.StartsWith("EXCEPTION"));
+
+            // Closed, the result goes back to the zone, where the stage's stars show and the next stage opens.
+            Harness.Run("send UI_LanternStageScore OnClickCloseBtn");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not back at the lantern");
+            Harness.Run("wait 0.5");
+            Harness.Run("send map_of_Lantern FinishPlayAnimation");
+            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"" + LanternData.m_CurZoneInfo.m_StageList[1].m_StageName + "\""), "the next stage not open");
+            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
+        // The lantern screen's crystal trade shows its two trades and buys the crystals of one for its gold; with too
+        // little gold the game's tip says so.
+        [Fact]
+        public void CrystalsAreBoughtFromTheLanternScreensTrade()
+        {
+            EnterWorld();
+            int logStart = Harness.Log.Count;
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            OpenMainPlot();
+            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickCrystalBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_LanternCrystalTrade), "no trade");
+            string trade = Harness.Run("tree UI_LanternCrystalTrade");
+            Assert.Contains("m_LabelCount label=\"5\"", trade);
+            Assert.Contains("m_LabelPrice label=\"900\"", trade);
+            short nCrystals = LanternData.m_CurCrystalCount;
+            uint nMoney = role.m_nMoney;
+            Harness.Run("click UI_LanternCrystalTrade/m_TradeGrid/m_TradePrefab(Clone)");
+            Until(() => LanternData.m_CurCrystalCount == nCrystals + 5, "no crystals");
+            Assert.Equal(nMoney - 500, role.m_nMoney);
+            Assert.Contains("m_LabelCrystal label=\"" + (nCrystals + 5) + "/10\"", Harness.Run("tree UI_LanternCrystalTrade"));
+
+            lock (Harness.Server.Lock)
+            {
+                role.m_nMoney = 800;
+                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
+            }
+            Until(() => NewPlayer.MainPlayer.RoleAttr.Money == 800, "the gold not told");
+            Harness.Run("click UI_LanternCrystalTrade/m_TradeGrid/m_TradePrefab(Clone)[1]");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains("Lantern short of money: Goods gold"), "no tip");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.Equal(nCrystals + 5, LanternData.m_CurCrystalCount);
+            Harness.Run("click UI_LanternCrystalTrade/m_CloseBtn");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_LanternCrystalTrade));
+            lock (Harness.Server.Lock)
+            {
+                role.m_nMoney = nMoney - 500;
+                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
+            }
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), line => line.StartsWith("EXCEPTION"));
+
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");
             Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
         }
@@ -172,7 +285,7 @@ namespace Game.Tests
             }
             uint nMoney = role.m_nMoney;
             OpenMainPlot();
-            Assert.Contains("m_LabelStarCount label=\"6\"", Harness.Run("tree UI_LanternWorld"));
+            Assert.Contains("m_LabelStarCount label=\"" + role.Get<LanternState>().Stars + "\"", Harness.Run("tree UI_LanternWorld"));
             Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickStarBtn");
             Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarReward/m_RewardList/m_SimpleGrid/m_GoRewardPrefab(Clone) OnClickOpenBox");
             Until(() => LanternData.m_StarRewardList[0].m_HasGained, "the box not opened");
@@ -231,7 +344,7 @@ namespace Game.Tests
                 a.Send(new GameMsg_C2S_RequestEnterStage { m_IsMainStage = true, m_ZoneIndex = 1, m_StageIndex = 2 });
                 Assert.Equal((uint)EnterStageFailType.FT_NOTFINISHPREVIOUSSTAGE, a.Expect<GameMsg_S2C_EnterStageFail>().m_ErrorType);
 
-                GameMsg_S2C_LanternStageEnd end = Dance(a, true, 1, 1, 4500);
+                GameMsg_S2C_LanternStageEnd end = Dance(a, true, 1, 1, 1200);
                 Assert.True(end.m_IsSuc);
                 Assert.Equal(2, end.m_Star);
                 Assert.Equal(100, end.m_Money);
@@ -316,6 +429,29 @@ namespace Game.Tests
                 Assert.True(a.Expect<GameMsg_S2C_RefreshItem>().nItemType < 20000u);
                 GameMsg_S2C_ExchangePieceRewardSuc suc = a.Expect<GameMsg_S2C_ExchangePieceRewardSuc>();
                 Assert.Equal(0u, suc.m_PieceCount);
+            }
+        }
+    
+        [Fact]
+        public void CrystalsAreBoughtPastTheMostForTheTradesGoldAndNotWithoutIt()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                a.Send(new GameMsg_C2S_RequestLanternBaseInfo());
+                GameMsg_S2C_GetLanternBaseInfoResult info = a.Expect<GameMsg_S2C_GetLanternBaseInfoResult>();
+                Assert.Equal(2, info.m_CrystalTradeList.Count);
+                Assert.Equal(2, info.m_StageHelpPropList.Count);
+                a.Send(new GameMsg_C2S_RequestBuyCrystal { m_TradeIndex = 9 });
+                a.Expect<GameMsg_S2C_BuyCrystalFail>();
+                a.Send(new GameMsg_C2S_RequestBuyCrystal { m_TradeIndex = 2 });
+                Assert.Equal(20000u - 900, a.Expect<GameMsg_S2C_RefreshMoney>().nMoney);
+                Assert.Equal(LanternArea.MaxCrystals + 10, a.Expect<GameMsg_S2C_BuyCrystalSuc>().m_CurCrystal);
+                lock (ServerTests.s_Server.Value.Lock)
+                {
+                    ServerTests.s_Server.Value.World.FindRole(a.Name).m_nMoney = 400;
+                }
+                a.Send(new GameMsg_C2S_RequestBuyCrystal { m_TradeIndex = 1 });
+                a.Expect<GameMsg_S2C_BuyCrystalFail>();
             }
         }
     }

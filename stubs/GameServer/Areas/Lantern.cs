@@ -52,7 +52,7 @@ namespace GameServer.Areas
         const int CrystalSeconds = 600;
         const int StarDustDemanded = 30;
         const int StarDustPerStar = 10;
-        const int TargetMark = 2000;        // the targets: this many marks a level, twice and three times as many
+        const int TargetMark = 500;         // the targets: this many marks a level, twice and three times as many
         const int StarsPerBox = 5;
         const uint PieceDemanded = 3;
         const int PieceGold = 500;
@@ -584,6 +584,11 @@ namespace GameServer.Areas
             }
             session.Send(end);
             session.Send(new GameMsg_S2C_CrystalRecover { m_CurCrystal = state.m_nCrystals, m_Countdown = Countdown(state) });
+            if (end.m_IsSuc)
+            {
+                // The zone as it is now (the stage's stars, the next stage open), for the zone shown after the result.
+                session.Send(new GameMsg_S2C_SendInstanceZoneInfo { m_ZoneInfo = ZoneInfo(state, stage.m_Zone) });
+            }
         }
 
         /// <summary>
