@@ -213,6 +213,7 @@ namespace Game.Tests
             Until(() => LanternData.m_CurCrystalCount == nCrystals + 5, "no crystals");
             Assert.Equal(nMoney - 500, role.m_nMoney);
             Assert.Contains("m_LabelCrystal label=\"" + (nCrystals + 5) + "/10\"", Harness.Run("tree UI_LanternCrystalTrade"));
+            Assert.Contains("m_LabelCrystalCount label=\"" + (nCrystals + 5) + "/10\"", Harness.Run("tree UI_LanternWorld"));
 
             lock (Harness.Server.Lock)
             {

@@ -628,7 +628,7 @@ namespace GameServer.Areas
                         invitee.m_Session.Send(new GameMsg_S2C_DoAmusementActionSuc
                         {
                             m_ActionType = (byte)AmusementActionType.RequestDevice,
-                            m_Param = new AmusementActionParam_GetRequest { m_RoleID = role.m_nRoleID, m_RoleName = role.m_strRoleName, m_RoleSex = (byte)role.m_Sex, m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel, m_ItemIndex = (byte)guest.m_nItemIndex },
+                            m_Param = new AmusementActionParam_GetRequest { m_RoleID = role.m_nRoleID, m_RoleName = role.m_strRoleName, m_RoleSex = (byte)role.m_Sex, m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel, m_ItemIndex = (byte)guest.m_nItemIndex, m_Notice = "Amusement_DeviceInvite_" },
                         });
                         return;
                     case AmusementActionType.ResponseDevice:
