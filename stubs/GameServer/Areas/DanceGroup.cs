@@ -1,5 +1,6 @@
-// Stand-in for the game server, dance group area: the world's groups (made by CreateDanceGroup, which the group
-// hall sends; joined by invitation or by an accepted application), each with its record, members, applicants,
+// Stand-in for the game server, dance group area: the world's groups (listed in the group hall, in the order they
+// were made; made by CreateDanceGroup, which the hall sends; joined by invitation or by an accepted application,
+// which the applicant may withdraw first; left by any member but the leader), each with its record, members, applicants,
 // log and unlocked badges and effects. The role's own group comes after each login (GameMsg_S2C_DanceGroupInfo,
 // which world entry waits for); what the leader and officers change (announcement, profile, title names, a
 // member's position, the leader, the name, the badge, a kick, dismissing after seven days) reaches every member
@@ -113,6 +114,9 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_InviteDanceGroupMember>(OnInvite);
             server.On<GameMsg_C2S_AcceptDanceGroupMemberInvitation>(OnAccept);
             server.On<GameMsg_C2S_RequestEnterDanceGroup>(OnApply);
+            server.On<GameMsg_C2S_CancelRequestEnterDanceGroup>(OnCancelApply);
+            server.On<GameMsg_C2S_GetDanceGroupInfoList>(OnGetList);
+            server.On<GameMsg_C2S_ExitDanceGroup>(OnExit);
             server.On<GameMsg_C2S_ReplyRequestListEnterDanceGroup>(OnReplyApplies);
             server.On<GameMsg_C2S_GetDanceGroupInfo>(OnGetInfo);
             server.On<GameMsg_C2S_ChangeDanceGroupLeader>(OnChangeLeader);
@@ -335,7 +339,7 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// The member leaves the group (kicked out or the group gone).
+        /// The member leaves the group (left, kicked out or the group gone).
         /// </summary>
         void Leave(Group group, uint nRoleID)
         {
@@ -526,27 +530,83 @@ namespace GameServer.Areas
             }
         }
 
-        // A group's card (from a role's info card): the result, and the group when there is one.
+        // A group's card (from a role's info card or the group hall): the result, and the group when there is one.
         void OnGetInfo(Session session, GameMsg_C2S_GetDanceGroupInfo msg)
         {
             Group group;
             m_Groups.TryGetValue(msg.m_nGroupID, out group);
             session.Send(new GameMsg_S2C_GetDanceGroupInfoResult { m_nResult = (ushort)(group != null ? 0 : 1) });
-            if (group == null)
+            if (group != null)
             {
-                return;
+                session.Send(new GameMsg_S2C_SendSimpleDanceGroupInfo { m_GroupInfo = Card(group, session.Role) });
             }
+        }
+
+        /// <summary>
+        /// The group as one who is not its member sees it (whether that role applied to it).
+        /// </summary>
+        DanceGroupInfo Card(Group group, Role role)
+        {
             MyDanceGroupInfo info = group.m_Info;
             Role leader = m_Server.World.FindRole(info.m_nLeaderRoleID);
-            session.Send(new GameMsg_S2C_SendSimpleDanceGroupInfo { m_GroupInfo = new DanceGroupInfo
+            return new DanceGroupInfo
             {
                 m_nGroupID = info.m_nGroupID, m_strGroupName = info.m_strGroupName, m_nLeaderRoleID = info.m_nLeaderRoleID,
                 m_strLeaderRoleName = info.m_strLeaderRoleName, m_nGroupLevel = info.m_nLevel, m_nGroupLogoID = info.m_nBadge,
                 m_nHonor = info.m_nHonor, m_strGroupIntro = info.m_strProfile, m_strCreateDate = info.m_nCreateTime,
-                m_bCanRequestEnter = info.m_bCanRequestEnter, m_bHaveRequest = group.m_Applies.Exists(a => a.m_nRoleID == session.Role.m_nRoleID),
+                m_bCanRequestEnter = info.m_bCanRequestEnter, m_bHaveRequest = group.m_Applies.Exists(a => a.m_nRoleID == role.m_nRoleID),
                 m_nMemberCount = (ushort)group.m_Members.Count, m_nMaxMemberCount = (ushort)MaxMembers(info.m_nLevel),
                 m_bLeaderIsVIP = leader.m_nVIPLevel > 0, m_nLeaderVIPLevel = (ushort)leader.m_nVIPLevel, m_nEffectID = info.m_nEffect,
-            } });
+            };
+        }
+
+        // The group hall's page: the groups in the order they were made, from the begin index on.
+        void OnGetList(Session session, GameMsg_C2S_GetDanceGroupInfoList msg)
+        {
+            GameMsg_S2C_SendDanceGroupInfoList res = new GameMsg_S2C_SendDanceGroupInfoList { m_nBeginIndex = msg.m_nBeginIndex, m_nTotal = (uint)m_Groups.Count };
+            int nIndex = 0;
+            foreach (Group group in new SortedDictionary<uint, Group>(m_Groups).Values)
+            {
+                if (nIndex >= msg.m_nBeginIndex && res.m_GroupInfoList.Count < msg.m_nCount)
+                {
+                    DanceGroupInfo card = Card(group, session.Role);
+                    card.m_index = nIndex;
+                    res.m_GroupInfoList.Add(card);
+                }
+                nIndex++;
+            }
+            res.m_nCount = (ushort)res.m_GroupInfoList.Count;
+            session.Send(res);
+        }
+
+        // Results: 0 the application is withdrawn, 1 there is none to that group.
+        void OnCancelApply(Session session, GameMsg_C2S_CancelRequestEnterDanceGroup msg)
+        {
+            Group group;
+            m_Groups.TryGetValue(msg.m_nGroupID, out group);
+            bool bApplied = group != null && group.m_Applies.Exists(a => a.m_nRoleID == session.Role.m_nRoleID);
+            session.Send(new GameMsg_S2C_CancelRequestEnterDanceGroupResult { m_nResult = (ushort)(bApplied ? 0 : 1) });
+            if (bApplied)
+            {
+                RemoveApply(group, session.Role.m_nRoleID);
+            }
+        }
+
+        // A member leaves its group. Results: 0 left, 1 not in a group, 2 the leader (it hands the lead on or
+        // dismisses the group instead).
+        void OnExit(Session session, GameMsg_C2S_ExitDanceGroup msg)
+        {
+            Role role = session.Role;
+            Group group = GroupOf(role);
+            ushort nResult = (ushort)(group == null ? 1 : group.m_Info.m_nLeaderRoleID == role.m_nRoleID ? 2 : 0);
+            session.Send(new GameMsg_S2C_ExitDanceGroupResult { m_nResult = nResult });
+            if (nResult != 0)
+            {
+                return;
+            }
+            ToMembers(group, new GameMsg_S2C_RemoveDanceGroupMember { m_nRoleID = role.m_nRoleID }, role.m_nRoleID);
+            Leave(group, role.m_nRoleID);
+            Record(group, role.m_nRoleID, role.m_strRoleName + " left the group.");
         }
 
         // Results: 0 done, 1 not the leader, 2 not a member of the group (or the leader itself).
