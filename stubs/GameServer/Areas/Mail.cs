@@ -1,6 +1,6 @@
 // Stand-in for the game server, mail area: a role's mailbox (the game's own MailInfo records). Sending mail puts
 // it in the receiver's box (a receiver in the world hears of it at once, and every login tells the unread count);
-// reading marks it read; taking its items puts them (and its money) in the bag; deleting removes it.
+// reading marks it read; taking its items puts them (and its money) in the bag, once; deleting removes it.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Item;
@@ -25,6 +25,7 @@ namespace GameServer.Areas
         const byte ResultNoReceiver = 1;
         const byte ResultEmpty = 2;
         const byte ResultNoMail = 1;
+        const byte ResultTaken = 2;
         const byte ItemSent = 2;
         // A mail is kept for thirty days.
         const uint KeepSeconds = 30 * 24 * 3600;
@@ -163,6 +164,16 @@ namespace GameServer.Areas
             if (mail == null)
             {
                 session.Send(new GameMsg_S2C_GetMailItem { nResult = ResultNoMail, strErr = "Mail_NoMail" });
+                return;
+            }
+            bool bLeft = mail.m_nMoney > 0;
+            foreach (object value in mail.m_mapItems.Values)
+            {
+                bLeft |= ((MailItem)value).m_nState != ItemSent;
+            }
+            if (!bLeft)
+            {
+                session.Send(new GameMsg_S2C_GetMailItem { nResult = ResultTaken, strErr = "Mail_ItemTaken" });
                 return;
             }
             foreach (object value in mail.m_mapItems.Values)
