@@ -1,7 +1,10 @@
 // Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
 // blacklist come with each login (the blacklist is one of the three things world entry waits for); finding roles
-// by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby.
+// by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby;
+// the roles recommended as friends (roles in the world that are neither friends nor blacklisted, as many as the
+// window asks for (its refresh count), in turn: refresh type 0 shows the list as it stands, type 1 moves on to the
+// next roles, at most five times a day and ten seconds apart).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -47,11 +50,18 @@ namespace GameServer.Areas
         }
         // Requests from others: the applicant and what it asked to be called.
         public readonly Dictionary<uint, Link> m_Applications = new Dictionary<uint, Link>();
+        // The friend recommendation: where the turn of roles stands, the refreshes left on that day, the next one's time.
+        public int m_nRecommendFrom;
+        public int m_nRefreshes = FriendsArea.RefreshesADay;
+        public DateTime m_RefreshDay = DateTime.UtcNow.Date;
+        public DateTime m_NextRefresh = DateTime.MinValue;
     }
 
     public sealed class FriendsArea : IArea
     {
         const byte RelationFriend = 1;
+        public const int RefreshesADay = 5;
+        const int RefreshSeconds = 10;
 
         Server m_Server;
 
@@ -104,6 +114,7 @@ namespace GameServer.Areas
                 book.m_fY = msg.m_fY;
             });
             server.On<GameMsg_C2S_GetNearbyPlayers>(OnNearby);
+            server.On<GameMsg_C2S_GetRecommendFriends>(OnRecommend);
             server.On<GameMsg_C2S_AskPlayerInfo>((session, msg) =>
             {
                 Role other = m_Server.World.FindRole(msg.m_nRoleID);
@@ -349,6 +360,45 @@ namespace GameServer.Areas
             if (res.m_NearbyPlayers.Count > 50)
             {
                 res.m_NearbyPlayers.RemoveRange(50, res.m_NearbyPlayers.Count - 50);
+            }
+            session.Send(res);
+        }
+
+        void OnRecommend(Session session, GameMsg_C2S_GetRecommendFriends msg)
+        {
+            FriendBook mine = session.Role.Get<FriendBook>();
+            DateTime now = DateTime.UtcNow;
+            if (mine.m_RefreshDay != now.Date)
+            {
+                mine.m_RefreshDay = now.Date;
+                mine.m_nRefreshes = RefreshesADay;
+            }
+            List<Session> others = m_Server.InWorld().FindAll(other => other != session && !mine.m_Friends.ContainsKey(other.Role.m_nRoleID) && !mine.m_Black.Contains(other.Role.m_nRoleID));
+            RecommendFriendsError error = RecommendFriendsError.RecommendFriendsError_Success;
+            if (msg.m_nRefreshType > 1)
+            {
+                error = RecommendFriendsError.RecommendFriendsError_InvalidType;
+            }
+            else if (msg.m_nRefreshType == 1 && mine.m_nRefreshes == 0)
+            {
+                error = RecommendFriendsError.RecommendFriendsError_NotReset;
+            }
+            else if (msg.m_nRefreshType == 1 && now < mine.m_NextRefresh)
+            {
+                error = RecommendFriendsError.RecommendFriendsError_InCD;
+            }
+            else if (msg.m_nRefreshType == 1)
+            {
+                mine.m_nRefreshes--;
+                mine.m_NextRefresh = now.AddSeconds(RefreshSeconds);
+                mine.m_nRecommendFrom += Math.Max(msg.m_nRefreshCount, 0);
+            }
+            GameMsg_S2C_GetRecommendFriendsResult res = new GameMsg_S2C_GetRecommendFriendsResult { m_nErrorType = (byte)error, m_nRefreshChance = (ushort)mine.m_nRefreshes };
+            res.m_nRefreshCDTime = now < mine.m_NextRefresh ? (float)(mine.m_NextRefresh - now).TotalSeconds : 0f;
+            for (int i = 0; i < others.Count && i < msg.m_nRefreshCount; i++)
+            {
+                Role other = others[(mine.m_nRecommendFrom + i) % others.Count].Role;
+                res.m_ListPlayerInfos.Add(new PlayerInfo { m_nRoleID = other.m_nRoleID, m_strName = other.m_strRoleName, m_nLevel = other.m_nLevel, m_nSex = (byte)other.m_Sex, m_nConstellation = other.m_nConstellation, m_nVIPLevel = (ushort)other.m_nVIPLevel });
             }
             session.Send(res);
         }
