@@ -30,6 +30,23 @@ public class MedalData
         return info;
     }
 
+    /// <summary>
+    /// Every medal, in id order.
+    /// </summary>
+    public static List<MedalInfo> GetMedalInfos()
+    {
+        List<MedalInfo> list = new List<MedalInfo>(s_MedalInfos.Values);
+        list.Sort((a, b) => a.m_nMedalID.CompareTo(b.m_nMedalID));
+        return list;
+    }
+
+    public static MedalConditionInfo GetConditionInfo(int medalId)
+    {
+        MedalConditionInfo info;
+        s_ConditionInfos.TryGetValue(medalId, out info);
+        return info;
+    }
+
     public static void AddMedalConditionInfos(List<MedalConditionInfo> listInfo)
     {
         for (int i = 0; i < listInfo.Count; i++)

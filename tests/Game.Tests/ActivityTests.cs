@@ -111,7 +111,7 @@ namespace Game.Tests
             }
             OpenCenter();
             byte[] running = Array.ConvertAll(AllActivityData.m_AllActList.ToArray(), a => a.m_ActivityType);
-            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_SpendReward }, running);
+            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_HourlyOnline, (byte)ActivityType.Activity_PlainText, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_Proprietary, (byte)ActivityType.Activity_MallShare, (byte)ActivityType.Activity_SpendReward, (byte)ActivityType.Activity_SpendMedalReward, (byte)ActivityType.Activity_MedalBuyPackage }, running);
             Assert.True(AllActivityData.m_OnLineTimeInfo.CanGetReward());
 
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;

@@ -1,7 +1,9 @@
 // Stand-in for the game server, activities area: the world's announcements (one version; a client that has it is
 // told so), the activity center's activities and their rules (written here, as only the server holds them: the
-// online-time gifts, the Wish Star exchange, the M-coin spending tiers, the recharge tiers; the medal activities do
-// not run), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
+// online-time gifts, the hourly gifts (at 12:00 and 20:00 each day, to every role in the world), a notice of plain
+// text, the Wish Star exchange, the M-coin spending tiers, the recharge tiers, the mall share (a share of a cloth
+// of any position the mall sells; its reward is the social area's first share), the medals and their two
+// activities (M-coins spent and goods bought in the mall each earn medals, tier by tier, once)), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
 // so no recharge reward is reached), the seven-day quests of a new role (fresherquest.bytes: day N asks for N
 // songs danced) and the role's buffs (none are given here).
 using System;
@@ -13,8 +15,11 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Charge;
 using PrideLor.Client.Network.Item;
+using PrideLor.Client.Data.Item;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Medal;
 using PrideLor.Client.Network.Quest;
+using PrideLor.Client.Network.Share;
 
 namespace GameServer.Areas
 {
@@ -31,6 +36,13 @@ namespace GameServer.Areas
         public DateTime m_FirstDay = DateTime.UtcNow.Date;
         public int m_nSongs;
         public readonly HashSet<ushort> m_FresherTaken = new HashSet<ushort>();
+        // The goods bought in the mall (by item type), the medal tiers taken, the medals won and the one worn in
+        // each place.
+        public readonly Dictionary<uint, int> m_Bought = new Dictionary<uint, int>();
+        public readonly HashSet<byte> m_SpendMedalTaken = new HashSet<byte>();
+        public readonly HashSet<byte> m_BuyMedalTaken = new HashSet<byte>();
+        public readonly List<int> m_Medals = new List<int>();
+        public readonly SortedDictionary<byte, int> m_Worn = new SortedDictionary<byte, int>();
     }
 
     public sealed class ActivitiesArea : IArea
@@ -56,7 +68,30 @@ namespace GameServer.Areas
         readonly List<ChargeRuleMsg> m_ChargeRules = new List<ChargeRuleMsg>();
         readonly List<RewardItemElem> m_FirstChargeGifts = new List<RewardItemElem>();
         readonly List<ReChargeRewardParam> m_LongTiers = new List<ReChargeRewardParam>();
+        readonly List<HourlyOnlineItem> m_HourlyGifts = new List<HourlyOnlineItem>();
+        readonly List<byte> m_ShareParts = new List<byte>();
         DateTime m_Start, m_End;
+
+        // The medals: id, the place worn (its type), name and icon, and what earns each (the tiers below).
+        static readonly MedalInfo[] s_Medals =
+        {
+            new MedalInfo { m_nMedalID = 1, m_nType = 1, m_strName = "Spender", m_strIcon = "medal_1" },
+            new MedalInfo { m_nMedalID = 2, m_nType = 1, m_strName = "Big Spender", m_strIcon = "medal_2" },
+            new MedalInfo { m_nMedalID = 3, m_nType = 2, m_strName = "New Name", m_strIcon = "medal_3" },
+            new MedalInfo { m_nMedalID = 4, m_nType = 3, m_strName = "Loud Voice", m_strIcon = "medal_4" },
+        };
+        // M-coins spent: 100 for medal 1, 500 for medal 2.
+        readonly List<CumulativeSpendForMedalRewardData> m_SpendMedalTiers = new List<CumulativeSpendForMedalRewardData>
+        {
+            new CumulativeSpendForMedalRewardData { m_nLevel = 1, m_nRequiredNum = 100, m_listReward = { 1 } },
+            new CumulativeSpendForMedalRewardData { m_nLevel = 2, m_nRequiredNum = 500, m_listReward = { 2 } },
+        };
+        // Goods bought: a rename card for medal 3, two small speakers for medal 4.
+        readonly List<BuyItemGotMedalRewardData> m_BuyMedalTiers = new List<BuyItemGotMedalRewardData>
+        {
+            new BuyItemGotMedalRewardData { m_nLevel = 1, m_nItemType = 31003, m_nItemCount = 1, m_listReward = { 3 } },
+            new BuyItemGotMedalRewardData { m_nLevel = 2, m_nItemType = 32001, m_nItemCount = 2, m_listReward = { 4 } },
+        };
 
         static RewardItemElem Elem(uint nItem, ushort nCount, int nValid)
         {
@@ -94,6 +129,20 @@ namespace GameServer.Areas
             m_LongTiers.Add(new ReChargeRewardParam { m_nRewardIndex = 2, m_nNeedMCoin = 500, m_RewardList = { Elem(32003, 2, 0) }, m_nBindMoney = 100 });
             m_LongTiers.Add(new ReChargeRewardParam { m_nRewardIndex = 3, m_nNeedMCoin = 2000, m_RewardList = { Elem(11701, 1, -1) }, m_nBindMoney = 300 });
 
+            m_HourlyGifts.Add(new HourlyOnlineItem { m_datetimeStart = m_Start, m_datetimeEnd = m_End, m_nTriggerHour = 12, m_nTriggerMin = 0, m_nMoney = 200, m_listItem = { Elem(WishStar, 1, 0) } });
+            m_HourlyGifts.Add(new HourlyOnlineItem { m_datetimeStart = m_Start, m_datetimeEnd = m_End, m_nTriggerHour = 20, m_nTriggerMin = 0, m_nMoney = 300 });
+            foreach (HourlyOnlineItem gift in m_HourlyGifts)
+            {
+                ScheduleHourly(gift);
+            }
+            foreach (CItemInfo info in server.World.Items.List)
+            {
+                if (info.IsCloth() && !m_ShareParts.Contains(info.GetClothPos()))
+                {
+                    m_ShareParts.Add(info.GetClothPos());
+                }
+            }
+
             XQFileStream file = new XQFileStream();
             if (!file.Open(server.World.StaticDir + "fresherquest.bytes") || !m_Fresher.Load(file, "GameServer fresher quests"))
             {
@@ -108,6 +157,7 @@ namespace GameServer.Areas
                 // No stage is reached: nothing was recharged.
                 session.Send(new GameMsg_S2C_GetLongActingRechargeInfo { m_ReChargeParams = m_LongTiers, m_nRewardLevel = 0 });
                 session.Send(new GameMsg_S2C_UnRewardFresherQuest { m_nCount = (ushort)FresherQuests(session.Role).FindAll(q => q.m_nState == UnAward).Count });
+                SendMedals(session);
             };
             server.On<GameMsg_C2S_GetAnnouncement>((session, msg) =>
             {
@@ -128,8 +178,8 @@ namespace GameServer.Areas
                 // Nobody recharges here (billing answers unpaid): the tier is never reached.
                 session.Send(new GameMsg_S2C_GetCumulativeRechargeRewardFail { m_strError = m_ChargeTiers.Exists(t => t.m_nIndex == msg.m_nLevel) ? "ChargeReward_NotReach" : "ChargeReward_NoLevel" });
             });
-            server.On<GameMsg_C2S_GetCumulativeSpendForMedalReward>((session, msg) => session.Send(new GameMsg_S2C_GetCumulativeSpendForMedalRewardFail { m_strError = "Activity_NotOpen" }));
-            server.On<GameMsg_C2S_RequestBuyItemGotMedalReward>((session, msg) => session.Send(new GameMsg_S2C_RequestBuyItemGotMedalRewardFail { m_strError = "Activity_NotOpen" }));
+            server.On<GameMsg_C2S_GetCumulativeSpendForMedalReward>(OnSpendMedal);
+            server.On<GameMsg_C2S_RequestBuyItemGotMedalReward>(OnBuyMedal);
             server.On<GameMsg_C2S_GetFirstPaymentRewards>((session, msg) => session.Send(new GameMsg_S2C_GetFirstPaymentRewardsRes { m_RuleList = m_ChargeRules, m_listRewards = m_FirstChargeGifts }));
             server.On<GameMsg_C2S_GetRechargeRewardsRules>((session, msg) => session.Send(new GameMsg_S2C_GetRechargeRewardsRulesSuc { m_RuleList = m_ChargeRules }));
             // The roles that took a long-time recharge reward: none can, having recharged nothing.
@@ -180,8 +230,214 @@ namespace GameServer.Areas
             res.m_ChargeReward.m_strContent = "M-coins recharged bring gifts.";
             res.m_ChargeReward.m_nChargeGrandTotal = 0;
             res.m_ChargeReward.m_ListRewardInfo = m_ChargeTiers;
+
+            res.m_HourlyOnline.m_ActivityType = (byte)ActivityType.Activity_HourlyOnline;
+            res.m_HourlyOnline.m_strTitle = "Hourly Gifts";
+            res.m_HourlyOnline.m_strContent = "Be in the world at 12:00 or 20:00 for a gift.";
+            res.m_HourlyOnline.m_ListHourlyOnlineInfo = m_HourlyGifts;
+
+            res.m_PlainText.m_ActivityType = (byte)ActivityType.Activity_PlainText;
+            res.m_PlainText.m_strTitle = "Dance Week";
+            res.m_PlainText.m_strContent = "All week long the dance rooms give more experience. Bring your friends!";
+
+            res.m_MallShareActivityInfo.m_ActivityType = (byte)ActivityType.Activity_MallShare;
+            res.m_MallShareActivityInfo.m_IsOpenShare = true;
+            res.m_MallShareActivityInfo.m_IsAlreadyGet = !m_Server.Area<SocialArea>().CanShareFirst(role, (byte)ShareUIFlag.Mall);
+            res.m_MallShareActivityInfo.m_listRewardPart = m_ShareParts;
+            CMallShareActivity share = res.m_MallShareActivityInfo.m_MallShareInfo;
+            share.m_nStartTime = nStart;
+            share.m_nEndTime = nEnd;
+            share.m_strTitle = "Show Your Style";
+            share.m_strContent = "Share a cloth you try on in the mall.";
+            share.m_strActionName = "Share";
+            share.m_strShareText = "Look what I found in the mall!";
+            share.m_RewordList.Add(new RewardItemMall { m_nRewardDescription = "Your first share", m_RewordShareStr = SocialArea.ShareReward + " bound M-coins" });
+
+            res.m_proprietaryInfo.m_ActivityType = (byte)ActivityType.Activity_Proprietary;
+            res.m_proprietaryInfo.m_strTitle = "Welcome Gift";
+            res.m_proprietaryInfo.m_strContent = "Every new dancer may take one welcome gift.";
+
+            res.m_MedalSpendActivitiInfo.m_ActivityType = (byte)ActivityType.Activity_SpendMedalReward;
+            res.m_MedalSpendActivitiInfo.m_nOpenTime = nStart;
+            res.m_MedalSpendActivitiInfo.m_nCloseTime = nEnd;
+            res.m_MedalSpendActivitiInfo.m_strTitle = "Medals for Spenders";
+            res.m_MedalSpendActivitiInfo.m_strContent = "M-coins spent in the mall earn medals.";
+            res.m_MedalSpendActivitiInfo.m_nCumulativeAmount = log.m_nSpent;
+            foreach (CumulativeSpendForMedalRewardData tier in m_SpendMedalTiers)
+            {
+                res.m_MedalSpendActivitiInfo.m_listReward.Add(new CumulativeSpendForMedalRewardData { m_nLevel = tier.m_nLevel, m_nRequiredNum = tier.m_nRequiredNum, m_listReward = tier.m_listReward, m_bHasReceived = log.m_SpendMedalTaken.Contains(tier.m_nLevel) });
+            }
+
+            res.m_MedalBuyItemActivitiInfo.m_ActivityType = (byte)ActivityType.Activity_MedalBuyPackage;
+            res.m_MedalBuyItemActivitiInfo.m_nOpenTime = nStart;
+            res.m_MedalBuyItemActivitiInfo.m_nCloseTime = nEnd;
+            res.m_MedalBuyItemActivitiInfo.m_strTitle = "Medals for Shoppers";
+            res.m_MedalBuyItemActivitiInfo.m_strContent = "Goods bought in the mall earn medals.";
+            foreach (BuyItemGotMedalRewardData tier in m_BuyMedalTiers)
+            {
+                res.m_MedalBuyItemActivitiInfo.m_listReward.Add(new BuyItemGotMedalRewardData { m_nLevel = tier.m_nLevel, m_nItemType = tier.m_nItemType, m_nItemCount = tier.m_nItemCount, m_nCurrentCount = (ushort)Bought(log, tier.m_nItemType), m_listReward = tier.m_listReward, m_bHasReceived = log.m_BuyMedalTaken.Contains(tier.m_nLevel) });
+            }
             return res;
         }
+
+        #region hourly gifts
+        void ScheduleHourly(HourlyOnlineItem gift)
+        {
+            DateTime now = DateTime.UtcNow;
+            DateTime at = now.Date.AddHours(gift.m_nTriggerHour).AddMinutes(gift.m_nTriggerMin);
+            if (at <= now)
+            {
+                at = at.AddDays(1);
+            }
+            m_Server.After((at - now).TotalSeconds, () =>
+            {
+                GiveHourly(gift);
+                ScheduleHourly(gift);
+            });
+        }
+
+        /// <summary>
+        /// An hourly gift's time came: every role in the world takes it (within the activity's days).
+        /// </summary>
+        public void GiveHourly(HourlyOnlineItem gift)
+        {
+            DateTime now = DateTime.UtcNow;
+            if (now < gift.m_datetimeStart || now > gift.m_datetimeEnd)
+            {
+                return;
+            }
+            foreach (Session session in m_Server.InWorld())
+            {
+                Give(session, gift.m_listItem, gift.m_nMoney, 0);
+                session.Send(new GameMsg_S2C_InTimeOnlineReward { m_nRewardHour = gift.m_nTriggerHour, m_nRewardMinute = gift.m_nTriggerMin, m_nRewardMoney = gift.m_nMoney, m_RewardItemList = gift.m_listItem });
+            }
+        }
+
+        public List<HourlyOnlineItem> HourlyGifts
+        {
+            get { return m_HourlyGifts; }
+        }
+        #endregion
+
+        #region medals
+        static int Bought(ActivityLog log, uint nType)
+        {
+            int n;
+            log.m_Bought.TryGetValue(nType, out n);
+            return n;
+        }
+
+        /// <summary>
+        /// The role bought goods in the mall (the mall tells): the medal activity counts them.
+        /// </summary>
+        public static void Bought(Session session, uint nType, int nCount)
+        {
+            ActivityLog log = session.Role.Get<ActivityLog>();
+            log.m_Bought[nType] = Bought(log, nType) + nCount;
+            foreach (BuyItemGotMedalRewardData tier in session.Server.Area<ActivitiesArea>().m_BuyMedalTiers)
+            {
+                if (tier.m_nItemType == nType)
+                {
+                    session.Send(new GameMsg_S2C_UpdateBuyItemGotMedalCurrentCount { m_nIndex = tier.m_nLevel, m_nCurrentCount = (ushort)Math.Min(ushort.MaxValue, log.m_Bought[nType]) });
+                }
+            }
+        }
+
+        // Each medal's condition and the role's progress (from the tier that gives it).
+        List<MedalConditionInfo> Conditions(ActivityLog log)
+        {
+            List<MedalConditionInfo> list = new List<MedalConditionInfo>();
+            foreach (CumulativeSpendForMedalRewardData tier in m_SpendMedalTiers)
+            {
+                foreach (int nMedal in tier.m_listReward)
+                {
+                    list.Add(new MedalConditionInfo { m_nMedalID = nMedal, m_strCondition = "Spend " + tier.m_nRequiredNum + " M-coins in the mall.", m_nCurProgress = Math.Min(log.m_nSpent, tier.m_nRequiredNum), m_nMaxProgress = tier.m_nRequiredNum, m_bHasGet = log.m_Medals.Contains(nMedal) });
+                }
+            }
+            foreach (BuyItemGotMedalRewardData tier in m_BuyMedalTiers)
+            {
+                CItemInfo info = m_Server.World.Items.Get(tier.m_nItemType);
+                foreach (int nMedal in tier.m_listReward)
+                {
+                    list.Add(new MedalConditionInfo { m_nMedalID = nMedal, m_strCondition = "Buy " + tier.m_nItemCount + " x " + info.m_strName + " in the mall.", m_nCurProgress = Math.Min(Bought(log, tier.m_nItemType), tier.m_nItemCount), m_nMaxProgress = tier.m_nItemCount, m_bHasGet = log.m_Medals.Contains(nMedal) });
+                }
+            }
+            return list;
+        }
+
+        static MedalInfoCardKeys Key(int nMedal)
+        {
+            MedalInfo medal = Array.Find(s_Medals, m => m.m_nMedalID == nMedal);
+            return new MedalInfoCardKeys { m_nMedalId = medal.m_nMedalID, m_nType = medal.m_nType, m_strIcon = medal.m_strIcon };
+        }
+
+        // The medals at world entry: all of them, their conditions, the role's handbook (the medals won), those worn
+        // and those shown.
+        void SendMedals(Session session)
+        {
+            ActivityLog log = session.Role.Get<ActivityLog>();
+            session.Send(new GameMsg_S2C_GetMedalInfo { m_listInfos = new List<MedalInfo>(s_Medals) });
+            session.Send(new GameMSg_S2C_GetMedalConditionInfo { m_listConditionInfo = Conditions(log) });
+            session.Send(new GameMsg_S2C_MedalHandBook { m_listKeys = log.m_Medals.ConvertAll(Key) });
+            GameMsg_S2C_Medal_ActivityInfo worn = new GameMsg_S2C_Medal_ActivityInfo();
+            foreach (int nMedal in log.m_Worn.Values)
+            {
+                worn.m_listKeys.Add(Key(nMedal));
+            }
+            session.Send(worn);
+            session.Send(new GameMsg_S2C_Medal_Init { m_listOnShow = new List<int>(log.m_Worn.Values) });
+        }
+
+        // The tier's medals are the role's: each is worn in its place (in place of the one there), and the role hears
+        // each, then its handbook and conditions.
+        void WinMedals(Session session, List<int> medals)
+        {
+            ActivityLog log = session.Role.Get<ActivityLog>();
+            foreach (int nMedal in medals)
+            {
+                MedalInfo medal = Array.Find(s_Medals, m => m.m_nMedalID == nMedal);
+                if (!log.m_Medals.Contains(nMedal))
+                {
+                    log.m_Medals.Add(nMedal);
+                }
+                log.m_Worn[medal.m_nType] = nMedal;
+                session.Send(new GameMsg_S2C_Medal_GetConditionReward { m_nErrorCode = (int)eMedalGetConditionReward.eMedalGetConditionRewardSuccess, m_nMedalType = medal.m_nType, m_nMedalID = nMedal });
+            }
+            session.Send(new GameMsg_S2C_MedalHandBook { m_listKeys = log.m_Medals.ConvertAll(Key) });
+            session.Send(new GameMSg_S2C_GetMedalConditionInfo { m_listConditionInfo = Conditions(log) });
+        }
+
+        // Errors (the game shows them as sent): no such tier, taken already, not reached yet.
+        void OnSpendMedal(Session session, GameMsg_C2S_GetCumulativeSpendForMedalReward msg)
+        {
+            ActivityLog log = session.Role.Get<ActivityLog>();
+            CumulativeSpendForMedalRewardData tier = m_SpendMedalTiers.Find(t => t.m_nLevel == msg.m_nLevel);
+            string strError = tier == null ? "There is no such medal tier." : log.m_SpendMedalTaken.Contains(tier.m_nLevel) ? "You took that medal already." : log.m_nSpent < tier.m_nRequiredNum ? "Spend " + (tier.m_nRequiredNum - log.m_nSpent) + " more M-coins for that medal." : null;
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_GetCumulativeSpendForMedalRewardFail { m_strError = strError });
+                return;
+            }
+            log.m_SpendMedalTaken.Add(tier.m_nLevel);
+            WinMedals(session, tier.m_listReward);
+            session.Send(new GameMsg_S2C_GetCumulativeSpendForMedalRewardSuc { n_nLevel = tier.m_nLevel });
+        }
+
+        void OnBuyMedal(Session session, GameMsg_C2S_RequestBuyItemGotMedalReward msg)
+        {
+            ActivityLog log = session.Role.Get<ActivityLog>();
+            BuyItemGotMedalRewardData tier = m_BuyMedalTiers.Find(t => t.m_nLevel == msg.m_nIndex);
+            string strError = tier == null ? "There is no such medal tier." : log.m_BuyMedalTaken.Contains(tier.m_nLevel) ? "You took that medal already." : Bought(log, tier.m_nItemType) < tier.m_nItemCount ? "Buy " + (tier.m_nItemCount - Bought(log, tier.m_nItemType)) + " more for that medal." : null;
+            if (strError != null)
+            {
+                session.Send(new GameMsg_S2C_RequestBuyItemGotMedalRewardFail { m_strError = strError });
+                return;
+            }
+            log.m_BuyMedalTaken.Add(tier.m_nLevel);
+            WinMedals(session, tier.m_listReward);
+            session.Send(new GameMsg_S2C_RequestBuyItemGotMedalRewardSuc { m_nIndex = tier.m_nLevel });
+        }
+        #endregion
 
         /// <summary>
         /// How many of the item the role holds in its bag.

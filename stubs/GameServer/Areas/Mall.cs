@@ -276,6 +276,7 @@ namespace GameServer.Areas
                     TierAmount(line.Key, line.Value, out nCount, out nValid);
                     CItemBase item = m_Server.World.GiveItem(role, line.Key.m_nType, nCount, nValid);
                     ItemsArea.SendSlot(session, (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                    ActivitiesArea.Bought(session, line.Key.m_nType, nCount);
                 }
             }
             session.Send(new GameMsg_S2C_MallMallBuyResult { nBuyFromType = msg.nBuyFromType, nResult = (byte)res, strReturn = Tip(res) });

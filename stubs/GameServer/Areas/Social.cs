@@ -1,7 +1,8 @@
 // Stand-in for the game server, social and other requests: shares (a role's first share of each kind earns bound
 // M-coins, and it is told which first shares it has left), the info center's news (listed at login, their texts
 // sent on request), compensations (none are held in this world), the platform's own VIP and event (outside
-// services: no role here is such a VIP, no such event runs), and invitation codes (each role's code is made from
+// services: no role here is such a VIP), the welcome gift of the activity center's proprietary activity (once a
+// role), and invitation codes (each role's code is made from
 // its id; a new role binds another's code once, and the inviter takes a reward for each count of roles it
 // brought in).
 using System;
@@ -29,6 +30,7 @@ namespace GameServer.Areas
             public uint m_nInviter;
             public readonly List<uint> m_Invited = new List<uint>();
             public readonly HashSet<byte> m_TakenTiers = new HashSet<byte>();
+            public bool m_bWelcomeTaken;
         }
 
         // The inviter's rewards by the count of roles it brought in.
@@ -97,7 +99,7 @@ namespace GameServer.Areas
                 session.Send(res);
             });
             server.On<GameMsg_C2S_GetRecompenstate>((session, msg) => session.Send(new GameMsg_S2C_GetRecompenstateFail { m_strError = "Recompenstate_None" }));
-            server.On<GameMsg_C2S_GetProprietaryReward>((session, msg) => session.Send(new GameMsg_S2C_GetProprietaryRewardResult { strError = "Proprietary_NotOpen" }));
+            server.On<GameMsg_C2S_GetProprietaryReward>(OnWelcomeGift);
             server.On<GameMsg_C2S_GetUCVIPStatue>((session, msg) => session.Send(new GameMsg_S2C_UCVIPStateFail { errorStr = "UCVIP_NotVIP" }));
             server.On<GameMsg_C2S_GetUCVIPReward>((session, msg) => session.Send(new GameMsg_S2C_GetUCVIPRewardFail { errorStr = "UCVIP_NotVIP" }));
             server.On<GameMsg_C2S_GetUCVIPRewardDetail>((session, msg) => session.Send(new GameMsg_S2C_GetUCVIPRewardDetailFail { errorStr = "UCVIP_NotVIP" }));
@@ -132,6 +134,28 @@ namespace GameServer.Areas
             session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = role.m_nPtBind });
             session.Send(new GameMsg_S2C_CanSocialShareFirst { m_nUIFlag = nFlag, m_bCanDoFirstShare = false });
             return true;
+        }
+
+        /// <summary>
+        /// Whether the role's first share of that kind (and its reward) is still to come.
+        /// </summary>
+        public bool CanShareFirst(Role role, byte nFlag)
+        {
+            return !role.Get<Social>().m_Shared.Contains(nFlag);
+        }
+
+        // The proprietary activity's welcome gift: 500 gold and a rename card, once; an empty error is success.
+        void OnWelcomeGift(Session session, GameMsg_C2S_GetProprietaryReward msg)
+        {
+            Social social = session.Role.Get<Social>();
+            if (social.m_bWelcomeTaken)
+            {
+                session.Send(new GameMsg_S2C_GetProprietaryRewardResult { strError = "Proprietary_Taken" });
+                return;
+            }
+            social.m_bWelcomeTaken = true;
+            ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = 31003, m_nCount = 1 } }, 500, 0);
+            session.Send(new GameMsg_S2C_GetProprietaryRewardResult());
         }
 
         static string CodeOf(Role role)

@@ -39,6 +39,22 @@ namespace PrideLor.Client.Network.Activity
         /// <summary>
         /// Whether a cloth at this position (ItemCloth_Type) counts for the activity.
         /// </summary>
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutBool(m_IsOpenShare);
+                DataOut.PutBool(m_IsAlreadyGet);
+                DataOut.PutUShort((UInt16)m_listRewardPart.Count);
+                for (int i = 0; i < m_listRewardPart.Count; i++)
+                {
+                    DataOut.PutByte(m_listRewardPart[i]);
+                }
+                m_MallShareInfo.doEncode(DataOut);
+            }
+        }
+
         public bool IsRewardPart(byte nClothPos)
         {
             return m_listRewardPart.Contains(nClothPos);

@@ -16,6 +16,12 @@ namespace PrideLor.Client.Network.Activity
             m_nRewardDescription = DataIn.GetPerfixString();
             m_RewordShareStr = DataIn.GetPerfixString();
         }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_nRewardDescription);
+            DataOut.PutString(m_RewordShareStr);
+        }
     }
 
     /// <summary>
@@ -46,6 +52,21 @@ namespace PrideLor.Client.Network.Activity
                 RewardItemMall item = new RewardItemMall();
                 item.doDecode(DataIn);
                 m_RewordList.Add(item);
+            }
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutUInt(m_nStartTime);
+            DataOut.PutUInt(m_nEndTime);
+            DataOut.PutString(m_strTitle);
+            DataOut.PutString(m_strContent);
+            DataOut.PutString(m_strActionName);
+            DataOut.PutString(m_strShareText);
+            DataOut.PutUShort((UInt16)m_RewordList.Count);
+            for (int i = 0; i < m_RewordList.Count; i++)
+            {
+                m_RewordList[i].doEncode(DataOut);
             }
         }
     }
