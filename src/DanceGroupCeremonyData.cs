@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.DanceGroupCeremony;
 using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.SystemSetting;
@@ -1034,8 +1035,8 @@ public class DanceGroupCeremonyData
 			tips = "Ceremony_QuitType_KickOutDanceGroup";
 		}
 
-		// An unmatched quit type gives an empty tips key.
-		return tips;
+		// An unmatched quit type gives no tip; the others their tip's text.
+		return string.IsNullOrEmpty(tips) ? tips : SystemTips.GetTipsContent(tips);
 	}
 
 	public static void ShowPlayerTitle(bool isShow)

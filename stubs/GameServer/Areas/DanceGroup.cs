@@ -6,7 +6,10 @@
 // member's position, the leader, the name, the badge, a kick, dismissing after seven days) reaches every member
 // online, and what shows over a role's head reaches everyone in the world. Members give the group its resource
 // items (contribution), which the group spends to rise a level and the member spends in the group shop (the item
-// table's expendables). The entry ceremony is entered only while the group holds one, and none is held here.
+// table's expendables). The entry ceremony: a member's joining announces one for the group's newcomers (every
+// member online hears it); the leader holds it, its entry opening the ceremony's room (before that another member's
+// entry is refused), which others then enter (a newcomer as a rookie); it starts PrepareSeconds after the leader
+// opened it (the rookies listed) and is over ShowSeconds later, when everyone in it is sent back.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -42,6 +45,9 @@ namespace GameServer.Areas
         const uint Never = 10000000;
         // Exchanges of one good a member may make.
         const ushort ShopLimit = 5;
+        // Seconds from the opening of the ceremony's room to its start, and from the start to its end.
+        public const int PrepareSeconds = 20;
+        public const int ShowSeconds = 30;
 
         sealed class Group
         {
@@ -54,6 +60,11 @@ namespace GameServer.Areas
             public readonly HashSet<ushort> m_Effects = new HashSet<ushort>();
             public DateTime m_DismissAt = DateTime.MinValue;
             public DateTime m_CancelAt = DateTime.MinValue;
+            // The members who joined since the last ceremony, the ceremony's state (eDanceGroupCeremonyState) and
+            // its room once the leader opened it.
+            public readonly List<uint> m_Newcomers = new List<uint>();
+            public byte m_nCeremonyState = (byte)eDanceGroupCeremonyState.DCS_NONE;
+            public CeremonyRoomInfo m_CeremonyRoom;
 
             public DanceGroupMember Member(uint nRoleID)
             {
@@ -95,6 +106,10 @@ namespace GameServer.Areas
                 if (group != null)
                 {
                     TellMember(group, session.Role.m_nRoleID);
+                    if (group.m_nCeremonyState != (byte)eDanceGroupCeremonyState.DCS_NONE)
+                    {
+                        session.Send(StateOf(group));
+                    }
                 }
             };
             server.RoleLeft += session =>
@@ -336,6 +351,14 @@ namespace GameServer.Areas
             ToMembers(group, new GameMsg_S2C_AddDanceGroupMember { m_MemberInfo = member }, role.m_nRoleID);
             TellTitle(role.m_nRoleID, group.m_Info.m_strGroupName, nPosition);
             Record(group, role.m_nRoleID, role.m_strRoleName + " joined the group.");
+            if (nPosition != (byte)PositionLev.Leader)
+            {
+                group.m_Newcomers.Add(role.m_nRoleID);
+                if (group.m_nCeremonyState == (byte)eDanceGroupCeremonyState.DCS_NONE || group.m_nCeremonyState == (byte)eDanceGroupCeremonyState.DCS_OVER)
+                {
+                    SetCeremonyState(group, eDanceGroupCeremonyState.DCS_START);
+                }
+            }
         }
 
         /// <summary>
@@ -344,6 +367,7 @@ namespace GameServer.Areas
         void Leave(Group group, uint nRoleID)
         {
             group.m_Members.RemoveAll(m => m.m_nRoleId == nRoleID);
+            group.m_Newcomers.Remove(nRoleID);
             Role role = m_Server.World.FindRole(nRoleID);
             role.Get<GroupMembership>().m_nGroupID = 0;
             role.Get<GroupMembership>().m_ShopUses.Clear();
@@ -1018,12 +1042,164 @@ namespace GameServer.Areas
         }
         #endregion
 
-        // The entry ceremony: a member enters one its group holds; none is held here, so the answer says which
-        // condition fails.
+        #region the entry ceremony
+        // The ceremony is held on its leader's line.
+        GameMsg_S2C_SyncCeremonyState StateOf(Group group)
+        {
+            CParserServerInfo.ServerInfo line = m_Server.Area<RoleArea>().Line(m_Server.World.FindRole(group.m_Info.m_nLeaderRoleID));
+            return new GameMsg_S2C_SyncCeremonyState { m_nCeremonyState = group.m_nCeremonyState, m_nLineID = line.m_ServerId, m_strLineName = line.m_ServerName };
+        }
+
+        void SetCeremonyState(Group group, eDanceGroupCeremonyState state)
+        {
+            group.m_nCeremonyState = (byte)state;
+            ToMembers(group, StateOf(group));
+        }
+
+        CeremonyPlayerShowInfo CeremonyPlayer(Group group, Role role)
+        {
+            bool bLeader = group.m_Info.m_nLeaderRoleID == role.m_nRoleID;
+            bool bNewcomer = group.m_Newcomers.Contains(role.m_nRoleID);
+            CeremonyPlayerShowInfo info = new CeremonyPlayerShowInfo
+            {
+                m_nPlayerID = role.m_nRoleID, m_strPlayerName = role.m_strRoleName, m_nSex = (byte)role.m_Sex, m_nSkin = role.m_nSkin,
+                m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel, m_nMoveType = 1,
+                m_nDanceGroupProperty = (byte)(bLeader ? DanceGroupProperty.Founder : bNewcomer ? DanceGroupProperty.NewComer : DanceGroupProperty.SeniorMember),
+                m_ItemBytes = RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)),
+                m_GeneBytes = RoleArea.Packet(DataOut => DataOut.PutUShort(0)),
+            };
+            if (bLeader)
+            {
+                info.m_nPlayerType = (byte)CeremonyPlayerType.Applicant;
+            }
+            else if (bNewcomer)
+            {
+                // The rookies are numbered from 1 in the order they come in.
+                int nIndex = 1;
+                while (group.m_CeremonyRoom.m_ListCeremonyPlayers.Exists(p => p.m_nRookieIndex == nIndex))
+                {
+                    nIndex++;
+                }
+                info.m_nPlayerType = (byte)CeremonyPlayerType.Rookie;
+                info.m_nRookieIndex = nIndex;
+            }
+            return info;
+        }
+
+        void ToCeremony(Group group, GameMsgBase msg, uint nExceptRoleID = 0)
+        {
+            foreach (CeremonyPlayerShowInfo player in group.m_CeremonyRoom.m_ListCeremonyPlayers)
+            {
+                Session session = player.m_nPlayerID != nExceptRoleID ? m_Server.SessionOf(player.m_nPlayerID) : null;
+                if (session != null)
+                {
+                    session.Send(msg);
+                }
+            }
+        }
+
+        // A member enters its group's ceremony: none announced or over (StateErr), started already (Running), the
+        // room not opened yet by the leader (NotOpen); the leader's entry opens it.
         void OnEnterCeremony(Session session, GameMsg_C2S_RequestEnterCeremony msg)
         {
-            CeremonyErrorTypr error = GroupOf(session.Role) == null ? CeremonyErrorTypr.ECeremonyErrType_NotMember : CeremonyErrorTypr.ECeremonyErrType_StateErr;
-            session.Send(new GameMsg_S2C_EnterCeremonyRes { m_nErrorType = (byte)error });
+            Role role = session.Role;
+            Group group = GroupOf(role);
+            CeremonyErrorTypr error = CeremonyErrorTypr.ECeremonyErrType_OK;
+            if (group == null)
+            {
+                error = CeremonyErrorTypr.ECeremonyErrType_NotMember;
+            }
+            else if (group.m_nCeremonyState == (byte)eDanceGroupCeremonyState.DCS_BEGIN)
+            {
+                error = CeremonyErrorTypr.ECeremonyErrType_Running;
+            }
+            else if (group.m_nCeremonyState != (byte)eDanceGroupCeremonyState.DCS_START)
+            {
+                error = CeremonyErrorTypr.ECeremonyErrType_StateErr;
+            }
+            else if (group.m_CeremonyRoom == null && group.m_Info.m_nLeaderRoleID != role.m_nRoleID)
+            {
+                error = CeremonyErrorTypr.ECeremonyErrType_NotOpen;
+            }
+            if (error != CeremonyErrorTypr.ECeremonyErrType_OK)
+            {
+                session.Send(new GameMsg_S2C_EnterCeremonyRes { m_nErrorType = (byte)error });
+                return;
+            }
+            if (group.m_CeremonyRoom == null)
+            {
+                OpenCeremony(group);
+            }
+            CeremonyRoomInfo room = group.m_CeremonyRoom;
+            if (!room.m_ListCeremonyPlayers.Exists(p => p.m_nPlayerID == role.m_nRoleID))
+            {
+                CeremonyPlayerShowInfo player = CeremonyPlayer(group, role);
+                room.m_ListCeremonyPlayers.Add(player);
+                ToCeremony(group, new GameMsg_S2C_OtherPlayerEnterCeremony { m_PlayerInfo = player }, role.m_nRoleID);
+            }
+            session.Send(new GameMsg_S2C_EnterCeremonyRes { m_CeremonyRoomInfo = room });
         }
+
+        void OpenCeremony(Group group)
+        {
+            CeremonyRoomInfo room = group.m_CeremonyRoom = new CeremonyRoomInfo { m_nCeremonyState = (byte)CeremonyState.Prepare, m_nCeremontyCD = PrepareSeconds };
+            DateTime opened = DateTime.UtcNow;
+            m_Server.After(PrepareSeconds, () =>
+            {
+                if (group.m_CeremonyRoom == room)
+                {
+                    StartCeremony(group);
+                }
+            });
+            // The countdown the room shows is what is left of it.
+            m_Server.After(0.5, () => TickCeremony(room, opened));
+        }
+
+        void TickCeremony(CeremonyRoomInfo room, DateTime opened)
+        {
+            if (room.m_nCeremonyState == (byte)CeremonyState.Prepare)
+            {
+                room.m_nCeremontyCD = (float)Math.Max(0, PrepareSeconds - (DateTime.UtcNow - opened).TotalSeconds);
+                m_Server.After(0.5, () => TickCeremony(room, opened));
+            }
+        }
+
+        // The ceremony starts: everyone in it gets the rookies (the group's newcomers but its leader, who holds it), the
+        // members its new state.
+        void StartCeremony(Group group)
+        {
+            CeremonyRoomInfo room = group.m_CeremonyRoom;
+            room.m_nCeremonyState = (byte)CeremonyState.Start;
+            room.m_nCeremontyCD = 0;
+            GameMsg_S2C_StartCeremonyRes start = new GameMsg_S2C_StartCeremonyRes();
+            foreach (uint nRoleID in group.m_Newcomers)
+            {
+                if (nRoleID == group.m_Info.m_nLeaderRoleID)
+                {
+                    continue;
+                }
+                CeremonyPlayerShowInfo player = room.m_ListCeremonyPlayers.Find(p => p.m_nPlayerID == nRoleID);
+                start.m_ListRookieInfos.Add(new CeremonyRookieInfo { m_nRookieIndex = player != null ? player.m_nRookieIndex : 0, m_nRoleID = nRoleID, m_strRoleName = m_Server.World.FindRole(nRoleID).m_strRoleName });
+            }
+            ToCeremony(group, start);
+            SetCeremonyState(group, eDanceGroupCeremonyState.DCS_BEGIN);
+            m_Server.After(ShowSeconds, () =>
+            {
+                if (group.m_CeremonyRoom == room)
+                {
+                    EndCeremony(group);
+                }
+            });
+        }
+
+        // The ceremony is over: everyone in it is sent back, the newcomers are members like the others.
+        void EndCeremony(Group group)
+        {
+            ToCeremony(group, new GameMsg_S2C_QuitCeremonyRes { m_nQuitType = (byte)CeremonyQuitType.DestroyRoom });
+            group.m_CeremonyRoom = null;
+            group.m_Newcomers.Clear();
+            SetCeremonyState(group, eDanceGroupCeremonyState.DCS_OVER);
+        }
+        #endregion
     }
 }

@@ -290,7 +290,7 @@ namespace GameServer.Areas
             session.Send(new GameMsg_S2C_SetSecurityQuizSuc { m_Money = QuizReward });
         }
 
-        CParserServerInfo.ServerInfo Line(Role role)
+        public CParserServerInfo.ServerInfo Line(Role role)
         {
             int nLine = role.Get<RoleSettings>().m_nLine;
             return m_Lines.Find(l => l.m_ServerId == nLine) ?? m_Lines[0];
