@@ -23,8 +23,10 @@ public class DanceGroupCeremonyUI_Control : UIWnd
 	{
 		m_ItemPreb.SetActive(false);
 		m_GroupName.text = MyDanceGroupData.m_MyGroupInfo.m_strGroupName;
+		// The old rows go at the frame's end; out of sight at once, so the new ones are the rows shown.
 		for (int i = 0; i < m_Items.Count; i++)
 		{
+			m_Items[i].SetActive(false);
 			Destroy(m_Items[i]);
 		}
 		m_Items.Clear();

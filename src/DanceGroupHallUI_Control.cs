@@ -98,8 +98,10 @@ public class DanceGroupHallUI_Control : UIWnd
 		GameMsg_S2C_SendDanceGroupInfoList list = (GameMsg_S2C_SendDanceGroupInfoList)msg;
 		m_nBeginIndex = list.m_nBeginIndex;
 		m_nTotal = list.m_nTotal;
+		// The old rows go at the frame's end; out of sight at once, so the new ones are the rows shown.
 		for (int i = 0; i < m_Items.Count; i++)
 		{
+			m_Items[i].SetActive(false);
 			Destroy(m_Items[i]);
 		}
 		m_Items.Clear();

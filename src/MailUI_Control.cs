@@ -78,8 +78,10 @@ public class MailUI_Control : UIWnd
 			mails.Add((MailBaseInfo)value);
 		}
 		mails.Sort((a, b) => b.m_nMailID.CompareTo(a.m_nMailID));
+		// The old rows go at the frame's end; out of sight at once, so the new ones are the rows shown.
 		for (int i = 0; i < m_Items.Count; i++)
 		{
+			m_Items[i].SetActive(false);
 			Destroy(m_Items[i]);
 		}
 		m_Items.Clear();

@@ -33,8 +33,10 @@ public class MedalUI_Control : UIWnd
 
 	private void ShowMedals()
 	{
+		// The old rows go at the frame's end; out of sight at once, so the new ones are the rows shown.
 		for (int i = 0; i < m_Items.Count; i++)
 		{
+			m_Items[i].SetActive(false);
 			Destroy(m_Items[i]);
 		}
 		m_Items.Clear();

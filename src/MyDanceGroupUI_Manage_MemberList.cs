@@ -13,7 +13,7 @@ public class MyDanceGroupUI_Manage_MemberList : MonoBehaviour
 	[SerializeField]
 	Vector3 m_Shifting = Vector3.zero;	//位置偏移
 
-	void Start()
+	void Awake()
 	{
 		// The attach order fixes the attachData indices the cells read: 0 is the control, 1 is the
 		// drag panel.

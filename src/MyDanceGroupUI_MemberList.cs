@@ -14,7 +14,7 @@ public class MyDanceGroupUI_MemberList : MonoBehaviour
 	[SerializeField]
 	Vector3 m_Shifting = Vector3.zero;	//位置偏移
 
-	void Start()
+	void Awake()
 	{
 		m_MemberGrid.InitOffset(m_Shifting);
 		// The attach order fixes the cell indices: 0 is the control, 1 is the drag panel.

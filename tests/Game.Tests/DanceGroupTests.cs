@@ -105,8 +105,12 @@ namespace Game.Tests
             Assert.True(Pump(InWorld));
         }
 
-        // The founder of the group the game's role joined, and the group.
+        // The founder of the group the game's role joined, and the group; another group, which the role applied to from
+        // the group hall before (the hall's rows as it showed them, the withdrawal, the refused nameless group).
         static Other s_Founder;
+        static Other s_OtherFounder;
+        static string s_HallRows, s_HallRefusal;
+        static bool s_Applied, s_Withdrawn;
         static readonly Lazy<bool> s_Joined = new Lazy<bool>(() =>
         {
             EnterWorld();
@@ -114,6 +118,10 @@ namespace Game.Tests
             s_Founder = new Other();
             s_Founder.Send(new GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Steps" + Environment.ProcessId, m_nGroupLogo = 1, m_GroupIntro = "We dance." });
             Assert.True(Pump(() => s_Founder.GroupID != 0));
+            s_OtherFounder = new Other();
+            s_OtherFounder.Send(new GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Moves" + Environment.ProcessId });
+            Assert.True(Pump(() => s_OtherFounder.GroupID != 0));
+            InTheHall();
             s_Founder.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = MyID });
 
             // The invitation lands in the message box; opening it asks, and yes accepts.
@@ -123,6 +131,60 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_YesButton");
             return Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Count == 2);
         });
+
+        // The hall from the world's group building, at the page of the newest groups; the role applies to the other
+        // group, withdraws it, and tries a group with no name.
+        static void InTheHall()
+        {
+            Harness.Run("send map_of_World OnFirmClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_DanceGroupHall) && Harness.Run("tree UI_DanceGroupHall").Contains("m_Group0")));
+            string name = "Moves" + Environment.ProcessId;
+            for (int i = 0; i < 10 && !Harness.Run("tree UI_DanceGroupHall/m_GroupGrid").Contains(name); i++)
+            {
+                Harness.Run("click UI_DanceGroupHall/m_NextBtn");
+                Harness.Run("wait 0.3");
+            }
+            s_HallRows = Harness.Run("tree UI_DanceGroupHall/m_GroupGrid");
+            Harness.Run("click " + HallRow(name) + "/m_ApplyBtn");
+            s_Applied = Pump(() => Harness.Run("tree " + HallRow(name)).Contains("m_CancelBtn") && Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroupHall_ApplyResult_0")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click " + HallRow(name) + "/m_CancelBtn");
+            s_Withdrawn = Pump(() => Harness.Run("tree " + HallRow(name)).Contains("m_ApplyBtn") && Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroupHall_CancelResult_0")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_DanceGroupHall/m_CreateBtn");
+            Harness.Run("click UI_DanceGroupHall/m_CreatePanel/m_ConfirmBtn");
+            Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroupHall_CreateResult_2")));
+            s_HallRefusal = Harness.Run("tree TipsBoxControl");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_DanceGroupHall/m_CreatePanel/m_CloseBtn");
+            Harness.Run("click UI_DanceGroupHall/m_BackBtn");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
+        // The hall's row of the group of that name.
+        static string HallRow(string name)
+        {
+            foreach (Transform row in Harness.Player.Find("UI_DanceGroupHall/m_GroupGrid").transform)
+            {
+                DanceGroupHallUI_GroupItem item = row.GetComponent<DanceGroupHallUI_GroupItem>();
+                if (row.gameObject.activeSelf && item != null && item.GroupInfo != null && item.GroupInfo.m_strGroupName == name)
+                {
+                    return "UI_DanceGroupHall/m_GroupGrid/" + row.name;
+                }
+            }
+            return "UI_DanceGroupHall/m_GroupGrid/none";
+        }
+
+        [Fact]
+        public void TheHallListsTheGroupsAndTakesAndWithdrawsAnApplication()
+        {
+            Assert.True(s_Joined.Value);
+            Assert.Contains("label=\"Moves" + Environment.ProcessId + "\"", s_HallRows);
+            Assert.Contains("label=\"" + s_OtherFounder.Name + "\"", s_HallRows);
+            Assert.True(s_Applied);
+            Assert.True(s_Withdrawn);
+            Assert.Contains(SystemTips.GetTipsContent("DanceGroupHall_CreateResult_2"), s_HallRefusal);
+        }
 
         // Then the founder hands the lead to the game's role.
         static readonly Lazy<bool> s_Leading = new Lazy<bool>(() =>
@@ -145,17 +207,6 @@ namespace Game.Tests
             return (T)Field(window.GetComponent<MyDanceGroupUI_Control>(), strField);
         }
 
-        // The change-info page's sections with an offset each (the missing prefab's numbers, which the blank page lacks).
-        static void GiveOffsets()
-        {
-            if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
-            {
-                UIMgr.ShowUISync(UIFlag.UI_MyDanceGroup, null);
-            }
-            object info = Field(Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>(), "m_ChangeInfo");
-            info.GetType().GetField("m_Offset", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(info, new Vector3[((GameObject[])Field(info, "m_GoGroup")).Length]);
-        }
-
         static object Field(object target, string strName)
         {
             return target.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
@@ -172,6 +223,11 @@ namespace Game.Tests
             Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == s_Founder.RoleID);
             Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == MyID);
             Assert.Equal(s_Founder.GroupID, Harness.Server.World.FindRole(MyID).Get<GroupMembership>().m_nGroupID);
+            // The member page's rows show both.
+            Page<MyDanceGroupUI_Member>("OnClickMemberTab", "m_Member");
+            string rows = Harness.Run("tree UI_MyDanceGroup/m_Member");
+            Assert.Contains("label=\"" + s_Founder.Name + "\"", rows);
+            Assert.Contains("label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", rows);
         }
 
         // A role that accepted the leader's invitation (sent as the amusement park's option list sends it).
@@ -215,7 +271,6 @@ namespace Game.Tests
             briefing.SendMessage("OnClickChangeBtn");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strAnnouncement == "Practice at nine"));
 
-            GiveOffsets();
             MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
             ((UIInput)Field(info, "m_NewTitle")).text = "Captain";
             info.SendMessage("OnClickChangePosTitle");
@@ -232,16 +287,17 @@ namespace Game.Tests
             Assert.True(s_Leading.Value);
             using (Other other = Invited())
             {
+                // The member's row tapped (the list shows the rows in its panel's view only).
                 MyDanceGroupUI_Manage_MemberControl control = Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
                 control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", other.RoleID));
-                control.SendMessage("OnClickChangeBtn");
-                MyDanceGroupUI_ChangePos pos = (MyDanceGroupUI_ChangePos)Field(control, "m_ChangePos");
-                pos.SendMessage("OnClickOperater");
-                pos.SendMessage("OnClickConfirmBtn");
+                Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_ChangeBtn");
+                Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_ChangePos/m_OperaterBtn");
+                Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_ChangePos/m_ConfirmBtn");
                 Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == other.RoleID).m_nPosition == (byte)PositionLev.Operater));
 
-                control.SendMessage("OnClickKickBtn");
-                ((MyDanceGroupUI_KickOut)Field(control, "m_KickOut")).SendMessage("OnClickConfirmBtn");
+                control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", other.RoleID));
+                Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_KickBtn");
+                Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_KickOut/m_ConfirmBtn");
                 Assert.True(Pump(() => !MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
                 Assert.Equal(0u, other.GroupID);
             }
@@ -252,7 +308,6 @@ namespace Game.Tests
         public void TheLeaderRenamesTheGroup()
         {
             Assert.True(s_Leading.Value);
-            GiveOffsets();
             MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
             string name = "Beats" + Environment.ProcessId;
             ((UIInput)Field(info, "m_ChangeName")).text = name;
@@ -358,7 +413,6 @@ namespace Game.Tests
         public void TheLeaderUnlocksAndSavesANewBadge()
         {
             Assert.True(s_Leading.Value);
-            GiveOffsets();
             Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
             MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
             control.RequestUnlockDanceGroupTuanhui(2);
@@ -491,6 +545,83 @@ namespace Game.Tests
                 Assert.Equal("Hello, group", ServerTests.s_Server.Value.World.FindRole(a.RoleID).Get<GroupMembership>().m_strCeremonyIntro);
                 a.Send(new GameMsg_C2S_RequestEnterCeremony());
                 Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_StateErr, a.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+            }
+        }
+
+        // The ceremony's clock shortened for a test (seconds to its start and to its end), given back after.
+        sealed class CeremonyClock : IDisposable
+        {
+            readonly int m_nPrepare = DanceGroupArea.PrepareSeconds, m_nShow = DanceGroupArea.ShowSeconds;
+
+            public CeremonyClock(int nPrepare, int nShow)
+            {
+                DanceGroupArea.PrepareSeconds = nPrepare;
+                DanceGroupArea.ShowSeconds = nShow;
+            }
+
+            public void Dispose()
+            {
+                DanceGroupArea.PrepareSeconds = m_nPrepare;
+                DanceGroupArea.ShowSeconds = m_nShow;
+            }
+        }
+
+        // The leader takes the ceremony's notice from the message box and opens it; the ceremony starts in its hall with
+        // the newcomers as rookies and ends, sending the leader back to the world.
+        [Fact]
+        public void TheLeaderHoldsTheCeremonyFromItsNotice()
+        {
+            Assert.True(s_Leading.Value);
+            using (new CeremonyClock(3, 3))
+            using (Other newcomer = Invited())
+            {
+                MsgBoxInfo notice = null;
+                Assert.True(Pump(() => DanceGroupCeremonyData.m_nMyGroupCeremonyState == (byte)eDanceGroupCeremonyState.DCS_START
+                    && (notice = MsgBoxData.GetMsgBoxList().Find(i => i.m_WndData is TipInfo && ((TipInfo)i.m_WndData).type == TipMsgType.CeremonyNotice)) != null));
+                // What the message box's item does when tapped.
+                notice.m_Target.SendMessage(notice.m_FunctionName, notice.m_WndData);
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_DanceGroupCeremony)));
+                Assert.Contains("label=\"" + newcomer.Name + "\"", Harness.Run("tree UI_DanceGroupCeremony"));
+                Assert.True(Pump(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World) && !DanceGroupCeremonyData.m_bHasRoom));
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Ceremony_QuitType_DestroyRoom"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
+        }
+
+        // A member's joining announces the ceremony; another member is refused until the leader opens it, then comes
+        // in as a rookie; the ceremony starts with its rookies and ends, sending everyone in it back.
+        [Fact]
+        public void TheLeaderHoldsTheCeremonyOfTheNewcomers()
+        {
+            using (new CeremonyClock(2, 1))
+            using (ServerTests.Client lead = new ServerTests.Client(Sex_Type.Female))
+            using (ServerTests.Client rookie = new ServerTests.Client(Sex_Type.Male))
+            {
+                uint nGroupID = Found(lead);
+                lead.Send(new GameMsg_C2S_InviteDanceGroupMember { m_nRoleID = rookie.RoleID });
+                rookie.Expect<GameMsg_S2C_BeInvitedAsDanceGroupMember>();
+                rookie.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = nGroupID });
+                Assert.Equal((byte)eDanceGroupCeremonyState.DCS_START, lead.Expect<GameMsg_S2C_SyncCeremonyState>().m_nCeremonyState);
+                Assert.Equal((byte)eDanceGroupCeremonyState.DCS_START, rookie.Expect<GameMsg_S2C_SyncCeremonyState>().m_nCeremonyState);
+
+                rookie.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_NotOpen, rookie.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+                lead.Send(new GameMsg_C2S_RequestEnterCeremony());
+                CeremonyRoomInfo room = lead.Expect<GameMsg_S2C_EnterCeremonyRes>().m_CeremonyRoomInfo;
+                Assert.Equal((byte)CeremonyPlayerType.Applicant, room.m_ListCeremonyPlayers.Find(p => p.m_nPlayerID == lead.RoleID).m_nPlayerType);
+                rookie.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal(0, rookie.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+                CeremonyPlayerShowInfo guest = lead.Expect<GameMsg_S2C_OtherPlayerEnterCeremony>().m_PlayerInfo;
+                Assert.Equal((byte)CeremonyPlayerType.Rookie, guest.m_nPlayerType);
+                Assert.Equal(1, guest.m_nRookieIndex);
+
+                List<CeremonyRookieInfo> rookies = lead.Expect<GameMsg_S2C_StartCeremonyRes>().m_ListRookieInfos;
+                Assert.Equal(rookie.RoleID, Assert.Single(rookies).m_nRoleID);
+                rookie.Send(new GameMsg_C2S_RequestEnterCeremony());
+                Assert.Equal((byte)CeremonyErrorTypr.ECeremonyErrType_Running, rookie.Expect<GameMsg_S2C_EnterCeremonyRes>().m_nErrorType);
+                Assert.Equal((byte)CeremonyQuitType.DestroyRoom, rookie.Expect<GameMsg_S2C_QuitCeremonyRes>().m_nQuitType);
+                Assert.Equal((byte)eDanceGroupCeremonyState.DCS_OVER, lead.Expect<GameMsg_S2C_SyncCeremonyState>(m => m.m_nCeremonyState != (byte)eDanceGroupCeremonyState.DCS_BEGIN).m_nCeremonyState);
             }
         }
     }

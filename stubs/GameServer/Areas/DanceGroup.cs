@@ -46,8 +46,8 @@ namespace GameServer.Areas
         // Exchanges of one good a member may make.
         const ushort ShopLimit = 5;
         // Seconds from the opening of the ceremony's room to its start, and from the start to its end.
-        public const int PrepareSeconds = 20;
-        public const int ShowSeconds = 30;
+        public static int PrepareSeconds = 20;
+        public static int ShowSeconds = 30;
 
         sealed class Group
         {
