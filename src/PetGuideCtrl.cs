@@ -5,10 +5,11 @@ using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Data;
 
 /// <summary>
-/// Tutorial speech bubble with a direction arrow. The statics reach a single instance and do
+/// Tutorial speech bubble with a direction arrow: the pet guide's window (UI_PetGuide), shown on
+/// each entry to the pet room until the guide is done. The statics reach a single instance and do
 /// nothing until Awake has run; the last instance to wake wins.
 /// </summary>
-public class PetGuideCtrl : MonoBehaviour
+public class PetGuideCtrl : UIWnd
 {
     [SerializeField]
     float m_ScreenWidth = 150;

@@ -7,10 +7,12 @@ using PrideLor.Client.Network.Pet;
 
 
 /// <summary>
-/// Shows one pet's details; for the player's own pet it also drives the carry/unload button, exp
-/// bar, endurance bar and recovery countdown, which are left untouched for a friend's pet.
+/// The pet window (UI_PetSystem): shows one pet's details; for the player's own pet it also drives
+/// the carry/unload button, exp bar, endurance bar and recovery countdown, which are left untouched
+/// for a friend's pet. The pet list beside it chooses the pet shown, and the library page lists the
+/// pet kinds of each attribute.
 /// </summary>
-public class Pet_InfomationControl : NetMonoBehaviour
+public class Pet_InfomationControl : UIWnd
 {
 	#region VAR
 	[SerializeField]
@@ -86,6 +88,12 @@ public class Pet_InfomationControl : NetMonoBehaviour
 	[SerializeField]
 	private Transform m_closeDockBR;
 
+	[SerializeField]
+	private Pet_Library m_PetLibrary;
+	// The library's attribute tabs, in the order of the attributes from 1.
+	[SerializeField]
+	private GameObject[] m_LibraryTabs;
+
 	private PetInfoType m_enumPetInfoType = PetInfoType.FromMyPet;
 	private int m_nPetCameraKey = 0;
 
@@ -102,6 +110,23 @@ public class Pet_InfomationControl : NetMonoBehaviour
 
 
 	#region INIT
+	public override void OnShowWnd(WndData wndData)
+	{
+		InitMyPetInfo();
+		base.OnShowWnd(wndData);
+	}
+
+	public override void OnHideWnd()
+	{
+		ClearInfomation();
+		if (m_PetLibrary.gameObject.activeSelf)
+		{
+			m_PetLibrary.ClearLibrary();
+			m_PetLibrary.gameObject.SetActive(false);
+		}
+		base.OnHideWnd();
+	}
+
 	public void InitMyPetInfo()
 	{
 		m_enumPetInfoType = PetInfoType.FromMyPet;
@@ -704,7 +729,37 @@ public class Pet_InfomationControl : NetMonoBehaviour
 	#region ClickBtn
 	void OnClickCloseBtn()
 	{
-		ClearInfomation();
+		UIMgr.HideUI(UIID);
+		// The pet scene, when present, is also told the window closed.
+		if (null != CSceneBehaviour.Current)
+		{
+			PetScene petScene = CSceneBehaviour.Current.gameObject.GetComponent<PetScene>();
+			if (null != petScene)
+			{
+				petScene.CloseUIWnd(UIID);
+			}
+		}
+	}
+
+	void OnClickLibraryBtn()
+	{
+		m_PetLibrary.gameObject.SetActive(true);
+		m_PetLibrary.ChangeTabItem(1);
+	}
+
+	void OnClickLibraryTab(GameObject tab)
+	{
+		int index = System.Array.IndexOf(m_LibraryTabs, tab);
+		if (index >= 0)
+		{
+			m_PetLibrary.ChangeTabItem((byte)(index + 1));
+		}
+	}
+
+	void OnClickCloseLibraryBtn()
+	{
+		m_PetLibrary.ClearLibrary();
+		m_PetLibrary.gameObject.SetActive(false);
 	}
 	
 	void OnClickChangeNameBtn()

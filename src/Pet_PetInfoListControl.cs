@@ -35,6 +35,13 @@ public class Pet_PetInfoListControl : NetMonoBehaviour
 		NetObserver.AddNetMsgProcessor(9231, OnMsg_PetListRes);
 	}
 
+	// A hidden list waits for no page: the answer to another window's list is not its own.
+	public override void OnDisableEx()
+	{
+		m_SearchUnit = null;
+		base.OnDisableEx();
+	}
+
 	public void InitPetInfoList(OnConfirmCallBack callback, uint curPetID)
 	{
 		m_Callback = callback;

@@ -54,6 +54,9 @@ namespace UnityEngine
             // A prefab's mesh filter holds its mesh asset: a blank one, of a few blank vertices.
             MeshFilter mf = c as MeshFilter;
             if (mf != null) mf.mesh = new Mesh { name = go.name, vertices = new Vector3[ArrayBlanks] };
+            // A prefab's animation holds its clip: a blank one, of no length.
+            Animation an = c as Animation;
+            if (an != null) an.clip = new AnimationClip { name = go.name };
             return c;
         }
 

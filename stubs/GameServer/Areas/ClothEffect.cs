@@ -1,7 +1,11 @@
 // Stand-in for the game server, cloth effects: a cloth's effect levels up to the next effect of the level-up table for
 // its cost (money and items), and a seal puts the effect it carries on a cloth of that effect's position, the seal
 // used up. The tables are EffectInfo.bytes' cloth effect part, read with the game's ClothEffectStaticDataMgr; the
-// others in the role's place hear of an effect changed on a worn cloth.
+// others in the role's place hear of an effect changed on a worn cloth. The game ships no rule for a suit's progress, so
+// this one is used: a suit's handbook counts the suit's effects the role holds on its cloths (each effect once), and a
+// colour's progress (of the seven colours) is the part, in hundredths, of the suit's effects held on cloths of that
+// colour. Both are sent at world entry and whenever a change of the role's cloths changes them; a level-up costs the
+// table's discounted price once the suit's handbook is full, as the level-up window shows it.
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.ClothEffect;
@@ -38,6 +42,108 @@ namespace GameServer.Areas
             }
             server.On<GameMsg_C2S_LevelUpEffect>(OnLevelUp);
             server.On<GameMsg_C2S_ReplaceClothEffect>(OnReplace);
+            server.RoleEntered += session =>
+            {
+                session.Role.Get<SentProgress>().m_Suits.Clear();
+                SendProgress(session);
+            };
+        }
+
+        /// <summary>
+        /// What the role's client was last told of each suit's progress.
+        /// </summary>
+        sealed class SentProgress
+        {
+            public readonly Dictionary<uint, string> m_Suits = new Dictionary<uint, string>();
+        }
+
+        /// <summary>
+        /// The role's cloths, worn or in the bag, each once.
+        /// </summary>
+        static List<CEquipItem> Cloths(Role role)
+        {
+            List<CEquipItem> list = new List<CEquipItem>();
+            foreach (SortedDictionary<ushort, CItemBase> column in role.m_Items.Values)
+            {
+                foreach (CItemBase item in column.Values)
+                {
+                    CEquipItem cloth = item as CEquipItem;
+                    if (cloth != null && cloth.m_ItemInfo.IsCloth() && !list.Contains(cloth))
+                    {
+                        list.Add(cloth);
+                    }
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// A suit's handbook and seven colours' progress for the role (the rule above).
+        /// </summary>
+        void Progress(Role role, uint nSuitID, out ClothEffectHandbookProgress handbook, out ClothEffectSevenColorProgress colors)
+        {
+            handbook = new ClothEffectHandbookProgress { m_SuitID = nSuitID };
+            colors = new ClothEffectSevenColorProgress { m_SuitID = nSuitID };
+            uint nTotal = m_Data.GetSuitCount(nSuitID);
+            List<uint> held = new List<uint>();
+            Dictionary<byte, List<uint>> byColor = new Dictionary<byte, List<uint>>();
+            foreach (CEquipItem cloth in Cloths(role))
+            {
+                ClothEffectInfo effect = m_Data.GetClothEffectInfoByEffectId(cloth.m_EffectId);
+                if (effect == null || effect.m_SuitID != nSuitID)
+                {
+                    continue;
+                }
+                if (!held.Contains(effect.m_EffectID))
+                {
+                    held.Add(effect.m_EffectID);
+                }
+                byte nColor = (byte)cloth.m_ItemInfo.m_ClothColor;
+                if (nColor > (byte)ClothEffectSevenColorType.Begin && nColor <= (byte)ClothEffectSevenColorType.Purple)
+                {
+                    if (!byColor.ContainsKey(nColor))
+                    {
+                        byColor[nColor] = new List<uint>();
+                    }
+                    if (!byColor[nColor].Contains(effect.m_EffectID))
+                    {
+                        byColor[nColor].Add(effect.m_EffectID);
+                    }
+                }
+            }
+            handbook.m_CompleteCount = (uint)held.Count;
+            foreach (KeyValuePair<byte, List<uint>> color in byColor)
+            {
+                colors.mDicColorProcess[(ClothEffectSevenColorType)color.Key] = (ushort)(nTotal == 0 ? 0 : color.Value.Count * 100 / nTotal);
+            }
+        }
+
+        /// <summary>
+        /// Tells the role each suit's progress that changed since it was last told (GameMsg_S2C_RefreshClothEffectHandbookProgress,
+        /// GameMsg_S2C_RefreshSevenColorProgress).
+        /// </summary>
+        public void SendProgress(Session session)
+        {
+            SentProgress sent = session.Role.Get<SentProgress>();
+            foreach (ClothEffectSuitInfo suit in m_Data.ListSuitInfo())
+            {
+                ClothEffectHandbookProgress handbook;
+                ClothEffectSevenColorProgress colors;
+                Progress(session.Role, suit.m_SuitID, out handbook, out colors);
+                string strNow = handbook.m_CompleteCount.ToString();
+                foreach (KeyValuePair<ClothEffectSevenColorType, ushort> color in colors.mDicColorProcess)
+                {
+                    strNow += " " + (byte)color.Key + ":" + color.Value;
+                }
+                string strSent;
+                if (sent.m_Suits.TryGetValue(suit.m_SuitID, out strSent) && strSent == strNow)
+                {
+                    continue;
+                }
+                sent.m_Suits[suit.m_SuitID] = strNow;
+                session.Send(new GameMsg_S2C_RefreshClothEffectHandbookProgress { m_Progress = handbook });
+                session.Send(new GameMsg_S2C_RefreshSevenColorProgress { m_Progress = colors });
+            }
         }
 
         static CEquipItem ClothAt(Role role, ushort nColumn, ushort nIndex)
@@ -54,6 +160,17 @@ namespace GameServer.Areas
             ClothEffectLevelUpInfo next = cloth != null ? m_Data.GetLevelUpInfo(cloth.m_EffectId) : null;
             int nError = next == null || m_Data.GetClothEffectInfoByEffectId(next.m_NextLevelEffectId) == null ? ErrNoCloth : 0;
             ClothEffectLevelUpCostInfo cost = next != null ? next.m_LevelUpCostInfo : null;
+            ClothEffectInfo effect = m_Data.GetClothEffectInfoByEffectId(cloth != null ? cloth.m_EffectId : 0);
+            if (next != null && effect != null)
+            {
+                ClothEffectHandbookProgress handbook;
+                ClothEffectSevenColorProgress colors;
+                Progress(role, effect.m_SuitID, out handbook, out colors);
+                if (handbook.m_CompleteCount >= m_Data.GetSuitCount(effect.m_SuitID))
+                {
+                    cost = next.m_DiscountsLevelUpCostInfo;
+                }
+            }
             if (nError == 0 && !cost.m_ListLevelCostItem.TrueForAll(i => role.FindItem(i.m_nItemID) != null && role.FindItem(i.m_nItemID).m_nCount >= i.m_nCount))
             {
                 nError = ErrNoItems;

@@ -1,7 +1,8 @@
 // Stand-in for the game server, items area: using an item from the bag. A cloth is put on or, when worn, taken off:
 // as the game's bag expects (ItemBagFitting), a worn cloth stays in its bag slot marked worn and is also found in the
 // worn cloth column at its position; anything else is used up one at a time. Each changed slot is told back as
-// GameMsg_S2C_RefreshItem, the bag's slots before the worn column's.
+// GameMsg_S2C_RefreshItem, the bag's slots before the worn column's; a change of the bag's cloths is followed by the
+// suits' progress it changed (ClothEffect.cs).
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
@@ -36,6 +37,10 @@ namespace GameServer.Areas
             refresh.nColumn = (ushort)column;
             refresh.nDicItems[nIndex] = item;
             session.Send(refresh);
+            if (column == Item_Column.ItemBagColumn_ClothCapsule)
+            {
+                session.Server.Area<ClothEffectArea>().SendProgress(session);
+            }
         }
 
         void OnUseItem(Session session, GameMsg_C2S_UseItem msg)

@@ -103,6 +103,11 @@ namespace GameServer.Areas
         /// </summary>
         static MallGood MakeGood(CItemInfo info)
         {
+            // A new role's default cloths are its own, not goods.
+            if (RoleArea.IsDefaultCloth(info))
+            {
+                return null;
+            }
             MallGood good = new MallGood();
             good.m_nType = info.m_nType;
             good.m_nDiscount = 100;

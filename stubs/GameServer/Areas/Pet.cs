@@ -1,6 +1,6 @@
 // Stand-in for the game server, pet area: the login answer's "Pet" packet (GameMsg_S2C_SyncPetCommonInfo's layout);
 // the incubator (an egg of the bag is put in, paying the egg's price; it hatches after the egg's time, sooner when
-// sped up for the egg's speed-up price; opened, it gives the pet), the incubator's levels, the pet list by page,
+// sped up for the price the game's tip shows; opened, it gives the pet), the incubator's levels, the pet list by page,
 // the pet carried, a pet's new name, more grids and the pet guide's step (the pets' care is in PetCare.cs). The eggs and
 // incubator levels are PetEgg.bytes, read with the game's PetDataMgr; a pet's kind follows its egg's place among the
 // eggs of the item table.
@@ -40,6 +40,8 @@ namespace GameServer.Areas
         const byte ErrState = 1;
         const byte ErrMoney = 2;
         const byte ErrFull = 3;
+        // A new name the role cannot pay for (the pet window offers recharging on it).
+        const byte ErrRenameMoney = 4;
 
         Server m_Server;
         readonly PetDataMgr m_Data = new PetDataMgr();
@@ -106,7 +108,7 @@ namespace GameServer.Areas
             {
                 PetHouse house = session.Role.Get<PetHouse>();
                 PetEggBaseInfo egg = house.m_nEgg != 0 ? m_Data.GetEggInfo(house.m_nEgg) : null;
-                byte nError = egg == null || Left(house) == 0 ? ErrState : Pay(session, egg.m_nSpeedupMoneyType, egg.m_nSpeedupMoneyCount) ? Ok : ErrMoney;
+                byte nError = egg == null || Left(house) == 0 ? ErrState : Pay(session, egg.m_nSpeedupMoneyType, SpeedUpPrice(house, egg)) ? Ok : ErrMoney;
                 if (nError == Ok)
                 {
                     house.m_HatchAt = DateTime.UtcNow;
@@ -153,7 +155,7 @@ namespace GameServer.Areas
             {
                 PetBaseInfo pet = session.Role.Get<PetHouse>().m_Pets.Find(p => p.m_nPetID == msg.m_nChangeNamePetID);
                 string strName = msg.m_strNewPetName.Trim();
-                byte nError = pet == null || strName.Length == 0 ? ErrState : Pay(session, (byte)Money_Type.GoldCoin, RenamePrice) ? Ok : ErrMoney;
+                byte nError = pet == null || strName.Length == 0 ? ErrState : Pay(session, (byte)Money_Type.GoldCoin, RenamePrice) ? Ok : ErrRenameMoney;
                 if (nError == Ok)
                 {
                     pet.m_strPetNickname = strName;
@@ -171,6 +173,21 @@ namespace GameServer.Areas
                 }
                 session.Send(new GameMsg_S2C_RequestUnlockPetGridRes { m_nErrorType = nError, m_nGridCount = house.m_nGrids });
             });
+        }
+
+        /// <summary>
+        /// What the game's tip asks for a speed-up (PetScene.OnClickHatchSpeedUp): the egg's speed-up price times the
+        /// figure it makes of the time left (days * 3600 + hours * 60 + minutes); nothing while the pet guide stands at
+        /// the egg's shaking (its last step saved the speed-up click), where the tip shows 0.
+        /// </summary>
+        static uint SpeedUpPrice(PetHouse house, PetEggBaseInfo egg)
+        {
+            if (house.m_nGuideStep == (byte)PetGuideData.PetGuideStep.ClickSpeedUp)
+            {
+                return 0;
+            }
+            TimeSpan left = house.m_HatchAt - DateTime.UtcNow;
+            return egg.m_nSpeedupMoneyCount * (uint)Math.Max(0, left.Days * 3600 + left.Hours * 60 + left.Minutes);
         }
 
         static uint Left(PetHouse house)

@@ -97,7 +97,15 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// A new role's money and default cloths: for each start position the first cloth of the table that
+        /// A default cloth: the item table's basic cloths (ids 10001-10099) are a new role's own, not the mall's goods.
+        /// </summary>
+        public static bool IsDefaultCloth(CItemInfo info)
+        {
+            return info.IsCloth() && info.m_nType > 10000 && info.m_nType < 10100;
+        }
+
+        /// <summary>
+        /// A new role's money and default cloths: for each start position the first basic cloth of the table that
         /// its sex may wear and that lasts for ever.
         /// </summary>
         public static void Outfit(World world, Role role)
@@ -110,7 +118,7 @@ namespace GameServer.Areas
             {
                 foreach (CItemInfo info in world.Items.List)
                 {
-                    if (info.IsCloth() && info.GetClothPos() == (byte)pos && info.m_nMatune == -1
+                    if (IsDefaultCloth(info) && info.GetClothPos() == (byte)pos && info.m_nMatune == -1
                         && (info.m_SexNeed == Sex_Type.None || info.m_SexNeed == role.m_Sex))
                     {
                         CEquipItem cloth = (CEquipItem)world.MakeItem(info.m_nType, 1, -1);

@@ -1,8 +1,8 @@
 // Stand-in for the game server, world area: the login packets of the world's own settings: the song boards
 // ("MusicBoard": new songs from the song table, the most danced one hot), the world's music player list ("BGM":
 // every song of the table), the world's rules ("SystemSetting": the functions offered, the guide song, the new
-// role's cloths), the VIP levels' privileges ("VIP") and the festival's dates ("AllActivitiesConfig": the
-// festival area's days).
+// role's cloths), the VIP levels' privileges and daily rewards ("VIP") and the festival's dates
+// ("AllActivitiesConfig": the festival area's days).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Network.Music;
@@ -54,18 +54,7 @@ namespace GameServer.Areas
                     DataOut.PutUShort(VIPLevels);
                     for (ushort nLevel = 1; nLevel <= VIPLevels; nLevel++)
                     {
-                        CVIPPrivilegeInfo info = new CVIPPrivilegeInfo();
-                        info.m_nLevel = nLevel;
-                        info.m_nExpRateBonus = 10 * nLevel;
-                        info.m_bSpeakerFontEffe = nLevel >= 2;
-                        info.m_bCanKickRoomPlayer = nLevel >= 2;
-                        info.m_bExclusiveRoomAction = nLevel >= 3;
-                        info.m_bEnterRoomSoundEffe = nLevel >= 3;
-                        info.m_bVIPOnlineAnnounce = nLevel >= 3;
-                        info.m_nMaxFriendCount = 100 + 50 * nLevel;
-                        info.m_nMoney = 500 * nLevel;
-                        info.m_nBindMB = 10 * nLevel;
-                        info.doEncode(DataOut);
+                        VIPPrivilege(nLevel).doEncode(DataOut);
                     }
                 });
                 packets["AllActivitiesConfig"] = RoleArea.Packet(DataOut =>
@@ -78,7 +67,33 @@ namespace GameServer.Areas
             };
         }
 
-        const ushort VIPLevels = 3;
+        public const ushort VIPLevels = 3;
+
+        // What a VIP may take each day besides its bound M-coins: pet food, as many as its level.
+        static readonly uint[] s_VIPDailyItems = { 34101, 34103 };
+
+        /// <summary>
+        /// A VIP level's privileges (its daily reward: the bound M-coins and the daily items).
+        /// </summary>
+        public static CVIPPrivilegeInfo VIPPrivilege(ushort nLevel)
+        {
+            CVIPPrivilegeInfo info = new CVIPPrivilegeInfo();
+            info.m_nLevel = nLevel;
+            info.m_nExpRateBonus = 10 * nLevel;
+            info.m_bSpeakerFontEffe = nLevel >= 2;
+            info.m_bCanKickRoomPlayer = nLevel >= 2;
+            info.m_bExclusiveRoomAction = nLevel >= 3;
+            info.m_bEnterRoomSoundEffe = nLevel >= 3;
+            info.m_bVIPOnlineAnnounce = nLevel >= 3;
+            info.m_nMaxFriendCount = 100 + 50 * nLevel;
+            info.m_nMoney = 500 * nLevel;
+            info.m_nBindMB = 10 * nLevel;
+            foreach (uint nItem in s_VIPDailyItems)
+            {
+                info.m_DailyRewards.Add(new PrideLor.Client.Network.RewardItemElem { m_nItemID = nItem, m_nCount = nLevel, m_nMatune = -1 });
+            }
+            return info;
+        }
 
         public const uint RedEnvelopeValue = 10;
 
