@@ -72,6 +72,7 @@ namespace Game.Tests
         // What the test hands the role on the server (items, money), told to the game as the server tells it.
         static void Give(uint nType, int nCount)
         {
+            uint nHeld = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType);
             lock (Harness.Server.Lock)
             {
                 Session session = Harness.Server.SessionOf(ServerRole.m_nRoleID);
@@ -84,7 +85,23 @@ namespace Game.Tests
                 session.Send(new GameMsg_S2C_RefreshPt { nPt = ServerRole.m_nPt, m_nMCoinCount = ServerRole.m_nPt });
                 session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = ServerRole.m_nPtBind });
             }
-            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType) >= nCount));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType) >= nHeld + nCount));
+        }
+
+        // The role's gold, M-coins and bound M-coins set on the server and told to the game.
+        static void Purse(uint nMoney, uint nPt, uint nPtBind)
+        {
+            lock (Harness.Server.Lock)
+            {
+                Session session = Harness.Server.SessionOf(ServerRole.m_nRoleID);
+                ServerRole.m_nMoney = nMoney;
+                ServerRole.m_nPt = nPt;
+                ServerRole.m_nPtBind = nPtBind;
+                session.Send(new GameMsg_S2C_RefreshMoney { nMoney = nMoney });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = nPt });
+                session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = nPtBind });
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney && NewPlayer.MainPlayer.RoleAttr.Pt == nPt && NewPlayer.MainPlayer.RoleAttr.PtBind == nPtBind));
         }
 
         static string Trace()
@@ -151,8 +168,8 @@ namespace Game.Tests
             return Harness.Player.Find(flag.ToString());
         }
 
-        // The feeding window: an exp food chosen with its count leaves the bag and the pet grows a level (the kitty
-        // is no water pet, so each fish snack gives the food's plain exp).
+        // The feeding window: an exp food chosen from the Exp tab's list with its count leaves the bag and the pet grows
+        // a level (the kitty is no water pet, so each fish snack gives the food's plain exp).
         [Fact]
         public void FeedingFromTheWindowTakesTheFoodAndTheKittyGrows()
         {
@@ -160,10 +177,12 @@ namespace Game.Tests
             ushort nLevel = pet.m_nPetLevel;
             Give(34101, 2);
             uint nHeld = Held(34101);
-            GameObject wnd = Window(UIFlag.UI_PetFeeding);
-            wnd.SendMessage("RequestChooseItem", 34101u);
-            wnd.SendMessage("RequestUseItem", 2);
-            wnd.SendMessage("OnClickFeedingBtn");
+            Window(UIFlag.UI_PetFeeding);
+            Assert.True(Pump(() => Harness.Run("tree UI_PetFeeding/m_FeedingList").Contains("label=\"Fish Snack\"")));
+            Harness.Run("click UI_PetFeeding/m_FeedingList/m_FeedGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_GoItemPrefab(Clone)");
+            Harness.Run("type UI_PetFeeding/m_PetInputNumControl/m_InputNum 2");
+            Harness.Run("click UI_PetFeeding/m_PetInputNumControl/m_BtnConfirm");
+            Harness.Run("click UI_PetFeeding/m_BtnFeeding");
             Assert.True(Pump(() => Held(34101) == nHeld - 2));
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == nLevel + 1));
             UIMgr.HideUI(UIFlag.UI_PetFeeding);
@@ -275,6 +294,254 @@ namespace Game.Tests
             MainLogic.SendMsg(new GameMsg_C2S_GetPetLibraryTypeList { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID });
             Assert.True(Pump(() => PetData.GetLibraryPetList(kitty.m_nPetAttribute).Exists(p => p != null && p.m_nPetTypeID == kitty.m_nPetTypeID)));
             Assert.True(PetData.CheckHasLibraryIDList());
+        }
+
+        // The pet chooser of the quality, upgrade and skill windows lists the pets a page at a time; a pet tapped is
+        // chosen and the chooser closes.
+        [Theory]
+        [InlineData("UI_PetImproveQuality")]
+        [InlineData("UI_PetUpgrade")]
+        [InlineData("UI_PetSkillTraining")]
+        public void ThePetChooserListsThePetsAndTakesOne(string window)
+        {
+            Carry(s_Kitty.Value);
+            Window((UIFlag)Enum.Parse(typeof(UIFlag), window));
+            Harness.Run("click " + window + "/m_BtnChoosePet");
+            string list = window + "/m_PetListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid";
+            Assert.True(Pump(() => Harness.Run("tree " + list).Contains("label=\"Kitty\"")), Trace());
+            Harness.Run("click " + list + "/m_GoInfoPrefab(Clone)");
+            Assert.True(Pump(() => Harness.Player.Find(window + "/m_PetListControl") == null));
+            Assert.DoesNotContain(Harness.Log, l => l.Contains("has no UIOverlappedCell"));
+            UIMgr.HideUI((UIFlag)Enum.Parse(typeof(UIFlag), window));
+        }
+
+        // The pet window (as the personal board opens it): a pet tapped in its list is shown and carried; carried,
+        // its button unloads it. The library page lists the kinds of an attribute, the kitty's among them.
+        [Fact]
+        public void ThePetWindowCarriesAPetFromItsListAndShowsTheLibrary()
+        {
+            uint nKitty = s_Kitty.Value;
+            PetBaseInfo puppy = Hatch(34002);
+            Window(UIFlag.UI_PetSystem);
+            string list = "UI_PetSystem/m_PetInfoListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid/";
+            Assert.True(Pump(() => Harness.Run("tree " + list).Contains("label=\"Kitty\"")));
+            Harness.Run("click " + list + "m_GoInfoPrefab(Clone)");
+            Assert.True(Pump(() => Harness.Run("tree UI_PetSystem/m_LabelCarryBtnWord").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_Infomation_Carry"))));
+            Harness.Run("click UI_PetSystem/m_BtnCarry");
+            Assert.True(Pump(() => PetData.CurrentCarryPetID == nKitty && Harness.Run("tree TipsBoxControl").Contains("Your pet is with you now.")));
+            Assert.NotEqual(puppy.m_nPetID, PetData.CurrentCarryPetID);
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            Harness.Run("click UI_PetSystem/m_BtnLibrary");
+            Harness.Run("click UI_PetSystem/m_PetLibrary/m_LibraryTabs" + (PetData.m_PetInfoCurrentCarry.m_nPetAttribute - 1));
+            Assert.True(Pump(() => Harness.Run("tree UI_PetSystem/m_PetLibrary/m_PetLibraryList").Contains("label=\"Kitty\"")));
+            Harness.Run("click UI_PetSystem/m_BtnClose");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_PetSystem));
+        }
+
+        // The pet mall: an egg's tile chosen in a bundle of five is bought with gold; without the gold the mall
+        // asks for a recharge.
+        [Fact]
+        public void ThePetMallSellsEggsInBundles()
+        {
+            Assert.True(s_InWorld.Value);
+            uint nEggs = Held(34001);
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Window(UIFlag.UI_PetMall);
+            Assert.True(Pump(() => Harness.Run("tree UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)").Contains("label=\"Kitty Egg\"")));
+            Harness.Run("click UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)");
+            Harness.Run("click UI_PetMall/m_InputNumCtrl/m_checkBoxCount1");
+            Harness.Run("click UI_PetMall/m_InputNumCtrl/m_BtnOK");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => Held(34001) == nEggs + 5 && NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 240), Trace());
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            Purse(0, 0, 0);
+            Harness.Run("click UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)");
+            Harness.Run("click UI_PetMall/m_InputNumCtrl/m_BtnOK");
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Goods_AskForCharge"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_NoButton");
+            Purse(20000, 5000, 1000);
+            UIMgr.HideUI(UIFlag.UI_PetMall);
+        }
+
+        // Into the pet room from the world: the pet guide's bubble points at the room's help button; back to the world.
+        [Fact]
+        public void ThePetGuideShowsOnEnteringThePetRoom()
+        {
+            Assert.True(s_InWorld.Value);
+            PetGuideData.CleanPetGuideData();
+            Harness.Run("send map_of_World OnPetsClick");
+            Assert.True(Pump(() => Harness.Player.Find("UI_PetRoom/m_helpBtnDock/UI_PetGuide") != null), Trace());
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("PetGuide_NormalClick"), Harness.Run("tree UI_PetRoom/m_helpBtnDock/UI_PetGuide"));
+            Harness.Run("send UI_PetRoom OnClick_BackToWorld");
+            Assert.True(Pump(() => InWorld() && Harness.Player.Find("map_of_World") != null));
+        }
+
+        // The speed-up costs what the game's tip shows: the egg's price times the figure PetScene makes of the time
+        // left (a kitty egg sped up at once: 9 whole minutes, 90 gold); nothing while the guide is at the egg's shaking.
+        [Fact]
+        public void AnEggsSpeedUpCostsThePriceTheTipShows()
+        {
+            Server server = ServerTests.s_Server.Value;
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                Role role = server.World.FindRole(a.Name);
+                foreach (byte nGuideStep in new byte[] { 0, (byte)PetGuideData.PetGuideStep.ClickSpeedUp })
+                {
+                    ushort nIndex;
+                    lock (server.Lock)
+                    {
+                        role.m_nPt = 5000;
+                        role.Get<PetHouse>().m_nGuideStep = nGuideStep;
+                        nIndex = server.World.GiveItem(role, 34001, 1, -1).m_nIndex;
+                    }
+                    a.Send(new GameMsg_C2S_PetStartIncubation { m_nIndex = nIndex });
+                    Assert.Equal(0, a.Expect<GameMsg_S2C_PetStartIncubationRes>().m_nErrorCode);
+                    uint nMoney = role.m_nMoney;
+                    a.Send(new GameMsg_C2S_PetIncubationSpeedUp());
+                    Assert.Equal(0, a.Expect<GameMsg_S2C_PetIncubationSpeedUpRes>().m_nErrorCode);
+                    Assert.Equal(nMoney - (nGuideStep == 0 ? 90u : 0u), role.m_nMoney);
+                    a.Send(new GameMsg_C2S_PetOpenEgg());
+                    a.Expect<GameMsg_S2C_PetOpenEggRes>();
+                }
+            }
+        }
+
+        // A new role is dressed in default cloths of its own, which the mall does not sell.
+        [Fact]
+        public void ANewRolesDefaultClothsAreNotTheMallsGoods()
+        {
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Male))
+            {
+                PrideLor.Client.Network.Mall.GameMsg_S2C_AllMallGoodsInfo goods = a.Expect<PrideLor.Client.Network.Mall.GameMsg_S2C_AllMallGoodsInfo>();
+                Role role = ServerTests.s_Server.Value.World.FindRole(a.Name);
+                ICollection<CItemBase> cloths = role.Column(Item_Column.ItemPlayerColumn_DefaultCloth).Values;
+                Assert.Equal(4, cloths.Count);
+                foreach (CItemBase cloth in cloths)
+                {
+                    Assert.True(RoleArea.IsDefaultCloth(cloth.m_ItemInfo));
+                    Assert.False(goods.aGoodMap.ContainsKey(cloth.m_ItemInfo.m_nType));
+                }
+            }
+        }
+
+        // The level-up page levels the bought blouse up (no copy of it among the default cloths), the success window
+        // names its new effect, and the suit's handbook and colours' progress reach the role.
+        [Fact]
+        public void TheLevelUpPageRaisesTheBoughtClothAndShowsItsSuccess()
+        {
+            Assert.True(s_InWorld.Value);
+            ushort nIndex = GiveCloth(10202);
+            Give(33001, 1);
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetClothEffectHandbookcProgress(1) != null));
+            GameObject wnd = Window(UIFlag.UI_ClothEffect);
+            ClothEffect_LevelUpCtrl levelUp = Field<ClothEffect_LevelUpCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_LevelUpCtrl");
+            levelUp.Show();
+            Harness.Run("wait 0.2");
+            levelUp.OnChooseItem(10202);
+            Harness.Run("wait 0.2");
+            levelUp.gameObject.SendMessage("OnClickLevelUp");
+            Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 3 && UIMgr.IsUIShowing(UIFlag.UI_ClothEffectSuc)), Trace());
+            Assert.Contains("label=\"Starlight Body II\"", Harness.Run("tree UI_ClothEffectSuc"));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetClothEffectSevenColorProgress(1).GetProgress(ClothEffectSevenColorType.Orange) == 25));
+            Harness.Run("click UI_ClothEffectSuc/m_BtnConfirm");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_ClothEffectSuc));
+            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+        }
+
+        // The level-up page's pick offers the seals (the item data names each one's effect).
+        [Fact]
+        public void TheLevelUpPageOffersTheSeals()
+        {
+            Give(33002, 1);
+            Assert.Contains(new ClothEffectLevelUpSeed(NewPlayer.MainPlayer.RoleItem).GetSealList(), i => i.ItemInfo.m_nType == 33002);
+        }
+
+        // Once the role holds every effect of a suit its handbook is full, and a level-up costs the table's
+        // discounted price; before, the full one.
+        [Fact]
+        public void AFullHandbookLevelsUpAtTheDiscountedPrice()
+        {
+            Server server = ServerTests.s_Server.Value;
+            using (ServerTests.Client a = new ServerTests.Client(Sex_Type.Female))
+            {
+                Role role = server.World.FindRole(a.Name);
+                Func<uint, CItemBase> give = nType =>
+                {
+                    lock (server.Lock)
+                    {
+                        CItemBase item = server.World.GiveItem(role, nType, 5, -1);
+                        ItemsArea.SendSlot(server.SessionOf(role.m_nRoleID), (Item_Column)item.m_nColumn, item.m_nIndex, item, 0);
+                        return item;
+                    }
+                };
+                CItemBase body = give(10201), suit = give(11701), other = give(11701);
+                give(33001);
+                give(33002);
+                foreach (KeyValuePair<CItemBase, uint> step in new[] { new KeyValuePair<CItemBase, uint>(body, 2000), new KeyValuePair<CItemBase, uint>(suit, 3000) })
+                {
+                    uint nMoney = role.m_nMoney;
+                    a.Send(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = step.Key.m_nColumn, m_nSlot = step.Key.m_nIndex });
+                    a.Expect<PrideLor.Client.Network.Player.GameMsg_S2C_LevelUpEffectResult>();
+                    Assert.Equal(nMoney - step.Value, role.m_nMoney);
+                }
+                give(10202);
+                Assert.Equal(4u, a.Expect<PrideLor.Client.Network.Player.GameMsg_S2C_RefreshClothEffectHandbookProgress>(m => m.m_Progress.m_CompleteCount == 4).m_Progress.m_CompleteCount);
+                a.Send(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = other.m_nColumn, m_nSlot = other.m_nIndex });
+                a.Expect<PrideLor.Client.Network.Player.GameMsg_S2C_LevelUpEffectResult>();
+                Assert.Equal(20000u - 2000 - 3000 - 1500, role.m_nMoney);
+            }
+        }
+
+        // The VIP window (the level the login told, the levels' privileges); the day's VIP reward is refused to a role
+        // that is no VIP, given once to a VIP (bound M-coins and pet food), and refused again that day.
+        [Fact]
+        public void TheVIPWindowGivesTheDailyRewardToAVIPOnceADay()
+        {
+            Assert.True(s_InWorld.Value);
+            Window(UIFlag.UI_VIP);
+            Assert.Contains("label=\"" + PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VIP_Symbol", string.Empty, "0") + "\"", Harness.Run("tree UI_VIP/m_LabelLevel"));
+            Assert.True(Pump(() => Harness.Run("tree UI_VIP/m_InfoList").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VIP_Privilege_Title", string.Empty, "1"))));
+            Harness.Run("click UI_VIP/m_BtnDailyReward");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("Today's VIP reward is for VIPs, once a day.")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
+            lock (Harness.Server.Lock) ServerRole.m_nVIPLevel = 2;
+            uint nBound = NewPlayer.MainPlayer.RoleAttr.PtBind, nFood = Held(34103);
+            Harness.Run("click UI_VIP/m_BtnDailyReward");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("You took today's VIP reward.")));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.PtBind == nBound + 20 && Held(34103) == nFood + 2));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_VIP/m_BtnDailyReward");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("Today's VIP reward is for VIPs, once a day.")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            lock (Harness.Server.Lock) ServerRole.m_nVIPLevel = 0;
+            Harness.Run("click UI_VIP/m_BtnClose");
+        }
+
+        // The reward window with the VIP's extra (as a finished quest opens it): everyone's reward and the VIP's; the
+        // VIP's extra asked for again by a role that is no VIP is refused.
+        [Fact]
+        public void TheRewardWindowShowsTheVIPsExtraAndRefusesItToOthers()
+        {
+            Assert.True(s_InWorld.Value);
+            RewardItemAndMoney normal = new RewardItemAndMoney { m_nMoney = 500 };
+            normal.m_ListRewardItems.Add(new RewardItemElem { m_nItemID = 34101, m_nCount = 2 });
+            RewardItemAndMoney vip = new RewardItemAndMoney { m_nRewardType = 1, m_nBindMoney = 10 };
+            vip.m_ListRewardItems.Add(new RewardItemElem { m_nItemID = 34103, m_nCount = 1 });
+            RewardWithVipWndParam param = new RewardWithVipWndParam("Quest done", "Well done", 6);
+            param.SetReward(new List<RewardItemAndMoney> { normal, vip });
+            UIMgr.ShowUISync(UIFlag.UI_RewardWithVip, param);
+            Harness.Run("wait 0.3");
+            string tree = Harness.Run("tree UI_RewardWithVip");
+            Assert.Contains("label=\"Fish Snack\"", tree);
+            Assert.Contains("label=\"Spring Water\"", tree);
+            Harness.Run("click UI_RewardWithVip/m_GoVipReward/m_BtnVipExtra");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VipExtraReward_Error_1"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_RewardWithVip/m_BtnConfirm");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_RewardWithVip));
         }
 
         // A cloth given to the role's bag: its index in the bag.
