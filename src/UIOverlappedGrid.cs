@@ -33,7 +33,9 @@ public class UIOverlappedGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes nCellCount new cells (at least one) in place of the old ones and shows page 0.
+    /// Makes nCellCount new cells (at least one) in place of the old ones and shows page 0. The old cells
+    /// are gone before the new ones are made, so that what they undo as they go (a lobby cell drops the
+    /// lobby's pending search) is not undone after the new page's cell asked for its page.
     /// </summary>
     public void InitGrid(int nCellCount)
     {
@@ -41,7 +43,7 @@ public class UIOverlappedGrid : MonoBehaviour
         {
             if (m_Cells[i] != null)
             {
-                Destroy(m_Cells[i].gameObject);
+                DestroyImmediate(m_Cells[i].gameObject);
             }
         }
         m_Cells.Clear();

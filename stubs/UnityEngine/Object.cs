@@ -46,6 +46,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { Scene.Destroy(obj, t); }
         public static void DestroyObject(Object obj) { Scene.Destroy(obj, 0f); }
         public static void DestroyObject(Object obj, float t) { Scene.Destroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
