@@ -1,3 +1,4 @@
+using System.Collections;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Room;
 using UnityEngine;
@@ -46,8 +47,18 @@ public class MusicChooseUI_Control : UIWnd
 			m_Level = RoomData.ChoosedSongLevel;
 		}
 		m_nScene = RoomData.PlayScene;
-		RefreshSongs();
+		StartCoroutine(RefreshSongsAfterStart());
 		m_SceneList.SelectScene(m_nScene);
+	}
+
+	/// <summary>
+	/// The song grid hands its items this window in its Start: on the window's first show the songs are laid
+	/// out a frame later, once it has started.
+	/// </summary>
+	private IEnumerator RefreshSongsAfterStart()
+	{
+		yield return null;
+		RefreshSongs();
 	}
 
 	public override void OnHideWnd()

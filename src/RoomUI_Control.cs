@@ -3,6 +3,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Room;
+using PrideLor.Client.Network.Music;
 
 /// <summary>
 /// Window of the dance room before a match: the room's number, name and song, each dancer's name
@@ -32,6 +33,8 @@ public class RoomUI_Control : UIWnd
 	UISprite m_RoomLock = null;
 	[SerializeField]
 	UILabel m_MusicName = null;
+	[SerializeField]
+	UILabel m_ModeName = null;
 	[SerializeField]
 	UILabel m_StartBtnLabel = null;
 	[SerializeField]
@@ -122,7 +125,12 @@ public class RoomUI_Control : UIWnd
 		}
 		if (m_MusicName != null)
 		{
-			m_MusicName.text = RoomData.PlayMusic == 0 ? SystemTips.GetTipsContent("Room_Random") : RoomData.PlayMusic.ToString();
+			CMusicInfo music = RoomData.PlayMusic == 0 ? null : CMusicInfoManager.MusicDataMgr.GetMusicByID((ushort)RoomData.PlayMusic);
+			m_MusicName.text = music == null ? SystemTips.GetTipsContent("Room_Random") : music.m_strMusicName;
+		}
+		if (m_ModeName != null)
+		{
+			m_ModeName.text = SystemTips.GetTipsContent("SongMode_" + RoomData.PlaySongMode.ToString());
 		}
 		if (m_StartBtnLabel != null)
 		{
