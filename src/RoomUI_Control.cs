@@ -49,6 +49,16 @@ public class RoomUI_Control : UIWnd
 	UILabel[] m_PlayerNames = null;
 	[SerializeField]
 	UILabel[] m_PlayerStates = null;
+	/// <summary>
+	/// Each dancer's team (none in a single room).
+	/// </summary>
+	[SerializeField]
+	UILabel[] m_PlayerTeams = null;
+	/// <summary>
+	/// The invite dialog: the players that can be invited, asked of the server.
+	/// </summary>
+	[SerializeField]
+	RoomUI_Invite m_InviteUI = null;
 
 	public override void OnAwake()
 	{
@@ -73,10 +83,22 @@ public class RoomUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor(5142, OnStartRoomFail);
 		NetObserver.AddNetMsgProcessor(5137, OnQuitRoomFail);
 		NetObserver.AddNetMsgProcessor(5169, OnChangeMusicFail);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_SWITCH_ROOMTEAM_MODE_RES, OnRoomChanged);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_JOIN_ROOM_TEAM_RESULT, OnRoomChanged);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_NOTIFY_UPDATE_ROLE_ROOMTEAM_INFO, OnRoomChanged);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_NOTIFY_UPDATE_WHOLE_ROOMTEAM_INFO, OnRoomChanged);
+		NetObserver.AddNetMsgProcessor(5192, OnJoinTeamFail);
+		NetObserver.AddNetMsgProcessor(5152, OnInviteFail);
+		NetObserver.AddNetMsgProcessor(5154, OnInviteSuc);
+		NetObserver.AddNetMsgProcessor(5155, OnInviteFail);
 	}
 
 	public override void OnShowWnd(WndData wndData)
 	{
+		if (m_InviteUI != null)
+		{
+			m_InviteUI.gameObject.SetActive(false);
+		}
 		RefreshRoom();
 		base.OnShowWnd(wndData);
 	}
@@ -151,6 +173,10 @@ public class RoomUI_Control : UIWnd
 			{
 				m_PlayerStates[pos].text = player != null ? StateText(player) : string.Empty;
 			}
+			if (m_PlayerTeams != null && pos < m_PlayerTeams.Length && m_PlayerTeams[pos] != null)
+			{
+				m_PlayerTeams[pos].text = player != null && player.TeamColor != RoomTeamColor.NONE ? SystemTips.GetTipsContent("Room_Team_" + player.TeamColor) : string.Empty;
+			}
 		}
 	}
 
@@ -186,6 +212,38 @@ public class RoomUI_Control : UIWnd
 		{
 			UIMgr.ShowUISync(UIFlag.UI_MusicChoose, null);
 		}
+	}
+
+	/// <summary>
+	/// Opens the invite dialog, which lists the players the server offers.
+	/// </summary>
+	void OnClickInviteBtn()
+	{
+		m_InviteUI.gameObject.SetActive(true);
+		m_InviteUI.InitInvite();
+	}
+
+	/// <summary>
+	/// A dancer joins the red or the blue team (which makes the room a team room), or leaves its team.
+	/// </summary>
+	void OnClickRedTeamBtn()
+	{
+		JoinTeam(RoomTeamColor.RED);
+	}
+
+	void OnClickBlueTeamBtn()
+	{
+		JoinTeam(RoomTeamColor.BLUE);
+	}
+
+	void OnClickNoTeamBtn()
+	{
+		JoinTeam(RoomTeamColor.NONE);
+	}
+
+	private void JoinTeam(RoomTeamColor color)
+	{
+		MainLogic.SendMsg(new GameMsg_C2S_JoinRoomTeam { m_TeamType = (byte)color });
 	}
 
 	void OnClickBackBtn()
@@ -230,6 +288,21 @@ public class RoomUI_Control : UIWnd
 	void OnQuitRoomFail(GameMsgBase msg)
 	{
 		TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Room_QuitFail"));
+	}
+
+	void OnJoinTeamFail(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Room_JoinTeamFail"));
+	}
+
+	void OnInviteSuc(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Room_InviteSuc"));
+	}
+
+	void OnInviteFail(GameMsgBase msg)
+	{
+		TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Room_InviteNone"));
 	}
 
 	void OnChangeMusicFail(GameMsgBase msg)

@@ -45,11 +45,11 @@ public class RoomUI_Invite : NetMonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the players set; for a room with none set, the server is asked for them.
+	/// Shows the players set; for a room, the server is asked for them each time (who is free changes).
 	/// </summary>
 	public void InitInvite()
 	{
-		if (m_InviteeType == InviteeType.Room && m_RoleIDs.Count == 0)
+		if (m_InviteeType == InviteeType.Room)
 		{
 			MainLogic.SendMsg(new GameMsg_C2S_GetInviteeList());
 		}

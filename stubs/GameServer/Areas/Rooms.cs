@@ -25,6 +25,7 @@ namespace GameServer.Areas
             public int m_nSpecial;
             public byte m_nRate;
             public bool m_bEnded;
+            public byte m_nTeam;           // RoomTeamColor: none, red or blue
             public readonly ushort[] m_Ranks = new ushort[(int)BeatResultRank.Max];
         }
 
@@ -41,6 +42,7 @@ namespace GameServer.Areas
         public string m_strCheckKey = string.Empty;
         public byte m_nMode = 1;
         public byte m_nLevel = 1;
+        public byte m_nTeamMode;       // RoomDanceMode: a team room while any dancer is in a team
         public bool m_bPlaying;
         public Session m_Host;
         public readonly Seat[] m_Seats = new Seat[SeatCount];
@@ -144,6 +146,7 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_CancelMatch>((session, msg) => m_Waiting.RemoveAll(w => w.Key == session));
             server.On<GameMsg_C2S_InvitePlayer>(OnInvite);
             server.On<GameMsg_C2S_InviteeResponse>(OnInviteeResponse);
+            server.On<GameMsg_C2S_JoinRoomTeam>(OnJoinTeam);
             server.RoleLeft += session =>
             {
                 m_Waiting.RemoveAll(w => w.Key == session);
@@ -355,6 +358,50 @@ namespace GameServer.Areas
             Enter(session, room, false);
         }
 
+        /// <summary>
+        /// A dancer joins the red or the blue team, or leaves its team (none), while the room is not dancing. The
+        /// room is a team room while any of its dancers is in a team: the first to join switches it, the last to
+        /// leave switches it back; everyone is told of the switch, the others of the dancer's team.
+        /// </summary>
+        void OnJoinTeam(Session session, GameMsg_C2S_JoinRoomTeam msg)
+        {
+            DanceRoom room = RoomOf(session);
+            int nSeat = room != null ? room.SeatOf(session) : -1;
+            if (nSeat < 0 || room.m_bPlaying || msg.m_TeamType >= (byte)RoomTeamColor.MAX)
+            {
+                session.Send(new GameMsg_S2C_JoinRoomTeamFail());
+                return;
+            }
+            room.m_Seats[nSeat].m_nTeam = msg.m_TeamType;
+            byte nTeamMode = (byte)RoomDanceMode.SINGLE;
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null && seat.m_nTeam != (byte)RoomTeamColor.NONE)
+                {
+                    nTeamMode = (byte)RoomDanceMode.TEAM;
+                }
+            }
+            if (nTeamMode != room.m_nTeamMode)
+            {
+                room.m_nTeamMode = nTeamMode;
+                foreach (Session other in room.Everyone())
+                {
+                    other.Send(new GameMsg_S2C_SwitchRoomTeamModeSuc { m_TeamType = nTeamMode });
+                }
+            }
+            session.Send(new GameMsg_S2C_JoinRoomTeamSuc { m_TeamType = msg.m_TeamType });
+            GameMsg_S2C_UpdateRoleRoomTeamInfo update = new GameMsg_S2C_UpdateRoleRoomTeamInfo();
+            update.m_RoleTeamInfo.m_nRoleID = session.Role.m_nRoleID;
+            update.m_RoleTeamInfo.m_eRoomTeamColor = msg.m_TeamType;
+            foreach (Session other in room.Everyone())
+            {
+                if (other != session)
+                {
+                    other.Send(update);
+                }
+            }
+        }
+
         bool CanEnter(Session session, DanceRoom room, bool bAudience)
         {
             return EnterError(session, room, bAudience) == null;
@@ -426,6 +473,7 @@ namespace GameServer.Areas
             info.m_nMusicID = room.m_nMusic;
             info.m_nMode = room.m_nMode;
             info.m_nLevel = room.m_nLevel;
+            info.m_nTeamMode = room.m_nTeamMode;
             int nSeat = room.SeatOf(self);
             info.m_nSelfRoomType = (byte)(nSeat >= 0 ? RoleRoomType.Dancer : RoleRoomType.Audience);
             info.m_nSelfRoomPos = (byte)(nSeat >= 0 ? nSeat : room.m_Audience.IndexOf(self));
@@ -456,6 +504,7 @@ namespace GameServer.Areas
             info.m_nRolePos = (byte)(nSeat >= 0 ? nSeat : room.m_Audience.IndexOf(session));
             info.m_nRoleState = (byte)(nSeat >= 0 ? room.m_Seats[nSeat].m_State : RoleRoomState.Wait);
             info.m_bIsHost = room.m_Host == session;
+            info.m_nColor = (byte)(nSeat >= 0 ? room.m_Seats[nSeat].m_nTeam : 0);
             info.m_nSex = (byte)role.m_Sex;
             info.m_nSkin = role.m_nSkin;
             info.m_nLevel = role.m_nLevel;
@@ -923,6 +972,15 @@ namespace GameServer.Areas
             end.m_szDancerBad = new ushort[n];
             end.m_szDancerMiss = new ushort[n];
             end.m_szDancerSpecial = new ushort[n];
+            // A team room's marks: each team's (red, then blue) is the sum of its dancers'.
+            end.m_szDanceTeamMark = new uint[room.m_nTeamMode == (byte)RoomDanceMode.TEAM ? (int)RoomTeamColor.MAX - 1 : 0];
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null && seat.m_nTeam != (byte)RoomTeamColor.NONE && end.m_szDanceTeamMark.Length > 0)
+                {
+                    end.m_szDanceTeamMark[seat.m_nTeam - 1] += seat.m_nMark;
+                }
+            }
             for (int i = 0; i < n; i++)
             {
                 DanceRoom.Seat seat = room.m_Seats[i];
