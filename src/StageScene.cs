@@ -535,6 +535,20 @@ public class StageScene : MonoBehaviour
 
     #endregion
 
+    /// <summary>
+    /// The show time (the rhythm and heart beat matches tell the scene): the camera follows the main player
+    /// while it shows its dance, and lets go at the end.
+    /// </summary>
+    private void OnBeginShowTime()
+    {
+        SetCamera(NewPlayer.MainPlayer != null ? NewPlayer.MainPlayer.transform : null);
+    }
+
+    private void OnEndShowTime()
+    {
+        SetCamera(null);
+    }
+
     private void HeartBeatWinEffectFinish()
     {
         UIMgr.ShowUISync(UIFlag.UI_Score, null, UIFlag.UI_HeartBeat);

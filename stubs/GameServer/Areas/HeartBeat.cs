@@ -2,7 +2,10 @@
 // tells), the select phase of its stage (the song's heart beat stage file, read with the game's CHeartBeatStageInfo,
 // at the times its match counts them) opens and closes for the room; meanwhile each dancer may pick another dancer of
 // the room once, which the room sees; at the close (at the latest when the match ends, whose result shows the
-// teams) the dancers are put in two teams, those that picked each other together first.
+// teams) the dancers are put in two teams, those that picked each other together first. From then on, after each
+// round's marks and at the end, the room is told each team's marks (UpdateHeartBeatMark): the team's mark is the sum
+// of its dancers' marks, its heart value the number of its dancers' notes rated Perfect or Cool (the game ships no
+// table for it).
 using System.Collections.Generic;
 using PrideLor.Client.Network.Room;
 
@@ -21,6 +24,8 @@ namespace GameServer.Areas
 
         // The heart beat matches being played, by room.
         readonly Dictionary<DanceRoom, Phase> m_Phases = new Dictionary<DanceRoom, Phase>();
+        // The teams of the matches whose select phase has closed, by room.
+        readonly Dictionary<DanceRoom, List<HeartBeatTeamInfo>> m_Teams = new Dictionary<DanceRoom, List<HeartBeatTeamInfo>>();
 
         public void Register(Server server)
         {
@@ -33,6 +38,7 @@ namespace GameServer.Areas
         /// </summary>
         public void Started(DanceRoom room, byte[] stage)
         {
+            m_Teams.Remove(room);
             Phase phase = new Phase();
             m_Phases[room] = phase;
             CHeartBeatStageInfo info = new CHeartBeatStageInfo();
@@ -78,8 +84,38 @@ namespace GameServer.Areas
             if (m_Phases.TryGetValue(room, out now) && now == phase)
             {
                 m_Phases.Remove(room);
-                Tell(room, Teams(room, phase.m_Picks));
+                GameMsg_S2C_EndToSelectPartner teams = Teams(room, phase.m_Picks);
+                m_Teams[room] = teams.m_HBTeamInfo;
+                Tell(room, teams);
             }
+        }
+
+        /// <summary>
+        /// The room's marks changed (a round's marks, or the end): once the teams are set, everyone is told each
+        /// team's mark and heart value.
+        /// </summary>
+        public void Marked(DanceRoom room)
+        {
+            List<HeartBeatTeamInfo> teams;
+            if (!m_Teams.TryGetValue(room, out teams))
+            {
+                return;
+            }
+            GameMsg_S2C_UpdateHeartBeatMark marks = new GameMsg_S2C_UpdateHeartBeatMark();
+            foreach (HeartBeatTeamInfo team in teams)
+            {
+                HeartBeatMarkInfo info = new HeartBeatMarkInfo { m_HeartBeatTeam = team.m_HeartBeatTeam };
+                foreach (DanceRoom.Seat seat in room.m_Seats)
+                {
+                    if (seat != null && seat.m_Session.Role != null && team.m_TeamMember.Contains(seat.m_Session.Role.m_nRoleID))
+                    {
+                        info.m_HeartBeatTeamMark += seat.m_nMark;
+                        info.m_HeartBeatMark += (uint)(seat.m_Ranks[(int)BeatResultRank.Perfect] + seat.m_Ranks[(int)BeatResultRank.Cool]);
+                    }
+                }
+                marks.m_HeartBeatMarkInfo.Add(info);
+            }
+            Tell(room, marks);
         }
 
         static void Tell(DanceRoom room, PrideLor.Client.Network.GameMsgBase msg)

@@ -900,6 +900,10 @@ namespace GameServer.Areas
                     other.Send(sync);
                 }
             }
+            if (room.m_nMode == (byte)SongMode.HeartBeat)
+            {
+                m_Server.Area<HeartBeatArea>().Marked(room);
+            }
         }
 
         void OnEffectChange(Session session, GameMsg_C2S_ReportEffectChange msg)
@@ -959,6 +963,7 @@ namespace GameServer.Areas
             if (room.m_nMode == (byte)SongMode.HeartBeat)
             {
                 m_Server.Area<HeartBeatArea>().Ended(room);
+                m_Server.Area<HeartBeatArea>().Marked(room);
             }
             const int n = DanceRoom.SeatCount;
             GameMsg_S2C_EndRoomSuc end = new GameMsg_S2C_EndRoomSuc();
