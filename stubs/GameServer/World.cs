@@ -108,6 +108,9 @@ namespace GameServer
         public readonly StaticDataTable<CItemInfo> Items = new StaticDataTable<CItemInfo>();
         public readonly StaticDataTable<CMusicInfo> Musics = new StaticDataTable<CMusicInfo>();
 
+        // The experience each level needs to rise (LevExp.bytes), by level.
+        public readonly Dictionary<ushort, uint> LevelExp = new Dictionary<ushort, uint>();
+
         // How often each song has been danced here.
         public readonly Dictionary<ushort, int> SongPlays = new Dictionary<ushort, int>();
 
@@ -116,6 +119,33 @@ namespace GameServer
             DataFolder = dataFolder;
             Load("iteminfo.bytes", file => Items.Load(file, "GameServer items"));
             Load("musicinfo.bytes", file => Musics.Load(file, "GameServer songs"));
+            Load("LevExp.bytes", file =>
+            {
+                ushort nCount = file.ReadUShort();
+                for (int i = 0; i < nCount; ++i)
+                {
+                    ushort nLevel = file.ReadUShort();
+                    LevelExp[nLevel] = file.ReadUInt();
+                }
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// The role's experience (counted within its level, as the game's bar shows it) raises its level each
+        /// time it reaches the level's figure in LevExp.bytes, the rest carried on; true when the level rose.
+        /// A level the table has no figure for is the last.
+        /// </summary>
+        public bool LevelUp(Role role)
+        {
+            ushort nLevel = role.m_nLevel;
+            uint nNeed;
+            while (LevelExp.TryGetValue(role.m_nLevel, out nNeed) && nNeed > 0 && LevelExp.ContainsKey((ushort)(role.m_nLevel + 1)) && role.m_nExp >= nNeed)
+            {
+                role.m_nExp -= nNeed;
+                role.m_nLevel++;
+            }
+            return role.m_nLevel != nLevel;
         }
 
         void Load(string strFile, Func<XQFileStream, bool> load)

@@ -12,6 +12,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Music;
 using PrideLor.Client.Network.Room;
+using PrideLor.Client.Network.Item;
 
 namespace GameServer.Areas
 {
@@ -1014,6 +1015,14 @@ namespace GameServer.Areas
                 uint nExp = seat.m_nMark / 10 + (uint)(n - nPlace) * 10;
                 end.m_szDancerExp[i] = nExp;
                 seat.m_Session.Role.m_nExp += nExp;
+                if (m_Server.World.LevelUp(seat.m_Session.Role))
+                {
+                    seat.m_Session.Send(new GameMsg_S2C_RefreshLevel { nLevel = seat.m_Session.Role.m_nLevel, nExp = seat.m_Session.Role.m_nExp });
+                }
+                else
+                {
+                    seat.m_Session.Send(new GameMsg_S2C_RefreshExp { nExp = seat.m_Session.Role.m_nExp });
+                }
                 seat.m_Session.Role.Get<ActivityLog>().m_nSongs++;
                 seat.m_State = RoleRoomState.End;
             }
