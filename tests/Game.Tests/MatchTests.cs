@@ -2,12 +2,17 @@
 // data folder ships it, and the rating rules its scoring rests on.
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Login;
+using PrideLor.Client.Network.Music;
 using PrideLor.Client.Network.Room;
+using PrideLor.Client.Data.Tips;
+using GameServer;
+using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
@@ -58,11 +63,7 @@ namespace Game.Tests
         static void Play(SongMode mode, params string[] taps)
         {
             EnterRoom();
-            Harness.Run("send UI_Room OnClickChooseMusicBtn");
-            Harness.Run("send UI_MusicChoose OnChooseMode " + (int)mode);
-            Harness.Player.Find("UI_MusicChoose").GetComponent<MusicChooseUI_Control>().mTempSong = 100;
-            Harness.Run("send UI_MusicChoose OnClickConfirmBtn");
-            Until(() => RoomData.PlaySongMode == mode && RoomData.PlayMusic == 100, "song not changed");
+            ChooseSong(mode, 101);
             Harness.Run("send UI_Room OnClickStartBtn");
             Until(() => Harness.Player.Find(CMatchBase.GetMatchUIFlag(mode).ToString()) != null, "no match");
             // The match keeps its own clock: its frames need not wait for real time.
@@ -106,6 +107,27 @@ namespace Game.Tests
             Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
         }
 
+        // The host chooses the mode and taps the song's item in the song window: the room names the song and its mode.
+        static void ChooseSong(SongMode mode, ushort nMusic)
+        {
+            Harness.Run("send UI_Room OnClickChooseMusicBtn");
+            Harness.Run("send UI_MusicChoose OnChooseMode " + (int)mode);
+            string item = null;
+            for (int i = 0; i < 10 && item == null; ++i)
+            {
+                string path = "UI_MusicChoose/m_SongGrid/m_SongGrid/m_ItemPreb(Clone)[" + i + "]";
+                GameObject go = Harness.Player.Find(path);
+                item = go != null && go.GetComponent<MusicChooseUI_SongItem>().ID == nMusic ? path : null;
+            }
+            Assert.NotNull(item);
+            Harness.Run("click " + item);
+            Harness.Run("send UI_MusicChoose OnClickConfirmBtn");
+            Until(() => RoomData.PlaySongMode == mode && RoomData.PlayMusic == nMusic, "song not changed");
+            string room = Harness.Run("tree UI_Room");
+            Assert.Contains("m_MusicName label=\"" + CMusicInfoManager.MusicDataMgr.GetMusicByID(nMusic).m_strMusicName + "\"", room);
+            Assert.Contains("m_ModeName label=\"" + SystemTips.GetTipsContent("SongMode_" + mode) + "\"", room);
+        }
+
         [Fact]
         public void AClassicMatchIsPlayedFromTheRoomToItsResult()
         {
@@ -123,6 +145,184 @@ namespace Game.Tests
         public void EachModeIsPlayedFromTheRoomToItsResult(SongMode mode, params string[] taps)
         {
             Play(mode, taps);
+        }
+
+        // Audition read from the screen: each round the arrows shown are pressed on their pads (a reversed arrow on the
+        // opposite one), then Space as the bar reaches the check line: the rounds are rated, not missed.
+        [Fact]
+        public void AuditionRowsPlayedOnTheirPadsAreRated()
+        {
+            EnterRoom();
+            ChooseSong(SongMode.Audition, 101);
+            Harness.Run("send UI_Room OnClickStartBtn");
+            Until(() => Harness.Player.Find("UI_Audition/m_Animation") != null, "no match");
+            AuditionAnimation anim = Harness.Player.Find("UI_Audition/m_Animation").GetComponent<AuditionAnimation>();
+            FieldInfo open = typeof(AuditionAnimation).GetField("mRoundOpen", BindingFlags.NonPublic | BindingFlags.Instance);
+            Transform line = (Transform)typeof(AuditionAnimation).GetField("m_CheckLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(anim);
+            GameObject bar = (GameObject)typeof(AuditionAnimation).GetField("m_TimeLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(anim);
+            Harness.Player.RealTime = false;
+            Harness.Player.FramesPerCommand = 1;
+            try
+            {
+                bool played = false;
+                for (int i = 0; i < 3000 && Harness.Player.Find("UI_Score") == null; ++i)
+                {
+                    bool bOpen = Harness.Player.Find("UI_Audition") != null && (bool)open.GetValue(anim);
+                    if (bOpen && !played)
+                    {
+                        for (int n = 0; Harness.Player.Find("UI_Audition/m_Animation/m_BallCaptain/Ball" + n) != null; ++n)
+                        {
+                            string sprite = Harness.Player.Find("UI_Audition/m_Animation/m_BallCaptain/Ball" + n).GetComponent<UISprite>().spriteName;
+                            AuditionBallInfo ball = new AuditionBallInfo { m_BallType = (AuditionBallType)Enum.Parse(typeof(AuditionBallType), sprite.Replace("_r", "")), m_bIsReverse = sprite.EndsWith("_r") };
+                            Harness.Run("click UI_Audition/m_Animation/m_DrumBeat" + (int)AuditionAnimation.WantedBeat(ball));
+                        }
+                        played = true;
+                    }
+                    if (bOpen && played && bar.transform.position.x >= line.position.x - 0.05f)
+                    {
+                        Harness.Run("click UI_Audition/m_Animation/m_DrumBeat" + (int)AuditionBeatType.Space);
+                    }
+                    played &= bOpen;
+                    Harness.Run("wait 0.01");
+                }
+            }
+            finally
+            {
+                Harness.Player.RealTime = true;
+                Harness.Player.FramesPerCommand = 15;
+            }
+            Until(() => Harness.Player.Find("UI_Score") != null, "no result");
+            RoomMarkInfo mark = RoomData.Me.MarkInfo;
+            Assert.True(mark.Perfect + mark.Cool + mark.Good > 0, "no round rated: " + mark.Miss + " missed");
+            Assert.True(mark.Mark > 0);
+            Harness.Run("send UI_Score OnClickCloseBtn");
+            Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
+        }
+
+        // A dance's experience that reaches the level's figure in LevExp.bytes raises the role's level, which the game
+        // is told; below it the experience only adds up.
+        [Fact]
+        public void ADanceRaisesTheLevelWhenItsExperienceReachesTheTable()
+        {
+            EnterRoom();
+            Role role = Harness.Server.World.FindRole(RoomData.Me.RoleID);
+            role.m_nLevel = 1;
+            role.m_nExp = 99;
+            Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
+            Until(() => NewPlayer.MainPlayer.RoleAttr.Level == 2, "no level up");
+            Assert.Equal(role.m_nExp, NewPlayer.MainPlayer.RoleAttr.Exp);
+            Assert.True(role.m_nExp < Harness.Server.World.LevelExp[2]);
+
+            uint nExp = role.m_nExp;
+            Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
+            Until(() => NewPlayer.MainPlayer.RoleAttr.Exp > nExp, "no experience");
+            Assert.Equal(2, NewPlayer.MainPlayer.RoleAttr.Level);
+        }
+
+        // The lobby's filters list the rooms of their mode; a locked room is refused without its password (the game
+        // shows the server's answer) and joined with it, typed into the password dialog.
+        [Fact]
+        public void TheLobbyFiltersRoomsAndJoinsALockedRoomWithItsPassword()
+        {
+            EnterWorld();
+            using (ServerTests.Client host = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                host.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = "Locked" + host.RoleID, m_strRoomPwd = "pw9", m_nRoomType = (byte)CreateRoomType.Normal });
+                uint nRoom = host.Expect<GameMsg_S2C_CreateRoomSuc>().m_RoomInfo.m_nRoomID;
+                host.Send(new GameMsg_C2S_ChangeMusicInfo { m_nMusic = 100, m_nMode = (byte)SongMode.Tradition, m_nLevel = 1 });
+                host.Expect<GameMsg_S2C_ChangeMusicInfoSuc>();
+
+                Harness.Run("send map_of_World OnHallClick");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "no lobby");
+                string label = "m_RoomName label=\"Locked" + host.RoleID + "\"";
+                Harness.Run("send UI_Lobby OnTaikoModeChecked true");
+                Until(() => Harness.Player.Find("UI_Lobby/m_RoomList/m_LoadingAni") == null, "the list did not load");
+                Assert.DoesNotContain(label, Harness.Run("tree UI_Lobby/m_RoomList"));
+                Harness.Run("send UI_Lobby OnTraditionModeChecked true");
+                Until(() => Harness.Run("tree UI_Lobby/m_RoomList").Contains(label), "the filter shows no room");
+
+                string item = null;
+                for (int i = 0; i < 9 && item == null; ++i)
+                {
+                    string path = "UI_Lobby/m_RoomList/m_RoomGrid/m_CellPrefab(Clone)/m_RoomPrefab(Clone)[" + i + "]";
+                    item = Harness.Run("tree " + path).Contains(label) ? path : null;
+                }
+                Harness.Run("click " + item);
+                Until(() => Harness.Player.Find("UI_Lobby/m_RoomPwdUI") != null, "no password asked");
+                Harness.Run("send UI_Lobby/m_RoomPwdUI OnConfirmClick");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_WrongPwd")), "no refusal");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+
+                Harness.Run("click " + item);
+                Until(() => Harness.Player.Find("UI_Lobby/m_RoomPwdUI") != null, "no password asked");
+                Harness.Run("type UI_Lobby/m_RoomPwdUI/m_RoomPwd pw9");
+                Harness.Run("send UI_Lobby/m_RoomPwdUI OnConfirmClick");
+                Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the room");
+                Assert.Equal(RoomData.Me.RoleID, host.Expect<GameMsg_S2C_EnterPlayer>().m_PlayerInfo.m_nRoleID);
+                Harness.Run("send UI_Room DoLeaveRoom");
+                Until(() => RoomData.RoomID == 0, "still in the room");
+            }
+        }
+
+        // The room's invite dialog lists a role in the world, which the tick invites; an invitation from another
+        // room is accepted from its window; a dancer's team is chosen in the room, which becomes a team room.
+        [Fact]
+        public void ARoleIsInvitedIntoTheRoomAndADancerChoosesATeam()
+        {
+            EnterRoom();
+            using (ServerTests.Client friend = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                Harness.Run("send UI_Room OnClickInviteBtn");
+                string row = null;
+                Until(() => (row = FindRow(friend.Name)) != null, "the friend is not offered");
+                Harness.Run("click " + row + "/m_Check");
+                Harness.Run("send UI_Room/m_InviteUI OnClickInviteBtn");
+                Assert.Equal(RoomData.RoomID, friend.Expect<GameMsg_S2C_InviteeNotice>().m_nRoomID);
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_InviteSuc")), "no answer");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                friend.Send(new GameMsg_C2S_InviteeResponse { m_bAccept = true, m_nRoomID = RoomData.RoomID });
+                Until(() => Harness.Run("tree UI_Room").Contains("label=\"" + friend.Name + "\""), "the friend did not come in");
+
+                Harness.Run("send UI_Room OnClickRedTeamBtn");
+                Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
+                Assert.Contains("label=\"" + SystemTips.GetTipsContent("Room_Team_RED") + "\"", Harness.Run("tree UI_Room"));
+                Assert.Equal(RoomData.Me.RoleID, friend.Expect<GameMsg_S2C_UpdateRoleRoomTeamInfo>().m_RoleTeamInfo.m_nRoleID);
+                Harness.Run("send UI_Room OnClickNoTeamBtn");
+                Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
+                Harness.Run("send UI_Room DoLeaveRoom");
+                Until(() => RoomData.RoomID == 0, "still in the room");
+            }
+
+            // The friend's own room invites the game's role: its invitation opens from the message box and is accepted.
+            using (ServerTests.Client host = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                host.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = "Party", m_nRoomType = (byte)CreateRoomType.Normal });
+                uint nRoom = host.Expect<GameMsg_S2C_CreateRoomSuc>().m_RoomInfo.m_nRoomID;
+                host.Send(new GameMsg_C2S_InvitePlayer { mInviteList = { NewPlayer.MainPlayer.RoleAttr.RoleID }, mInviteType = (byte)InviteeType.Room });
+                host.Expect<GameMsg_S2C_InvitePlayerSuc>();
+                MsgBoxInfo invitation = null;
+                Until(() => (invitation = MsgBoxData.GetMsgBoxList().Find(i => i.m_UIFlag == UIFlag.UI_Invitee)) != null, "no invitation");
+                // What the message box's item does when tapped.
+                UIMgr.ShowUISync(invitation.m_UIFlag, invitation.m_WndData, UIFlag.UI_MsgBox);
+                Assert.Contains("label=\"" + host.Name + "\"", Harness.Run("tree UI_Invitee"));
+                Harness.Run("send UI_Invitee OnClickAcceptBtn");
+                Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the host's room");
+                Harness.Run("send UI_Room DoLeaveRoom");
+                Until(() => RoomData.RoomID == 0, "still in the room");
+            }
+        }
+
+        static string FindRow(string name)
+        {
+            for (int i = 0; i < 20; ++i)
+            {
+                string path = "UI_Room/m_InviteUI/m_Grid/m_RowPrefab(Clone)" + (i > 0 ? "[" + i + "]" : "");
+                if (Harness.Player.Find(path) != null && Harness.Run("tree " + path).Contains("label=\"" + name + "\""))
+                {
+                    return path;
+                }
+            }
+            return null;
         }
 
         // The role out of its room, in the world.
