@@ -33,11 +33,11 @@ public class UIViewGuide_Ctrl : MonoBehaviour
 	private void RefreshGuideList()
 	{
 		List<SongMode> modeList = new List<SongMode>();
-		// SuperOsu is added ahead of the Taiko to Max range so it heads the list. Other modes
-		// below Taiko are never listed.
+		// SuperOsu is added ahead of the Taiko to SuperOsu range so it heads the list (once). Other
+		// modes below Taiko are never listed.
 		SongMode songMode = SongMode.SuperOsu;
 		AddModeToList(songMode, modeList);
-		for (SongMode index = SongMode.Taiko; index < SongMode.Max; ++index)
+		for (SongMode index = SongMode.Taiko; index < SongMode.SuperOsu; ++index)
 		{
 			AddModeToList(index, modeList);
 		}
