@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using PrideLor.Client.Common.Messenger;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Friend;
 using UnityEngine;
 
 /// <summary>
 /// Result of a player search in the friend window: the players found, as a friend list of type
-/// FindPlayer (with its options), or a tip that no one matched.
+/// FindPlayer (with its options), or a tip that no one matched. It shows, empty, with the search page
+/// (Show_FriendSearchUI), so that its list is ready when the roles found come.
 /// </summary>
 public class PlayerUI_Ctrl : MonoBehaviour
 {
@@ -13,6 +15,23 @@ public class PlayerUI_Ctrl : MonoBehaviour
 	private FriendUI_ItemList m_ItemList;
 	[SerializeField]
 	private UILabel m_ResultLabel;
+
+	void Awake()
+	{
+		Messenger.AddListener("Show_FriendSearchUI", OnShowSearchUI);
+	}
+
+	void OnDestroy()
+	{
+		Messenger.RemoveListener("Show_FriendSearchUI", OnShowSearchUI);
+	}
+
+	void OnShowSearchUI()
+	{
+		gameObject.SetActive(true);
+		m_ResultLabel.text = string.Empty;
+		m_ItemList.InitFriendList(FriendType.FindPlayer, new List<FriendInfo>());
+	}
 
 	public void InitPlayerList(List<PlayerInfo> list, string searchText)
 	{
