@@ -69,6 +69,7 @@ namespace GameServer.Areas
             m_Start = DateTime.UtcNow.Date.AddDays(-7);
             m_End = m_Start.AddDays(60);
             m_Announcements.Add(new CAnnounceInfo { m_nAnnounceType = 0, m_strAnnounceTitle = "Welcome", m_strAnnounceContent = "Dance rooms, the mall, friends and couples are open on this server.", m_strDate = DateTime.UtcNow.ToString("yyyy-MM-dd"), m_bIsHot = true });
+            m_Announcements.Add(new CAnnounceInfo { m_nAnnounceType = 0, m_strAnnounceTitle = "New songs", m_strAnnounceContent = "Three new songs are in the dance rooms this week.", m_strDate = DateTime.UtcNow.ToString("yyyy-MM-dd"), m_bIsHot = true });
             for (int i = 0; i < s_OnlineWaits.Length; i++)
             {
                 RewardItemAndMoney gift = new RewardItemAndMoney { m_nMoney = 100 * (i + 1), m_nBindMoney = i == 2 ? 10 : 0 };
