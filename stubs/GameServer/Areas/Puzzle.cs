@@ -29,7 +29,7 @@ namespace GameServer.Areas
             public int m_Money;
         }
 
-        // What a role has filled: each puzzle's pieces ('0' filled, '1' not) and when it was completed.
+        // What a role has filled: each puzzle's pieces ('1' filled, '0' not: the cover the client shows for '0') and when it was completed.
         sealed class Filled
         {
             public readonly Dictionary<int, char[]> m_Pieces = new Dictionary<int, char[]>();
@@ -40,7 +40,7 @@ namespace GameServer.Areas
                 char[] pieces;
                 if (!m_Pieces.TryGetValue(nPuzzle, out pieces))
                 {
-                    pieces = new string('1', Pieces).ToCharArray();
+                    pieces = new string('0', Pieces).ToCharArray();
                     m_Pieces[nPuzzle] = pieces;
                 }
                 return pieces;
@@ -90,7 +90,7 @@ namespace GameServer.Areas
             }
             Filled filled = role.Get<Filled>();
             char[] pieces = filled.Of(puzzle.m_Id);
-            if (pieces[msg.m_PieceIndex] == '0')
+            if (pieces[msg.m_PieceIndex] == '1')
             {
                 session.Send(new GameMsg_S2C_FillPuzzleFail { m_ErrorType = ErrNotAllowed });
                 return;
@@ -102,9 +102,9 @@ namespace GameServer.Areas
                 return;
             }
             ItemsArea.UseUp(session, item);
-            pieces[msg.m_PieceIndex] = '0';
+            pieces[msg.m_PieceIndex] = '1';
             GameMsg_S2C_FillPuzzleSuc res = new GameMsg_S2C_FillPuzzleSuc { m_PuzzleID = puzzle.m_Id, m_PieceIndex = msg.m_PieceIndex };
-            if (Array.IndexOf(pieces, '1') < 0)
+            if (Array.IndexOf(pieces, '0') < 0)
             {
                 res.m_CompleteTime = WorldArea.Seconds(DateTime.UtcNow);
                 filled.m_Completed[puzzle.m_Id] = res.m_CompleteTime;

@@ -5,7 +5,7 @@ using PrideLor.Client.Network.Puzzle;
 namespace PrideLor.Client.Logic.Puzzle
 {
     /// <summary>
-    /// The puzzles as the server synced them, each with its pieces ('0' for an open piece), and the
+    /// The puzzles as the server synced them, each with its pieces ('1' for a filled piece, '0' for one still covered), and the
     /// help shown beside them.
     /// </summary>
     public class PuzzleData
@@ -49,7 +49,7 @@ namespace PrideLor.Client.Logic.Puzzle
             {
                 if (msg.m_PieceIndex >= 0 && msg.m_PieceIndex < info.m_PieceState.Count)
                 {
-                    info.m_PieceState[msg.m_PieceIndex] = '0';
+                    info.m_PieceState[msg.m_PieceIndex] = '1';
                 }
                 if (msg.m_CompleteTime > 0)
                 {
