@@ -26,10 +26,11 @@ public class FriendUI_ItemList : MonoBehaviour
 		get { return m_curFriendType; }
 	}
 
-	void Start()
+	void Awake()
 	{	
 		// Cells read this data by index 0, 1, 2 in FriendUI_Item.OnCellCreate, so the order must
-		// stay list, panel, option menu.
+		// stay list, panel, option menu. Attached on Awake: a window shown in the frame it is made
+		// fills its list before its Start.
 		m_FriendItemGrid.InitOffset(m_Shifting);
 		m_FriendItemGrid.AttachData(this);	
 		m_FriendItemGrid.AttachData(m_DragPanel);

@@ -17,9 +17,10 @@ public class MsgBoxUI_ItemList : MonoBehaviour
     private List<MsgBoxInfo>                        m_CurMsgBoxInfoList;         // Current having msg box item's infos.
 
     /// <summary>
-    /// The offset and the option list are attached once here, before any call that fills the grid.
+    /// The offset and the option list are attached once here, before any call that fills the grid
+    /// (on Awake: a window shown in the frame it is made fills its list before its Start).
     /// </summary>
-    private void Start()
+    private void Awake()
     {
         m_ItemGrid.InitOffset(m_Shifting);
         m_ItemGrid.AttachData(m_MsgBoxOptionList);

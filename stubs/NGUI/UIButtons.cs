@@ -207,7 +207,8 @@ public class UICheckbox : MonoBehaviour
 	}
 }
 
-// A text input: typing arrives as OnInput (a backspace removes a character, a newline submits).
+// A text input: typing arrives as OnInput (a backspace removes a character, a newline submits); Append adds text
+// at the end the same way.
 // A submit calls onSubmit and sends functionName with the text to eventReceiver (itself when none).
 public class UIInput : MonoBehaviour
 {
@@ -280,6 +281,12 @@ public class UIInput : MonoBehaviour
 	void OnSelect(bool isSelected)
 	{
 		selected = isSelected;
+	}
+
+	// Adds text at the end, as typing it would (an emote's code the chat puts into its line).
+	public void Append(string input)
+	{
+		OnInput(input);
 	}
 
 	void OnInput(string input)

@@ -127,6 +127,46 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
 
+        // The activity window from the world: its briefs open the announcements on the one tapped, and a row of
+        // the announcements shows its own.
+        [Fact]
+        public void TheActivityWindowsBriefsOpenTheAnnouncements()
+        {
+            _ = MyRole();
+            int nLog = Harness.Log.Count;
+            Harness.Run("send map_of_World OnNoticeClick");
+            string brief = "UI_Activity/m_BriefList/m_BriGrid/m_ItemPreb(Clone)";
+            Assert.True(Until(() => Harness.Run("tree " + brief + "[1]").Contains("m_Brief label=\"New songs\"")));
+            Harness.Run("click " + brief + "[1]");
+            Assert.True(Until(() => Harness.Run("tree UI_Activity/annsTab/m_Title").Contains("label=\"New songs\"")));
+            Harness.Run("click UI_Activity/annsTab/m_AnnounceItemList/m_AnnounceGrid/m_Preb(Clone)");
+            Assert.Contains("label=\"Welcome\"", Harness.Run("tree UI_Activity/annsTab/m_Title"));
+            Harness.Run("send UI_Activity/annsTab OnClickReturn");
+            Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION") || l.Contains("max per line is 0"));
+            Harness.Run("send UI_Activity OnClickReturn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
+        // A picture of the activity window's banner opens the event center on its event's page; an entry of the
+        // center tapped opens its own.
+        [Fact]
+        public void TheBannerOpensTheCenterWhereAnEntryOpensItsPage()
+        {
+            _ = MyRole();
+            Harness.Run("send map_of_World OnNoticeClick");
+            string picture = "UI_Activity/m_PicList/m_DragGrid/m_ItemPreb(Clone)";
+            Assert.True(Until(() => Harness.Player.Find(picture + "[1]") != null && AllActivityData.m_AllActList.Count > 1));
+            Harness.Run("click " + picture + "[1]");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_ItemReward") != null));
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[2]");
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_OnLineTime") != null));
+            Assert.Null(Harness.Player.Find("UI_ActivityCenter/m_ItemReward"));
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            Harness.Run("send UI_Activity OnClickReturn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
         // Two Wish Stars buy the first exchange tier (a speaker and gold); with none left the tier is refused.
         [Fact]
         public void WishStarsBuyTheirExchangeTierAndTooFewAreRefused()
@@ -335,18 +375,12 @@ namespace Game.Tests
 
         static readonly DateTime[] s_Season = { Harness.Server.Area<FestivalArea>().m_Start, Harness.Server.Area<FestivalArea>().m_End };
 
-        static void TakeFreeGift(FestivalUI_Control wnd, byte nIndex)
+        // The slot of that free gift, tapped.
+        static string TakeFreeGift(FestivalUI_Control wnd, byte nIndex)
         {
-            foreach (FestivalUI_FreeGiftType slot in wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>())
-            {
-                if (slot.FreeGiftType == nIndex)
-                {
-                    // What the slot's button does when tapped.
-                    wnd.gameObject.SendMessage("OnClickFreeGiftBtn", slot.gameObject);
-                    return;
-                }
-            }
-            Assert.Fail("free gift " + nIndex + " is not shown");
+            FestivalUI_FreeGiftType slot = Array.Find(wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>(), s => s.FreeGiftType == nIndex);
+            Assert.True(slot != null, "free gift " + nIndex + " is not shown");
+            return Harness.Run("click UI_Festival/" + slot.name);
         }
 
         // A free gift of the festival is given once: its gold comes, its slot shows it taken, a second try is refused.
@@ -358,14 +392,16 @@ namespace Game.Tests
             Assert.Equal(3, AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Count);
             bool bTaken = MyRole().Get<FestivalLog>().m_GiftsTaken.Contains(1);
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            TakeFreeGift(wnd, 1);
             if (!bTaken)
             {
+                TakeFreeGift(wnd, 1);
                 Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200));
                 Assert.Equal(1, AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Find(g => g.m_Index == 1).m_State);
                 UIMgr.HideUI(UIFlag.UI_Reward);
-                TakeFreeGift(wnd, 1);
             }
+            // Its slot, taken, takes no tap; a tap that came before the slot knew (what the slot sends) is refused.
+            Assert.Contains("takes no tap", TakeFreeGift(wnd, 1));
+            wnd.gameObject.SendMessage("OnClickFreeGiftBtn", Array.Find(wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>(), g => g.FreeGiftType == 1).gameObject);
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_FreeGift_Error_2"))));
             Assert.Equal(nMoney + (bTaken ? 0u : 200u), NewPlayer.MainPlayer.RoleAttr.Money);
             CloseFestival();
@@ -492,6 +528,7 @@ namespace Game.Tests
         {
             Role role = MyRole();
             lock (Harness.Server.Lock) role.Get<LuckDrawLog>().m_FreeDay = DateTime.MinValue;
+            int nLog = Harness.Log.Count;
             OpenLuckDraw();
             Assert.Equal(20, LuckDrawData.m_LuckDrawItemList.Count);
             Assert.Equal(1, LuckDrawData.m_FreeChance);
@@ -501,6 +538,8 @@ namespace Game.Tests
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 1));
             // The highlight walks the grid to the prize's cell, then the prize shows.
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
+            // The highlight walked the grid's twenty cells without a fault.
+            Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));
 
             Harness.Run("send UI_LuckDraw OnClickRecord");
             Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));

@@ -8,6 +8,7 @@ using PrideLor.Client.Logic.Puzzle;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Puzzle;
 using PrideLor.Client.Network.VIP;
@@ -290,6 +291,214 @@ namespace Game.Tests
             }
         }
 
+        const string Tile = "UI_Mall/m_MallGoodsGrid/m_CellPrefab(Clone)/m_GoodsItemPrefab(Clone)";
+
+        // The mall from the world's shop, its first page of goods drawn.
+        static void OpenMall()
+        {
+            Assert.True(s_InWorld.Value);
+            Harness.Run("send map_of_World OnShopClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Mall) && Harness.Run("tree " + Tile + "[1]").Contains("m_labelTitle label=")));
+        }
+
+        static void CloseMall()
+        {
+            Harness.Run("send UI_Mall OnClick_Return");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
+        static uint GoodOf(string tile)
+        {
+            return Harness.Player.Find(tile).GetComponent<MallGoodsItem>().ItemInfo.m_nType;
+        }
+
+        // Two goods wished for from their tiles come into the wish list; one wished for again is refused.
+        [Fact]
+        public void TwoGoodsWishedForFromTheirTilesComeIntoTheWishList()
+        {
+            OpenMall();
+            uint[] goods = { GoodOf(Tile), GoodOf(Tile + "[1]") };
+            foreach (string tile in new[] { Tile, Tile + "[1]" })
+            {
+                Harness.Run("send " + tile + " OnClickDesire");
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Mall_DesireOK"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
+            lock (Harness.Server.Lock)
+            {
+                System.Collections.Generic.List<uint> wishes = new System.Collections.Generic.List<uint>();
+                foreach (PrideLor.Client.Network.Item.CItemBase item in Me.Column(Item_Column.ItemBagColumn_Desire).Values) wishes.Add(item.m_ItemInfo.m_nType);
+                Assert.Contains(goods[0], wishes);
+                Assert.Contains(goods[1], wishes);
+            }
+            Harness.Run("send " + Tile + " OnClickDesire");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("m_TipsLabel") && !Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Mall_DesireOK"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            CloseMall();
+        }
+
+        // Two goods put into the cart from their tiles are bought at the tiers tapped in the cart, for the total it
+        // shows.
+        [Fact]
+        public void TwoGoodsInTheCartAreBoughtAtTheTiersChosen()
+        {
+            OpenMall();
+            uint[] goods = { GoodOf(Tile), GoodOf(Tile + "[1]") };
+            uint[] held = { NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[0]), NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[1]) };
+            Harness.Run("send " + Tile + " OnClickBuy");
+            Harness.Run("send " + Tile + "[1] OnClickBuy");
+            Harness.Run("send UI_Mall OnClick_UICart");
+            string row = "UI_MallCart/cartGrid/prefabCartGoods(Clone)";
+            Assert.True(Pump(() => Harness.Run("tree " + row + "[1]").Contains("goodsName label=")));
+            string before = Harness.Run("tree UI_MallCart/totalActPrice");
+            Harness.Run("click " + row + "/m_TierBoxes3");
+            Harness.Run("click " + row + "[1]/m_TierBoxes1");
+            Assert.Contains("m_TierBoxes3 checkbox=on", Harness.Run("tree " + row));
+            Assert.Contains("m_TierBoxes0 checkbox=off", Harness.Run("tree " + row));
+            string total = Harness.Player.Find("UI_MallCart/totalActPrice").GetComponent<UILabel>().text;
+            Assert.NotEqual(before, Harness.Run("tree UI_MallCart/totalActPrice"));
+
+            uint money = NewPlayer.MainPlayer.RoleAttr.Money;
+            Harness.Run("send UI_MallCart OnClickPay");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[0]) == held[0] + 1 && NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[1]) == held[1] + 1));
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - uint.Parse(total)));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
+            CloseMall();
+        }
+
+        // The seven-colour wardrobe's library lists its suits; a suit's detail previews a colour of its rainbow.
+        [Fact]
+        public void TheWardrobeLibraryListsItsSuitsAndPreviewsAColour()
+        {
+            Assert.True(s_InWorld.Value);
+            Harness.Run("send map_of_World OnClothEffectClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
+            Harness.Run("send UI_ClothEffect OnClickLibrary");
+            string suit = "UI_ClothEffect/m_LibraryCtrl/m_LibraryGrid/m_CellPrefab(Clone)/m_ItemPrefab(Clone)";
+            Assert.True(Pump(() => Harness.Run("tree " + suit + "[1]").Contains("m_LabelSuitName label=")));
+            string name = Harness.Player.Find(suit + "[1]/m_LabelSuitName").GetComponent<UILabel>().text;
+            Assert.NotEqual(name, Harness.Player.Find(suit + "/m_LabelSuitName").GetComponent<UILabel>().text);
+            Harness.Run("send " + suit + "[1] OnClickEvent");
+            Assert.True(Pump(() => Harness.Run("tree UI_ClothEffect/m_DetailCtrl/m_DetailItem").Contains("label=\"" + name + "\"")));
+            Harness.Run("send UI_ClothEffect/m_DetailCtrl/m_Rainbow/m_ArrayRainBowItem2 OnClickItem");
+            Assert.True(Pump(() => Harness.Player.Find("UI_ClothEffect/m_DetailPreview/m_ColorSprite") != null));
+            Assert.Equal(PrideLor.Client.Logic.ClothEffect.ClothEffectData.GetClothColorSpriteName(ClothEffectSevenColorType.Yellow), Harness.Player.Find("UI_ClothEffect/m_DetailPreview/m_ColorSprite").GetComponent<UISprite>().spriteName);
+            Harness.Run("send UI_ClothEffect OnClickClose");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
+        // A role found by name in the friend window's search shows in the result row and is applied to from there
+        // (no one is found for a name nobody has); once it accepts, it is the player's friend, listed by name, and a
+        // note is written for it from its row.
+        [Fact]
+        public void ARoleFoundByNameIsAppliedToFromTheSearchAndBecomesAFriend()
+        {
+            Assert.True(s_InWorld.Value);
+            string name = "Pal" + Environment.ProcessId;
+            using (OtherRole pal = new OtherRole(name))
+            using (OtherRole pal2 = new OtherRole(name + "b"))
+            {
+                // What the world's personal board opens.
+                UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
+                Harness.Run("send UI_Friend OnFindPlayer true");
+                Harness.Run("send UI_Friend SetSearchType Name");
+                Harness.Run("type UI_Friend/m_FindPlayerText Nobody" + Environment.ProcessId);
+                Harness.Run("send UI_Friend OnClickFindPlayer");
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Fri_FindNoPlayer"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+
+                Harness.Run("type UI_Friend/m_FindPlayerText " + name);
+                Harness.Run("send UI_Friend OnClickFindPlayer");
+                string found = "UI_Friend/resultUI_Ctrl/m_ItemList/m_FriendItemGrid/m_ItemPreb(Clone)";
+                Assert.True(Pump(() => Harness.Run("tree " + found).Contains("nameUILabel label=\"" + name + "\"")));
+                Assert.Contains("nameUILabel label=\"" + name + "b\"", Harness.Run("tree " + found + "[1]"));
+                Harness.Run("click " + found);
+                Harness.Run("click UI_Friend/friendUI_OptionList/OptionAdd");
+                Assert.True(Pump(() => Harness.Run("tree UI_Friend_Apply").Contains("targetName label=\"" + name + "\"")));
+                Harness.Run("send UI_Friend_Apply OnClickSubmit");
+                Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
+
+                pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
+                Assert.True(Pump(() => FriendData.IsInFriendList(pal.Role.m_nRoleID)));
+                Harness.Run("send UI_Friend OnFindPlayer false");
+                Harness.Run("send UI_Friend OnMyFriendClickEvent true");
+                string friend = null;
+                Assert.True(Pump(() => (friend = Row("UI_Friend/m_FriendList/m_FriendItemGrid", "nameUILabel label=\"" + name + "\"")) != null));
+                Harness.Run("click " + friend);
+                Harness.Run("click UI_Friend/friendUI_OptionList/OptionReworkNotes");
+                Harness.Run("type UI_Friend/ReworkNotes/FriendNotes Dance buddy");
+                Harness.Run("send UI_Friend/ReworkNotes OnOKClickEvent");
+                Assert.True(Pump(() => { lock (Harness.Server.Lock) return Me.Get<GameServer.Areas.FriendBook>().m_Friends[pal.Role.m_nRoleID].m_strNotes == "Dance buddy"; }));
+                UIMgr.HideUI(UIFlag.UI_Friend);
+            }
+        }
+
+        // A friend request that came in is in the message box: its row's option opens the request's window, which
+        // accepts it; the two are friends. Opened again, the request is no more.
+        [Fact]
+        public void AFriendRequestOpenedFromTheMessageBoxIsAccepted()
+        {
+            Assert.True(s_InWorld.Value);
+            string name = "Asker" + Environment.ProcessId;
+            using (OtherRole asker = new OtherRole(name))
+            {
+                asker.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
+                Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().Exists(i => i.m_strTxt == name)));
+                UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
+                string row = null;
+                Assert.True(Pump(() => (row = Row("UI_MsgBox/m_Normal/m_MsgBoxList/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
+                Harness.Run("click " + row);
+                Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
+                Assert.True(Pump(() => Harness.Run("tree UI_Friend_Accept").Contains("targetName label=\"" + name + "\"")));
+                Harness.Run("send UI_Friend_Accept OnClickAccept");
+                Assert.True(Pump(() => FriendData.IsInFriendList(asker.Role.m_nRoleID)));
+                Assert.True(Pump(() => asker.Got<GameMsg_S2C_NotifyHasBeenAccepted>() == 1));
+
+                UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
+                Assert.True(Pump(() => (row = Row("UI_MsgBox/m_Normal/m_MsgBoxList/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
+                Harness.Run("click " + row);
+                Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept)));
+                Harness.Run("send UI_Friend_Accept OnClickAccept");
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Fri_NoApplication"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
+        }
+
+        // The path of the row of the grid (a copy of its m_ItemPreb) that shows that text, if shown.
+        static string Row(string grid, string text)
+        {
+            int n = 0;
+            foreach (UnityEngine.Transform t in Harness.Player.Find(grid).transform)
+            {
+                if (t.name != "m_ItemPreb(Clone)" || !t.gameObject.activeSelf) continue;
+                string path = grid + "/m_ItemPreb(Clone)" + (n > 0 ? "[" + n + "]" : "");
+                n++;
+                if (Harness.Run("tree " + path).Contains(text)) return path;
+            }
+            return null;
+        }
+
+        // An emote chosen in the lobby's chat goes into the line being typed, and is said with it.
+        [Fact]
+        public void AnEmoteChosenInTheChatIsSaidWithTheLine()
+        {
+            Assert.True(s_InWorld.Value);
+            Harness.Run("send map_of_World OnHallClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+            Harness.Run("send UI_Lobby/chatUI_HSCtrl OnClick");
+            Harness.Run("type UI_Chat/m_TxtInput Hi");
+            Harness.Run("send UI_Chat SetEmotionCode 15");
+            Assert.Contains("input=\"Hi#15#\"", Harness.Run("tree UI_Chat/m_TxtInput"));
+            Harness.Run("send UI_Chat OnSendBtnSubmit");
+            Assert.True(Pump(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hi#15#" && c.SendRoleName == NewPlayer.MainPlayer.RoleAttr.RoleName)));
+            Harness.Run("send UI_Chat OnSubBackBtn");
+            Harness.Run("send UI_Lobby OnBackBtnClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
         // Wish Stars come into the player's bag (as the mall would sell them).
         static void GiveWishStars(int count)
         {
@@ -302,31 +511,39 @@ namespace Game.Tests
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31024) == held + count));
         }
 
-        static PuzzleUI_Control OpenPuzzles()
+        // The puzzle window (no screen of the game opens it yet), its cells drawn.
+        static void OpenPuzzles()
         {
             Assert.True(s_InWorld.Value);
             Assert.NotEmpty(PuzzleData.m_PuzzleList);
             UIMgr.ShowUISync(UIFlag.UI_Puzzle, UIFlag.UI_World);
-            Harness.Run("wait 0.3");
-            return (PuzzleUI_Control)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(PuzzleUI_Control)), o => ((PuzzleUI_Control)o).gameObject.activeInHierarchy);
+            Assert.True(Pump(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(PuzzleUI_PuzzleItem)), o => ((PuzzleUI_PuzzleItem)o).m_PuzzleInfo != null).Length == PuzzleData.m_PuzzleList.Count));
         }
 
-        // The puzzles came with the way in; each piece tapped takes a Wish Star, and the last one completes the
-        // puzzle: its reward window shows and the reward comes into the bag.
+        // The cover of a piece of the puzzle at that place of the window's list.
+        static string Piece(int nPuzzle, int nPiece)
+        {
+            return "UI_Puzzle/m_PuzzleList/m_ItemGrid/m_ItemPreb(Clone)" + (nPuzzle > 0 ? "[" + nPuzzle + "]" : "") + "/m_Pieces" + nPiece;
+        }
+
+        // The puzzles came with the way in; each piece tapped takes a Wish Star and shows filled ('1', its cover
+        // gone), and the last one completes the puzzle: its reward window shows and the reward comes into the bag.
         [Fact]
         public void FillingEveryPieceOfAPuzzleCompletesItWithItsReward()
         {
-            PuzzleUI_Control window = OpenPuzzles();
-            PuzzleInfo puzzle = PuzzleData.m_PuzzleList.Find(p => p.m_CompleteTime == 0 && p.m_PieceState.TrueForAll(c => c == '1'));
+            OpenPuzzles();
+            int nPuzzle = PuzzleData.m_PuzzleList.FindIndex(p => p.m_CompleteTime == 0 && p.m_PieceState.TrueForAll(c => c == '0'));
+            PuzzleInfo puzzle = PuzzleData.m_PuzzleList[nPuzzle];
             GiveWishStars(puzzle.m_PieceState.Count);
             uint money = NewPlayer.MainPlayer.RoleAttr.Money;
             uint reward = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(puzzle.m_Reward[0].m_nItemID);
             for (int i = 0; i < puzzle.m_PieceState.Count; i++)
             {
-                window.RequestOpenPiece(puzzle.m_PuzzleID, i);
+                Harness.Run("click " + Piece(nPuzzle, i));
                 int piece = i;
-                Assert.True(Pump(() => puzzle.m_PieceState[piece] == '0'));
+                Assert.True(Pump(() => puzzle.m_PieceState[piece] == '1'));
             }
+            Assert.True(Pump(() => Harness.Player.Find(Piece(nPuzzle, 0)) == null));
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
             Assert.True(puzzle.m_CompleteTime > 0);
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(puzzle.m_Reward[0].m_nItemID) == reward + 1));
@@ -335,12 +552,13 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_Puzzle);
         }
 
-        // Without a Wish Star a piece stays closed and the window tells why.
+        // Without a Wish Star a piece stays covered and the window tells why.
         [Fact]
         public void APieceWithoutItsItemStaysClosed()
         {
-            PuzzleUI_Control window = OpenPuzzles();
-            PuzzleInfo puzzle = PuzzleData.m_PuzzleList.Find(p => p.m_CompleteTime == 0);
+            OpenPuzzles();
+            int nPuzzle = PuzzleData.m_PuzzleList.FindIndex(p => p.m_CompleteTime == 0);
+            PuzzleInfo puzzle = PuzzleData.m_PuzzleList[nPuzzle];
             lock (Harness.Server.Lock)
             {
                 PrideLor.Client.Network.Item.CItemBase stars = Me.FindItem(31024);
@@ -351,10 +569,11 @@ namespace Game.Tests
                 }
             }
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31024) == 0));
-            int piece = puzzle.m_PieceState.IndexOf('1');
-            window.RequestOpenPiece(puzzle.m_PuzzleID, piece);
+            int piece = puzzle.m_PieceState.IndexOf('0');
+            Harness.Run("click " + Piece(nPuzzle, piece));
             Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Puzzle_Error_3"))));
-            Assert.Equal('1', puzzle.m_PieceState[piece]);
+            Assert.Equal('0', puzzle.m_PieceState[piece]);
+            Assert.NotNull(Harness.Player.Find(Piece(nPuzzle, piece)));
             Harness.Run("click TipsBoxControl/m_OkButton");
             UIMgr.HideUI(UIFlag.UI_Puzzle);
         }

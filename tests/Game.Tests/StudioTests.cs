@@ -91,8 +91,8 @@ namespace Game.Tests
 
             Harness.Run("send map_of_World OnStudioClick");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create), "no studio building");
-            StudioUI_CreateCtrl create = Harness.Player.Find("UI_Studio_Create").GetComponent<StudioUI_CreateCtrl>();
-            create.OnItemClickEvent(StudioType.Single, false);
+            // The building's first theme is the single studio.
+            Harness.Run("click UI_Studio_Create/m_CreateItems0");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioType == StudioType.Single, "not in the studio");
             CStudioThemeInfo theme = StudioInfoMgr.GetThemeInfoByID((uint)StudioType.Single);
@@ -103,8 +103,8 @@ namespace Game.Tests
             Harness.Run("send UI_Studio_Interior OnBackClickEvent");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the studio");
-            create = Harness.Player.Find("UI_Studio_Create").GetComponent<StudioUI_CreateCtrl>();
-            create.OnItemClickEvent(StudioType.Single, true);
+            Until(() => Harness.Player.Find("UI_Studio_Create/m_CreateItems0/m_Select") != null, "the theme does not show as open");
+            Harness.Run("click UI_Studio_Create/m_CreateItems0");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioId != 0, "not back in the studio");
 
             float fBefore = StudioData.m_StudioTimeRemain;
@@ -353,6 +353,15 @@ namespace Game.Tests
                 Assert.Equal(nLeft - 1, ConstellationLobbyData.NLeftUseCount);
                 Assert.True(ConstellationLobbyData.questionInfos.Count > 0);
                 Assert.Equal(me, other.Expect<GameMsg_S2C_ConstellationMatchSuc>().m_cMatchSucInfo.m_nRoleID);
+
+                // The three questions, answered from the question panel's buttons, go to the server.
+                Until(() => Harness.Player.Find("UI_ConstellationLobby/question") != null, "no questions");
+                foreach (string answer in new[] { "B", "C", "A" })
+                {
+                    Harness.Run("click UI_ConstellationLobby/question/" + answer);
+                }
+                Until(() => Harness.Server.World.FindRole(me).Get<GameServer.Areas.RoleArea.RoleSettings>().m_Answers != null, "no answers sent");
+                Assert.Equal(new ushort[] { 1, 2, 0 }, Harness.Server.World.FindRole(me).Get<GameServer.Areas.RoleArea.RoleSettings>().m_Answers);
 
                 // The pair's chatting room: an amusement room of the two.
                 Harness.Run("send UI_ConstellationLobby OnEnterChattingRoom");
