@@ -332,7 +332,7 @@ namespace Game.Tests
                 Assert.Contains(goods[1], wishes);
             }
             Harness.Run("send " + Tile + " OnClickDesire");
-            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("m_TipsLabel") && !Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Mall_DesireOK"))));
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Mall_MALL_ITEM_UNIQUEEXIST"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
             CloseMall();
         }
