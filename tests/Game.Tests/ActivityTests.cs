@@ -376,11 +376,11 @@ namespace Game.Tests
         static readonly DateTime[] s_Season = { Harness.Server.Area<FestivalArea>().m_Start, Harness.Server.Area<FestivalArea>().m_End };
 
         // The slot of that free gift, tapped.
-        static string TakeFreeGift(FestivalUI_Control wnd, byte nIndex)
+        static string TakeFreeGift(UIWnd wnd, byte nIndex)
         {
             FestivalUI_FreeGiftType slot = Array.Find(wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>(), s => s.FreeGiftType == nIndex);
             Assert.True(slot != null, "free gift " + nIndex + " is not shown");
-            return Harness.Run("click UI_Festival/" + slot.name);
+            return Harness.Run("click " + wnd.name + "/" + slot.name);
         }
 
         // A free gift of the festival is given once: its gold comes, its slot shows it taken, a second try is refused.
@@ -404,6 +404,29 @@ namespace Game.Tests
             wnd.gameObject.SendMessage("OnClickFreeGiftBtn", Array.Find(wnd.GetComponentsInChildren<FestivalUI_FreeGiftType>(), g => g.FreeGiftType == 1).gameObject);
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_FreeGift_Error_2"))));
             Assert.Equal(nMoney + (bTaken ? 0u : 200u), NewPlayer.MainPlayer.RoleAttr.Money);
+            CloseFestival();
+        }
+
+        // The rainbow festival window's free gift slot, tapped, gives its gift (two Wish Stars) once; taken, it takes
+        // no tap.
+        [Fact]
+        public void TheRainbowFestivalsFreeGiftSlotGivesItsGiftOnce()
+        {
+            Role role = MyRole();
+            OpenFestival();
+            UIMgr.HideUI(UIFlag.UI_Festival);
+            UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang, null);
+            ActivityXuliangUI_Control wnd = Harness.Player.Find("UI_ActivityXuliang").GetComponent<ActivityXuliangUI_Control>();
+            Assert.True(Until(() => wnd.ReadyShow));
+            if (!role.Get<FestivalLog>().m_GiftsTaken.Contains(2))
+            {
+                uint nStars = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(ActivitiesArea.WishStar);
+                TakeFreeGift(wnd, 2);
+                Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(ActivitiesArea.WishStar) == nStars + 2));
+                Assert.True(Until(() => AllActivityData.m_FreeGiftInfo.m_FreeGiftIndex.Find(g => g.m_Index == 2).m_State == 1));
+                UIMgr.HideUI(UIFlag.UI_Reward);
+            }
+            Assert.True(Until(() => TakeFreeGift(wnd, 2).Contains("takes no tap")));
             CloseFestival();
         }
 
