@@ -490,10 +490,19 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
             Harness.Run("send UI_Lobby/chatUI_HSCtrl OnClick");
             Harness.Run("type UI_Chat/m_TxtInput Hi");
-            Harness.Run("send UI_Chat SetEmotionCode 15");
-            Assert.Contains("input=\"Hi#15#\"", Harness.Run("tree UI_Chat/m_TxtInput"));
+            Harness.Run("send UI_Chat SetEmotionCode 3");
+            Harness.Run("send UI_Chat SetEmotionCode 4");
+            Assert.Contains("input=\"Hi#3##4#\"", Harness.Run("tree UI_Chat/m_TxtInput"));
             Harness.Run("send UI_Chat OnSendBtnSubmit");
-            Assert.True(Pump(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hi#15#" && c.SendRoleName == NewPlayer.MainPlayer.RoleAttr.RoleName)));
+            Assert.True(Pump(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hi#3##4#" && c.SendRoleName == NewPlayer.MainPlayer.RoleAttr.RoleName)));
+            // The chat cleared of it (the emotes' atlas is missing art, whose absence later chats would log).
+            foreach (string screen in new[] { "OnScreenCurrentChannel", "OnScreenComplexChannel" })
+            {
+                Harness.Run("send UI_Chat " + screen + " true");
+                Harness.Run("send UI_Chat OnCleanChatClickEvent");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+            }
+            Assert.DoesNotContain(ChatData.GetChatsCurrent(), c => c.Txt == "Hi#3##4#");
             Harness.Run("send UI_Chat OnSubBackBtn");
             Harness.Run("send UI_Lobby OnBackBtnClick");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
