@@ -1508,6 +1508,14 @@ public class CHeartBeatMatch : CMatchBase {
         return con;
     }
 
+    /// <summary>
+    /// The drum (HeartBeatDrumBeat) tells the match it was struck: its classic rounds take the beat.
+    /// </summary>
+    private void OnDrumBeat()
+    {
+        m_TraAni.SendMessage("OnDrumBeat", SendMessageOptions.DontRequireReceiver);
+    }
+
     private void OnClick_QuitRoom()
     {
         OnQuitRoom();

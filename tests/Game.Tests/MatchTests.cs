@@ -469,5 +469,86 @@ namespace Game.Tests
             Assert.Equal(0, osu.LatestRoundMark.Value);
             Assert.Equal(10, osu.ComboCount.Value);
         }
+
+        // Heart beat through its own input, a frame at a time: each drum ball is struck as it reaches the check point (the
+        // left drum for red, the right for blue, both for a mixed one); each classic round's balls are tapped as it opens
+        // and its drum struck as the bar reaches the check line. The server counts the team's mark and heart value from
+        // the rated rounds, and the result, which the winner's effect opens, shows them with the winning team's dancer.
+        [Fact]
+        public void HeartBeatIsScoredFromItsInputAndTheResultNamesTheWinningTeam()
+        {
+            EnterRoom();
+            ChooseSong(SongMode.HeartBeat, 101);
+            Harness.Run("send UI_Room OnClickStartBtn");
+            Until(() => Harness.Player.Find("UI_HeartBeat/m_TGAni") != null, "no match");
+            int logStart = Harness.Log.Count;
+            Transform check = Harness.Player.Find("UI_HeartBeat/m_TGAni/m_CheckPos").transform;
+            Transform tra = Harness.Player.Find("UI_HeartBeat/m_TraAni").transform;
+            Transform bar = tra.Find("m_TimeLine"), line = tra.Find("m_CheckLine");
+            Harness.Player.RealTime = false;
+            Harness.Player.FramesPerCommand = 1;
+            try
+            {
+                bool tapped = false;
+                for (int i = 0; i < 3000 && RoomData.Me.MarkInfo.Place == 0; ++i)
+                {
+                    GameObject drums = Harness.Player.Find("UI_HeartBeat/m_TGAni");
+                    foreach (UISprite sprite in drums != null ? drums.GetComponentsInChildren<UISprite>() : new UISprite[0])
+                    {
+                        if (sprite.spriteName != null && sprite.spriteName.StartsWith("taigu_") && sprite.gameObject.activeInHierarchy && sprite.transform.position.x - check.position.x <= 0.1f)
+                        {
+                            string ball = sprite.name;
+                            Harness.Run(ball != "Blue" ? "click UI_HeartBeat/m_TGAni/m_BeatBtn0" : "wait 0");
+                            Harness.Run(ball != "Red" ? "click UI_HeartBeat/m_TGAni/m_BeatBtn1" : "wait 0");
+                        }
+                    }
+                    System.Collections.Generic.List<string> balls = new System.Collections.Generic.List<string>();
+                    for (int n = 0; n < 6; ++n)
+                    {
+                        foreach (string side in new[] { "Up", "Down" })
+                        {
+                            string path = "UI_HeartBeat/m_TraAni/m_BallCaptain/" + side + n + "/Ball";
+                            if (Harness.Player.Find(path) != null)
+                            {
+                                balls.Add(path);
+                            }
+                        }
+                    }
+                    if (balls.Count > 0 && !tapped)
+                    {
+                        balls.ForEach(ball => Harness.Run("click " + ball));
+                        tapped = true;
+                    }
+                    if (tapped && balls.Count > 0 && bar.position.x >= line.position.x - 0.05f)
+                    {
+                        Harness.Run("click UI_HeartBeat/m_TraAni/m_DrumBeatBtn");
+                    }
+                    tapped &= balls.Count > 0;
+                    Harness.Run("wait 0");
+                }
+            }
+            finally
+            {
+                Harness.Player.RealTime = true;
+                Harness.Player.FramesPerCommand = 15;
+            }
+            Until(() => RoomData.Me.MarkInfo.Place > 0, "no end");
+            RoomMarkInfo mark = RoomData.Me.MarkInfo;
+            Assert.True(mark.Perfect + mark.Cool > 0, "no note rated: " + mark.Perfect + "/" + mark.Cool + "/" + mark.Good + "/" + mark.Bad + "/" + mark.Miss);
+            HeartBeatMarkInfo team = Assert.Single(RoomData.GetHeartBeatMarkList());
+            Assert.Equal((byte)RoomData.Me.HBTeam, team.m_HeartBeatTeam);
+            Assert.Equal(mark.Mark, team.m_HeartBeatTeamMark);
+            Assert.Equal((uint)(mark.Perfect + mark.Cool), team.m_HeartBeatMark);
+
+            Harness.Run("send " + CSceneBehaviour.Current.gameObject.name + " HeartBeatWinEffectFinish");
+            Until(() => Harness.Player.Find("UI_Score/m_HeartBeatResult") != null, "no result");
+            string result = Harness.Run("tree UI_Score/m_HeartBeatResult");
+            Assert.Contains("m_WinScore label=\"" + mark.Mark + "\"", result);
+            Assert.Contains("m_WinHeartValue label=\"" + team.m_HeartBeatMark + "\"", result);
+            Assert.Contains("m_LabelName label=\"" + RoomData.Me.RoleName + "\"", result);
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+            Harness.Run("send UI_Score OnClickCloseBtn");
+            Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
+        }
     }
 }

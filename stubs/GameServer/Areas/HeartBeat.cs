@@ -3,9 +3,9 @@
 // at the times its match counts them) opens and closes for the room; meanwhile each dancer may pick another dancer of
 // the room once, which the room sees; at the close (at the latest when the match ends, whose result shows the
 // teams) the dancers are put in two teams, those that picked each other together first. From then on, after each
-// round's marks and at the end, the room is told each team's marks (UpdateHeartBeatMark): the team's mark is the sum
-// of its dancers' marks, its heart value the number of its dancers' notes rated Perfect or Cool (the game ships no
-// table for it).
+// round's marks and at the end, the room is told each team's marks (UpdateHeartBeatMark, and at the end EndRoomSuc
+// too): the team's mark is the sum of its dancers' marks, its heart value the number of its dancers' notes rated
+// Perfect or Cool (the game ships no table for it).
 using System.Collections.Generic;
 using PrideLor.Client.Network.Room;
 
@@ -96,12 +96,23 @@ namespace GameServer.Areas
         /// </summary>
         public void Marked(DanceRoom room)
         {
+            GameMsg_S2C_UpdateHeartBeatMark marks = new GameMsg_S2C_UpdateHeartBeatMark();
+            if (Marks(room, marks.m_HeartBeatMarkInfo))
+            {
+                Tell(room, marks);
+            }
+        }
+
+        /// <summary>
+        /// Each team's mark and heart value, once the room's teams are set (the match's end tells them too).
+        /// </summary>
+        public bool Marks(DanceRoom room, List<HeartBeatMarkInfo> marks)
+        {
             List<HeartBeatTeamInfo> teams;
             if (!m_Teams.TryGetValue(room, out teams))
             {
-                return;
+                return false;
             }
-            GameMsg_S2C_UpdateHeartBeatMark marks = new GameMsg_S2C_UpdateHeartBeatMark();
             foreach (HeartBeatTeamInfo team in teams)
             {
                 HeartBeatMarkInfo info = new HeartBeatMarkInfo { m_HeartBeatTeam = team.m_HeartBeatTeam };
@@ -113,9 +124,9 @@ namespace GameServer.Areas
                         info.m_HeartBeatMark += (uint)(seat.m_Ranks[(int)BeatResultRank.Perfect] + seat.m_Ranks[(int)BeatResultRank.Cool]);
                     }
                 }
-                marks.m_HeartBeatMarkInfo.Add(info);
+                marks.Add(info);
             }
-            Tell(room, marks);
+            return true;
         }
 
         static void Tell(DanceRoom room, PrideLor.Client.Network.GameMsgBase msg)

@@ -1026,6 +1026,10 @@ namespace GameServer.Areas
                 seat.m_Session.Role.Get<ActivityLog>().m_nSongs++;
                 seat.m_State = RoleRoomState.End;
             }
+            if (room.m_nMode == (byte)SongMode.HeartBeat)
+            {
+                m_Server.Area<HeartBeatArea>().Marks(room, end.m_HeartBeatMarkInfo);
+            }
             room.m_bPlaying = false;
             ushort nMusic = (ushort)room.m_nPlayMusic;
             int nPlays;
