@@ -15,64 +15,14 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Login;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class ActivityTests
     {
-        static bool InWorld()
-        {
-            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
-        }
-
         // The game in the world (as an earlier test left it, else logged in now with a role another client made).
-        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
-        {
-            if (InWorld())
-            {
-                return true;
-            }
-            string name = "Acts" + Environment.ProcessId;
-            using (TcpClient maker = new TcpClient())
-            {
-                maker.Connect(Harness.Server.EndPoints[0]);
-                Send(maker, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                Send(maker, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
-                Until(() => Harness.Server.World.FindRole(name) != null);
-                Send(maker, new GameMsg_C2S_PlayerLogout());
-            }
-            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
-            {
-                Harness.Run("send LoginUI OnClickStart");
-            }
-            Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
-            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
-            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
-            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
-            return Until(InWorld);
-        });
-
-        static void Send(TcpClient client, GameMsgBase msg)
-        {
-            NetWriteBuffer body = new NetWriteBuffer();
-            msg.encodeMessage(body);
-            byte[] frame = new byte[4 + body.Length];
-            BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-            Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-            client.GetStream().Write(frame, 0, frame.Length);
-        }
-
-        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
-        static bool Until(Func<bool> done)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(20);
-            while (!done())
-            {
-                if (DateTime.UtcNow > end) return false;
-                Harness.Run("wait 0.1");
-            }
-            return true;
-        }
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Acts" + Environment.ProcessId));
 
         // The server's record of the game's role.
         static Role MyRole()
@@ -270,26 +220,6 @@ namespace Game.Tests
                 }
             }
             Assert.Fail("quest " + nQuestID + " is not listed");
-        }
-
-        // Another role on the wire, in the world of the game's server.
-        sealed class OtherRole : IDisposable
-        {
-            readonly TcpClient m_Tcp = new TcpClient();
-            public readonly Role Role;
-
-            public OtherRole(string name)
-            {
-                m_Tcp.Connect(Harness.Server.EndPoints[0]);
-                ActivityTests.Send(m_Tcp, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                ActivityTests.Send(m_Tcp, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
-                Assert.True(Until(() => Harness.Server.World.FindRole(name) != null && Harness.Server.SessionOf(Harness.Server.World.FindRole(name).m_nRoleID) != null));
-                Role = Harness.Server.World.FindRole(name);
-            }
-
-            public void Send(GameMsgBase msg) { ActivityTests.Send(m_Tcp, msg); }
-
-            public void Dispose() { m_Tcp.Close(); }
         }
 
         // The festival runs (its days moved to now) and the window opens afresh from the world, as the world's

@@ -3,9 +3,15 @@
 // commands and read its log and tree. The game runs on a copy of the data folder whose server list points at a
 // loopback address of this process's own, where the server stand-in runs in-process once a test needs it.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using PrideLor.Client.Common;
 using PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Login;
 using UnityPlayer;
 using Xunit;
 using Xunit.Abstractions;
@@ -109,6 +115,217 @@ namespace Game.Tests
         public static string Run(string command) { return Player.Run(command); }
 
         public static List<string> Log { get { return Player.Log; } }
+
+        // Runs a command line that must not fail (the player answers "error: ..." when it does).
+        public static void RunOk(string command)
+        {
+            Assert.DoesNotContain("error:", Run(command));
+        }
+
+        // Runs frames (in real time, so that the server's answers come in between them) until the condition holds;
+        // false once the seconds have passed.
+        public static bool Until(Func<bool> done, double seconds = 20)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!done())
+            {
+                if (DateTime.UtcNow > end) return false;
+                Run("wait 0.1");
+            }
+            return true;
+        }
+
+        // The same, asserted (with a longer wait, as a match's or a scene's load takes): fails with what was awaited
+        // and the last lines the game logged.
+        public static void Until(Func<bool> done, string what)
+        {
+            if (!Until(done, 45))
+            {
+                List<string> log = Log;
+                Assert.Fail(what + "\n" + string.Join("\n", log.GetRange(Math.Max(0, log.Count - 40), Math.Min(40, log.Count))));
+            }
+        }
+
+        // Until, under the name some test classes wait with.
+        public static bool Pump(Func<bool> done) { return Until(done); }
+
+        // The game's role in the world scene.
+        public static bool InWorld()
+        {
+            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
+        }
+
+        // The game in the world with the world's window up: as an earlier test left it (back to the world as the game
+        // goes back, when it was left in another scene or window); else, with no role yet, from the start screen's login
+        // window: logged in with an account and a role of that name that a wire client made (password secret1), or
+        // (register) registered there as a new account that creates its role of that name in the create-role window.
+        public static bool EnterWorld(string name, bool register = false)
+        {
+            _ = Server;
+            if (NewPlayer.MainPlayer == null)
+            {
+                if (!register)
+                {
+                    using (OtherRole maker = new OtherRole(name, Sex_Type.Female))
+                    {
+                        maker.Send(new GameMsg_C2S_PlayerLogout());
+                        Until(() => Server.SessionOf(maker.RoleID) == null, "the maker still logged in");
+                    }
+                }
+                // The login window is up when the start screen's tests have pressed the start button already.
+                if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Player.Find("LoginUI") != null)
+                {
+                    RunOk("send LoginUI OnClickStart");
+                }
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin), "no login window");
+                if (register)
+                {
+                    RunOk("send UI_OwnLogin OnRegBtnClick");
+                    RunOk("type UI_OwnLogin/m_RegisterUI/m_InputAccount " + name);
+                    RunOk("type UI_OwnLogin/m_RegisterUI/m_InputPwd abc123");
+                    RunOk("type UI_OwnLogin/m_RegisterUI/m_InputConfirm abc123");
+                    RunOk("send UI_OwnLogin/m_RegisterUI OnNextBtnClick");
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_CreateRole), "no create-role window");
+                    RunOk("type UI_CreateRole/m_InputNickName " + name);
+                    RunOk("send UI_CreateRole OnClickCreateBtn");
+                }
+                else
+                {
+                    RunOk("type UI_OwnLogin/m_InputAccount " + name);
+                    RunOk("type UI_OwnLogin/m_InputPwd secret1");
+                    RunOk("send UI_OwnLogin OnLoginBtnClick");
+                }
+            }
+            else if (!InWorld() || !UIMgr.IsUIShowing(UIFlag.UI_World))
+            {
+                MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_World, null));
+            }
+            Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
+            return true;
+        }
+
+        // Nothing the game logged since then was an exception.
+        public static void NoExceptionSince(int nLog)
+        {
+            List<string> log = Log;
+            Assert.DoesNotContain(log.GetRange(nLog, log.Count - nLog), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // A message framed as the wire carries it (its length, then its id and body), sent on the connection.
+        public static void Send(TcpClient client, GameMsgBase msg)
+        {
+            NetWriteBuffer body = new NetWriteBuffer();
+            msg.encodeMessage(body);
+            byte[] frame = new byte[4 + body.Length];
+            BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+            Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
+            client.GetStream().Write(frame, 0, frame.Length);
+        }
+
+        // Another role: a plain client on the wire (of the harness's server, or another) that makes its account and
+        // role, comes into the world, sends what it is given and reads the answers with the game's message classes.
+        public class OtherRole : IDisposable
+        {
+            static int s_nNext;
+            readonly TcpClient m_Tcp = new TcpClient();
+            readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
+            readonly List<ushort> m_Got = new List<ushort>();
+            public readonly string Name;
+            public readonly uint RoleID;
+            public readonly GameServer.Role Role;
+
+            public OtherRole(string name, Sex_Type sex = Sex_Type.Male, GameServer.Server server = null, string password = null)
+            {
+                server = server ?? Server;
+                m_Tcp.Connect(server.EndPoints[0]);
+                new Thread(Read) { IsBackground = true }.Start();
+                Name = name;
+                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = password ?? XQMD5.getMd5Hash("secret1") });
+                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = sex, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
+                Expect<GameMsg_S2C_CreateRoleSuc>();
+                Role = server.World.FindRole(name);
+                RoleID = Role.m_nRoleID;
+            }
+
+            // A name no other role of the process has: the prefix and a number.
+            public static string NextName(string prefix)
+            {
+                return prefix + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
+            }
+
+            public void Send(GameMsgBase msg)
+            {
+                Harness.Send(m_Tcp, msg);
+            }
+
+            void Read()
+            {
+                try
+                {
+                    byte[] head = new byte[4];
+                    while (true)
+                    {
+                        ReadFull(head);
+                        byte[] payload = new byte[BitConverter.ToInt32(head, 0)];
+                        ReadFull(payload);
+                        NetReadBuffer DataIn = new NetReadBuffer(payload);
+                        ushort nType = DataIn.GetUShort();
+                        lock (m_Got) m_Got.Add(nType);
+                        GameMsgBase msg = MsgFactory.CreateMsg(nType);
+                        if (msg != null)
+                        {
+                            msg.decodeMessage(DataIn);
+                            m_In.Add(msg);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            void ReadFull(byte[] buffer)
+            {
+                for (int n = 0; n < buffer.Length;)
+                {
+                    int nRead = m_Tcp.GetStream().Read(buffer, n, buffer.Length - n);
+                    if (nRead <= 0) throw new IOException("closed");
+                    n += nRead;
+                }
+            }
+
+            // The next message of that type (others before it are passed over), while frames run (at most 20 s).
+            public T Expect<T>(Func<T, bool> match = null) where T : GameMsgBase
+            {
+                DateTime end = DateTime.UtcNow.AddSeconds(20);
+                while (DateTime.UtcNow < end)
+                {
+                    GameMsgBase msg;
+                    if (m_In.TryTake(out msg, 50))
+                    {
+                        T t = msg as T;
+                        if (t != null && (match == null || match(t)))
+                        {
+                            return t;
+                        }
+                    }
+                    else
+                    {
+                        Run("wait 0.05");
+                    }
+                }
+                throw new TimeoutException("no " + typeof(T).Name);
+            }
+
+            // How many messages of that type it has been sent.
+            public int Got<T>() where T : GameMsgBase, new()
+            {
+                ushort id = new T().MsgType;
+                lock (m_Got) return m_Got.FindAll(i => i == id).Count;
+            }
+
+            public void Dispose() { m_Tcp.Close(); }
+        }
 
         static readonly Lazy<bool> s_Required = new Lazy<bool>(() => StaticDataLoader.LoadRequiredData(StaticDataDir));
         static readonly Lazy<bool> s_Client = new Lazy<bool>(() => StaticDataLoader.LoadClientData(StaticDataDir));

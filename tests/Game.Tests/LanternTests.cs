@@ -13,38 +13,16 @@ using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Room;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class LanternTests
     {
-        // Runs frames, giving the server time to answer, until the condition holds (at most 20 s).
-        static void Until(Func<bool> done, string what)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(20);
-            while (!done() && DateTime.UtcNow < end)
-            {
-                Thread.Sleep(5);
-                Harness.Run("wait 0.1");
-            }
-            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
-        }
-
-        // The game's role in the world scene (an earlier test's, else a new one made through the game's login).
+        // The game's role in the world scene (an earlier test's, else one logged in now through the game's login window).
         static void EnterWorld()
         {
-            _ = Harness.Server;
-            if (NewPlayer.MainPlayer == null)
-            {
-                string name = "Lantern" + Environment.ProcessId;
-                bool connected = false;
-                new PrideLor.Client.Network.NetMsgObserver().AddNetMsgProcessor((int)PrideLor.Client.Network.GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
-                MainLogic.ReConnectNet();
-                Until(() => connected, "not connected");
-                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
-            }
-            Until(() => NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
+            Harness.EnterWorld("Lantern" + Environment.ProcessId);
         }
 
         // From the world's lantern into the book's main plot (or the themed one), its zones listed.

@@ -18,78 +18,22 @@ using PrideLor.Client.Network.Room;
 using PrideLor.Client.Network.SwitchLine;
 using Xunit;
 using Client = Game.Tests.ServerTests.Client;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class LiveTests
     {
-        static bool InWorld()
-        {
-            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
-        }
-
-        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
-        static bool Until(Func<bool> done)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(20);
-            while (!done())
-            {
-                if (DateTime.UtcNow > end) return false;
-                Harness.Run("wait 0.1");
-            }
-            return true;
-        }
-
         // A role on the harness's server (the game's own role's world): made, in the world, sending what it is given.
-        sealed class Other : IDisposable
+        sealed class Other : OtherRole
         {
-            readonly TcpClient m_Tcp = new TcpClient();
-            public readonly uint RoleID;
-
-            public Other(string name)
+            public Other(string name) : base(name, Sex_Type.Female)
             {
-                m_Tcp.Connect(Harness.Server.EndPoints[0]);
-                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
-                Assert.True(Until(() => Harness.Server.World.FindRole(name) != null));
-                RoleID = Harness.Server.World.FindRole(name).m_nRoleID;
             }
-
-            public void Send(GameMsgBase msg)
-            {
-                NetWriteBuffer body = new NetWriteBuffer();
-                msg.encodeMessage(body);
-                byte[] frame = new byte[4 + body.Length];
-                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-                m_Tcp.GetStream().Write(frame, 0, frame.Length);
-            }
-
-            public void Dispose() { m_Tcp.Close(); }
         }
 
         // The game in the world (as an earlier test left it, else logged in now with a role another client made).
-        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
-        {
-            if (InWorld())
-            {
-                return true;
-            }
-            string name = "Live" + Environment.ProcessId;
-            using (Other maker = new Other(name))
-            {
-                maker.Send(new GameMsg_C2S_PlayerLogout());
-            }
-            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
-            {
-                Harness.Run("send LoginUI OnClickStart");
-            }
-            Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
-            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
-            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
-            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
-            return Until(InWorld);
-        });
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Live" + Environment.ProcessId));
 
         // The game's role, an operator, opens a live room from the live lobby for a dancer, who comes in; it opens
         // the vote from the room's window and leaves, which closes the room.

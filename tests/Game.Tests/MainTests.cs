@@ -11,55 +11,28 @@ using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mail;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class MainTests
     {
-        // Runs frames, letting the server's answers come in, until the condition holds (or 20 s have passed).
-        static bool Until(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!done() && DateTime.Now < end)
-            {
-                Harness.Run("wait 0.1");
-            }
-            return done();
-        }
-
         static void Run(string command)
         {
-            string output = Harness.Run(command);
-            Assert.DoesNotContain("error:", output);
+            RunOk(command);
         }
 
-        // The way in, once in the process: the new role's name.
-        static readonly Lazy<string> s_InWorld = new Lazy<string>(EnterWorld);
-
-        static string EnterWorld()
+        // The way in, once in the process: a new account registered in the login window creates its role and comes
+        // into the world scene, with nothing logged as an exception or error on the way; the new role's name.
+        static readonly Lazy<string> s_InWorld = new Lazy<string>(() =>
         {
-            _ = Harness.Server;
             int logStart = Harness.Log.Count;
-            // The login window is up when the start screen's tests have pressed the start button already.
-            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin))
-            {
-                Run("send LoginUI OnClickStart");
-            }
-            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin)));
             string name = "New" + Environment.ProcessId;
-            Run("send UI_OwnLogin OnRegBtnClick");
-            Run("type UI_OwnLogin/m_RegisterUI/m_InputAccount " + name);
-            Run("type UI_OwnLogin/m_RegisterUI/m_InputPwd abc123");
-            Run("type UI_OwnLogin/m_RegisterUI/m_InputConfirm abc123");
-            Run("send UI_OwnLogin/m_RegisterUI OnNextBtnClick");
-            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_CreateRole)));
-
-            Run("type UI_CreateRole/m_InputNickName " + name);
-            Run("send UI_CreateRole OnClickCreateBtn");
-            Assert.True(Until(() => UnityEngine.StandIn.Engine.LoadedLevel == "map_of_World" && UIMgr.IsUIShowing(UIFlag.UI_World)));
+            Assert.True(EnterWorld(name, true));
+            Assert.Equal("map_of_World", UnityEngine.StandIn.Engine.LoadedLevel);
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION") || l.StartsWith("ERROR"));
             return name;
-        }
+        });
 
         [Fact]
         public void NewAccountCreatesItsRoleAndEntersTheWorld()
@@ -84,34 +57,6 @@ namespace Game.Tests
             Run("send UI_Chat OnSubBackBtn");
             Run("send UI_Lobby OnBackBtnClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-        }
-
-        // Another role: a plain client that makes its account and role and sends what it is given.
-        sealed class OtherRole : IDisposable
-        {
-            readonly TcpClient m_Tcp = new TcpClient();
-            public readonly uint RoleID;
-
-            public OtherRole(string name)
-            {
-                m_Tcp.Connect(Harness.Server.EndPoints[0]);
-                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
-                Assert.True(Until(() => Harness.Server.World.FindRole(name) != null));
-                RoleID = Harness.Server.World.FindRole(name).m_nRoleID;
-            }
-
-            public void Send(GameMsgBase msg)
-            {
-                NetWriteBuffer body = new NetWriteBuffer();
-                msg.encodeMessage(body);
-                byte[] frame = new byte[4 + body.Length];
-                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-                m_Tcp.GetStream().Write(frame, 0, frame.Length);
-            }
-
-            public void Dispose() { m_Tcp.Close(); }
         }
 
         // The request lands in the message box; accepting it from there makes the two friends.

@@ -12,121 +12,14 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Puzzle;
 using PrideLor.Client.Network.VIP;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class MallSpecialTests
     {
-        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(EnterWorld);
-
-        static bool InWorld()
-        {
-            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
-        }
-
         // The game in the world: as an earlier test left it, else logged in with a role another client made.
-        static bool EnterWorld()
-        {
-            if (InWorld())
-            {
-                return true;
-            }
-            string name = "Shopper" + Environment.ProcessId;
-            using (OtherRole maker = new OtherRole(name))
-            {
-                maker.Send(new GameMsg_C2S_PlayerLogout());
-            }
-            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
-            {
-                Harness.Run("send LoginUI OnClickStart");
-            }
-            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
-            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
-            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
-            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
-            return Pump(InWorld);
-        }
-
-        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
-        static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(20);
-            while (!done())
-            {
-                if (DateTime.UtcNow > end) return false;
-                Harness.Run("wait 0.1");
-            }
-            return true;
-        }
-
-        // Another role: a plain client that makes its account and role and sends what it is given.
-        sealed class OtherRole : IDisposable
-        {
-            readonly TcpClient m_Tcp = new TcpClient();
-            readonly System.Collections.Generic.List<ushort> m_Got = new System.Collections.Generic.List<ushort>();
-            public readonly GameServer.Role Role;
-
-            public OtherRole(string name)
-            {
-                m_Tcp.Connect(Harness.Server.EndPoints[0]);
-                System.Threading.Thread reader = new System.Threading.Thread(Read);
-                reader.IsBackground = true;
-                reader.Start();
-                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
-                Assert.True(Pump(() => Harness.Server.World.FindRole(name) != null));
-                Role = Harness.Server.World.FindRole(name);
-            }
-
-            public void Send(GameMsgBase msg)
-            {
-                NetWriteBuffer body = new NetWriteBuffer();
-                msg.encodeMessage(body);
-                byte[] frame = new byte[4 + body.Length];
-                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-                m_Tcp.GetStream().Write(frame, 0, frame.Length);
-            }
-
-            // The ids of the messages the server sent it, as they come.
-            void Read()
-            {
-                try
-                {
-                    System.IO.Stream stream = m_Tcp.GetStream();
-                    byte[] head = new byte[4];
-                    while (true)
-                    {
-                        ReadFull(stream, head);
-                        byte[] body = new byte[BitConverter.ToInt32(head, 0)];
-                        ReadFull(stream, body);
-                        lock (m_Got) m_Got.Add(BitConverter.ToUInt16(body, 0));
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }
-
-            static void ReadFull(System.IO.Stream stream, byte[] buffer)
-            {
-                for (int n = 0; n < buffer.Length; )
-                {
-                    int got = stream.Read(buffer, n, buffer.Length - n);
-                    if (got <= 0) throw new System.IO.IOException("closed");
-                    n += got;
-                }
-            }
-
-            // How many messages of that type it has been sent.
-            public int Got<T>() where T : GameMsgBase, new()
-            {
-                ushort id = new T().MsgType;
-                lock (m_Got) return m_Got.FindAll(i => i == id).Count;
-            }
-
-            public void Dispose() { m_Tcp.Close(); }
-        }
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Shopper" + Environment.ProcessId));
 
         static GameServer.Role Me { get { return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID); } }
 

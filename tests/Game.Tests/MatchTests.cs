@@ -10,23 +10,14 @@ using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Room;
 using UnityPlayer;
 using Xunit;
+using static Game.Tests.Harness;
+using Player = UnityPlayer.Player;
 
 namespace Game.Tests
 {
     public class MatchTests
     {
         static readonly string s_MusicDir = Player.FindDataFolder() + "/res/Music/";
-
-        // Runs frames, giving the server time to answer, until the condition holds.
-        static void Until(Func<bool> done, string what)
-        {
-            for (int i = 0; i < 400 && !done(); ++i)
-            {
-                Thread.Sleep(10);
-                Harness.Run("wait 0.1");
-            }
-            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
-        }
 
         // The role of this process, logged in, as host of a room of its own.
         static void EnterRoom()
@@ -38,15 +29,7 @@ namespace Game.Tests
             }
             if (NewPlayer.MainPlayer == null)
             {
-                string name = "Dancer" + Environment.ProcessId;
-                Harness.Run("wait 1");
-                bool connected = false;
-                new PrideLor.Client.Network.NetMsgObserver().AddNetMsgProcessor((int)PrideLor.Client.Network.GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
-                MainLogic.ReConnectNet();
-                Until(() => connected, "not connected");
-                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = PrideLor.Client.Common.XQMD5.getMd5Hash("secret1") });
-                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
-                Until(() => NewPlayer.MainPlayer != null, "no role");
+                Harness.EnterWorld("Dancer" + Environment.ProcessId);
             }
             // What the lobby's create-room dialog sends.
             MainLogic.SendMsg(new GameMsg_C2S_CreateRoom { m_strRoomName = "Match", m_nRoomType = (byte)CreateRoomType.Normal });

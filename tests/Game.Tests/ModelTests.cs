@@ -7,6 +7,8 @@ using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Quest;
 using UnityPlayer;
 using Xunit;
+using static Game.Tests.Harness;
+using Player = UnityPlayer.Player;
 
 namespace Game.Tests
 {
@@ -59,17 +61,6 @@ namespace Game.Tests
     // The model in the world, after MainTests has brought a new role in.
     public class ModelWorldTests
     {
-        // Runs frames, letting the server's answers come in, until the condition holds (or 20 s have passed).
-        static bool Until(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!done() && DateTime.Now < end)
-            {
-                Harness.Run("wait 0.1");
-            }
-            return done();
-        }
-
         // The world's shop (MainTests brought a new role into the world): the world scene's own click handler opens
         // the mall through UIMgr, and the mall shows the main player's money as the server gave it at login.
         [Fact]
@@ -171,11 +162,6 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-        }
-
-        static void NoExceptionSince(int nLog)
-        {
-            Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));
         }
 
         // The change-constellation window's date button asks the phone's date picker (no device: the activity's call

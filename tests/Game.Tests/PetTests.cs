@@ -18,54 +18,14 @@ using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Room;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class PetTests
     {
-        static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(20);
-            while (!done())
-            {
-                if (DateTime.UtcNow > end) return false;
-                Harness.Run("wait 0.1");
-            }
-            return true;
-        }
-
-        static bool InWorld()
-        {
-            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
-        }
-
         // The game in the world (as an earlier test left it, else logged in now with a role made on the wire).
-        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() =>
-        {
-            if (InWorld()) return true;
-            string name = "Pets" + Environment.ProcessId;
-            using (TcpClient maker = new TcpClient())
-            {
-                maker.Connect(Harness.Server.EndPoints[0]);
-                foreach (GameMsgBase msg in new GameMsgBase[] { new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") },
-                    new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" } })
-                {
-                    NetWriteBuffer body = new NetWriteBuffer();
-                    msg.encodeMessage(body);
-                    byte[] frame = new byte[4 + body.Length];
-                    BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-                    Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-                    maker.GetStream().Write(frame, 0, frame.Length);
-                }
-                Pump(() => Harness.Server.World.FindRole(name) != null);
-            }
-            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
-            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
-            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
-            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
-            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
-            return Pump(InWorld);
-        });
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Pets" + Environment.ProcessId));
 
         static Role ServerRole { get { return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID); } }
 

@@ -18,6 +18,8 @@ using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Wedding;
 using UnityPlayer;
 using Xunit;
+using static Game.Tests.Harness;
+using Player = UnityPlayer.Player;
 
 namespace Game.Tests
 {
@@ -90,60 +92,7 @@ namespace Game.Tests
 
         // The game in the world (as an earlier test may have left it, else now): an account and a role made by another
         // client of the server stand-in, then the login through the game's login window with them.
-        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(EnterWorld);
-
-        static bool InWorld()
-        {
-            return NewPlayer.MainPlayer != null && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null;
-        }
-
-        static bool EnterWorld()
-        {
-            if (InWorld())
-            {
-                return true;
-            }
-            string name = "Screens" + Environment.ProcessId;
-            using (TcpClient maker = new TcpClient())
-            {
-                maker.Connect(Harness.Server.EndPoints[0]);
-                Send(maker, new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                Send(maker, new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_strYear = "2000", m_strMon = "05", m_strDay = "05" });
-                Pump(() => Harness.Server.World.FindRole(name) != null);
-                Send(maker, new GameMsg_C2S_PlayerLogout());
-            }
-            if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Harness.Player.Find("LoginUI") != null)
-            {
-                Harness.Run("send LoginUI OnClickStart");
-            }
-            Pump(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
-            Harness.Run("type UI_OwnLogin/m_InputAccount " + name);
-            Harness.Run("type UI_OwnLogin/m_InputPwd secret1");
-            Harness.Run("send UI_OwnLogin OnLoginBtnClick");
-            return Pump(InWorld);
-        }
-
-        static void Send(TcpClient client, GameMsgBase msg)
-        {
-            NetWriteBuffer body = new NetWriteBuffer();
-            msg.encodeMessage(body);
-            byte[] frame = new byte[4 + body.Length];
-            BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-            Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-            client.GetStream().Write(frame, 0, frame.Length);
-        }
-
-        // Runs frames (in real time) until the server's answers have done what is awaited (at most 20 s).
-        static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(20);
-            while (!done())
-            {
-                if (DateTime.UtcNow > end) return false;
-                Harness.Run("wait 0.1");
-            }
-            return true;
-        }
+        static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Screens" + Environment.ProcessId));
 
         // The room lobby opened from the world lists the room another player made, by its name.
         [Fact]

@@ -36,92 +36,18 @@ namespace Game.Tests
             Server.Log = line => { };
             return Server.Start(UnityPlayer.Player.FindDataFolder(), new List<IPEndPoint> { new IPEndPoint(IPAddress.Loopback, 0) });
         });
-        static int s_nNext;
 
         // A client that made an account and a role (named uniquely) and came into the world.
-        internal sealed class Client : IDisposable
+        internal sealed class Client : Harness.OtherRole
         {
-            readonly TcpClient m_Tcp = new TcpClient();
-            readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
-            public uint RoleID;
-            public string Name;
-
             public Client(Sex_Type sex) : this(sex, s_Server.Value)
             {
             }
 
             // On another server (the harness's, where the game's own role is).
-            public Client(Sex_Type sex, Server server)
+            public Client(Sex_Type sex, Server server) : base(NextName("Role"), sex, server, "pw")
             {
-                m_Tcp.Connect(server.EndPoints[0]);
-                new Thread(Read) { IsBackground = true }.Start();
-                Name = "Role" + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
-                Send(new GameMsg_C2S_CreateAccount { m_strAccount = Name, m_arPwd = "pw" });
-                Send(new GameMsg_C2S_CreateRole { m_strName = Name, m_nSex = sex, m_strYear = "2000", m_strMon = "5", m_strDay = "5" });
-                Expect<GameMsg_S2C_CreateRoleSuc>();
-                RoleID = server.World.FindRole(Name).m_nRoleID;
             }
-
-            public void Send(GameMsgBase msg)
-            {
-                NetWriteBuffer body = new NetWriteBuffer();
-                msg.encodeMessage(body);
-                byte[] frame = new byte[4 + body.Length];
-                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-                m_Tcp.GetStream().Write(frame, 0, frame.Length);
-            }
-
-            void Read()
-            {
-                try
-                {
-                    byte[] head = new byte[4];
-                    while (true)
-                    {
-                        ReadFull(head);
-                        byte[] payload = new byte[BitConverter.ToInt32(head, 0)];
-                        ReadFull(payload);
-                        NetReadBuffer DataIn = new NetReadBuffer(payload);
-                        GameMsgBase msg = MsgFactory.CreateMsg(DataIn.GetUShort());
-                        if (msg != null)
-                        {
-                            msg.decodeMessage(DataIn);
-                            m_In.Add(msg);
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }
-
-            void ReadFull(byte[] buffer)
-            {
-                for (int n = 0; n < buffer.Length;)
-                {
-                    int nRead = m_Tcp.GetStream().Read(buffer, n, buffer.Length - n);
-                    if (nRead <= 0) throw new System.IO.IOException("closed");
-                    n += nRead;
-                }
-            }
-
-            // The next message of that type (others before it are passed over).
-            public T Expect<T>(Func<T, bool> match = null) where T : GameMsgBase
-            {
-                GameMsgBase msg;
-                while (m_In.TryTake(out msg, 5000))
-                {
-                    T t = msg as T;
-                    if (t != null && (match == null || match(t)))
-                    {
-                        return t;
-                    }
-                }
-                throw new TimeoutException("no " + typeof(T).Name);
-            }
-
-            public void Dispose() { m_Tcp.Close(); }
         }
 
         static PeddleGood Line(uint nType, byte nTier, byte nPayType)

@@ -17,6 +17,7 @@ using PrideLor.Client.Network.Encounter;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Studio;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
@@ -25,38 +26,11 @@ namespace Game.Tests
         const uint StudioCard = 31020;
         const uint EnergyCard = 31021;
 
-        static void Until(Func<bool> done, string what)
-        {
-            for (int i = 0; i < 300 && !done(); ++i)
-            {
-                Thread.Sleep(10);
-                Harness.Run("wait 0.1");
-            }
-            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 30), Math.Min(30, Harness.Log.Count))));
-        }
-
         // The game's role in the world (logged in here when no test before did), grown to the level the studio's
         // themes ask (the server's record of it and what the game holds).
         static uint InWorld()
         {
-            _ = Harness.Server;
-            if (NewPlayer.MainPlayer == null)
-            {
-                string name = "Star" + Environment.ProcessId;
-                bool connected = false;
-                new NetMsgObserver().AddNetMsgProcessor((int)GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
-                MainLogic.ReConnectNet();
-                Until(() => connected, "not connected");
-                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Female, m_nSkin = 1, m_strYear = "2000", m_strMon = "03", m_strDay = "03" });
-            }
-            Until(() => NewPlayer.MainPlayer != null, "no role");
-            if (!UIMgr.IsUIShowing(UIFlag.UI_World))
-            {
-                // Back from wherever the tests before left the role, as the game goes back.
-                MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_World, null));
-            }
-            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not in the world");
+            Harness.EnterWorld("Star" + Environment.ProcessId);
             uint me = NewPlayer.MainPlayer.RoleAttr.RoleID;
             Harness.Server.World.FindRole(me).m_nLevel = 20;
             NewPlayer.MainPlayer.RoleAttr.Level = 20;

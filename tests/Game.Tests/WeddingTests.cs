@@ -17,134 +17,24 @@ using PrideLor.Client.Network.Wedding;
 using GameServer.Areas;
 using PrideLor.Client.Network.Mail;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class WeddingTests
     {
-        // Runs frames, giving the server time to answer, until the condition holds.
-        static void Until(Func<bool> done, string what)
-        {
-            for (int i = 0; i < 300 && !done(); ++i)
-            {
-                Thread.Sleep(10);
-                Harness.Run("wait 0.1");
-            }
-            Assert.True(done(), what + "\n" + string.Join("\n", Harness.Log.GetRange(Math.Max(0, Harness.Log.Count - 40), Math.Min(40, Harness.Log.Count))));
-        }
-
         // Another role: a plain client on the harness's server that makes its account and role.
-        sealed class Other : IDisposable
+        sealed class Other : OtherRole
         {
-            static int s_nNext;
-            readonly TcpClient m_Tcp = new TcpClient();
-            readonly BlockingCollection<GameMsgBase> m_In = new BlockingCollection<GameMsgBase>();
-            public readonly uint RoleID;
-            public readonly GameServer.Role Role;
-
-            public Other(Sex_Type sex)
+            public Other(Sex_Type sex) : base(NextName("Wed"), sex)
             {
-                m_Tcp.Connect(Harness.Server.EndPoints[0]);
-                new Thread(Read) { IsBackground = true }.Start();
-                string name = "Wed" + Interlocked.Increment(ref s_nNext) + "_" + Environment.ProcessId;
-                Send(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = "pw" });
-                Send(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = sex, m_strYear = "2000", m_strMon = "5", m_strDay = "5" });
-                Expect<GameMsg_S2C_CreateRoleSuc>();
-                Role = Harness.Server.World.FindRole(name);
-                RoleID = Role.m_nRoleID;
             }
-
-            public void Send(GameMsgBase msg)
-            {
-                NetWriteBuffer body = new NetWriteBuffer();
-                msg.encodeMessage(body);
-                byte[] frame = new byte[4 + body.Length];
-                BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
-                Buffer.BlockCopy(body.GetBytes(), 0, frame, 4, body.Length);
-                m_Tcp.GetStream().Write(frame, 0, frame.Length);
-            }
-
-            void Read()
-            {
-                try
-                {
-                    byte[] head = new byte[4];
-                    while (true)
-                    {
-                        ReadFull(head);
-                        byte[] payload = new byte[BitConverter.ToInt32(head, 0)];
-                        ReadFull(payload);
-                        NetReadBuffer DataIn = new NetReadBuffer(payload);
-                        GameMsgBase msg = MsgFactory.CreateMsg(DataIn.GetUShort());
-                        if (msg != null)
-                        {
-                            msg.decodeMessage(DataIn);
-                            m_In.Add(msg);
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }
-
-            void ReadFull(byte[] buffer)
-            {
-                for (int n = 0; n < buffer.Length;)
-                {
-                    int nRead = m_Tcp.GetStream().Read(buffer, n, buffer.Length - n);
-                    if (nRead <= 0) throw new System.IO.IOException("closed");
-                    n += nRead;
-                }
-            }
-
-            // The next message of that type (others before it are passed over), while frames run.
-            public T Expect<T>(Func<T, bool> match = null) where T : GameMsgBase
-            {
-                DateTime end = DateTime.Now.AddSeconds(20);
-                while (DateTime.Now < end)
-                {
-                    GameMsgBase msg;
-                    if (m_In.TryTake(out msg, 50))
-                    {
-                        T t = msg as T;
-                        if (t != null && (match == null || match(t)))
-                        {
-                            return t;
-                        }
-                    }
-                    else if (Harness.Player != null)
-                    {
-                        Harness.Run("wait 0.05");
-                    }
-                }
-                throw new TimeoutException("no " + typeof(T).Name);
-            }
-
-            public void Dispose() { m_Tcp.Close(); }
         }
 
         // The game's role, logged in and in the world.
         static GameServer.Role EnterWorld()
         {
-            _ = Harness.Server;
-            if (NewPlayer.MainPlayer == null)
-            {
-                string name = "Groom" + Environment.ProcessId;
-                Harness.Run("wait 1");
-                bool connected = false;
-                new NetMsgObserver().AddNetMsgProcessor((int)GameMsgType.GameMsg_System_ConnectResult, msg => connected = true);
-                MainLogic.ReConnectNet();
-                Until(() => connected, "not connected");
-                MainLogic.SendMsg(new GameMsg_C2S_CreateAccount { m_strAccount = name, m_arPwd = XQMD5.getMd5Hash("secret1") });
-                MainLogic.SendMsg(new GameMsg_C2S_CreateRole { m_strName = name, m_nSex = Sex_Type.Male, m_nSkin = 1, m_strYear = "2000", m_strMon = "01", m_strDay = "01" });
-                Until(() => NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World), "no role in the world");
-            }
-            if (!UIMgr.IsUIShowing(UIFlag.UI_World))
-            {
-                MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_World, new BackToWorldData()));
-                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
-            }
+            Harness.EnterWorld("Groom" + Environment.ProcessId);
             return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
         }
 
@@ -174,7 +64,7 @@ namespace Game.Tests
         // What the game logged since then, with no exception in it.
         static void NoException(int nLogStart)
         {
-            Assert.DoesNotContain(Harness.Log.GetRange(nLogStart, Harness.Log.Count - nLogStart), l => l.StartsWith("EXCEPTION"));
+            NoExceptionSince(nLogStart);
         }
 
         static Wedding Wed()
