@@ -187,13 +187,13 @@ namespace Game.Tests
             wnd.m_CurQuestItem = null;
             SelectQuest(wnd, 2);
             Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
-            Assert.True(Until(() => Tips().Contains("FresherQuest_NotToday")));
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("FresherQuest_NotToday"))));
 
             if (role.Get<ActivityLog>().m_nSongs == 0)
             {
                 SelectQuest(wnd, 1);
                 Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
-                Assert.True(Until(() => Tips().Contains("FresherQuest_NotDone")));
+                Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("FresherQuest_NotDone"))));
                 // The role dances its first song (the rooms count it at the match's end).
                 lock (Harness.Server.Lock) role.Get<ActivityLog>().m_nSongs = 1;
             }
