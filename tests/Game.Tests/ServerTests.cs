@@ -32,8 +32,8 @@ namespace Game.Tests
     {
         internal static readonly Lazy<Server> s_Server = new Lazy<Server>(() =>
         {
-            _ = Harness.Player;
-            Server.Log = line => { };
+            // The harness's server first: it sets the servers' log (one for all) to its own, which this one keeps.
+            _ = Harness.Server;
             return Server.Start(UnityPlayer.Player.FindDataFolder(), new List<IPEndPoint> { new IPEndPoint(IPAddress.Loopback, 0) });
         });
 
