@@ -99,7 +99,7 @@ namespace Game.Tests
         public void TheLobbyListsARoomAnotherPlayerMade()
         {
             Assert.True(s_InWorld.Value);
-            string name = "Host" + Environment.ProcessId;
+            string name = OtherRole.NextName("Host");
             using (TcpClient host = new TcpClient())
             {
                 host.Connect(Harness.Server.EndPoints[0]);
@@ -162,6 +162,13 @@ namespace Game.Tests
             string card = Harness.Run("tree " + board + "/m_Infomation");
             Assert.Contains("m_PlayerName label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", card);
             Assert.Contains("m_PlayerLevel label=\"Lv " + NewPlayer.MainPlayer.RoleAttr.Level + "\"", card);
+            // Without the rename card (earlier tests may have handed the role one: it is the lantern's skip card too).
+            lock (Harness.Server.Lock)
+            {
+                GameServer.Role me = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+                GameServer.Areas.ActivitiesArea.Take(Harness.Server.SessionOf(me.m_nRoleID), 31003, GameServer.Areas.ActivitiesArea.Held(me, 31003));
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(31003) == null));
             Harness.Run("click " + board + "/m_Infomation/m_BtnName");
             Harness.Run("type " + board + "/m_Infomation/m_ChangeName/m_PlayerNewName Renamed");
             Harness.Run("click " + board + "/m_Infomation/m_ChangeName/m_BtnOK");
