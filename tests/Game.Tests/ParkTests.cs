@@ -9,13 +9,12 @@ using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.TimeEgg;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Harness;
 
 namespace Game.Tests
 {
     public class ParkTests
     {
-        static void Until(Func<bool> done, string what) { LanternTests.Until(done, what); }
-
         static void OpenHall()
         {
             LanternTests.EnterWorld();
