@@ -1,5 +1,11 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
+using PrideLor.Client.Common;
 using PrideLor.Client.Common.Messenger;
+using PrideLor.Client.Data.Model;
+using PrideLor.Client.Data.StaticData;
+using PrideLor.Client.Loader;
 
 /// <summary>
 /// The game settings window (UI_AllGameSetting) with its pages by SettingType; the guide page
@@ -14,6 +20,8 @@ public class AllSettingUI_Control : UIWnd
 	private UIViewGuide_Ctrl m_ViewGuide = null;
 
 	private SettingType m_CurrentType = SettingType.Env;
+	// The atlases of the modes' icons (ViewGuideItem) this window loaded.
+	private List<string> m_LoadedAtlas = new List<string>();
 
 	public SettingType CurrentType
 	{
@@ -32,14 +40,40 @@ public class AllSettingUI_Control : UIWnd
 		{
 			type = ((GuideSwitchInfo)exData).m_SettingType;
 		}
+		StartCoroutine(ShowAfterLoad(wndData, type));
+	}
+
+	/// <summary>
+	/// The guide page's rows show each mode's icon: its atlas is loaded before the window shows.
+	/// </summary>
+	private IEnumerator ShowAfterLoad(WndData wndData, SettingType type)
+	{
+		for (SongMode mode = SongMode.Taiko; mode < SongMode.Max; ++mode)
+		{
+			CModelInfo modeInfo = ModelDataMgr.GetModelByID((byte)mode);
+			if (modeInfo != null && !m_LoadedAtlas.Contains(modeInfo.m_strChooseMusicAtlas))
+			{
+				m_LoadedAtlas.Add(modeInfo.m_strChooseMusicAtlas);
+				IEnumerator itor = UIAtlasLoader.LoadUIAtlasAsync(modeInfo.m_strChooseMusicAtlas);
+				while (itor.MoveNext())
+				{
+					yield return null;
+				}
+			}
+		}
 		base.OnShowWnd(wndData);
 		ShowPage(type);
 	}
 
 	public override void OnHideWnd()
 	{
-		// The guide items drop the mode atlases they loaded.
+		// The guide items drop the mode atlases, which are released.
 		Messenger.Broadcast("UI_AllGameSetting_UnloadAtlas");
+		foreach (string atlas in m_LoadedAtlas)
+		{
+			UIAtlasLoader.ReleaseUIAtlas(atlas);
+		}
+		m_LoadedAtlas.Clear();
 		base.OnHideWnd();
 	}
 

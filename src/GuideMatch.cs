@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using PrideLor.Client.Common.Messenger;
+using PrideLor.Client.Data.Quest;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Guide;
 
@@ -54,6 +56,7 @@ public class GuideMatch : UIWnd
         m_nStep = 0;
         m_bPlaying = false;
         ShowDescription(m_nStep);
+        Messenger<uint>.Broadcast("QuestFunction", (uint)CompleteUseFunction.UF_WatchGuideTradition, MessengerMode.DONT_REQUIRE_LISTENER);
 
         base.OnShowWnd(wndData);
     }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using PrideLor.Client.Common;
 using PrideLor.Client.Loader;
@@ -95,6 +96,63 @@ public class PlayerStyle : MonoBehaviour
     {
         RemoveWalkAnimation();
         RemoveMovingScript();
+        if (m_strShowDanceAni != null)
+        {
+            DestroyClip(m_OwnerAni, ShowDance);
+            AnimationLoader.ReleaseSignleAnimation(m_strShowDanceAni);
+            m_strShowDanceAni = null;
+        }
+    }
+
+    // The guide's dance of each sex, and the state it plays as.
+    private const string GuideDanceBoy = "Boy_Guide_Dance";
+    private const string GuideDanceGirl = "Girl_Guide_Dance";
+    private const string ShowDance = "ShowDance";
+    private string m_strShowDanceAni = null;
+
+    /// <summary>
+    /// The guide's match (GuideOsuMatch.NpcShowDance, PlayerShowDance) has the dancer show the
+    /// guide's dance: it plays once, and its clip's end tells the match that the teacher's
+    /// (NpcFinishShowDance) or the player's (PlayerFinishShowDance) dance is over.
+    /// </summary>
+    private IEnumerator OnShowDance(GameObject caller)
+    {
+        if (m_OwnerAni == null)
+        {
+            yield break;
+        }
+        // The clip's events come to the body's animation: the noticer hands them to the caller.
+        CAniEventNoticer noticer = m_OwnerAni.gameObject.GetComponent<CAniEventNoticer>();
+        if (noticer == null)
+        {
+            noticer = m_OwnerAni.gameObject.AddComponent<CAniEventNoticer>();
+        }
+        noticer.Bind(m_OwnerAni, caller);
+        if (m_strShowDanceAni == null)
+        {
+            string aniName = m_OwnerPlayer.RoleAttr.IsBoy ? GuideDanceBoy : GuideDanceGirl;
+            IEnumerator itor = AnimationLoader.LoadSingleAnimation(aniName);
+            while (itor.MoveNext())
+            {
+                yield return null;
+            }
+            m_strShowDanceAni = aniName;
+            AnimationClip clip = AnimationLoader.GetAnimationClip(aniName);
+            if (clip == null || m_OwnerAni == null)
+            {
+                yield break;
+            }
+            m_OwnerAni.AddClip(clip, ShowDance);
+            AnimationEvent finish = new AnimationEvent();
+            finish.time = clip.length;
+            finish.functionName = (m_OwnerPlayer == MainGame.NpcPlayer) ? "NpcFinishShowDance" : "PlayerFinishShowDance";
+            noticer.AddAniEvent(ShowDance, finish);
+        }
+        if (m_OwnerAni.GetClip(ShowDance) != null)
+        {
+            m_OwnerAni[ShowDance].wrapMode = WrapMode.Once;
+            m_OwnerAni.Play(ShowDance);
+        }
     }
 
     public void DestroyClip(Animation ani, string clipName)

@@ -4,7 +4,7 @@ using PrideLor.Client.Network.Activity;
 /// <summary>
 /// Window of the world (UI_World): the personal board and the shortcut bar sit on it, and its
 /// buttons open the windows of the jobs that start from the world (sign-in, luck draw, puzzles,
-/// seven-day quests, security quiz, recruiting, long recharge, UC VIP rewards). The buildings are
+/// seven-day quests, security quiz, recruiting, long recharge, UC VIP rewards, the settings). The buildings are
 /// entered through the scene's WorldScene.
 /// </summary>
 public class WorldUI_Ctrl : UIWnd
@@ -84,6 +84,14 @@ public class WorldUI_Ctrl : UIWnd
     void OnClickUCVIPReward()
     {
         UIMgr.ShowUISync(UIFlag.UI_UCVIPReward);
+    }
+
+    /// <summary>
+    /// The game settings, whose guide page lists the dance modes' guides (UIViewGuide_Ctrl).
+    /// </summary>
+    void OnClickSetting()
+    {
+        UIMgr.ShowUISync(UIFlag.UI_AllGameSetting);
     }
 
     #endregion
