@@ -40,13 +40,16 @@ public class AllSettingUI_Control : UIWnd
 		{
 			type = ((GuideSwitchInfo)exData).m_SettingType;
 		}
-		StartCoroutine(ShowAfterLoad(wndData, type));
+		LoadModeAtlas();
+		base.OnShowWnd(wndData);
+		ShowPage(type);
 	}
 
 	/// <summary>
-	/// The guide page's rows show each mode's icon: its atlas is loaded before the window shows.
+	/// The guide page's rows show each mode's icon: its atlas is loaded as the window shows (at
+	/// once, as UIMgr.ShowUISync loads a window).
 	/// </summary>
-	private IEnumerator ShowAfterLoad(WndData wndData, SettingType type)
+	private void LoadModeAtlas()
 	{
 		for (SongMode mode = SongMode.Taiko; mode < SongMode.Max; ++mode)
 		{
@@ -57,12 +60,9 @@ public class AllSettingUI_Control : UIWnd
 				IEnumerator itor = UIAtlasLoader.LoadUIAtlasAsync(modeInfo.m_strChooseMusicAtlas);
 				while (itor.MoveNext())
 				{
-					yield return null;
 				}
 			}
 		}
-		base.OnShowWnd(wndData);
-		ShowPage(type);
 	}
 
 	public override void OnHideWnd()

@@ -469,5 +469,160 @@ namespace Game.Tests
             Assert.Equal(0, osu.LatestRoundMark.Value);
             Assert.Equal(10, osu.ComboCount.Value);
         }
+
+        // The world's settings button, the settings' guide tab and the row of the mode's guide: the guide scene and
+        // its window load.
+        static void OpenGuide(SongMode mode, string window)
+        {
+            EnterWorld();
+            // Out of the room the role is in the lobby, whose back button (not laid out) leads out into the world.
+            Until(() => Harness.Player.Find("UI_Lobby") != null || Harness.Player.Find("UI_World/m_BtnSetting") != null, "not in the world");
+            if (Harness.Player.Find("UI_Lobby") != null)
+            {
+                Harness.Run("send UI_Lobby OnBackBtnClick");
+            }
+            Until(() => Harness.Player.Find("UI_World/m_BtnSetting") != null, "no world screen");
+            Harness.Run("click UI_World/m_BtnSetting");
+            Until(() => Harness.Player.Find("UI_AllGameSetting/m_BtnGuideTab") != null, "no settings");
+            Harness.Run("click UI_AllGameSetting/m_BtnGuideTab");
+            string icon = PrideLor.Client.Data.StaticData.ModelDataMgr.GetModelByID((byte)mode).m_strChooseMusicIcon;
+            string row = null;
+            for (int i = 0; i < 8 && row == null; ++i)
+            {
+                string path = "UI_AllGameSetting/m_ViewGuide/m_ItemList/m_ItemsGrid/m_Preb(Clone)[" + i + "]";
+                GameObject sprite = Harness.Player.Find(path + "/m_SpriteMode");
+                row = sprite != null && sprite.GetComponent<UISprite>().spriteName == icon ? path : null;
+            }
+            Assert.NotNull(row);
+            Harness.Run("click " + row);
+            Until(() => Harness.Player.Find("Stage_guide") != null && Harness.Player.Find(window) != null, "no guide");
+        }
+
+        // A guide's end: back in the world, with the settings open again on their guide page, which closes.
+        static void BackAtTheGuidePage()
+        {
+            Until(() => Harness.Player.Find("map_of_World") != null && Harness.Player.Find("UI_AllGameSetting/m_ViewGuide") != null, "not back at the guide page");
+            Harness.Run("click UI_AllGameSetting/m_BtnClose");
+        }
+
+        static bool Says(string window, string tip)
+        {
+            return Harness.Run("tree " + window + "/m_Description").Contains("label=\"" + SystemTips.GetTipsContent(tip));
+        }
+
+        // The classic guide to its end: the teacher's words, the round of balls (a tap, a chain dragged), the drum
+        // struck too early (missed: the round again), then on the line, both together, and the way back.
+        [Fact]
+        public void TheClassicGuideIsPlayedToItsEnd()
+        {
+            OpenGuide(SongMode.Tradition, "UI_Guide");
+            GuideMatch guide = Harness.Player.Find("UI_Guide").GetComponent<GuideMatch>();
+            string next = "click UI_Guide/m_DialogBox/m_BtnNext", balls = "UI_Guide/m_Ani/m_BallCaptain/";
+            string drum = "UI_Guide/m_Ani/m_DrumBeatBtn";
+            Harness.Player.RealTime = false;
+            try
+            {
+                for (int i = 0; i < 3; ++i)
+                {
+                    Harness.Run(next);
+                }
+                Harness.Run("click " + balls + "Down0/Ball");
+                Harness.Run("send " + balls + "Up1/Ball OnPress true");
+                Harness.Run("send " + balls + "Up1/Ball OnDrag 0,30");
+                Harness.Run("send " + balls + "Up1/Ball OnPress false");
+                Until(() => guide.Step == 3, "the balls' round not done");
+
+                Harness.Run(next);
+                Harness.Run("click " + drum);
+                Until(() => Says("UI_Guide", "Guide_Descrip_Tra_Miss"), "an early drum not missed");
+                Harness.Run(next);
+                Until(() => Harness.Player.Find(drum + "/m_Handle") != null, "the beat never on the line");
+                Harness.Run("click " + drum);
+                Until(() => guide.Step == 4, "the drum's round not done");
+
+                Harness.Run(next);
+                Harness.Run("click " + balls + "Down0/Ball");
+                Harness.Run("send " + balls + "Up1/Ball OnPress true");
+                Harness.Run("send " + balls + "Up1/Ball OnDrag 0,30");
+                Harness.Run("send " + balls + "Up1/Ball OnPress false");
+                Until(() => Harness.Player.Find(drum + "/m_Handle") != null, "the beat never on the line");
+                Harness.Run("click " + drum);
+                Until(() => guide.Step == 5, "the last round not done");
+            }
+            finally
+            {
+                Harness.Player.RealTime = true;
+            }
+            Assert.True(Says("UI_Guide", "Guide_Descrip_Tra_5"));
+            Harness.Run(next);
+            BackAtTheGuidePage();
+        }
+
+        // The osu guide to its end: the teacher's dance ends with its clip, the tap and swipe hints (the window's
+        // machine shows them), two taps, a swipe the wrong way (the bubble waits) and two right ones, each round
+        // closed by the player's dance, the settings shown from the guide, and the way back.
+        [Fact]
+        public void TheOsuGuideIsPlayedToItsEnd()
+        {
+            OpenGuide(SongMode.Osu, "UI_GuideOsu");
+            string next = "click UI_GuideOsu/m_DialogBox/m_BtnNext", bubble = "UI_GuideOsu/m_MatchControl/m_GuideAni/m_";
+            Harness.Run(next);
+            Harness.Run(next);
+            Until(() => Says("UI_GuideOsu", "Guide_Descrip_Osu_2"), "the teacher's dance did not end");
+            for (int i = 2; i < 7; ++i)
+            {
+                Harness.Run(next);
+            }
+            Harness.Run("send UI_GuideOsu OnShowClickHand");
+            Harness.Run("click UI_GuideOsu/m_DialogBlock");
+            Harness.Run(next);
+            for (int i = 0; i < 2; ++i)
+            {
+                string b = bubble + "ClickBubble" + i;
+                Until(() => Harness.Player.Find(b) != null && Harness.Player.Find(b).GetComponent<BoxCollider>().enabled, "no bubble to tap");
+                Harness.Run("click " + b);
+            }
+            Until(() => Says("UI_GuideOsu", "Guide_Descrip_Osu_8"), "the taps' round not done");
+
+            Harness.Run(next);
+            Harness.Run(next);
+            Harness.Run("send UI_GuideOsu OnShowSlideHand");
+            Harness.Run("click UI_GuideOsu/m_DialogBlock");
+            Harness.Run(next);
+            string[] swipes = { "0,-40", "40,0", "0,40" };
+            string[] bubbles = { "SlideBubble0", "SlideBubble0", "SlideBubble1" };
+            for (int i = 0; i < swipes.Length; ++i)
+            {
+                string b = bubble + bubbles[i];
+                Until(() => Harness.Player.Find(b) != null && Harness.Player.Find(b).GetComponent<BoxCollider>().enabled, "no bubble to swipe");
+                Harness.Run("send " + b + " OnPress true");
+                Harness.Run("send " + b + " OnDrag " + swipes[i]);
+                Harness.Run("send " + b + " OnPress false");
+                Assert.True(i > 0 || Harness.Player.Find(b).GetComponent<BoxCollider>().enabled);
+            }
+            Until(() => Says("UI_GuideOsu", "Guide_Descrip_Osu_11"), "the swipes' round not done");
+
+            Harness.Run(next);
+            Harness.Run(next);
+            Harness.Run("click UI_GuideOsu/m_GuideBtnSetting");
+            Until(() => Harness.Player.Find("UI_AllGameSetting/m_ViewGuide") != null, "no settings from the guide");
+            Harness.Run("click UI_GuideOsu/m_GuideSetting/m_BtnBack");
+            Assert.True(Says("UI_GuideOsu", "Guide_Descrip_Osu_14"));
+            Harness.Run(next);
+            BackAtTheGuidePage();
+        }
+
+        // The guides told in pictures: shown from the guide page and closed back to it.
+        [Theory]
+        [InlineData(SongMode.Rhythm, "UI_GuideRhythm")]
+        [InlineData(SongMode.Audition, "UI_GuideAudition")]
+        [InlineData(SongMode.Rainbow, "UI_GuideRainbow")]
+        [InlineData(SongMode.SuperOsu, "UI_GuideSuperOsu")]
+        public void APictureGuideIsShownAndClosedBackToTheGuidePage(SongMode mode, string window)
+        {
+            OpenGuide(mode, window);
+            Harness.Run("click " + window + "/m_BtnClose");
+            BackAtTheGuidePage();
+        }
     }
 }
