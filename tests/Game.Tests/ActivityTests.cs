@@ -109,7 +109,8 @@ namespace Game.Tests
             Harness.Run("click " + picture + "[1]");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_ItemReward") != null));
-            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[2]");
+            // The fifth entry (from 0: charge, item, hourly, plain text, online time) is the online-time gift.
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[4]");
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_OnLineTime") != null));
             Assert.Null(Harness.Player.Find("UI_ActivityCenter/m_ItemReward"));
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);

@@ -84,9 +84,13 @@ namespace Game.Tests
             ushort nStars = LanternData.m_StarCount;
 
             // Lost: the skip card (given to the role here) passes the stage with all its stars, and the zone opens the next.
+            // The cards earlier tests handed the role (31003 is the rename card too) are put aside until the end.
             Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            int nHeld;
             lock (Harness.Server.Lock)
             {
+                nHeld = ActivitiesArea.Held(role, 31003);
+                ActivitiesArea.Take(Harness.Server.SessionOf(role.m_nRoleID), 31003, nHeld);
                 CItemBase card = Harness.Server.World.GiveItem(role, 31003, 1, -1);
                 ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)card.m_nColumn, card.m_nIndex, card, 0);
             }
@@ -98,6 +102,14 @@ namespace Game.Tests
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
             Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"" + LanternData.m_CurZoneInfo.m_StageList[nStage].m_StageName + "\""), "the next stage not open");
             Assert.Null(NewPlayer.MainPlayer.RoleItem.GetItemByType(31003));
+            if (nHeld > 0)
+            {
+                lock (Harness.Server.Lock)
+                {
+                    CItemBase cards = Harness.Server.World.GiveItem(role, 31003, (ushort)nHeld, -1);
+                    ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)cards.m_nColumn, cards.m_nIndex, cards, 0);
+                }
+            }
 
             // And back to the world, where the other tests go on.
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");

@@ -1,6 +1,7 @@
 // The special mall, the rankings, the puzzles and the social requests, driven through the game's own screens and
 // logic in the world against the server stand-in; another role is a plain client on the wire.
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
@@ -293,6 +294,10 @@ namespace Game.Tests
             using (OtherRole pal = new OtherRole(name))
             using (OtherRole pal2 = new OtherRole(name + "b"))
             {
+                // The friends earlier tests made are put aside until the end: the list draws its first rows only (the
+                // placeholder panel has no size to scroll), and the game adds a new friend after them.
+                List<FriendInfo> earlier = new List<FriendInfo>(FriendData.m_FriendList);
+                FriendData.m_FriendList.Clear();
                 // What the world's personal board opens.
                 UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
                 Harness.Run("send UI_Friend OnFindPlayer true");
@@ -325,6 +330,14 @@ namespace Game.Tests
                 Harness.Run("send UI_Friend/ReworkNotes OnOKClickEvent");
                 Assert.True(Pump(() => { lock (Harness.Server.Lock) return Me.Get<GameServer.Areas.FriendBook>().m_Friends[pal.Role.m_nRoleID].m_strNotes == "Dance buddy"; }));
                 UIMgr.HideUI(UIFlag.UI_Friend);
+                // The pal is no friend any more; the earlier friends are back.
+                lock (Harness.Server.Lock)
+                {
+                    Me.Get<GameServer.Areas.FriendBook>().m_Friends.Remove(pal.Role.m_nRoleID);
+                    pal.Role.Get<GameServer.Areas.FriendBook>().m_Friends.Remove(Me.m_nRoleID);
+                }
+                FriendData.RemoveFromFriendList(pal.Role.m_nRoleID);
+                FriendData.m_FriendList.AddRange(earlier);
             }
         }
 
