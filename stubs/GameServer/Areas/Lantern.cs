@@ -58,6 +58,7 @@ namespace GameServer.Areas
         const int PieceGold = 500;
         const byte PayGold = 2;             // LanternPieceInfo.m_MoneyType: 1 M-coins, 2 gold, 3 bound M-coins
         const int StoryDust = 1 << 24;      // story keys beside the stage keys
+        const string StarDustName = "Star Dust";    // the game shows it in its tips and as the dust story's line
         // The crystal trades: so many crystals for so much gold.
         static readonly LanternCrystalTradeInfo[] Trades =
         {
@@ -295,7 +296,7 @@ namespace GameServer.Areas
             res.m_StarCount = state.Stars;
             res.m_StarDustCount = state.m_nStarDust;
             res.m_StarDustDemanded = StarDustDemanded;
-            res.m_StarDustName = "Lantern_StarDust";
+            res.m_StarDustName = StarDustName;
             res.m_StarDustStroy = state.m_Told.Contains(StoryDust) ? string.Empty : "Lantern_StarDustStory";
             res.m_CurCrystalCount = state.m_nCrystals;
             res.m_MaxCrystalCount = MaxCrystals;
@@ -469,7 +470,7 @@ namespace GameServer.Areas
             if (msg.m_StoryType == (byte)LanternStoryType.LST_RESTORESTARDUST)
             {
                 nKey = StoryDust;
-                strPlace = "Lantern_StarDust";
+                strPlace = StarDustName;
             }
             else
             {

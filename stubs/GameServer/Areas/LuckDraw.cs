@@ -191,17 +191,18 @@ namespace GameServer.Areas
             session.Send(res);
         }
 
+        // The game shows a refusal's text as it comes.
         void OnExchange(Session session, GameMsg_C2S_DoLuckExchange msg)
         {
             if (msg.m_Index < 0 || msg.m_Index >= m_Exchanges.Count)
             {
-                session.Send(new GameMsg_S2C_DoLuckExchangeFail { m_strError = "LuckDraw_ExchangeNone" });
+                session.Send(new GameMsg_S2C_DoLuckExchangeFail { m_strError = "There is no such exchange." });
                 return;
             }
             LuckExchangeItem exchange = m_Exchanges[msg.m_Index];
             if (ActivitiesArea.Held(session.Role, LuckyCoin) < exchange.m_LwCoin)
             {
-                session.Send(new GameMsg_S2C_DoLuckExchangeFail { m_strError = "LuckDraw_CoinNotEnough" });
+                session.Send(new GameMsg_S2C_DoLuckExchangeFail { m_strError = "You have too few coins to exchange." });
                 return;
             }
             ActivitiesArea.Take(session, LuckyCoin, exchange.m_LwCoin);

@@ -318,7 +318,7 @@ namespace GameServer.Areas
                         TierAmount(line.Key, line.Value, out item.m_nCount, out item.m_nValiodTime);
                         items.Add(item);
                     }
-                    m_Server.Area<MailArea>().Deliver(to, session.Role, "Mall_GiftTitle", strInfo, 0, items);
+                    m_Server.Area<MailArea>().Deliver(to, session.Role, "A gift for you", strInfo, 0, items);
                 }
             }
             return res;
