@@ -1,7 +1,8 @@
 // Stand-in for PlayMaker (PlayMakerFSM and its HutongGames.PlayMaker machine and variables). The
 // machines' state graphs and declared variables lived in the missing prefabs, so a machine here keeps
 // its variables by name (a variable is declared on first use), takes events by name while it runs,
-// and goes to the state that each event names, which it records as its active state.
+// and goes to the state that each event names, which it records as its active state. An event sent
+// before the machine's Start starts it there and is kept: Start does not set it back.
 using System.Collections.Generic;
 using UnityEngine;
 using HutongGames.PlayMaker;
@@ -25,7 +26,7 @@ public class PlayMakerFSM : MonoBehaviour
 
 	void Start()
 	{
-		Fsm.Start();
+		if (!Fsm.Started) Fsm.Start();
 	}
 
 	public void SendEvent(string eventName)
@@ -45,10 +46,13 @@ namespace HutongGames.PlayMaker
 
 		public string ActiveStateName { get; private set; }
 
+		public bool Started { get; private set; }
+
 		// Enters the start state (again, after Stop).
 		public void Start()
 		{
 			mStopped = false;
+			Started = true;
 			ActiveStateName = "Start";
 		}
 
@@ -58,10 +62,11 @@ namespace HutongGames.PlayMaker
 			ActiveStateName = null;
 		}
 
-		// A stopped machine takes no event.
+		// A stopped machine takes no event; one not started yet starts first.
 		public void Event(string eventName)
 		{
 			if (mStopped) return;
+			if (!Started) Start();
 			ActiveStateName = eventName;
 		}
 
