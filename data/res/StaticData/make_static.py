@@ -218,8 +218,10 @@ def items(male, female):
         w.u16(len(female)); [w.u32(i).u16(n).i32(t) for i, n, t in female]
     return fn
 
+# The quest window's tabs show a group name's first two characters (QuestData.SwitchKindName), as the game's own
+# group names are written: main line, daily.
 w = W().u16(3).u16(2)
-w.table([(1, "Main Story"), (2, "Daily")], lambda w, i, n: w.u16(i).s(n))
+w.table([(1, "主线任务"), (2, "日常任务")], lambda w, i, n: w.u16(i).s(n))
 QUESTS = [
     (1, "First Steps", 1, 1, 1, "Reach level 2 by dancing.", [(1, lambda w: w.u16(1))], [(1, lambda w: w.u16(2))],
      [(1, lambda w: w.u32(100)), (2, lambda w: w.u32(500)), (7, items([(10401, 1, 604800)], [(10402, 1, 604800)]))], None),
