@@ -1,14 +1,27 @@
+using UnityEngine;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 
 /// <summary>
 /// Window of the world (UI_World): the personal board and the shortcut bar sit on it, and its
 /// buttons open the windows of the jobs that start from the world (sign-in, luck draw, puzzles,
-/// seven-day quests, security quiz, recruiting, long recharge, UC VIP rewards, the settings). The buildings are
-/// entered through the scene's WorldScene.
+/// seven-day quests, security quiz, recruiting, long recharge, UC VIP rewards, the settings, the time egg). The
+/// buildings are entered through the scene's WorldScene.
 /// </summary>
 public class WorldUI_Ctrl : UIWnd
 {
+    [SerializeField]
+    private TimeEggBtn_Ctrl m_BtnTimeEgg;
+
+    /// <summary>
+    /// The time egg button shows the role's first egg (its time, or that it can be opened).
+    /// </summary>
+    public override void OnShowWnd(WndData wndData)
+    {
+        base.OnShowWnd(wndData);
+        m_BtnTimeEgg.Init();
+    }
+
     private static WorldScene GetWorldScene()
     {
         if (CSceneBehaviour.Current != null)
