@@ -90,7 +90,8 @@ namespace Game.Tests
             Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
         }
 
-        // The host chooses the mode and taps the song's item in the song window: the room names the song and its mode.
+        // The host chooses the mode and taps the song's item and the confirm button in the song window: the room names the song
+        // and its mode.
         static void ChooseSong(SongMode mode, ushort nMusic)
         {
             Harness.Run("send UI_Room OnClickChooseMusicBtn");
@@ -104,7 +105,7 @@ namespace Game.Tests
             }
             Assert.NotNull(item);
             Harness.Run("click " + item);
-            Harness.Run("send UI_MusicChoose OnClickConfirmBtn");
+            Harness.Run("click UI_MusicChoose/m_ConfirmBtn");
             Until(() => RoomData.PlaySongMode == mode && RoomData.PlayMusic == nMusic, "song not changed");
             string room = Harness.Run("tree UI_Room");
             Assert.Contains("m_MusicName label=\"" + CMusicInfoManager.MusicDataMgr.GetMusicByID(nMusic).m_strMusicName + "\"", room);
@@ -528,6 +529,8 @@ namespace Game.Tests
             string result = Harness.Run("tree UI_Score/m_HeartBeatResult");
             Assert.Contains("m_WinScore label=\"" + mark.Mark + "\"", result);
             Assert.Contains("m_WinHeartValue label=\"" + team.m_HeartBeatMark + "\"", result);
+            // The result's machine took the win the window sent it as it opened.
+            Assert.Contains("m_ResultFsm fsm=win", result);
             Assert.Contains("m_LabelName label=\"" + RoomData.Me.RoleName + "\"", result);
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
             Harness.Run("send UI_Score OnClickCloseBtn");
@@ -539,11 +542,11 @@ namespace Game.Tests
         static void OpenGuide(SongMode mode, string window)
         {
             EnterWorld();
-            // Out of the room the role is in the lobby, whose back button (not laid out) leads out into the world.
+            // Out of the room the role is in the lobby, whose back button leads out into the world.
             Until(() => Harness.Player.Find("UI_Lobby") != null || Harness.Player.Find("UI_World/m_BtnSetting") != null, "not in the world");
             if (Harness.Player.Find("UI_Lobby") != null)
             {
-                Harness.Run("send UI_Lobby OnBackBtnClick");
+                Harness.Run("click UI_Lobby/m_BackBtn");
             }
             Until(() => Harness.Player.Find("UI_World/m_BtnSetting") != null, "no world screen");
             Harness.Run("click UI_World/m_BtnSetting");
