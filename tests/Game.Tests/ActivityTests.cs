@@ -554,7 +554,7 @@ namespace Game.Tests
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == 1));
             TipsBoxControl.HideAllTipsBox();
             wnd.RequestExchangeReward(0);
-            Assert.True(Until(() => Tips().Contains("LuckDraw_CoinNotEnough")));
+            Assert.True(Until(() => Tips().Contains("You have too few coins to exchange.")));
             Assert.Equal(nSpeakers + 2, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
             TipsBoxControl.HideAllTipsBox();
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
