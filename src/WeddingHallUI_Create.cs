@@ -38,7 +38,7 @@ public class WeddingHallUI_Create : MonoBehaviour
         if (item != null && item.m_RoomInfo != null)
         {
             m_nWeddingType = item.m_RoomType;
-            m_TypeName.text = item.m_RoomInfo.m_strWeddingIcon;
+            m_TypeName.text = item.m_RoomInfo.m_strWeddingName;
         }
     }
 
