@@ -265,13 +265,15 @@ namespace Game.Tests
         public void ThePetChooserListsThePetsAndTakesOne(string window)
         {
             Carry(s_Kitty.Value);
+            int nLog = Harness.Log.Count;
             Window((UIFlag)Enum.Parse(typeof(UIFlag), window));
             Harness.Run("click " + window + "/m_BtnChoosePet");
             string list = window + "/m_PetListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid";
             Assert.True(Pump(() => Harness.Run("tree " + list).Contains("label=\"Kitty\"")), Trace());
             Harness.Run("click " + list + "/m_GoInfoPrefab(Clone)");
             Assert.True(Pump(() => Harness.Player.Find(window + "/m_PetListControl") == null));
-            Assert.DoesNotContain(Harness.Log, l => l.Contains("has no UIOverlappedCell"));
+            List<string> log = Harness.Log;
+            Assert.DoesNotContain(log.GetRange(nLog, log.Count - nLog), l => l.Contains("has no UIOverlappedCell"));
             UIMgr.HideUI((UIFlag)Enum.Parse(typeof(UIFlag), window));
         }
 
@@ -392,6 +394,11 @@ namespace Game.Tests
         public void TheLevelUpPageRaisesTheBoughtClothAndShowsItsSuccess()
         {
             Assert.True(s_InWorld.Value);
+            // The page takes the first blouse the role holds: those it has already (bought in the mall) are put aside.
+            List<CItemBase> own;
+            lock (Harness.Server.Lock) own = new List<CItemBase>(ServerRole.Column(Item_Column.ItemBagColumn_ClothCapsule).Values).FindAll(i => i.m_ItemInfo.m_nType == 10202);
+            own.ForEach(i => SetBagCloth(i.m_nIndex, null));
+            Assert.True(Pump(() => Held(10202) == 0));
             ushort nIndex = GiveCloth(10202);
             Give(33001, 1);
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetClothEffectHandbookcProgress(1) != null));
@@ -408,6 +415,8 @@ namespace Game.Tests
             Harness.Run("click UI_ClothEffectSuc/m_BtnConfirm");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_ClothEffectSuc));
             UIMgr.HideUI(UIFlag.UI_ClothEffect);
+            SetBagCloth(nIndex, null);
+            own.ForEach(i => SetBagCloth(i.m_nIndex, i));
         }
 
         // The level-up page's pick offers the seals (the item data names each one's effect).
@@ -521,6 +530,19 @@ namespace Game.Tests
         static CEquipItem BagCloth(ushort nIndex)
         {
             return (CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, nIndex);
+        }
+
+        // A slot of the role's cloth bag set on the server (null: emptied) and told to the game.
+        static void SetBagCloth(ushort nIndex, CItemBase item)
+        {
+            lock (Harness.Server.Lock)
+            {
+                SortedDictionary<ushort, CItemBase> column = ServerRole.Column(Item_Column.ItemBagColumn_ClothCapsule);
+                CItemBase former;
+                column.TryGetValue(nIndex, out former);
+                if (item == null) column.Remove(nIndex); else column[nIndex] = item;
+                ItemsArea.SendSlot(Harness.Server.SessionOf(ServerRole.m_nRoleID), Item_Column.ItemBagColumn_ClothCapsule, nIndex, item, former != null ? former.m_ItemInfo.m_nType : 0);
+            }
         }
 
         // The bag wears a cloth chosen in it, and the same cloth, still in its bag slot, chosen again comes off.
