@@ -121,13 +121,17 @@ public partial class PlayerItem : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The first item of the type in any column, or null.
+    /// The first item of the type in any column but the wish list (goods wished for, not held), or null.
     /// </summary>
     public CItemBase GetItemByType(uint nItemType)
     {
-        foreach (SortedDictionary<ushort, CItemBase> items in m_Columns.Values)
+        foreach (KeyValuePair<Item_Column, SortedDictionary<ushort, CItemBase>> column in m_Columns)
         {
-            foreach (CItemBase item in items.Values)
+            if (column.Key == Item_Column.ItemBagColumn_Desire)
+            {
+                continue;
+            }
+            foreach (CItemBase item in column.Value.Values)
             {
                 if (item.ItemInfo != null && item.ItemInfo.m_nType == nItemType)
                 {
@@ -139,14 +143,18 @@ public partial class PlayerItem : NetMonoBehaviour
     }
 
     /// <summary>
-    /// How many of the type the player holds in all columns.
+    /// How many of the type the player holds in all columns but the wish list.
     /// </summary>
     public uint GetItemTotalCount(uint nItemType)
     {
         uint nTotal = 0;
-        foreach (SortedDictionary<ushort, CItemBase> items in m_Columns.Values)
+        foreach (KeyValuePair<Item_Column, SortedDictionary<ushort, CItemBase>> column in m_Columns)
         {
-            foreach (CItemBase item in items.Values)
+            if (column.Key == Item_Column.ItemBagColumn_Desire)
+            {
+                continue;
+            }
+            foreach (CItemBase item in column.Value.Values)
             {
                 if (item.ItemInfo != null && item.ItemInfo.m_nType == nItemType)
                 {

@@ -58,14 +58,18 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// The role's cloths, worn or in the bag, each once.
+        /// The role's cloths, worn or in the bag, each once (not the goods of its wish list).
         /// </summary>
         static List<CEquipItem> Cloths(Role role)
         {
             List<CEquipItem> list = new List<CEquipItem>();
-            foreach (SortedDictionary<ushort, CItemBase> column in role.m_Items.Values)
+            foreach (KeyValuePair<Item_Column, SortedDictionary<ushort, CItemBase>> column in role.m_Items)
             {
-                foreach (CItemBase item in column.Values)
+                if (column.Key == Item_Column.ItemBagColumn_Desire)
+                {
+                    continue;
+                }
+                foreach (CItemBase item in column.Value.Values)
                 {
                     CEquipItem cloth = item as CEquipItem;
                     if (cloth != null && cloth.m_ItemInfo.IsCloth() && !list.Contains(cloth))
