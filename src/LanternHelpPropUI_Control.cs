@@ -29,8 +29,10 @@ public class LanternHelpPropUI_Control : UIWnd
     {
         base.OnShowWnd(wndData);
 
-        m_LabelStageName.text = LanternData.m_CurStageInfo.m_SongName;
-        m_LabelCrystal.text = SystemTips.GetTipsContent("Lantern_Count", new string[] { string.Empty, LanternData.m_CurStageInfo.m_CrystalNeed.ToString(), LanternData.m_CurCrystalCount.ToString() });
+        // With no stage chosen (out of the lantern) the stage's name and crystals stay blank.
+        LanternZoneStageCompleteInfo stage = LanternData.m_CurStageInfo;
+        m_LabelStageName.text = (stage != null) ? stage.m_SongName : string.Empty;
+        m_LabelCrystal.text = (stage != null) ? SystemTips.GetTipsContent("Lantern_Count", new string[] { string.Empty, stage.m_CrystalNeed.ToString(), LanternData.m_CurCrystalCount.ToString() }) : string.Empty;
 
         for (int i = 0; i < LanternData.m_StageHelpPropList.Count; i++)
         {
