@@ -17,7 +17,8 @@ namespace PrideLor.Client.Loader
             public AssetBundle m_Bundle;
             public int m_nRefCount;
             public bool m_bResident;
-            public bool m_bLoading;
+            // The bundle's request while it loads.
+            public WWW m_WWW;
         }
 
         private string m_strWWWDir = string.Empty;
@@ -44,35 +45,37 @@ namespace PrideLor.Client.Loader
             {
                 item.m_nRefCount++;
                 item.m_bResident |= bResident;
-                // Another load of the same bundle is on its way: wait for it.
-                while (item.m_bLoading)
-                {
-                    yield return null;
-                }
-                yield break;
+            }
+            else
+            {
+                item = new AssetItem();
+                item.m_nRefCount = 1;
+                item.m_bResident = bResident;
+                m_Assets.Add(assetName, item);
+
+                string fileName = assetName + m_strExtension;
+                string url = File.Exists(m_strDir + fileName) || !File.Exists(m_strInDir + fileName) ? m_strWWWDir + fileName : m_strInWWWDir + fileName;
+                item.m_WWW = new WWW(url);
             }
 
-            item = new AssetItem();
-            item.m_nRefCount = 1;
-            item.m_bResident = bResident;
-            item.m_bLoading = true;
-            m_Assets.Add(assetName, item);
-
-            string fileName = assetName + m_strExtension;
-            string url = File.Exists(m_strDir + fileName) || !File.Exists(m_strInDir + fileName) ? m_strWWWDir + fileName : m_strInWWWDir + fileName;
-            WWW www = new WWW(url);
-            while (!www.isDone)
+            // Any load of the bundle that waits takes it from the request once done: the coroutine that started
+            // it may have been stopped meanwhile (a pet's swap stops the swap before it).
+            while (item.m_WWW != null)
             {
+                WWW www = item.m_WWW;
+                if (www.isDone)
+                {
+                    item.m_WWW = null;
+                    item.m_Bundle = www.assetBundle;
+                    if (item.m_Bundle == null)
+                    {
+                        Debug.LogError("Load asset bundle failed, " + www.url + " " + www.error);
+                    }
+                    www.Dispose();
+                    break;
+                }
                 yield return null;
             }
-
-            item.m_Bundle = www.assetBundle;
-            item.m_bLoading = false;
-            if (item.m_Bundle == null)
-            {
-                Debug.LogError("Load asset bundle failed, " + url + " " + www.error);
-            }
-            www.Dispose();
         }
 
         public Object GetMainAsset(string assetName)
