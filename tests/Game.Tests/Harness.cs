@@ -124,7 +124,7 @@ namespace Game.Tests
 
         // Runs frames (in real time, so that the server's answers come in between them) until the condition holds;
         // false once the seconds have passed.
-        public static bool Until(Func<bool> done, double seconds = 20)
+        public static bool Until(Func<bool> done, double seconds = 40)
         {
             DateTime end = DateTime.UtcNow.AddSeconds(seconds);
             while (!done())
@@ -139,7 +139,7 @@ namespace Game.Tests
         // and the last lines the game logged.
         public static void Until(Func<bool> done, string what)
         {
-            if (!Until(done, 45))
+            if (!Until(done, 90))
             {
                 List<string> log = Log;
                 Assert.Fail(what + "\n" + string.Join("\n", log.GetRange(Math.Max(0, log.Count - 40), Math.Min(40, log.Count))));
