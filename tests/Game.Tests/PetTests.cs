@@ -290,7 +290,9 @@ namespace Game.Tests
             Harness.Run("click " + list + "m_GoInfoPrefab(Clone)");
             Assert.True(Pump(() => Harness.Run("tree UI_PetSystem/m_LabelCarryBtnWord").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_Infomation_Carry"))));
             Harness.Run("click UI_PetSystem/m_BtnCarry");
-            Assert.True(Pump(() => PetData.CurrentCarryPetID == nKitty && Harness.Run("tree TipsBoxControl").Contains("Your pet is with you now.")));
+            // The list's first kitty (earlier tests hatched kitties too) is carried.
+            ushort nKittyType = ServerRole.Get<PetHouse>().m_Pets.Find(p => p.m_nPetID == nKitty).m_nPetTypeID;
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetTypeID == nKittyType && Harness.Run("tree TipsBoxControl").Contains("Your pet is with you now.")));
             Assert.NotEqual(puppy.m_nPetID, PetData.CurrentCarryPetID);
             Harness.Run("click TipsBoxControl/m_OkButton");
 
