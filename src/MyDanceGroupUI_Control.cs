@@ -56,6 +56,7 @@ public class MyDanceGroupUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor(6985, OnShopExchangeResult);
 		NetObserver.AddNetMsgProcessor(6986, OnGetRecordsResult);
 		NetObserver.AddNetMsgProcessor(6987, OnAddRecordNotify);
+		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_REPLY_REQUEST_ENTER_GROUP_LIST, OnReplyApplyResult);
 	}
 
 	void Update()
@@ -407,6 +408,23 @@ public class MyDanceGroupUI_Control : UIWnd
 		GameMsg_S2C_DanceGroupGetRecrodsResult res = (GameMsg_S2C_DanceGroupGetRecrodsResult)msg;
 		MyDanceGroupData.SetRecords(res.m_RecordList);
 		m_Record.InitRecord();
+	}
+
+	/// <summary>
+	/// The answer for each application allowed or refused: a refusal of the answer is told, and the page shows
+	/// the applications left.
+	/// </summary>
+	void OnReplyApplyResult(GameMsgBase msg)
+	{
+		GameMsg_S2C_ReplyRequestListEnterDanceGroupResult res = (GameMsg_S2C_ReplyRequestListEnterDanceGroupResult)msg;
+		if (res.m_nResult != 0)
+		{
+			TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("DanceGroup_ReplyApplyResult_" + res.m_nResult), null);
+		}
+		if (m_Application.gameObject.activeSelf)
+		{
+			m_Application.InitApplication();
+		}
 	}
 
 	void OnAddRecordNotify(GameMsgBase msg)

@@ -295,22 +295,50 @@ namespace Game.Tests
             Assert.NotEqual(0u, MyDanceGroupData.m_MyGroupId);
         }
 
-        // Another role applies; the application page allows it and the role is a member.
+        // Two roles apply; on the application page the leader marks one's row and allows it (the role is a member and
+        // its row goes), then marks the other's, whose role withdrew meanwhile, and is told it is no longer there.
         [Fact]
         public void AnApplicationIsAllowedFromTheApplicationPage()
         {
             Assert.True(s_Leading.Value);
             using (Other other = new Other())
+            using (Other late = new Other())
             {
                 other.Send(new GameMsg_C2S_RequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
-                Assert.True(Pump(() => MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == other.RoleID)));
-                MyDanceGroupUI_Manage_Application page = Page<MyDanceGroupUI_Manage_Application>("OnClickApplicationTab", "m_Application");
-                page.SetItemMark(other.RoleID, true);
-                page.SendMessage("OnClickAllowBtn");
+                late.Send(new GameMsg_C2S_RequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
+                Assert.True(Pump(() => MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == late.RoleID) && MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == other.RoleID)));
+                Page<MyDanceGroupUI_Member>("OnClickMemberTab", "m_Member");
+                Harness.Run("click UI_MyDanceGroup/m_ApplicationTab");
+                Harness.Run("click " + ApplyRow(other.Name) + "/m_CheckBox");
+                Harness.Run("click UI_MyDanceGroup/m_Application/m_AllowBtn");
                 Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
-                Assert.DoesNotContain(MyDanceGroupData.m_ApplyMemberList, a => a.m_nRoleID == other.RoleID);
                 Assert.Equal(MyDanceGroupData.m_MyGroupId, other.GroupID);
+                Assert.True(Pump(() => !Harness.Run("tree UI_MyDanceGroup/m_Application").Contains("label=\"" + other.Name + "\"")));
+
+                late.Send(new GameMsg_C2S_CancelRequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
+                Assert.True(Pump(() => !MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == late.RoleID)));
+                Harness.Run("click " + ApplyRow(late.Name) + "/m_CheckBox");
+                Harness.Run("click UI_MyDanceGroup/m_Application/m_AllowBtn");
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ReplyApplyResult_2"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                Assert.False(MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == late.RoleID));
             }
+        }
+
+        // The application page's row of that role.
+        static string ApplyRow(string name)
+        {
+            string path = "UI_MyDanceGroup/m_Application/m_ApplyGrid/m_OverlappedGrid/m_CellPrefab(Clone)/m_ApplyItemPrefab(Clone)";
+            int n = 0;
+            foreach (MyDanceGroupUI_Manage_ApplyItem row in Harness.Player.Find(path).transform.parent.GetComponentsInChildren<MyDanceGroupUI_Manage_ApplyItem>())
+            {
+                if (row.m_ApplyInfo.m_strRoleName == name)
+                {
+                    return path + "[" + n + "]";
+                }
+                n++;
+            }
+            return path + "[none]";
         }
 
         // The record page shows the day's log: who joined.

@@ -45,6 +45,9 @@ namespace GameServer.Areas
         const uint Never = 10000000;
         // Exchanges of one good a member may make.
         const ushort ShopLimit = 5;
+        // Seconds an application waits for its answer; an application's info carries the seconds it has left (the
+        // application page shows them as days, hours and minutes).
+        const int ApplySeconds = 604800;
         // Seconds from the opening of the ceremony's room to its start, and from the start to its end.
         public static int PrepareSeconds = 20;
         public static int ShowSeconds = 30;
@@ -54,6 +57,7 @@ namespace GameServer.Areas
             public readonly MyDanceGroupInfo m_Info = new MyDanceGroupInfo();
             public readonly List<DanceGroupMember> m_Members = new List<DanceGroupMember>();
             public readonly List<ApplyMemberInfo> m_Applies = new List<ApplyMemberInfo>();
+            public readonly Dictionary<uint, DateTime> m_ApplyEnds = new Dictionary<uint, DateTime>();
             public readonly List<DanceGroupRecordInfo> m_Records = new List<DanceGroupRecordInfo>();
             public readonly HashSet<uint> m_Invited = new HashSet<uint>();
             public readonly HashSet<ushort> m_Badges = new HashSet<ushort>();
@@ -317,7 +321,7 @@ namespace GameServer.Areas
             if (group != null)
             {
                 info.m_MyGroupInfo = Info(group);
-                info.m_ApplyMemberList = group.m_Applies;
+                info.m_ApplyMemberList = Applies(group);
                 info.m_DanceGroupMemberList = group.m_Members.ConvertAll(Refresh);
             }
             session.Send(info);
@@ -327,7 +331,7 @@ namespace GameServer.Areas
         {
             GameMsg_S2C_SendDanceGroupInfo send = new GameMsg_S2C_SendDanceGroupInfo();
             send.m_GroupInfo = Info(group);
-            send.m_ApplyMemberList.AddRange(group.m_Applies);
+            send.m_ApplyMemberList.AddRange(Applies(group));
             send.m_DanceGroupMemberList.AddRange(group.m_Members.ConvertAll(Refresh));
             session.Send(send);
         }
@@ -372,6 +376,15 @@ namespace GameServer.Areas
             role.Get<GroupMembership>().m_nGroupID = 0;
             role.Get<GroupMembership>().m_ShopUses.Clear();
             TellTitle(nRoleID, string.Empty, 0);
+        }
+
+        List<ApplyMemberInfo> Applies(Group group)
+        {
+            foreach (ApplyMemberInfo apply in group.m_Applies)
+            {
+                apply.m_nExpiredTime = (uint)Math.Max(0, (group.m_ApplyEnds[apply.m_nRoleID] - DateTime.UtcNow).TotalSeconds);
+            }
+            return group.m_Applies;
         }
 
         void RemoveApply(Group group, uint nRoleID)
@@ -514,8 +527,9 @@ namespace GameServer.Areas
             session.Send(new GameMsg_S2C_RequestEnterDanceGroupResult { m_nResult = nResult });
             if (nResult == 0)
             {
-                ApplyMemberInfo apply = new ApplyMemberInfo { m_nRoleID = role.m_nRoleID, m_strRoleName = role.m_strRoleName, m_nSex = (byte)role.m_Sex, m_nLevel = role.m_nLevel, m_nExpiredTime = WorldArea.Seconds(DateTime.UtcNow.AddDays(7)), m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel };
+                ApplyMemberInfo apply = new ApplyMemberInfo { m_nRoleID = role.m_nRoleID, m_strRoleName = role.m_strRoleName, m_nSex = (byte)role.m_Sex, m_nLevel = role.m_nLevel, m_nExpiredTime = ApplySeconds, m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel };
                 group.m_Applies.Add(apply);
+                group.m_ApplyEnds[role.m_nRoleID] = DateTime.UtcNow.AddSeconds(ApplySeconds);
                 ToMembers(group, new GameMsg_S2C_NotifyRequestEnterDanceGroup { m_ApplyInfo = apply });
             }
         }
