@@ -1,11 +1,14 @@
 // The amusement park: from the world's park building its hall lists the park's rooms and enters one (a locked one
 // with its password), and a time egg is sealed on the park's egg with a guest, shown by the room's egg button and
-// opened to its reward. On the wire: the hall's rules (a page of rooms, the password asked), the egg's.
+// opened to its reward; the room lists its guests and invites one to the role's dance group. On the wire: the hall's
+// rules (a page of rooms, the password asked), the egg's.
 using System;
 using System.Reflection;
 using GameServer.Areas;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Amusement;
+using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.TimeEgg;
 using UnityEngine;
 using Xunit;
@@ -188,6 +191,66 @@ namespace Game.Tests
         static void Act(ServerTests.Client client, AmusementActionParam param)
         {
             client.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = param.ActionType, m_Param = param });
+        }
+
+        // Two guests in the role's room: the guest button lists them; a guest's row opens its option list, whose group
+        // button invites the guest to the role's dance group, and the guest accepts; invited again, the role is told
+        // the guest has a group.
+        [Fact]
+        public void TheRoomListsItsGuestsAndInvitesOneToTheDanceGroup()
+        {
+            int logStart = Harness.Log.Count;
+            OpenHall();
+            if (!MyDanceGroupData.HasDanceGroup)
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Park" + Environment.ProcessId });
+                Until(() => MyDanceGroupData.HasDanceGroup, "no group");
+            }
+            Harness.Run("click UI_AmusementHall/m_CreateBtn");
+            Harness.Run("click UI_AmusementHall/m_CreatePanel/m_CreateOkBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
+            using (ServerTests.Client guest = new ServerTests.Client(Sex_Type.Female, Harness.Server))
+            using (ServerTests.Client other = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                guest.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = AmusementData.m_RoomId });
+                other.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = AmusementData.m_RoomId });
+                Until(() => AmusementData.m_GuestList.Count == 3, "the guests not in");
+                Harness.Run("click UI_AmusementRoom/m_GuestBtn");
+                string rows = Harness.Run("tree UI_AmusementRoom/m_GuestList");
+                Assert.Contains("m_Guest label=\"" + guest.Name + "\"", rows);
+                Assert.Contains("m_Guest label=\"" + other.Name + "\"", rows);
+
+                Harness.Run("click " + GuestRow(guest.Name));
+                Harness.Run("click UI_AmusementRoom/m_OptionList/m_DanceGroupBtn");
+                guest.Expect<GameMsg_S2C_BeInvitedAsDanceGroupMember>();
+                guest.Send(new GameMsg_C2S_AcceptDanceGroupMemberInvitation { m_DanceGroupId = MyDanceGroupData.m_MyGroupId, m_InviterName = NewPlayer.MainPlayer.RoleAttr.RoleName });
+                Until(() => MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == guest.RoleID), "the guest not a member");
+
+                Harness.Run("click " + GuestRow(guest.Name));
+                Harness.Run("click UI_AmusementRoom/m_OptionList/m_DanceGroupBtn");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_InviteMemberResult_InviteeHasGroup")), "no tip");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                LeaveRoom(logStart);
+            }
+        }
+
+        // The path of the room's guest row of that name.
+        static string GuestRow(string name)
+        {
+            string path = "UI_AmusementRoom/m_GuestList/m_GuestGrid/m_ItemPreb(Clone)";
+            int n = 0;
+            foreach (AmusementUI_GuestItem row in Harness.Player.Find("UI_AmusementRoom/m_GuestList/m_GuestGrid").GetComponentsInChildren<AmusementUI_GuestItem>())
+            {
+                if (row.gameObject.name == "m_ItemPreb(Clone)")
+                {
+                    if (row.m_GuestInfo.m_RoleName == name)
+                    {
+                        return path + "[" + n + "]";
+                    }
+                    n++;
+                }
+            }
+            return path + "[none]";
         }
 
         [Fact]
