@@ -212,7 +212,7 @@ public class LiveRoomUI_Ctrl : UIWnd
 	void DoLeaveRoom()
 	{
 		GameMsg_C2S_QuitLiveRoom msg = new GameMsg_C2S_QuitLiveRoom();
-		msg.m_nQuitTo = (byte)RoomQuitTo.Lobby;
+		msg.m_nQuitTo = (byte)RoomQuitTo.LiveLobby;
 		MainLogic.SendMsg(msg);
 	}
 

@@ -327,12 +327,13 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Back into the room after a match's result: the marks go, the roles stay.
+    /// Back into the room after a match's result: the marks go, the roles stay. A live room's match goes back
+    /// into the live room.
     /// </summary>
     public static IEnumerator BackToRoom()
     {
         RoomData.ResetRoom();
-        return s_MainLogic.SwitchToRoom();
+        return RoomData.IsLiveRoom ? s_MainLogic.SwitchToLiveRoom() : s_MainLogic.SwitchToRoom();
     }
 
     /// <summary>
@@ -420,7 +421,7 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Leaves the room: back to the lobby with the reason of the quit, or to the world. During a
+    /// Leaves the room: back to the lobby (the live lobby) with the reason of the quit, or to the world. During a
     /// match the reason is only kept: the match sees RoomData.HasQuit and goes back itself.
     /// </summary>
     private IEnumerator QuitFromRoom(RoomQuitType quitType, RoomQuitTo quitTo, uint roleIdKicked)
@@ -437,7 +438,7 @@ public partial class MainLogic : NetMonoBehaviour
         BackToWorldData data = new BackToWorldData();
         data.m_strTips = RoomData.QuitTips();
         RoomData.DestroyRoom();
-        UIFlag uiFlag = quitTo == RoomQuitTo.World ? UIFlag.UI_World : UIFlag.UI_Lobby;
+        UIFlag uiFlag = quitTo == RoomQuitTo.World ? UIFlag.UI_World : quitTo == RoomQuitTo.LiveLobby ? UIFlag.UI_LiveLobby : UIFlag.UI_Lobby;
         IEnumerator itor = BackToWorld(uiFlag, data);
         while (itor.MoveNext())
         {

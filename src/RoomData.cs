@@ -44,6 +44,7 @@ public class RoomData
     private static float s_fPlaySongBPM = 0f;
     private static string s_strCheckKey = string.Empty;
     private static bool s_bAutoMatch = false;
+    private static bool s_bLiveRoom = false;
 
     private static RoomQuitType s_QuitType = RoomQuitType.None;
 
@@ -70,6 +71,8 @@ public class RoomData
     public static float PlaySongBPM { get { return s_fPlaySongBPM; } }
     public static string CheckKey { get { return s_strCheckKey; } }
     public static bool IsAutoMatch { get { return s_bAutoMatch; } }
+    // The room came as a live room (an operator's or an audition's), whose window is the live room's.
+    public static bool IsLiveRoom { get { return s_bLiveRoom; } }
     public static List<RoleTeamMarkInfo> TeamMarkInfo { get { return s_TeamMarkInfo; } }
 
     /// <summary>
@@ -116,6 +119,7 @@ public class RoomData
     public static void SerializeLiveRoom(RoomWholeInfo info)
     {
         Serialize(info);
+        s_bLiveRoom = true;
     }
 
     public static void SerializeLanternRoom(LanternRoomInfo info)
@@ -261,6 +265,7 @@ public class RoomData
         s_TeamMarkInfo.Clear();
         s_HeartBeatMarkInfo.Clear();
         s_nMainOperator = 0;
+        s_bLiveRoom = false;
         s_DanceMode = RoomDanceMode.SINGLE;
     }
 

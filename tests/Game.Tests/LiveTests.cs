@@ -36,7 +36,7 @@ namespace Game.Tests
         static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Live" + Environment.ProcessId));
 
         // The game's role, an operator, opens a live room from the live lobby for a dancer, who comes in; it opens
-        // the vote from the room's window and leaves, which closes the room.
+        // the vote from the room's window and leaves for the live lobby, which closes the room.
         [Fact]
         public void TheGamesOperatorOpensALiveRoomFromTheLobbyForADancer()
         {
@@ -67,8 +67,8 @@ namespace Game.Tests
 
                     Harness.Run("send UI_LiveRoom OnClickBackBtn");
                     Harness.Run("click TipsBoxControl/m_YesButton");
-                    Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
-                    Harness.Run("send UI_Lobby OnBackBtnClick");
+                    Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_LiveLobby)));
+                    Harness.Run("click UI_LiveLobby/m_BtnBack");
                     Assert.True(Until(InWorld));
                 }
             }
@@ -101,8 +101,9 @@ namespace Game.Tests
             Assert.True(lines.IndexOf("Local 1") < lines.IndexOf("m_CurLineMark") && lines.IndexOf("m_CurLineMark") < lines.IndexOf("Local 2")
                 && lines.IndexOf("Local 2") < lines.IndexOf("m_AuditionMark"), lines);
 
+            CSceneBehaviour world = CSceneBehaviour.Current;
             Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)[1]");
-            Assert.True(Until(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == 2));
+            Assert.True(Until(() => OnLine(2, world)));
             Assert.True(SwitchLineData.m_IsEnableAudition);
             Harness.Run("send map_of_World OnLivingRoomClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
@@ -120,13 +121,55 @@ namespace Game.Tests
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
+        // On the audition line the game's role joins the audition and dances it alone (no one else waits); the result
+        // closes back into the audition's live room, whose back goes to the live lobby.
+        [Fact]
+        public void TheGamesRoleDancesAnAuditionAndGoesBackToTheLiveRoomAndTheLiveLobby()
+        {
+            Assert.True(s_InWorld.Value);
+            int logStart = Harness.Log.Count;
+            MoveToLine(1);
+            Harness.Run("send map_of_World OnLivingRoomClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
+            Harness.Run("click UI_LiveLobby/m_BtnJoinAudition");
+            Assert.True(Until(() => Harness.Player.Find("UI_Audition") != null));
+            // The match keeps its own clock: its frames need not wait for real time.
+            Harness.Player.RealTime = false;
+            try
+            {
+                Assert.True(Until(() => Harness.Player.Find("UI_Score") != null));
+            }
+            finally
+            {
+                Harness.Player.RealTime = true;
+            }
+            Harness.Run("send UI_Score OnClickCloseBtn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom) && RoomData.RoomType == CreateRoomType.Audition));
+            Assert.Null(Harness.Player.Find("UI_Room"));
+            Assert.Contains("label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", Harness.Run("tree UI_LiveRoom"));
+            Harness.Run("click UI_LiveRoom/m_BtnBack");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_LiveLobby)));
+            Harness.Run("click UI_LiveLobby/m_BtnBack");
+            Assert.True(Until(InWorld));
+            MoveToLine(0);
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
         // The game's role on the line of that row of the switch-line window (tapped there).
         static void MoveToLine(int nRow)
         {
             UIMgr.ShowUISync(UIFlag.UI_SwitchLine, null);
             Assert.True(Until(() => Harness.Run("tree UI_SwitchLine").Contains("Local 2")));
+            CSceneBehaviour world = NewPlayer.MainPlayer.RoleAttr.CurLineID != nRow + 1 ? CSceneBehaviour.Current : null;
             Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)" + (nRow > 0 ? "[" + nRow + "]" : string.Empty));
-            Assert.True(Until(() => InWorld() && NewPlayer.MainPlayer.RoleAttr.CurLineID == nRow + 1));
+            Assert.True(Until(() => OnLine(nRow + 1, world)));
+        }
+
+        // On that line in the world that the move loaded anew (the line is set before the old world goes).
+        static bool OnLine(int nLine, CSceneBehaviour oldWorld)
+        {
+            return InWorld() && !ReferenceEquals(CSceneBehaviour.Current, oldWorld) && NewPlayer.MainPlayer.RoleAttr.CurLineID == nLine && UIMgr.IsUIShowing(UIFlag.UI_World);
         }
 
         [Fact]
@@ -239,8 +282,8 @@ namespace Game.Tests
 
                 Harness.Run("click UI_LiveRoom/m_BtnBack");
                 Harness.Run("click TipsBoxControl/m_YesButton");
-                Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
-                Harness.Run("send UI_Lobby OnBackBtnClick");
+                Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_LiveLobby)));
+                Harness.Run("click UI_LiveLobby/m_BtnBack");
                 Assert.True(Until(InWorld));
             }
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
@@ -289,6 +332,9 @@ namespace Game.Tests
             Harness.Run("click UI_PhotoUpload/m_BtnUpload");
             Assert.True(Until(() => !UIMgr.IsUIShowing(UIFlag.UI_PhotoUpload)));
 
+            // The card opens through the handler the lobby registers once it has been up.
+            Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
             MainLogic.RequestViewInfocard(NewPlayer.MainPlayer.RoleAttr.RoleID);
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard) && Harness.Run("tree UI_InfoCard/m_Infomation").Contains("m_PhotoTexture")));
             Harness.Run("click UI_InfoCard/m_Infomation/m_PhotoTexture");
@@ -297,6 +343,8 @@ namespace Game.Tests
             Harness.Run("click UI_PhotoScan/m_BtnClose");
             Harness.Run("click UI_InfoCard/m_BtnClose");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_InfoCard));
+            Harness.Run("click UI_Lobby/m_BackBtn");
+            Assert.True(Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
