@@ -309,6 +309,7 @@ namespace Game.Tests
                 Act(a, new AmusementActionParam_CreateEgg());
                 Assert.Equal("TimeEgg_CoupleNoReady", a.Expect<GameMsg_S2C_DoAmusementActionFail>().m_strError);
                 Act(b, new AmusementActionParam_CommitTimeEggInfo { m_strWords = "Hello" });
+                a.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.CommitTimeEggInfo && ((AmusementActionParam_CommitTimeEggInfo)m.m_Param).m_nRoleID == b.RoleID);
                 Act(a, new AmusementActionParam_CreateEgg());
                 TimeEggInfo egg = Assert.Single(b.Expect<GameMsg_S2C_SyncRoleTimeEggInfo>(m => m.m_TimeEggList.Count > 0).m_TimeEggList);
                 Assert.Equal(3, egg.m_AmusementSceneID);
