@@ -112,6 +112,9 @@ public class UIDraggableGrid : MonoBehaviour
         // Cell size in world units, taking the grid's scale into account, so it can divide
         // world-space distances.
         m_CellSize = transform.TransformPoint(tCellSize) - transform.TransformPoint(Vector3.zero);
+        // Data added before this (a window filled in the frame it is made) was laid out with no view measured: the
+        // first LateUpdate lays it out again.
+        m_bDataChanged = true;
     }
 
     private void LateUpdate()
