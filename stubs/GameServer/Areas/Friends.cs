@@ -1,6 +1,7 @@
 // Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
-// blacklist come with each login (the blacklist is one of the three things world entry waits for); finding roles
+// blacklist come with each login (the blacklist is one of the three things world entry waits for), and a role coming
+// into the world or leaving it is told to its friends there (its entry online or offline); finding roles
 // by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby;
 // the roles recommended as friends (roles in the world that are neither friends nor blacklisted, as many as the
 // window asks for (its refresh count), in turn: refresh type 0 shows the list as it stands, type 1 moves on to the
@@ -158,6 +159,7 @@ namespace GameServer.Areas
                 m_Server.Area<SocialArea>().WriteInfoKeys(DataOut);
             });
             server.RoleEntered += OnRoleEntered;
+            server.RoleLeft += session => TellFriends(session.Role, false);
         }
 
         void OnRoleEntered(Session session)
@@ -180,6 +182,30 @@ namespace GameServer.Areas
                 friends.m_FriendList.Add(OnlineInfo(session.Role, nRoleID));
             }
             session.Send(friends);
+            TellFriends(session.Role, true);
+        }
+
+        /// <summary>
+        /// Tells the role's friends in the world that it came in or left: its entry in their friend lists, online or
+        /// offline (line -1).
+        /// </summary>
+        void TellFriends(Role role, bool bOnline)
+        {
+            foreach (uint nRoleID in role.Get<FriendBook>().m_Friends.Keys)
+            {
+                Session friend = m_Server.SessionOf(nRoleID);
+                if (friend == null || !friend.Role.Get<FriendBook>().m_Friends.ContainsKey(role.m_nRoleID))
+                {
+                    continue;
+                }
+                FriendMsgOnlineInfo info = OnlineInfo(friend.Role, role.m_nRoleID);
+                if (!bOnline)
+                {
+                    info.m_nLine = -1;
+                    info.m_strLineName = string.Empty;
+                }
+                friend.Send(new GameMsg_S2C_UpdateFriendInfo { m_FriendInfo = info });
+            }
         }
 
         /// <summary>
