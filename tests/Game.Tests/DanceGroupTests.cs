@@ -170,12 +170,26 @@ namespace Game.Tests
             return other;
         }
 
-        // A row of a member list as the list makes it, for a page's OnClickMemberItem.
-        static GameObject Row<T>(string strField, uint nRoleID) where T : Component
+        const string ControlGrid = "UI_MyDanceGroup/m_MemberControl/m_MemberList/m_DragPanel/m_MemberGrid";
+
+        // The path of the row of a member list's grid (a copy of its row template) that shows the name; a draggable
+        // list is dragged up a row at a time (by its first row) until the row shows.
+        static string MemberRow(string grid, string strTemplate, string name, bool bDrag = true)
         {
-            GameObject row = new GameObject("row");
-            typeof(T).GetField(strField).SetValue(row.AddComponent<T>(), MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == nRoleID));
-            return row;
+            for (int i = 0; i < 40; i++)
+            {
+                int n = 0;
+                foreach (Transform t in Harness.Player.Find(grid).transform)
+                {
+                    if (t.name != strTemplate + "(Clone)" || !t.gameObject.activeSelf) continue;
+                    string path = grid + "/" + t.name + (n > 0 ? "[" + n + "]" : "");
+                    n++;
+                    if (Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == name)) return path;
+                }
+                if (n == 0 || !bDrag) break;
+                Harness.Run("send " + grid + "/" + strTemplate + "(Clone) OnDrag 0,80");
+            }
+            return grid + "/none";
         }
 
         [Fact]
@@ -216,15 +230,15 @@ namespace Game.Tests
             Assert.True(s_Leading.Value);
             using (Other other = Invited())
             {
-                // The member's row tapped (the list shows the rows in its panel's view only).
-                MyDanceGroupUI_Manage_MemberControl control = Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
-                control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", other.RoleID));
+                // The member's row tapped (the list scrolled to it).
+                Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+                Harness.Run("click " + MemberRow(ControlGrid, "m_ItemPreb", other.Name));
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_ChangeBtn");
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_ChangePos/m_OperaterBtn");
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_ChangePos/m_ConfirmBtn");
                 Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == other.RoleID).m_nPosition == (byte)PositionLev.Operater));
 
-                control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", other.RoleID));
+                Harness.Run("click " + MemberRow(ControlGrid, "m_ItemPreb", other.Name));
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_KickBtn");
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_KickOut/m_ConfirmBtn");
                 Assert.True(Pump(() => !MyDanceGroupData.m_DanceGroupMemberList.Exists(m => m.m_nRoleId == other.RoleID)));
@@ -255,9 +269,9 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
             Harness.Run("wait 0.2");
             UIMgr.HideUI(UIFlag.UI_Lobby);
-            MyDanceGroupUI_Manage_MemberControl control = Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
-            control.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_MemberItem>("m_MemberInfo", s_Founder.RoleID));
-            control.SendMessage("OnClickViewBtn");
+            Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+            Harness.Run("click " + MemberRow(ControlGrid, "m_ItemPreb", s_Founder.Name));
+            Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_ViewBtn");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
             InfocardUI_Infomation card = (InfocardUI_Infomation)Field(Harness.Player.Find("UI_InfoCard").GetComponent<InfocardUI_Control>(), "m_Infomation");
             Assert.Equal(MyDanceGroupData.m_MyGroupInfo.m_strGroupName, ((UILabel)Field(card, "m_DanceGroup")).text);
@@ -269,8 +283,15 @@ namespace Game.Tests
         public void TheLeaderHandsTheLeadToAMember()
         {
             Assert.True(s_Leading.Value);
+            // The founder's contribution reaches what a leader needs (the page lists such members only).
+            lock (Harness.Server.Lock)
+            {
+                Harness.Server.World.GiveItem(s_Founder.Role, 31012, 100, -1);
+            }
+            s_Founder.Send(new GameMsg_C2S_RequestContribute { m_nResACount = 100 });
+            Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == s_Founder.RoleID).m_nContribution >= PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.m_DanceGroupMinContri));
             MyDanceGroupUI_Manage_ChangeLeader page = Page<MyDanceGroupUI_Manage_ChangeLeader>("OnClickChangeLeaderTab", "m_ChangeLeader");
-            page.SendMessage("OnClickMemberItem", Row<MyDanceGroupUI_Manage_ChangeLeaderItem>("m_MemInfo", s_Founder.RoleID));
+            Harness.Run("click " + MemberRow("UI_MyDanceGroup/m_ChangeLeader/m_ChangeLeaderList/m_LeaderGrid", "m_Preb", s_Founder.Name, false));
             page.SendMessage("OnClickChangeBtn");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID == s_Founder.RoleID && MyDanceGroupData.m_MyPosition != (ushort)PositionLev.Leader));

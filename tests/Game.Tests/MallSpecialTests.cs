@@ -294,10 +294,6 @@ namespace Game.Tests
             using (OtherRole pal = new OtherRole(name))
             using (OtherRole pal2 = new OtherRole(name + "b"))
             {
-                // The friends earlier tests made are put aside until the end: the list draws its first rows only (the
-                // placeholder panel has no size to scroll), and the game adds a new friend after them.
-                List<FriendInfo> earlier = new List<FriendInfo>(FriendData.m_FriendList);
-                FriendData.m_FriendList.Clear();
                 // What the world's personal board opens.
                 UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
                 Harness.Run("send UI_Friend OnFindPlayer true");
@@ -309,7 +305,7 @@ namespace Game.Tests
 
                 Harness.Run("type UI_Friend/m_FindPlayerText " + name);
                 Harness.Run("send UI_Friend OnClickFindPlayer");
-                string found = "UI_Friend/resultUI_Ctrl/m_ItemList/m_FriendItemGrid/m_ItemPreb(Clone)";
+                string found = "UI_Friend/resultUI_Ctrl/m_ItemList/m_DragPanel/m_FriendItemGrid/m_ItemPreb(Clone)";
                 Assert.True(Pump(() => Harness.Run("tree " + found).Contains("nameUILabel label=\"" + name + "\"")));
                 Assert.Contains("nameUILabel label=\"" + name + "b\"", Harness.Run("tree " + found + "[1]"));
                 Harness.Run("click " + found);
@@ -323,22 +319,68 @@ namespace Game.Tests
                 Harness.Run("send UI_Friend OnFindPlayer false");
                 Harness.Run("send UI_Friend OnMyFriendClickEvent true");
                 string friend = null;
-                Assert.True(Pump(() => (friend = Row("UI_Friend/m_FriendList/m_FriendItemGrid", "nameUILabel label=\"" + name + "\"")) != null));
+                Assert.True(Pump(() => (friend = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
                 Harness.Run("click " + friend);
                 Harness.Run("click UI_Friend/friendUI_OptionList/OptionReworkNotes");
                 Harness.Run("type UI_Friend/ReworkNotes/FriendNotes Dance buddy");
                 Harness.Run("send UI_Friend/ReworkNotes OnOKClickEvent");
                 Assert.True(Pump(() => { lock (Harness.Server.Lock) return Me.Get<GameServer.Areas.FriendBook>().m_Friends[pal.Role.m_nRoleID].m_strNotes == "Dance buddy"; }));
                 UIMgr.HideUI(UIFlag.UI_Friend);
-                // The pal is no friend any more; the earlier friends are back.
-                lock (Harness.Server.Lock)
-                {
-                    Me.Get<GameServer.Areas.FriendBook>().m_Friends.Remove(pal.Role.m_nRoleID);
-                    pal.Role.Get<GameServer.Areas.FriendBook>().m_Friends.Remove(Me.m_nRoleID);
-                }
-                FriendData.RemoveFromFriendList(pal.Role.m_nRoleID);
-                FriendData.m_FriendList.AddRange(earlier);
+                // The pal is no friend any more.
+                Unfriend(pal);
             }
+        }
+
+        // A friend whose link closes is shown offline in the friend list: the server tells its friends it left.
+        [Fact]
+        public void AFriendWhoseLinkClosesIsShownOffline()
+        {
+            Assert.True(s_InWorld.Value);
+            string name = "Gone" + Environment.ProcessId;
+            OtherRole pal = new OtherRole(name);
+            MainLogic.SendMsg(new GameMsg_C2S_FriendApplication { m_nRoleID = pal.RoleID, m_callTo = 1, m_callBy = 1 });
+            Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
+            pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
+            Assert.True(Pump(() => FriendData.IsInFriendList(pal.RoleID)));
+            UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
+            string row = null;
+            Assert.True(Pump(() => (row = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
+            Assert.Contains("levelLabel label=\"Lv", Harness.Run("tree " + row));
+
+            pal.Dispose();
+            Assert.True(Pump(() => !FriendData.m_FriendList.Find(f => f.m_nRoleID == pal.RoleID).IsOnLine));
+            Harness.Run("send UI_Friend OnMyFriendClickEvent true");
+            Assert.True(Pump(() => (row = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
+            Assert.Contains("levelLabel label=\"**\"", Harness.Run("tree " + row));
+            Assert.Contains("stateLabel label=\"**\"", Harness.Run("tree " + row));
+            UIMgr.HideUI(UIFlag.UI_Friend);
+            Unfriend(pal);
+        }
+
+        const string FriendGrid = "UI_Friend/m_FriendList/m_DragPanel/m_FriendItemGrid";
+
+        // The friendship with the other role ends on both sides.
+        static void Unfriend(OtherRole pal)
+        {
+            lock (Harness.Server.Lock)
+            {
+                Me.Get<GameServer.Areas.FriendBook>().m_Friends.Remove(pal.Role.m_nRoleID);
+                pal.Role.Get<GameServer.Areas.FriendBook>().m_Friends.Remove(Me.m_nRoleID);
+            }
+            FriendData.RemoveFromFriendList(pal.Role.m_nRoleID);
+        }
+
+        // The row of the list's grid that shows that text: the list is dragged up a row at a time (by its first row)
+        // until the row shows or the list ends.
+        static string ScrolledRow(string grid, string text)
+        {
+            string row = Row(grid, text);
+            for (int i = 0; row == null && i < 40 && Harness.Run("tree " + grid).Contains("m_ItemPreb(Clone)"); i++)
+            {
+                Harness.Run("send " + grid + "/m_ItemPreb(Clone) OnDrag 0,80");
+                row = Row(grid, text);
+            }
+            return row;
         }
 
         // A friend request that came in is in the message box: its row's option opens the request's window, which
