@@ -1,7 +1,8 @@
 // Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
 // blacklist come with each login (the blacklist is one of the three things world entry waits for), and a role coming
-// into the world or leaving it is told to its friends there (its entry online or offline); finding roles
+// into the world or leaving it is told to its friends there (its entry online or offline), as is a new friend's
+// entry to the role that accepted it; finding roles
 // by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby;
 // the roles recommended as friends (roles in the world that are neither friends nor blacklisted, as many as the
 // window asks for (its refresh count), in turn: refresh type 0 shows the list as it stands, type 1 moves on to the
@@ -309,6 +310,7 @@ namespace GameServer.Areas
             otherBook.m_Friends[role.m_nRoleID] = new FriendBook.Link { m_nCallBy = msg.m_nCallTo, m_nCallTo = msg.m_nCallBy };
             otherBook.m_Applications.Remove(role.m_nRoleID);
             session.Send(new GameMsg_S2C_AcceptApplicationSuc { m_FriendInfo = MsgInfo(role, other.m_nRoleID) });
+            session.Send(new GameMsg_S2C_UpdateFriendInfo { m_FriendInfo = OnlineInfo(role, other.m_nRoleID) });
             Session otherSession = m_Server.SessionOf(other.m_nRoleID);
             if (otherSession != null)
             {
