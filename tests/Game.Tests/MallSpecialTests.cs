@@ -95,7 +95,7 @@ namespace Game.Tests
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(10101) == held + 1));
             Assert.Equal(money - 1000, NewPlayer.MainPlayer.RoleAttr.Money);
             Harness.Run("click TipsBoxControl/m_OkButton");
-            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_CustomCount label=\"" + SystemTips.GetTipsContent("SpecialMall_GroupBuyingCustomCount", string.Empty, "1") + "\"")), Harness.Run("tree UI_SpecialMall/m_GroupBuying"));
+            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_CustomCount label=\"" + SystemTips.GetTipsContent("SpecialMall_GroupBuyingCustomCount", string.Empty, "1") + "\"")));
             UIMgr.HideUI(UIFlag.UI_SpecialMall);
         }
 
@@ -396,7 +396,7 @@ namespace Game.Tests
                 Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().Exists(i => i.m_strTxt == name)));
                 UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
                 string row = null;
-                Assert.True(Pump(() => (row = Row("UI_MsgBox/m_Normal/m_MsgBoxList/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
+                Assert.True(Pump(() => (row = ScrolledRow("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
                 Harness.Run("click " + row);
                 Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
                 Assert.True(Pump(() => Harness.Run("tree UI_Friend_Accept").Contains("targetName label=\"" + name + "\"")));
@@ -405,7 +405,7 @@ namespace Game.Tests
                 Assert.True(Pump(() => asker.Got<GameMsg_S2C_NotifyHasBeenAccepted>() == 1));
 
                 UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
-                Assert.True(Pump(() => (row = Row("UI_MsgBox/m_Normal/m_MsgBoxList/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
+                Assert.True(Pump(() => (row = ScrolledRow("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
                 Harness.Run("click " + row);
                 Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
                 Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept)));
@@ -565,10 +565,10 @@ namespace Game.Tests
             Assert.True(MsgBoxData.NewsCount > 0);
             UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
             Harness.Run("send UI_MsgBox OnClickNewsTab");
-            Assert.True(Pump(() => MsgBoxData.GetNewsInfo(1) != null), Harness.Run("tree UI_MsgBox"));
+            Assert.True(Pump(() => MsgBoxData.GetNewsInfo(1) != null));
             // Once fetched, the tab shows them from what it keeps.
             Harness.Run("send UI_MsgBox OnClickNewsTab");
-            Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")), Harness.Run("tree UI_MsgBox/m_News"));
+            Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")));
             UIMgr.HideUI(UIFlag.UI_MsgBox);
         }
 
