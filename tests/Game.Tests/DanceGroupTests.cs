@@ -157,6 +157,11 @@ namespace Game.Tests
             string rows = Harness.Run("tree UI_MyDanceGroup/m_Member");
             Assert.Contains("label=\"" + s_Founder.Name + "\"", rows);
             Assert.Contains("label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", rows);
+            // A member's row tapped offers the friend options; adding asks the relation to the founder.
+            Harness.Run("click " + MemberRow("UI_MyDanceGroup/m_Member/m_MemberList/m_DragPanel/m_MemberGrid", "m_ItemPreb", s_Founder.Name));
+            Harness.Run("click UI_MyDanceGroup/m_Member/m_OptionList/OptionAdd");
+            Assert.True(Pump(() => Harness.Run("tree UI_Friend_Apply").Contains("targetName label=\"" + s_Founder.Name + "\"")));
+            UIMgr.HideUI(UIFlag.UI_Friend_Apply);
         }
 
         // A role that accepted the leader's invitation (sent as the amusement park's option list sends it).
