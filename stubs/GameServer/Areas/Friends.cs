@@ -1,6 +1,8 @@
 // Stand-in for the game server, friends area: a friend request reaches the other role (at once when it is in the
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
-// blacklist come with each login (the blacklist is one of the three things world entry waits for); finding roles
+// blacklist come with each login (the blacklist is one of the three things world entry waits for), and a role coming
+// into the world or leaving it is told to its friends there (its entry online or offline), as is a new friend's
+// entry to the role that accepted it; finding roles
 // by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby;
 // the roles recommended as friends (roles in the world that are neither friends nor blacklisted, as many as the
 // window asks for (its refresh count), in turn: refresh type 0 shows the list as it stands, type 1 moves on to the
@@ -158,6 +160,7 @@ namespace GameServer.Areas
                 m_Server.Area<SocialArea>().WriteInfoKeys(DataOut);
             });
             server.RoleEntered += OnRoleEntered;
+            server.RoleLeft += session => TellFriends(session.Role, false);
         }
 
         void OnRoleEntered(Session session)
@@ -180,6 +183,30 @@ namespace GameServer.Areas
                 friends.m_FriendList.Add(OnlineInfo(session.Role, nRoleID));
             }
             session.Send(friends);
+            TellFriends(session.Role, true);
+        }
+
+        /// <summary>
+        /// Tells the role's friends in the world that it came in or left: its entry in their friend lists, online or
+        /// offline (line -1).
+        /// </summary>
+        void TellFriends(Role role, bool bOnline)
+        {
+            foreach (uint nRoleID in role.Get<FriendBook>().m_Friends.Keys)
+            {
+                Session friend = m_Server.SessionOf(nRoleID);
+                if (friend == null || !friend.Role.Get<FriendBook>().m_Friends.ContainsKey(role.m_nRoleID))
+                {
+                    continue;
+                }
+                FriendMsgOnlineInfo info = OnlineInfo(friend.Role, role.m_nRoleID);
+                if (!bOnline)
+                {
+                    info.m_nLine = -1;
+                    info.m_strLineName = string.Empty;
+                }
+                friend.Send(new GameMsg_S2C_UpdateFriendInfo { m_FriendInfo = info });
+            }
         }
 
         /// <summary>
@@ -283,6 +310,7 @@ namespace GameServer.Areas
             otherBook.m_Friends[role.m_nRoleID] = new FriendBook.Link { m_nCallBy = msg.m_nCallTo, m_nCallTo = msg.m_nCallBy };
             otherBook.m_Applications.Remove(role.m_nRoleID);
             session.Send(new GameMsg_S2C_AcceptApplicationSuc { m_FriendInfo = MsgInfo(role, other.m_nRoleID) });
+            session.Send(new GameMsg_S2C_UpdateFriendInfo { m_FriendInfo = OnlineInfo(role, other.m_nRoleID) });
             Session otherSession = m_Server.SessionOf(other.m_nRoleID);
             if (otherSession != null)
             {
