@@ -143,7 +143,7 @@ namespace Game.Tests
             {
                 Harness.Player.RealTime = true;
             }
-            Harness.Run("send UI_Score OnClickCloseBtn");
+            Harness.Run("click UI_Score/m_CloseBtn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom) && RoomData.RoomType == CreateRoomType.Audition));
             Assert.Null(Harness.Player.Find("UI_Room"));
             Assert.Contains("label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", Harness.Run("tree UI_LiveRoom"));

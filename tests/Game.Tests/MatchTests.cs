@@ -86,7 +86,7 @@ namespace Game.Tests
             Assert.True(mark.Perfect + mark.Cool + mark.Good + mark.Bad + mark.Miss > 0);
 
             // The result closes back into the room.
-            Harness.Run("send UI_Score OnClickCloseBtn");
+            Harness.Run("click UI_Score/m_CloseBtn");
             Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
         }
 
@@ -179,7 +179,7 @@ namespace Game.Tests
             RoomMarkInfo mark = RoomData.Me.MarkInfo;
             Assert.True(mark.Perfect + mark.Cool + mark.Good > 0, "no round rated: " + mark.Miss + " missed");
             Assert.True(mark.Mark > 0);
-            Harness.Run("send UI_Score OnClickCloseBtn");
+            Harness.Run("click UI_Score/m_CloseBtn");
             Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
         }
 
@@ -533,7 +533,7 @@ namespace Game.Tests
             Assert.Contains("m_ResultFsm fsm=win", result);
             Assert.Contains("m_LabelName label=\"" + RoomData.Me.RoleName + "\"", result);
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
-            Harness.Run("send UI_Score OnClickCloseBtn");
+            Harness.Run("click UI_Score/m_CloseBtn");
             Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
         }
 
