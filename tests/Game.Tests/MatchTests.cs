@@ -233,14 +233,14 @@ namespace Game.Tests
                 }
                 Harness.Run("click " + item);
                 Until(() => Harness.Player.Find("UI_Lobby/m_RoomPwdUI") != null, "no password asked");
-                Harness.Run("send UI_Lobby/m_RoomPwdUI OnConfirmClick");
+                Harness.Run("click UI_Lobby/m_RoomPwdUI/m_ConfirmBtn");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_WrongPwd")), "no refusal");
                 Harness.Run("click TipsBoxControl/m_OkButton");
 
                 Harness.Run("click " + item);
                 Until(() => Harness.Player.Find("UI_Lobby/m_RoomPwdUI") != null, "no password asked");
                 Harness.Run("type UI_Lobby/m_RoomPwdUI/m_RoomPwd pw9");
-                Harness.Run("send UI_Lobby/m_RoomPwdUI OnConfirmClick");
+                Harness.Run("click UI_Lobby/m_RoomPwdUI/m_ConfirmBtn");
                 Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the room");
                 Assert.Equal(RoomData.Me.RoleID, host.Expect<GameMsg_S2C_EnterPlayer>().m_PlayerInfo.m_nRoleID);
                 Harness.Run("send UI_Room DoLeaveRoom");
