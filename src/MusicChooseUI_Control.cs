@@ -98,21 +98,21 @@ public class MusicChooseUI_Control : UIWnd
 	}
 
 	/// <summary>
-	/// A mode button sends the SongMode number.
+	/// A mode button tapped: each is named after its SongMode.
 	/// </summary>
-	void OnChooseMode(int mode)
+	void OnChooseMode(GameObject button)
 	{
-		m_Mode = (SongMode)mode;
+		m_Mode = (SongMode)System.Enum.Parse(typeof(SongMode), button.name);
 		mTempSong = 0;
 		RefreshSongs();
 	}
 
 	/// <summary>
-	/// A level button sends the SongLevel number.
+	/// A level button tapped: each is named after its SongLevel.
 	/// </summary>
-	void OnChooseLevel(int level)
+	void OnChooseLevel(GameObject button)
 	{
-		m_Level = (SongLevel)level;
+		m_Level = (SongLevel)System.Enum.Parse(typeof(SongLevel), button.name);
 		RefreshSongs();
 	}
 

@@ -95,7 +95,7 @@ namespace Game.Tests
         static void ChooseSong(SongMode mode, ushort nMusic)
         {
             Harness.Run("send UI_Room OnClickChooseMusicBtn");
-            Harness.Run("send UI_MusicChoose OnChooseMode " + (int)mode);
+            Harness.Run("click UI_MusicChoose/m_ModeBtns/" + mode);
             string item = null;
             for (int i = 0; i < 10 && item == null; ++i)
             {
