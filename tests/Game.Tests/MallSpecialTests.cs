@@ -177,7 +177,7 @@ namespace Game.Tests
                 string kind = "UI_Ranking/m_TypeGrid/m_CellPrefab(Clone)/m_ItemPrefab(Clone)[2]";
                 string leader = "m_Data1 label=\"" + rich.Role.m_strRoleName + "\"";
                 Assert.True(Pump(() => Harness.Run("tree " + kind).Contains(leader)));
-                Harness.Run("send " + kind + " OnClickRankingType");
+                Harness.Run("click " + kind);
                 string first = "UI_Ranking/m_RankingDetailCtrl/m_DetailGrid/m_DetailCell(Clone)/m_DetailItemPrefab(Clone)";
                 Assert.True(Pump(() => Harness.Run("tree " + first).Contains("m_Data0 label=\"" + rich.Role.m_strRoleName + "\"")));
                 Assert.Contains("m_Data1 label=\"9000000\"", Harness.Run("tree " + first));
@@ -241,7 +241,7 @@ namespace Game.Tests
             uint[] held = { NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[0]), NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[1]) };
             Harness.Run("send " + Tile + " OnClickBuy");
             Harness.Run("send " + Tile + "[1] OnClickBuy");
-            Harness.Run("send UI_Mall OnClick_UICart");
+            Harness.Run("click UI_Mall/m_BtnCart");
             string row = "UI_MallCart/cartGrid/prefabCartGoods(Clone)";
             Assert.True(Pump(() => Harness.Run("tree " + row + "[1]").Contains("goodsName label=")));
             string before = Harness.Run("tree UI_MallCart/totalActPrice");
@@ -253,7 +253,7 @@ namespace Game.Tests
             Assert.NotEqual(before, Harness.Run("tree UI_MallCart/totalActPrice"));
 
             uint money = NewPlayer.MainPlayer.RoleAttr.Money;
-            Harness.Run("send UI_MallCart OnClickPay");
+            Harness.Run("click UI_MallCart/m_BtnPay");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[0]) == held[0] + 1 && NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[1]) == held[1] + 1));
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - uint.Parse(total)));
