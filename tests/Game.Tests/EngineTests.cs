@@ -23,7 +23,7 @@ namespace Game.Tests
         public void LoginScreenTakesTheTypedAccountAndSendsTheLogin()
         {
             _ = Harness.Server;
-            Harness.Run("send LoginUI OnClickChooseServer");
+            Harness.Run("click LoginUI/m_LabelServerName");
             Harness.Run("click LoginUI/m_ServerInfoCtrl/m_ServerInfoList/m_ItemsGrid/m_Preb(Clone)[1]");
             Assert.Contains("m_LabelServerName label=\"Local 2\"", Harness.Run("tree LoginUI"));
             Harness.Run("click LoginUI/m_Collider");
@@ -50,7 +50,7 @@ namespace Game.Tests
         {
             int nLog = Harness.Log.Count;
             UIMgr.ShowUISync(UIFlag.UI_CreateRole, null);
-            Harness.Run("send UI_CreateRole OnClickBirthdayBtn");
+            Harness.Run("click UI_CreateRole/m_BtnBirthday");
             Harness.Run("send UI_CreateRole GetAndroidMsgDay 7");
             Harness.Run("send UI_CreateRole GetAndroidMsgMonth 3");
             Harness.Run("send UI_CreateRole GetAndroidMsgYear 1995");
