@@ -123,11 +123,11 @@ public class ItemBagControl : UIWnd
     }
 
     /// <summary>
-    /// A filter tab: the name of an ItemBagFilter (ALL, HAIR, JACKET, …).
+    /// A filter tab tapped: each is named after its ItemBagFilter (ALL, HAIR, JACKET, …).
     /// </summary>
-    public void OnClickFilter(string filterName)
+    public void OnClickFilter(GameObject tab)
     {
-        m_ItemGrid.ResetFilter((ItemBagFilter)Enum.Parse(typeof(ItemBagFilter), filterName), false);
+        m_ItemGrid.ResetFilter((ItemBagFilter)Enum.Parse(typeof(ItemBagFilter), tab.name), false);
     }
 
     /// <summary>

@@ -107,14 +107,14 @@ namespace Game.Tests
             Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains("m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"")));
             Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(bought);
             Assert.Contains("m_ItemName label=\"" + good.m_ItemInfo.m_strName + "\"", Harness.Run("tree UI_ItemBag"));
-            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Harness.Run("click UI_ItemBag/m_BtnUse");
             ItemCloth_Type pos = (ItemCloth_Type)good.m_ItemInfo.GetClothPos();
             Assert.True(Until(() => player.RoleItem.GetItemByPos(Item_Column.ItemPlayerColumn_ClothCapsule, (ushort)pos) != null));
             Assert.Equal(good.m_nType, player.RoleItem.GetCurrentEquip(pos).ItemInfo.m_nType);
             Assert.True(Until(() => ((CEquipItem)player.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, bought.m_nIndex)).IsEquiped));
 
             // Back through the mall into the world.
-            Harness.Run("send UI_ItemBag OnClickCloseBtn");
+            Harness.Run("click UI_ItemBag/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
@@ -154,11 +154,18 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_ItemBag");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
+            // The hair tab leaves the pile out, the props tab shows it again.
+            string tile = "m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"";
+            Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains(tile)));
+            Harness.Run("click UI_ItemBag/m_Filters/HAIR");
+            Assert.True(Until(() => !Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains(tile)));
+            Harness.Run("click UI_ItemBag/m_Filters/PROPS");
+            Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains(tile)));
             Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(pile);
-            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Harness.Run("click UI_ItemBag/m_BtnUse");
             Assert.True(Until(() => items.GetItemTotalCount(good.m_nType) == nHad + 2 * nOne - 1));
 
-            Harness.Run("send UI_ItemBag OnClickCloseBtn");
+            Harness.Run("click UI_ItemBag/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
@@ -179,7 +186,7 @@ namespace Game.Tests
             Harness.Run("send UI_ChangeConstellation GetAndroidMsgYear 1995");
             Assert.Contains("m_LabelMonth label=\"03\"", Harness.Run("tree UI_ChangeConstellation"));
             string strSign = Harness.Player.Find("UI_ChangeConstellation/m_IconCons").GetComponent<UISprite>().spriteName;
-            Harness.Run("send UI_ChangeConstellation OnSecondChangeConstellation");
+            Harness.Run("click UI_ChangeConstellation/m_BtnOK");
             Harness.Run("click TipsBoxControl/m_YesButton");
             PlayerAttr attr = NewPlayer.MainPlayer.RoleAttr;
             Assert.True(Until(() => attr.Birthday == "19950307"));
