@@ -65,12 +65,15 @@ namespace Game.Tests
             Assert.True(AllActivityData.m_OnLineTimeInfo.CanGetReward());
 
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            Center().RequestGetOnLineTimeReward();
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[4]");
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_OnLineTime") != null));
+            Harness.Run("click UI_ActivityCenter/m_OnLineTime/m_GetBtn");
             Assert.True(Until(() => AllActivityData.m_OnLineTimeInfo.m_CurIndex == 2));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100));
             Assert.False(AllActivityData.m_OnLineTimeInfo.CanGetReward());
 
-            // The second waits its five minutes.
+            // The second waits its five minutes: the button is off, the server refuses it too.
+            Assert.True(Until(() => Harness.Run("tree UI_ActivityCenter/m_OnLineTime/m_GetBtn").Contains("button=off")));
             Center().RequestGetOnLineTimeReward();
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
             Assert.Equal(2, role.Get<ActivityLog>().m_nOnlineIndex);
@@ -106,6 +109,9 @@ namespace Game.Tests
             Harness.Run("send map_of_World OnNoticeClick");
             string picture = "UI_Activity/m_PicList/m_DragGrid/m_ItemPreb(Clone)";
             Assert.True(Until(() => Harness.Player.Find(picture + "[1]") != null && AllActivityData.m_AllActList.Count > 1));
+            // The banner's dots stand in reverse order; the third picture's dot moves the banner to it.
+            Harness.Run("click UI_Activity/m_SpotList/m_SimpleGrid/m_GoSpotPrefab(Clone)[" + (AllActivityData.m_AllActList.Count - 3) + "]");
+            Assert.Equal(2, Harness.Player.Find("UI_Activity/m_PicList").GetComponent<ActivityUI_PictureList>().m_index);
             Harness.Run("click " + picture + "[1]");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_ItemReward") != null));
@@ -242,7 +248,7 @@ namespace Game.Tests
             Assert.True(Until(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 4)));
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
             SelectQuest(wnd, 1);
-            Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+            Harness.Run("click UI_FresherQuest/m_BtnGetReward");
             Assert.True(Until(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 5)));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500));
             UIMgr.HideUI(UIFlag.UI_RewardWithVip);
@@ -543,13 +549,15 @@ namespace Game.Tests
                 ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = LuckDrawArea.LuckyCoin, m_nCount = 4 } }, 0, 0);
             }
             LuckDrawUI_Control wnd = OpenLuckDraw();
-            Harness.Run("send UI_LuckDraw OnClickExchangeBtn");
+            Harness.Run("click UI_LuckDraw/m_BtnExchange");
             Assert.True(Until(() => LuckDrawData.m_AlreadySyncExchange));
             Assert.Equal(LuckDrawArea.LuckyCoin, LuckDrawData.m_ExchangeId);
             Assert.Equal(3, LuckDrawData.m_LuckExchangeItemList.Count);
 
             uint nSpeakers = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001);
-            wnd.RequestExchangeReward(0);
+            string row = "UI_LuckDraw/m_LuckDrawExchange/m_ExchangeList/m_ItemGrid/m_Preb(Clone)/m_Button";
+            Assert.True(Until(() => Harness.Run("tree " + row).StartsWith("m_Button button=on")));
+            Harness.Run("click " + row);
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001) == nSpeakers + 2));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == 1));
             TipsBoxControl.HideAllTipsBox();
