@@ -27,14 +27,14 @@ namespace Game.Tests
         }
 
         // From the world's lantern into the book's main plot (or the themed one), its zones listed.
-        static void OpenMainPlot(string plot = "OnClickMainPlotBtn", string zone = "Hard Road")
+        static void OpenMainPlot(string plot = "m_BtnMainPlot", string zone = "Hard Road")
         {
             Harness.Run("send map_of_World OnLanternClick");
             Until(() => Harness.Player.Find("UI_LanternWorld") != null, "no lantern screen");
-            Harness.Run("send UI_LanternWorld OnClickBook");
+            Harness.Run("click UI_LanternWorld/m_BtnMsgOpenBook");
             // The book's opening and its pages' turning are animations of the scene's art, which tell the scene their end.
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
-            Harness.Run("send UI_LanternWorld " + plot);
+            Harness.Run("click UI_LanternWorld/" + plot);
             Until(() => LanternData.m_InstanceZoneList.Count > 0, "no zone list");
             Harness.Run("wait 0.5");
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
@@ -50,7 +50,7 @@ namespace Game.Tests
             Assert.Contains("m_LabelCrystalCount label=\"" + nCrystals + "/10\"", Harness.Run("tree UI_LanternWorld"));
 
             // The first zone tells its story the first time, then shows its stages and its current stage's info.
-            Harness.Run("send UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone) OnClickSectionItem");
+            Harness.Run("click UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone)/m_BtnSection");
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
             Assert.Contains("m_StroyLine label=\"Easy Road\"", Harness.Run("tree UI_LanternStory"));
             Harness.Run("send UI_LanternStory OnClickSkipBtn");
@@ -123,8 +123,8 @@ namespace Game.Tests
         {
             EnterWorld();
             int logStart = Harness.Log.Count;
-            OpenMainPlot("OnClickThemedAreaBtn", "Taiko Land");
-            Harness.Run("send UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone) OnClickSectionItem");
+            OpenMainPlot("m_BtnThemedArea", "Taiko Land");
+            Harness.Run("click UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone)/m_BtnSection");
             Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
             Harness.Run("send UI_LanternZone/m_StageInfo OnClickNextBtn");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_LanternHelpProp), "no help props");
@@ -300,7 +300,7 @@ namespace Game.Tests
                 // As won in themed stages before.
                 role.Get<LanternState>().m_Pieces[0] = 4;
             }
-            OpenMainPlot("OnClickThemedAreaBtn", "Taiko Land");
+            OpenMainPlot("m_BtnThemedArea", "Taiko Land");
             Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickPiecesBtn");
             Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)[1]") != null, "no pieces");
             Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone) OnCheckPiece true");
