@@ -215,18 +215,13 @@ namespace Game.Tests
         }
 
         // The mission window lists the quests the server sent at world entry; a photo finishes "Meet the Guide", whose
-        // reward the window's button takes; the reward of a quest not done is refused with the game's tip.
+        // reward the window's button takes; a second take is refused with the game's tip.
         [Fact]
         public void TheMissionListShowsItsQuestsAndAFinishedOnesRewardIsTaken()
         {
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             UIMgr.ShowUISync(UIFlag.UI_Quest, null);
             Assert.True(Until(() => Harness.Run("tree UI_Quest/m_ItemList").Contains("m_txtName label=\"First Steps\"")));
-            Harness.Run("send UI_Quest OnClick_GetReward");
-            Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
-            Assert.Contains("Quest have reward error", Harness.Run("tree TipsBoxControl"));
-            Harness.Run("click TipsBoxControl/m_OkButton");
-
             Harness.Run("send PhotoCaptureControl OnClickPhotoBtn");
             Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 4));
             Harness.Run("send UI_CommunitySharing OnCloseClickEvent");
@@ -235,6 +230,11 @@ namespace Game.Tests
             Harness.Run("send UI_Quest OnClick_GetReward");
             Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 5));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 300));
+            Harness.Player.Find("UI_Quest").GetComponent<Mission_Ctrl>().Click_ItemNode(3);
+            Harness.Run("send UI_Quest OnClick_GetReward");
+            Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
+            Assert.Contains("Quest have reward error", Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
             Harness.Run("send UI_Quest OnClick_Close");
         }
 
