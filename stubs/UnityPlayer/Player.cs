@@ -263,7 +263,8 @@ namespace UnityPlayer
         }
 
         // The active objects under PATH (all roots without one), one a line, indented by depth, with the text of
-        // each label and input, the state of each button and checkbox and the state of each PlayMaker machine.
+        // each label and input, each sprite's name, the state of each button and checkbox and the state of each
+        // PlayMaker machine.
         public string Tree(string path)
         {
             StringBuilder sb = new StringBuilder();

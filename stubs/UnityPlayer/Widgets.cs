@@ -1,6 +1,6 @@
 // Stand-in for the engine player: what the player reads from and does to the screens, through the NGUI
-// stand-ins (labels' and inputs' text, buttons' and checkboxes' state, a tap as NGUI's event camera gives it),
-// and each PlayMaker machine's state.
+// stand-ins (labels' and inputs' text, sprites' names, buttons' and checkboxes' state, a tap as NGUI's event camera
+// gives it), and each PlayMaker machine's state.
 using System.Text;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -27,6 +27,7 @@ namespace UnityPlayer
                 else if (c is UIImageButton) sb.Append(" button=").Append(((UIImageButton)c).isEnabled ? "on" : "off");
                 else if (c is UICheckbox) sb.Append(" checkbox=").Append(((UICheckbox)c).isChecked ? "on" : "off");
                 else if (c is UICheckboxExtern) sb.Append(" checkbox=").Append(((UICheckboxExtern)c).isChecked ? "on" : "off");
+                else if (c is UISprite && !string.IsNullOrEmpty(((UISprite)c).spriteName)) sb.Append(" sprite=").Append(((UISprite)c).spriteName);
                 else if (c is PlayMakerFSM) sb.Append(" fsm=").Append(((PlayMakerFSM)c).ActiveStateName);
             }
             return sb.ToString();
