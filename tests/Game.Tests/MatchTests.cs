@@ -190,17 +190,17 @@ namespace Game.Tests
         {
             EnterRoom();
             Role role = Harness.Server.World.FindRole(RoomData.Me.RoleID);
-            role.m_nLevel = 1;
-            role.m_nExp = 99;
+            role.m_nLevel = 19;
+            role.m_nExp = Harness.Server.World.LevelExp[19] - 1;
             Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
-            Until(() => NewPlayer.MainPlayer.RoleAttr.Level == 2, "no level up");
+            Until(() => NewPlayer.MainPlayer.RoleAttr.Level == 20, "no level up");
             Assert.Equal(role.m_nExp, NewPlayer.MainPlayer.RoleAttr.Exp);
-            Assert.True(role.m_nExp < Harness.Server.World.LevelExp[2]);
+            Assert.True(role.m_nExp < Harness.Server.World.LevelExp[20]);
 
             uint nExp = role.m_nExp;
             Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
             Until(() => NewPlayer.MainPlayer.RoleAttr.Exp > nExp, "no experience");
-            Assert.Equal(2, NewPlayer.MainPlayer.RoleAttr.Level);
+            Assert.Equal(20, NewPlayer.MainPlayer.RoleAttr.Level);
         }
 
         // The lobby's filters list the rooms of their mode; a locked room is refused without its password (the game

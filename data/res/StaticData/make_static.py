@@ -148,7 +148,9 @@ w.save('EffectInfo.bytes')
 # Amusement park poses, in the order the action button walks them.
 W().table([(1,), (2,), (3,)], lambda w, p: w.u16(p)).save('Amusement.bytes')
 
-W().table([(lev, 100 * lev * lev) for lev in range(1, 31)], lambda w, l, e: w.u16(l).u32(e)).save('LevExp.bytes')
+# The experience each level needs to rise (30 is the last): 100 at level 1, 20 more each level up. A dance gives
+# 100 and more (Areas/Rooms.cs), so a few dances reach level 5 (520 in all) and about forty level 20 (5320).
+W().table([(lev, 100 + 20 * (lev - 1)) for lev in range(1, 31)], lambda w, l, e: w.u16(l).u32(e)).save('LevExp.bytes')
 W().table([(1, "smile"), (2, "laugh"), (3, "cry"), (4, "love")], lambda w, i, n: w.i16(i).s("Chat_Motion").s("motion_" + n)).save('chatmotion.bytes')
 W().table([(1, 100), (2, 500), (3, 1500), (4, 4000), (5, 10000)], lambda w, l, v: w.u16(l).u32(v)).save('CoupleIntumacy.bytes')
 

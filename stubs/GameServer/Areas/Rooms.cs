@@ -3,7 +3,8 @@
 // chooses the song; the dancers get ready; the host starts the dance: every player gets the song's stage file
 // (data/res/Music/<song source>_<mode>.txt), reports its loading, and when all dancers have loaded the dance
 // starts; each dancer's round marks and combos are relayed to the others with its total, and when every dancer has
-// ended, the result gives each seat its mark, place (by total), grade and counts, and experience.
+// ended, the result gives each seat its mark, place (by total), grade and counts, and experience (100 for the dance,
+// a tenth of the mark, 10 for each place above the last), which raises the level by LevExp.bytes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -1011,8 +1012,9 @@ namespace GameServer.Areas
                 end.m_szDancerMiss[i] = seat.m_Ranks[(int)BeatResultRank.Miss];
                 end.m_szDancerSpecial[i] = (ushort)Math.Max(0, Math.Min(ushort.MaxValue, seat.m_nSpecial));
                 end.m_szDancerGrade[i] = (byte)Grade(seat);
-                // Experience: a tenth of the mark, more for a better place.
-                uint nExp = seat.m_nMark / 10 + (uint)(n - nPlace) * 10;
+                // Experience (the game ships no figures): 100 for the dance, a tenth of the mark, and 10 for each place
+                // above the last; with LevExp.bytes (100 at level 1, 20 more a level) a few dances reach level 5.
+                uint nExp = 100 + seat.m_nMark / 10 + (uint)(n - nPlace) * 10;
                 end.m_szDancerExp[i] = nExp;
                 seat.m_Session.Role.m_nExp += nExp;
                 if (m_Server.World.LevelUp(seat.m_Session.Role))
