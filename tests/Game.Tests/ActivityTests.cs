@@ -137,7 +137,7 @@ namespace Game.Tests
             Assert.Null(role.FindItem(ActivitiesArea.WishStar));
 
             Center().RequestGetItemReward(1);
-            Assert.True(Until(() => Tips().Contains("ItemReward_NotEnough")));
+            Assert.True(Until(() => Tips().Contains("That exchange takes Wish Star x2; you have 0.")));
             Assert.Equal(nSpeakers + 1, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
             DropSpeakers();
@@ -161,7 +161,7 @@ namespace Game.Tests
             if (nSpent < 100)
             {
                 Center().RequestGetSpendReward(1);
-                Assert.True(Until(() => Tips().Contains("SpendReward_NotReach")));
+                Assert.True(Until(() => Tips().Contains("more M-coins in the mall for that gift.")));
                 TipsBoxControl.HideAllTipsBox();
             }
 
@@ -180,7 +180,7 @@ namespace Game.Tests
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500));
             TipsBoxControl.HideAllTipsBox();
             Center().RequestGetSpendReward(1);
-            Assert.True(Until(() => Tips().Contains("SpendReward_AlreadyGet")));
+            Assert.True(Until(() => Tips().Contains("You took that gift already.")));
             TipsBoxControl.HideAllTipsBox();
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
@@ -209,7 +209,7 @@ namespace Game.Tests
             OpenCenter();
             Assert.Equal(0, AllActivityData.m_ChargeRewardInfo.m_nChargeGrandTotal);
             Center().RequestGetChargeReward(1);
-            Assert.True(Until(() => Tips().Contains("ChargeReward_NotReach")));
+            Assert.True(Until(() => Tips().Contains("Recharge 60 M-coins in all for that gift.")));
             Assert.DoesNotContain(AllActivityData.m_ChargeRewardInfo.m_ListRewardInfo, t => t.m_bAlreadyGet);
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }

@@ -176,8 +176,10 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_GetCumulativeSpendReward>(OnSpendReward);
             server.On<GameMsg_C2S_GetCumulativeRechargeReward>((session, msg) =>
             {
-                // Nobody recharges here (billing answers unpaid): the tier is never reached.
-                session.Send(new GameMsg_S2C_GetCumulativeRechargeRewardFail { m_strError = m_ChargeTiers.Exists(t => t.m_nIndex == msg.m_nLevel) ? "ChargeReward_NotReach" : "ChargeReward_NoLevel" });
+                // Nobody recharges here (billing answers unpaid): the tier is never reached. The game shows the error as
+                // sent.
+                ChargeRewardInfo tier = m_ChargeTiers.Find(t => t.m_nIndex == msg.m_nLevel);
+                session.Send(new GameMsg_S2C_GetCumulativeRechargeRewardFail { m_strError = tier != null ? "Recharge " + tier.m_nTarget + " M-coins in all for that gift." : "There is no such recharge gift." });
             });
             server.On<GameMsg_C2S_GetCumulativeSpendForMedalReward>(OnSpendMedal);
             server.On<GameMsg_C2S_RequestBuyItemGotMedalReward>(OnBuyMedal);
@@ -537,17 +539,19 @@ namespace GameServer.Areas
             session.Send(res);
         }
 
+        // Errors (the game shows them as sent): no such exchange, too few of its item.
         void OnExchange(Session session, GameMsg_C2S_ExchangeItem msg)
         {
             ItemRewardInfo tier = m_Exchanges.Find(t => t.m_nIndex == msg.m_nLevel);
             if (tier == null)
             {
-                session.Send(new GameMsg_S2C_ExchangeItemFail { m_strError = "ItemReward_NoLevel" });
+                session.Send(new GameMsg_S2C_ExchangeItemFail { m_strError = "There is no such exchange." });
                 return;
             }
             if (Held(session.Role, tier.m_nItemType) < tier.m_nTarget)
             {
-                session.Send(new GameMsg_S2C_ExchangeItemFail { m_strError = "ItemReward_NotEnough" });
+                string strItem = m_Server.World.Items.Get(tier.m_nItemType).m_strName;
+                session.Send(new GameMsg_S2C_ExchangeItemFail { m_strError = "That exchange takes " + strItem + " x" + tier.m_nTarget + "; you have " + Held(session.Role, tier.m_nItemType) + "." });
                 return;
             }
             Take(session, tier.m_nItemType, tier.m_nTarget);
@@ -555,11 +559,12 @@ namespace GameServer.Areas
             session.Send(new GameMsg_S2C_ExchangeItemSuc { n_nLevel = tier.m_nIndex });
         }
 
+        // Errors (the game shows them as sent): no such tier, taken already, not reached yet.
         void OnSpendReward(Session session, GameMsg_C2S_GetCumulativeSpendReward msg)
         {
             ActivityLog log = session.Role.Get<ActivityLog>();
             SpendRewardInfo tier = m_SpendTiers.Find(t => t.m_nIndex == msg.m_nLevel);
-            string strError = tier == null ? "SpendReward_NoLevel" : log.m_SpendTaken.Contains(tier.m_nIndex) ? "SpendReward_AlreadyGet" : log.m_nSpent < tier.m_nTarget ? "SpendReward_NotReach" : null;
+            string strError = tier == null ? "There is no such spending gift." : log.m_SpendTaken.Contains(tier.m_nIndex) ? "You took that gift already." : log.m_nSpent < tier.m_nTarget ? "Spend " + (tier.m_nTarget - log.m_nSpent) + " more M-coins in the mall for that gift." : null;
             if (strError != null)
             {
                 session.Send(new GameMsg_S2C_GetCumulativeSpendRewardFail { m_strError = strError });

@@ -309,8 +309,10 @@ namespace GameServer.Areas
                 res.m_MyBestZoneName = best.m_Zone.m_strName;
                 res.m_MyBestStageName = best.m_Music.m_strMusicName;
             }
-            res.m_strHelpTitle = "Lantern_HelpTitle";
-            res.m_strHelpContent = "Lantern_HelpContent";
+            // The lantern's news board shows the help as sent.
+            res.m_strHelpTitle = "The Magic Lantern";
+            res.m_strHelpContent = "Win a stage's dance to open the next; its marks against three targets give up to three stars. A stage uses crystals, which come back one by one. "
+                + "A first win brings the stage's item, gold and star dust: star dust rubs the lantern for a reward, stars open the star boxes, and the themed zones' pieces trade for a cloth.";
             foreach (LanternStarRewardInfo box in m_Boxes)
             {
                 res.m_StarRewardList.Add(new LanternStarRewardInfo { m_RewardIndex = box.m_RewardIndex, m_HasGained = state.m_StarBoxes.Contains(box.m_RewardIndex), m_StarDemanded = box.m_StarDemanded, m_Reward = box.m_Reward, m_Money = box.m_Money });

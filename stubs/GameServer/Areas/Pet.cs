@@ -78,7 +78,9 @@ namespace GameServer.Areas
                 info.m_nPetGridUnlockMoneyCount = GridPrice;
                 info.m_nPetChangeNameMoneyType = (byte)Money_Type.GoldCoin;
                 info.m_nPetCHangeNameMoneyCount = RenamePrice;
-                info.m_strPetSkillRule = "Pet_SkillRule";
+                // The skill window shows the rule as sent.
+                info.m_strPetSkillRule = "A pet has dance skills and fight skills; each works from the pet level it names. Training raises a skill a level, up to "
+                    + SkillMaxLevel + ", for " + SkillPrice + " gold times its level. A reset (" + SkillResetPrice + " gold) swaps each skill not locked for another of its kind.";
                 foreach (CItemInfo item in world.Items.List)
                 {
                     if (item.IsPetItemExpandable() && item.m_anType[2] == ExpFood)

@@ -97,7 +97,8 @@ namespace GameServer.Areas
             {
                 if (RoomOf(session) == null)
                 {
-                    session.Send(new GameMsg_S2C_QuitWeddingRoomFail { m_ErrorType = 1, m_Error = "Wedding_NotInRoom" });
+                    // The wedding room's failures are shown as sent.
+                    session.Send(new GameMsg_S2C_QuitWeddingRoomFail { m_ErrorType = 1, m_Error = "You are not in a wedding room." });
                     return;
                 }
                 Leave(session);
@@ -108,7 +109,7 @@ namespace GameServer.Areas
                 WeddingRoom room = RoomOf(session);
                 if (room == null || TypeOf(room, session.Role) == Guest)
                 {
-                    session.Send(new GameMsg_S2C_ChangeWeddingRoomPwdFail { m_Error = "Wedding_NotHost" });
+                    session.Send(new GameMsg_S2C_ChangeWeddingRoomPwdFail { m_Error = "Only the couple can change the room's password." });
                     return;
                 }
                 room.m_strPwd = msg.m_NewPwd ?? string.Empty;
