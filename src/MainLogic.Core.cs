@@ -31,6 +31,8 @@ public partial class MainLogic : NetMonoBehaviour
     private const string c_EncounterScene = "Stage_encounter";
     private const string c_WeddingInScene = "Stage_wedding_Indoor";
     private const string c_WeddingOutScene = "Stage_wedding_outdoor";
+    // The new role's teaching; the scene's root carries NoviceTeachScene.
+    private const string c_NoviceTeachScene = "NoviceTeach";
 
     private NetConnection m_NetConn = null;
     // A message sent while the link is not up; OnConnected sends it once the link is there.
@@ -279,7 +281,9 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// The first world entry after a login or a role's creation.
+    /// The first world entry after a login or a role's creation. A role that has not finished the
+    /// teaching (CompleteDanceAni) goes into it instead; its end leads through the osu guide into
+    /// the world.
     /// </summary>
     private IEnumerator ChangeScene()
     {
@@ -288,10 +292,38 @@ public partial class MainLogic : NetMonoBehaviour
         {
             Destroy(loginUI);
         }
-        IEnumerator itor = EnterWorld(UIFlag.UI_World);
+        IEnumerator itor = NewPlayer.MainPlayer != null && !NewPlayer.MainPlayer.RoleAttr.CompleteDanceAni
+            ? SwitchToNoviceTeach() : EnterWorld(UIFlag.UI_World);
         while (itor.MoveNext())
         {
             yield return null;
+        }
+    }
+
+    /// <summary>
+    /// The teaching: its scene, the teaching's window that takes the scene's events, then the
+    /// teacher and the player on the stage and the welcome.
+    /// </summary>
+    private static IEnumerator SwitchToNoviceTeach()
+    {
+        IEnumerator itor = LoadScene(c_NoviceTeachScene);
+        while (itor.MoveNext())
+        {
+            yield return null;
+        }
+        if (CSceneBehaviour.Current != null)
+        {
+            NoviceTeachScene curScene = CSceneBehaviour.Current.GetComponent<NoviceTeachScene>();
+            itor = UIMgr.ShowUIAsync(UIFlag.UI_NoviceTeaching, null);
+            while (itor.MoveNext())
+            {
+                yield return null;
+            }
+            itor = curScene.PlayerEnterScene();
+            while (itor.MoveNext())
+            {
+                yield return null;
+            }
         }
     }
 

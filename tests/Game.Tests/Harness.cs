@@ -158,7 +158,8 @@ namespace Game.Tests
         // The game in the world with the world's window up: as an earlier test left it (back to the world as the game
         // goes back, when it was left in another scene or window); else, with no role yet, from the start screen's login
         // window: logged in with an account and a role of that name that a wire client made (password secret1), or
-        // (register) registered there as a new account that creates its role of that name in the create-role window.
+        // (register) registered there as a new account that creates its role of that name in the create-role window and
+        // plays its teaching.
         public static bool EnterWorld(string name, bool register = false)
         {
             _ = Server;
@@ -168,6 +169,8 @@ namespace Game.Tests
                 {
                     using (OtherRole maker = new OtherRole(name, Sex_Type.Female))
                     {
+                        // The maker finishes the new role's teaching, so that the login goes straight to the world.
+                        maker.Send(new PrideLor.Client.Network.Guide.GameMsg_C2S_CompleteDanceAni());
                         maker.Send(new GameMsg_C2S_PlayerLogout());
                         Until(() => Server.SessionOf(maker.RoleID) == null, "the maker still logged in");
                     }
@@ -188,6 +191,14 @@ namespace Game.Tests
                     Until(() => UIMgr.IsUIShowing(UIFlag.UI_CreateRole), "no create-role window");
                     RunOk("type UI_CreateRole/m_InputNickName " + name);
                     RunOk("send UI_CreateRole OnClickCreateBtn");
+                    // The new role's teaching, its scene machine's steps played: a style chosen, the welcome's end; then
+                    // the osu guide that follows it skipped.
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching) && Run("tree NoviceTeach/NoviceTeachCtrlFsm").Contains("fsm=start_welcome"), "no teaching");
+                    RunOk("send UI_NoviceTeaching OnSelectStyle 1");
+                    Until(() => Run("tree NoviceTeach/NoviceTeachCtrlFsm").Contains("fsm=finish_cloth"), "the style not tried on");
+                    RunOk("send UI_NoviceTeaching OnWelcomEndEvent");
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_GuideOsu), "no osu guide after the teaching");
+                    RunOk("click UI_GuideOsu/m_BtnSkip");
                 }
                 else
                 {

@@ -32,8 +32,9 @@ namespace Game.Tests
             RunOk(command);
         }
 
-        // The way in, once in the process: a new account registered in the login window creates its role and comes
-        // into the world scene, with nothing logged as an exception or error on the way; the new role's name.
+        // The way in, once in the process: a new account registered in the login window creates its role, plays its
+        // teaching (a style, the welcome's end, the osu guide after it) and comes into the world scene, with nothing
+        // logged as an exception or error on the way; the new role's name.
         static readonly Lazy<string> s_InWorld = new Lazy<string>(() =>
         {
             int logStart = Harness.Log.Count;
@@ -44,12 +45,23 @@ namespace Game.Tests
             return name;
         });
 
+        // The teaching's end tells the server the style and that the teaching and the osu guide are done; the style's
+        // cloths are the role's.
         [Fact]
-        public void NewAccountCreatesItsRoleAndEntersTheWorld()
+        public void NewAccountsRolePlaysTheTeachingAndEntersTheWorld()
         {
             string name = s_InWorld.Value;
             Assert.Equal(name, NewPlayer.MainPlayer.RoleAttr.RoleName);
             Assert.Null(GameObject.Find("LoginUI"));
+            List<string> log = Harness.ServerLog;
+            int face = log.FindIndex(l => l.EndsWith("<- GameMsg_C2S_SelectFace"));
+            int teaching = log.FindIndex(l => l.EndsWith("<- GameMsg_C2S_CompleteDanceAni"));
+            Assert.True(0 <= face && face < teaching && teaching < log.FindIndex(l => l.EndsWith("<- GameMsg_C2S_CompleteTeachGuide")));
+            Assert.True(NewPlayer.MainPlayer.RoleAttr.CompleteDanceAni);
+            Assert.True(NewPlayer.MainPlayer.RoleAttr.CompleteTeachGuide);
+            List<uint> cloths = PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFresherCloth(1, NewPlayer.MainPlayer.RoleAttr.IsBoy);
+            Assert.NotEmpty(cloths);
+            Assert.All(cloths, nType => Assert.NotNull(NewPlayer.MainPlayer.RoleItem.GetItemByType(nType)));
         }
 
         // A line said in the lobby's chat goes to the server and comes back into the chat window as the role's.
