@@ -103,7 +103,9 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("send UI_Mall OnClick_ItemBag");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
-            // Its tile on the bag's page shows its name; chosen, the bag names it too.
+            // Its tile on the bag's jacket page (the cloths of the role's teaching style and of earlier classes fill
+            // the first page of all) shows its name; chosen, the bag names it too.
+            Harness.Run("send UI_ItemBag OnClickFilter JACKET");
             Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains("m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"")));
             Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(bought);
             Assert.Contains("m_ItemName label=\"" + good.m_ItemInfo.m_strName + "\"", Harness.Run("tree UI_ItemBag"));
