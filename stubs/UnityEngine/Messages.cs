@@ -38,8 +38,10 @@ namespace UnityEngine
                     ParameterInfo[] ps = m.GetParameters();
                     if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg)) return m;
                 }
+                // One whose parameter the argument converts to (a number, a name); else no parameter, as the engine
+                // calls an overload without one when none takes the argument.
                 foreach (MethodInfo m in ms)
-                    if (m.GetParameters().Length == 1) return m;
+                    if (m.GetParameters().Length == 1 && (m.GetParameters()[0].ParameterType.IsValueType || m.GetParameters()[0].ParameterType == typeof(string))) return m;
             }
             foreach (MethodInfo m in ms)
                 if (m.GetParameters().Length == 0) return m;

@@ -182,7 +182,7 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             int nLog = Harness.Log.Count;
             UIMgr.ShowUISync(UIFlag.UI_ChangeConstellation, null);
-            Harness.Run("send UI_ChangeConstellation OnChangeConstellation");
+            Harness.Run("click UI_ChangeConstellation/m_BtnChangeDate");
             Harness.Run("send UI_ChangeConstellation GetAndroidMsgDay 7");
             Harness.Run("send UI_ChangeConstellation GetAndroidMsgMonth 3");
             Harness.Run("send UI_ChangeConstellation GetAndroidMsgYear 1995");
