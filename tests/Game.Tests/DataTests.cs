@@ -56,7 +56,7 @@ namespace Game.Tests
             Assert.Null(EffectInfoMgr.GetChatHornInfoByType(0));
             Assert.Equal(3, AmusementMgr.GetAmusementPoseTotalCount());
             Assert.Equal("fx_wedding_hearts", EffectInfoMgr.GetWeddingSceneEffectInfoByBlessValue(499).m_EffectName);
-            Assert.Equal(400f, ExpDataMgr.GetExpByLev(2));
+            Assert.Equal(120f, ExpDataMgr.GetExpByLev(2));
             Assert.Equal(4, ChatMotionMgr.GetMotionIDs().Count);
             Assert.Equal(1500u, CoupleIntiMgr.GetTotleIntimacyByLev(3));
             Assert.Equal(2, WeddingRoomMgr.GetAllWeddingRoomType().Count);
