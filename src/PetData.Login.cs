@@ -7,10 +7,12 @@ public static partial class PetData
 {
     /// <summary>
     /// The pet settings in the create-role answer (the "Pet" buffer, laid out as
-    /// GameMsg_S2C_SyncPetCommonInfo).
+    /// GameMsg_S2C_SyncPetCommonInfo), and how far the pet guide went (the "PetGuide" buffer).
     /// </summary>
     public static void SerializePetCommonInfo(GameMsg_S2C_CreateRoleSuc msg)
     {
+        PetGuideData.SerializePetGuideStep(msg.GetPacketBuffer("PetGuide"));
+
         NetReadBuffer buffer = msg.GetPacketBuffer("Pet");
         if (buffer == null)
         {

@@ -3,11 +3,16 @@ using System.Collections.Generic;
 using System.Text;
 using PrideLor.Client.Data.Chat;
 using PrideLor.Client.Data;
+using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Common.Messenger;
 
 /// <summary>
 /// Tutorial speech bubble with a direction arrow: the pet guide's window (UI_PetGuide), shown on
 /// each entry to the pet room until the guide is done. The statics reach a single instance and do
-/// nothing until Awake has run; the last instance to wake wins.
+/// nothing until Awake has run; the last instance to wake wins. While shown it speaks the guide's
+/// words that the pet room's screens broadcast ("PetGuide_" + word): the bubble shows the word in
+/// its own window and a tap on it finishes the word (its step saved, "PetGuide_Finish..." broadcast to
+/// the screen that goes on from there); the egg's word is a tips box.
 /// </summary>
 public class PetGuideCtrl : UIWnd
 {
@@ -40,6 +45,9 @@ public class PetGuideCtrl : UIWnd
     private Transform m_parentTrans;
     static private PetGuideCtrl s_petGuideArrow = null;
 
+    // What a tap on the bubble does while it shows a word (null while it points at a target).
+    private Callback m_OnWordTap = null;
+
     void Awake()
     {
         s_petGuideArrow = this;
@@ -48,6 +56,109 @@ public class PetGuideCtrl : UIWnd
         m_parentTrans = transform.parent;
 
         Dettach();
+    }
+
+    public override void OnShowWnd(WndData wndData)
+    {
+        Messenger.AddListener("PetGuide_PetRoomHelpWord", OnPetRoomHelpWord);
+        Messenger.AddListener("PetGuide_GetEgg", OnGetEgg);
+        Messenger.AddListener("PetGuide_GoHatch", OnGoHatch);
+        Messenger.AddListener("PetGuide_SpeedUpWord", OnSpeedUpWord);
+        Messenger.AddListener("PetGuide_Other1", OnOther1);
+        base.OnShowWnd(wndData);
+    }
+
+    public override void OnHideWnd()
+    {
+        Messenger.RemoveListener("PetGuide_PetRoomHelpWord", OnPetRoomHelpWord);
+        Messenger.RemoveListener("PetGuide_GetEgg", OnGetEgg);
+        Messenger.RemoveListener("PetGuide_GoHatch", OnGoHatch);
+        Messenger.RemoveListener("PetGuide_SpeedUpWord", OnSpeedUpWord);
+        Messenger.RemoveListener("PetGuide_Other1", OnOther1);
+        base.OnHideWnd();
+    }
+
+    void OnClick()
+    {
+        Callback onWordTap = m_OnWordTap;
+        m_OnWordTap = null;
+        if (onWordTap != null)
+        {
+            onWordTap();
+        }
+    }
+
+    /// <summary>
+    /// The word's text in the bubble back in the guide's own window, with no arrow; a tap on it goes on.
+    /// </summary>
+    void ShowWord(string strTipsKey, Callback onWordTap)
+    {
+        Attach(SystemTips.GetTipsContent(strTipsKey), m_parentTrans, GuideArrowDir.None, false, Vector3.zero, Vector3.zero, GameLayer.UI);
+        m_OnWordTap = onWordTap;
+    }
+
+    void OnPetRoomHelpWord()
+    {
+        ShowWord("PetGuide_PetRoomHelpWord", delegate()
+        {
+            PetGuideData.SetToNextStep(PetGuideData.PetGuideStep.PetRoomHelpWord);
+            Messenger.Broadcast("PetGuide_FinishPetRoomHelpWord");
+        });
+    }
+
+    /// <summary>
+    /// The tips box telling of the incubator and of where eggs come from; its OK leads to the incubator.
+    /// </summary>
+    void OnGetEgg()
+    {
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("PetGuide_ShowGetEggTipbox"), delegate()
+        {
+            PetGuideData.SetToNextStep(PetGuideData.PetGuideStep.ShowGetEggTipbox);
+            OnGoHatch();
+        });
+    }
+
+    /// <summary>
+    /// The room's word toward the incubator (Pet_RoomCtrl.TipsBoxResult_ClickYes); its tap lets the
+    /// pet scene point at the incubator itself.
+    /// </summary>
+    void OnGoHatch()
+    {
+        CSceneBehaviour.Current.GetComponent<PetScene>().PetRoomCtrl.TipsBoxResult_ClickYes();
+        m_OnWordTap = delegate()
+        {
+            Messenger.Broadcast("PetGuide_FinishGoHatch");
+        };
+    }
+
+    void OnSpeedUpWord()
+    {
+        ShowWord("PetGuide_SpeedUpWord", delegate()
+        {
+            ShowWord("PetGuide_LevelUpWord", delegate()
+            {
+                PetGuideData.SetToNextStep(PetGuideData.PetGuideStep.LevelUpWord);
+                Messenger.Broadcast("PetGuide_FinishLevelUpWord");
+            });
+        });
+    }
+
+    /// <summary>
+    /// The last two words; after them the guide is done, which the server keeps, and its window hides.
+    /// </summary>
+    void OnOther1()
+    {
+        ShowWord("PetGuide_Other1", delegate()
+        {
+            PetGuideData.SetToNextStep(PetGuideData.PetGuideStep.Other1);
+            ShowWord("PetGuide_Other2", delegate()
+            {
+                PetGuideData.SendSavePetGuideStep(PetGuideData.PetGuideStep.MAX);
+                PetGuideData.SetToNextStep(PetGuideData.PetGuideStep.Other2);
+                Dettach();
+                UIMgr.HideUI(UIID);
+            });
+        });
     }
 
     static public void DettachPetGuideArrow()
@@ -109,6 +220,7 @@ public class PetGuideCtrl : UIWnd
 
     public void Attach(string strTxt, Transform arrowNode, GuideArrowDir arrowDir, bool isBlocking, Vector3 posTL, Vector3 posBR, GameLayer gameLayer)
     {
+        m_OnWordTap = null;
         GlobalFunc.SetLayer(gameObject, gameLayer);
 
         // The bubble follows its target by becoming its child.

@@ -80,6 +80,7 @@ public class PetScene : NetMonoBehaviour
 
     public Pet_RoomCtrl PetRoomCtrl
     {
+        get{ return m_PetRoomCtrl; }
         set{ m_PetRoomCtrl = value; }
     }
 

@@ -86,6 +86,7 @@ public class Pet_HatchEggList : MonoBehaviour
 			return m_Eggs[index];
 		}
 		GameObject go = (GameObject)Instantiate(m_EggPrefab, m_EggPrefab.transform.position, m_EggPrefab.transform.rotation);
+		go.SetActive(true);
 		m_Grid.AddItemToGrid(go);
 		GlobalFunc.SetFont(go);
 		UIButtonMessage btn = go.AddComponent<UIButtonMessage>();

@@ -6,7 +6,8 @@ using PrideLor.Client.Loader;
 
 /// <summary>
 /// Window of the role's own photo (the personal board's change-image button): a picture is taken
-/// (CaptureData), shown, and uploaded to the photo server as the role's big photo and, a quarter
+/// through the window's camera (CaptureCameraData: not CaptureData's shared screenshot, whose effect
+/// ends in the sharing window), shown, and uploaded to the photo server as the role's big photo and, a quarter
 /// of its size, its small one (PhotoLoader, the server list's upload address). A failed upload
 /// shows PhotoLoader's own tip; an uploaded photo is kept locally too, as a download would keep it.
 /// </summary>
@@ -16,6 +17,8 @@ public class PhotoUploadUI_Ctrl : UIWnd
 	UITexture m_PhotoTexture = null;
 	[SerializeField]
 	UILabel m_ProgressLabel = null;
+	[SerializeField]
+	Camera m_PhotoCamera = null;
 
 	Texture2D m_Photo = null;
 	bool m_bUploading = false;
@@ -30,12 +33,7 @@ public class PhotoUploadUI_Ctrl : UIWnd
 
 	void OnClickTakePhoto()
 	{
-		CaptureData.CaptureImage(null, OnPhotoTaken, UIFlag.None);
-	}
-
-	void OnPhotoTaken(CaptureDataBase data)
-	{
-		m_Photo = data.m_Texture;
+		m_Photo = new CaptureCameraData().CaptureCamera(m_PhotoCamera, Screen.width, Screen.height, CaptureDataBase.TextureOrientation.LeftHorizontal).m_Texture;
 		m_PhotoTexture.mainTexture = m_Photo;
 	}
 

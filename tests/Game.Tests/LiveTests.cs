@@ -271,7 +271,7 @@ namespace Game.Tests
         }
 
         // The game's role takes a photo of itself and uploads it (having first tried with none, which the photo
-        // server refuses); its card shows it, and a tap on it shows it large.
+        // server refuses; the photo opens no sharing window); its card shows it, and a tap on it shows it large.
         [Fact]
         public void TheGamesRoleUploadsItsPhotoAndItsCardShowsItLarge()
         {
@@ -286,6 +286,9 @@ namespace Game.Tests
             Assert.True(Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Upload_Error_Data"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
             Harness.Run("click UI_PhotoUpload/m_BtnTakePhoto");
+            // A photo for upload is no shared screenshot: no capture effect ends in the sharing window.
+            Harness.Run("wait 2");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_CommunitySharing));
             Harness.Run("click UI_PhotoUpload/m_BtnUpload");
             Assert.True(Until(() => !UIMgr.IsUIShowing(UIFlag.UI_PhotoUpload)));
 

@@ -1,7 +1,8 @@
 // Stand-in for the game server, pet area: the login answer's "Pet" packet (GameMsg_S2C_SyncPetCommonInfo's layout);
 // the incubator (an egg of the bag is put in, paying the egg's price; it hatches after the egg's time, sooner when
 // sped up for the price the game's tip shows; opened, it gives the pet), the incubator's levels, the pet list by page,
-// the pet carried, a pet's new name, more grids and the pet guide's step (the pets' care is in PetCare.cs). The eggs and
+// the pet carried, a pet's new name, more grids and the pet guide's step, the furthest saved, sent back at login in the
+// "PetGuide" packet (the pets' care is in PetCare.cs). The eggs and
 // incubator levels are PetEgg.bytes, read with the game's PetDataMgr; a pet's kind follows its egg's place among the
 // eggs of the item table.
 using System;
@@ -35,7 +36,7 @@ namespace GameServer.Areas
         const uint GridPrice = 1000;
         const uint RenamePrice = 10;
 
-        // Error codes of the answers.
+        // Error codes of the answers (the incubator's answers use the game's own codes, ePet...Res).
         const byte Ok = 0;
         const byte ErrState = 1;
         const byte ErrMoney = 2;
@@ -93,6 +94,8 @@ namespace GameServer.Areas
                 info.m_PetInfoCurrentCarry = house.m_Carried;
                 info.doEncode(DataOut);
             });
+            // The step the pet guide goes on from (PetGuideData.m_curStep).
+            server.LoginPackets += (role, packets) => packets["PetGuide"] = RoleArea.Packet(DataOut => DataOut.PutByte(role.Get<PetHouse>().m_nGuideStep));
             server.On<GameMsg_C2S_PetEnterIncubationRoom>((session, msg) =>
             {
                 PetHouse house = session.Role.Get<PetHouse>();
@@ -108,29 +111,36 @@ namespace GameServer.Areas
             {
                 PetHouse house = session.Role.Get<PetHouse>();
                 PetEggBaseInfo egg = house.m_nEgg != 0 ? m_Data.GetEggInfo(house.m_nEgg) : null;
-                byte nError = egg == null || Left(house) == 0 ? ErrState : Pay(session, egg.m_nSpeedupMoneyType, SpeedUpPrice(house, egg)) ? Ok : ErrMoney;
-                if (nError == Ok)
+                ePetIncubationSpeedUpRes nError = egg == null ? ePetIncubationSpeedUpRes.ePetIncubationSpeedUpRes_NoEgg
+                    : Left(house) == 0 ? ePetIncubationSpeedUpRes.ePetIncubationSpeedUpRes_Finished
+                    : Pay(session, egg.m_nSpeedupMoneyType, SpeedUpPrice(house, egg)) ? ePetIncubationSpeedUpRes.ePetIncubationSpeedUpRes_Success : ePetIncubationSpeedUpRes.ePetIncubationSpeedUpRes_NotEnoughMoney;
+                if (nError == ePetIncubationSpeedUpRes.ePetIncubationSpeedUpRes_Success)
                 {
                     house.m_HatchAt = DateTime.UtcNow;
                 }
-                session.Send(new GameMsg_S2C_PetIncubationSpeedUpRes { m_nErrorCode = nError });
+                session.Send(new GameMsg_S2C_PetIncubationSpeedUpRes { m_nErrorCode = (byte)nError });
             });
             server.On<GameMsg_C2S_PetIncubatorLevelUp>((session, msg) =>
             {
                 PetHouse house = session.Role.Get<PetHouse>();
-                PetIncubatorLevelInfo next = m_Data.GetPetIncubatorLevelInfoByLevel((ushort)(house.m_nIncubatorLevel + 1));
-                byte nError = next == null ? ErrFull : Pay(session, next.m_nMoneyType, next.m_nPayValue) ? Ok : ErrMoney;
-                if (nError == Ok)
+                // A level-up costs the present level's price, as the game's tip shows it (PetScene.OnClickHatchLevelUp).
+                PetIncubatorLevelInfo level = m_Data.GetPetIncubatorLevelInfoByLevel(house.m_nIncubatorLevel);
+                ePetIncubatorLevelUpRes nError = level == null || house.m_nIncubatorLevel >= m_Data.IncubatorMaxLevel ? ePetIncubatorLevelUpRes.ePetIncubatorLevelUpRes_MaxLevel
+                    : Pay(session, level.m_nMoneyType, level.m_nPayValue) ? ePetIncubatorLevelUpRes.ePetIncubatorLevelUpRes_Success : ePetIncubatorLevelUpRes.ePetIncubatorLevelUpRes_NotEnoughMoney;
+                if (nError == ePetIncubatorLevelUpRes.ePetIncubatorLevelUpRes_Success)
                 {
                     house.m_nIncubatorLevel++;
                 }
-                session.Send(new GameMsg_S2C_PetIncubatorLevelUpRes { m_nErrorCode = nError });
+                session.Send(new GameMsg_S2C_PetIncubatorLevelUpRes { m_nErrorCode = (byte)nError });
             });
             server.On<GameMsg_C2S_PetOpenEgg>(OnOpenEgg);
             server.On<GameMsg_C2S_PetGuideRequest>((session, msg) =>
             {
-                session.Role.Get<PetHouse>().m_nGuideStep = msg.m_nGuideStep;
-                session.Send(new GameMsg_S2C_PetGuideResponse { m_nGuideStep = msg.m_nGuideStep });
+                // The furthest step saved: the game saves the step it goes on from before the one it shows
+                // (PetGuideData.SendSavePetGuideStep, then SetToNextStep).
+                PetHouse house = session.Role.Get<PetHouse>();
+                house.m_nGuideStep = Math.Max(house.m_nGuideStep, msg.m_nGuideStep);
+                session.Send(new GameMsg_S2C_PetGuideResponse { m_nGuideStep = house.m_nGuideStep });
             });
             server.On<GameMsg_C2S_RequestMyPetList>(OnPetList);
             RegisterCare(server);
@@ -190,7 +200,16 @@ namespace GameServer.Areas
             return egg.m_nSpeedupMoneyCount * (uint)Math.Max(0, left.Days * 3600 + left.Hours * 60 + left.Minutes);
         }
 
-        static uint Left(PetHouse house)
+        /// <summary>
+        /// What the game's tip asks for a hatch (PetScene.OnClickHatchBeginHatch): the egg's hatch price; nothing while
+        /// the pet guide's last step saved the begin-hatch arrow, where the tip shows 0.
+        /// </summary>
+        static uint HatchPrice(PetHouse house, PetEggBaseInfo egg)
+        {
+            return house.m_nGuideStep == (byte)PetGuideData.PetGuideStep.BeginHatch ? 0 : egg.m_nHatchMoneyCount;
+        }
+
+                static uint Left(PetHouse house)
         {
             return house.m_nEgg == 0 ? 0 : (uint)Math.Max(0, Math.Ceiling((house.m_HatchAt - DateTime.UtcNow).TotalSeconds));
         }
@@ -231,22 +250,34 @@ namespace GameServer.Areas
             CItemBase item;
             role.Column(Item_Column.ItemBagColumn_Expandable).TryGetValue((ushort)msg.m_nIndex, out item);
             PetEggBaseInfo egg = item != null && item.m_ItemInfo.IsPetEggExpandable() ? m_Data.GetEggInfo(item.m_ItemInfo.m_nType) : null;
-            byte nError = Ok;
-            if (egg == null || house.m_nEgg != 0 || egg.m_nNeedIncubationLevel > house.m_nIncubatorLevel)
+            ePetStartIncubationRes nError = ePetStartIncubationRes.ePetStartIncubationRes_Success;
+            if (item == null)
             {
-                nError = ErrState;
+                nError = ePetStartIncubationRes.ePetStartIncubationRes_NotFoundItem;
             }
-            else if (!Pay(session, egg.m_nHatchMoneyType, egg.m_nHatchMoneyCount))
+            else if (egg == null)
             {
-                nError = ErrMoney;
+                nError = ePetStartIncubationRes.ePetStartIncubationRes_IsNotEgg;
             }
-            if (nError == Ok)
+            else if (house.m_nEgg != 0)
+            {
+                nError = ePetStartIncubationRes.ePetStartIncubationRes_Incubating;
+            }
+            else if (egg.m_nNeedIncubationLevel > house.m_nIncubatorLevel)
+            {
+                nError = ePetStartIncubationRes.ePetStartIncubationRes_IncubatorLevelTooLow;
+            }
+            else if (!Pay(session, egg.m_nHatchMoneyType, HatchPrice(house, egg)))
+            {
+                nError = ePetStartIncubationRes.ePetStartIncubationRes_NotEnoughMoney;
+            }
+            if (nError == ePetStartIncubationRes.ePetStartIncubationRes_Success)
             {
                 house.m_nEgg = egg.m_nEggId;
                 house.m_HatchAt = DateTime.UtcNow.AddSeconds(egg.m_nHatchTime);
                 ItemsArea.UseUp(session, item);
             }
-            session.Send(new GameMsg_S2C_PetStartIncubationRes { m_nErrorCode = nError });
+            session.Send(new GameMsg_S2C_PetStartIncubationRes { m_nErrorCode = (byte)nError });
         }
 
         void OnOpenEgg(Session session, GameMsg_C2S_PetOpenEgg msg)
