@@ -338,5 +338,86 @@ namespace Game.Tests
             Harness.Run("send UI_Mall OnClick_Return");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
+
+        // The pet room's guide played by tap from the room's first word to its end (the egg's tips box, a kitty egg
+        // hatched free, my pets), which the server keeps for the next login and which lets the board's my-pet button
+        // through; then a puppy egg, too high for the incubator (the game's tip), hatches after the incubator's level-up.
+        [Fact]
+        public void ThePetGuideIsPlayedToItsEndAndAHigherEggHatchesAfterALevelUp()
+        {
+            Assert.True(EnterWorld("Guide" + Environment.ProcessId));
+            GameServer.Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
+            GameServer.Areas.PetHouse house = role.Get<GameServer.Areas.PetHouse>();
+            lock (Harness.Server.Lock)
+            {
+                GameServer.Session session = Harness.Server.SessionOf(role.m_nRoleID);
+                house.m_nGuideStep = 0;
+                house.m_nIncubatorLevel = 1;
+                house.m_nGrids = house.m_Pets.Count + 2;
+                foreach (uint nEgg in new uint[] { 34001, 34002 })
+                {
+                    CItemBase egg = Harness.Server.World.GiveItem(role, nEgg, 1, -1);
+                    GameServer.Areas.ItemsArea.SendSlot(session, (Item_Column)egg.m_nColumn, egg.m_nIndex, egg, 0);
+                }
+                role.m_nPt += 2000;
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+            }
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(34002) != null));
+            PetGuideData.CleanPetGuideData();
+            int nLog = Harness.Log.Count;
+            Harness.Run("send map_of_World OnPetsClick");
+            Assert.True(Until(() => Harness.Player.Find("UI_PetRoom/m_helpBtnDock/UI_PetGuide") != null));
+            string scene = CSceneBehaviour.Current.name;
+            foreach (string step in new string[] { "click UI_PetRoom/m_BtnHelp", "click UI_PetGuide", "click UI_PetRoom/m_ScaleNode/m_BtnCloseHelp",
+                "click TipsBoxControl/m_OkButton", "click UI_PetRoom/m_centerGuideDock/UI_PetGuide", "send " + scene + " OnClickHatch",
+                "send " + scene + " FinishAnimationHatch", "click UI_PetHatchEgg/m_hatchEggList/m_Grid/m_EggPrefab(Clone)", "wait 0.5",
+                "send " + scene + " OnClickHatchBeginHatch", "click TipsBoxControl/m_YesButton", "click UI_PetGuide", "click UI_PetGuide",
+                "send " + scene + " OnClickHatchSpeedUp", "click TipsBoxControl/m_YesButton", "click TipsBoxControl/m_OkButton",
+                "send " + scene + " OnClickOpenEgg", "click UI_PetHatchEgg/m_arrOpenEggNodes0/m_BtnSureGetPet", "click UI_PetHatchEgg/m_BtnClose",
+                "send " + scene + " FinishReturnRoom", "send " + scene + " OnClickPetSystem", "send " + scene + " FinishAnimationPetSystem",
+                "click UI_PetSystem/m_PetInfoListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_GoInfoPrefab(Clone)",
+                "click UI_PetSystem/m_BtnCarry", "click TipsBoxControl/m_OkButton", "click UI_PetSystem/m_BtnClose", "send " + scene + " FinishReturnRoom" })
+            {
+                Harness.Run(step);
+            }
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("PetGuide_Other1"), Harness.Run("tree UI_PetGuide"));
+            Harness.Run("click UI_PetGuide");
+            Harness.Run("click UI_PetGuide");
+            Assert.True(Until(() => PetGuideData.CheckPetGuideFinish() && house.m_nGuideStep == (byte)PetGuideData.PetGuideStep.MAX));
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_PetGuide));
+            PrideLor.Client.Network.Login.GameMsg_S2C_CreateRoleSuc login = new PrideLor.Client.Network.Login.GameMsg_S2C_CreateRoleSuc();
+            lock (Harness.Server.Lock)
+            {
+                login.m_PacketBuffers = Harness.Server.MakeLoginPackets(role);
+            }
+            PetGuideData.CleanPetGuideData();
+            PetData.SerializePetCommonInfo(login);
+            Assert.True(PetGuideData.CheckPetGuideFinish());
+
+            Harness.Run("send " + scene + " OnClickHatch");
+            Harness.Run("send " + scene + " FinishAnimationHatch");
+            Harness.Run("click UI_PetHatchEgg/m_hatchEggList/m_Grid/m_EggPrefab(Clone)");
+            Harness.Run("wait 0.5");
+            Harness.Run("send " + scene + " OnClickHatchBeginHatch");
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_BeginHatch_LevelLow"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("send " + scene + " OnClickHatchLevelUp");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Until(() => house.m_nIncubatorLevel == 2 && Harness.Run("tree TipsBoxControl").Contains("m_OkButton")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("send " + scene + " OnClickHatchBeginHatch");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Until(() => house.m_nEgg == 34002));
+            NoExceptionSince(nLog);
+
+            Harness.Run("click UI_PetHatchEgg/m_BtnClose");
+            Harness.Run("send " + scene + " FinishReturnRoom");
+            Harness.Run("click UI_PetRoom/m_BtnBack");
+            Assert.True(Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
+            Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnFriendPet");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PetSystem)));
+            Harness.Run("click UI_PetSystem/m_BtnClose");
+        }
 }
 }
