@@ -109,7 +109,8 @@ namespace Game.Tests
             Harness.Run("click " + picture + "[1]");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_ItemReward") != null));
-            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[2]");
+            // The fifth entry (from 0: charge, item, hourly, plain text, online time) is the online-time gift.
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[4]");
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_OnLineTime") != null));
             Assert.Null(Harness.Player.Find("UI_ActivityCenter/m_ItemReward"));
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
@@ -553,7 +554,7 @@ namespace Game.Tests
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == 1));
             TipsBoxControl.HideAllTipsBox();
             wnd.RequestExchangeReward(0);
-            Assert.True(Until(() => Tips().Contains("LuckDraw_CoinNotEnough")));
+            Assert.True(Until(() => Tips().Contains("You have too few coins to exchange.")));
             Assert.Equal(nSpeakers + 2, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
             TipsBoxControl.HideAllTipsBox();
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
