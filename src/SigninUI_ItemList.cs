@@ -173,6 +173,7 @@ public class SigninUI_ItemList : MonoBehaviour
                 // destroyed and null is returned.
                 if (retInfo != null)
                 {
+                    newItem.SetActive(true);
                     m_ItemsGrid.AddItemToGrid(newItem);
                     m_DayItems.Add(itemRet);
                     ++mOccupyCount;

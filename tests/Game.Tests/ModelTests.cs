@@ -348,6 +348,9 @@ namespace Game.Tests
             Assert.True(EnterWorld("Guide" + Environment.ProcessId));
             GameServer.Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
             GameServer.Areas.PetHouse house = role.Get<GameServer.Areas.PetHouse>();
+            byte nStep = house.m_nGuideStep;
+            ushort nLevel = house.m_nIncubatorLevel;
+            uint nPt = role.m_nPt, nMoney = role.m_nMoney;
             lock (Harness.Server.Lock)
             {
                 GameServer.Session session = Harness.Server.SessionOf(role.m_nRoleID);
@@ -418,6 +421,16 @@ namespace Game.Tests
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnFriendPet");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PetSystem)));
             Harness.Run("click UI_PetSystem/m_BtnClose");
+            lock (Harness.Server.Lock)
+            {
+                house.m_nGuideStep = nStep;
+                house.m_nIncubatorLevel = nLevel;
+                house.m_nEgg = 0;
+                role.m_nPt = nPt;
+                role.m_nMoney = nMoney;
+                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = nPt });
+                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshMoney { nMoney = nMoney });
+            }
         }
 }
 }
