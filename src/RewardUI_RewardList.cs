@@ -209,6 +209,7 @@ public class RewardUI_RewardList : MonoBehaviour
 				item = go.GetComponent<GlobUI_GoodsItem>();
 				if(item != null)
 				{
+					go.SetActive(true);
 					m_RewardsGrid.AddItemToGrid(go);
 					item.SetDragPanelContents(m_ParentPanel);
 					m_ItemList.Add(item);

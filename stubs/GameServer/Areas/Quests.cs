@@ -211,9 +211,10 @@ namespace GameServer.Areas
             }
             role.Get<QuestLog>().m_Rewarded.Add(msg.m_nQuestID);
             IQuestReward money = quest.GetReward(Quest_Reward_Type.Quest_Reward_Money);
+            IQuestReward vipMoney = role.m_nVIPLevel > 0 ? quest.GetReward(Quest_Reward_Type.Quest_VipReward_Money) : null;
             if (money != null)
             {
-                role.m_nMoney += ((QuestRewardMoney)money).Money;
+                role.m_nMoney += ((QuestRewardMoney)money).Money + (vipMoney != null ? (uint)(int)vipMoney.Value : 0);
                 session.Send(new GameMsg_S2C_RefreshMoney { nMoney = role.m_nMoney });
             }
             IQuestReward exp = quest.GetReward(Quest_Reward_Type.Quest_Reward_Exp);
