@@ -287,7 +287,9 @@ namespace Game.Tests
             Window(UIFlag.UI_PetSystem);
             string list = "UI_PetSystem/m_PetInfoListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid/";
             Assert.True(Pump(() => Harness.Run("tree " + list).Contains("label=\"Kitty\"")));
-            Harness.Run("click " + list + "m_GoInfoPrefab(Clone)");
+            int n = 0;
+            while (Harness.Player.Find(list + "m_GoInfoPrefab(Clone)[" + n + "]").GetComponent<Pet_PetInfoItem>().InfoItemPetID != nKitty) n++;
+            Harness.Run("click " + list + "m_GoInfoPrefab(Clone)[" + n + "]");
             Assert.True(Pump(() => Harness.Run("tree UI_PetSystem/m_LabelCarryBtnWord").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_Infomation_Carry"))));
             Harness.Run("click UI_PetSystem/m_BtnCarry");
             Assert.True(Pump(() => PetData.CurrentCarryPetID == nKitty && Harness.Run("tree TipsBoxControl").Contains("Your pet is with you now.")));
@@ -402,19 +404,21 @@ namespace Game.Tests
             ushort nIndex = GiveCloth(10202);
             Give(33001, 1);
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetClothEffectHandbookcProgress(1) != null));
-            GameObject wnd = Window(UIFlag.UI_ClothEffect);
-            ClothEffect_LevelUpCtrl levelUp = Field<ClothEffect_LevelUpCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_LevelUpCtrl");
-            levelUp.Show();
-            Harness.Run("wait 0.2");
-            levelUp.OnChooseItem(10202);
-            Harness.Run("wait 0.2");
-            levelUp.gameObject.SendMessage("OnClickLevelUp");
+            Harness.Run("send map_of_World OnClothEffectClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
+            foreach (string path in new string[] { "m_MainUI/m_BtnLevelUp", "m_LevelUpCtrl/m_BtnPickItem", "m_PickUpUI/m_ArrayChk1",
+                "m_PickUpUI/m_GoodsGrid/m_PageGrid/m_ItemArray0/m_ItemPrefab(Clone)", "m_PickUpUI/m_BtnConfirm", "m_LevelUpCtrl/m_BtnLevelUp" })
+            {
+                Harness.Run("click UI_ClothEffect/" + path);
+            }
             Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 3 && UIMgr.IsUIShowing(UIFlag.UI_ClothEffectSuc)), Trace());
             Assert.Contains("label=\"Starlight Body II\"", Harness.Run("tree UI_ClothEffectSuc"));
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetClothEffectSevenColorProgress(1).GetProgress(ClothEffectSevenColorType.Orange) == 25));
             Harness.Run("click UI_ClothEffectSuc/m_BtnConfirm");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_ClothEffectSuc));
-            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+            Harness.Run("click UI_ClothEffect/m_LevelUpCtrl/m_BtnClose");
+            Harness.Run("click UI_ClothEffect/m_MainUI/m_BtnClose");
+            Assert.True(Pump(() => !UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
             SetBagCloth(nIndex, null);
             own.ForEach(i => SetBagCloth(i.m_nIndex, i));
         }
