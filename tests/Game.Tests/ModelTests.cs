@@ -1,5 +1,6 @@
 // The player model, items and the screen framework: the rules the jobs rest on.
 using System;
+using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
@@ -88,14 +89,16 @@ namespace Game.Tests
             Assert.True(Until(() => NewPlayer.MainPlayer != null && MallGoodsData.IsGoodsLoaded));
             NewPlayer player = NewPlayer.MainPlayer;
             Sex_Type sex = player.RoleAttr.IsBoy ? Sex_Type.Male : Sex_Type.Female;
-            MallGood good = MallGoodsData.GetGoodsListByTypeArray(new[] { GoodsType.JACKET }, GoodsCoinCategory.ALL)
-                .Find(g => (g.m_ItemInfo.m_SexNeed == sex || g.m_ItemInfo.m_SexNeed == Sex_Type.None) && player.RoleItem.GetItemByType(g.m_nType) == null);
-            Assert.NotNull(good);
+            // One the role has not yet, else (earlier classes bought them) one more of one it has.
+            List<MallGood> jackets = MallGoodsData.GetGoodsListByTypeArray(new[] { GoodsType.JACKET }, GoodsCoinCategory.ALL)
+                .FindAll(g => g.m_ItemInfo.m_SexNeed == sex || g.m_ItemInfo.m_SexNeed == Sex_Type.None);
+            MallGood good = jackets.Find(g => player.RoleItem.GetItemByType(g.m_nType) == null) ?? jackets[0];
+            List<CItemBase> had = player.RoleItem.GetItemList(Item_Column.ItemBagColumn_ClothCapsule);
             GoodsBill bill = new GoodsBill();
             bill.Add(good);
             MallUtil.OnBuy(bill, 0);
-            Assert.True(Until(() => player.RoleItem.GetItemByType(good.m_nType) != null));
-            CItemBase bought = player.RoleItem.GetItemByType(good.m_nType);
+            CItemBase bought = null;
+            Assert.True(Until(() => (bought = player.RoleItem.GetItemList(Item_Column.ItemBagColumn_ClothCapsule).Find(i => i.ItemInfo.m_nType == good.m_nType && !had.Exists(h => h.m_nIndex == i.m_nIndex))) != null));
             Assert.Equal((ushort)Item_Column.ItemBagColumn_ClothCapsule, bought.m_nColumn);
             Assert.Same(bought, player.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, bought.m_nIndex));
 
@@ -105,7 +108,7 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
             // Its tile on the bag's jacket page (the cloths of the role's teaching style and of earlier classes fill
             // the first page of all) shows its name; chosen, the bag names it too.
-            Harness.Run("send UI_ItemBag OnClickFilter JACKET");
+            Harness.Run("click UI_ItemBag/m_Filters/JACKET");
             Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains("m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"")));
             Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>().OnClickItem(bought);
             Assert.Contains("m_ItemName label=\"" + good.m_ItemInfo.m_strName + "\"", Harness.Run("tree UI_ItemBag"));
@@ -158,6 +161,7 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
             // The hair tab leaves the pile out, the props tab shows it again.
             string tile = "m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"";
+            Harness.Run("click UI_ItemBag/m_Filters/PROPS");
             Assert.True(Until(() => Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains(tile)));
             Harness.Run("click UI_ItemBag/m_Filters/HAIR");
             Assert.True(Until(() => !Harness.Run("tree UI_ItemBag/m_ItemGrid").Contains(tile)));
