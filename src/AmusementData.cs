@@ -139,6 +139,7 @@ public class AmusementData
         {
             player.transform.position = player.RoleAttr.RolePosition;
             player.CurrentStyle = PlayerStyleType.Amusement;
+            UpdatePlayerPet(info.m_RoleId, PlayerStyleType.Amusement);
         }
     }
 

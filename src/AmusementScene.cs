@@ -35,6 +35,7 @@ public class AmusementScene : MonoBehaviour
             if (bNewStyle)
             {
                 player.CurrentStyle = PlayerStyleType.Amusement;
+                AmusementData.UpdatePlayerPet(player.RoleAttr.RoleID, PlayerStyleType.Amusement);
             }
         }
     }

@@ -131,6 +131,8 @@ namespace Game.Tests
             }
             AddEggDevice();
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
+            // The carried pet (earlier classes carry one) is in the room, following, before the role walks to the egg.
+            Until(() => PetData.GetPlayerEquipedPet(NewPlayer.MainPlayer.RoleAttr.RoleID) == null || PetData.GetPlayerEquipedPet(NewPlayer.MainPlayer.RoleAttr.RoleID).MovementMotor != null, "the pet not in");
             using (ServerTests.Client partner = new ServerTests.Client(Sex_Type.Male, Harness.Server))
             {
                 // Alone on the egg the game's role is told it takes two; it gets off.
