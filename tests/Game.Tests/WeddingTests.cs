@@ -333,8 +333,12 @@ namespace Game.Tests
                 man.Expect<GameMsg_S2C_RequestCancelDivorceSuc>();
                 Assert.Equal((int)DivorceActionType.DA_CancelDivorce, woman.Expect<GameMsg_S2C_ReciveDivorceAction>(m => m.m_ActInfo.m_ActionType != (int)DivorceActionType.DA_RequestDivorce).m_ActInfo.m_ActionType);
                 GameServer.Role role = ServerTests.s_Server.Value.World.FindRole(man.RoleID);
-                Assert.True(role.Get<CoupleState>().m_bMarried);
-                Assert.Null(role.Get<CoupleState>().m_Divorce);
+                // Read once the server's handler, which tells the other before it clears the case, is done.
+                lock (ServerTests.s_Server.Value.Lock)
+                {
+                    Assert.True(role.Get<CoupleState>().m_bMarried);
+                    Assert.Null(role.Get<CoupleState>().m_Divorce);
+                }
 
                 // Forcing it takes another letter; then the other is told it is divorced.
                 GiveOnWire(man, 31019);
