@@ -96,6 +96,7 @@ public class WorldUI_Ctrl : UIWnd
 
     void OnClickUCVIPReward()
     {
+        MainLogic.SendMsg(new PrideLor.Client.Network.VIP.GameMsg_C2S_GetUCVIPStatue());
         UIMgr.ShowUISync(UIFlag.UI_UCVIPReward);
     }
 
