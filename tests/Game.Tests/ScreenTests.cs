@@ -147,8 +147,8 @@ namespace Game.Tests
 
         // The world's window as a user taps it: the personal board shows the role's own name and level and opens its
         // info card, where a new name without the rename card is refused; the recruiting button opens its window with
-        // the server's invitation code; the shortcut bar's lobby button enters the lobby, whose message box button
-        // opens the message box; the lobby's back leads to a live world.
+        // the server's invitation code, the UC VIP button the platform's answer; the shortcut bar's lobby button enters
+        // the lobby, whose message box button opens the message box; the lobby's own bar leads back to a live world.
         [Fact]
         public void TheWorldsButtonsOpenTheirWindowsAsTapped()
         {
@@ -180,13 +180,17 @@ namespace Game.Tests
             Assert.NotEmpty(RecruitData.m_strInviteCode);
             Assert.Contains("m_InvitationCodeLabel label=\"" + RecruitData.m_strInviteCode + "\"", Harness.Run("tree UI_Recruit"));
             UIMgr.HideUI(UIFlag.UI_Recruit);
+            Harness.Run("click UI_World/m_BtnUCVIPReward");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("UCVIP_NotVIP"))), "no UC VIP answer");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            UIMgr.HideUI(UIFlag.UI_UCVIPReward);
 
             Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)), "no lobby");
             Harness.Run("click MsgBoxUI_BoxCtrl");
             Assert.True(UIMgr.IsUIShowing(UIFlag.UI_MsgBox), "no message box");
             UIMgr.HideUI(UIFlag.UI_MsgBox);
-            Harness.Run("send UI_Lobby OnBackBtnClick");
+            Harness.Run("click UI_Lobby/m_ShortCutBoard/m_BtnWorld");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World) && Harness.Player.Find("UI_World/m_ShortCutBoard") != null), "not back in the world");
         }
 

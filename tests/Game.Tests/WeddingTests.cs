@@ -97,6 +97,13 @@ namespace Game.Tests
             Harness.Run("type UI_WeddingRoom/m_ChangePwd/m_RoomPwd rose");
             Harness.Run("send UI_WeddingRoom/m_ChangePwd OnConfirmClick");
             Until(() => MyWeddingRoomData.m_bHasPwd && MyWeddingRoomData.m_WeddingRoomPwd == "rose", "no password");
+            // The room's red envelope button opens the couple's envelopes; no count is refused.
+            Harness.Run("click UI_WeddingRoom/m_BtnRedEnvelope");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_SendRedEnvelope), "no red envelope window");
+            Harness.Run("click UI_SendRedEnvelope/m_BtnSend");
+            Assert.Contains(SystemTips.GetTipsContent("RedEnvelopeCount_Null"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_SendRedEnvelope/m_BtnClose");
 
             // A guest finds it locked in the hall's list, comes in with the password and sees the groom; the game sees the guest.
             wedding.Guest = new Other(Sex_Type.Female);
