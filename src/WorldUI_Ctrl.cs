@@ -22,6 +22,12 @@ public class WorldUI_Ctrl : UIWnd
         m_BtnTimeEgg.Init();
     }
 
+    void Start()
+    {
+        // A role's card asked for from the world (the personal board's couple, the friend window) opens on its answer.
+        NetObserver.AddNetMsgProcessor(1310, GlobalFunc.GetOtherPlayerInfo);
+    }
+
     private static WorldScene GetWorldScene()
     {
         if (CSceneBehaviour.Current != null)

@@ -125,6 +125,17 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_OkButton");
             Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             wedding.BackInWorld = true;
+            // The info card shows the partner; its couple buttons open the partner's card, the couple's days and the divorce.
+            string card = "UI_World/m_PersonalBoard/m_Infomation/";
+            Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Assert.Contains("m_CoupleName label=\"" + wedding.Partner.Name + "\"", Harness.Run("tree " + card + "m_CoupleName"));
+            foreach (string[] btn in new[] { new[] { "m_BtnCoupleName", "UI_InfoCard" }, new[] { "m_BtnCoupleDate", "UI_Couple_Info" }, new[] { "m_BtnCoupleSeparate", "UI_Divorce" } })
+            {
+                Harness.Run("click " + card + btn[0]);
+                UIFlag flag = (UIFlag)Enum.Parse(typeof(UIFlag), btn[1]);
+                Until(() => UIMgr.IsUIShowing(flag), "no " + btn[1]);
+                UIMgr.HideUI(flag);
+            }
             wedding.Married = me.Get<CoupleState>().m_bMarried && wedding.Partner.Role.Get<CoupleState>().m_bMarried;
             NoException(nLogStart);
             return wedding;
