@@ -22,6 +22,12 @@ public class WorldUI_Ctrl : UIWnd
         m_BtnTimeEgg.Init();
     }
 
+    void Start()
+    {
+        // A role's card asked for from the world (the personal board's couple, the friend window) opens on its answer.
+        NetObserver.AddNetMsgProcessor(1310, GlobalFunc.GetOtherPlayerInfo);
+    }
+
     private static WorldScene GetWorldScene()
     {
         if (CSceneBehaviour.Current != null)
@@ -96,6 +102,7 @@ public class WorldUI_Ctrl : UIWnd
 
     void OnClickUCVIPReward()
     {
+        MainLogic.SendMsg(new PrideLor.Client.Network.VIP.GameMsg_C2S_GetUCVIPStatue());
         UIMgr.ShowUISync(UIFlag.UI_UCVIPReward);
     }
 
