@@ -60,7 +60,7 @@ namespace Game.Tests
             Assert.Contains("m_LabelDay label=\"07\"", tree);
             Harness.Run("type UI_CreateRole/m_InputNickName \"\"");
             Harness.Run("send UI_CreateRole OnClickCreateBtn");
-            Assert.Contains("Create role empty nick", Harness.Run("tree TipsBoxControl"));
+            Assert.Contains("Enter a nickname.", Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_OkButton");
             UIMgr.HideUI(UIFlag.UI_CreateRole);
             Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));

@@ -212,7 +212,7 @@ namespace Game.Tests
             }
             Until(() => NewPlayer.MainPlayer.RoleAttr.Money == 800, "the gold not told");
             Harness.Run("click UI_LanternCrystalTrade/m_TradeGrid/m_TradePrefab(Clone)[1]");
-            Until(() => Harness.Run("tree TipsBoxControl").Contains("Lantern short of money: Goods gold"), "no tip");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains("You have too little Gold."), "no tip");
             Harness.Run("click TipsBoxControl/m_OkButton");
             Assert.Equal(nCrystals + 5, LanternData.m_CurCrystalCount);
             Harness.Run("click UI_LanternCrystalTrade/m_CloseBtn");

@@ -239,7 +239,7 @@ namespace Game.Tests
             Harness.Player.Find("UI_Quest").GetComponent<Mission_Ctrl>().Click_ItemNode(3);
             Harness.Run("send UI_Quest OnClick_GetReward");
             Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
-            Assert.Contains("Quest have reward error", Harness.Run("tree TipsBoxControl"));
+            Assert.Contains("You took this reward already.", Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_OkButton");
             Harness.Run("send UI_Quest OnClick_Close");
         }

@@ -135,7 +135,7 @@ namespace Game.Tests
             {
                 // Alone on the egg the game's role is told it takes two; it gets off.
                 Harness.Run("click Stage_amusement/m_TimeEgg");
-                Until(() => Harness.Run("tree TipsBoxControl").Contains("Time egg use time egg tips"), "no tip");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains("Make a time egg together with a friend or your partner."), "no tip");
                 Harness.Run("click TipsBoxControl/m_OkButton");
                 Harness.Run("click UI_AmusementRoom/m_OnDeviceUI/m_StopBtn");
                 Until(() => AmusementData.m_MeItemIndex < 0 && Harness.Player.Find("UI_AmusementRoom/m_OnDeviceUI") == null, "still on the egg");
@@ -152,7 +152,7 @@ namespace Game.Tests
 
                 // Without a message the egg is not written; with one it is, and the partner seals it.
                 Harness.Run("send UI_TimeEggSetting OnClickConfirmBtn");
-                Until(() => Harness.Run("tree TipsBoxControl").Contains("Time egg no input msg"), "no tip");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains("Write a message for the egg first."), "no tip");
                 Harness.Run("click TipsBoxControl/m_OkButton");
                 Harness.Run("type UI_TimeEggSetting/m_InputMsg See you next year");
                 Harness.Run("send UI_TimeEggSetting OnClickConfirmBtn");
