@@ -178,8 +178,7 @@ namespace Game.Tests
             {
                 Run("send map_of_World OnHallClick");
                 Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
-                // What the lobby's recommendation button does.
-                Run("send UI_Lobby OnClickFriendRecommendBtn");
+                Run("click UI_Lobby/m_FriendRecommendBtn");
                 Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_FriendRecommend) && FriendRecommendData.m_ListPlayerInfos.Count >= 2));
                 foreach (PlayerInfo info in FriendRecommendData.m_ListPlayerInfos)
                 {
