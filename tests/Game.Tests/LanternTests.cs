@@ -53,15 +53,17 @@ namespace Game.Tests
             Harness.Run("click UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone)/m_BtnSection");
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
             Assert.Contains("m_StroyLine label=\"Easy Road\"", Harness.Run("tree UI_LanternStory"));
-            Harness.Run("send UI_LanternStory OnClickSkipBtn");
+            Harness.Run("click UI_LanternStory/m_BtnSkip");
             Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
             byte nStage = LanternData.m_ChoosedStage;
             string song = LanternData.m_CurZoneInfo.m_StageList[nStage - 1].m_StageName;
             Assert.Contains("m_StageSong label=\"" + song + "\"", Harness.Run("tree UI_LanternZone"));
             Assert.Contains("m_LabelStageName label=\"" + song + "\"", Harness.Run("tree UI_LanternZone"));
+            // No template shows as a blank row.
+            Assert.DoesNotContain("Prefab\n", Harness.Run("tree UI_LanternZone") + Harness.Run("tree UI_LanternWorld"));
 
             // Through the help props into the stage; the dance is played untouched.
-            Harness.Run("send UI_LanternZone/m_StageInfo OnClickNextBtn");
+            Harness.Run("click UI_LanternZone/m_StageInfo/m_BtnNext");
             Harness.Run("click UI_LanternHelpProp/m_StartBtn");
             Until(() => Harness.Player.Find("UI_Tranditional") != null, "no match");
             Harness.Player.RealTime = false;
@@ -95,7 +97,7 @@ namespace Game.Tests
                 ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)card.m_nColumn, card.m_nIndex, card, 0);
             }
             Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(31003) != null, "no skip card");
-            Harness.Run("send UI_LanternStageScore OnClickSkipBtn");
+            Harness.Run("click UI_LanternStageScore/m_BtnSkip");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => LanternData.m_StarCount == nStars + 3 && CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not skipped");
             Harness.Run("wait 0.5");
@@ -126,7 +128,7 @@ namespace Game.Tests
             OpenMainPlot("m_BtnThemedArea", "Taiko Land");
             Harness.Run("click UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone)/m_BtnSection");
             Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
-            Harness.Run("send UI_LanternZone/m_StageInfo OnClickNextBtn");
+            Harness.Run("click UI_LanternZone/m_StageInfo/m_BtnNext");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_LanternHelpProp), "no help props");
             string props = Harness.Run("tree UI_LanternHelpProp");
             Assert.Contains("m_LabelName label=\"Rename Card\"", props);
@@ -171,10 +173,10 @@ namespace Game.Tests
             Assert.True(LanternData.m_IsSuc);
             Assert.True(LanternData.m_Star > 0);
             Assert.Equal(LanternData.m_Star, Harness.Player.Find("UI_LanternStageScore/m_ResFsm").GetComponent<PlayMakerFSM>().FsmVariables.GetFsmInt("StarCount").Value);
-            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), line => line.StartsWith("EXCEPTION"));
+            Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), line => line.StartsWith("EXCEPTION") || line.Contains("max per line is 0"));
 
             // Closed, the result goes back to the zone, where the stage's stars show and the next stage opens.
-            Harness.Run("send UI_LanternStageScore OnClickCloseBtn");
+            Harness.Run("click UI_LanternStageScore/m_BtnClose");
             Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not back at the lantern");
             Harness.Run("wait 0.5");
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
@@ -192,7 +194,7 @@ namespace Game.Tests
             int logStart = Harness.Log.Count;
             Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
             OpenMainPlot();
-            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickCrystalBtn");
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_BtnCrystal");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_LanternCrystalTrade), "no trade");
             string trade = Harness.Run("tree UI_LanternCrystalTrade");
             Assert.Contains("m_LabelCount label=\"5\"", trade);
@@ -245,7 +247,7 @@ namespace Game.Tests
             Assert.Contains("m_LabelDustCount label=\"40\"", Harness.Run("tree UI_LanternWorld"));
             Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickDustBtn");
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
-            Harness.Run("send UI_LanternStory OnClickSkipBtn");
+            Harness.Run("click UI_LanternStory/m_BtnSkip");
             Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_StarDust") != null, "no lantern to rub");
             // Rubbed to and fro enough times.
             Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarDust OnRubSuc");
