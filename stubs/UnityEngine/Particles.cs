@@ -7,7 +7,7 @@ namespace UnityEngine
         float m_fStartedAt = -1f;
 
         public float duration { get; set; }
-        public bool loop { get; set; } = true;
+        public bool loop = true;     // a field, as a prefab sets it
 
         public bool isPlaying { get { return m_fStartedAt >= 0f && (loop || Time.time - m_fStartedAt < duration); } }
 

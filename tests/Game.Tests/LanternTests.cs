@@ -181,6 +181,9 @@ namespace Game.Tests
             Harness.Run("wait 0.5");
             Harness.Run("send map_of_Lantern FinishPlayAnimation");
             Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"" + LanternData.m_CurZoneInfo.m_StageList[1].m_StageName + "\""), "the next stage not open");
+            // The won stage tapped on the map shows its info with its stars.
+            Harness.Run("click UI_LanternZone/m_StagePageList/m_Grid/m_Prefab(Clone)/m_Grid/m_Prefab(Clone)/m_StageBtn");
+            Until(() => Harness.Run("tree UI_LanternZone/m_StageInfo").Contains("m_Stars0\n"), "the stage's stars not shown");
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");
             Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
         }
