@@ -271,7 +271,18 @@ namespace Game.Tests
                 Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
                 Assert.Contains("label=\"" + SystemTips.GetTipsContent("Room_Team_RED") + "\"", Harness.Run("tree UI_Room"));
                 Assert.Equal(RoomData.Me.RoleID, friend.Expect<GameMsg_S2C_UpdateRoleRoomTeamInfo>().m_RoleTeamInfo.m_nRoleID);
+                // A team room dances only when each dancer is in a team: the ready friend in none, the start is refused.
+                friend.Send(new GameMsg_C2S_ReadyRoom());
+                friend.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>(m => m.m_nRoleRoomState == (byte)RoleRoomState.Ready);
+                Harness.Run("click UI_Room/m_StartBtn");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_StartFail")), "the start was not refused");
+                Harness.Run("click TipsBoxControl/m_OkButton");
                 Harness.Run("send UI_Room OnClickNoTeamBtn");
+                Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
+                // The last team member leaving makes the room a room of single dancers again.
+                friend.Send(new GameMsg_C2S_JoinRoomTeam { m_TeamType = (byte)RoomTeamColor.BLUE });
+                Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
+                friend.Send(new GameMsg_C2S_QuitRoom());
                 Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
                 Harness.Run("send UI_Room DoLeaveRoom");
                 Until(() => RoomData.RoomID == 0, "still in the room");

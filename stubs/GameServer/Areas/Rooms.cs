@@ -375,22 +375,7 @@ namespace GameServer.Areas
                 return;
             }
             room.m_Seats[nSeat].m_nTeam = msg.m_TeamType;
-            byte nTeamMode = (byte)RoomDanceMode.SINGLE;
-            foreach (DanceRoom.Seat seat in room.m_Seats)
-            {
-                if (seat != null && seat.m_nTeam != (byte)RoomTeamColor.NONE)
-                {
-                    nTeamMode = (byte)RoomDanceMode.TEAM;
-                }
-            }
-            if (nTeamMode != room.m_nTeamMode)
-            {
-                room.m_nTeamMode = nTeamMode;
-                foreach (Session other in room.Everyone())
-                {
-                    other.Send(new GameMsg_S2C_SwitchRoomTeamModeSuc { m_TeamType = nTeamMode });
-                }
-            }
+            SwitchTeamMode(room);
             session.Send(new GameMsg_S2C_JoinRoomTeamSuc { m_TeamType = msg.m_TeamType });
             GameMsg_S2C_UpdateRoleRoomTeamInfo update = new GameMsg_S2C_UpdateRoleRoomTeamInfo();
             update.m_RoleTeamInfo.m_nRoleID = session.Role.m_nRoleID;
@@ -518,6 +503,27 @@ namespace GameServer.Areas
             return info;
         }
 
+        // The room's mode follows its dancers' teams; everyone is told of a switch.
+        static void SwitchTeamMode(DanceRoom room)
+        {
+            byte nTeamMode = (byte)RoomDanceMode.SINGLE;
+            foreach (DanceRoom.Seat seat in room.m_Seats)
+            {
+                if (seat != null && seat.m_nTeam != (byte)RoomTeamColor.NONE)
+                {
+                    nTeamMode = (byte)RoomDanceMode.TEAM;
+                }
+            }
+            if (nTeamMode != room.m_nTeamMode)
+            {
+                room.m_nTeamMode = nTeamMode;
+                foreach (Session other in room.Everyone())
+                {
+                    other.Send(new GameMsg_S2C_SwitchRoomTeamModeSuc { m_TeamType = nTeamMode });
+                }
+            }
+        }
+
         public void Quit(Session session, RoomQuitType type, byte nQuitTo)
         {
             DanceRoom room = RoomOf(session);
@@ -537,6 +543,10 @@ namespace GameServer.Areas
             if (nSeat >= 0)
             {
                 room.m_Seats[nSeat] = null;
+                if (!room.m_bPlaying)
+                {
+                    SwitchTeamMode(room);
+                }
             }
             room.m_Audience.Remove(session);
             m_RoomOf.Remove(session);
@@ -650,6 +660,8 @@ namespace GameServer.Areas
                 foreach (DanceRoom.Seat seat in room.m_Seats)
                 {
                     bAllReady &= seat == null || seat.m_Session == session || seat.m_State == RoleRoomState.Ready;
+                    // A team room dances only when each of its dancers is in a team.
+                    bAllReady &= seat == null || room.m_nTeamMode != (byte)RoomDanceMode.TEAM || seat.m_nTeam != (byte)RoomTeamColor.NONE;
                 }
             }
             if (!bAllReady || stage == null)
