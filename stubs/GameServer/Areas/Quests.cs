@@ -67,7 +67,7 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_GetReward>(OnGetReward);
         }
 
-        void SendList(Session session)
+        public void SendList(Session session)
         {
             GameMsg_S2C_GetQuestList list = new GameMsg_S2C_GetQuestList();
             list.m_questList = Quests(session.Role);

@@ -1032,6 +1032,8 @@ namespace GameServer.Areas
                 if (m_Server.World.LevelUp(seat.m_Session.Role))
                 {
                     seat.m_Session.Send(new GameMsg_S2C_RefreshLevel { nLevel = seat.m_Session.Role.m_nLevel, nExp = seat.m_Session.Role.m_nExp });
+                    // The quests the new level opens or completes: the game's mission list is filled from the list.
+                    m_Server.Area<QuestsArea>().SendList(seat.m_Session);
                 }
                 else
                 {
