@@ -192,8 +192,18 @@ namespace Game.Tests
             Role role = Harness.Server.World.FindRole(RoomData.Me.RoleID);
             role.m_nLevel = 19;
             role.m_nExp = Harness.Server.World.LevelExp[19] - 1;
+            // The first quest (reach level 2) kept untaken, so the list sent again shows its target at the new level.
+            bool bTaken;
+            lock (Harness.Server.Lock) bTaken = role.Get<GameServer.Areas.QuestLog>().m_Rewarded.Remove(1);
             Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
             Until(() => NewPlayer.MainPlayer.RoleAttr.Level == 20, "no level up");
+            Until(() => PrideLor.Client.Logic.Quest.QuestData.GetQuestByID(1)?.m_listTarget[0].m_nCompleteCount == 20, "the quests are not sent again");
+            if (bTaken)
+            {
+                lock (Harness.Server.Lock) role.Get<GameServer.Areas.QuestLog>().m_Rewarded.Add(1);
+                MainLogic.SendMsg(new PrideLor.Client.Network.Quest.GameMsg_C2S_GetQuestList());
+                Until(() => PrideLor.Client.Logic.Quest.QuestData.GetQuestByID(1) == null, "the taken quest is listed");
+            }
             Assert.Equal(role.m_nExp, NewPlayer.MainPlayer.RoleAttr.Exp);
             Assert.True(role.m_nExp < Harness.Server.World.LevelExp[20]);
 
