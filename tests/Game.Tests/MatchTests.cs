@@ -192,8 +192,18 @@ namespace Game.Tests
             Role role = Harness.Server.World.FindRole(RoomData.Me.RoleID);
             role.m_nLevel = 19;
             role.m_nExp = Harness.Server.World.LevelExp[19] - 1;
+            // The first quest (reach level 2) kept untaken, so the list sent again shows its target at the new level.
+            bool bTaken;
+            lock (Harness.Server.Lock) bTaken = role.Get<GameServer.Areas.QuestLog>().m_Rewarded.Remove(1);
             Play(SongMode.Tradition, "UI_Tranditional/m_Ani/m_DrumBeatBtn");
             Until(() => NewPlayer.MainPlayer.RoleAttr.Level == 20, "no level up");
+            Until(() => PrideLor.Client.Logic.Quest.QuestData.GetQuestByID(1)?.m_listTarget[0].m_nCompleteCount == 20, "the quests are not sent again");
+            if (bTaken)
+            {
+                lock (Harness.Server.Lock) role.Get<GameServer.Areas.QuestLog>().m_Rewarded.Add(1);
+                MainLogic.SendMsg(new PrideLor.Client.Network.Quest.GameMsg_C2S_GetQuestList());
+                Until(() => PrideLor.Client.Logic.Quest.QuestData.GetQuestByID(1) == null, "the taken quest is listed");
+            }
             Assert.Equal(role.m_nExp, NewPlayer.MainPlayer.RoleAttr.Exp);
             Assert.True(role.m_nExp < Harness.Server.World.LevelExp[20]);
 
@@ -271,7 +281,18 @@ namespace Game.Tests
                 Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
                 Assert.Contains("label=\"" + SystemTips.GetTipsContent("Room_Team_RED") + "\"", Harness.Run("tree UI_Room"));
                 Assert.Equal(RoomData.Me.RoleID, friend.Expect<GameMsg_S2C_UpdateRoleRoomTeamInfo>().m_RoleTeamInfo.m_nRoleID);
+                // A team room dances only when each dancer is in a team: the ready friend in none, the start is refused.
+                friend.Send(new GameMsg_C2S_ReadyRoom());
+                friend.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>(m => m.m_nRoleRoomState == (byte)RoleRoomState.Ready);
+                Harness.Run("click UI_Room/m_StartBtn");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_StartFail")), "the start was not refused");
+                Harness.Run("click TipsBoxControl/m_OkButton");
                 Harness.Run("send UI_Room OnClickNoTeamBtn");
+                Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
+                // The last team member leaving makes the room a room of single dancers again.
+                friend.Send(new GameMsg_C2S_JoinRoomTeam { m_TeamType = (byte)RoomTeamColor.BLUE });
+                Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
+                friend.Send(new GameMsg_C2S_QuitRoom());
                 Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
                 Harness.Run("send UI_Room DoLeaveRoom");
                 Until(() => RoomData.RoomID == 0, "still in the room");
