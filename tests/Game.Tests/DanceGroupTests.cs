@@ -387,7 +387,7 @@ namespace Game.Tests
             Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop").Contains("label=\"Rename Card\"")));
             MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
             control.RequestDanceGroupShopExchange(1);
-            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContribution"))));
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContributionLack"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
         }
 

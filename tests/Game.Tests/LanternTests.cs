@@ -401,7 +401,7 @@ namespace Game.Tests
             {
                 Dance(a, true, 1, 1, 7000);
                 a.Send(new GameMsg_C2S_RequestStarReward { m_RewardIndex = 1 });
-                Assert.Equal("LanternStar_RewardNeed", a.Expect<GameMsg_S2C_GetStarRewardFail>().m_strError);
+                Assert.Equal("LanternStar_Lack", a.Expect<GameMsg_S2C_GetStarRewardFail>().m_strError);
                 Dance(a, true, 1, 2, 7000);
                 a.Send(new GameMsg_C2S_RequestStarReward { m_RewardIndex = 1 });
                 Assert.Equal(20000u + 100 + 200 + 500, a.Expect<GameMsg_S2C_RefreshMoney>(m => m.nMoney > 20300).nMoney);

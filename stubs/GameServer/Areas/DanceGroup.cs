@@ -1010,12 +1010,12 @@ namespace GameServer.Areas
             else if (nUsed >= good.m_nExchangeCount)
             {
                 res.m_nErrorCode = 3;
-                res.m_strError = "DanceGroup_ShopExchangeCount";
+                res.m_strError = "DanceGroup_ShopExchangeFull";
             }
             else if (member.m_nContribution < good.m_nNeedContributionValue)
             {
                 res.m_nErrorCode = 4;
-                res.m_strError = "DanceGroup_ShopContribution";
+                res.m_strError = "DanceGroup_ShopContributionLack";
             }
             if (res.m_nErrorCode == 0)
             {

@@ -513,7 +513,7 @@ namespace GameServer.Areas
             }
             if (state.m_nCrystals < stage.Crystals)
             {
-                session.Send(new GameMsg_S2C_EnterStageFail { m_ErrorType = (uint)LanternErrorType.CRYSTAL_NOT_ENOUGH, m_strError = "LanternCrystal_NotEnough" });
+                session.Send(new GameMsg_S2C_EnterStageFail { m_ErrorType = (uint)LanternErrorType.CRYSTAL_NOT_ENOUGH, m_strError = "LanternCrystal_Lack" });
                 return;
             }
             DanceRoom played = rooms.Play((byte)CreateRoomType.Lantern, stage.m_Music, stage.m_nMode, stage.m_nLevel, (room, dancer, file) =>
@@ -630,7 +630,7 @@ namespace GameServer.Areas
             }
             if (item == null)
             {
-                session.Send(new GameMsg_S2C_SkipStageFail { m_strError = "LanternStage_BuySkipStage" });
+                session.Send(new GameMsg_S2C_SkipStageFail { m_strError = "LanternStage_NoSkipItem" });
                 return;
             }
             ItemsArea.UseUp(session, item);
@@ -650,7 +650,7 @@ namespace GameServer.Areas
             LanternState state = session.Role.Get<LanternState>();
             if (state.m_nStarDust < StarDustDemanded)
             {
-                session.Send(new GameMsg_S2C_RubLanternFail { m_strError = "LanternDust_CanNotRub" });
+                session.Send(new GameMsg_S2C_RubLanternFail { m_strError = "LanternDust_Lack" });
                 return;
             }
             state.m_nStarDust -= StarDustDemanded;
@@ -669,7 +669,7 @@ namespace GameServer.Areas
             LanternStarRewardInfo box = m_Boxes.Find(b => b.m_RewardIndex == msg.m_RewardIndex);
             if (box == null || state.m_StarBoxes.Contains(box.m_RewardIndex) || state.Stars < box.m_StarDemanded)
             {
-                session.Send(new GameMsg_S2C_GetStarRewardFail { m_strError = box != null && state.m_StarBoxes.Contains(box.m_RewardIndex) ? "LanternStar_RewardGained" : "LanternStar_RewardNeed" });
+                session.Send(new GameMsg_S2C_GetStarRewardFail { m_strError = box != null && state.m_StarBoxes.Contains(box.m_RewardIndex) ? "LanternStar_RewardGained" : "LanternStar_Lack" });
                 return;
             }
             state.m_StarBoxes.Add(box.m_RewardIndex);
