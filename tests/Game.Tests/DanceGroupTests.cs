@@ -385,8 +385,7 @@ namespace Game.Tests
             Assert.True(s_Joined.Value);
             Page<MyDanceGroupUI_Shop>("OnClickShopTab", "m_Shop");
             Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop").Contains("label=\"Rename Card\"")));
-            MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
-            control.RequestDanceGroupShopExchange(1);
+            Harness.Run("click UI_MyDanceGroup/m_Shop/m_manageShop/m_shopGrid/m_ItemPreb(Clone)/m_exchangeBtn");
             Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContributionLack"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
         }
