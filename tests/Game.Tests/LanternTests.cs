@@ -248,7 +248,7 @@ namespace Game.Tests
             }
             OpenMainPlot();
             Assert.Contains("m_LabelDustCount label=\"40\"", Harness.Run("tree UI_LanternWorld"));
-            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickDustBtn");
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_BtnDust");
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
             Harness.Run("click UI_LanternStory/m_BtnSkip");
             Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_StarDust") != null, "no lantern to rub");
@@ -282,8 +282,8 @@ namespace Game.Tests
             uint nMoney = role.m_nMoney;
             OpenMainPlot();
             Assert.Contains("m_LabelStarCount label=\"" + role.Get<LanternState>().Stars + "\"", Harness.Run("tree UI_LanternWorld"));
-            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickStarBtn");
-            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarReward/m_RewardList/m_SimpleGrid/m_GoRewardPrefab(Clone) OnClickOpenBox");
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_BtnStar");
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_StarReward/m_RewardList/m_SimpleGrid/m_GoRewardPrefab(Clone)");
             Until(() => LanternData.m_StarRewardList[0].m_HasGained, "the box not opened");
             Assert.Equal(nMoney + 500, role.m_nMoney);
             Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(LanternData.m_StarRewardList[0].m_Reward[0].m_nItemID) != null, "no cloth");
