@@ -38,7 +38,7 @@ public class LiveRoomDancerHotUI_Ctrl : UIWnd
 	}
 
 	/// <summary>
-	/// The total counts the places; the rows of a page are as many as the window's.
+	/// The total counts the places; the rows of a page are as many as the window's, a row with no place hidden.
 	/// </summary>
 	void OnGetHotList(GameMsgBase msg)
 	{
@@ -47,6 +47,7 @@ public class LiveRoomDancerHotUI_Ctrl : UIWnd
 		m_PageTotal = Mathf.Max(1, (res.m_nTotalCount + m_Items.Length - 1) / m_Items.Length);
 		for (int i = 0; i < m_Items.Length; i++)
 		{
+			m_Items[i].gameObject.SetActive(i < res.mLiveRoomHotList.Count);
 			if (i < res.mLiveRoomHotList.Count)
 			{
 				m_Items[i].UpdateData(res.mLiveRoomHotList[i]);

@@ -220,6 +220,7 @@ namespace Game.Tests
                     Assert.Contains("\"HotB" + Environment.ProcessId + "\"", second0);
                     Assert.Contains("\"2\"", second0);
                     Assert.Contains("\"800000\"", second0);
+                    Assert.DoesNotContain("label=\"\"", Harness.Run("tree UI_LiveRoomDancerHot"));
                     Harness.Run("click UI_LiveRoomDancerHot/m_BtnClose");
                     Harness.Run("click UI_LiveLobby/m_BtnBack");
                     Assert.True(Until(InWorld));

@@ -245,6 +245,7 @@ namespace Game.Tests
             string row = "UI_MallCart/cartGrid/prefabCartGoods(Clone)";
             Assert.True(Pump(() => Harness.Run("tree " + row + "[1]").Contains("goodsName label=")));
             string before = Harness.Run("tree UI_MallCart/totalActPrice");
+            Assert.DoesNotContain("askForCtl", Harness.Run("tree UI_MallCart"));
             Harness.Run("click " + row + "/m_TierBoxes3");
             Harness.Run("click " + row + "[1]/m_TierBoxes1");
             Assert.Contains("m_TierBoxes3 checkbox=on", Harness.Run("tree " + row));
