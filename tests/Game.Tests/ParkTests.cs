@@ -113,7 +113,8 @@ namespace Game.Tests
         {
             int logStart = Harness.Log.Count;
             OpenHall();
-            AmusementArea.EggSeconds = 2;
+            // Long enough that the state window is up (and hears the server) before the egg opens.
+            AmusementArea.EggSeconds = 10;
             Harness.Run("click UI_AmusementHall/m_CreateBtn");
             // The scene's egg is there before the room's window looks for it: the frames are run one by one.
             Harness.Player.FramesPerCommand = 1;
