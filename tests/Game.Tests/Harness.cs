@@ -141,8 +141,11 @@ namespace Game.Tests
         {
             if (!Until(done, 90))
             {
-                List<string> log = Log;
-                Assert.Fail(what + "\n" + string.Join("\n", log.GetRange(Math.Max(0, log.Count - 40), Math.Min(40, log.Count))));
+                // The missing art's sprite lines left out, as they would hide what the game said.
+                List<string> log = Log.FindAll(line => !line.Contains(" not exist in atlas"));
+                List<string> server = ServerLog;
+                Assert.Fail(what + "\n" + string.Join("\n", log.GetRange(Math.Max(0, log.Count - 40), Math.Min(40, log.Count)))
+                    + "\n" + string.Join("\n", server.GetRange(Math.Max(0, server.Count - 20), Math.Min(20, server.Count))));
             }
         }
 
