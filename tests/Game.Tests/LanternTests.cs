@@ -82,7 +82,8 @@ namespace Game.Tests
             string score = Harness.Run("tree UI_LanternStageScore");
             Assert.Contains("[FF5F15]0[-][FFD61D]/500[-]", score);
             Assert.False(LanternData.m_IsSuc);
-            Assert.Equal(nCrystals - LanternData.m_CurStageInfo.m_CrystalNeed, LanternData.m_CurCrystalCount);
+            // The crystals left come in the message after the result.
+            Until(() => LanternData.m_CurCrystalCount == nCrystals - LanternData.m_CurStageInfo.m_CrystalNeed, "no crystal used");
             ushort nStars = LanternData.m_StarCount;
 
             // Lost: the skip card (given to the role here) passes the stage with all its stars, and the zone opens the next.

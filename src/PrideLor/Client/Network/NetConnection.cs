@@ -112,11 +112,18 @@ namespace PrideLor.Client.Network
         }
 
         /// <summary>
-        /// Main thread, each frame: hands every queued message to the processor in arrival order.
+        /// Main thread, each frame: hands the messages that had arrived when the frame began to the processor in
+        /// arrival order; an answer to a request sent meanwhile waits for the next frame, as it would over a network,
+        /// so that a window made by a handler has started (and listens) by then.
         /// </summary>
         public void Update()
         {
-            while (true)
+            int nCount;
+            lock (m_RecvQueue)
+            {
+                nCount = m_RecvQueue.Count;
+            }
+            for (int i = 0; i < nCount; i++)
             {
                 GameMsgBase Msg;
                 lock (m_RecvQueue)
