@@ -130,6 +130,24 @@ namespace Game.Tests
             {
                 Harness.Player.FramesPerCommand = 15;
             }
+            try
+            {
+                SealAndOpenAnEgg(logStart);
+            }
+            finally
+            {
+                AmusementArea.EggSeconds = 60;
+                // A step that failed leaves the room, so that the next tests start from the world.
+                if (AmusementData.m_RoomId != 0)
+                {
+                    MainLogic.SendMsg(new GameMsg_C2S_QuitAmusementRoom());
+                    Harness.Until(() => AmusementData.m_RoomId == 0 && InWorld());
+                }
+            }
+        }
+
+        static void SealAndOpenAnEgg(int logStart)
+        {
             AddEggDevice();
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
             // The carried pet (earlier classes carry one) is in the room, following, before the role walks to the egg.
@@ -188,7 +206,6 @@ namespace Game.Tests
                 Until(() => AmusementData.m_MeItemIndex < 0, "still on the egg");
                 LeaveRoom(logStart);
             }
-            AmusementArea.EggSeconds = 60;
         }
     
         static void Act(ServerTests.Client client, AmusementActionParam param)

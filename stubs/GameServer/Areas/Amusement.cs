@@ -746,9 +746,23 @@ namespace GameServer.Areas
                 SyncEggs(one.m_Session);
                 one.m_Session.Send(new GameMsg_S2C_DoAmusementActionSuc { m_ActionType = (byte)AmusementActionType.QuitTimeEggDevice });
             }
-            // The egg's opening is told when it comes.
-            m_Server.After(EggSeconds, () =>
+            TellEggOpened(egg);
+            return null;
+        }
+
+        /// <summary>
+        /// The egg's opening told to its two when it comes (a timer that fires a little early waits the rest, so that
+        /// the egg is told ready and not a second away).
+        /// </summary>
+        void TellEggOpened(TimeEgg egg)
+        {
+            m_Server.After(Math.Max(0, (egg.m_End - DateTime.UtcNow).TotalSeconds), () =>
             {
+                if (egg.m_End > DateTime.UtcNow)
+                {
+                    TellEggOpened(egg);
+                    return;
+                }
                 foreach (uint nRoleID in egg.m_Names.Keys)
                 {
                     Session session = m_Server.SessionOf(nRoleID);
@@ -758,7 +772,6 @@ namespace GameServer.Areas
                     }
                 }
             });
-            return null;
         }
 
         /// <summary>
