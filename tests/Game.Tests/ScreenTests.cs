@@ -129,6 +129,8 @@ namespace Game.Tests
                 if (good.IsPrecious && precious == null) precious = good;
             }
             Assert.True(cloth != null && precious != null, "the mall sells no cloth or no precious good");
+            // The good keeps the tier last ticked for it (an earlier class's purchase may have ticked another).
+            cloth.m_nIndexInMap = 0;
 
             CartControl.CallMallCart(CartControl.CartType.Default, new List<uint> { cloth.m_nType, precious.m_nType });
             Harness.Run("wait 0.5");
