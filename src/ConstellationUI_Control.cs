@@ -140,6 +140,11 @@ public class ConstellationUI_Control : UIWnd {
         }
     }
 
+    // The time left is shown afresh every frame, as it counts down.
+    void Update() {
+        ShowTime();
+    }
+
     public void ShowTime() {
         // LeftOpenTime is in seconds and is truncated, e.g. 125.7 shows 02:05. Minutes are not
         // capped at 59, so 3725 shows 62:05.

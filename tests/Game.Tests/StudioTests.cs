@@ -320,6 +320,10 @@ namespace Game.Tests
                 Harness.Run("send map_of_World OnConstellationClick");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_ConstellationLobby) && ConstellationLobbyData.ListCard.Count == 3, "not in the lobby");
                 Assert.Equal(nSign, ConstellationLobbyData.ListCard[0].m_nConstellation);
+                // The lobby's clock shows the minutes the match stays open, as the match info counts them down.
+                string clock = Harness.Run("tree UI_ConstellationLobby");
+                int nMinutes = (int)ConstellationLobbyData.LeftOpenTime / 60;
+                Assert.True(clock.Contains("m_MinuteLabel label=\"" + nMinutes.ToString("D2") + "\"") || clock.Contains("m_MinuteLabel label=\"" + (nMinutes + 1).ToString("D2") + "\""), clock);
                 ushort nLeft = ConstellationLobbyData.NLeftUseCount;
 
                 Harness.Run("send " + CSceneBehaviour.Current.gameObject.name + " OnClickCardOne");
@@ -337,8 +341,12 @@ namespace Game.Tests
                 Until(() => Harness.Server.World.FindRole(me).Get<GameServer.Areas.RoleArea.RoleSettings>().m_Answers != null, "no answers sent");
                 Assert.Equal(new ushort[] { 1, 2, 0 }, Harness.Server.World.FindRole(me).Get<GameServer.Areas.RoleArea.RoleSettings>().m_Answers);
 
-                // The pair's chatting room: an amusement room of the two.
-                Harness.Run("send UI_ConstellationLobby OnEnterChattingRoom");
+                // The scene's machine walks the role to the partner's gate and tells the scene it is there (README's
+                // step); the match's card shows, and its button opens the pair's chatting room: an amusement room of the two.
+                string scene = CSceneBehaviour.Current.gameObject.name;
+                Until(() => Harness.Run("tree " + scene).Contains("fsm=move_gate"), "the role not sent to the gate");
+                Harness.Run("send " + scene + " MoveEnd");
+                Harness.Run("click UI_ConstellationLobby/m_MatchUI/m_BtnEnter");
                 uint nRoom = other.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && AmusementData.m_RoomId == nRoom && AmusementData.m_GuestList.Count == 2, "not in the amusement room");
                 MainLogic.SendMsg(new GameMsg_C2S_QuitAmusementRoom());

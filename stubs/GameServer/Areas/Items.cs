@@ -2,7 +2,8 @@
 // as the game's bag expects (ItemBagFitting), a worn cloth stays in its bag slot marked worn and is also found in the
 // worn cloth column at its position; anything else is used up one at a time. Each changed slot is told back as
 // GameMsg_S2C_RefreshItem, the bag's slots before the worn column's; a change of the bag's cloths is followed by the
-// suits' progress it changed (ClothEffect.cs).
+// suits' progress it changed (ClothEffect.cs). A cloth of the other sex is refused as an equip failure, which the game
+// tells (Item_EquipFail_N).
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
@@ -13,8 +14,9 @@ namespace GameServer.Areas
     {
         // GameMsg_S2C_UseItemFailed codes.
         const byte ErrNoItem = 1;
-        const byte ErrWrongSex = 2;
         const byte ErrExpired = 3;
+        // GameMSG_S2C_ChangeEquipItemFail codes, as the game's tips Item_EquipFail_N tell them (2: a condition is not met).
+        const byte ErrEquipCondition = 2;
 
         Server m_Server;
 
@@ -67,7 +69,7 @@ namespace GameServer.Areas
             {
                 if (item.m_ItemInfo.m_SexNeed != Sex_Type.None && item.m_ItemInfo.m_SexNeed != role.m_Sex)
                 {
-                    session.Send(new GameMsg_S2C_UseItemFailed { m_nErrorCode = ErrWrongSex });
+                    session.Send(new GameMSG_S2C_ChangeEquipItemFail { m_nColumn = msg.nColumn, m_nIndex = msg.nIndex, m_nError = ErrEquipCondition });
                     return;
                 }
                 if (((CEquipItem)item).m_bEquiped)
