@@ -1,6 +1,6 @@
 // The magic lantern: from the world's lantern its screen lists the zones, a zone tells its story and shows its stages
 // and a stage's info, the stage is danced to its result (the marks against the targets, a crystal used) and, lost,
-// skipped from the result into the zone with the next stage open. On the wire: a won stage's stars and rewards, the
+// skipped from the result into the zone with the next stage open, which, struck as README says, is won. On the wire: a won stage's stars and rewards, the
 // rubbing of the lantern, a star box and a piece exchange, with their rules.
 using System;
 using System.Threading;
@@ -41,8 +41,58 @@ namespace Game.Tests
             Until(() => Harness.Run("tree UI_LanternWorld").Contains("label=\"" + zone + "\""), "no zones");
         }
 
+        // A classic stage struck as README says, until its result: each round's balls pressed as they show (a chain
+        // pressed on its first ball and dragged along its lines), then the drum as the bar reaches the check line.
+        static void StrikeClassicStage()
+        {
+            Harness.Player.RealTime = false;
+            Harness.Player.FramesPerCommand = 1;
+            try
+            {
+                const string ani = "UI_Tranditional/m_Ani";
+                bool struck = false;
+                for (int i = 0; i < 6000 && Harness.Player.Find("UI_LanternStageScore") == null; ++i)
+                {
+                    GameObject match = Harness.Player.Find(ani);
+                    bool open = match != null && match.GetComponent<CTranditionalAnimation>().RoundOpen;
+                    if (open && !struck)
+                    {
+                        int nLines = 0;
+                        foreach (Transform t in Harness.Player.Find(ani + "/m_BallCaptain").transform)
+                        {
+                            nLines += t.name == "Line" && t.gameObject.activeSelf ? 1 : 0;
+                        }
+                        // Twice over, for a double ball and for a ball whose turn comes after a later one.
+                        for (int pass = 0; pass < 2; ++pass)
+                        {
+                            foreach (Transform t in Harness.Player.Find(ani + "/m_BallCaptain").transform)
+                            {
+                                if (t.Find("Ball") == null || !t.Find("Ball").gameObject.activeSelf) continue;
+                                string ball = ani + "/m_BallCaptain/" + t.name + "/Ball";
+                                Harness.Run("send " + ball + " OnPress true");
+                                for (int n = 0; n < nLines; ++n) Harness.Run("send " + ball + " OnDrag");
+                                Harness.Run("send " + ball + " OnPress false");
+                            }
+                        }
+                        struck = true;
+                    }
+                    if (open && struck && Harness.Player.Find(ani + "/m_TimeLine").transform.position.x >= Harness.Player.Find(ani + "/m_CheckLine").transform.position.x - 0.05f)
+                    {
+                        Harness.Run("click " + ani + "/m_DrumBeatBtn");
+                    }
+                    struck &= open;
+                    Harness.Run("wait 0");
+                }
+            }
+            finally
+            {
+                Harness.Player.FramesPerCommand = 15;
+                Harness.Player.RealTime = true;
+            }
+        }
+
         [Fact]
-        public void AStageIsDancedFromTheLanternScreenAndSkippedAfterItsLoss()
+        public void AStageIsDancedFromTheLanternScreenAndSkippedAfterItsLossAndTheNextIsWon()
         {
             EnterWorld();
             OpenMainPlot();
@@ -113,6 +163,26 @@ namespace Game.Tests
                     ItemsArea.SendSlot(Harness.Server.SessionOf(role.m_nRoleID), (Item_Column)cards.m_nColumn, cards.m_nIndex, cards, 0);
                 }
             }
+
+            // The next stage, tapped on the map once it is open, struck as README says, is won with its stars.
+            nStage = LanternData.m_ChoosedStage;
+            string next = "UI_LanternZone/m_StagePageList/m_Grid/m_Prefab(Clone)/m_Grid/m_Prefab(Clone)[" + (nStage - 1) + "]/m_StageBtn";
+            Until(() => Harness.Run("tree " + next).Contains("button=on"), "the next stage not open to a tap");
+            Harness.Run("click " + next);
+            Until(() => Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
+            Harness.Run("click UI_LanternZone/m_StageInfo/m_BtnNext");
+            Harness.Run("click UI_LanternHelpProp/m_StartBtn");
+            Until(() => Harness.Player.Find("UI_Tranditional") != null, "no match");
+            StrikeClassicStage();
+            Until(() => Harness.Player.Find("UI_LanternStageScore") != null, "no result");
+            Assert.True(LanternData.m_IsSuc, Harness.Run("tree UI_LanternStageScore"));
+            Assert.True(LanternData.m_Star > 0);
+            Harness.Run("click UI_LanternStageScore/m_BtnClose");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<LanternScene>() != null, "not back at the lantern");
+            Harness.Run("wait 0.5");
+            Harness.Run("send map_of_Lantern FinishPlayAnimation");
+            Until(() => Harness.Run("tree UI_LanternZone").Contains("m_LabelStageName label=\"" + LanternData.m_CurZoneInfo.m_StageList[nStage].m_StageName + "\""), "the stage after it not open");
+            Until(() => Harness.Run("tree " + next.Replace("/m_StageBtn", "")).Contains("m_Stars0\n"), "the won stage's stars not on the map");
 
             // And back to the world, where the other tests go on.
             Harness.Run("send UI_LanternWorld OnClickBackToWorld");
