@@ -80,6 +80,19 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
 
+        // The online gift's wait counts a part of a second as a whole one, so its button lights only once the server,
+        // which counts the time up, takes the tap.
+        [Fact]
+        public void TheOnlineGiftIsOfferedOnlyOnceItsWholeWaitHasPassed()
+        {
+            OnLineTimeRewardInfo info = new OnLineTimeRewardInfo();
+            info.SetNextReward(new OnLineRewardInfo { m_nIndex = 1, m_nRemainTime = 5 });
+            Harness.Run("wait 0.5");
+            Assert.Equal(5u, info.GetRemainTime());
+            Harness.Run("wait 4.6");
+            Assert.True(info.CanGetReward());
+        }
+
         // The activity window from the world: its briefs open the announcements on the one tapped, and a row of
         // the announcements shows its own.
         [Fact]

@@ -54,12 +54,13 @@ namespace PrideLor.Client.Network.Activity
         }
 
         /// <summary>
-        /// Seconds still to wait for the current tier.
+        /// Seconds still to wait for the current tier, a part of a second counted as a whole one (so that the tier
+        /// is offered only once the server counts its time as passed).
         /// </summary>
         public uint GetRemainTime()
         {
             float passed = UnityEngine.Time.realtimeSinceStartup - m_fRecvTime;
-            return passed >= m_nRemainTime ? 0u : (uint)(m_nRemainTime - passed);
+            return passed >= m_nRemainTime ? 0u : (uint)Math.Ceiling(m_nRemainTime - passed);
         }
 
         public bool CanGetReward()
