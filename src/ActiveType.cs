@@ -10,6 +10,7 @@ public enum ActiveType
 	HourlyOnline = 3,
 	PlainText = 4,
 	OnLineTimeReward = 9,
+	BindActivation = 10,
 	Proprietary = 12,
 	MallShare = 13,
 	StudioShare = 14,

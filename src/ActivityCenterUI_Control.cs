@@ -24,6 +24,7 @@ public class ActivityCenterUI_Control : UIWnd
     [SerializeField] private ActivityUI_MedalUseMoney m_MedalUseMoney;
     [SerializeField] private ActivityUI_MedalBuyPackage m_MedalBuyPackage;
     [SerializeField] private ShareUI_StudioRewordControl m_StudioShare;
+    [SerializeField] private ActivityUI_BindActivationControl m_BindActivation;
 
     private List<GameObject> m_ContentGroup = new List<GameObject>();
 
@@ -114,6 +115,9 @@ public class ActivityCenterUI_Control : UIWnd
 
     public void RequestGetProprietaryReward()
     {
+        GameMsg_C2S_GetProprietaryReward msg = new GameMsg_C2S_GetProprietaryReward();
+        MainLogic.SendMsg(msg);
+        MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_ProprietaryActivityRewardResult);
     }
 
     //初始化左侧列表
@@ -211,6 +215,7 @@ public class ActivityCenterUI_Control : UIWnd
         m_ContentGroup.Add(m_StudioShare.gameObject);
         m_ContentGroup.Add(m_MedalUseMoney.gameObject);
         m_ContentGroup.Add(m_MedalBuyPackage.gameObject);
+        m_ContentGroup.Add(m_BindActivation.gameObject);
     }
 
     /// <summary>
@@ -360,6 +365,10 @@ public class ActivityCenterUI_Control : UIWnd
                 m_MedalBuyPackage.gameObject.SetActive(true);
                 m_MedalBuyPackage.InitMedalBuyPackage();
                 break;
+            case ActiveType.BindActivation:
+                m_BindActivation.gameObject.SetActive(true);
+                StartCoroutine(m_BindActivation.InitBindActivation(true));
+                break;
         }
     }
 
@@ -469,6 +478,10 @@ public class ActivityCenterUI_Control : UIWnd
 
     private void OnProprietaryActivityRewardResult(GameMsgBase msg)
     {
+        // An empty error is the gift taken.
+        GameMsg_S2C_GetProprietaryRewardResult result = (GameMsg_S2C_GetProprietaryRewardResult)msg;
+        string key = string.IsNullOrEmpty(result.strError) ? "Proprietary_GetSuc" : result.strError;
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(key), null);
     }
     #endregion
 }

@@ -61,7 +61,7 @@ namespace Game.Tests
             }
             OpenCenter();
             byte[] running = Array.ConvertAll(AllActivityData.m_AllActList.ToArray(), a => a.m_ActivityType);
-            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_HourlyOnline, (byte)ActivityType.Activity_PlainText, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_Proprietary, (byte)ActivityType.Activity_MallShare, (byte)ActivityType.Activity_SpendReward, (byte)ActivityType.Activity_SpendMedalReward, (byte)ActivityType.Activity_MedalBuyPackage }, running);
+            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_HourlyOnline, (byte)ActivityType.Activity_PlainText, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_BindActivation, (byte)ActivityType.Activity_Proprietary, (byte)ActivityType.Activity_MallShare, (byte)ActivityType.Activity_SpendReward, (byte)ActivityType.Activity_SpendMedalReward, (byte)ActivityType.Activity_MedalBuyPackage }, running);
             Assert.True(AllActivityData.m_OnLineTimeInfo.CanGetReward());
 
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
@@ -77,6 +77,27 @@ namespace Game.Tests
             Center().RequestGetOnLineTimeReward();
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
             Assert.Equal(2, role.Get<ActivityLog>().m_nOnlineIndex);
+            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+        }
+
+        // The welcome gift's page takes its gift (gold and a rename card) by its button, once: a second tap is refused.
+        [Fact]
+        public void TheWelcomeGiftIsTakenFromItsPageOnce()
+        {
+            _ = MyRole();
+            OpenCenter();
+            int nEntry = AllActivityData.m_AllActList.FindIndex(a => a.m_ActivityType == (byte)ActivityType.Activity_Proprietary);
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[" + nEntry + "]");
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_proprietary") != null));
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Harness.Run("click UI_ActivityCenter/m_proprietary/m_GetBtn");
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Proprietary_GetSuc"))));
+            Assert.Equal(nMoney + 500, NewPlayer.MainPlayer.RoleAttr.Money);
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_ActivityCenter/m_proprietary/m_GetBtn");
+            Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Proprietary_Taken"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.Equal(nMoney + 500, NewPlayer.MainPlayer.RoleAttr.Money);
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
         }
 
@@ -150,7 +171,11 @@ namespace Game.Tests
             OpenCenter();
             Assert.Equal(2, AllActivityData.m_ItemRewardInfo.m_CoinCount);
             uint nSpeakers = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001);
-            Center().RequestGetItemReward(1);
+            // The exchange's page: its first tier's button, which names what it does.
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[1]");
+            string tier = "UI_ActivityCenter/m_ItemReward/m_Parent/m_RewardLevPrefab(Clone)/m_GetRewardBtn";
+            Assert.Contains("m_BtnWord label=\"Exchange\"", Harness.Run("tree " + tier));
+            Harness.Run("click " + tier);
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001) == nSpeakers + 1));
             Assert.Equal(0, AllActivityData.m_ItemRewardInfo.m_CoinCount);
             Assert.Null(role.FindItem(ActivitiesArea.WishStar));

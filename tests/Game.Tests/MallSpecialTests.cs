@@ -618,12 +618,22 @@ namespace Game.Tests
             using (OtherRole first = new OtherRole("Binder" + Environment.ProcessId))
             using (OtherRole second = new OtherRole("Binder2" + Environment.ProcessId))
             {
-                MainLogic.SendMsg(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + first.Role.m_nRoleID });
+                // The activity center's invitation code page: the code typed, its button binds it.
+                AllActivityData.m_AllActList.Clear();
+                UIMgr.ShowUISync(UIFlag.UI_ActivityCenter, new ActCenWndParam { m_UiId = UIFlag.UI_World });
+                Assert.True(Pump(() => AllActivityData.m_AllActList.Count > 0));
+                int nEntry = AllActivityData.m_AllActList.FindIndex(a => a.m_ActivityType == (byte)ActivityType.Activity_BindActivation);
+                Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[" + nEntry + "]");
+                Assert.Contains("m_TitleLabel label=\"Invitation Code\"", Harness.Run("tree UI_ActivityCenter/m_BindActivation"));
+                Harness.Run("type UI_ActivityCenter/m_BindActivation/m_InvCodeInput INV" + first.Role.m_nRoleID);
+                Harness.Run("click UI_ActivityCenter/m_BindActivation/m_BindBtn");
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("BindInvitation_Suc"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
-                MainLogic.SendMsg(new GameMsg_C2S_BindInvitationCode { m_strInvitationCode = "INV" + second.Role.m_nRoleID });
+                Harness.Run("type UI_ActivityCenter/m_BindActivation/m_InvCodeInput INV" + second.Role.m_nRoleID);
+                Harness.Run("click UI_ActivityCenter/m_BindActivation/m_BindBtn");
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("BindInvitation_AlreadyBound"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
+                UIMgr.HideUI(UIFlag.UI_ActivityCenter);
             }
         }
     }

@@ -1,7 +1,7 @@
 // Stand-in for the game server, activities area: the world's announcements (one version; a client that has it is
 // told so), the activity center's activities and their rules (written here, as only the server holds them: the
 // online-time gifts, the hourly gifts (at 12:00 and 20:00 each day, to every role in the world), a notice of plain
-// text, the Wish Star exchange, the M-coin spending tiers, the recharge tiers, the mall share (a share of a cloth
+// text, the invitation code page, the Wish Star exchange, the M-coin spending tiers, the recharge tiers, the mall share (a share of a cloth
 // of any position the mall sells; its reward is the social area's first share), the medals and their two
 // activities (M-coins spent and goods bought in the mall each earn medals, tier by tier, once)), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
 // so no recharge reward is reached), the seven-day quests of a new role (fresherquest.bytes: day N asks for N
@@ -169,7 +169,11 @@ namespace GameServer.Areas
                 }
                 session.Send(new GameMsg_S2C_UpdateAnnouncement { m_AnnounceVersion = AnnounceVersion, m_AnnounceList = m_Announcements });
             });
-            server.On<GameMsg_C2S_GetAllActivitiesInfo>((session, msg) => session.Send(AllActivities(session.Role)));
+            server.On<GameMsg_C2S_GetAllActivitiesInfo>((session, msg) =>
+            {
+                session.Send(BindActivity());
+                session.Send(AllActivities(session.Role));
+            });
             server.On<GameMsg_C2S_GetAllBuff>((session, msg) => session.Send(new GameMsg_S2C_GetAllBuff()));
             server.On<GameMsg_C2S_GetOnlineReward>(OnOnlineReward);
             server.On<GameMsg_C2S_ExchangeItem>(OnExchange);
@@ -193,6 +197,17 @@ namespace GameServer.Areas
         }
 
         const uint ErrNotReached = 1;
+
+        // The invitation code page, listed with the other activities (before them, so that the list they bring has it):
+        // a role binds another's code there (SocialArea), once.
+        static GameMsg_S2C_GetBindInfoSuc BindActivity()
+        {
+            GameMsg_S2C_GetBindInfoSuc res = new GameMsg_S2C_GetBindInfoSuc();
+            res.m_BindInvitationCode.m_ActivityType = (byte)ActivityType.Activity_BindActivation;
+            res.m_BindInvitationCode.m_Title = "Invitation Code";
+            res.m_BindInvitationCode.m_Content = "Type the invitation code of the friend who brought you into the game.";
+            return res;
+        }
 
         GameMsg_S2C_GetAllActivitiesInfoSuc AllActivities(Role role)
         {
