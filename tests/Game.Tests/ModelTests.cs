@@ -271,6 +271,12 @@ namespace Game.Tests
             Harness.Run("wait 1");
             Assert.Equal(nChecks, Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_Check")).Count);
             Assert.Null(Harness.Player.Find(day + "[1]/m_Signed"));
+            // The help button shows the round's rules, and its close hides them.
+            Harness.Run("click UI_Signin/m_BtnHelp");
+            Assert.Contains("m_lblHelpText label=\"" + SigninData.m_HelpText + "\"", Harness.Run("tree UI_Signin/m_HelpContent"));
+            Assert.NotEmpty(SigninData.m_HelpText);
+            Harness.Run("click UI_Signin/m_HelpContent/m_BtnCloseHelp");
+            Assert.Null(Harness.Player.Find("UI_Signin/m_HelpContent"));
             UIMgr.HideUI(UIFlag.UI_Signin);
             NoExceptionSince(nLog);
         }
