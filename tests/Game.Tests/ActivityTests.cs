@@ -531,7 +531,7 @@ namespace Game.Tests
             Assert.Equal(20, LuckDrawData.m_LuckDrawItemList.Count);
             Assert.Equal(1, LuckDrawData.m_FreeChance);
             uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
-            Harness.Run("send UI_LuckDraw OnClickStartBtn");
+            Harness.Run("click UI_LuckDraw/m_StartBtn");
             Assert.True(Until(() => LuckDrawData.m_FreeChance == 0));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 1));
             // The highlight walks the grid to the prize's cell, then the prize shows.
@@ -539,9 +539,23 @@ namespace Game.Tests
             // The highlight walked the grid's twenty cells without a fault.
             Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));
 
-            Harness.Run("send UI_LuckDraw OnClickRecord");
-            Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));
             UIMgr.HideUI(UIFlag.UI_Reward);
+            Harness.Run("click UI_LuckDraw/m_BtnRecord");
+            Assert.True(Until(() => Harness.Run("tree UI_LuckDraw").Contains(SystemTips.GetTipsContent("LuckDraw_RecordRole", string.Empty, role.m_strRoleName))), Harness.Run("tree UI_LuckDraw"));
+            Harness.Run("click UI_LuckDraw/m_LuckDrawRecord/m_BoxColliderBlocking");
+            Assert.Contains("m_FSM fsm=OnClick", Harness.Run("tree UI_LuckDraw/m_LuckDrawRecord"));
+            // The preview lists the prizes by rarity; the orange suit's tile tried on dresses the role, the revert button
+            // takes it off, and the close button hides the preview.
+            Harness.Run("click UI_LuckDraw/m_BtnPreview");
+            string tile = "UI_LuckDraw/m_LuckDrawPreview/m_RewardList/m_ItemParent/m_ItemPreb(Clone)";
+            Assert.True(Until(() => Harness.Run("tree " + tile).Contains("m_NameLabel label=\"Stage Suit\"")));
+            Assert.Contains("m_LabelTitle label=\"" + SystemTips.GetTipsContent("LuckDrawItemLevel_Orange") + "\"", Harness.Run("tree UI_LuckDraw/m_LuckDrawPreview"));
+            Harness.Run("click " + tile);
+            Assert.True(Until(() => Harness.Run("tree " + NewPlayer.MainPlayer.name + "/Body").Contains("suit_11701.clh")));
+            Harness.Run("click UI_LuckDraw/m_LuckDrawPreview/m_BtnRevert");
+            Assert.True(Until(() => !Harness.Run("tree " + NewPlayer.MainPlayer.name + "/Body").Contains("suit_11701.clh")));
+            Harness.Run("click UI_LuckDraw/m_LuckDrawPreview/m_BtnClose");
+            Assert.Null(Harness.Player.Find("UI_LuckDraw/m_LuckDrawPreview"));
             UIMgr.HideUI(UIFlag.UI_LuckDraw);
             DropSpeakers();
         }
@@ -559,14 +573,14 @@ namespace Game.Tests
             }
             OpenLuckDraw();
             Assert.Equal(0, LuckDrawData.m_FreeChance);
-            Harness.Run("send UI_LuckDraw OnClickStartBtn");
+            Harness.Run("click UI_LuckDraw/m_StartBtn");
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("LuckDraw_Error_1", string.Empty, "Lucky Card"))));
             TipsBoxControl.HideAllTipsBox();
 
             lock (Harness.Server.Lock) ActivitiesArea.Give(session, new List<RewardItemElem> { new RewardItemElem { m_nItemID = LuckDrawArea.LuckyCard, m_nCount = 10 } }, 0, 0);
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard) == 10));
             uint nCoins = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin);
-            Harness.Run("send UI_LuckDraw OnClickStartBtnTen");
+            Harness.Run("click UI_LuckDraw/m_StartBtnTen");
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCoin) == nCoins + 10));
             Assert.Equal(0u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LuckDrawArea.LuckyCard));
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
