@@ -232,7 +232,7 @@ namespace GameServer.Areas
                 else
                 {
                     role.m_nPt -= cost.Value;
-                    session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                    session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
                     ActivitiesArea.Spent(session, cost.Value);
                 }
             }

@@ -316,7 +316,7 @@ namespace GameServer.Areas
             {
                 case GBPayType.PayType_M:
                     role.m_nPt = (uint)(role.m_nPt + nAmount);
-                    if (session != null) session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                    if (session != null) session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
                     break;
                 case GBPayType.PayType_MB:
                     role.m_nPtBind = (uint)(role.m_nPtBind + nAmount);

@@ -237,7 +237,7 @@ namespace GameServer.Areas
                 default:
                     if (role.m_nPt < nPrice) return false;
                     role.m_nPt -= nPrice;
-                    session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                    session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
                     return true;
             }
         }

@@ -29,6 +29,9 @@ namespace GameServer.Areas
         const uint StartPt = 1000;
         const uint StartPtBind = 500;
 
+        // M-coins recharged in all (the login's total and each M-coin refresh's): none, billing answers unpaid.
+        public const uint RechargedPt = 0;
+
         // The positions a new role is dressed at, from the item table's forever cloths of its sex.
         static readonly ItemCloth_Type[] s_StartPositions = { ItemCloth_Type.ItemCloth_Type_Hair, ItemCloth_Type.ItemCloth_Type_Body, ItemCloth_Type.ItemCloth_Type_Leg, ItemCloth_Type.ItemCloth_Type_Feet };
 
@@ -385,7 +388,7 @@ namespace GameServer.Areas
             }
             DataOut.PutByte(0);                      // badge grids
             DataOut.PutUInt(role.m_nPt);
-            DataOut.PutUInt(role.m_nPt);             // M-coins in all
+            DataOut.PutUInt(RechargedPt);            // M-coins recharged in all
             DataOut.PutUInt(role.m_nPtBind);
             DataOut.PutUInt(role.m_nChange);
             DataOut.PutBool(role.m_bCompleteTeachGuide);

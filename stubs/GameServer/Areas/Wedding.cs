@@ -189,7 +189,7 @@ namespace GameServer.Areas
                 return;
             }
             role.m_nPt -= nTotal;
-            session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+            session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
             uint nHad;
             m_RedEnvelopes.TryGetValue(msg.m_nCoupleID, out nHad);
             m_RedEnvelopes[msg.m_nCoupleID] = nHad + nTotal;
@@ -199,7 +199,7 @@ namespace GameServer.Areas
                 Session partner = m_Server.SessionOf(pair[i].m_nRoleID);
                 if (partner != null)
                 {
-                    partner.Send(new GameMsg_S2C_RefreshPt { nPt = pair[i].m_nPt, m_nMCoinCount = pair[i].m_nPt });
+                    partner.Send(new GameMsg_S2C_RefreshPt { nPt = pair[i].m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
                     partner.Send(new GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult { m_nCoupleID = msg.m_nCoupleID, m_nRedEnvelopeValue = nHad + nTotal });
                 }
             }
