@@ -63,7 +63,7 @@ public class RecruitUI_RewardItem : MonoBehaviour
 	void SetRewardButton(RecruitRewardFlag flag)
 	{
 		// Before the reward is reachable, the claim text shows but the button is disabled.
-		if(flag == RecruitRewardFlag.UnRecivied)
+		if(flag == RecruitRewardFlag.UnReward)
 		{
 			m_RewardBtnLabel.text = SystemTips.GetTipsContent("Recruit_Reward_Button_Reward");
 			m_RewardBtn.isEnabled = false;
