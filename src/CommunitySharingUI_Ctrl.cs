@@ -204,7 +204,7 @@ public class CommunitySharingUI_Ctrl : UIWnd
                 Debug.LogWarning("Save screenShot image failed." + ex);
             }
 
-            if (SystemManager.SysMgr.m_functionSwitchDic[(ushort)FunctionSwitch.Share])
+            if (!SystemManager.SysMgr.m_functionSwitchDic[(ushort)FunctionSwitch.Share])
             {
                 m_BtnQzone.gameObject.SetActive(false);
                 m_BtnSina.gameObject.SetActive(false);
