@@ -160,7 +160,7 @@ namespace Game.Tests
             lock (Harness.Server.Lock)
             {
                 role.m_nPt += 500;
-                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
             }
             OpenCenter();
             int nSpent = AllActivityData.m_SpendRewardInfo.m_nSpendGrandTotal;

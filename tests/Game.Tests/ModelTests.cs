@@ -376,7 +376,7 @@ namespace Game.Tests
                     GameServer.Areas.ItemsArea.SendSlot(session, (Item_Column)egg.m_nColumn, egg.m_nIndex, egg, 0);
                 }
                 role.m_nPt += 2000;
-                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = GameServer.Areas.RoleArea.RechargedPt });
             }
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(34002) != null));
             PetGuideData.CleanPetGuideData();
@@ -441,7 +441,7 @@ namespace Game.Tests
                 house.m_nEgg = 0;
                 role.m_nPt = nPt;
                 role.m_nMoney = nMoney;
-                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = nPt });
+                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = GameServer.Areas.RoleArea.RechargedPt });
                 Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshMoney { nMoney = nMoney });
             }
         }

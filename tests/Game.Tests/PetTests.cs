@@ -42,7 +42,7 @@ namespace Game.Tests
                 ServerRole.m_nPt += 5000;
                 ServerRole.m_nPtBind += 1000;
                 session.Send(new GameMsg_S2C_RefreshMoney { nMoney = ServerRole.m_nMoney });
-                session.Send(new GameMsg_S2C_RefreshPt { nPt = ServerRole.m_nPt, m_nMCoinCount = ServerRole.m_nPt });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = ServerRole.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
                 session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = ServerRole.m_nPtBind });
             }
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType) >= nHeld + nCount));
@@ -58,7 +58,7 @@ namespace Game.Tests
                 ServerRole.m_nPt = nPt;
                 ServerRole.m_nPtBind = nPtBind;
                 session.Send(new GameMsg_S2C_RefreshMoney { nMoney = nMoney });
-                session.Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = nPt });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = RoleArea.RechargedPt });
                 session.Send(new GameMsg_S2C_RefreshPtBind { nPtBind = nPtBind });
             }
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney && NewPlayer.MainPlayer.RoleAttr.Pt == nPt && NewPlayer.MainPlayer.RoleAttr.PtBind == nPtBind));

@@ -210,7 +210,7 @@ namespace Game.Tests
                 lock (Harness.Server.Lock)
                 {
                     me.m_nPt = 100;
-                    Harness.Server.SessionOf(me.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = me.m_nPt, m_nMCoinCount = me.m_nPt });
+                    Harness.Server.SessionOf(me.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = me.m_nPt, m_nMCoinCount = RoleArea.RechargedPt });
                 }
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 100, "no M-coins");
                 uint nBoyPt = boy.Role.m_nPt;
