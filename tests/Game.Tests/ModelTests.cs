@@ -337,18 +337,18 @@ namespace Game.Tests
             Harness.Run("send map_of_World OnShopClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             uint nPt = NewPlayer.MainPlayer.RoleAttr.Pt;
-            Harness.Run("send UI_Mall OnClick_Charge");
+            Harness.Run("click UI_Mall/m_RechargeBtn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
-            Harness.Run("send UI_FirstRecharge OnClickDetail");
+            Harness.Run("click UI_FirstRecharge/m_BtnDetail");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ReCharge)));
             Assert.Equal(2, PrideLor.Client.Logic.Charge.ChargeData.FirstChargeRewardRuleList.Count);
             int nLog = Harness.Log.Count;
-            Harness.Run("send UI_ReCharge OnRechargeClickEvent");
+            Harness.Run("click UI_ReCharge/m_BtnRecharge");
             Assert.Contains("PlatformSDK: Recharge not available", Harness.Log.GetRange(nLog, Harness.Log.Count - nLog));
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
             Harness.Run("wait 1");
             Assert.Equal(nPt, NewPlayer.MainPlayer.RoleAttr.Pt);
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 

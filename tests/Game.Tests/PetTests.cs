@@ -408,7 +408,7 @@ namespace Game.Tests
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetClothEffectHandbookcProgress(1) != null));
             Harness.Run("send map_of_World OnClothEffectClick");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
-            foreach (string path in new string[] { "m_MainUI/m_BtnLevelUp", "m_LevelUpCtrl/m_BtnPickItem", "m_PickUpUI/m_ArrayChk1",
+            foreach (string path in new string[] { "m_MainUI/m_BtnLevelUp", "m_LevelUpCtrl/m_BtnPickItem", "m_PickUpUI/m_ChkGroup/m_ArrayChk1",
                 "m_PickUpUI/m_GoodsGrid/m_PageGrid/m_ItemArray0/m_ItemPrefab(Clone)", "m_PickUpUI/m_BtnConfirm", "m_LevelUpCtrl/m_BtnLevelUp" })
             {
                 Harness.Run("click UI_ClothEffect/" + path);
@@ -599,39 +599,69 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_ClothEffect);
         }
 
-        // The replace page: the cloth and the seal picked, the seal's effect goes on the cloth and the seal is used.
+        // The replace page: the cloth and the seal picked by tap (the suits' tab checked alone), the seal's effect goes
+        // on the cloth and the seal is used; a seal of another part's effect is refused with the game's tip.
         [Fact]
         public void TheReplacePagePutsTheSealsEffectOnTheCloth()
         {
             Assert.True(s_InWorld.Value);
             ushort nIndex = GiveCloth(11701);
+            Give(33001, 1);
             Give(33002, 1);
             MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
             Assert.True(Pump(() => BagCloth(nIndex).m_EffectId == 4));
-            GameObject wnd = ClothEffectWindow();
+            ClothEffectWindow();
             uint nSeals = Held(33002);
-            ClothEffect_ReplaceCtrl replace = Field<ClothEffect_ReplaceCtrl>(wnd.GetComponent<UIClothEffect_Ctrl>(), "m_ReplaceCtrl");
-            replace.Show();
-            replace.OnChooseItem(11701);
-            replace.gameObject.SendMessage("OnClickPickSeal");
-            replace.OnChooseItem(33002);
-            replace.gameObject.SendMessage("OnClickReplace");
+            string pick = "UI_ClothEffect/m_PickUpUI/";
+            // The tile of the pick page's goods that shows the name.
+            Func<string, string> tile = name =>
+            {
+                for (int i = 0; i < 8; i++)
+                {
+                    string path = pick + "m_GoodsGrid/m_PageGrid/m_ItemArray" + i + "/m_ItemPrefab(Clone)";
+                    if (Harness.Player.Find(path) != null && Harness.Run("tree " + path).Contains("label=\"" + name + "\"")) return path;
+                }
+                return pick + "none";
+            };
+            Harness.Run("click UI_ClothEffect/m_MainUI/m_BtnReplace");
+            Harness.Run("click UI_ClothEffect/m_ReplaceCtrl/m_BtnPickCloth");
+            Harness.Run("click " + pick + "m_ChkGroup/m_ArrayChk4");
+            Assert.Contains("m_ArrayChk0 checkbox=off", Harness.Run("tree " + pick + "m_ChkGroup"));
+            Assert.Contains("m_ArrayChk4 checkbox=on", Harness.Run("tree " + pick + "m_ChkGroup"));
+            Assert.True(Pump(() => Harness.Player.Find(tile("Stage Suit")) != null));
+            Harness.Run("click " + tile("Stage Suit"));
+            Harness.Run("click " + pick + "m_BtnConfirm");
+            foreach (string seal in new string[] { "Effect Seal", "Suit Seal" })
+            {
+                Harness.Run("click UI_ClothEffect/m_ReplaceCtrl/m_BtnPickSeal");
+                Assert.True(Pump(() => Harness.Player.Find(tile(seal)) != null));
+                Harness.Run("click " + tile(seal));
+                Harness.Run("click " + pick + "m_BtnConfirm");
+                Harness.Run("click UI_ClothEffect/m_ReplaceCtrl/m_ReplaceBtn");
+                string tip = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent(seal == "Suit Seal" ? "ClothEffect_ReplaceSuc" : "ClothEffect_ReplaceFail");
+                Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(tip)), Trace());
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
             CItemBase cloth = NewPlayer.MainPlayer.RoleItem.GetItemByType(11701);
             Assert.True(Pump(() => ((CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos((Item_Column)cloth.m_nColumn, cloth.m_nIndex)).m_EffectId == 2), Trace());
             Assert.True(Pump(() => Held(33002) == nSeals - 1));
+            Harness.Run("click UI_ClothEffect/m_ReplaceCtrl/m_BtnClose");
             UIMgr.HideUI(UIFlag.UI_ClothEffect);
         }
 
-        // Answers the security questions' window: three questions, each chosen and answered, the third sends them.
+        // Answers the security questions' window by tap: the first question and two more chosen from the list, each
+        // answered; the third sends them.
         static void AnswerTheQuiz()
         {
-            GameObject wnd = Window(UIFlag.UI_SecurityQuiz);
-            SecurityQuizUI_Ctrl quiz = wnd.GetComponent<SecurityQuizUI_Ctrl>();
-            for (byte nQuiz = 1; nQuiz <= 3; nQuiz++)
+            Window(UIFlag.UI_SecurityQuiz);
+            for (int nQuiz = 1; nQuiz <= 3; nQuiz++)
             {
-                quiz.SetCurrentQuizIndex(nQuiz, SecurityQuizData.SecurityQuizInfoList[nQuiz - 1].m_QuizContent);
-                Field<UIInput>(quiz, "m_AnswerLabel").text = "Answer " + nQuiz;
-                wnd.SendMessage("OnClickNextStep");
+                if (nQuiz > 1)
+                {
+                    Harness.Run("click UI_SecurityQuiz/m_SecurityQuizList/m_ElemPreb(Clone)[1]");
+                }
+                Harness.Run("type UI_SecurityQuiz/m_AnswerLabel Answer " + nQuiz);
+                Harness.Run("click UI_SecurityQuiz/m_BtnNext");
             }
         }
 
