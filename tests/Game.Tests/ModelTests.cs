@@ -343,18 +343,18 @@ namespace Game.Tests
             Harness.Run("send map_of_World OnShopClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             uint nPt = NewPlayer.MainPlayer.RoleAttr.Pt;
-            Harness.Run("send UI_Mall OnClick_Charge");
+            Harness.Run("click UI_Mall/m_RechargeBtn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
-            Harness.Run("send UI_FirstRecharge OnClickDetail");
+            Harness.Run("click UI_FirstRecharge/m_BtnDetail");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ReCharge)));
             Assert.Equal(2, PrideLor.Client.Logic.Charge.ChargeData.FirstChargeRewardRuleList.Count);
             int nLog = Harness.Log.Count;
-            Harness.Run("send UI_ReCharge OnRechargeClickEvent");
+            Harness.Run("click UI_ReCharge/m_BtnRecharge");
             Assert.Contains("PlatformSDK: Recharge not available", Harness.Log.GetRange(nLog, Harness.Log.Count - nLog));
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
             Harness.Run("wait 1");
             Assert.Equal(nPt, NewPlayer.MainPlayer.RoleAttr.Pt);
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -382,7 +382,7 @@ namespace Game.Tests
                     GameServer.Areas.ItemsArea.SendSlot(session, (Item_Column)egg.m_nColumn, egg.m_nIndex, egg, 0);
                 }
                 role.m_nPt += 2000;
-                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = role.m_nPt });
+                session.Send(new GameMsg_S2C_RefreshPt { nPt = role.m_nPt, m_nMCoinCount = GameServer.Areas.RoleArea.RechargedPt });
             }
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(34002) != null));
             PetGuideData.CleanPetGuideData();
@@ -447,7 +447,7 @@ namespace Game.Tests
                 house.m_nEgg = 0;
                 role.m_nPt = nPt;
                 role.m_nMoney = nMoney;
-                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = nPt });
+                Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshPt { nPt = nPt, m_nMCoinCount = GameServer.Areas.RoleArea.RechargedPt });
                 Harness.Server.SessionOf(role.m_nRoleID).Send(new GameMsg_S2C_RefreshMoney { nMoney = nMoney });
             }
         }
