@@ -71,12 +71,12 @@ namespace Game.Tests
             string name = s_InWorld.Value;
             Run("send map_of_World OnHallClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
-            Run("send UI_Lobby/chatUI_HSCtrl OnClick");
+            Run("click UI_Lobby/chatUI_HSCtrl");
             Run("type UI_Chat/m_TxtInput Hello lobby");
-            Run("send UI_Chat OnSendBtnSubmit");
+            Run("click UI_Chat/m_BtnSend");
             Assert.True(Until(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hello lobby" && c.SendRoleName == name)));
             // Back to the world, where the other tests start.
-            Run("send UI_Chat OnSubBackBtn");
+            Run("click UI_Chat/m_BtnClose");
             Run("send UI_Lobby OnBackBtnClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
@@ -95,7 +95,7 @@ namespace Game.Tests
 
                 // What the message box's item does when tapped.
                 UIMgr.ShowUISync(request.m_UIFlag, request.m_WndData, UIFlag.UI_MsgBox);
-                Run("send UI_Friend_Accept OnClickAccept");
+                Run("click UI_Friend_Accept/m_BtnAccept");
                 Assert.True(Until(() => FriendData.IsInFriendList(other.RoleID)));
             }
         }

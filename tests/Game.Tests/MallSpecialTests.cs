@@ -297,34 +297,33 @@ namespace Game.Tests
             {
                 // What the world's personal board opens.
                 UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
-                Harness.Run("send UI_Friend OnFindPlayer true");
+                Harness.Run("click UI_Friend/m_FindPlayerTab");
                 Harness.Run("send UI_Friend SetSearchType Name");
                 Harness.Run("type UI_Friend/m_FindPlayerText Nobody" + Environment.ProcessId);
-                Harness.Run("send UI_Friend OnClickFindPlayer");
+                Harness.Run("click UI_Friend/m_BtnFindPlayer");
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Fri_FindNoPlayer"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
 
                 Harness.Run("type UI_Friend/m_FindPlayerText " + name);
-                Harness.Run("send UI_Friend OnClickFindPlayer");
+                Harness.Run("click UI_Friend/m_BtnFindPlayer");
                 string found = "UI_Friend/resultUI_Ctrl/m_ItemList/m_DragPanel/m_FriendItemGrid/m_ItemPreb(Clone)";
                 Assert.True(Pump(() => Harness.Run("tree " + found).Contains("nameUILabel label=\"" + name + "\"")));
                 Assert.Contains("nameUILabel label=\"" + name + "b\"", Harness.Run("tree " + found + "[1]"));
                 Harness.Run("click " + found);
                 Harness.Run("click UI_Friend/friendUI_OptionList/OptionAdd");
                 Assert.True(Pump(() => Harness.Run("tree UI_Friend_Apply").Contains("targetName label=\"" + name + "\"")));
-                Harness.Run("send UI_Friend_Apply OnClickSubmit");
+                Harness.Run("click UI_Friend_Apply/m_BtnSubmit");
                 Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
 
                 pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
                 Assert.True(Pump(() => FriendData.IsInFriendList(pal.Role.m_nRoleID)));
-                Harness.Run("send UI_Friend OnFindPlayer false");
-                Harness.Run("send UI_Friend OnMyFriendClickEvent true");
+                Harness.Run("click UI_Friend/myFriendCheckBox");
                 string friend = null;
                 Assert.True(Pump(() => (friend = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
                 Harness.Run("click " + friend);
                 Harness.Run("click UI_Friend/friendUI_OptionList/OptionReworkNotes");
                 Harness.Run("type UI_Friend/ReworkNotes/FriendNotes Dance buddy");
-                Harness.Run("send UI_Friend/ReworkNotes OnOKClickEvent");
+                Harness.Run("click UI_Friend/ReworkNotes/m_BtnOK");
                 Assert.True(Pump(() => { lock (Harness.Server.Lock) return Me.Get<GameServer.Areas.FriendBook>().m_Friends[pal.Role.m_nRoleID].m_strNotes == "Dance buddy"; }));
                 UIMgr.HideUI(UIFlag.UI_Friend);
                 // The pal is no friend any more.
@@ -401,7 +400,7 @@ namespace Game.Tests
                 Harness.Run("click " + row);
                 Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
                 Assert.True(Pump(() => Harness.Run("tree UI_Friend_Accept").Contains("targetName label=\"" + name + "\"")));
-                Harness.Run("send UI_Friend_Accept OnClickAccept");
+                Harness.Run("click UI_Friend_Accept/m_BtnAccept");
                 Assert.True(Pump(() => FriendData.IsInFriendList(asker.Role.m_nRoleID)));
                 Assert.True(Pump(() => asker.Got<GameMsg_S2C_NotifyHasBeenAccepted>() == 1));
 
@@ -410,7 +409,7 @@ namespace Game.Tests
                 Harness.Run("click " + row);
                 Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
                 Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept)));
-                Harness.Run("send UI_Friend_Accept OnClickAccept");
+                Harness.Run("click UI_Friend_Accept/m_BtnAccept");
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Fri_NoApplication"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
             }
@@ -437,22 +436,23 @@ namespace Game.Tests
             Assert.True(s_InWorld.Value);
             Harness.Run("send map_of_World OnHallClick");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
-            Harness.Run("send UI_Lobby/chatUI_HSCtrl OnClick");
+            Harness.Run("click UI_Lobby/chatUI_HSCtrl");
+            Harness.Run("click UI_Chat/pFSMChannelBtn/m_BtnCurrent");
             Harness.Run("type UI_Chat/m_TxtInput Hi");
             Harness.Run("send UI_Chat SetEmotionCode 3");
             Harness.Run("send UI_Chat SetEmotionCode 4");
             Assert.Contains("input=\"Hi#3##4#\"", Harness.Run("tree UI_Chat/m_TxtInput"));
-            Harness.Run("send UI_Chat OnSendBtnSubmit");
+            Harness.Run("click UI_Chat/m_BtnSend");
             Assert.True(Pump(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hi#3##4#" && c.SendRoleName == NewPlayer.MainPlayer.RoleAttr.RoleName)));
             // The chat cleared of it (the emotes' atlas is missing art, whose absence later chats would log).
-            foreach (string screen in new[] { "OnScreenCurrentChannel", "OnScreenComplexChannel" })
+            foreach (string screen in new[] { "m_CurrentCheckBox", "complexCheckBox" })
             {
-                Harness.Run("send UI_Chat " + screen + " true");
-                Harness.Run("send UI_Chat OnCleanChatClickEvent");
+                Harness.Run("click UI_Chat/m_ScreenTabs/" + screen);
+                Harness.Run("click UI_Chat/m_BtnClean");
                 Harness.Run("click TipsBoxControl/m_YesButton");
             }
             Assert.DoesNotContain(ChatData.GetChatsCurrent(), c => c.Txt == "Hi#3##4#");
-            Harness.Run("send UI_Chat OnSubBackBtn");
+            Harness.Run("click UI_Chat/m_BtnClose");
             Harness.Run("send UI_Lobby OnBackBtnClick");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
