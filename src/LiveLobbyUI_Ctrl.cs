@@ -67,6 +67,14 @@ public class LiveLobbyUI_Ctrl : UIWnd
         NetObserver.AddNetMsgProcessor(EMessage.PT_IC_RETURN_CREATE_LIVE_ROOM_FAIL, new NetMsgProcessor(OnCreateLiveRoomFail));
         NetObserver.AddNetMsgProcessor(EMessage.PT_MP_FC_RESP_HJOIN_ROOM_FAIL, new NetMsgProcessor(OnEnterLiveRoomFail));
         NetObserver.AddNetMsgProcessor(EMessage.PT_MP_ACK_JOIN_AUDITION_FAIL, new NetMsgProcessor(OnJoinAuditionFail));
+        // The create panel's mode items, one a live mode from Personal on, each choosing its mode here.
+        LiveLobbyUI_DMatchModeItem[] modeItems = GetComponentsInChildren<LiveLobbyUI_DMatchModeItem>(true);
+        for (int i = 0; i < modeItems.Length; i++)
+        {
+            CreateRoomType mode = CreateRoomType.Personal + i;
+            modeItems[i].SetMode((byte)mode, SystemTips.GetTipsContent("LiveMode_Name_" + mode.ToString()));
+            modeItems[i].SetMatchApply(this);
+        }
     }
 
     /// <summary>

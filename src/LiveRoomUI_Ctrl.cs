@@ -64,6 +64,8 @@ public class LiveRoomUI_Ctrl : UIWnd
 		NetObserver.AddNetMsgProcessor(CMD.CMD_LIVEROOM_ENTER_PLAYER, OnRoomChanged);
 		NetObserver.AddNetMsgProcessor(CMD.CMD_QUIT_LIVEROOM, OnRoomChanged);
 		NetObserver.AddNetMsgProcessor(CMD.CMD_LIVE_ROOM_UPDATE_DANCER, OnRoomChanged);
+		// A card asked for from the room (the option list's, the vote's role view) opens on its answer.
+		NetObserver.AddNetMsgProcessor(1310, GlobalFunc.GetOtherPlayerInfo);
 	}
 
 	public override void OnShowWnd(WndData wndData)

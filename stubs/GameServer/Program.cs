@@ -1,7 +1,8 @@
 // Stand-in for the game server: the console program. `dotnet run --project stubs/GameServer` listens where the
 // data folder's server list says (127.0.0.1) and logs each message it gets and sends; it ends on a `quit` line on
 // standard input or when killed (at the end of standard input it goes on serving). Option: --data DIR (the data folder; found beside
-// or above the working folder by default).
+// or above the working folder by default). The game masters (who open live rooms) are the accounts that the data folder's
+// config/GameMasters.txt names, one a line (Server.IsMaster).
 using System;
 using System.IO;
 using System.Threading;

@@ -233,6 +233,28 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Whether the session's account is a game master's. The game's operators name the masters: the data folder's
+        /// config/GameMasters.txt holds their account names, one a line (`#` starts a comment), read at each question,
+        /// so that an account named while the server runs is a master from its next request.
+        /// </summary>
+        public bool IsMaster(Session session)
+        {
+            string path = Path.Combine(World.DataFolder, "config", "GameMasters.txt");
+            if (session.Account == null || !File.Exists(path))
+            {
+                return false;
+            }
+            foreach (string line in File.ReadAllLines(path))
+            {
+                if (!line.TrimStart().StartsWith("#") && line.Trim() == session.Account.m_strName)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// The session of a role in the world, or null when it is away.
         /// </summary>
         public Session SessionOf(uint nRoleID)

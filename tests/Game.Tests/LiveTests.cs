@@ -3,6 +3,7 @@
 // with the game's message classes.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Sockets;
 using GameServer;
 using GameServer.Areas;
@@ -35,18 +36,16 @@ namespace Game.Tests
         // The game in the world (as an earlier test left it, else logged in now with a role another client made).
         static readonly Lazy<bool> s_InWorld = new Lazy<bool>(() => EnterWorld("Live" + Environment.ProcessId));
 
-        // The game's role, an operator, opens a live room from the live lobby for a dancer, who comes in; it opens
-        // the vote from the room's window and leaves for the live lobby, which closes the room.
+        // The game's role, named a game master in the server's setting, opens a live room from the live lobby's create
+        // panel (a mode tapped, a name where an ID goes refused) for a dancer, who comes in; in the room it finds the
+        // dancer by its ID, opens and closes the dancers' setting, opens the vote, sees the dancer's options, and
+        // leaves for the live lobby, which closes the room.
         [Fact]
         public void TheGamesOperatorOpensALiveRoomFromTheLobbyForADancer()
         {
             Assert.True(s_InWorld.Value);
-            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
-            uint nVIPLevel = role.m_nVIPLevel;
-            lock (Harness.Server.Lock)
-            {
-                role.m_nVIPLevel = 3;
-            }
+            string account = Harness.Server.SessionOf(NewPlayer.MainPlayer.RoleAttr.RoleID).Account.m_strName;
+            NameMaster(account);
             int logStart = Harness.Log.Count;
             try
             {
@@ -54,18 +53,37 @@ namespace Game.Tests
                 {
                     Harness.Run("send map_of_World OnLivingRoomClick");
                     Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnCreateRoom")));
-                    Harness.Run("send UI_LiveLobby OnClickCreate");
-                    Harness.Run("type UI_LiveLobby/mCreateUI/mPersonlInput0 " + dancer.RoleID);
-                    Harness.Run("send UI_LiveLobby/mCreateUI OnConfirmClick");
+                    Harness.Run("click UI_LiveLobby/m_BtnCreateRoom");
+                    Harness.Run("click UI_LiveLobby/mCreateUI/m_MatchApply/m_ModeList/m_ModeItem2");
+                    Assert.Contains("mOtherInput", Harness.Run("tree UI_LiveLobby/mCreateUI"));
+                    Harness.Run("click UI_LiveLobby/mCreateUI/m_MatchApply/m_ModeList/m_ModeItem0");
+                    Assert.DoesNotContain("mOtherInput", Harness.Run("tree UI_LiveLobby/mCreateUI"));
+                    Harness.Run("type UI_LiveLobby/mCreateUI/m_MatchApply/mPersonPanel/mPersonlInput0 " + dancer.Name);
+                    Harness.Run("click UI_LiveLobby/mCreateUI/m_BtnConfirm");
+                    Assert.Contains(SystemTips.GetTipsContent("LiveRoom_InputInValidID"), Harness.Run("tree TipsBoxControl"));
+                    Harness.Run("click TipsBoxControl/m_OkButton");
+                    Harness.Run("type UI_LiveLobby/mCreateUI/m_MatchApply/mPersonPanel/mPersonlInput0 " + dancer.RoleID);
+                    Harness.Run("click UI_LiveLobby/mCreateUI/m_BtnConfirm");
                     Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom)));
                     Assert.Equal(RoleRoomType.Operator, RoomData.SelfRoomType);
 
                     dancer.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = RoomData.RoomID });
-                    Assert.True(Until(() => RoomData.GetRoomDancerById(dancer.RoleID) != null));
-                    Harness.Run("send UI_LiveRoom OnClickOpenVoteBtn");
+                    Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerNames0").Contains(dancer.Name)));
+                    Harness.Run("type UI_LiveRoom/m_OperatorTools/m_SearchUI/m_InputRoleID " + dancer.RoleID);
+                    Harness.Run("click UI_LiveRoom/m_OperatorTools/m_SearchUI/m_BtnFind");
+                    string found = Harness.Run("tree UI_LiveRoom/m_OperatorTools/m_SearchUI/m_FindRes");
+                    Assert.Contains("\"" + dancer.Name + "\"", found);
+                    Assert.Contains("\"" + SystemTips.GetTipsContent("LiveRoom_Dancer") + "\"", found);
+                    Harness.Run("click UI_LiveRoom/m_OperatorTools/m_BtnSetPlayer");
+                    Assert.Contains("mPlayerItem3", Harness.Run("tree UI_LiveRoom/m_SetPlayer"));
+                    Harness.Run("click UI_LiveRoom/m_SetPlayer/m_BtnClose");
+                    Assert.DoesNotContain("m_SetPlayer", Harness.Run("tree UI_LiveRoom"));
+                    Harness.Run("click UI_LiveRoom/m_OperatorTools/m_BtnOpenVote");
                     Assert.True(Until(() => RoomData.OpenVote));
+                    Harness.Run("click UI_LiveRoom/m_DancerNames0");
+                    Assert.Contains("mKickBtn", Harness.Run("tree UI_LiveRoom/m_OptionList"));
 
-                    Harness.Run("send UI_LiveRoom OnClickBackBtn");
+                    Harness.Run("click UI_LiveRoom/m_BtnBack");
                     Harness.Run("click TipsBoxControl/m_YesButton");
                     Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_LiveLobby)));
                     Harness.Run("click UI_LiveLobby/m_BtnBack");
@@ -75,12 +93,23 @@ namespace Game.Tests
             finally
             {
                 // The other tests' role is no operator.
-                lock (Harness.Server.Lock)
-                {
-                    role.m_nVIPLevel = nVIPLevel;
-                }
+                UnnameMaster(account);
             }
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
+        }
+
+        // The game masters' setting of the harness's server (its data folder's config/GameMasters.txt): the account
+        // named there, or taken off it again.
+        static string MastersFile { get { return Path.Combine(Harness.Server.World.DataFolder, "config", "GameMasters.txt"); } }
+
+        static void NameMaster(string account)
+        {
+            File.AppendAllText(MastersFile, account + "\n");
+        }
+
+        static void UnnameMaster(string account)
+        {
+            File.WriteAllLines(MastersFile, Array.FindAll(File.ReadAllLines(MastersFile), line => line != account));
         }
 
         // Off the audition line the live lobby sends the game's role to the lines; it moves to the audition line
@@ -237,53 +266,77 @@ namespace Game.Tests
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
-        // The game's role, in a live room's audience, taps a dancer's name and votes for it with its vote cards
-        // (none is no vote); the room shows the dancer's votes.
+        // Three roles: a game master (its account named in the server's setting) opens a live room for a dancer while
+        // the game's role is in the live lobby, whose refresh lists it. The game's role goes in (the audience), taps the
+        // dancer's name and votes: the vote's role view opens the dancer's card; no votes are refused; more votes than
+        // it holds cards offer the cards, which it buys in the cart; its votes show in the room and, back in the
+        // live lobby, put the dancer on the hot list with those votes.
         [Fact]
-        public void TheGamesRoleInTheAudienceVotesForADancerFromItsName()
+        public void TheGamesRoleInTheAudienceBuysVoteCardsAndPutsTheDancerOnTheHotList()
         {
             Assert.True(s_InWorld.Value);
             int logStart = Harness.Log.Count;
             using (Other op = new Other("Host" + Environment.ProcessId))
             using (Other dancer = new Other("Idol" + Environment.ProcessId))
             {
-                Role me = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID);
-                lock (Harness.Server.Lock)
-                {
-                    Harness.Server.World.FindRole(op.RoleID).m_nVIPLevel = 3;
-                    // Three vote cards, as the mall sells them.
-                    CItemBase cards = Harness.Server.World.GiveItem(me, LiveRoomArea.VoteCard, 3, -1);
-                    ItemsArea.SendSlot(Harness.Server.SessionOf(me.m_nRoleID), (Item_Column)cards.m_nColumn, cards.m_nIndex, cards, 0);
-                }
-                int serverStart = Harness.ServerLog.Count;
-                op.Send(new GameMsg_C2S_CreateLiveRoom { mLiveMode = (byte)CreateRoomType.Personal, mPlayerID = new uint[] { dancer.RoleID, 0, 0, 0 } });
-                Assert.True(Until(() => Harness.ServerLog.GetRange(serverStart, Harness.ServerLog.Count - serverStart).Exists(l => l.EndsWith("-> GameMsg_S2C_CreateLiveRoomSuc"))));
                 Harness.Run("send map_of_World OnLivingRoomClick");
-                Assert.True(Until(() => Harness.Run("tree UI_LiveLobby").Contains("\"Host" + Environment.ProcessId + "\"")));
-                Harness.Run("click " + RoomItemPath("Host" + Environment.ProcessId));
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
+                NameMaster(op.Name);
+                try
+                {
+                    op.Send(new GameMsg_C2S_CreateLiveRoom { mLiveMode = (byte)CreateRoomType.Personal, mPlayerID = new uint[] { dancer.RoleID, 0, 0, 0 } });
+                    Assert.Equal((byte)RoleRoomType.Operator, op.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo.m_nSelfRoomType);
+                }
+                finally
+                {
+                    UnnameMaster(op.Name);
+                }
+                Harness.Run("click UI_LiveLobby/m_BtnRefresh");
+                Assert.True(Until(() => Harness.Run("tree UI_LiveLobby").Contains("\"" + op.Name + "\"")));
+                Harness.Run("click " + RoomItemPath(op.Name));
                 Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom)));
                 Assert.Equal(RoleRoomType.Audience, RoomData.SelfRoomType);
                 dancer.Send(new GameMsg_C2S_EnterLiveRoom { m_nRoomID = RoomData.RoomID });
-                Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerNames0").Contains("Idol")));
+                Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerNames0").Contains(dancer.Name)));
                 op.Send(new GameMsg_C2S_OpenVote { m_OpenVote = true });
                 Assert.True(Until(() => RoomData.OpenVote));
 
+                uint nHeld = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LiveRoomArea.VoteCard);
                 Harness.Run("click UI_LiveRoom/m_DancerNames0");
-                Assert.Contains("mVoteBtn", Harness.Run("tree UI_LiveRoom/m_OptionList"));
                 Harness.Run("click UI_LiveRoom/m_OptionList/mVoteBtn");
+                Harness.Run("click UI_LiveRoom/m_VoteUI/m_VoteRoleName");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
+                Harness.Run("click UI_InfoCard/m_BtnClose");
                 Harness.Run("type UI_LiveRoom/m_VoteUI/m_VoteInput 0");
                 Harness.Run("click UI_LiveRoom/m_VoteUI/m_BtnSure");
                 Assert.Contains(SystemTips.GetTipsContent("LiveRoom_VoteInputInValidID"), Harness.Run("tree TipsBoxControl"));
                 Harness.Run("click TipsBoxControl/m_OkButton");
-                Harness.Run("type UI_LiveRoom/m_VoteUI/m_VoteInput 2");
+                uint nVotes = nHeld + 2;
+                Harness.Run("type UI_LiveRoom/m_VoteUI/m_VoteInput " + nVotes);
+                Harness.Run("click UI_LiveRoom/m_VoteUI/m_BtnSure");
+                Assert.Contains(SystemTips.GetTipsContent("LiveRoom_NoInvoteCard"), Harness.Run("tree TipsBoxControl"));
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                // Five cards for gold, from the cart the vote opened.
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_MallCart)));
+                Harness.Run("click UI_MallCart/cartGrid/prefabCartGoods(Clone)/m_TierBoxes1");
+                Harness.Run("click UI_MallCart/m_BtnPay");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LiveRoomArea.VoteCard) == nHeld + 5));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                Harness.Run("click UI_MallCart/m_BtnClose");
                 Harness.Run("click UI_LiveRoom/m_VoteUI/m_BtnSure");
                 Harness.Run("click TipsBoxControl/m_YesButton");
-                Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerVotes0").Contains("\"2\"")));
-                Assert.Equal(1u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LiveRoomArea.VoteCard));
+                Assert.True(Until(() => Harness.Run("tree UI_LiveRoom/m_DancerVotes0").Contains("\"" + nVotes + "\"")));
+                Assert.Equal(3u, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(LiveRoomArea.VoteCard));
 
                 Harness.Run("click UI_LiveRoom/m_BtnBack");
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Assert.True(Until(() => RoomData.RoomID == 0 && UIMgr.IsUIShowing(UIFlag.UI_LiveLobby)));
+                Harness.Run("click UI_LiveLobby/m_BtnShowHot");
+                Assert.True(Until(() => Harness.Run("tree UI_LiveRoomDancerHot").Contains("\"" + dancer.Name + "\"")));
+                string row = Array.Find(Harness.Run("tree UI_LiveRoomDancerHot").Split("  m_Items"), r => r.Contains("\"" + dancer.Name + "\""));
+                Assert.Contains("m_LabelHotCount label=\"" + nVotes + "\"", row);
+                Harness.Run("click UI_LiveRoomDancerHot/m_BtnClose");
                 Harness.Run("click UI_LiveLobby/m_BtnBack");
                 Assert.True(Until(InWorld));
             }
@@ -352,27 +405,33 @@ namespace Game.Tests
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
-        // An operator (a role of the top VIP level) with a live room for the dancer named.
+        // A game master (its account named in the harness's server's setting while it asks) with a live room for the
+        // dancer named.
         static Client Operator(uint nDancerID)
         {
-            Client op = new Client(Sex_Type.Male);
-            Server server = ServerTests.s_Server.Value;
-            lock (server.Lock)
-            {
-                server.World.FindRole(op.RoleID).m_nVIPLevel = 3;
-            }
+            Client op = new Client(Sex_Type.Male, Harness.Server);
             op.Send(new GameMsg_C2S_EnterLiveLobby());
-            Assert.True(op.Expect<GameMsg_S2C_EnterLiveLobbyRes>().m_bIsGM);
-            op.Send(new GameMsg_C2S_CreateLiveRoom { mLiveMode = (byte)CreateRoomType.Personal, mPlayerID = new uint[] { nDancerID, 0, 0, 0 } });
-            Assert.Equal((byte)RoleRoomType.Operator, op.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo.m_nSelfRoomType);
+            Assert.False(op.Expect<GameMsg_S2C_EnterLiveLobbyRes>().m_bIsGM);
+            NameMaster(op.Name);
+            try
+            {
+                op.Send(new GameMsg_C2S_EnterLiveLobby());
+                Assert.True(op.Expect<GameMsg_S2C_EnterLiveLobbyRes>().m_bIsGM);
+                op.Send(new GameMsg_C2S_CreateLiveRoom { mLiveMode = (byte)CreateRoomType.Personal, mPlayerID = new uint[] { nDancerID, 0, 0, 0 } });
+                Assert.Equal((byte)RoleRoomType.Operator, op.Expect<GameMsg_S2C_CreateLiveRoomSuc>().m_RoomInfo.m_nSelfRoomType);
+            }
+            finally
+            {
+                UnnameMaster(op.Name);
+            }
             return op;
         }
 
         [Fact]
         public void ALiveRoomIsListedAndEnteredByItsDancerAndTheAudience()
         {
-            using (Client dancer = new Client(Sex_Type.Female))
-            using (Client fan = new Client(Sex_Type.Male))
+            using (Client dancer = new Client(Sex_Type.Female, Harness.Server))
+            using (Client fan = new Client(Sex_Type.Male, Harness.Server))
             using (Client op = Operator(dancer.RoleID))
             {
                 // Only an operator opens live rooms.
@@ -401,7 +460,7 @@ namespace Game.Tests
         [Fact]
         public void TheOperatorSendsADancerToTheAudienceAndClosesTheRoom()
         {
-            using (Client dancer = new Client(Sex_Type.Female))
+            using (Client dancer = new Client(Sex_Type.Female, Harness.Server))
             using (Client op = Operator(dancer.RoleID))
             {
                 dancer.Send(new GameMsg_C2S_GetLiveRoomList());
@@ -426,8 +485,8 @@ namespace Game.Tests
         [Fact]
         public void TheAudiencesVotesSpendVoteCardsAndCountForTheDancer()
         {
-            using (Client dancer = new Client(Sex_Type.Female))
-            using (Client fan = new Client(Sex_Type.Male))
+            using (Client dancer = new Client(Sex_Type.Female, Harness.Server))
+            using (Client fan = new Client(Sex_Type.Male, Harness.Server))
             using (Client op = Operator(dancer.RoleID))
             {
                 fan.Send(new GameMsg_C2S_GetLiveRoomList());
@@ -452,7 +511,7 @@ namespace Game.Tests
                 // Three cards are left: four votes are too many.
                 fan.Send(new GameMsg_C2S_Vote { m_RoleID = dancer.RoleID, m_VoteNum = 4 });
                 fan.Expect<GameMsg_S2C_VoteFail>();
-                Assert.Equal(3, ServerTests.s_Server.Value.World.FindRole(fan.RoleID).FindItem(LiveRoomArea.VoteCard).m_nCount);
+                Assert.Equal(3, Harness.Server.World.FindRole(fan.RoleID).FindItem(LiveRoomArea.VoteCard).m_nCount);
                 // The votes are the dancer's hot, ranked.
                 fan.Send(new GameMsg_C2S_GetLiveRoomHotList { m_HotType = HotType.AllServer });
                 LiveRoomHotInfo row = fan.Expect<GameMsg_S2C_GetLiveRoomHotListRes>().mLiveRoomHotList.Find(r => r.m_RoleID == dancer.RoleID);

@@ -1,5 +1,5 @@
 // Stand-in for the game server, live rooms area: the live lobby (its title and rule, the cloths a live room's
-// dancers wear, whether the role operates live rooms: a role of the top VIP level does), the live rooms an
+// dancers wear, whether the role operates live rooms: a game master does (Server.IsMaster)), the live rooms an
 // operator opens for up to four dancers it names, listed six a page and entered by the dancers named (as dancers)
 // and by anyone else (as audience); the operator sets the dancers again or sends one back to the audience, opens
 // the vote, and closes the room after a count-down; the audience's votes spend vote cards and are counted for each
@@ -34,7 +34,6 @@ namespace GameServer.Areas
     {
         public const int RequiredLevel = 1;
         public const uint VoteCard = 31030;
-        const uint OperatorVIPLevel = 3;
         const int PageSize = 6;
         const int CloseSeconds = 3;
         const double AuditionWaitSeconds = 5;
@@ -88,9 +87,9 @@ namespace GameServer.Areas
             return room;
         }
 
-        static bool IsOperator(Role role)
+        bool IsOperator(Session session)
         {
-            return role.m_nVIPLevel >= OperatorVIPLevel;
+            return m_Server.IsMaster(session);
         }
 
         void OnEnterLobby(Session session, GameMsg_C2S_EnterLiveLobby msg)
@@ -103,7 +102,7 @@ namespace GameServer.Areas
                 session.Send(res);
                 return;
             }
-            res.m_bIsGM = IsOperator(role);
+            res.m_bIsGM = IsOperator(session);
             res.mLiveRoomTitle = "Live Stage";
             res.mLiveRoomRule = "Join the audition: your marks rank you. The best dance live, and the audience votes.";
             res.m_MaleDefaultCloth = WorldArea.FresherSet(m_Server.World, Sex_Type.Male);
@@ -146,7 +145,7 @@ namespace GameServer.Areas
         void OnCreate(Session session, GameMsg_C2S_CreateLiveRoom msg)
         {
             string strError = null;
-            if (!IsOperator(session.Role))
+            if (!IsOperator(session))
             {
                 strError = "CreateLiveRoom_NotOperator";
             }
@@ -521,7 +520,7 @@ namespace GameServer.Areas
         /// </summary>
         void OnJoinAudition(Session session, GameMsg_C2S_LiveRoomJoinAudition msg)
         {
-            string strError = IsOperator(session.Role) ? "JoinAudition_Operator"
+            string strError = IsOperator(session) ? "JoinAudition_Operator"
                 : m_Server.PlaceOf(session) != null || m_Waiting.Contains(session) ? "JoinAudition_AlreadyIn" : null;
             if (strError != null)
             {
