@@ -11,8 +11,12 @@ public class EncounterSceneBehaviour : MonoBehaviour
     public Transform StandGirlPlayer = null;
     public GameObject UIRoot = null;
 
+    /// <summary>
+    /// The machine starts the stage with its start window up (its photo button, the way back).
+    /// </summary>
     public void StartEncounter()
     {
+        UIMgr.ShowUISync(UIFlag.UI_EncounterStart);
         EncounterCtrlFSM.enabled = true;
         EncounterCtrlFSM.SendEvent("start");
         if (Audio != null && Audio.clip != null)

@@ -8,6 +8,7 @@ using GameServer;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Studio;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
@@ -216,40 +217,54 @@ namespace Game.Tests
             return NewPlayer.MainPlayer.RoleAttr.IsBoy ? Sex_Type.Female : Sex_Type.Male;
         }
 
-        // Two roles asking for an encounter are matched onto one stage; each one's photo reaches the other, and
-        // the end pays each one for the photos both took.
+        // From the festival window's encounter button: the match panel's close cancels the wait; nobody comes to the
+        // next (the server's wait made short), and the rematch finds another role asking. On the stage the start window
+        // is up; its photo button takes the photo the stage asks for, the other takes the same, and the end pays each
+        // one for it; the reward's continue goes on into an amusement room of the two.
         [Fact]
         public void TwoRolesAskingForAnEncounterAreMatchedTakePhotosAndArePaid()
         {
             InWorld();
             int nLog = Harness.Log.Count;
             ServerTests.Client other = new ServerTests.Client(OtherSex(), Harness.Server);
+            double nWait = GameServer.Areas.EncounterArea.WaitSeconds;
             try
             {
-                // The festival window's encounter button (the world opens the window while the festival runs).
-                UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang);
-                Harness.Run("send UI_ActivityXuliang OnGotoEncounterClickEvent");
-                Harness.Run("wait 0.5");
+                // The festival's building opens its window (the festival runs).
+                Harness.Run("send map_of_World OnXuliangClick");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityXuliang), "no festival window");
+                int nServerLog = Harness.ServerLog.Count;
+                Harness.Run("click UI_ActivityXuliang/m_BtnEncounter");
+                Until(() => Harness.ServerLog.GetRange(nServerLog, Harness.ServerLog.Count - nServerLog).Exists(l => l.EndsWith("<- GameMsg_C2S_RequestEncounterMatch")), "no match asked");
+                Harness.Run("click UI_ActivityXuliang/m_EncounterMatch/m_BtnClose");
+                Until(() => Harness.ServerLog.GetRange(nServerLog, Harness.ServerLog.Count - nServerLog).Exists(l => l.EndsWith("<- GameMsg_C2S_CancelEncounterMatch")), "the wait not cancelled");
+                Assert.DoesNotContain("m_EncounterMatch", Harness.Run("tree UI_ActivityXuliang"));
+
+                GameServer.Areas.EncounterArea.WaitSeconds = 1;
+                Harness.Run("click UI_ActivityXuliang/m_BtnEncounter");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Encounter_NoMatch")), "no answer that nobody came");
+                GameServer.Areas.EncounterArea.WaitSeconds = nWait;
+                Harness.Run("click TipsBoxControl/m_OkButton");
                 other.Send(new GameMsg_C2S_RequestEncounterMatch());
+                Harness.Run("click UI_ActivityXuliang/m_EncounterMatch/m_RematchBtn");
                 GameMsg_S2C_RequestEncounterMatchSuc matched = other.Expect<GameMsg_S2C_RequestEncounterMatchSuc>();
                 Assert.Equal(2, matched.m_RoomInfo.m_Dancers.Count);
-                // On the stage when its machine has started.
+                // On the stage when its machine has started, with the start window up.
                 Until(() => UnityEngine.StandIn.Engine.LoadedLevel == "Stage_encounter" && CSceneBehaviour.Current != null
-                    && CSceneBehaviour.Current.GetComponent<EncounterSceneBehaviour>().EncounterCtrlFSM.ActiveStateName == "start", "not on the stage");
+                    && CSceneBehaviour.Current.GetComponent<EncounterSceneBehaviour>().EncounterCtrlFSM.ActiveStateName == "start"
+                    && UIMgr.IsUIShowing(UIFlag.UI_EncounterStart), "not on the stage");
                 Assert.Equal(2, EncounterData.m_GuestList.Count);
 
-                // The stage's machine shows the photo window and asks for the first photo; the role takes it.
-                UIMgr.ShowUISync(UIFlag.UI_EncounterStart);
-                EncounterScene scene = CSceneBehaviour.Current.GetComponent<EncounterScene>();
-                scene.OnShowPhoto(true);
-                Harness.Run("wait 0.2");
-                Harness.Run("send UI_EncounterStart OnClickPhotoBtn");
+                // The stage's machine asks for the first photo; the role takes it.
+                string stage = CSceneBehaviour.Current.gameObject.name;
+                Harness.Run("send " + stage + " OnShowPhoto true");
+                Harness.Run("click UI_EncounterStart/m_PhotoBtn");
                 int nIndex = other.Expect<GameMsg_S2C_SendEncounterTakePhotoSuc>().m_PhotoIndex;
                 other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = nIndex });
                 Until(() => EncounterData.GetEncounterPhotoInfo(nIndex) != null && EncounterData.GetEncounterPhotoInfo(nIndex).m_bMalePhoto && EncounterData.GetEncounterPhotoInfo(nIndex).m_bFemalePhoto, "the photo is not both's");
 
                 uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-                Harness.Run("send " + CSceneBehaviour.Current.gameObject.name + " OnEncounterEndEvent");
+                Harness.Run("send " + stage + " OnEncounterEndEvent");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward), "no reward");
                 Assert.Equal(100, EncounterData.m_nMoney);
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100, "no gold");
@@ -257,7 +272,7 @@ namespace Game.Tests
                 // Both go on talking from the reward window: into an amusement room of the two.
                 other.Send(new GameMsg_C2S_EndEncounter());
                 Assert.Equal(100, other.Expect<GameMsg_S2C_GetEncounterReward>().m_Money);
-                Harness.Run("send UI_EncounterReward OnContinueClickEvent");
+                Harness.Run("click UI_EncounterReward/m_BtnContinue");
                 other.Send(new GameMsg_C2S_EnterEncounterRoom());
                 uint nRoom = other.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && AmusementData.m_RoomId == nRoom && AmusementData.m_GuestList.Count == 2, "not in the amusement room");
@@ -266,6 +281,7 @@ namespace Game.Tests
             }
             finally
             {
+                GameServer.Areas.EncounterArea.WaitSeconds = nWait;
                 other.Dispose();
             }
             NoFaultSince(nLog);

@@ -32,7 +32,7 @@ namespace GameServer.Areas
 
     public sealed class EncounterArea : IArea
     {
-        const double WaitSeconds = 60;
+        public static double WaitSeconds = 60;
         // Gold for each photo both took.
         const int PhotoGold = 100;
         // The amusement scene where the pair goes on.
