@@ -42,14 +42,27 @@ namespace Game.Tests
             Assert.Null(Harness.Player.Find("TipsBoxControl"));
         }
 
-        // The create-role window's birthday button asks the phone's date picker (no device: the activity's call does
-        // nothing); the picker's answers, played by send, show as the birthday the create button sends. Without a
-        // nickname the window says so and sends nothing.
+        // The create-role window (shown once: it keeps no music source for a second show) opens on the girl; a tap on
+        // the boy's select button chooses the boy (his button takes no more taps, the girl's does), the random-name
+        // button draws another name, the girl's button goes back. Its birthday button asks the phone's date picker (no
+        // device: the activity's call does nothing); the picker's answers, played by send, show as the birthday the
+        // create button sends. Without a nickname the window says so and sends nothing.
         [Fact]
-        public void TheBirthdayButtonTakesThePhonesDatePickerAnswers()
+        public void TheCreateRoleWindowTakesTheSexANameAndThePhonesBirthday()
         {
             int nLog = Harness.Log.Count;
             UIMgr.ShowUISync(UIFlag.UI_CreateRole, null);
+            Assert.True(Harness.Until(() => Harness.Player.Find("UI_CreateRole").GetComponent<CreateRoleControl>().ReadyShow));
+            Assert.Contains("m_BtnSelect button=off", Harness.Run("tree UI_CreateRole/m_FemaleRole"));
+            Harness.Run("click UI_CreateRole/m_MaleRole/m_BtnSelect");
+            Assert.Contains("m_BtnSelect button=off", Harness.Run("tree UI_CreateRole/m_MaleRole"));
+            Assert.Contains("m_BtnSelect button=on", Harness.Run("tree UI_CreateRole/m_FemaleRole"));
+            string name = Harness.Player.Find("UI_CreateRole/m_InputNickName").GetComponent<UIInput>().text;
+            Harness.Run("click UI_CreateRole/m_BtnRandomName");
+            Assert.NotEqual(name, Harness.Player.Find("UI_CreateRole/m_InputNickName").GetComponent<UIInput>().text);
+            Harness.Run("click UI_CreateRole/m_FemaleRole/m_BtnSelect");
+            Assert.Contains("m_BtnSelect button=on", Harness.Run("tree UI_CreateRole/m_MaleRole"));
+
             Harness.Run("click UI_CreateRole/m_BtnBirthday");
             Harness.Run("send UI_CreateRole GetAndroidMsgDay 7");
             Harness.Run("send UI_CreateRole GetAndroidMsgMonth 3");
@@ -59,7 +72,7 @@ namespace Game.Tests
             Assert.Contains("m_LabelMonth label=\"03\"", tree);
             Assert.Contains("m_LabelDay label=\"07\"", tree);
             Harness.Run("type UI_CreateRole/m_InputNickName \"\"");
-            Harness.Run("send UI_CreateRole OnClickCreateBtn");
+            Harness.Run("click UI_CreateRole/m_BtnCreate");
             Assert.Contains("Enter a nickname.", Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_OkButton");
             UIMgr.HideUI(UIFlag.UI_CreateRole);

@@ -181,19 +181,19 @@ namespace Game.Tests
                 // The login window is up when the start screen's tests have pressed the start button already.
                 if (!UIMgr.IsUIShowing(UIFlag.UI_OwnLogin) && Player.Find("LoginUI") != null)
                 {
-                    RunOk("send LoginUI OnClickStart");
+                    RunOk("click LoginUI/m_Collider");
                 }
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_OwnLogin), "no login window");
                 if (register)
                 {
-                    RunOk("send UI_OwnLogin OnRegBtnClick");
+                    RunOk("click UI_OwnLogin/m_BtnReg");
                     RunOk("type UI_OwnLogin/m_RegisterUI/m_InputAccount " + name);
                     RunOk("type UI_OwnLogin/m_RegisterUI/m_InputPwd abc123");
                     RunOk("type UI_OwnLogin/m_RegisterUI/m_InputConfirm abc123");
-                    RunOk("send UI_OwnLogin/m_RegisterUI OnNextBtnClick");
+                    RunOk("click UI_OwnLogin/m_RegisterUI/m_BtnNext");
                     Until(() => UIMgr.IsUIShowing(UIFlag.UI_CreateRole), "no create-role window");
                     RunOk("type UI_CreateRole/m_InputNickName " + name);
-                    RunOk("send UI_CreateRole OnClickCreateBtn");
+                    RunOk("click UI_CreateRole/m_BtnCreate");
                     // The new role's teaching, its scene machine's steps played: a style chosen, the welcome's end; then
                     // the osu guide that follows it skipped.
                     Until(() => UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching) && Run("tree NoviceTeach/NoviceTeachCtrlFsm").Contains("fsm=start_welcome"), "no teaching");
@@ -207,7 +207,7 @@ namespace Game.Tests
                 {
                     RunOk("type UI_OwnLogin/m_InputAccount " + name);
                     RunOk("type UI_OwnLogin/m_InputPwd secret1");
-                    RunOk("send UI_OwnLogin OnLoginBtnClick");
+                    RunOk("click UI_OwnLogin/m_BtnLogin");
                 }
             }
             else if (!InWorld() || !UIMgr.IsUIShowing(UIFlag.UI_World))
