@@ -3,15 +3,31 @@
 // OnSelect and OnInput messages that UICamera delivers, keep their state and tell their receivers.
 using UnityEngine;
 
-// Sends functionName to target (itself when none) on a click.
+// Sends functionName to target (itself when none) on its trigger: a click (the default), a press or a release.
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger
+	{
+		OnClick,
+		OnMouseOver,
+		OnMouseOut,
+		OnPress,
+		OnRelease,
+		OnDoubleClick,
+	}
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+
+	void OnPress(bool isPressed)
+	{
+		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
+	}
 
 	void OnClick()
 	{
-		if (enabled) Send();
+		if (enabled && trigger == Trigger.OnClick) Send();
 	}
 
 	void Send()
@@ -222,6 +238,7 @@ public class UIInput : MonoBehaviour
 
 	[SerializeField] string mText = "";
 	string mDefaultText;
+	string mShown;
 	bool mSelected;
 	bool mInit;
 
@@ -231,11 +248,23 @@ public class UIInput : MonoBehaviour
 		mInit = true;
 		if (label == null) label = GetComponentInChildren<UILabel>();
 		mDefaultText = label != null ? label.text : "";
+		mShown = mDefaultText;
+	}
+
+	// NGUI's input takes its label's text when it is selected (its default text as none), so that a game clears an
+	// input by its label; the player types without selecting, so a label set by another is taken when the text is
+	// next read, typed into or selected.
+	void TakeLabel()
+	{
+		Init();
+		if (label == null || label.text == mShown) return;
+		mText = label.text == mDefaultText ? "" : label.text;
+		mShown = label.text;
 	}
 
 	public string text
 	{
-		get { Init(); return mText; }
+		get { TakeLabel(); return mText; }
 		set
 		{
 			Init();
@@ -253,7 +282,7 @@ public class UIInput : MonoBehaviour
 	public bool selected
 	{
 		get { return mSelected; }
-		set { Init(); mSelected = value; UpdateLabel(); }
+		set { TakeLabel(); mSelected = value; UpdateLabel(); }
 	}
 
 	// Characters counted as the game counts them: a wide (non-ASCII) character counts two.
@@ -292,7 +321,7 @@ public class UIInput : MonoBehaviour
 	void OnInput(string input)
 	{
 		if (!enabled) return;
-		Init();
+		TakeLabel();
 		for (int i = 0; i < input.Length; ++i)
 		{
 			char c = input[i];
@@ -328,6 +357,7 @@ public class UIInput : MonoBehaviour
 	{
 		if (label == null) return;
 		label.text = (string.IsNullOrEmpty(mText) && !mSelected) ? mDefaultText : mText;
+		mShown = label.text;
 	}
 }
 
