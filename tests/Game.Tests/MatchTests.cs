@@ -41,13 +41,19 @@ namespace Game.Tests
             Until(() => RoomData.IsHost && Harness.Player.Find("UI_Room") != null, "no room");
         }
 
-        // Chooses the mode and a song in the room's song window, starts, taps what the match shows at those paths
-        // all along, and finds the result as the server counted the marks the match reported, back in the room.
+        // Chooses the mode and a song in the room's song window, starts and taps the match to its result.
         static void Play(SongMode mode, params string[] taps)
         {
             EnterRoom();
             ChooseSong(mode, 101);
             Harness.Run("send UI_Room OnClickStartBtn");
+            Tap(mode, taps);
+        }
+
+        // Taps what the match of that mode shows at those paths all along, and finds the result as the server counted
+        // the marks the match reported, back in the room; answers how many beats were struck (rated above a miss).
+        static int Tap(SongMode mode, params string[] taps)
+        {
             Until(() => Harness.Player.Find(CMatchBase.GetMatchUIFlag(mode).ToString()) != null, "no match");
             // The match keeps its own clock: its frames need not wait for real time.
             Harness.Player.RealTime = false;
@@ -84,10 +90,12 @@ namespace Game.Tests
                 Assert.Contains("label=\"" + RoomData.Me.RoleName + "\"", Harness.Run("tree UI_Score"));
             }
             Assert.True(mark.Perfect + mark.Cool + mark.Good + mark.Bad + mark.Miss > 0);
+            int nStruck = mark.Perfect + mark.Cool + mark.Good + mark.Bad;
 
             // The result closes back into the room.
             Harness.Run("click UI_Score/m_CloseBtn");
             Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
+            return nStruck;
         }
 
         // The host chooses the mode and taps the song's item and the confirm button in the song window: the room names the song
@@ -121,7 +129,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(SongMode.Taiko, "UI_TaiGu/m_Animation/m_BeatBtn0", "UI_TaiGu/m_Animation/m_BeatBtn1")]
         [InlineData(SongMode.Osu, "UI_Osu/m_Ani/m_OperatorParent/EOSU_OPERATOR_TYPE_CLICK", "")]
-        [InlineData(SongMode.Rhythm, "touch Began", "send UI_Rhythm/m_Animation OnPress_Blocking", "touch Ended", "send UI_Rhythm/m_Animation OnRelease_Blocking")]
         [InlineData(SongMode.HeartBeat, "UI_HeartBeat/m_TraAni/m_DrumBeatBtn", "UI_HeartBeat/m_TGAni/m_BeatBtn0")]
         [InlineData(SongMode.Audition, "UI_Audition/m_Animation/m_DrumBeat0", "")]
         [InlineData(SongMode.Rainbow, "UI_Rainbow/m_Animation/m_BeatBtn0", "UI_Rainbow/m_Animation/m_BeatBtn1")]
@@ -213,8 +220,8 @@ namespace Game.Tests
             Assert.Equal(20, NewPlayer.MainPlayer.RoleAttr.Level);
         }
 
-        // The lobby's filters list the rooms of their mode; a locked room is refused without its password (the game
-        // shows the server's answer) and joined with it, typed into the password dialog.
+        // The lobby's filters list the rooms of their mode; a locked room is refused with a wrong password (the game
+        // shows the server's answer; the dialog opens again empty) and joined with its own, typed into the dialog.
         [Fact]
         public void TheLobbyFiltersRoomsAndJoinsALockedRoomWithItsPassword()
         {
@@ -226,13 +233,13 @@ namespace Game.Tests
                 host.Send(new GameMsg_C2S_ChangeMusicInfo { m_nMusic = 100, m_nMode = (byte)SongMode.Tradition, m_nLevel = 1 });
                 host.Expect<GameMsg_S2C_ChangeMusicInfoSuc>();
 
-                Harness.Run("send map_of_World OnHallClick");
+                Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "no lobby");
                 string label = "m_RoomName label=\"Locked" + host.RoleID + "\"";
-                Harness.Run("send UI_Lobby OnTaikoModeChecked true");
+                Harness.Run("click UI_Lobby/m_ModeFilters/m_TaikoMode");
                 Until(() => Harness.Player.Find("UI_Lobby/m_RoomList/m_LoadingAni") == null, "the list did not load");
                 Assert.DoesNotContain(label, Harness.Run("tree UI_Lobby/m_RoomList"));
-                Harness.Run("send UI_Lobby OnTraditionModeChecked true");
+                Harness.Run("click UI_Lobby/m_ModeFilters/m_TraditionMode");
                 Until(() => Harness.Run("tree UI_Lobby/m_RoomList").Contains(label), "the filter shows no room");
 
                 string item = null;
@@ -243,16 +250,55 @@ namespace Game.Tests
                 }
                 Harness.Run("click " + item);
                 Until(() => Harness.Player.Find("UI_Lobby/m_RoomPwdUI") != null, "no password asked");
+                Harness.Run("type UI_Lobby/m_RoomPwdUI/m_RoomPwd pw8");
                 Harness.Run("click UI_Lobby/m_RoomPwdUI/m_ConfirmBtn");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_WrongPwd")), "no refusal");
                 Harness.Run("click TipsBoxControl/m_OkButton");
 
                 Harness.Run("click " + item);
                 Until(() => Harness.Player.Find("UI_Lobby/m_RoomPwdUI") != null, "no password asked");
+                Assert.Contains("m_RoomPwd label=\"\" input=\"\"", Harness.Run("tree UI_Lobby/m_RoomPwdUI"));
                 Harness.Run("type UI_Lobby/m_RoomPwdUI/m_RoomPwd pw9");
                 Harness.Run("click UI_Lobby/m_RoomPwdUI/m_ConfirmBtn");
                 Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the room");
                 Assert.Equal(RoomData.Me.RoleID, host.Expect<GameMsg_S2C_EnterPlayer>().m_PlayerInfo.m_nRoleID);
+                Harness.Run("send UI_Room DoLeaveRoom");
+                Until(() => RoomData.RoomID == 0, "still in the room");
+            }
+        }
+
+        // The lobby's quick match: the match button opens the dialog, whose mode list's item (its machine's step played)
+        // chooses the rhythm mode and whose apply waits for a match; the wait's cancel stops it. Applied again, another
+        // role asking the same mode dances with the game's role in a new room; the rhythm balls played by touches on
+        // the match's blocking area score.
+        [Fact]
+        public void AQuickMatchOfTwoRolesIsARhythmMatchWhoseTouchesScore()
+        {
+            EnterWorld();
+            Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "no lobby");
+            Harness.Run("click UI_Lobby/m_MatchBtn");
+            Harness.Run("click UI_Lobby/m_MatchApplyUI/m_ModeBtn");
+            Assert.NotNull(Harness.Player.Find("UI_Lobby/m_MatchApplyUI/m_ModeList/m_Panel"));
+            Harness.Run("send UI_Lobby/m_MatchApplyUI OnChooseMode " + (int)SongMode.Rhythm);
+            Harness.Run("click UI_Lobby/m_MatchApplyUI/m_ApplyBtn");
+            Assert.Contains("m_ModeLabel label=\"" + SystemTips.GetTipsContent("SongMode_Rhythm") + "\"", Harness.Run("tree UI_Lobby/m_MatchWaitUI"));
+            Harness.Run("click UI_Lobby/m_MatchWaitUI/m_CancelBtn");
+            Until(() => Harness.ServerLog.Exists(l => l.EndsWith("<- GameMsg_C2S_CancelMatch")), "the match not cancelled");
+            Assert.Null(Harness.Player.Find("UI_Lobby/m_MatchWaitUI"));
+
+            using (ServerTests.Client other = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                Harness.Run("click UI_Lobby/m_MatchBtn");
+                Harness.Run("send UI_Lobby/m_MatchApplyUI OnChooseMode " + (int)SongMode.Rhythm);
+                Harness.Run("click UI_Lobby/m_MatchApplyUI/m_ApplyBtn");
+                other.Send(new GameMsg_C2S_ApplyMatch { m_nMode = (byte)SongMode.Rhythm });
+                Assert.Equal((byte)SongMode.Rhythm, other.Expect<GameMsg_S2C_PrepareMatch>().m_nPlayMode);
+                other.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                other.Expect<GameMsg_S2C_StartRoomSuc>();
+                other.Send(new GameMsg_C2S_EndRoom());
+                Assert.True(Tap(SongMode.Rhythm, "touch Began", "UI_Rhythm/m_Animation/m_Blocking", "touch Ended", "UI_Rhythm/m_Animation/m_Blocking") > 0);
+                Assert.Contains("label=\"" + other.Name + "\"", Harness.Run("tree UI_Room"));
                 Harness.Run("send UI_Room DoLeaveRoom");
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
