@@ -13,6 +13,7 @@ using PrideLor.Client.Logic.Mail;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mail;
 using PrideLor.Client.Network.Mall;
@@ -46,7 +47,7 @@ namespace Game.Tests
         });
 
         // The teaching's end tells the server the style and that the teaching and the osu guide are done; the style's
-        // cloths are the role's.
+        // cloths (tried on the teaching's model) are the role's, not worn.
         [Fact]
         public void NewAccountsRolePlaysTheTeachingAndEntersTheWorld()
         {
@@ -62,6 +63,11 @@ namespace Game.Tests
             List<uint> cloths = PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.GetFresherCloth(1, NewPlayer.MainPlayer.RoleAttr.IsBoy);
             Assert.NotEmpty(cloths);
             Assert.All(cloths, nType => Assert.NotNull(NewPlayer.MainPlayer.RoleItem.GetItemByType(nType)));
+            // Those the basic set (worn) lacks were given into the bag.
+            List<CEquipItem> given = cloths.ConvertAll(nType => (CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByType(nType))
+                .FindAll(c => c.m_nColumn != (ushort)Item_Column.ItemPlayerColumn_DefaultCloth);
+            Assert.NotEmpty(given);
+            Assert.All(given, c => Assert.False(c.IsEquiped));
         }
 
         // A line said in the lobby's chat goes to the server and comes back into the chat window as the role's.
