@@ -2,8 +2,9 @@
 // cloths in four durations for gold coins, badges for ever for M-coins, expendables in four bundle sizes for gold
 // coins), sent in full after each login as world entry waits for them; buying (the role's balance goes down, the
 // goods come into its bag), giving (the goods reach the other role by mail), asking a friend for goods, the wish
-// list, renewing a cloth; and the login answer's recommendations ("MallDataMgr": each sex's new items). The
-// currencies spent are the ones a role holds in the world; nothing is charged to real money here.
+// list, renewing a cloth; the help the mall shows (what it sells, in which tiers); and the login answer's
+// recommendations ("MallDataMgr": each sex's new items). The currencies spent are the ones a role holds in the world;
+// nothing is charged to real money here.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -41,7 +42,7 @@ namespace GameServer.Areas
                     m_Goods[info.m_nType] = good;
                 }
             }
-            server.On<GameMsg_C2S_EnterMall>((session, msg) => session.Send(new GameMsg_S2C_EnterMallRes()));
+            server.On<GameMsg_C2S_EnterMall>((session, msg) => session.Send(new GameMsg_S2C_EnterMallRes { m_strMallTipTitle = "The mall", m_strMallTip = HelpText() }));
             server.On<GameMsg_C2S_MALLAction_EnterMall>((session, msg) => { });
             server.On<GameMsg_C2S_MallGoodsInfo>(OnGoodsInfo);
             server.On<GameMsg_C2S_MallSomeGoods>(OnSomeGoods);
@@ -139,6 +140,21 @@ namespace GameServer.Areas
                 return null;
             }
             return good;
+        }
+
+        /// <summary>
+        /// The mall's help (the window's help panel): what it sells, in which tiers and currencies.
+        /// </summary>
+        static string HelpText()
+        {
+            List<string> days = new List<string>();
+            foreach (int nDays in s_TierDays)
+            {
+                days.Add(nDays > 0 ? nDays + " days" : "for ever");
+            }
+            return "Cloths are sold for " + string.Join(", ", days) + ", for gold coins; expendables in bundles of "
+                + string.Join(", ", Array.ConvertAll(s_TierCounts, n => n.ToString())) + ", for gold coins; badges are precious goods, for M-coins. "
+                + "Tap a good to try it on; the cart buys its goods at the tiers ticked.";
         }
 
         static uint TierPrice(MallGood good, byte nTier)
