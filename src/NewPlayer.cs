@@ -266,11 +266,14 @@ public partial class NewPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// A model of the other sex wearing nothing of its own, for trying on clothes.
+    /// A model of the other sex wearing nothing of its own, for trying on clothes; its body is
+    /// being built (BodyCreated once it is).
     /// </summary>
     public static NewPlayer CreateOtherPlayer(BriefAttr attr)
     {
-        return CreateLogic(attr, true, null, null, false);
+        NewPlayer player = CreateLogic(attr, true, null, null, false);
+        MainGame.maingame.StartCoroutine(player.CreatePhysics(false, PhysicsType.Player));
+        return player;
     }
 
     /// <summary>
