@@ -25,16 +25,33 @@ namespace Game.Tests
 
         static GameServer.Role Me { get { return Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID); } }
 
-        // The special mall opened from the world, on the page of one of its sales.
-        static string OpenSale(string strEntranceClick, string strPage)
+        // The special mall opened from the world's building, on the page of one of its sales (its entrance's button),
+        // once the page shows that text.
+        static void OpenSale(string strEntranceBtn, string strPage, string strShown = "(Clone)")
         {
             Assert.True(s_InWorld.Value);
-            UIMgr.ShowUISync(UIFlag.UI_SpecialMall, UIFlag.UI_World);
+            if (UIMgr.IsUIShowing(UIFlag.UI_SpecialMall))
+            {
+                LeaveSale();
+            }
+            Harness.Run("send map_of_World OnSecretshopClick");
             Assert.True(Pump(() => Harness.Run("tree UI_SpecialMall/m_Entrance").Contains("label=\"On sale\"")));
-            Harness.Run("send UI_SpecialMall/m_Entrance " + strEntranceClick);
-            string tree = null;
-            Assert.True(Pump(() => (tree = Harness.Run("tree UI_SpecialMall/" + strPage)).Contains("(Clone)")));
-            return tree;
+            Harness.Run("click UI_SpecialMall/m_Entrance/" + strEntranceBtn);
+            Assert.True(Pump(() => Harness.Run("tree UI_SpecialMall/" + strPage).Contains(strShown)));
+        }
+
+        // Back from the page shown to the entrance, and out of the building into the world.
+        static void LeaveSale()
+        {
+            foreach (string page in new[] { "m_GroupBuying", "m_LimitedEdition", "m_Auction" })
+            {
+                if (Harness.Player.Find("UI_SpecialMall/" + page) != null)
+                {
+                    Harness.Run("click UI_SpecialMall/" + page + "/m_BtnClose");
+                }
+            }
+            Harness.Run("click UI_SpecialMall/m_Entrance/m_BtnBack");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
         // Another role bids on a lot; the player outbids it from the auction page (the money goes, the other is
@@ -42,19 +59,19 @@ namespace Game.Tests
         [Fact]
         public void AnAuctionBidOutbidsTheOtherRoleAndTheTopBidWinsTheLot()
         {
-            OpenSale("OnClcikAuction", "m_Auction");
+            OpenSale("m_BtnAuction", "m_Auction");
             using (OtherRole rival = new OtherRole("Rival" + Environment.ProcessId))
             {
                 uint rivalMoney = rival.Role.m_nMoney;
                 rival.Send(new GameMsg_C2S_RequestAuctionBid { m_ItemIndex = 0, m_ItemID = 20001, m_BidPrice = 1100 });
                 Assert.True(Pump(() => rival.Role.m_nMoney == rivalMoney - 1100));
-                Harness.Run("send UI_SpecialMall/m_Auction OnClickRefreshBtn");
+                Harness.Run("click UI_SpecialMall/m_Auction/m_BtnRefresh");
                 string lot = "UI_SpecialMall/m_Auction/m_AuctionList/m_AuctionGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_AuctionItemPrefab(Clone)";
                 Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_TopBidder label=\"" + rival.Role.m_strRoleName + "\"")));
                 Assert.Contains("m_BtnWord label=\"Bid 1200\"", Harness.Run("tree " + lot));
 
                 uint money = NewPlayer.MainPlayer.RoleAttr.Money;
-                Harness.Run("send " + lot + " OnClickBidBtn");
+                Harness.Run("click " + lot + "/m_BtnBid");
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - 1200));
                 Assert.Equal(rivalMoney, rival.Role.m_nMoney);
@@ -67,9 +84,9 @@ namespace Game.Tests
                 int notices = MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == title).Count;
                 rival.Send(new GameMsg_C2S_RequestAuctionBid { m_ItemIndex = 0, m_ItemID = 20001, m_BidPrice = 1300 });
                 Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money && MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == title).Count == notices + 1));
-                Harness.Run("send UI_SpecialMall/m_Auction OnClickRefreshBtn");
+                Harness.Run("click UI_SpecialMall/m_Auction/m_BtnRefresh");
                 Assert.True(Pump(() => Harness.Run("tree " + lot).Contains("m_BtnWord label=\"Bid 1400\"")));
-                Harness.Run("send " + lot + " OnClickBidBtn");
+                Harness.Run("click " + lot + "/m_BtnBid");
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == money - 1400));
                 Harness.Run("click TipsBoxControl/m_OkButton");
@@ -78,45 +95,174 @@ namespace Game.Tests
                 Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(20001) == 1));
                 Assert.Null(rival.Role.FindItem(20001));
             }
-            UIMgr.HideUI(UIFlag.UI_SpecialMall);
+            LeaveSale();
         }
 
         // A cloth bought in the group buying from its page comes into the bag for half its price; the buyers count up.
         [Fact]
         public void AGroupBuyingClothIsBoughtIntoTheBag()
         {
-            OpenSale("OnClickGroupBuying", "m_GroupBuying");
+            OpenSale("m_BtnGroupBuying", "m_GroupBuying");
             string good = "UI_SpecialMall/m_GroupBuying/m_GroupBuyingList/m_GroupBuyingGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_GroupBuyingItemPrefab(Clone)";
             Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_NameLabel label=\"Spiky Hair\"")));
             uint money = NewPlayer.MainPlayer.RoleAttr.Money;
             uint held = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(10101);
-            Harness.Run("send " + good + " OnClickBuyBtn");
+            Harness.Run("click " + good + "/m_BtnBuy");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(10101) == held + 1));
             Assert.Equal(money - 1000, NewPlayer.MainPlayer.RoleAttr.Money);
             Harness.Run("click TipsBoxControl/m_OkButton");
             Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_CustomCount label=\"" + SystemTips.GetTipsContent("SpecialMall_GroupBuyingCustomCount", string.Empty, "1") + "\"")));
-            UIMgr.HideUI(UIFlag.UI_SpecialMall);
+            LeaveSale();
         }
+
+        const string Limited = "UI_SpecialMall/m_LimitedEdition";
 
         // A limited edition bought from its page comes into the bag, and one fewer is left.
         [Fact]
         public void ALimitedEditionIsBoughtAndItsStockGoesDown()
         {
-            Assert.True(s_InWorld.Value);
-            UIMgr.ShowUISync(UIFlag.UI_SpecialMall, UIFlag.UI_World);
-            Assert.True(Pump(() => Harness.Run("tree UI_SpecialMall/m_Entrance").Contains("label=\"On sale\"")));
-            Harness.Run("send UI_SpecialMall/m_Entrance OnClickLimitedEdition");
-            string good = "UI_SpecialMall/m_LimitedEdition/m_Items0";
-            Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_Remainder label=\"3 left\"")));
+            string good = Limited + "/m_Items0";
+            OpenSale("m_BtnLimitedEdition", "m_LimitedEdition/m_Items0", "m_Remainder label=\"3 left\"");
             Assert.Contains("m_NameLabel label=\"Rename Card\"", Harness.Run("tree " + good));
             uint held = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31003);
-            Harness.Run("send " + good + " OnClickBuyBtn");
+            Harness.Run("click " + good + "/m_BtnBuy");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31003) == held + 1));
             Harness.Run("click TipsBoxControl/m_OkButton");
             Assert.True(Pump(() => Harness.Run("tree " + good).Contains("m_Remainder label=\"2 left\"")));
-            UIMgr.HideUI(UIFlag.UI_SpecialMall);
+            LeaveSale();
+        }
+
+        // The names of the limited editions shown on their page.
+        static List<string> LimitedShown()
+        {
+            List<string> names = new List<string>();
+            foreach (MallSpecialUI_LimitedEditionItem item in Harness.Player.Find(Limited).GetComponentsInChildren<MallSpecialUI_LimitedEditionItem>())
+            {
+                names.Add(item.transform.Find("m_Item/m_NameLabel").GetComponent<UILabel>().text);
+            }
+            return names;
+        }
+
+        // How many pages the section's page label counts ("1/7": 7).
+        static int PageCount(string section)
+        {
+            string page = Harness.Player.Find(section + "/m_Page").GetComponent<UILabel>().text;
+            return int.Parse(page.Substring(page.IndexOf('/') + 1));
+        }
+
+        // The section's page label comes to show that page of that count.
+        static bool ShowsPage(string section, int page, int count)
+        {
+            return Pump(() => Harness.Run("tree " + section + "/m_Page").Contains("label=\"" + page + "/" + count + "\""));
+        }
+
+        // The limited editions' search finds nothing for a word no good's name holds (the page tells so and stays);
+        // a word some names hold shows those, over pages of their own, until the search is left.
+        [Fact]
+        public void ALimitedEditionSearchShowsTheGoodsWhoseNamesHoldTheWord()
+        {
+            OpenSale("m_BtnLimitedEdition", "m_LimitedEdition/m_Page", "label=\"1/");
+            Harness.Run("click " + Limited + "/m_SearchBtn");
+            Harness.Run("type UI_SpecialMall/m_Search/m_InputKeywords Zebra");
+            Harness.Run("click UI_SpecialMall/m_Search/m_BtnSearch");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("SpecialMall_SearchNull"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.Contains("Rename Card", LimitedShown());
+
+            Harness.Run("type UI_SpecialMall/m_Search/m_InputKeywords Card");
+            Harness.Run("click UI_SpecialMall/m_Search/m_BtnSearch");
+            Assert.True(ShowsPage(Limited, 1, 2));
+            Assert.Null(Harness.Player.Find("UI_SpecialMall/m_Search"));
+            Assert.True(LimitedShown().TrueForAll(n => n.Contains("Card")));
+            List<string> first = LimitedShown();
+            Harness.Run("click " + Limited + "/m_BtnNext");
+            Assert.True(ShowsPage(Limited, 2, 2));
+            Assert.True(LimitedShown().TrueForAll(n => n.Contains("Card") && !first.Contains(n)));
+
+            Harness.Run("click " + Limited + "/m_CancelSearchBtn");
+            Assert.True(Pump(() => LimitedShown().Contains("Group Brick")));
+            Assert.NotNull(Harness.Player.Find(Limited + "/m_SearchBtn"));
+            LeaveSale();
+        }
+
+        // The limited editions' pages: next, previous, the page typed (one past the last goes to the last); the
+        // refresh shows what another role bought meanwhile.
+        [Fact]
+        public void TheLimitedEditionsPagesTurnAndRefreshShowsAnotherRolesPurchase()
+        {
+            OpenSale("m_BtnLimitedEdition", "m_LimitedEdition/m_Page", "label=\"1/");
+            int last = PageCount(Limited);
+            Harness.Run("click " + Limited + "/m_BtnNext");
+            Assert.True(ShowsPage(Limited, 2, last));
+            Harness.Run("type " + Limited + "/m_InputPage " + (last + 1));
+            Harness.Run("click " + Limited + "/m_BtnGoTo");
+            Assert.True(ShowsPage(Limited, last, last));
+            Harness.Run("click " + Limited + "/m_BtnPrev");
+            Assert.True(ShowsPage(Limited, last - 1, last));
+            Harness.Run("click " + Limited + "/m_BtnPrev");
+            Assert.True(ShowsPage(Limited, last - 2, last));
+            Harness.Run("type " + Limited + "/m_InputPage 1");
+            Harness.Run("click " + Limited + "/m_BtnGoTo");
+            Assert.True(ShowsPage(Limited, 1, last));
+
+            // The fourth good's stock, before and after another role buys one.
+            string good = Limited + "/m_Items3/m_Remainder";
+            string left = Harness.Player.Find(good).GetComponent<UILabel>().text;
+            using (OtherRole buyer = new OtherRole("Banner" + Environment.ProcessId))
+            {
+                buyer.Send(new GameMsg_C2S_RequestLimitedEditionBuyItem { m_ItemIndex = 3, m_ItemID = 31014 });
+                Assert.True(Pump(() => buyer.Got<GameMsg_S2C_RequestLimitedEditionBuyItemRes>() == 1));
+            }
+            Assert.Equal(left, Harness.Player.Find(good).GetComponent<UILabel>().text);
+            Harness.Run("click " + Limited + "/m_BtnRefresh");
+            Assert.True(Pump(() => Harness.Player.Find(good).GetComponent<UILabel>().text != left));
+            LeaveSale();
+        }
+
+        const string GroupBuying = "UI_SpecialMall/m_GroupBuying";
+
+        // The group buying goes to the page typed: tapped, its page box keeps the number within its pages; the auction
+        // searches its lots by name and leaves the search.
+        [Fact]
+        public void TheGroupBuyingGoesToThePageTypedAndTheAuctionSearchesItsLots()
+        {
+            OpenSale("m_BtnGroupBuying", "m_GroupBuying/m_Page", "label=\"1/");
+            int last = PageCount(GroupBuying);
+            Harness.Run("type " + GroupBuying + "/m_InputPage 99");
+            Harness.Run("click " + GroupBuying + "/m_InputPage");
+            Assert.True(Pump(() => Harness.Run("tree " + GroupBuying + "/m_InputPage").Contains("input=\"" + last + "\"")));
+            Harness.Run("click " + GroupBuying + "/m_BtnGoTo");
+            Assert.True(ShowsPage(GroupBuying, last, last));
+            Harness.Run("click " + GroupBuying + "/m_BtnClose");
+
+            string auction = "UI_SpecialMall/m_Auction";
+            Harness.Run("click UI_SpecialMall/m_Entrance/m_BtnAuction");
+            Assert.True(ShowsPage(auction, 1, 2));
+            Harness.Run("click " + auction + "/m_SearchBtn");
+            Harness.Run("type UI_SpecialMall/m_Search/m_InputKeywords Badge");
+            Harness.Run("click UI_SpecialMall/m_Search/m_BtnSearch");
+            Assert.True(ShowsPage(auction, 1, 1));
+            string lots = Harness.Run("tree " + auction + "/m_AuctionList");
+            Assert.Contains("m_NameLabel label=\"VIP Badge\"", lots);
+            Assert.DoesNotContain("Ring\"", lots);
+            Harness.Run("click " + auction + "/m_CancelSearchBtn");
+            Assert.True(Pump(() => Harness.Run("tree " + auction + "/m_AuctionList").Contains("m_NameLabel label=\"Silver Ring\"")));
+            LeaveSale();
+        }
+
+        // The special mall's recharge button, for a role that never recharged, opens the first recharge's window.
+        [Fact]
+        public void TheSpecialMallsRechargeButtonOpensTheFirstRecharge()
+        {
+            OpenSale("m_BtnLimitedEdition", "m_LimitedEdition/m_Page", "label=\"1/");
+            Assert.False(NewPlayer.MainPlayer.RoleAttr.HasFirstReCharge);
+            Harness.Run("click " + Limited + "/m_BtnCharge");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
+            Harness.Run("click UI_FirstRecharge/m_BtnClose");
+            Assert.True(Pump(() => !UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
+            LeaveSale();
         }
 
         // A limited edition's stock runs out: once the last is sold, the next buyer is refused and pays nothing.
@@ -195,15 +341,187 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Mall) && Harness.Run("tree " + Tile + "[1]").Contains("m_labelTitle label=")));
         }
 
+        // Out of the mall into the world, leaving what is tried on (the mall asks first).
         static void CloseMall()
         {
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
+            if (Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Goods_ExitMall_RemindFitting")))
+            {
+                Harness.Run("click TipsBoxControl/m_YesButton");
+            }
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
         static uint GoodOf(string tile)
         {
             return Harness.Player.Find(tile).GetComponent<MallGoodsItem>().ItemInfo.m_nType;
+        }
+
+        static UIMallControl Mall
+        {
+            get { return Harness.Player.Find("UI_Mall").GetComponent<UIMallControl>(); }
+        }
+
+        // The tiles of the page shown.
+        static List<string> Tiles()
+        {
+            List<string> tiles = new List<string>();
+            for (int i = 0; Harness.Player.Find(Tile + (i > 0 ? "[" + i + "]" : "")) != null; i++)
+            {
+                tiles.Add(Tile + (i > 0 ? "[" + i + "]" : ""));
+            }
+            return tiles;
+        }
+
+        // The tiles of the page's cloths that the model does not wear, one a body part (a suit left out: it takes the
+        // top's and the trousers' places); those the player holds left out too when asked.
+        static Sex_Type OwnSex
+        {
+            get { return NewPlayer.MainPlayer.RoleAttr.IsBoy ? Sex_Type.Male : Sex_Type.Female; }
+        }
+
+        static List<string> ClothTiles(bool bNotHeld)
+        {
+            List<string> found = new List<string>();
+            List<ItemCloth_Type> parts = new List<ItemCloth_Type>();
+            foreach (string tile in Tiles())
+            {
+                PrideLor.Client.Data.Item.CItemInfo info = Harness.Player.Find(tile).GetComponent<MallGoodsItem>().ItemInfo;
+                ItemCloth_Type part = (ItemCloth_Type)info.GetClothPos();
+                PrideLor.Client.Network.Item.CEquipItem worn = NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(part);
+                if (!info.IsCloth() || part == ItemCloth_Type.ItemCloth_Type_Suit || parts.Contains(part)
+                    || (bNotHeld && NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(info.m_nType) > 0)
+                    || (MallGenderFilter.GenderFilter == OwnSex && worn != null && worn.ItemInfo.m_nType == info.m_nType))
+                {
+                    continue;
+                }
+                parts.Add(part);
+                found.Add(tile);
+            }
+            return found;
+        }
+
+        // The good of the tile tapped is tried on (one at a time: a tap while one goes on is let go).
+        static void TryOn(string tile)
+        {
+            uint good = GoodOf(tile);
+            Harness.Run("click " + tile);
+            Assert.True(Pump(() => Mall.Fitting.GetCurFittingList().Contains(good) && Harness.Player.Find(tile + "/m_btnUndress") != null));
+        }
+
+        // A cloth tried on from its tile shows its undress button, which takes it off again; the revert button takes
+        // off all that is tried on.
+        [Fact]
+        public void AGoodTriedOnIsTakenOffByItsUndressButtonAndAllByTheRevert()
+        {
+            OpenMall();
+            List<string> tiles = ClothTiles(false);
+            Assert.True(tiles.Count >= 2, "fewer than two cloths to try on");
+            TryOn(tiles[0]);
+            Assert.NotNull(Harness.Player.Find(tiles[0] + "/m_btnUndress"));
+            Harness.Run("click " + tiles[0] + "/m_btnUndress");
+            Assert.True(Pump(() => !Mall.Fitting.GetCurFittingList().Contains(GoodOf(tiles[0]))));
+            Assert.Null(Harness.Player.Find(tiles[0] + "/m_btnUndress"));
+
+            TryOn(tiles[0]);
+            TryOn(tiles[1]);
+            Assert.Equal(2, Mall.Fitting.GetCurFittingList().Count);
+            Harness.Run("click UI_Mall/m_BtnRevertImage");
+            Assert.True(Pump(() => Mall.Fitting.GetCurFittingList().Count == 0));
+            CloseMall();
+        }
+
+        // Switched to the other sex's model, the mall shows that sex's goods; two of them tried on and saved go into a
+        // cart of the goods not held, where a row's delete takes one out.
+        [Fact]
+        public void TheOtherSexsOutfitIsSavedIntoACartWhereARowIsDeleted()
+        {
+            OpenMall();
+            Sex_Type own = OwnSex;
+            // The model's sex shows as the icon of the sex the button switches to.
+            Harness.Run("click UI_Mall/m_BtnChangeRoles");
+            Assert.True(Pump(() => Harness.Run("tree UI_Mall/m_iconGender").Contains(own == Sex_Type.Male ? "sprite=nan_2" : "sprite=nv_2")));
+            Assert.True(Pump(() => Tiles().Count > 0 && Tiles().TrueForAll(t => Harness.Player.Find(t).GetComponent<MallGoodsItem>().ItemInfo.m_SexNeed != own)));
+            List<string> tiles = ClothTiles(true);
+            Assert.True(tiles.Count >= 2, "fewer than two cloths not held to try on");
+            uint[] goods = { GoodOf(tiles[0]), GoodOf(tiles[1]) };
+            TryOn(tiles[0]);
+            TryOn(tiles[1]);
+            Assert.Equal(2, Mall.Fitting.GetNeedBuyList().Count);
+            Harness.Run("click UI_Mall/m_BtnSaveImage");
+            string row = "UI_MallCart/cartGrid/prefabCartGoods(Clone)";
+            Assert.True(Pump(() => Harness.Run("tree " + row + "[1]").Contains("goodsName label=")));
+            Harness.Run("click " + row + "/m_BtnDelete");
+            Assert.True(Pump(() => Harness.Player.Find(row + "[1]") == null));
+            uint left = Harness.Player.Find(row).GetComponent<CartUnit>().GoodsId;
+            Assert.Contains(left, goods);
+            Assert.Contains("totalActPrice label=\"" + Harness.Player.Find(row + "/actualPrice").GetComponent<UILabel>().text + "\"", Harness.Run("tree UI_MallCart"));
+            Harness.Run("click UI_MallCart/m_BtnClose");
+            Harness.Run("click UI_Mall/m_BtnChangeRoles");
+            Assert.True(Pump(() => Harness.Run("tree UI_Mall/m_iconGender").Contains(own == Sex_Type.Male ? "sprite=nv_2" : "sprite=nan_2")));
+            CloseMall();
+        }
+
+        // The hot commend tries on the outfit the server recommends for the model's sex.
+        [Fact]
+        public void TheHotCommendTriesOnTheRecommendedOutfit()
+        {
+            OpenMall();
+            uint nIndex = 0;
+            CHotCommend hot = CMallCommendData.GetNextHotCommend(OwnSex, ref nIndex);
+            Assert.NotNull(hot);
+            List<uint> cloths = hot.ListGoods.FindAll(g => MallGoodsData.GetMallGoods(g) != null && MallGoodsData.GetMallGoods(g).m_ItemInfo.IsCloth());
+            Assert.NotEmpty(cloths);
+            Harness.Run("click UI_Mall/m_BtnHotCommend");
+            Assert.True(Pump(() => cloths.TrueForAll(g => Mall.Fitting.GetCurFittingList().Contains(g))));
+            CloseMall();
+        }
+
+        // The price sort shows the cheapest goods first, then the dearest, then the mall's own order again.
+        [Fact]
+        public void ThePriceSortShowsTheCheapestThenTheDearestThenTheMallsOrder()
+        {
+            OpenMall();
+            uint first = GoodOf(Tile);
+            List<uint> prices = Harness.Player.Find("UI_Mall/m_MallGoodsGrid").GetComponent<MallGoodsGrid>().GoodsList.ConvertAll(g => g.ShowPrice);
+            prices.Sort();
+            uint cheapest = prices[0], dearest = prices[prices.Count - 1];
+            Harness.Run("click UI_Mall/m_BtnSortPrice");
+            Assert.True(Pump(() => Harness.Player.Find(Tile).GetComponent<MallGoodsItem>().GoodsData.ShowPrice == cheapest));
+            Assert.Contains("sprite=paixu_up", Harness.Run("tree UI_Mall/m_arrowSortPrice"));
+            Harness.Run("click UI_Mall/m_BtnSortPrice");
+            Assert.True(Pump(() => Harness.Player.Find(Tile).GetComponent<MallGoodsItem>().GoodsData.ShowPrice == dearest));
+            Assert.Contains("sprite=paixu_down", Harness.Run("tree UI_Mall/m_arrowSortPrice"));
+            Harness.Run("click UI_Mall/m_BtnSortPrice");
+            Assert.True(Pump(() => GoodOf(Tile) == first));
+            Assert.Null(Harness.Player.Find("UI_Mall/m_arrowSortPrice"));
+            CloseMall();
+        }
+
+        // The help button shows the mall's help the server gave and its close hides it; the search box closes without
+        // searching; a precious good's info button tells what the good is.
+        [Fact]
+        public void TheMallsHelpAndSearchBoxCloseAndAPreciousGoodsInfoTellsWhatItIs()
+        {
+            OpenMall();
+            Harness.Run("click UI_Mall/m_BtnHelp");
+            Assert.Contains("m_Content label=\"" + MallGoodsData.m_strMallHelpContent + "\"", Harness.Run("tree UI_Mall/m_HelpUI"));
+            Assert.NotEmpty(MallGoodsData.m_strMallHelpContent);
+            Harness.Run("click UI_Mall/m_HelpUI/m_BtnClose");
+            Assert.Null(Harness.Player.Find("UI_Mall/m_HelpUI"));
+
+            Harness.Run("click UI_Mall/m_BtnSearch");
+            Assert.NotNull(Harness.Player.Find("UI_Mall/m_UISearchGoods"));
+            Harness.Run("click UI_Mall/m_UISearchGoods/m_BtnClose");
+            Assert.Null(Harness.Player.Find("UI_Mall/m_UISearchGoods"));
+
+            string precious = Tiles().Find(t => Harness.Player.Find(t).GetComponent<MallGoodsItem>().GoodsData.IsPrecious);
+            Assert.NotNull(precious);
+            Assert.Null(Harness.Player.Find(precious + "/m_btnBuy"));
+            Harness.Run("click " + precious + "/m_btnPreciousInfo");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(Harness.Player.Find(precious).GetComponent<MallGoodsItem>().ItemInfo.m_strIntro)));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            CloseMall();
         }
 
         // Two goods wished for from their tiles come into the wish list; one wished for again is refused.
@@ -214,7 +532,7 @@ namespace Game.Tests
             uint[] goods = { GoodOf(Tile), GoodOf(Tile + "[1]") };
             foreach (string tile in new[] { Tile, Tile + "[1]" })
             {
-                Harness.Run("send " + tile + " OnClickDesire");
+                Harness.Run("click " + tile + "/m_btnDesire");
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Mall_DesireOK"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
             }
@@ -225,7 +543,7 @@ namespace Game.Tests
                 Assert.Contains(goods[0], wishes);
                 Assert.Contains(goods[1], wishes);
             }
-            Harness.Run("send " + Tile + " OnClickDesire");
+            Harness.Run("click " + Tile + "/m_btnDesire");
             Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Mall_MALL_ITEM_UNIQUEEXIST"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
             CloseMall();
@@ -239,8 +557,8 @@ namespace Game.Tests
             OpenMall();
             uint[] goods = { GoodOf(Tile), GoodOf(Tile + "[1]") };
             uint[] held = { NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[0]), NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(goods[1]) };
-            Harness.Run("send " + Tile + " OnClickBuy");
-            Harness.Run("send " + Tile + "[1] OnClickBuy");
+            Harness.Run("click " + Tile + "/m_btnBuy");
+            Harness.Run("click " + Tile + "[1]/m_btnBuy");
             Harness.Run("click UI_Mall/m_BtnCart");
             string row = "UI_MallCart/cartGrid/prefabCartGoods(Clone)";
             Assert.True(Pump(() => Harness.Run("tree " + row + "[1]").Contains("goodsName label=")));

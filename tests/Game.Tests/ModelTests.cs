@@ -76,7 +76,7 @@ namespace Game.Tests
             Assert.Contains("m_lblGValue label=\"" + attr.Money + "\"", tree);
             Assert.Contains("m_lblMValue label=\"" + attr.Pt + "\"", tree);
             Assert.Contains("m_lblMbindValue label=\"" + attr.PtBind + "\"", tree);
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
     
@@ -104,7 +104,7 @@ namespace Game.Tests
 
             if (!UIMgr.IsUIShowing(UIFlag.UI_Mall)) Harness.Run("send map_of_World OnShopClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
-            Harness.Run("send UI_Mall OnClick_ItemBag");
+            Harness.Run("click UI_Mall/m_BtnItemBag");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
             // Its tile on the bag's jacket page (the cloths of the role's teaching style and of earlier classes fill
             // the first page of all) shows its name; chosen, the bag names it too.
@@ -121,7 +121,7 @@ namespace Game.Tests
             // Back through the mall into the world.
             Harness.Run("click UI_ItemBag/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 
             // Back in the world the body wears it, and nothing at the positions it covers.
@@ -157,7 +157,7 @@ namespace Game.Tests
 
             Harness.Run("send map_of_World OnShopClick");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
-            Harness.Run("send UI_Mall OnClick_ItemBag");
+            Harness.Run("click UI_Mall/m_BtnItemBag");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
             // The hair tab leaves the pile out, the props tab shows it again.
             string tile = "m_NameLabel label=\"" + good.m_ItemInfo.m_strName + "\"";
@@ -173,7 +173,7 @@ namespace Game.Tests
 
             Harness.Run("click UI_ItemBag/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -348,7 +348,7 @@ namespace Game.Tests
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
             Harness.Run("wait 1");
             Assert.Equal(nPt, NewPlayer.MainPlayer.RoleAttr.Pt);
-            Harness.Run("send UI_Mall OnClick_Return");
+            Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
