@@ -33,6 +33,7 @@ public class Pet_PetInfoListControl : NetMonoBehaviour
 	void Start()
 	{
 		NetObserver.AddNetMsgProcessor(9231, OnMsg_PetListRes);
+		NetObserver.AddNetMsgProcessor(9233, OnMsg_UnlockGridRes);
 	}
 
 	// A hidden list waits for no page: the answer to another window's list is not its own.
@@ -111,6 +112,16 @@ public class Pet_PetInfoListControl : NetMonoBehaviour
 		if (m_SearchUnit != null)
 		{
 			StartCoroutine(m_SearchUnit.InitInfoList(res.m_nCurPage, res.m_nPetCount, res.m_nEmptyCount, res.m_ListPetInfo, m_ListType));
+		}
+	}
+
+	// More places unlocked: the box closes and the page shows them.
+	void OnMsg_UnlockGridRes(GameMsgBase msg)
+	{
+		if (((GameMsg_S2C_RequestUnlockPetGridRes)msg).m_nErrorType == 0)
+		{
+			m_UnlockGrid.gameObject.SetActive(false);
+			m_PetInfoList.RefreshCurrent();
 		}
 	}
 
