@@ -352,9 +352,9 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
-        // The pet room's guide played by tap from the room's first word to its end (the egg's tips box, a kitty egg
-        // hatched free, my pets), which the server keeps for the next login and which lets the board's my-pet button
-        // through; then a puppy egg, too high for the incubator (the game's tip), hatches after the incubator's level-up.
+        // The pet room's guide, which the board's my-pet button asks for first, played by tap from the room's first word
+        // to its end (the egg's tips box, a kitty egg hatched free, my pets), which the server keeps for the next login
+        // and which lets the board's my-pet button through; then a puppy egg, too high for the incubator (the game's tip), hatches after the incubator's level-up.
         [Fact]
         public void ThePetGuideIsPlayedToItsEndAndAHigherEggHatchesAfterALevelUp()
         {
@@ -381,7 +381,11 @@ namespace Game.Tests
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(34002) != null));
             PetGuideData.CleanPetGuideData();
             int nLog = Harness.Log.Count;
-            Harness.Run("send map_of_World OnPetsClick");
+            // The board's pet button first asks for the guide, and its Yes leads to the pet room.
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnFriendPet");
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("PetGuide_NotFinish"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Until(() => Harness.Player.Find("UI_PetRoom/m_helpBtnDock/UI_PetGuide") != null));
             string scene = CSceneBehaviour.Current.name;
             foreach (string step in new string[] { "click UI_PetRoom/m_BtnHelp", "click UI_PetGuide", "click UI_PetRoom/m_ScaleNode/m_BtnCloseHelp",
@@ -430,7 +434,7 @@ namespace Game.Tests
             Harness.Run("send " + scene + " FinishReturnRoom");
             Harness.Run("click UI_PetRoom/m_BtnBack");
             Assert.True(Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
-            Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnFriendPet");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PetSystem)));
             Harness.Run("click UI_PetSystem/m_BtnClose");

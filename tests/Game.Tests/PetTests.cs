@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using GameServer;
 using GameServer.Areas;
 using PrideLor.Client.Common;
@@ -128,8 +129,9 @@ namespace Game.Tests
             return Harness.Player.Find(flag.ToString());
         }
 
-        // The feeding window: an exp food chosen from the Exp tab's list with its count leaves the bag and the pet grows
-        // a level (the kitty is no water pet, so each fish snack gives the food's plain exp).
+        // The feeding window: an exp food chosen from the Exp tab's list (its count 1), then tapped again for a count of
+        // 2, leaves the bag and the pet grows a level (the kitty is no water pet, so each fish snack gives the food's
+        // plain exp).
         [Fact]
         public void FeedingFromTheWindowTakesTheFoodAndTheKittyGrows()
         {
@@ -140,6 +142,9 @@ namespace Game.Tests
             Window(UIFlag.UI_PetFeeding);
             Assert.True(Pump(() => Harness.Run("tree UI_PetFeeding/m_FeedingList").Contains("label=\"Fish Snack\"")));
             Harness.Run("click UI_PetFeeding/m_FeedingList/m_FeedGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_GoItemPrefab(Clone)");
+            Harness.Run("click UI_PetFeeding/m_PetInputNumControl/m_BtnConfirm");
+            Assert.Contains("label=\"x1\"", Harness.Run("tree UI_PetFeeding/m_LabelCurItemCount"));
+            Harness.Run("click UI_PetFeeding/m_ItemChoosed");
             Harness.Run("type UI_PetFeeding/m_PetInputNumControl/m_InputNum 2");
             Harness.Run("click UI_PetFeeding/m_PetInputNumControl/m_BtnConfirm");
             Harness.Run("click UI_PetFeeding/m_BtnFeeding");
@@ -209,40 +214,55 @@ namespace Game.Tests
             UIMgr.HideUI(UIFlag.UI_PetUpgrade);
         }
 
-        // The skill window: an active skill is trained a level for its gold.
+        // The skill window: the dance tab's skill and the fight tab's, each tapped in its list, are trained a level for
+        // their gold; without the gold the game asks whether to try anyway (no). The rule's button shows the rule.
         [Fact]
-        public void AnActiveSkillIsTrainedFromTheSkillWindow()
+        public void TheSkillWindowTrainsADanceAndAFightSkill()
         {
-            Carry(s_Kitty.Value);
-            GameObject wnd = Window(UIFlag.UI_PetSkillTraining);
-            wnd.SendMessage("OnCheckSkillTraining", true);
-            PetSkillInfo skill = PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList().Find(s => s.m_bSkillActived && s.m_nSkillCurLevel < s.m_nSkillMaxLevel);
-            ushort nLevel = skill.m_nSkillCurLevel;
-            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            Pet_SkillTrainingControl control = Field<Pet_SkillTrainingControl>(wnd.GetComponent<Pet_SkillWnd>(), "m_SkillTrainingControl");
-            control.ChooseSkill(skill);
-            Harness.Run("wait 0.2");
-            control.gameObject.SendMessage("DoTraining");
-            Assert.True(Pump(() => skill.m_nSkillCurLevel == nLevel + 1), Trace());
-            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 200 * nLevel));
-            UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
+            PetBaseInfo pet = Hatch(34001);
+            Window(UIFlag.UI_PetSkillTraining);
+            const string page = "UI_PetSkillTraining/m_SkillTrainingControl/";
+            foreach (List<PetSkillInfo> skills in new List<PetSkillInfo>[] { pet.m_listDanceSkill, pet.m_listFightSkill })
+            {
+                Harness.Run("click " + page + (skills == pet.m_listDanceSkill ? "m_CheckboxDanceSkill" : "m_CheckboxFightSkill"));
+                Assert.True(Pump(() => Harness.Run("tree " + page + "m_SkillListControl").Contains("label=\"" + skills[0].m_strSkillName + "\"")));
+                Harness.Run("click " + page + "m_SkillListControl/m_SimpleGrid/m_GoSkillPrefab(Clone)");
+                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+                Harness.Run("click " + page + "m_BtnTraining");
+                Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetSkillInfoByID(skills[0].m_nSkillID).m_nSkillCurLevel == 2), Trace());
+                Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 200));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
+            Purse(100, 0, 0);
+            Harness.Run("click " + page + "m_BtnTraining");
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_NotEnoughGlodCoin", string.Empty, "300"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_NoButton");
+            Purse(20000, 5000, 1000);
+            Harness.Run("click UI_PetSkillTraining/m_BtnRule");
+            Assert.Contains("Training raises a skill a level", Harness.Run("tree UI_PetSkillTraining/m_SkillRule"));
+            Harness.Run("click UI_PetSkillTraining/m_SkillRule/m_BtnClose");
+            Harness.Run("click UI_PetSkillTraining/m_BtnClose");
+            Assert.False(UIMgr.IsUIShowing(UIFlag.UI_PetSkillTraining));
         }
 
-        // The skill window's reset: the locked skill stays, the other is swapped for one the pet had not learned.
+        // The skill window's reset: the skill tapped is locked and stays, the other is swapped for one the pet had not
+        // learned.
         [Fact]
         public void AResetKeepsTheLockedSkillAndSwapsTheOther()
         {
             Carry(s_Kitty.Value);
-            GameObject wnd = Window(UIFlag.UI_PetSkillTraining);
-            wnd.SendMessage("OnCheckSkillReset", true);
-            Harness.Run("wait 0.3");
+            Window(UIFlag.UI_PetSkillTraining);
+            Harness.Run("click UI_PetSkillTraining/m_CheckboxSkillReset");
+            const string list = "UI_PetSkillTraining/m_SkillResetControl/m_SkillListControl/m_SimpleGrid/";
+            Assert.True(Pump(() => Harness.Player.Find(list + "m_GoSkillPrefab(Clone)[1]") != null));
             List<PetSkillInfo> before = PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList();
-            // The reset page has chosen the first skill; it is locked.
-            Pet_SkillResetControl control = Field<Pet_SkillResetControl>(wnd.GetComponent<Pet_SkillWnd>(), "m_SkillResetControl");
-            control.gameObject.SendMessage("DoLockSkill");
-            control.gameObject.SendMessage("DoResetSkill");
+            Harness.Run("click " + list + "m_GoSkillPrefab(Clone)");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Harness.Run("click UI_PetSkillTraining/m_SkillResetControl/m_BtnReset");
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[1].m_nSkillID != before[1].m_nSkillID), Trace());
             Assert.Equal(before[0].m_nSkillID, PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[0].m_nSkillID);
+            Harness.Run("click TipsBoxControl/m_OkButton");
             UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
         }
 
@@ -303,6 +323,88 @@ namespace Game.Tests
             Assert.True(Pump(() => Harness.Run("tree UI_PetSystem/m_PetLibrary/m_PetLibraryList").Contains("label=\"Kitty\"")));
             Harness.Run("click UI_PetSystem/m_BtnClose");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_PetSystem));
+        }
+
+        // The pet window's list shows the pets and the empty places, no blank template; its unlock place opens the box,
+        // which asks for a number when confirmed at 0, and unlocks two more places for their gold, which the page shows.
+        [Fact]
+        public void ThePetListUnlocksTwoMorePlaces()
+        {
+            uint nKitty = Carry(s_Kitty.Value).m_nPetID;
+            PetHouse house = ServerRole.Get<PetHouse>();
+            List<PetBaseInfo> pets;
+            int nGrids;
+            lock (Harness.Server.Lock)
+            {
+                // One page: the kitty and at most three more pets (earlier tests hatched others), one empty place.
+                pets = new List<PetBaseInfo>(house.m_Pets);
+                nGrids = house.m_nGrids;
+                house.m_Pets.Clear();
+                house.m_Pets.AddRange(pets.FindAll(p => p.m_nPetID == nKitty || pets.IndexOf(p) < 3));
+                house.m_nGrids = house.m_Pets.Count + 1;
+            }
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            Window(UIFlag.UI_PetSystem);
+            const string box = "UI_PetSystem/m_PetInfoListControl/m_UnlockGrid/";
+            string page = "UI_PetSystem/m_PetInfoListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid";
+            Assert.True(Pump(() => Harness.Player.Find(page + "/m_GoUnlockGrid") != null));
+            string tree = Harness.Run("tree " + page);
+            Assert.Equal(house.m_Pets.Count, Regex.Matches(tree, @"m_GoInfoPrefab\(Clone\)").Count);
+            Assert.Equal(house.m_Pets.Count, Regex.Matches(tree, "m_GoInfoPrefab").Count);
+            Assert.Single(Regex.Matches(tree, "m_GoEmptyGrid"));
+            Harness.Run("click " + page + "/m_GoUnlockGrid");
+            Harness.Run("click " + box + "m_BtnConfirm");
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_InputNum_NumTips"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click " + box + "m_BtnAdd");
+            Harness.Run("click " + box + "m_BtnAdd");
+            Harness.Run("click " + box + "m_BtnConfirm");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => Regex.Matches(Harness.Run("tree " + page), "m_GoEmptyGrid").Count == 3), Trace());
+            Assert.Equal(house.m_Pets.Count + 3, house.m_nGrids);
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 2000));
+            Assert.Null(Harness.Player.Find(box));
+            Harness.Run("click UI_PetSystem/m_BtnClose");
+            lock (Harness.Server.Lock)
+            {
+                house.m_Pets.Clear();
+                house.m_Pets.AddRange(pets);
+                house.m_nGrids = Math.Max(nGrids, pets.Count + 1);
+            }
+        }
+
+        // In the pet room the incubator's window lists the two eggs; the one chosen stands in the incubator and the
+        // remove button takes it out again; a puppy egg, too high for the incubator, is refused with the game's tip.
+        [Fact]
+        public void TheHatchWindowTakesAChosenEggOutAgain()
+        {
+            Give(34001, 1);
+            Give(34002, 1);
+            PetHouse house = ServerRole.Get<PetHouse>();
+            ushort nLevel = house.m_nIncubatorLevel;
+            lock (Harness.Server.Lock) house.m_nIncubatorLevel = 1;
+            Harness.Run("send map_of_World OnPetsClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_PetRoom)), Trace());
+            Harness.Run("send pet_room OnClickHatch");
+            Harness.Run("send pet_room FinishAnimationHatch");
+            Assert.True(Pump(() => Harness.Run("tree UI_PetHatchEgg/m_hatchEggList").Contains("label=\"Kitty Egg\"")));
+            Assert.Contains("label=\"Puppy Egg\"", Harness.Run("tree UI_PetHatchEgg/m_hatchEggList"));
+            string egg = "UI_PetHatchEgg/m_hatchEggList/m_Grid/m_EggPrefab(Clone)[0]";
+            if (!Harness.Run("tree " + egg).Contains("Puppy Egg")) egg = egg.Replace("[0]", "[1]");
+            Harness.Run("click " + egg);
+            Assert.True(Pump(() => Harness.Run("tree pet_room/PetEggPos").Contains("egg_puppy")));
+            Harness.Run("click UI_PetHatchEgg/m_BtnRemoveEgg");
+            Assert.True(Pump(() => !Harness.Run("tree pet_room/PetEggPos").Contains("egg_")));
+            Harness.Run("click " + egg);
+            Assert.True(Pump(() => Harness.Run("tree pet_room/PetEggPos").Contains("egg_puppy")));
+            Harness.Run("send pet_room OnClickHatchBeginHatch");
+            Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_BeginHatch_LevelLow"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_PetHatchEgg/m_BtnClose");
+            Harness.Run("send pet_room FinishReturnRoom");
+            Harness.Run("click UI_PetRoom/m_BtnBack");
+            Assert.True(Pump(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
+            lock (Harness.Server.Lock) house.m_nIncubatorLevel = nLevel;
         }
 
         // The pet mall: an egg's tile chosen in a bundle of five is bought with gold; without the gold the mall
