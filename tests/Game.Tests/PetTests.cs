@@ -122,6 +122,13 @@ namespace Game.Tests
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == PetData.m_PetInfoCurrentCarry.m_nPetMaxLevel));
         }
 
+        // The world's window up (a line switch just before may still be bringing it up; a window opened meanwhile does
+        // not show).
+        static void WorldUp()
+        {
+            Assert.True(Pump(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
+
         static GameObject Window(UIFlag flag)
         {
             UIMgr.ShowUISync(flag, null);
@@ -220,6 +227,7 @@ namespace Game.Tests
         public void TheSkillWindowTrainsADanceAndAFightSkill()
         {
             PetBaseInfo pet = Hatch(34001);
+            WorldUp();
             Window(UIFlag.UI_PetSkillTraining);
             const string page = "UI_PetSkillTraining/m_SkillTrainingControl/";
             foreach (List<PetSkillInfo> skills in new List<PetSkillInfo>[] { pet.m_listDanceSkill, pet.m_listFightSkill })
@@ -331,6 +339,7 @@ namespace Game.Tests
         public void ThePetListUnlocksTwoMorePlaces()
         {
             uint nKitty = Carry(s_Kitty.Value).m_nPetID;
+            WorldUp();
             PetHouse house = ServerRole.Get<PetHouse>();
             List<PetBaseInfo> pets;
             int nGrids;
@@ -380,6 +389,7 @@ namespace Game.Tests
         {
             Give(34001, 1);
             Give(34002, 1);
+            WorldUp();
             PetHouse house = ServerRole.Get<PetHouse>();
             ushort nLevel = house.m_nIncubatorLevel;
             lock (Harness.Server.Lock) house.m_nIncubatorLevel = 1;
