@@ -377,11 +377,15 @@ namespace Game.Tests
                 role.Get<LanternState>().m_Pieces[0] = 4;
             }
             OpenMainPlot("m_BtnThemedArea", "Taiko Land");
-            Harness.Run("send UI_LanternWorld/m_LanternInfo OnClickPiecesBtn");
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_GoPieces");
             Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)[1]") != null, "no pieces");
-            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone) OnCheckPiece true");
-            Until(() => Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_Piece").Contains("m_LabelPieceName label=\"Sneakers\""), "the piece not chosen");
-            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_Piece OnClickExchangeBtn");
+            // The first piece shows; the second's row ticked shows it, the first's shows the first again.
+            string rows = "UI_LanternWorld/m_LanternInfo/m_Piece/m_PieceList/m_SimpleGrid/m_GoPiecePrefab(Clone)";
+            Harness.Run("click " + rows + "[1]/m_CheckBox");
+            Until(() => Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_Piece/m_LabelPieceName").Contains("label=\"" + LanternData.m_ListPiece[1].m_PieceName + "\""), "the second piece not shown");
+            Harness.Run("click " + rows + "/m_CheckBox");
+            Until(() => Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_Piece/m_LabelPieceName").Contains("label=\"Sneakers\""), "the piece not chosen");
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_Piece/m_BtnExchange");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => LanternData.GetPieceInfoByIndex(0).m_PieceCount == 1, "not exchanged");
             Assert.Equal(nMoney - 500, role.m_nMoney);
