@@ -11,6 +11,7 @@ namespace UnityEngine
         internal bool m_bActiveSelf = true;
         internal bool m_bAsset;          // a prefab or a loaded asset: not in the scene, gets no messages
         internal bool m_bPlaceholder;    // stands for what a missing prefab or scene held: answers with blanks
+        internal bool m_bSceneRoot;      // a loaded scene's root: its scene script (X or XScene) is the game's to add
         internal bool m_bLaidOut;        // named by a line of its prefab's layout file
         internal bool m_bKeepOnLoad;
 
@@ -91,7 +92,7 @@ namespace UnityEngine
         {
             foreach (Component c in m_Components)
                 if (type.IsInstanceOfType(c)) return c;
-            if (m_bPlaceholder && !m_bDestroyed) return Blanks.BlankComponent(this, type);
+            if (m_bPlaceholder && !m_bDestroyed && !(m_bSceneRoot && type.Name.EndsWith("Scene"))) return Blanks.BlankComponent(this, type);
             return null;
         }
 

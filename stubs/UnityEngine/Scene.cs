@@ -243,6 +243,7 @@ namespace UnityEngine
             Application.s_LoadedLevelName = level;
             GameObject root = new GameObject(level);
             root.m_bPlaceholder = true;
+            root.m_bSceneRoot = true;
             Type t = FindType(level) ?? FindType(level + "Scene");
             if (t == null || t.IsAbstract) Debug.LogWarning("Scene " + level + ": no script named " + level + " or " + level + "Scene");
             else AddComponent(root, t, true);
