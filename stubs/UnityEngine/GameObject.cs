@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool m_bAsset;          // a prefab or a loaded asset: not in the scene, gets no messages
         internal bool m_bPlaceholder;    // stands for what a missing prefab or scene held: answers with blanks
         internal bool m_bSceneRoot;      // a loaded scene's root: its scene script (X or XScene) is the game's to add
+        internal Component m_SceneScript; // the scene script the loader put on the root, until the game adds its own
         internal bool m_bLaidOut;        // named by a line of its prefab's layout file
         internal bool m_bKeepOnLoad;
 

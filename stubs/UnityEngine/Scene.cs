@@ -66,6 +66,12 @@ namespace UnityEngine
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (rc.m_Type0 != null && !go.m_Components.Exists(x => rc.m_Type0.IsInstanceOfType(x)))
                     AddComponent(go, rc.m_Type0, fillBlanks);
+            // The scene script the loader put on a scene's root gives way to the one the game's code adds itself.
+            if (go.m_SceneScript != null && go.m_SceneScript.GetType() == type)
+            {
+                DestroyNow(go.m_SceneScript);
+                go.m_SceneScript = null;
+            }
             Component c;
             Component.s_PendingOwner = go;
             try { c = (Component)Activator.CreateInstance(type, true); }
@@ -246,7 +252,7 @@ namespace UnityEngine
             root.m_bSceneRoot = true;
             Type t = FindType(level) ?? FindType(level + "Scene");
             if (t == null || t.IsAbstract) Debug.LogWarning("Scene " + level + ": no script named " + level + " or " + level + "Scene");
-            else AddComponent(root, t, true);
+            else root.m_SceneScript = AddComponent(root, t, true);
         }
     }
 }
