@@ -121,7 +121,9 @@ public static class MallUtil
 	}
 
 	/// <summary>
-	/// Groups a goods map (item type to good) by item type: item type to a map of its goods.
+	/// Groups a goods map (item type to good) by item type: item type to a map of its price tiers
+	/// (a tier with a price: its index to the good at that tier, m_nIndexInMap, whose price it
+	/// shows), each with its item.
 	/// oreID gets the first good's item type.
 	/// </summary>
 	public static XQHashtable CreateTypeGoodMap(XQHashtable goodMap, ref uint oreID)
@@ -146,7 +148,18 @@ public static class MallUtil
 				goods = new XQHashtable();
 				typeMap.Add(good.m_nType, goods);
 			}
-			goods.Add(key, good);
+			good.m_ItemInfo = PrideLor.Client.Data.StaticData.ItemDataMgr.GetByID(good.m_nType);
+			uint[] prices = { good.m_nPrice, good.m_nPrice1, good.m_nPrice2, good.m_nPrice3 };
+			for (byte i = 0; i < prices.Length; i++)
+			{
+				if (prices[i] > 0)
+				{
+					MallGood tier = good.Clone();
+					tier.m_nIndexInMap = i;
+					tier.m_nPrice = prices[i];
+					goods.Add(i, tier);
+				}
+			}
 		}
 		return typeMap;
 	}
