@@ -9,6 +9,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.DanceGroup;
+using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.TimeEgg;
 using UnityEngine;
 using Xunit;
@@ -168,15 +169,15 @@ namespace Game.Tests
                 partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.UseDevice, m_Param = new AmusementActionParam_UseItem { m_ItemIndex = 9 } });
                 partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.InviteDevice, m_Param = new AmusementActionParam_Invite { m_RoleID = NewPlayer.MainPlayer.RoleAttr.RoleID } });
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementInvite), "no invitation");
-                Harness.Run("send UI_AmusementInvite OnClickConfirmBtn");
+                Harness.Run("click UI_AmusementInvite/m_BtnConfirm");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting), "no egg to write");
 
                 // Without a message the egg is not written; with one it is, and the partner seals it.
-                Harness.Run("send UI_TimeEggSetting OnClickConfirmBtn");
+                Harness.Run("click UI_TimeEggSetting/m_BtnConfirm");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains("Write a message for the egg first."), "no tip");
                 Harness.Run("click TipsBoxControl/m_OkButton");
                 Harness.Run("type UI_TimeEggSetting/m_InputMsg See you next year");
-                Harness.Run("send UI_TimeEggSetting OnClickConfirmBtn");
+                Harness.Run("click UI_TimeEggSetting/m_BtnConfirm");
                 partner.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.CommitTimeEggInfo);
                 partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.CommitTimeEggInfo, m_Param = new AmusementActionParam_CommitTimeEggInfo { m_strWords = "Me too" } });
                 partner.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = (byte)AmusementActionType.CreateTimeEgg, m_Param = new AmusementActionParam_CreateEgg() });
@@ -202,7 +203,7 @@ namespace Game.Tests
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200, "no gold");
                 Assert.Null(TimeEggData.GetTimeEggByID(AmusementData.m_SceneId));
                 // Closing the reward gets the role off the egg.
-                Harness.Run("send UI_TimeEggReward OnClickConfirmBtn");
+                Harness.Run("click UI_TimeEggReward/m_BtnConfirm");
                 Until(() => AmusementData.m_MeItemIndex < 0, "still on the egg");
                 LeaveRoom(logStart);
             }
@@ -251,6 +252,74 @@ namespace Game.Tests
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_InviteMemberResult_InviteeHasGroup")), "no tip");
                 Harness.Run("click TipsBoxControl/m_OkButton");
                 LeaveRoom(logStart);
+            }
+        }
+
+        // The host of a room: its info takes a new name and a password (one not of letters and digits is refused); its
+        // invite panel, with nobody ticked, says so, and with a friend ticked invites it; the mall opens and goes back
+        // to the room. The friend comes in, takes a device and asks the host onto it: the host sees its card and refuses.
+        [Fact]
+        public void TheHostChangesTheRoomInvitesAFriendAndAnswersAGuestsDeviceRequest()
+        {
+            int logStart = Harness.Log.Count;
+            OpenHall();
+            using (ServerTests.Client pal = new ServerTests.Client(Sex_Type.Female, Harness.Server))
+            {
+                // A friend online: its request, accepted.
+                pal.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callTo = 1, m_callBy = 1 });
+                pal.Expect<GameMsg_S2C_SendFriendApplySuc>();
+                MainLogic.SendMsg(new GameMsg_C2S_AcceptApplication { m_nRoleID = pal.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
+                Until(() => FriendData.IsInFriendList(pal.RoleID) && FriendData.GetFriend(pal.RoleID).IsOnLine, "no friend");
+                Harness.Run("click UI_AmusementHall/m_CreateBtn");
+                Harness.Run("click UI_AmusementHall/m_CreatePanel/m_CreateOkBtn");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
+                try
+                {
+                    Harness.Run("click UI_AmusementRoom/m_RoomBtn");
+                    Harness.Run("type UI_AmusementRoom/m_RoomInfo/m_RoomPwd \u5bc6");
+                    Harness.Run("click UI_AmusementRoom/m_RoomInfo/m_BtnConfirm");
+                    Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Login_RegChinesePwd")), "no tip");
+                    Harness.Run("click TipsBoxControl/m_OkButton");
+                    Harness.Run("type UI_AmusementRoom/m_RoomInfo/m_RoomName Big Fair");
+                    Harness.Run("type UI_AmusementRoom/m_RoomInfo/m_RoomPwd 777");
+                    Harness.Run("click UI_AmusementRoom/m_RoomInfo/m_BtnConfirm");
+                    Until(() => AmusementData.m_RoomName == "Big Fair" && AmusementData.m_HasPwd, "the room not changed");
+
+                    Harness.Run("click UI_AmusementRoom/m_RoomInviteBtn");
+                    Harness.Run("click UI_AmusementRoom/m_Invite/m_BtnConfirm");
+                    Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_InviteNone")), "no tip");
+                    Harness.Run("click TipsBoxControl/m_OkButton");
+                    int n = Array.FindIndex(Harness.Player.Find("UI_AmusementRoom/m_Invite/m_InviteList/m_InviteGrid").GetComponentsInChildren<AmusementUI_InviteItem>(), i => i.m_RoleID == pal.RoleID);
+                    Harness.Run("click UI_AmusementRoom/m_Invite/m_InviteList/m_InviteGrid/m_Prefab(Clone)" + (n > 0 ? "[" + n + "]" : ""));
+                    Harness.Run("click UI_AmusementRoom/m_Invite/m_BtnConfirm");
+                    Assert.Equal(AmusementData.m_RoomId, pal.Expect<GameMsg_S2C_AmusementInviteNotice>().m_RoomID);
+                    Harness.Run("click TipsBoxControl/m_OkButton");
+
+                    Harness.Run("click UI_AmusementRoom/m_BtnMall");
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall), "no mall");
+                    Harness.Run("click UI_Mall/m_BtnClose");
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom), "not back in the room");
+
+                    pal.Send(new GameMsg_C2S_RequestEnterAmusementRoom { m_RoomId = AmusementData.m_RoomId, m_RoomPwd = "777" });
+                    Until(() => AmusementData.GetAmusementPlayerById(pal.RoleID) != null, "the friend not in");
+                    Act(pal, new AmusementActionParam_UseItem { m_ItemIndex = 4 });
+                    Act(pal, new AmusementActionParam_Invite { m_RoleID = NewPlayer.MainPlayer.RoleAttr.RoleID });
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementInvite), "no request");
+                    Harness.Run("click UI_AmusementInvite/m_BtnInfo");
+                    Until(() => Harness.Run("tree UI_InfoCard").Contains(pal.Name), "no card");
+                    Harness.Run("click UI_InfoCard/m_BtnClose");
+                    Harness.Run("click UI_AmusementInvite/m_BtnCancel");
+                    Assert.False(((AmusementActionParam_Response)pal.Expect<GameMsg_S2C_DoAmusementActionSuc>(m => m.m_ActionType == (byte)AmusementActionType.ResponseDevice).m_Param).m_Accept);
+                    LeaveRoom(logStart);
+                }
+                finally
+                {
+                    if (AmusementData.m_RoomId != 0)
+                    {
+                        MainLogic.SendMsg(new GameMsg_C2S_QuitAmusementRoom());
+                        Harness.Until(() => AmusementData.m_RoomId == 0 && InWorld());
+                    }
+                }
             }
         }
 

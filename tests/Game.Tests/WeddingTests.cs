@@ -67,35 +67,84 @@ namespace Game.Tests
             NoExceptionSince(nLogStart);
         }
 
+        // The lobby's message box (its button, the lasting MsgBoxUI_BoxCtrl, takes a tap in the lobby), the nth row
+        // (from the newest) of that name opened: what the message asks shows.
+        static void OpenMessage(string name, int n)
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.UI_Lobby))
+            {
+                Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "no lobby");
+            }
+            Harness.Run("click MsgBoxUI_BoxCtrl");
+            string grid = "UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid";
+            Until(() => Harness.Run("tree " + grid).Contains("\"" + name + "\""), "no message of " + name);
+            int nRow = 0;
+            foreach (UnityEngine.Transform row in Harness.Player.Find(grid).transform)
+            {
+                if (row.name != "m_ItemPreb(Clone)" || !row.gameObject.activeSelf) continue;
+                string path = grid + "/m_ItemPreb(Clone)" + (nRow > 0 ? "[" + nRow + "]" : "");
+                nRow++;
+                if (row.Find("m_txtContent").GetComponent<UILabel>().text == name && n-- == 0)
+                {
+                    Harness.Run("click " + path);
+                    Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
+                    return;
+                }
+            }
+            Assert.Fail("no such message of " + name);
+        }
+
         static Wedding Wed()
         {
             GameServer.Role me = EnterWorld();
             int nLogStart = Harness.Log.Count;
             Wedding wedding = new Wedding();
             wedding.Partner = new Other(me.IsBoy ? Sex_Type.Female : Sex_Type.Male);
+            // The partner asks (with a love letter) on the wire: no screen reaches the asking window (the park's love
+            // seats are not written, and the game hides their button). The request, opened from the lobby's message
+            // box, is refused with the second reason, which the partner gets.
             Give(wedding.Partner.Role, 31017);
             wedding.Partner.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = me.m_nRoleID });
-            MsgBoxInfo request = null;
-            Until(() => (request = MsgBoxData.GetMsgBoxList().Find(i => i.m_UIFlag == UIFlag.UI_Couple_Accept)) != null, "no couple request");
-            UIMgr.ShowUISync(request.m_UIFlag, request.m_WndData, UIFlag.UI_MsgBox);
-            Harness.Run("send UI_Couple_Accept RequestAgree");
+            wedding.Partner.Expect<GameMsg_S2C_SendCoupleApplySuc>();
+            OpenMessage(wedding.Partner.Name, 0);
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Couple_Accept), "no couple request");
+            Harness.Run("click UI_Couple_Accept/m_BtnRefuse");
+            Harness.Run("click UI_Couple_Accept/m_RefuseCon/refuseLabel1");
+            Harness.Run("click UI_Couple_Accept/m_RefuseCon/m_BtnRefuseOk");
+            Assert.Equal(CoupleData.GetRefuseReason(2), wedding.Partner.Expect<GameMsg_S2C_GetCoupleReply>().m_Reason);
+            // Asked again, the role agrees; the older request, opened then, is gone.
+            Give(wedding.Partner.Role, 31017);
+            wedding.Partner.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = me.m_nRoleID });
+            wedding.Partner.Expect<GameMsg_S2C_SendCoupleApplySuc>();
+            Until(() => MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == wedding.Partner.Name).Count == 2, "no second request");
+            OpenMessage(wedding.Partner.Name, 0);
+            Harness.Run("click UI_Couple_Accept/m_BtnAgree");
             Until(() => CoupleData.m_HasCouple, "no couple");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            OpenMessage(wedding.Partner.Name, 1);
+            Harness.Run("click UI_Couple_Accept/m_BtnAgree");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Couple_NoApply")), "no tip");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_Couple_Accept/m_BtnIgnore");
+            Harness.Run("click UI_Lobby/m_ShortCutBoard/m_BtnWorld");
+            Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
 
             // The hall's create panel: a style, a name, no password.
             Give(me, 31018);
             Harness.Run("send map_of_World OnWeddingClick");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
-            Harness.Run("send UI_WeddingHall OnClickCreateBtn");
+            Harness.Run("click UI_WeddingHall/m_CreateRoom");
             Harness.Run("click UI_WeddingHall/m_RoomCreateUI/m_TypeList/m_TypeGrid/m_ItemPreb(Clone)");
             Harness.Run("type UI_WeddingHall/m_RoomCreateUI/m_RoomName Our day");
-            Harness.Run("send UI_WeddingHall/m_RoomCreateUI OnClickCreateBtn");
+            Harness.Run("click UI_WeddingHall/m_RoomCreateUI/m_BtnCreate");
             Until(() => MyWeddingRoomData.m_WeddingRoomId != 0 && Harness.Player.Find("Stage_wedding_outdoor") != null && UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the wedding room");
             uint nRoomID = MyWeddingRoomData.m_WeddingRoomId;
 
             // The room's window locks it with a password.
-            Harness.Run("send UI_WeddingRoom OnClickPasswordBtn");
+            Harness.Run("click UI_WeddingRoom/m_PasswordBtn");
             Harness.Run("type UI_WeddingRoom/m_ChangePwd/m_RoomPwd rose");
-            Harness.Run("send UI_WeddingRoom/m_ChangePwd OnConfirmClick");
+            Harness.Run("click UI_WeddingRoom/m_ChangePwd/m_BtnConfirm");
             Until(() => MyWeddingRoomData.m_bHasPwd && MyWeddingRoomData.m_WeddingRoomPwd == "rose", "no password");
             // The room's red envelope button opens the couple's envelopes; no count is refused.
             Harness.Run("click UI_WeddingRoom/m_BtnRedEnvelope");
@@ -118,6 +167,11 @@ namespace Game.Tests
             wedding.Partner.Expect<GameMsg_S2C_EnterWeddingRoomSuc>();
             Until(() => Harness.Player.Find("Stage_wedding_Indoor") != null && CoupleData.m_MyCoupleInfo.m_HasMarried, "no ceremony");
             wedding.CeremonyShown = wedding.Guest.Expect<GameMsg_S2C_NotifyWeddingStart>().m_GroomId == (me.IsBoy ? me.m_nRoleID : wedding.Partner.RoleID);
+            // The ceremony's machine, at its end, tells the scene, which takes the ceremony's photo.
+            Until(() => Harness.Run("tree Stage_wedding_Indoor/NameFSM").Contains("fsm=start"), "no ceremony's machine");
+            Harness.Run("send Stage_wedding_Indoor OnWeddingEndEvent");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_CommunitySharing), "no photo");
+            Harness.Run("click UI_CommunitySharing/m_BtnClose");
 
             // When it is over the room is no longer valid: its tip's OK leaves it for the world.
             string notValid = SystemTips.GetTipsContent("Wedding_RoomNotValid");
@@ -151,44 +205,91 @@ namespace Game.Tests
             Assert.True(wedding.Married);
         }
 
-        // The married role files from its divorce window (with a parting letter); the partner says a word and agrees:
-        // both are single, the divorce done, and the game's role asks for the ex's wish list and gets its gift.
+        // A press held on a print pad until its print fills (its tween's end): the game asks to confirm.
+        static void HoldPrint(string pad, string question)
+        {
+            Harness.Run("send " + pad + " OnPress true");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains(question), "the print not signed");
+            Harness.Run("send " + pad + " OnPress false");
+        }
+
+        // The married role files from its divorce window by its print (a parting letter bought after the game says it
+        // takes one), and takes it back from the detail; the partner files, and the game's role, from the divorce
+        // notice, agrees by its print: both are single. It says a word, gives the ex two gifts of the mall's list (the
+        // first at its second price) and plays the divorce's animation (its machine's steps) back to the world.
         [Fact]
         public void AMarriedRoleFilesForDivorceAndThePartnerAgrees()
         {
             Wedding wedding = s_Wedding.Value;
             GameServer.Role me = EnterWorld();
             int nLogStart = Harness.Log.Count;
+            string card = "UI_World/m_PersonalBoard/m_Infomation/";
+            if (Harness.Player.Find(card + "m_BtnCoupleSeparate") == null)
+            {
+                Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            }
+            Harness.Run("click " + card + "m_BtnCoupleSeparate");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Divorce), "no divorce window");
+            string sign = SystemTips.GetTipsContent("Divorce_RequestDivorce_1", string.Empty, "Parting Letter");
+            HoldPrint("UI_Divorce/m_Fingerprint", sign);
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Divorce_RequestDivorceNoItem", string.Empty, "Parting Letter")), "no tip");
+            Harness.Run("click TipsBoxControl/m_NoButton");
             Give(me, 31019);
-            UIMgr.ShowUISync(UIFlag.UI_Divorce, true);
-            Harness.Run("send UI_Divorce RequestDivorce");
+            HoldPrint("UI_Divorce/m_Fingerprint", sign);
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => DivorceData.m_DivorceState == 1 && DivorceData.m_DivorceeID == me.m_nRoleID, "no divorce filed");
             wedding.Partner.Expect<GameMsg_S2C_ReciveDivorceAction>(m => m.m_ActInfo.m_ActionType == (int)DivorceActionType.DA_RequestDivorce);
+            Harness.Run("click UI_Divorce/m_Envelope/m_BtnOpen");
+            Harness.Run("click UI_Divorce/m_DetailInfo/m_RemarryBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Until(() => DivorceData.m_DivorceState == 0, "the divorce not taken back");
+            Harness.Run("click UI_Divorce/m_BtnClose");
 
+            Give(wedding.Partner.Role, 31019);
+            wedding.Partner.Send(new GameMsg_C2S_RequestDivorce { m_TargetId = me.m_nRoleID });
+            wedding.Partner.Expect<GameMsg_S2C_RequestDivorceSuc>();
             wedding.Partner.Send(new GameMsg_C2S_DivorceChat { m_ChatContent = "So be it" });
-            wedding.Partner.Send(new GameMsg_C2S_AgreeDivorce());
-            wedding.Partner.Expect<GameMsg_S2C_AgreeDivorceSuc>();
+            Until(() => Harness.Player.Find("DivorceUI_Notice/m_NoticePanel/m_BtnDivorce") != null && DivorceData.m_SubDivorceActList.Exists(a => a.m_Content == "So be it"), "no notice");
+            Harness.Run("click DivorceUI_Notice/m_NoticePanel/m_BtnDivorce");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Divorce), "no divorce window");
+            Harness.Run("click UI_Divorce/m_Envelope/m_BtnOpen");
+            HoldPrint("UI_Divorce/m_DetailInfo/" + (me.IsBoy ? "m_MaleFinger" : "m_FemaleFinger"), SystemTips.GetTipsContent("Divorce_AgreeDivorce"));
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Until(() => !CoupleData.m_HasCouple && DivorceData.m_DivorceState == 2 && DivorceData.m_MaleHasSign && DivorceData.m_FemaleHasSign, "not divorced");
-            Assert.Contains(DivorceData.m_SubDivorceActList, a => a.m_Content == "So be it");
             Assert.Null(wedding.Partner.Role.Get<CoupleState>().m_Partner);
 
-            // The ex's wish, then a gift from it, bought in the mall and mailed to the game's role.
-            wedding.Partner.Send(new GameMsg_C2S_MallDesire { nTypeID = 31017 });
-            wedding.Partner.Expect<GameMsg_S2C_MallDesireResult>();
-            Harness.Run("send UI_Divorce OnClickGiftBtn");
-            Until(() => Harness.Player.Find("UI_Divorce/m_GiftInfo") != null, "no wish list");
-            GameMsg_C2S_DivorceSendGift gift = new GameMsg_C2S_DivorceSendGift { m_TargetId = me.m_nRoleID };
-            gift.AddGood(new PeddleGood { m_nType = 31017, m_nSelIndex = 0, m_nPayType = 3 });
-            wedding.Partner.Send(gift);
-            wedding.Partner.Expect<GameMsg_S2C_DivorceSendGiftSuc>();
-            Until(() => DivorceData.m_SubDivorceActList.Exists(a => a.m_GiftInfo.m_nItemID == 31017), "no gift");
+            Harness.Run("type UI_Divorce/m_DetailInfo/m_DivorceChatInput Take care");
+            Harness.Run("click UI_Divorce/m_DetailInfo/m_BtnSendChat");
+            Until(() => DivorceData.m_SubDivorceActList.Exists(a => a.m_Content == "Take care"), "no word");
+            string gifts = "UI_Divorce/m_GiftInfo/m_GiftList/m_GiftGrid/m_GiftPrefab(Clone)";
+            foreach (string row in new[] { gifts, gifts + "[1]" })
+            {
+                Harness.Run("click UI_Divorce/m_DetailInfo/m_BtnGift");
+                Until(() => Harness.Player.Find(row) != null, "no gifts");
+                Harness.Run("click " + row + "/m_CheckBox");
+                Harness.Run("click UI_Divorce/m_GiftInfo/m_BtnSend");
+                Until(() => Harness.Player.Find("UI_Divorce/m_GiftSend/m_BtnSend") != null, "no gift to send");
+                if (row == gifts)
+                {
+                    Harness.Run("click UI_Divorce/m_GiftSend/m_ExpTypes1");
+                }
+                Harness.Run("click UI_Divorce/m_GiftSend/m_BtnSend");
+                Until(() => Harness.Player.Find("UI_Divorce/m_GiftSend") == null, "the gift not sent");
+            }
+            Until(() => DivorceData.m_SubDivorceActList.FindAll(a => a.m_SenderID == me.m_nRoleID && a.m_GiftInfo.m_nItemID != 0).Count == 2, "no gifts");
+            Assert.Contains(DivorceData.m_SubDivorceActList, a => a.m_SenderID == me.m_nRoleID && a.m_GiftInfo.m_nCount == 5);
 
-            // The divorce's animation plays the two in its scene, and its back button leaves for the world.
-            Harness.Run("send UI_Divorce OnClickPlayBtn");
-            Until(() => Harness.Player.Find("Divorce") != null && UIMgr.IsUIShowing(UIFlag.UI_DivorceAnimation), "no divorce animation");
+            // The divorce's animation plays the two in its scene, an action a step of its machine, then the world.
+            Harness.Run("click UI_Divorce/m_DetailInfo/m_BtnPlay");
+            Until(() => Harness.Player.Find("Divorce/DivorceCtrlFSM") != null && UIMgr.IsUIShowing(UIFlag.UI_DivorceAnimation), "no divorce animation");
             Assert.Equal(wedding.Partner.RoleID, (DivorceData.m_MalePlayer.m_Info.m_nRoleID == me.m_nRoleID ? DivorceData.m_FemalePlayer : DivorceData.m_MalePlayer).m_Info.m_nRoleID);
-            Harness.Run("send UI_DivorceAnimation OnClickBackBtn");
-            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            Assert.Contains("fsm=RequestDivorce", Harness.Run("tree Divorce/DivorceCtrlFSM"));
+            for (int i = 0; i < DivorceData.m_AllDivorceActList.Count && Harness.Player.Find("Divorce") != null; i++)
+            {
+                Harness.Run("send Divorce CheckNextDivorceAction");
+            }
+            Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             NoException(nLogStart);
         }
 
@@ -216,7 +317,7 @@ namespace Game.Tests
                 uint nBoyPt = boy.Role.m_nPt;
                 UIMgr.ShowUISync(UIFlag.UI_SendRedEnvelope, nPairID);
                 Harness.Run("type UI_SendRedEnvelope/m_input 3");
-                Harness.Run("send UI_SendRedEnvelope OnClickSend");
+                Harness.Run("click UI_SendRedEnvelope/m_BtnSend");
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 70, "the envelopes are not paid");
                 Assert.Equal(nBoyPt + 15, boy.Expect<GameMsg_S2C_RefreshPt>().nPt);
@@ -254,23 +355,50 @@ namespace Game.Tests
 
                 Harness.Run("send map_of_World OnWeddingClick");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
-                Harness.Run("send UI_WeddingHall OnClickEnterHallBtn");
+                // The couple's row of the weddings' record: its options bless them once (again, the game says so).
+                string row = null;
+                Until(() => (row = RecordRow(groom.Name)) != null, "the couple not in the record");
+                foreach (string tip in new[] { "Blessing_Success", "Wedding_AlreadyBlessed" })
+                {
+                    Harness.Run("click " + row);
+                    Harness.Run("click UI_WeddingHall/m_WeddingStatusList/m_optionList/m_BtnBless");
+                    Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent(tip)), "no tip " + tip);
+                    Harness.Run("click TipsBoxControl/m_OkButton");
+                }
+                Harness.Run("click UI_WeddingHall/m_EnterHallBtn");
                 string room = "UI_WeddingHall/m_WeddingUI/m_RoomList/m_RoomGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_LeftRoomPrefab(Clone)";
                 Until(() => Harness.Run("tree " + room).Contains("Garden"), "the room is not listed");
                 Harness.Run("click " + room);
                 Until(() => Harness.Player.Find("UI_WeddingHall/m_WeddingUI/m_PwdPanel") != null, "no password asked");
                 Harness.Run("click TipsBoxControl/m_OkButton");
-                Harness.Run("type UI_WeddingHall/m_WeddingUI/m_PwdInput lily");
-                Harness.Run("send UI_WeddingHall/m_WeddingUI OnPwdConfirmClick");
+                Harness.Run("type UI_WeddingHall/m_WeddingUI/m_PwdPanel/m_PwdInput lily");
+                Harness.Run("click UI_WeddingHall/m_WeddingUI/m_PwdPanel/m_BtnConfirm");
                 Until(() => MyWeddingRoomData.m_WeddingRoomId == nRoomID && Harness.Player.Find("Stage_wedding_outdoor") != null && UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the room");
                 Assert.Equal(MyWeddingRoomData.WeddingPlayerType.Groom, (MyWeddingRoomData.WeddingPlayerType)MyWeddingRoomData.GetWeddingGuestById(groom.RoleID).m_PlayerType);
                 Assert.Equal(me.m_nRoleID, groom.Expect<GameMsg_S2C_EnterWeddingPlayer>().m_PlayerInfo.m_RoleId);
 
-                Harness.Run("send UI_WeddingRoom DoLeaveRoom");
+                Harness.Run("click UI_WeddingRoom/m_BtnClose");
+                Harness.Run("click TipsBoxControl/m_YesButton");
                 Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
                 Assert.Equal(me.m_nRoleID, groom.Expect<GameMsg_S2C_QuitWeddingPlayer>().m_QuitPlayerId);
                 NoException(nLogStart);
             }
+        }
+
+        // The path of the record's row of the couple whose groom has that name, if shown.
+        static string RecordRow(string groom)
+        {
+            string grid = "UI_WeddingHall/m_WeddingStatusList/m_simpleGrid";
+            int n = 0;
+            foreach (WeddingHallUI_WeddingStatusItem item in Harness.Player.Find(grid).GetComponentsInChildren<WeddingHallUI_WeddingStatusItem>())
+            {
+                if (item.transform.Find("m_LabGroom").GetComponent<UILabel>().text == groom)
+                {
+                    return grid + "/m_itemPreb(Clone)" + (n > 0 ? "[" + n + "]" : "");
+                }
+                n++;
+            }
+            return null;
         }
 
         // The rules on the wire, on the server of ServerTests.
