@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UICamera: there is no touch screen here; the player delivers a tap, a drag or a
 // key as NGUI's event camera does, through Notify. A touch the player has not set itself is made for the
-// event at the object's screen point (through the UI camera, else the screen centre) and dropped after.
+// event at the object's screen point (through the UI camera, else the screen centre) and dropped after. A press
+// selects the object pressed (an input takes the keys until another object is pressed).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -73,6 +74,7 @@ public class UICamera : MonoBehaviour
 		try
 		{
 			go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+			if (funcName == "OnPress" && obj is bool && (bool)obj) Select(go);
 		}
 		finally
 		{
@@ -82,6 +84,19 @@ public class UICamera : MonoBehaviour
 				currentTouchID = -1;
 			}
 		}
+	}
+
+	static GameObject mSel;
+
+	// A press selects the object pressed, as NGUI's event camera does: the one selected before is told it is not (an
+	// input stops taking the keys), the pressed one that it is.
+	static void Select(GameObject go)
+	{
+		if (mSel == go) return;
+		GameObject old = mSel;
+		mSel = go;
+		if (old != null) old.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
 	}
 
 	static Vector2 ScreenPoint(GameObject go)
