@@ -123,17 +123,16 @@ namespace Game.Tests
             return Pump(() => MyDanceGroupData.m_MyPosition == (ushort)PositionLev.Leader && MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID == MyID);
         });
 
-        // The group window open on the page of that tab; answers the page (the window's field of that name).
-        static T Page<T>(string strTab, string strField) where T : Component
+        // The group window open on the page of that tab (its page m_PAGE, tapped on m_PAGETab); answers the page.
+        static T Page<T>(string strPage) where T : Component
         {
             if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
             {
                 UIMgr.ShowUISync(UIFlag.UI_MyDanceGroup, null);
             }
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
-            GameObject window = Harness.Player.Find("UI_MyDanceGroup");
-            window.SendMessage(strTab);
-            return (T)Field(window.GetComponent<MyDanceGroupUI_Control>(), strField);
+            Harness.RunOk("click UI_MyDanceGroup/m_" + strPage + "Tab");
+            return (T)Field(Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>(), "m_" + strPage);
         }
 
         static object Field(object target, string strName)
@@ -153,7 +152,7 @@ namespace Game.Tests
             Assert.Contains(MyDanceGroupData.m_DanceGroupMemberList, m => m.m_nRoleId == MyID);
             Assert.Equal(s_Founder.GroupID, Harness.Server.World.FindRole(MyID).Get<GroupMembership>().m_nGroupID);
             // The member page's rows show both.
-            Page<MyDanceGroupUI_Member>("OnClickMemberTab", "m_Member");
+            Page<MyDanceGroupUI_Member>("Member");
             string rows = Harness.Run("tree UI_MyDanceGroup/m_Member");
             Assert.Contains("label=\"" + s_Founder.Name + "\"", rows);
             Assert.Contains("label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + "\"", rows);
@@ -208,23 +207,32 @@ namespace Game.Tests
             }
         }
 
-        // The briefing page's announcement, the change-info page's name of a position and the group's profile reach
-        // the group.
+        const string InfoGrid = "UI_MyDanceGroup/m_ChangeInfo/m_DragPanel/m_GoGrid";
+
+        // The briefing page's announcement, the change-info page's title of a position (one another position has is
+        // refused) and the group's profile reach the group, each typed into its input tapped first.
         [Fact]
         public void TheLeaderChangesTheAnnouncementAndThePositionNames()
         {
             Assert.True(s_Leading.Value);
-            MyDanceGroupUI_Manage_Briefing briefing = Page<MyDanceGroupUI_Manage_Briefing>("OnClickBriefingTab", "m_Briefing");
-            ((UIInput)Field(briefing, "m_InputBriefing")).text = "Practice at nine";
-            briefing.SendMessage("OnClickChangeBtn");
+            Page<MyDanceGroupUI_Manage_Briefing>("Briefing");
+            Harness.RunOk("click UI_MyDanceGroup/m_Briefing/m_InputBriefing");
+            Harness.RunOk("type UI_MyDanceGroup/m_Briefing/m_InputBriefing Practice at nine");
+            Harness.RunOk("click UI_MyDanceGroup/m_Briefing/m_ChangeBtn");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strAnnouncement == "Practice at nine"));
 
-            MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
-            ((UIInput)Field(info, "m_NewTitle")).text = "Captain";
-            info.SendMessage("OnClickChangePosTitle");
-            Assert.True(Pump(() => MyDanceGroupData.GetPositionTitle((int)PositionLev.Leader) == "Captain"), MyDanceGroupData.m_MyGroupInfo.m_nTitleName1 + "|" + string.Join("\n", Harness.Log.FindAll(l => l.Contains("EXCEPTION") || l.Contains("ERROR"))));
-            ((UIInput)Field(info, "m_GroupIntro")).text = "Dancing every night";
-            info.SendMessage("OnClickChangeIntro");
+            Page<MyDanceGroupUI_Manage_ChangeInfo>("ChangeInfo");
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup1/m_PosTitleItem3");
+            Harness.RunOk("type " + InfoGrid + "/m_GoGroup1/m_NewTitle " + MyDanceGroupData.GetPositionTitle((int)PositionLev.JuniorMem));
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup1/m_ChangePosTitleBtn");
+            Assert.Contains(SystemTips.GetTipsContent("DanceGroup_SamePosTitle"), Harness.Run("tree TipsBoxControl"));
+            Harness.RunOk("click TipsBoxControl/m_OkButton");
+            Harness.RunOk("type " + InfoGrid + "/m_GoGroup1/m_NewTitle Captain");
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup1/m_ChangePosTitleBtn");
+            Assert.True(Pump(() => MyDanceGroupData.GetPositionTitle((int)PositionLev.ViceLeader) == "Captain"));
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup2/m_GroupIntro");
+            Harness.RunOk("type " + InfoGrid + "/m_GoGroup2/m_GroupIntro Dancing every night");
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup2/m_ChangeIntroBtn");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strProfile == "Dancing every night"));
         }
 
@@ -236,7 +244,7 @@ namespace Game.Tests
             using (Other other = Invited())
             {
                 // The member's row tapped (the list scrolled to it).
-                Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+                Page<MyDanceGroupUI_Manage_MemberControl>("MemberControl");
                 Harness.Run("click " + MemberRow(ControlGrid, "m_ItemPreb", other.Name));
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_ChangeBtn");
                 Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_ChangePos/m_OperaterBtn");
@@ -256,10 +264,12 @@ namespace Game.Tests
         public void TheLeaderRenamesTheGroup()
         {
             Assert.True(s_Leading.Value);
-            MyDanceGroupUI_Manage_ChangeInfo info = Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            Page<MyDanceGroupUI_Manage_ChangeInfo>("ChangeInfo");
             string name = "Beats" + Environment.ProcessId;
-            ((UIInput)Field(info, "m_ChangeName")).text = name;
-            info.SendMessage("OnClickChangeName");
+            // The name's button is on once the name typed (Enter ends the input) is a new one.
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup3/m_ChangeName");
+            Harness.RunOk("type " + InfoGrid + "/m_GoGroup3/m_ChangeName " + name + "\\n");
+            Harness.RunOk("click " + InfoGrid + "/m_GoGroup3/m_ChangeNameBtn");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_strGroupName == name && NewPlayer.MainPlayer.RoleAttr.DanceGroup == name));
         }
 
@@ -274,7 +284,7 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
             Harness.Run("wait 0.2");
             UIMgr.HideUI(UIFlag.UI_Lobby);
-            Page<MyDanceGroupUI_Manage_MemberControl>("OnClickMemberControlTab", "m_MemberControl");
+            Page<MyDanceGroupUI_Manage_MemberControl>("MemberControl");
             Harness.Run("click " + MemberRow(ControlGrid, "m_ItemPreb", s_Founder.Name));
             Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_ViewBtn");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
@@ -295,9 +305,9 @@ namespace Game.Tests
             }
             s_Founder.Send(new GameMsg_C2S_RequestContribute { m_nResACount = 100 });
             Assert.True(Pump(() => MyDanceGroupData.m_DanceGroupMemberList.Find(m => m.m_nRoleId == s_Founder.RoleID).m_nContribution >= PrideLor.Client.Network.SystemSetting.SystemManager.SysMgr.m_DanceGroupMinContri));
-            MyDanceGroupUI_Manage_ChangeLeader page = Page<MyDanceGroupUI_Manage_ChangeLeader>("OnClickChangeLeaderTab", "m_ChangeLeader");
+            Page<MyDanceGroupUI_Manage_ChangeLeader>("ChangeLeader");
             Harness.Run("click " + MemberRow("UI_MyDanceGroup/m_ChangeLeader/m_ChangeLeaderList/m_LeaderGrid", "m_Preb", s_Founder.Name, false));
-            page.SendMessage("OnClickChangeBtn");
+            Harness.RunOk("click UI_MyDanceGroup/m_ChangeLeader/m_ChangeBtn");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nLeaderRoleID == s_Founder.RoleID && MyDanceGroupData.m_MyPosition != (ushort)PositionLev.Leader));
             Harness.Run("click TipsBoxControl/m_OkButton");
@@ -311,12 +321,12 @@ namespace Game.Tests
         public void TheLeaderDismissesTheGroupAndCancelsIt()
         {
             Assert.True(s_Leading.Value);
-            MyDanceGroupUI_Manage_Dismiss page = Page<MyDanceGroupUI_Manage_Dismiss>("OnClickDismissTab", "m_Dismiss");
-            page.SendMessage("OnClickDismissBtn");
+            MyDanceGroupUI_Manage_Dismiss page = Page<MyDanceGroupUI_Manage_Dismiss>("Dismiss");
+            Harness.RunOk("click UI_MyDanceGroup/m_Dismiss/m_DismissBtn");
             Assert.True(Pump(() => (bool)Field(page, "m_IsDismiss")));
             Assert.True(((UIImageButton)Field(page, "m_CancelBtn")).gameObject.activeSelf);
 
-            page.SendMessage("OnClickCancelBtn");
+            Harness.RunOk("click UI_MyDanceGroup/m_Dismiss/m_CancelBtn");
             Assert.True(Pump(() => (bool)Field(page, "m_IsCancelDismiss")));
             Assert.NotEqual(0u, MyDanceGroupData.m_MyGroupId);
         }
@@ -333,7 +343,7 @@ namespace Game.Tests
                 other.Send(new GameMsg_C2S_RequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
                 late.Send(new GameMsg_C2S_RequestEnterDanceGroup { m_nGroupID = MyDanceGroupData.m_MyGroupId });
                 Assert.True(Pump(() => MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == late.RoleID) && MyDanceGroupData.m_ApplyMemberList.Exists(a => a.m_nRoleID == other.RoleID)));
-                Page<MyDanceGroupUI_Member>("OnClickMemberTab", "m_Member");
+                Page<MyDanceGroupUI_Member>("Member");
                 Harness.Run("click UI_MyDanceGroup/m_ApplicationTab");
                 Harness.Run("click " + ApplyRow(other.Name) + "/m_CheckBox");
                 Harness.Run("click UI_MyDanceGroup/m_Application/m_AllowBtn");
@@ -367,14 +377,50 @@ namespace Game.Tests
             return path + "[none]";
         }
 
-        // The record page shows the day's log: who joined.
+        // The record page shows the day's log: who joined; the day chosen from its list of days (yesterday's log is
+        // empty, today's has the row again).
         [Fact]
         public void TheRecordPageShowsWhoJoinedToday()
         {
             Assert.True(s_Joined.Value);
             MyDanceGroupData.m_firstDayRecords.Clear();
-            Page<MyDanceGroupUI_Record>("OnClickRecordTab", "m_Record");
+            Page<MyDanceGroupUI_Record>("Record");
             Assert.True(Pump(() => new List<DanceGroupRecordInfo>(MyDanceGroupData.m_firstDayRecords.Values).Exists(r => r.m_nRoleId == MyID && r.m_strContent.Contains("joined"))));
+            string joined = "label=\"" + NewPlayer.MainPlayer.RoleAttr.RoleName + " joined the group.\"";
+            Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Record/m_recrodList").Contains(joined)));
+            Harness.RunOk("click UI_MyDanceGroup/m_Record/m_changBtn");
+            Harness.RunOk("click UI_MyDanceGroup/m_Record/m_pageItemList/m_DragGrid/m_Prefab(Clone)[1]");
+            Assert.Contains("label=\"" + SystemTips.GetTipsContent("DanceGroup_Record_Yestoday") + "\"", Harness.Run("tree UI_MyDanceGroup/m_Record/m_changeBtnName"));
+            Assert.DoesNotContain(joined, Harness.Run("tree UI_MyDanceGroup/m_Record/m_recrodList"));
+            Harness.RunOk("click UI_MyDanceGroup/m_Record/m_pageItemList/m_DragGrid/m_Prefab(Clone)");
+            Assert.Contains(joined, Harness.Run("tree UI_MyDanceGroup/m_Record/m_recrodList"));
+        }
+
+        // Another member's resources fill the group's (as its contribution does); the upgrade page's button, off while
+        // they were short, raises the group a level.
+        [Fact]
+        public void TheLeaderUpgradesTheGroupOnceItsResourcesAreFull()
+        {
+            Assert.True(s_Leading.Value);
+            Page<MyDanceGroupUI_Upgrade>("Upgrade");
+            MyDanceGroupInfo info = MyDanceGroupData.m_MyGroupInfo;
+            ushort nLevel = info.m_nLevel;
+            GameMsg_C2S_RequestContribute give = new GameMsg_C2S_RequestContribute { m_nResACount = info.m_nResAMax - info.m_nResA, m_nResBCount = info.m_nResBMax - info.m_nResB, m_nResCCount = info.m_nResCMax - info.m_nResC };
+            Assert.Contains("error: m_UpgradeBtn is disabled", Harness.Run("click UI_MyDanceGroup/m_Upgrade/m_UpgradeBtn"));
+            uint[] counts = { give.m_nResACount, give.m_nResBCount, give.m_nResCCount };
+            lock (Harness.Server.Lock)
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    if (counts[i] > 0) Harness.Server.World.GiveItem(s_Founder.Role, 31012 + (uint)i, (ushort)counts[i], -1);
+                }
+            }
+            s_Founder.Send(give);
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nResA >= MyDanceGroupData.m_MyGroupInfo.m_nResAMax && MyDanceGroupData.m_MyGroupInfo.m_nResB >= MyDanceGroupData.m_MyGroupInfo.m_nResBMax
+                && MyDanceGroupData.m_MyGroupInfo.m_nResC >= MyDanceGroupData.m_MyGroupInfo.m_nResCMax));
+            Page<MyDanceGroupUI_Upgrade>("Upgrade");
+            Harness.RunOk("click UI_MyDanceGroup/m_Upgrade/m_UpgradeBtn");
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nLevel == nLevel + 1));
         }
 
         // The shop page lists the goods (the item table's expendables) by name; with no contribution yet an
@@ -383,7 +429,7 @@ namespace Game.Tests
         public void TheShopListsItsGoodsAndRefusesOneBeyondTheContribution()
         {
             Assert.True(s_Joined.Value);
-            Page<MyDanceGroupUI_Shop>("OnClickShopTab", "m_Shop");
+            Page<MyDanceGroupUI_Shop>("Shop");
             Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop").Contains("label=\"Rename Card\"")));
             Harness.Run("click UI_MyDanceGroup/m_Shop/m_manageShop/m_shopGrid/m_ItemPreb(Clone)/m_exchangeBtn");
             Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContributionLack"))));
@@ -395,7 +441,7 @@ namespace Game.Tests
         public void TheLeaderUnlocksAndSavesANewBadge()
         {
             Assert.True(s_Leading.Value);
-            Page<MyDanceGroupUI_Manage_ChangeInfo>("OnClickChangeInfoTab", "m_ChangeInfo");
+            Page<MyDanceGroupUI_Manage_ChangeInfo>("ChangeInfo");
             MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
             control.RequestUnlockDanceGroupTuanhui(2);
             control.RequestSelectDanceGroupTuanhui(1);
