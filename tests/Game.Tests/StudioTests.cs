@@ -8,6 +8,7 @@ using GameServer;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.StaticData;
 using PrideLor.Client.Data.Studio;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Login;
 using PrideLor.Client.Network.Mall;
@@ -49,8 +50,8 @@ namespace Game.Tests
             return NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(nType);
         }
 
-        // The game's role rents a studio from the studio building (the theme's cards go), leaves it and comes back
-        // to it, renews it (cards again, more time) and closes it.
+        // The game's role rents a studio of two from the studio building (the theme's cards go), leaves it and comes
+        // back to it, opens the bag from it and comes back, renews it (cards again, more time) and closes it.
         [Fact]
         public void ARoleRentsItsStudioComesBackToItRenewsAndClosesIt()
         {
@@ -65,32 +66,39 @@ namespace Game.Tests
 
             Harness.Run("send map_of_World OnStudioClick");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create), "no studio building");
-            // The building's first theme is the single studio.
-            Harness.Run("click UI_Studio_Create/m_CreateItems0");
-            Harness.Run("click TipsBoxControl/m_YesButton");
-            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioType == StudioType.Single, "not in the studio");
-            CStudioThemeInfo theme = StudioInfoMgr.GetThemeInfoByID((uint)StudioType.Single);
+            // The building's second theme is the studio of several.
+            Harness.RunOk("click UI_Studio_Create/m_CreateItems1");
+            Harness.RunOk("click TipsBoxControl/m_YesButton");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioType == StudioType.Multiple, "not in the studio");
+            CStudioThemeInfo theme = StudioInfoMgr.GetThemeInfoByID((uint)StudioType.Multiple);
             Assert.Equal(nCards + 5 - theme.m_nRequiredItemCount, Count(StudioCard));
             Assert.True(StudioData.m_Me.m_bHost);
 
             // Out of it by the back button, and in again from the building, where the theme shows as open.
-            Harness.Run("send UI_Studio_Interior OnBackClickEvent");
-            Harness.Run("click TipsBoxControl/m_YesButton");
+            Harness.RunOk("click UI_Studio_Interior/m_BtnClose");
+            Harness.RunOk("click TipsBoxControl/m_YesButton");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the studio");
-            Until(() => Harness.Player.Find("UI_Studio_Create/m_CreateItems0/m_Select") != null, "the theme does not show as open");
-            Harness.Run("click UI_Studio_Create/m_CreateItems0");
+            Until(() => Harness.Player.Find("UI_Studio_Create/m_CreateItems1/m_Select") != null, "the theme does not show as open");
+            Harness.RunOk("click UI_Studio_Create/m_CreateItems1");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_StudioId != 0, "not back in the studio");
 
+            // The bag from the other buttons' group, closed back into the studio.
+            Harness.RunOk("click UI_Studio_Interior/m_BtnOtherGroup");
+            Harness.RunOk("click UI_Studio_Interior/m_OtherGroupObj/m_BtnItemBag");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag), "no bag");
+            Harness.RunOk("click UI_ItemBag/m_BtnClose");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior), "not back from the bag");
+
             float fBefore = StudioData.m_StudioTimeRemain;
-            Harness.Run("send UI_Studio_Interior OnClickRenew");
-            Harness.Run("click TipsBoxControl/m_YesButton");
+            Harness.RunOk("click UI_Studio_Interior/m_RenewalsImageBtn");
+            Harness.RunOk("click TipsBoxControl/m_YesButton");
             Until(() => StudioData.m_StudioTimeRemain > fBefore, "not renewed");
             Assert.Equal(nCards + 5 - theme.m_nRequiredItemCount - theme.m_nRenewRequirtedItemCount, Count(StudioCard));
 
-            Harness.Run("send UI_Studio_Interior OnCloseSutdioClickEvent");
-            Harness.Run("click TipsBoxControl/m_YesButton");
+            Harness.RunOk("click UI_Studio_Interior/m_CloseImageBtn");
+            Harness.RunOk("click TipsBoxControl/m_YesButton");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the closed studio");
-            Harness.Run("send UI_Studio_Create OnBackBtnClickEvent");
+            Harness.RunOk("click UI_Studio_Create/m_BtnClose");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             NoFaultSince(nLog);
         }
@@ -123,7 +131,7 @@ namespace Game.Tests
                 Assert.True(StudioData.IsHost(host.RoleID));
                 Assert.False(StudioData.m_Me.m_bHost);
 
-                Harness.Run("send UI_Studio_Interior OnBeginClickEvent");
+                Harness.RunOk("click UI_Studio_Interior/m_BeginImageBtn");
                 GameMsg_S2C_NotifyStudioPlayerState ready = host.Expect<GameMsg_S2C_NotifyStudioPlayerState>();
                 Assert.Equal(me, ready.m_nRoleID);
                 Assert.Equal((byte)StudioPlayerState.Ready, ready.m_nRoleState);
@@ -147,13 +155,92 @@ namespace Game.Tests
                 FieldInfo pose = typeof(StudioData).GetField("mGroupActionIndex", BindingFlags.NonPublic | BindingFlags.Static);
                 Until(() => (byte)pose.GetValue(null) == nPose, "the pose was not played");
 
-                Harness.Run("send UI_Studio_Interior OnEndPhotoCallback");
+                Harness.RunOk("click PhotoCaptureControl/m_PhotoIcon");
                 Until(() => Harness.Server.World.FindRole(me).Get<GameServer.Areas.StudioPhotos>().m_nCount > 0, "the photo was not counted");
 
                 host.Send(new GameMsg_C2S_StudioKickOutPlayer { m_PlayerRoleId = me });
                 Assert.Equal(me, host.Expect<GameMsg_S2C_StudioKickOutPlayerSuc>().m_PlayerRoleId);
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the studio");
-                Harness.Run("send UI_Studio_Create OnBackBtnClickEvent");
+                Harness.RunOk("click UI_Studio_Create/m_BtnClose");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            }
+            NoFaultSince(nLog);
+        }
+
+        // The game's role hosts a studio of two: it invites its friend from the invitation dialog, who comes in; the
+        // start is refused while the guest is not ready, then starts the shooting; the curtain and both group poses
+        // (each paid with an energy card) reach the guest; the names hide, the preview hides the window and shows it
+        // again, the photo is counted; the host's close puts the guest out.
+        [Fact]
+        public void ARoleHostsItsFriendInItsStudioOfTwo()
+        {
+            uint me = InWorld();
+            int nLog = Harness.Log.Count;
+            using (ServerTests.Client guest = new ServerTests.Client(OtherSex(), Harness.Server))
+            {
+                MainLogic.SendMsg(new PrideLor.Client.Network.Friend.GameMsg_C2S_FriendApplication { m_nRoleID = guest.RoleID, m_callTo = 1, m_callBy = 1 });
+                guest.Expect<PrideLor.Client.Network.Friend.GameMsg_S2C_FriendApplication>();
+                guest.Send(new PrideLor.Client.Network.Friend.GameMsg_C2S_AcceptApplication { m_nRoleID = me, m_nCallBy = 1, m_nCallTo = 1 });
+                Until(() => FriendData.IsInFriendList(guest.RoleID), "no friend");
+                // Studio and energy cards from the mall, as its buy button sends them.
+                uint nEnergy = Count(EnergyCard);
+                GameMsg_C2S_MallBuy buy = new GameMsg_C2S_MallBuy();
+                buy.AddGood(new PeddleGood { m_nType = StudioCard, m_nSelIndex = 1, m_nPayType = 3 });
+                buy.AddGood(new PeddleGood { m_nType = EnergyCard, m_nSelIndex = 1, m_nPayType = 3 });
+                MainLogic.SendMsg(buy);
+                Until(() => Count(EnergyCard) == nEnergy + 5, "no cards bought");
+
+                Harness.Run("send map_of_World OnStudioClick");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create), "no studio building");
+                Harness.RunOk("click UI_Studio_Create/m_CreateItems1");
+                Harness.RunOk("click TipsBoxControl/m_YesButton");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_Me.m_bHost, "not in the studio");
+                Harness.RunOk("click UI_Studio_Interior/m_InviteImageBtn");
+                string row = "UI_Studio_Interior/m_InviteCtrl/m_Grid/m_RowPrefab(Clone)";
+                Assert.Contains("label=\"" + guest.Name + "\"", Harness.Run("tree " + row));
+                Harness.RunOk("click " + row + "/m_Check");
+                Harness.RunOk("click UI_Studio_Interior/m_InviteCtrl/m_BtnInvite");
+                guest.Send(new GameMsg_C2S_InviteeStudioResponse { m_bAccept = true, m_nRoomID = guest.Expect<GameMsg_S2C_InviteeStudioNotice>().m_nRoomID });
+                Until(() => Harness.Run("tree UI_Studio_Interior/m_PlayerList").Contains("label=\"" + guest.Name + "\""), "the guest did not come in");
+                Harness.RunOk("click TipsBoxControl/m_OkButton");
+
+                Harness.RunOk("click UI_Studio_Interior/m_BeginImageBtn");
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Stuido_ChangeStateError_NotAllPlayerReady")), "the start was not refused");
+                Harness.RunOk("click TipsBoxControl/m_OkButton");
+                guest.Send(new GameMsg_C2S_StudioChangePlayerState { m_State = (byte)StudioPlayerState.Ready });
+                guest.Expect<GameMsg_S2C_StudioChangePlayerStateSuc>();
+                Harness.RunOk("click UI_Studio_Interior/m_BeginImageBtn");
+                Assert.Equal((byte)StudioState.Ready, guest.Expect<GameMsg_S2C_NotifyChangeStudioState>().m_StudioState);
+                Until(() => StudioData.StudioState == StudioState.Ready, "the shooting did not start");
+
+                ushort nCurtain = StudioData.GetNextCurtainID();
+                Harness.RunOk("click UI_Studio_Interior/m_ChangeCurtainImageBtn");
+                Assert.Equal(nCurtain, guest.Expect<GameMsg_S2C_NotifyChangeCurtain>().m_CurtainIndex);
+                // The group poses' panel and its two poses.
+                Harness.RunOk("click UI_Studio_Interior/m_MultipleImageBtn");
+                string poses = "UI_Studio_Interior/m_MultipleGroupObj/m_StudioUIActionList/m_ItemGrid/m_ItemPreb(Clone)";
+                foreach (string pose in new[] { poses, poses + "[1]" })
+                {
+                    Harness.RunOk("click " + pose);
+                    Harness.RunOk("click TipsBoxControl/m_YesButton");
+                    guest.Expect<GameMsg_S2C_NotifyChangeMovement>();
+                }
+                Until(() => Count(EnergyCard) == nEnergy + 3, "the poses took no energy cards");
+
+                Harness.RunOk("click UI_Studio_Interior/m_BtnOtherGroup");
+                Harness.RunOk("click UI_Studio_Interior/m_OtherGroupObj/m_BtnShowName");
+                Assert.Contains("label=\"" + SystemTips.GetTipsContent("Studio_ShowNameTxt") + "\"", Harness.Run("tree UI_Studio_Interior/m_OtherGroupObj"));
+                int nPhotos = Harness.Server.World.FindRole(me).Get<GameServer.Areas.StudioPhotos>().m_nCount;
+                Harness.RunOk("click PhotoCaptureControl/m_PhotoIcon");
+                Until(() => Harness.Server.World.FindRole(me).Get<GameServer.Areas.StudioPhotos>().m_nCount > nPhotos, "the photo was not counted");
+                Harness.RunOk("click UI_Studio_Interior/m_PreviewUI/m_BtnPreview");
+                Harness.RunOk("click UI_Studio_Interior/m_PreviewUI/m_BtnPreview");
+
+                Harness.RunOk("click UI_Studio_Interior/m_CloseImageBtn");
+                Harness.RunOk("click TipsBoxControl/m_YesButton");
+                guest.Expect<GameMsg_S2C_StudioClosedNotification>();
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && StudioData.m_StudioId == 0, "not out of the closed studio");
+                Harness.RunOk("click UI_Studio_Create/m_BtnClose");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             }
             NoFaultSince(nLog);
