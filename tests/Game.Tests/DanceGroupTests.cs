@@ -594,13 +594,14 @@ namespace Game.Tests
             }
         }
 
-        // The leader takes the ceremony's notice from the message box and opens it; the ceremony starts in its hall with
-        // the newcomers as rookies and ends, sending the leader back to the world.
+        // The leader takes the ceremony's notice from the message box and opens it; in the hall the newcomer who came in
+        // shows on the guest list, whose row asks for its card, and the leader's introduction is saved; the ceremony
+        // starts in its hall with the newcomers as rookies and ends, sending the leader back to the world.
         [Fact]
         public void TheLeaderHoldsTheCeremonyFromItsNotice()
         {
             Assert.True(s_Leading.Value);
-            using (new CeremonyClock(3, 3))
+            using (new CeremonyClock(8, 3))
             using (Other newcomer = Invited())
             {
                 MsgBoxInfo notice = null;
@@ -609,6 +610,17 @@ namespace Game.Tests
                 // What the message box's item does when tapped.
                 notice.m_Target.SendMessage(notice.m_FunctionName, notice.m_WndData);
                 Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_DanceGroupCeremonyRoom)));
+                newcomer.Send(new GameMsg_C2S_RequestEnterCeremony());
+                string row = "UI_DanceGroupCeremonyRoom/m_GuestList/m_SimpleGrid/m_GoGuestPrefab(Clone)";
+                Assert.True(Pump(() => Harness.Run("tree " + row).Contains("label=\"" + newcomer.Name + "\"")));
+                int nAsked = Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_AskPlayerInfo")).Count;
+                Harness.RunOk("click " + row);
+                Assert.True(Pump(() => Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_AskPlayerInfo")).Count > nAsked));
+                Harness.RunOk("click UI_DanceGroupCeremonyRoom/m_Intruduction/m_InputIntruduction");
+                Harness.RunOk("type UI_DanceGroupCeremonyRoom/m_Intruduction/m_InputIntruduction I lead the steps.");
+                Harness.RunOk("click UI_DanceGroupCeremonyRoom/m_Intruduction/m_BtnSave");
+                Assert.True(Pump(() => Harness.Server.World.FindRole(MyID).Get<GroupMembership>().m_strCeremonyIntro == "I lead the steps."));
                 Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_DanceGroupCeremony)));
                 Assert.Contains("label=\"" + newcomer.Name + "\"", Harness.Run("tree UI_DanceGroupCeremony"));
                 Assert.True(Pump(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World) && !DanceGroupCeremonyData.m_bHasRoom));
