@@ -167,8 +167,8 @@ namespace Game.Tests
             NoFaultSince(nLog);
         }
 
-        // The game's role hosts a studio of two: it invites its friend from the invitation dialog, who comes in; the
-        // start is refused while the guest is not ready, then starts the shooting; the curtain and both group poses
+        // The game's role hosts a studio of two: it invites its friend from the invitation dialog, who comes in; its
+        // single pose plays; the start is refused while the guest is not ready, then starts the shooting; the curtain and both group poses
         // (each paid with an energy card) reach the guest; the names hide, the preview hides the window and shows it
         // again, the photo is counted; the host's close puts the guest out.
         [Fact]
@@ -204,6 +204,7 @@ namespace Game.Tests
                 Until(() => Harness.Run("tree UI_Studio_Interior/m_PlayerList").Contains("label=\"" + guest.Name + "\""), "the guest did not come in");
                 Harness.RunOk("click TipsBoxControl/m_OkButton");
 
+                Harness.RunOk("click UI_Studio_Interior/m_SingleImageBtn");
                 Harness.RunOk("click UI_Studio_Interior/m_BeginImageBtn");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Stuido_ChangeStateError_NotAllPlayerReady")), "the start was not refused");
                 Harness.RunOk("click TipsBoxControl/m_OkButton");
