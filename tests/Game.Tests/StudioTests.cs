@@ -167,6 +167,20 @@ namespace Game.Tests
             NoFaultSince(nLog);
         }
 
+        // The invitation dialog's row (one of the friends offered) of that name.
+        static string InviteRow(string name)
+        {
+            string grid = "UI_Studio_Interior/m_InviteCtrl/m_Grid";
+            int n = 0;
+            foreach (UnityEngine.Transform row in Harness.Player.Find(grid).transform)
+            {
+                if (!row.gameObject.activeSelf) continue;
+                if (row.GetComponentInChildren<UILabel>().text == name) return grid + "/m_RowPrefab(Clone)" + (n > 0 ? "[" + n + "]" : "");
+                n++;
+            }
+            return grid + "/none";
+        }
+
         // The game's role hosts a studio of two: it invites its friend from the invitation dialog, who comes in; its
         // single pose plays; the start is refused while the guest is not ready, then starts the shooting; the curtain and both group poses
         // (each paid with an energy card) reach the guest; the names hide, the preview hides the window and shows it
@@ -196,9 +210,7 @@ namespace Game.Tests
                 Harness.RunOk("click TipsBoxControl/m_YesButton");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior) && StudioData.m_Me.m_bHost, "not in the studio");
                 Harness.RunOk("click UI_Studio_Interior/m_InviteImageBtn");
-                string row = "UI_Studio_Interior/m_InviteCtrl/m_Grid/m_RowPrefab(Clone)";
-                Assert.Contains("label=\"" + guest.Name + "\"", Harness.Run("tree " + row));
-                Harness.RunOk("click " + row + "/m_Check");
+                Harness.RunOk("click " + InviteRow(guest.Name) + "/m_Check");
                 Harness.RunOk("click UI_Studio_Interior/m_InviteCtrl/m_BtnInvite");
                 guest.Send(new GameMsg_C2S_InviteeStudioResponse { m_bAccept = true, m_nRoomID = guest.Expect<GameMsg_S2C_InviteeStudioNotice>().m_nRoomID });
                 Until(() => Harness.Run("tree UI_Studio_Interior/m_PlayerList").Contains("label=\"" + guest.Name + "\""), "the guest did not come in");
