@@ -88,6 +88,12 @@ namespace Game.Tests
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag), "no bag");
             Harness.RunOk("click UI_ItemBag/m_BtnClose");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior), "not back from the bag");
+            // And the mall, left back into the studio.
+            Harness.RunOk("click UI_Studio_Interior/m_BtnOtherGroup");
+            Harness.RunOk("click UI_Studio_Interior/m_OtherGroupObj/m_BtnMall");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall), "no mall");
+            Harness.RunOk("click UI_Mall/m_BtnClose");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior), "not back from the mall");
 
             float fBefore = StudioData.m_StudioTimeRemain;
             Harness.RunOk("click UI_Studio_Interior/m_RenewalsImageBtn");
