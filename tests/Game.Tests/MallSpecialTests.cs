@@ -223,15 +223,17 @@ namespace Game.Tests
 
         const string GroupBuying = "UI_SpecialMall/m_GroupBuying";
 
-        // The group buying goes to the page typed: tapped, its page box keeps the number within its pages; the auction
-        // searches its lots by name and leaves the search.
+        // The group buying goes to the page typed: its page box, tapped, typed into and left, keeps the number within
+        // its pages; the auction searches its lots by name and leaves the search.
         [Fact]
         public void TheGroupBuyingGoesToThePageTypedAndTheAuctionSearchesItsLots()
         {
             OpenSale("m_BtnGroupBuying", "m_GroupBuying/m_Page", "label=\"1/");
             int last = PageCount(GroupBuying);
-            Harness.Run("type " + GroupBuying + "/m_InputPage 99");
             Harness.Run("click " + GroupBuying + "/m_InputPage");
+            Harness.Run("type " + GroupBuying + "/m_InputPage 99");
+            // A tap elsewhere ends the input, which keeps the number within the pages.
+            Harness.Run("click " + GroupBuying + "/m_Page");
             Assert.True(Pump(() => Harness.Run("tree " + GroupBuying + "/m_InputPage").Contains("input=\"" + last + "\"")));
             Harness.Run("click " + GroupBuying + "/m_BtnGoTo");
             Assert.True(ShowsPage(GroupBuying, last, last));
