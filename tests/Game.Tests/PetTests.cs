@@ -510,9 +510,20 @@ namespace Game.Tests
         public void TheLevelUpPageRaisesTheBoughtClothAndShowsItsSuccess()
         {
             Assert.True(s_InWorld.Value);
-            // The page takes the first blouse the role holds: those it has already (bought in the mall) are put aside.
+            // The page takes the first blouse the role holds: those it has already (bought in the mall, maybe worn) are
+            // put aside.
             List<CItemBase> own;
-            lock (Harness.Server.Lock) own = new List<CItemBase>(ServerRole.Column(Item_Column.ItemBagColumn_ClothCapsule).Values).FindAll(i => i.m_ItemInfo.m_nType == 10202);
+            lock (Harness.Server.Lock)
+            {
+                own = new List<CItemBase>(ServerRole.Column(Item_Column.ItemBagColumn_ClothCapsule).Values).FindAll(i => i.m_ItemInfo.m_nType == 10202);
+                SortedDictionary<ushort, CItemBase> worn = ServerRole.Column(Item_Column.ItemPlayerColumn_ClothCapsule);
+                foreach (CItemBase item in new List<CItemBase>(worn.Values).FindAll(i => i.m_ItemInfo.m_nType == 10202))
+                {
+                    ushort nPos = new List<ushort>(worn.Keys).Find(k => worn[k] == item);
+                    worn.Remove(nPos);
+                    ItemsArea.SendSlot(Harness.Server.SessionOf(ServerRole.m_nRoleID), Item_Column.ItemPlayerColumn_ClothCapsule, nPos, null, 10202);
+                }
+            }
             own.ForEach(i => SetBagCloth(i.m_nIndex, null));
             Assert.True(Pump(() => Held(10202) == 0));
             ushort nIndex = GiveCloth(10202);
