@@ -436,21 +436,32 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_OkButton");
         }
 
-        // The badge unlocked (as the change-info page asks) is chosen and saved for the group.
+        // The badge unlocked (as the change-info page asks) is chosen in the logo's chooser and saved for the group; a
+        // locked one is refused with the game's tip.
         [Fact]
         public void TheLeaderUnlocksAndSavesANewBadge()
         {
             Assert.True(s_Leading.Value);
             Page<MyDanceGroupUI_Manage_ChangeInfo>("ChangeInfo");
-            MyDanceGroupUI_Control control = Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>();
-            control.RequestUnlockDanceGroupTuanhui(2);
-            control.RequestSelectDanceGroupTuanhui(1);
-            MyDanceGroupUI_ChangeTuanhui chooser = (MyDanceGroupUI_ChangeTuanhui)Field(control, "m_ChangeTuanhui");
-            Assert.True(Pump(() => ((List<bool>)Field(chooser, "m_UnlockStates")).Count == 3));
-            chooser.SelectBadge(2);
-            chooser.SelectEffect(MyDanceGroupData.m_MyGroupInfo.m_nEffect);
-            Assert.True(chooser.CheckBadgeLockState());
-            control.RequestSaveDanceGroupTuanhui(null);
+            Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>().RequestUnlockDanceGroupTuanhui(2);
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("m_OkButton")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            string chooser = "UI_MyDanceGroup/m_ChangeInfo/m_ChangeTuanhui";
+            string logo = "UI_MyDanceGroup/m_ChangeInfo/m_DragPanel/m_GoGrid/m_GoGroup0/";
+            void Pick(string badge)
+            {
+                Harness.RunOk("click " + logo + "m_GroupLogo");
+                Harness.RunOk("click " + chooser + "/m_BadgeTab");
+                Assert.True(Pump(() => Harness.Run("tree " + chooser).Contains("label=\"" + badge + "\"")), Harness.Run("tree " + chooser));
+                Harness.RunOk("click " + MemberRow(chooser + "/m_DragPanel/m_Grid", "m_ItemPreb", badge));
+                Harness.RunOk("click " + chooser + "/m_ConfirmBtn");
+                Harness.RunOk("click " + logo + "m_ChangeLogoBtn");
+            }
+            Pick("Crown Badge");
+            Assert.Contains(SystemTips.GetTipsContent("DanceGroup_TuanhuiChangeBadgeOrEffectError"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Pick("Heart Badge");
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nBadge == 2));
             Harness.Run("click TipsBoxControl/m_OkButton");
         }
