@@ -218,6 +218,28 @@ namespace Game.Tests
             return true;
         }
 
+        // The row of the grid whose tree shows the label's text (NAME[N] among its active siblings of one name).
+        public static string RowWith(string strGrid, string strText)
+        {
+            int nSame = 0;
+            string strLast = null;
+            foreach (UnityEngine.Transform row in Player.Find(strGrid).transform)
+            {
+                if (!row.gameObject.activeSelf)
+                {
+                    continue;
+                }
+                nSame = row.name == strLast ? nSame + 1 : 0;
+                strLast = row.name;
+                string path = strGrid + "/" + row.name + (nSame > 0 ? "[" + nSame + "]" : "");
+                if (Run("tree " + path).Contains("label=\"" + strText + "\""))
+                {
+                    return path;
+                }
+            }
+            return strGrid + "/none";
+        }
+
         // Nothing the game logged since then was an exception.
         public static void NoExceptionSince(int nLog)
         {

@@ -124,19 +124,6 @@ namespace Game.Tests
             return Harness.Run("tree " + path);
         }
 
-        // The row of the window's list whose label shows the text.
-        static string RowWith(string strGrid, string strText)
-        {
-            foreach (Transform row in Harness.Player.Find(strGrid).transform)
-            {
-                if (row.gameObject.activeSelf && Tree(strGrid + "/" + row.name).Contains("label=\"" + strText + "\""))
-                {
-                    return strGrid + "/" + row.name;
-                }
-            }
-            return strGrid + "/none";
-        }
-
         // Two mails (a note, a gift of two speakers): the gift is read and its speakers taken, a second take is
         // refused; the note is deleted.
         [Fact]

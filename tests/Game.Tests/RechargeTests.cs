@@ -23,28 +23,6 @@ namespace Game.Tests
             return Harness.Run("tree " + path);
         }
 
-        // The row of the grid whose tree shows the label's text (NAME[N] among its active siblings of one name).
-        static string RowWith(string strGrid, string strText)
-        {
-            int nSame = 0;
-            string strLast = null;
-            foreach (Transform row in Harness.Player.Find(strGrid).transform)
-            {
-                if (!row.gameObject.activeSelf)
-                {
-                    continue;
-                }
-                nSame = row.name == strLast ? nSame + 1 : 0;
-                strLast = row.name;
-                string path = strGrid + "/" + row.name + (nSame > 0 ? "[" + nSame + "]" : "");
-                if (Tree(path).Contains("label=\"" + strText + "\""))
-                {
-                    return path;
-                }
-            }
-            return strGrid + "/none";
-        }
-
         // Nothing was recharged (billing answers unpaid), and the window says so at its first stage; the stages are
         // paged; the award asks for a recharge, which goes to the platform's billing and brings nothing.
         [Fact]
