@@ -374,10 +374,8 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             int logStart = Harness.Log.Count;
-            UnityEngine.GameObject board = new UnityEngine.GameObject("Board");
-            board.AddComponent<PersonalBoard_Information>();
-            Harness.Run("send Board OnChangeImageClickEvent");
-            UnityEngine.Object.Destroy(board);
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnChangeImage");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PhotoUpload)));
             Harness.Run("click UI_PhotoUpload/m_BtnUpload");
             Assert.True(Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Upload_Error_Data"))));
@@ -559,7 +557,7 @@ namespace Game.Tests
             }
         }
 
-        // The game's role asks for a park room (as the activity window's button does) and comes into the park;
+        // The game's role asks for a park room by the festival window's button and comes into the park;
         // it invites another role, who comes in; its pose reaches the room; it leaves for the world.
         [Fact]
         public void TheGamesRoleOpensAParkRoomWhereItsGuestAndPoseArrive()
@@ -568,10 +566,9 @@ namespace Game.Tests
             int logStart = Harness.Log.Count;
             using (Other guest = new Other("Fair" + Environment.ProcessId))
             {
-                UnityEngine.GameObject window = new UnityEngine.GameObject("Xuliang");
-                window.AddComponent<ActivityXuliangUI_Control>();
-                Harness.Run("send Xuliang OnFindHimClickEvent");
-                UnityEngine.Object.Destroy(window);
+                Harness.Run("send map_of_World OnXuliangClick");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityXuliang)));
+                Harness.Run("click UI_ActivityXuliang/m_BtnFindHim");
                 Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom));
                 Assert.True(AmusementData.m_IsHost);
 
@@ -580,10 +577,11 @@ namespace Game.Tests
                 guest.Send(new GameMsg_C2S_AmusementInviteResponse { m_bAccept = true, m_nRoomID = AmusementData.m_RoomId });
                 Assert.True(Until(() => AmusementData.GetAmusementPlayerById(guest.RoleID) != null));
 
-                Harness.Run("send UI_AmusementRoom OnClickActionBtn");
+                Harness.Run("click UI_AmusementRoom/m_BtnAction");
                 Assert.True(Until(() => AmusementData.m_MePoseID != 0));
 
-                Harness.Run("send UI_AmusementRoom DoLeaveRoom");
+                Harness.Run("click UI_AmusementRoom/m_BackBtn");
+                Harness.Run("click TipsBoxControl/m_YesButton");
                 Assert.True(Until(() => AmusementData.m_RoomId == 0 && InWorld()));
             }
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));

@@ -452,7 +452,7 @@ namespace Game.Tests
             Harness.Run("send map_of_World OnPetsClick");
             Assert.True(Pump(() => Harness.Player.Find("UI_PetRoom/m_helpBtnDock/UI_PetGuide") != null), Trace());
             Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("PetGuide_NormalClick"), Harness.Run("tree UI_PetRoom/m_helpBtnDock/UI_PetGuide"));
-            Harness.Run("send UI_PetRoom OnClick_BackToWorld");
+            Harness.Run("click UI_PetRoom/m_BtnBack");
             Assert.True(Pump(() => InWorld() && Harness.Player.Find("map_of_World") != null));
         }
 
@@ -684,11 +684,11 @@ namespace Game.Tests
             Harness.Run("wait 0.3");
             ItemBagControl bag = Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>();
             bag.OnClickItem(BagCloth(nIndex));
-            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Harness.Run("click UI_ItemBag/m_BtnUse");
             Assert.True(Pump(() => BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) != null));
 
             bag.OnClickItem(BagCloth(nIndex));
-            Harness.Run("send UI_ItemBag OnClickUseBtn");
+            Harness.Run("click UI_ItemBag/m_BtnUse");
             Assert.True(Pump(() => !BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) == null));
             UIMgr.HideUI(UIFlag.UI_ItemBag);
         }
