@@ -590,17 +590,17 @@ namespace Game.Tests
             Assert.True(s_InWorld.Value);
             Harness.Run("send map_of_World OnClothEffectClick");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
-            Harness.Run("send UI_ClothEffect OnClickLibrary");
+            Harness.Run("click UI_ClothEffect/m_MainUI/m_BtnLibrary");
             string suit = "UI_ClothEffect/m_LibraryCtrl/m_LibraryGrid/m_CellPrefab(Clone)/m_ItemPrefab(Clone)";
             Assert.True(Pump(() => Harness.Run("tree " + suit + "[1]").Contains("m_LabelSuitName label=")));
             string name = Harness.Player.Find(suit + "[1]/m_LabelSuitName").GetComponent<UILabel>().text;
             Assert.NotEqual(name, Harness.Player.Find(suit + "/m_LabelSuitName").GetComponent<UILabel>().text);
-            Harness.Run("send " + suit + "[1] OnClickEvent");
+            Harness.Run("click " + suit + "[1]");
             Assert.True(Pump(() => Harness.Run("tree UI_ClothEffect/m_DetailCtrl/m_DetailItem").Contains("label=\"" + name + "\"")));
-            Harness.Run("send UI_ClothEffect/m_DetailCtrl/m_Rainbow/m_ArrayRainBowItem2 OnClickItem");
+            Harness.Run("click UI_ClothEffect/m_DetailCtrl/m_Rainbow/m_ArrayRainBowItem2");
             Assert.True(Pump(() => Harness.Player.Find("UI_ClothEffect/m_DetailPreview/m_ColorSprite") != null));
             Assert.Equal(PrideLor.Client.Logic.ClothEffect.ClothEffectData.GetClothColorSpriteName(ClothEffectSevenColorType.Yellow), Harness.Player.Find("UI_ClothEffect/m_DetailPreview/m_ColorSprite").GetComponent<UISprite>().spriteName);
-            Harness.Run("send UI_ClothEffect OnClickClose");
+            Harness.Run("click UI_ClothEffect/m_MainUI/m_BtnClose");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -669,7 +669,9 @@ namespace Game.Tests
 
             pal.Dispose();
             Assert.True(Pump(() => !FriendData.m_FriendList.Find(f => f.m_nRoleID == pal.RoleID).IsOnLine));
-            Harness.Run("send UI_Friend OnMyFriendClickEvent true");
+            // The list shown again (its tab, already lit, is lit again from another).
+            Harness.Run("click UI_Friend/blackFriendCheckBox");
+            Harness.Run("click UI_Friend/myFriendCheckBox");
             Assert.True(Pump(() => (row = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
             Assert.Contains("levelLabel label=\"**\"", Harness.Run("tree " + row));
             Assert.Contains("stateLabel label=\"**\"", Harness.Run("tree " + row));
@@ -773,7 +775,7 @@ namespace Game.Tests
             }
             Assert.DoesNotContain(ChatData.GetChatsCurrent(), c => c.Txt == "Hi#3##4#");
             Harness.Run("click UI_Chat/m_BtnClose");
-            Harness.Run("send UI_Lobby OnBackBtnClick");
+            Harness.Run("click UI_Lobby/m_BackBtn");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -885,10 +887,10 @@ namespace Game.Tests
             Assert.True(s_InWorld.Value);
             Assert.True(MsgBoxData.NewsCount > 0);
             UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
-            Harness.Run("send UI_MsgBox OnClickNewsTab");
+            Harness.Run("click UI_MsgBox/m_NewsTab");
             Assert.True(Pump(() => MsgBoxData.GetNewsInfo(1) != null));
             // Once fetched, the tab shows them from what it keeps.
-            Harness.Run("send UI_MsgBox OnClickNewsTab");
+            Harness.Run("click UI_MsgBox/m_NewsTab");
             Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")));
             UIMgr.HideUI(UIFlag.UI_MsgBox);
         }

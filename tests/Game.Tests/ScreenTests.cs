@@ -141,7 +141,6 @@ namespace Game.Tests
             Assert.Contains("totalActPrice label=\"" + cloth.m_nPrice * cloth.m_nDiscount / 100 + "\"", tree);
 
             Harness.Run("click UI_MallCart/cartGrid/prefabCartGoods(Clone)/m_TierBoxes2");
-            Harness.Run("send UI_MallCart/cartGrid/prefabCartGoods(Clone) OnActivate true");
             Assert.Contains("totalActPrice label=\"" + cloth.m_nPrice2 * cloth.m_nDiscount / 100 + "\"", Harness.Run("tree UI_MallCart"));
             cloth.m_nIndexInMap = 0;
             UIMgr.HideUI(UIFlag.UI_MallCart);
