@@ -2,25 +2,38 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Badge and effect chooser of the group: the badge and effect chosen and which of them the
-/// group has unlocked (as the server's select reply lists them, by id order from 1).
+/// Badge and effect chooser of the group: the badge and effect chosen, which of the two its grid lists (the tab
+/// shown) and which of them the group has unlocked (as the server's select replies list them, by id order from 1).
 /// </summary>
 public class MyDanceGroupUI_ChangeTuanhui : MonoBehaviour
 {
 	public ushort m_selectBadgeId = 0;
 	public ushort m_selectEffectId = 0;
+	/// <summary>
+	/// 1 badges, 2 effects: the type the select reply gives the states of and an unlock asks for.
+	/// </summary>
+	public ushort m_nType = 1;
 
-	private List<bool> m_UnlockStates = new List<bool>();
+	private List<bool> m_BadgeStates = new List<bool>();
+	private List<bool> m_EffectStates = new List<bool>();
 
 	void OnEnable()
 	{
 		m_selectBadgeId = MyDanceGroupData.m_MyGroupInfo.m_nBadge;
 		m_selectEffectId = MyDanceGroupData.m_MyGroupInfo.m_nEffect;
+		m_nType = 1;
 	}
 
 	public void SetUnlockStates(List<bool> states)
 	{
-		m_UnlockStates = states;
+		if (m_nType == 2)
+		{
+			m_EffectStates = states;
+		}
+		else
+		{
+			m_BadgeStates = states;
+		}
 	}
 
 	public void SelectBadge(ushort badgeId)
@@ -38,18 +51,30 @@ public class MyDanceGroupUI_ChangeTuanhui : MonoBehaviour
 	/// </summary>
 	public bool CheckBadgeLockState()
 	{
-		return IsUnlocked(m_selectBadgeId, MyDanceGroupData.m_MyGroupInfo.m_nBadge)
-			&& IsUnlocked(m_selectEffectId, MyDanceGroupData.m_MyGroupInfo.m_nEffect);
+		return IsUnlocked(1, m_selectBadgeId) && IsUnlocked(2, m_selectEffectId);
 	}
 
-	private bool IsUnlocked(ushort id, ushort current)
+	public bool IsUnlocked(ushort type, ushort id)
 	{
+		ushort current = type == 2 ? MyDanceGroupData.m_MyGroupInfo.m_nEffect : MyDanceGroupData.m_MyGroupInfo.m_nBadge;
+		List<bool> states = type == 2 ? m_EffectStates : m_BadgeStates;
 		if (id == current || id == 0)
 		{
 			return true;
 		}
 		int index = id - 1;
-		return index < m_UnlockStates.Count && m_UnlockStates[index];
+		return index < states.Count && states[index];
+	}
+
+	void OnClickBadgeTab()
+	{
+		m_nType = 1;
+	}
+
+	void OnClickEffectTab()
+	{
+		m_nType = 2;
+		NGUITools.FindInParents<MyDanceGroupUI_Control>(gameObject).RequestSelectDanceGroupTuanhui(2);
 	}
 
 	void OnClickCloseBtn()

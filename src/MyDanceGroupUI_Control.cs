@@ -51,6 +51,7 @@ public class MyDanceGroupUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_CANCEL_DISMISS_DANCE_GROUP_RESULT, OnCancelDismissResult);
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_DANCE_GROUP_SELECT_TYPE_RETURN, OnSelectTuanhuiResult);
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_DANCE_GROUP_SAVE_BADGE_RETURN, OnSaveTuanhuiResult);
+		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_DANCE_GROUP_UNLOCK_BADGE_RETURN, OnUnlockTuanhuiResult);
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_REQUEST_UPGRADE_RESULT, OnUpgradeResult);
 		NetObserver.AddNetMsgProcessor(6984, OnShopInfoResult);
 		NetObserver.AddNetMsgProcessor(6985, OnShopExchangeResult);
@@ -210,6 +211,7 @@ public class MyDanceGroupUI_Control : UIWnd
 	public void RequestUnlockDanceGroupTuanhui(ushort unlockId)
 	{
 		GameMsg_C2S_UnlockDanceGroupTuanhui msg = new GameMsg_C2S_UnlockDanceGroupTuanhui();
+		msg.m_nTye = m_ChangeTuanhui.m_nType;
 		msg.m_nUnlockId = unlockId;
 		MainLogic.SendMsg(msg);
 	}
@@ -363,6 +365,18 @@ public class MyDanceGroupUI_Control : UIWnd
 	{
 		GameMsg_S2C_SelectDanceGroupTuanhuiResult res = (GameMsg_S2C_SelectDanceGroupTuanhuiResult)msg;
 		m_ChangeTuanhui.SetUnlockStates(res.m_stateList);
+	}
+
+	/// <summary>
+	/// An unlock done: the chooser asks the states again, so its row picks and the save passes.
+	/// </summary>
+	void OnUnlockTuanhuiResult(GameMsgBase msg)
+	{
+		GameMsg_S2C_UnlockDanceGroupTuanhuiResult res = (GameMsg_S2C_UnlockDanceGroupTuanhuiResult)msg;
+		if (res.m_nErrorCode == 0)
+		{
+			RequestSelectDanceGroupTuanhui(res.m_nType);
+		}
 	}
 
 	void OnSaveTuanhuiResult(GameMsgBase msg)

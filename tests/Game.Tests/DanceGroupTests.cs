@@ -436,31 +436,30 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_OkButton");
         }
 
-        // The badge unlocked (as the change-info page asks) is chosen in the logo's chooser and saved for the group; a
-        // locked one is refused with the game's tip.
+        // A locked badge of the logo's chooser is unlocked by its tap and yes (the row tapped twice asks again after the
+        // success, and that yes is told it is unlocked already), then a tap picks it and it is saved for the group.
         [Fact]
         public void TheLeaderUnlocksAndSavesANewBadge()
         {
             Assert.True(s_Leading.Value);
             Page<MyDanceGroupUI_Manage_ChangeInfo>("ChangeInfo");
-            Harness.Player.Find("UI_MyDanceGroup").GetComponent<MyDanceGroupUI_Control>().RequestUnlockDanceGroupTuanhui(2);
-            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains("m_OkButton")));
-            Harness.Run("click TipsBoxControl/m_OkButton");
             string chooser = "UI_MyDanceGroup/m_ChangeInfo/m_ChangeTuanhui";
             string logo = "UI_MyDanceGroup/m_ChangeInfo/m_DragPanel/m_GoGrid/m_GoGroup0/";
-            void Pick(string badge)
-            {
-                Harness.RunOk("click " + logo + "m_GroupLogo");
-                Harness.RunOk("click " + chooser + "/m_BadgeTab");
-                Assert.True(Pump(() => Harness.Run("tree " + chooser).Contains("label=\"" + badge + "\"")), Harness.Run("tree " + chooser));
-                Harness.RunOk("click " + MemberRow(chooser + "/m_DragPanel/m_Grid", "m_ItemPreb", badge));
-                Harness.RunOk("click " + chooser + "/m_ConfirmBtn");
-                Harness.RunOk("click " + logo + "m_ChangeLogoBtn");
-            }
-            Pick("Crown Badge");
-            Assert.Contains(SystemTips.GetTipsContent("DanceGroup_TuanhuiChangeBadgeOrEffectError"), Harness.Run("tree TipsBoxControl"));
+            Harness.RunOk("click " + logo + "m_GroupLogo");
+            Harness.RunOk("click " + chooser + "/m_BadgeTab");
+            Assert.True(Pump(() => Harness.Run("tree " + chooser).Contains("label=\"Heart Badge\"")), Harness.Run("tree " + chooser));
+            string row = MemberRow(chooser + "/m_DragPanel/m_Grid", "m_ItemPreb", "Heart Badge");
+            Harness.RunOk("click " + row);
+            Harness.RunOk("click " + row);
+            Harness.Run("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_Tuanhui_UnlockSuc"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
-            Pick("Heart Badge");
+            Harness.RunOk("click TipsBoxControl/m_YesButton");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_Tuanhui_Error_3"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.RunOk("click " + row);
+            Harness.RunOk("click " + chooser + "/m_ConfirmBtn");
+            Harness.RunOk("click " + logo + "m_ChangeLogoBtn");
             Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nBadge == 2));
             Harness.Run("click TipsBoxControl/m_OkButton");
