@@ -83,7 +83,7 @@ namespace Game.Tests
             Assert.True(Until(() => ChatData.GetChatsCurrent().Exists(c => c.Txt == "Hello lobby" && c.SendRoleName == name)));
             // Back to the world, where the other tests start.
             Run("click UI_Chat/m_BtnClose");
-            Run("send UI_Lobby OnBackBtnClick");
+            Run("click UI_Lobby/m_BackBtn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -191,7 +191,7 @@ namespace Game.Tests
                 Run("click TipsBoxControl/m_OkButton");
                 Assert.Equal(nChances - 1, FriendRecommendData.m_nRefreshChance);
                 Run("click UI_FriendRecommend/m_CloseBtn");
-                Run("send UI_Lobby OnBackBtnClick");
+                Run("click UI_Lobby/m_BackBtn");
                 Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             }
         }

@@ -46,7 +46,7 @@ namespace Game.Tests
         {
             EnterRoom();
             ChooseSong(mode, 101);
-            Harness.Run("send UI_Room OnClickStartBtn");
+            Harness.Run("click UI_Room/m_StartBtn");
             Tap(mode, taps);
         }
 
@@ -65,10 +65,8 @@ namespace Game.Tests
                     Thread.Sleep(5);
                     foreach (string tap in taps)
                     {
-                        // A touch or a message to an object, else a tap on the object at that path, while it shows.
-                        bool send = tap.StartsWith("send ");
-                        string path = send ? tap.Split(' ')[1] : tap;
-                        Harness.Run(tap.StartsWith("touch ") ? tap : Harness.Player.Find(path) == null ? "wait 0.1" : send ? tap : "click " + tap);
+                        // A touch, else a tap on the object at that path, while it shows.
+                        Harness.Run(tap.StartsWith("touch ") ? tap : Harness.Player.Find(tap) == null ? "wait 0.1" : "click " + tap);
                     }
                 }
             }
@@ -102,7 +100,7 @@ namespace Game.Tests
         // and its mode.
         static void ChooseSong(SongMode mode, ushort nMusic)
         {
-            Harness.Run("send UI_Room OnClickChooseMusicBtn");
+            Harness.Run("click UI_Room/m_ChooseMusicBtn");
             Harness.Run("click UI_MusicChoose/m_ModeBtns/" + mode);
             string item = null;
             for (int i = 0; i < 10 && item == null; ++i)
@@ -145,7 +143,7 @@ namespace Game.Tests
         {
             EnterRoom();
             ChooseSong(SongMode.Audition, 101);
-            Harness.Run("send UI_Room OnClickStartBtn");
+            Harness.Run("click UI_Room/m_StartBtn");
             Until(() => Harness.Player.Find("UI_Audition/m_Animation") != null, "no match");
             AuditionAnimation anim = Harness.Player.Find("UI_Audition/m_Animation").GetComponent<AuditionAnimation>();
             FieldInfo open = typeof(AuditionAnimation).GetField("mRoundOpen", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -262,7 +260,7 @@ namespace Game.Tests
                 Harness.Run("click UI_Lobby/m_RoomPwdUI/m_ConfirmBtn");
                 Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the room");
                 Assert.Equal(RoomData.Me.RoleID, host.Expect<GameMsg_S2C_EnterPlayer>().m_PlayerInfo.m_nRoleID);
-                Harness.Run("send UI_Room DoLeaveRoom");
+                LeaveRoom();
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
         }
@@ -299,7 +297,7 @@ namespace Game.Tests
                 other.Send(new GameMsg_C2S_EndRoom());
                 Assert.True(Tap(SongMode.Rhythm, "touch Began", "UI_Rhythm/m_Animation/m_Blocking", "touch Ended", "UI_Rhythm/m_Animation/m_Blocking") > 0);
                 Assert.Contains("label=\"" + other.Name + "\"", Harness.Run("tree UI_Room"));
-                Harness.Run("send UI_Room DoLeaveRoom");
+                LeaveRoom();
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
         }
@@ -312,18 +310,18 @@ namespace Game.Tests
             EnterRoom();
             using (ServerTests.Client friend = new ServerTests.Client(Sex_Type.Male, Harness.Server))
             {
-                Harness.Run("send UI_Room OnClickInviteBtn");
+                Harness.Run("click UI_Room/m_InviteBtn");
                 string row = null;
                 Until(() => (row = FindRow(friend.Name)) != null, "the friend is not offered");
                 Harness.Run("click " + row + "/m_Check");
-                Harness.Run("send UI_Room/m_InviteUI OnClickInviteBtn");
+                Harness.Run("click UI_Room/m_InviteUI/m_BtnInvite");
                 Assert.Equal(RoomData.RoomID, friend.Expect<GameMsg_S2C_InviteeNotice>().m_nRoomID);
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_InviteSuc")), "no answer");
                 Harness.Run("click TipsBoxControl/m_OkButton");
                 friend.Send(new GameMsg_C2S_InviteeResponse { m_bAccept = true, m_nRoomID = RoomData.RoomID });
                 Until(() => Harness.Run("tree UI_Room").Contains("label=\"" + friend.Name + "\""), "the friend did not come in");
 
-                Harness.Run("send UI_Room OnClickRedTeamBtn");
+                Harness.Run("click UI_Room/m_RedTeamBtn");
                 Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
                 Assert.Contains("label=\"" + SystemTips.GetTipsContent("Room_Team_RED") + "\"", Harness.Run("tree UI_Room"));
                 Assert.Equal(RoomData.Me.RoleID, friend.Expect<GameMsg_S2C_UpdateRoleRoomTeamInfo>().m_RoleTeamInfo.m_nRoleID);
@@ -333,14 +331,14 @@ namespace Game.Tests
                 Harness.Run("click UI_Room/m_StartBtn");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_StartFail")), "the start was not refused");
                 Harness.Run("click TipsBoxControl/m_OkButton");
-                Harness.Run("send UI_Room OnClickNoTeamBtn");
+                Harness.Run("click UI_Room/m_NoTeamBtn");
                 Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
                 // The last team member leaving makes the room a room of single dancers again.
                 friend.Send(new GameMsg_C2S_JoinRoomTeam { m_TeamType = (byte)RoomTeamColor.BLUE });
                 Until(() => RoomData.DanceMode == RoomDanceMode.TEAM, "no team room");
                 friend.Send(new GameMsg_C2S_QuitRoom());
                 Until(() => RoomData.DanceMode == RoomDanceMode.SINGLE, "still a team room");
-                Harness.Run("send UI_Room DoLeaveRoom");
+                LeaveRoom();
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
 
@@ -356,9 +354,9 @@ namespace Game.Tests
                 // What the message box's item does when tapped.
                 UIMgr.ShowUISync(invitation.m_UIFlag, invitation.m_WndData, UIFlag.UI_MsgBox);
                 Assert.Contains("label=\"" + host.Name + "\"", Harness.Run("tree UI_Invitee"));
-                Harness.Run("send UI_Invitee OnClickAcceptBtn");
+                Harness.Run("click UI_Invitee/m_AcceptBtn");
                 Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the host's room");
-                Harness.Run("send UI_Room DoLeaveRoom");
+                LeaveRoom();
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
         }
@@ -376,11 +374,18 @@ namespace Game.Tests
             return null;
         }
 
+        // The room's back button and its tip's Yes: the role leaves the room.
+        static void LeaveRoom()
+        {
+            Harness.Run("click UI_Room/m_BackBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
+        }
+
         // The role out of its room, in the world.
         static void EnterWorld()
         {
             EnterRoom();
-            Harness.Run("send UI_Room DoLeaveRoom");
+            LeaveRoom();
             Until(() => !RoomData.IsHost && Harness.Player.Find("map_of_World") != null, "not back in the world");
         }
 
@@ -400,11 +405,7 @@ namespace Game.Tests
         [InlineData(SongMode.Rainbow, "UI_GuideRainbow")]
         public void EachGuideStartsFromTheSettings(SongMode mode, string window)
         {
-            EnterWorld();
-            UIMgr.ShowUISync(UIFlag.UI_AllGameSetting);
-            Harness.Run("send UI_AllGameSetting OnClickGuideTab");
-            Harness.Run("send UI_AllGameSetting/m_ViewGuide ViewGuide " + mode);
-            Until(() => Harness.Player.Find("Stage_guide") != null && Harness.Player.Find(window) != null, "no guide");
+            OpenGuide(mode, window);
             Harness.Run("wait 5");
         }
 
@@ -530,7 +531,7 @@ namespace Game.Tests
         {
             EnterRoom();
             ChooseSong(SongMode.HeartBeat, 101);
-            Harness.Run("send UI_Room OnClickStartBtn");
+            Harness.Run("click UI_Room/m_StartBtn");
             Until(() => Harness.Player.Find("UI_HeartBeat/m_TGAni") != null, "no match");
             int logStart = Harness.Log.Count;
             Transform check = Harness.Player.Find("UI_HeartBeat/m_TGAni/m_CheckPos").transform;
