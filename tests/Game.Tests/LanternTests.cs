@@ -41,6 +41,17 @@ namespace Game.Tests
             Until(() => Harness.Run("tree UI_LanternWorld").Contains("label=\"" + zone + "\""), "no zones");
         }
 
+        // The zone's return (where the zone shows) and the lantern screen's close lead back to the world.
+        static void BackToWorld()
+        {
+            if (Harness.Player.Find("UI_LanternZone") != null)
+            {
+                Harness.Run("click UI_LanternZone/m_BtnReturn");
+            }
+            Harness.Run("click UI_LanternWorld/m_BtnClose");
+            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+        }
+
         // A classic stage struck as README says, until its result: each round's balls pressed as they show (a chain
         // pressed on its first ball and dragged along its lines), then the drum as the bar reaches the check line.
         static void StrikeClassicStage()
@@ -185,8 +196,7 @@ namespace Game.Tests
             Until(() => Harness.Run("tree " + next.Replace("/m_StageBtn", "")).Contains("m_Stars0\n"), "the won stage's stars not on the map");
 
             // And back to the world, where the other tests go on.
-            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
-            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            BackToWorld();
         }
 
         // The themed plot's taiko stage: its info's start button opens the help props (the lantern's two, with how many
@@ -255,8 +265,7 @@ namespace Game.Tests
             // The won stage tapped on the map shows its info with its stars.
             Harness.Run("click UI_LanternZone/m_StagePageList/m_Grid/m_Prefab(Clone)/m_Grid/m_Prefab(Clone)/m_StageBtn");
             Until(() => Harness.Run("tree UI_LanternZone/m_StageInfo").Contains("m_Stars0\n"), "the stage's stars not shown");
-            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
-            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            BackToWorld();
         }
 
         // The lantern screen's crystal trade shows its two trades and buys the crystals of one for its gold; with too
@@ -300,8 +309,7 @@ namespace Game.Tests
             }
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), line => line.StartsWith("EXCEPTION"));
 
-            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
-            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            BackToWorld();
         }
 
         // Star dust rubs the lantern from its screen (the first time after the star dust's story): the reward comes
@@ -323,14 +331,16 @@ namespace Game.Tests
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
             Harness.Run("click UI_LanternStory/m_BtnSkip");
             Until(() => Harness.Player.Find("UI_LanternWorld/m_LanternInfo/m_StarDust") != null, "no lantern to rub");
-            // Rubbed to and fro enough times.
-            Harness.Run("send UI_LanternWorld/m_LanternInfo/m_StarDust OnRubSuc");
+            // Rubbed to and fro enough times in one press, as README says.
+            string dust = "UI_LanternWorld/m_LanternInfo/m_StarDust";
+            Harness.Run("send " + dust + " OnPress true");
+            for (int i = 0; i < 6; ++i) Harness.Run("send " + dust + " OnDrag " + (i % 2 == 0 ? "10,0" : "-10,0"));
+            Harness.Run("send " + dust + " OnPress false");
             Until(() => Harness.Run("tree UI_LanternWorld").Contains("m_LabelDustCount label=\"10\""), "not rubbed");
             Assert.Equal(nMoney + 300, role.m_nMoney);
             Assert.NotNull(NewPlayer.MainPlayer.RoleItem.GetItemByType(Harness.Server.World.Items.List.FindLast(info => info.IsExpandable() && info.m_anType[1] == CItemInfo.Expendable_Normal).m_nType));
 
-            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
-            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            BackToWorld();
         }
 
         // The role's skip cards pass the first two stages (as the result window asks); the six stars open the first
@@ -359,8 +369,7 @@ namespace Game.Tests
             Assert.Equal(nMoney + 500, role.m_nMoney);
             Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(LanternData.m_StarRewardList[0].m_Reward[0].m_nItemID) != null, "no cloth");
 
-            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
-            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            BackToWorld();
         }
 
         // Pieces won in the themed stages are exchanged on the themed page for their cloth, the gold paid.
@@ -392,8 +401,7 @@ namespace Game.Tests
             Until(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(11401) == nHeld + 1, "no cloth");
             Harness.Run("click TipsBoxControl/m_OkButton");
 
-            Harness.Run("send UI_LanternWorld OnClickBackToWorld");
-            Until(() => CSceneBehaviour.Current != null && CSceneBehaviour.Current.GetComponent<WorldScene>() != null && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
+            BackToWorld();
         }
 
         // A role on the wire dances a stage with these marks in one round; answers the stage's end.
