@@ -349,10 +349,12 @@ namespace Game.Tests
                 uint nRoom = host.Expect<GameMsg_S2C_CreateRoomSuc>().m_RoomInfo.m_nRoomID;
                 host.Send(new GameMsg_C2S_InvitePlayer { mInviteList = { NewPlayer.MainPlayer.RoleAttr.RoleID }, mInviteType = (byte)InviteeType.Room });
                 host.Expect<GameMsg_S2C_InvitePlayerSuc>();
-                MsgBoxInfo invitation = null;
-                Until(() => (invitation = MsgBoxData.GetMsgBoxList().Find(i => i.m_UIFlag == UIFlag.UI_Invitee)) != null, "no invitation");
-                // What the message box's item does when tapped.
-                UIMgr.ShowUISync(invitation.m_UIFlag, invitation.m_WndData, UIFlag.UI_MsgBox);
+                Until(() => MsgBoxData.GetMsgBoxList().Exists(i => i.m_UIFlag == UIFlag.UI_Invitee), "no invitation");
+                // The lobby's message box, the invitation's row and its option's open.
+                Harness.Run("click MsgBoxUI_BoxCtrl");
+                Until(() => Harness.Player.Find("UI_MsgBox") != null, "no message box");
+                Harness.Run("click " + RowWith("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", host.Name));
+                Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
                 Assert.Contains("label=\"" + host.Name + "\"", Harness.Run("tree UI_Invitee"));
                 Harness.Run("click UI_Invitee/m_AcceptBtn");
                 Until(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null, "not in the host's room");
