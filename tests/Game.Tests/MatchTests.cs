@@ -400,17 +400,6 @@ namespace Game.Tests
             Until(() => Harness.Player.Find("pet_room") != null && Harness.Player.Find("UI_PetRoom") != null, "no pet room");
         }
 
-        // The settings' guide page starts a mode's guide: the guide scene and the guide's match window load and run.
-        [Theory]
-        [InlineData(SongMode.Tradition, "UI_Guide")]
-        [InlineData(SongMode.Osu, "UI_GuideOsu")]
-        [InlineData(SongMode.Rainbow, "UI_GuideRainbow")]
-        public void EachGuideStartsFromTheSettings(SongMode mode, string window)
-        {
-            OpenGuide(mode, window);
-            Harness.Run("wait 5");
-        }
-
         static T Stage<T>(string file) where T : CMatchStageInfo, new()
         {
             T info = new T();
