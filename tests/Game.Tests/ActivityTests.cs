@@ -13,6 +13,7 @@ using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
+using PrideLor.Client.Network.Quest;
 using PrideLor.Client.Network.Login;
 using Xunit;
 using static Game.Tests.Harness;
@@ -128,9 +129,9 @@ namespace Game.Tests
             Assert.True(Until(() => Harness.Run("tree UI_Activity/annsTab/m_Title").Contains("label=\"New songs\"")));
             Harness.Run("click UI_Activity/annsTab/m_AnnounceItemList/m_AnnounceGrid/m_Preb(Clone)");
             Assert.Contains("label=\"Welcome\"", Harness.Run("tree UI_Activity/annsTab/m_Title"));
-            Harness.Run("send UI_Activity/annsTab OnClickReturn");
+            Harness.Run("click UI_Activity/annsTab/m_BtnClose");
             Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION") || l.Contains("max per line is 0"));
-            Harness.Run("send UI_Activity OnClickReturn");
+            Harness.Run("click UI_Activity/m_BtnReturn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -154,7 +155,7 @@ namespace Game.Tests
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_OnLineTime") != null));
             Assert.Null(Harness.Player.Find("UI_ActivityCenter/m_ItemReward"));
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
-            Harness.Run("send UI_Activity OnClickReturn");
+            Harness.Run("click UI_Activity/m_BtnReturn");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
@@ -264,47 +265,37 @@ namespace Game.Tests
         public void TheFirstDaysQuestIsRewardedOnceItsSongIsDanced()
         {
             Role role = MyRole();
+            const string days = "UI_FresherQuest/mFresherQuestList/m_SelfGrid/m_ItemPrefab(Clone)";
             UIMgr.ShowUISync(UIFlag.UI_FresherQuest, null);
             Assert.True(Until(() => FresherQuestData.GetQuests().Count == 7));
             Assert.Equal(1, FresherQuestData.m_CurrentQuest);
-            UIFresherQuest_Ctrl wnd = Harness.Player.Find("UI_FresherQuest").GetComponent<UIFresherQuest_Ctrl>();
 
-            wnd.m_CurQuestItem = null;
-            SelectQuest(wnd, 2);
-            Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+            // A day's button is off until its reward is due; the claim it would send is refused.
+            Harness.Run("click " + days + "[1]");
+            Assert.Contains("takes no tap", Harness.Run("click UI_FresherQuest/m_BtnGetReward"));
+            MainLogic.SendMsg(new GameMsg_C2S_GetFresherQuestReward { m_nQuestID = 2 });
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("FresherQuest_NotToday"))));
 
             if (role.Get<ActivityLog>().m_nSongs == 0)
             {
-                SelectQuest(wnd, 1);
-                Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
+                Harness.Run("click " + days);
+                Assert.Contains("takes no tap", Harness.Run("click UI_FresherQuest/m_BtnGetReward"));
+                MainLogic.SendMsg(new GameMsg_C2S_GetFresherQuestReward { m_nQuestID = 1 });
                 Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("FresherQuest_NotDone"))));
                 // The role dances its first song (the rooms count it at the match's end).
                 lock (Harness.Server.Lock) role.Get<ActivityLog>().m_nSongs = 1;
             }
-            Harness.Run("send UI_FresherQuest OnShowWnd");
+            // Opened again from the world, the window asks for the quests afresh.
+            Harness.Run("click UI_FresherQuest/m_BtnClose");
+            Harness.Run("click UI_World/m_BtnFresherQuest");
             Assert.True(Until(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 4)));
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            SelectQuest(wnd, 1);
+            Harness.Run("click " + days);
             Harness.Run("click UI_FresherQuest/m_BtnGetReward");
             Assert.True(Until(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 5)));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 500));
             UIMgr.HideUI(UIFlag.UI_RewardWithVip);
             UIMgr.HideUI(UIFlag.UI_FresherQuest);
-        }
-
-        // Selects the quest in the window as a tap on its list item does.
-        static void SelectQuest(UIFresherQuest_Ctrl wnd, ushort nQuestID)
-        {
-            foreach (FresherQuestItem item in wnd.GetComponentsInChildren<FresherQuestItem>(true))
-            {
-                if (item.GetQuestItem != null && item.GetQuestItem.m_nQuestID == nQuestID)
-                {
-                    wnd.OnSelectItem(item);
-                    return;
-                }
-            }
-            Assert.Fail("quest " + nQuestID + " is not listed");
         }
 
         // The festival runs (its days moved to now) and the window opens afresh from the world, as the world's
@@ -422,14 +413,16 @@ namespace Game.Tests
             Assert.Equal(1, AllActivityData.m_WishInfo.m_WishCard);
             Assert.Equal(300, AllActivityData.m_WishInfo.m_WishMoney);
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            Harness.Run("send UI_Festival DoWish");
+            Harness.Run("click UI_Festival/m_WishBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Until(() => AllActivityData.m_WishInfo.m_WishCount == 4));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 300));
             Assert.Equal(0, AllActivityData.m_WishInfo.m_WishCard);
             Assert.Equal(32001u, Assert.Single(AllActivityData.m_WishInfo.m_WishItemList).m_nItemID);
             UIMgr.HideUI(UIFlag.UI_Reward);
 
-            Harness.Run("send UI_Festival DoWish");
+            Harness.Run("click UI_Festival/m_WishBtn");
+            Harness.Run("click TipsBoxControl/m_YesButton");
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_Wish_Error_3"))));
             Assert.Equal(4, AllActivityData.m_WishInfo.m_WishCount);
             TipsBoxControl.HideAllTipsBox();

@@ -6,6 +6,7 @@ using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
 using PrideLor.Client.Logic.Quest;
+using PrideLor.Client.Network.Quest;
 using UnityPlayer;
 using Xunit;
 using static Game.Tests.Harness;
@@ -22,7 +23,7 @@ namespace Game.Tests
         public void TheStartButtonOpensTheLoginWindowThroughUIMgr()
         {
             Harness.Run("wait 1");
-            if (Harness.Player.Find("LoginUI") != null) Harness.Run("send LoginUI OnClickStart");
+            if (Harness.Player.Find("LoginUI") != null) Harness.Run("click LoginUI/m_Collider");
             Harness.Run("wait 1");
             Assert.True(UIMgr.IsUIShowing(UIFlag.UI_OwnLogin));
             Assert.Contains("m_InputAccount input=\"", Harness.Run("tree UI_OwnLogin"));
@@ -212,36 +213,40 @@ namespace Game.Tests
             int nLog = Harness.Log.Count;
             for (int i = 0; i < 2; i++)
             {
-                Harness.Run("send PhotoCaptureControl OnClickPhotoBtn");
+                Harness.Run("click PhotoCaptureControl/m_PhotoIcon");
                 Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_CommunitySharing)));
-                Harness.Run("send UI_CommunitySharing OnCloseClickEvent");
+                Harness.Run("click UI_CommunitySharing/m_BtnClose");
                 Assert.False(UIMgr.IsUIShowing(UIFlag.UI_CommunitySharing));
             }
             NoExceptionSince(nLog);
         }
 
         // The mission window lists the quests the server sent at world entry; a photo finishes "Meet the Guide", whose
-        // reward the window's button takes; a second take is refused with the game's tip.
+        // reward the window's button takes; a second tap of a double tap is refused with the game's tip.
         [Fact]
         public void TheMissionListShowsItsQuestsAndAFinishedOnesRewardIsTaken()
         {
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             UIMgr.ShowUISync(UIFlag.UI_Quest, null);
             Assert.True(Until(() => Harness.Run("tree UI_Quest/m_ItemList").Contains("m_txtName label=\"First Steps\"")));
-            Harness.Run("send PhotoCaptureControl OnClickPhotoBtn");
+            Harness.Run("click PhotoCaptureControl/m_PhotoIcon");
             Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 4));
-            Harness.Run("send UI_CommunitySharing OnCloseClickEvent");
+            Harness.Run("click UI_CommunitySharing/m_BtnClose");
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            Harness.Player.Find("UI_Quest").GetComponent<Mission_Ctrl>().Click_ItemNode(3);
-            Harness.Run("send UI_Quest OnClick_GetReward");
+            Harness.Run("click UI_Quest/m_KindGroup/m_KindNodes1");
+            Harness.Run("click UI_Quest/m_ItemList/m_selfGrid/3");
+            // A double tap: the second comes before the server's answer turns the button off.
+            int nFrames = Harness.Player.FramesPerCommand;
+            Harness.Player.FramesPerCommand = 0;
+            Harness.Run("click UI_Quest/m_DataPart/m_btnReward");
+            Harness.Player.FramesPerCommand = nFrames;
+            Harness.Run("click UI_Quest/m_DataPart/m_btnReward");
             Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 5));
             Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 300));
-            Harness.Player.Find("UI_Quest").GetComponent<Mission_Ctrl>().Click_ItemNode(3);
-            Harness.Run("send UI_Quest OnClick_GetReward");
             Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
             Assert.Contains("You took this reward already.", Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_OkButton");
-            Harness.Run("send UI_Quest OnClick_Close");
+            Harness.Run("click UI_Quest/m_BtnClose");
         }
 
         // The sign-in window shows the round's seven days; a tap on today's signs it (the award's tip), after which it
@@ -282,7 +287,7 @@ namespace Game.Tests
         }
 
         // A day of the seven-day quests is chosen by tapping it: its checkbox alone is on and the window shows its
-        // quest; its reward, a later day's, is refused with the game's tip.
+        // quest; its reward, a later day's, takes no tap, and its claim is refused with the game's tip.
         [Fact]
         public void AFresherQuestDayIsChosenByTappingIt()
         {
@@ -295,11 +300,11 @@ namespace Game.Tests
             Assert.Contains("m_ItemPrefab(Clone)[1] checkbox=on", tree);
             Assert.Contains("m_ItemPrefab(Clone) checkbox=off", tree);
             Assert.Contains("m_TargetTxtLabel label=\"Day 2: finish 2 songs.\"", Harness.Run("tree UI_FresherQuest"));
-            Harness.Run("send UI_FresherQuest OnStateBtnClickEvent");
-            Assert.True(Until(() => Harness.Player.Find("TipsBoxControl") != null));
-            Assert.Contains("That day has not come yet.", Harness.Run("tree TipsBoxControl"));
+            Assert.Contains("takes no tap", Harness.Run("click UI_FresherQuest/m_BtnGetReward"));
+            MainLogic.SendMsg(new GameMsg_C2S_GetFresherQuestReward { m_nQuestID = 2 });
+            Assert.True(Until(() => Harness.Run("tree TipsBoxControl").Contains("That day has not come yet.")));
             Harness.Run("click TipsBoxControl/m_OkButton");
-            Harness.Run("send UI_FresherQuest OnClickReturn");
+            Harness.Run("click UI_FresherQuest/m_BtnClose");
         }
 
         // In the pet room an incubating egg is sped up (the tip's Yes); the server's answer plays the egg's animation,
@@ -330,7 +335,7 @@ namespace Game.Tests
             int nPets = role.Get<GameServer.Areas.PetHouse>().m_Pets.Count;
             Harness.Run("send " + scene.name + " OnClickOpenEgg");
             Assert.True(Until(() => role.Get<GameServer.Areas.PetHouse>().m_Pets.Count == nPets + 1));
-            Harness.Run("send UI_PetRoom OnClick_BackToWorld");
+            Harness.Run("click UI_PetRoom/m_BtnBack");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
