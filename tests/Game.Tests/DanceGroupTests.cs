@@ -128,7 +128,9 @@ namespace Game.Tests
         {
             if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
             {
-                UIMgr.ShowUISync(UIFlag.UI_MyDanceGroup, null);
+                // The personal board's card (open while its medal button shows) holds the group button.
+                if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+                Harness.RunOk("click UI_World/m_PersonalBoard/m_Infomation/m_BtnMyDanceGroup");
             }
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
             Harness.RunOk("click UI_MyDanceGroup/m_" + strPage + "Tab");
@@ -280,10 +282,12 @@ namespace Game.Tests
         {
             Assert.True(s_Leading.Value);
             // The card opens through the handler the lobby registers once it has been up (the group window has none).
-            UIMgr.ShowUISync(UIFlag.UI_Lobby, UIFlag.UI_World);
+            if (UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)) Harness.RunOk("click UI_MyDanceGroup/m_CloseBtn");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            Harness.RunOk("click UI_World/m_ShortCutBoard/m_BtnLobby");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
-            Harness.Run("wait 0.2");
-            UIMgr.HideUI(UIFlag.UI_Lobby);
+            Harness.RunOk("click UI_Lobby/m_BackBtn");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             Page<MyDanceGroupUI_Manage_MemberControl>("MemberControl");
             Harness.Run("click " + MemberRow(ControlGrid, "m_ItemPreb", s_Founder.Name));
             Harness.Run("click UI_MyDanceGroup/m_MemberControl/m_OptionList/m_ViewBtn");

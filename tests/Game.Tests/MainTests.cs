@@ -99,10 +99,20 @@ namespace Game.Tests
                 Assert.True(Until(() => (request = MsgBoxData.GetMsgBoxList().Find(i => i.m_UIFlag == UIFlag.UI_Friend_Accept)) != null));
                 Assert.Equal(other.RoleID, ((FriendUIAcceptData)request.m_WndData).m_nRoleId);
 
-                // What the message box's item does when tapped.
-                UIMgr.ShowUISync(request.m_UIFlag, request.m_WndData, UIFlag.UI_MsgBox);
+                // The lobby holds the message box button; the request's row, then its option, opens the request.
+                Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+                Run("click MsgBoxUI_BoxCtrl");
+                string grid = "UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", row = null;
+                Assert.True(Until(() => !(row = RowWith(grid, other.Name)).EndsWith("/none")));
+                Run("click " + row);
+                Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept)));
                 Run("click UI_Friend_Accept/m_BtnAccept");
                 Assert.True(Until(() => FriendData.IsInFriendList(other.RoleID)));
+                if (UIMgr.IsUIShowing(UIFlag.UI_MsgBox)) Run("click UI_MsgBox/m_BtnClose");
+                Run("click UI_Lobby/m_BackBtn");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             }
         }
 
@@ -136,8 +146,8 @@ namespace Game.Tests
                 Harness.Server.Area<MailArea>().Deliver(me, null, "Note", "See you at nine", 0, null);
                 Harness.Server.Area<MailArea>().Deliver(me, null, "Gift", "For you", 0, new[] { new MailItem { m_nType = 32001, m_nCount = 2 } });
             }
-            // What the personal board's mail button does.
-            UIMgr.ShowUISync(UIFlag.UI_Mail, null);
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnMail");
             Assert.True(Until(() => Tree("UI_Mail").Contains("label=\"Gift\"") && Tree("UI_Mail").Contains("label=\"Note\"")));
 
             Run("click " + RowWith("UI_Mail/m_MailGrid", "Gift"));
@@ -202,17 +212,21 @@ namespace Game.Tests
         public void AMedalWonInTheActivityCenterShowsInTheMedalWindow()
         {
             _ = s_InWorld.Value;
-            // What the personal board's medal button does.
-            UIMgr.ShowUISync(UIFlag.UI_Medal);
+            // The medal button shows while the personal board's card is open.
+            OpenMedals();
             Assert.True(Until(() => Tree("UI_Medal").Contains("label=\"New Name\"") && Tree("UI_Medal").Contains("label=\"Loud Voice\"")));
-            UIMgr.HideUI(UIFlag.UI_Medal);
+            Run("click UI_Medal/m_CloseBtn");
+            Run("click UI_World/m_PersonalBoard/m_Blocking");
 
             Assert.True(Until(() => MallGoodsData.IsGoodsLoaded));
             GoodsBill bill = new GoodsBill();
             bill.Add(MallGoodsData.GetMallGoods(31003));
             MallUtil.OnBuy(bill, 0);
+            // The world's notice building opens the activity window, whose gift button opens the center.
             AllActivityData.m_AllActList.Clear();
-            UIMgr.ShowUISync(UIFlag.UI_ActivityCenter, new ActCenWndParam { m_UiId = UIFlag.UI_World });
+            Run("send map_of_World OnNoticeClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Activity) && AllActivityData.m_AllActList.Count > 0));
+            Run("click UI_Activity/m_BtnGift");
             Assert.True(Until(() => AllActivityData.m_MedalBuyItemActivitiInfo.m_listReward.Count == 2 && AllActivityData.m_MedalBuyItemActivitiInfo.m_listReward[0].m_nCurrentCount >= 1));
             ActivityCenterUI_Control center = Harness.Player.Find("UI_ActivityCenter").GetComponent<ActivityCenterUI_Control>();
             center.RequestBuyItemGotMedalReward(1);
@@ -221,12 +235,22 @@ namespace Game.Tests
             Assert.True(Until(() => Tree("TipsBoxControl").Contains("more for that medal")));
             Run("click TipsBoxControl/m_OkButton");
             UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            Run("click UI_Activity/m_BtnReturn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 
-            UIMgr.ShowUISync(UIFlag.UI_Medal);
+            OpenMedals();
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Medal)));
             string row = RowWith("UI_Medal/m_MedalGrid", "New Name");
             Assert.Contains("label=\"" + SystemTips.GetTipsContent("Medal_Wearing") + "\"", Tree(row));
             Assert.Contains("label=\"1/1\"", Tree(row));
             Run("click UI_Medal/m_CloseBtn");
+            Run("click UI_World/m_PersonalBoard/m_Blocking");
+        }
+
+        static void OpenMedals()
+        {
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Run("click UI_World/m_PersonalBoard/m_btnMedalCenter");
         }
 
         // On the wire: M-coins spent earn the spending medals tier by tier, once each, the second worn in the

@@ -680,8 +680,10 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             ushort nIndex = GiveCloth(11701);
-            UIMgr.ShowUISync(UIFlag.UI_ItemBag, UIFlag.UI_World);
-            Harness.Run("wait 0.3");
+            WorldUp();
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnBag");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
             ItemBagControl bag = Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>();
             bag.OnClickItem(BagCloth(nIndex));
             Harness.Run("click UI_ItemBag/m_BtnUse");
@@ -690,7 +692,7 @@ namespace Game.Tests
             bag.OnClickItem(BagCloth(nIndex));
             Harness.Run("click UI_ItemBag/m_BtnUse");
             Assert.True(Pump(() => !BagCloth(nIndex).IsEquiped && NewPlayer.MainPlayer.RoleItem.GetCurrentEquip(ItemCloth_Type.ItemCloth_Type_Suit) == null));
-            UIMgr.HideUI(UIFlag.UI_ItemBag);
+            Harness.Run("click UI_ItemBag/m_BtnClose");
         }
 
         static GameObject ClothEffectWindow()
