@@ -321,7 +321,7 @@ namespace Game.Tests
                 {
                     rich.Role.m_nMoney = 9000000;
                 }
-                UIMgr.ShowUISync(UIFlag.UI_Ranking, UIFlag.UI_World);
+                Harness.Run("send map_of_World OnRankingClick");
                 string kind = "UI_Ranking/m_TypeGrid/m_CellPrefab(Clone)/m_ItemPrefab(Clone)[2]";
                 string leader = "m_Data1 label=\"" + rich.Role.m_strRoleName + "\"";
                 Assert.True(Pump(() => Harness.Run("tree " + kind).Contains(leader)));
@@ -329,7 +329,8 @@ namespace Game.Tests
                 string first = "UI_Ranking/m_RankingDetailCtrl/m_DetailGrid/m_DetailCell(Clone)/m_DetailItemPrefab(Clone)";
                 Assert.True(Pump(() => Harness.Run("tree " + first).Contains("m_Data0 label=\"" + rich.Role.m_strRoleName + "\"")));
                 Assert.Contains("m_Data1 label=\"9000000\"", Harness.Run("tree " + first));
-                UIMgr.HideUI(UIFlag.UI_Ranking);
+                Harness.Run("click UI_Ranking/m_BtnClose");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             }
         }
 
@@ -615,8 +616,7 @@ namespace Game.Tests
             using (OtherRole pal = new OtherRole(name))
             using (OtherRole pal2 = new OtherRole(name + "b"))
             {
-                // What the world's personal board opens.
-                UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
+                OpenFriends();
                 Harness.Run("click UI_Friend/m_FindPlayerTab");
                 Harness.Run("send UI_Friend SetSearchType Name");
                 Harness.Run("type UI_Friend/m_FindPlayerText Nobody" + Environment.ProcessId);
@@ -662,7 +662,7 @@ namespace Game.Tests
             Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
             pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
             Assert.True(Pump(() => FriendData.IsInFriendList(pal.RoleID)));
-            UIMgr.ShowUISync(UIFlag.UI_Friend, FriendType.FriendList);
+            OpenFriends();
             string row = null;
             Assert.True(Pump(() => (row = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
             Assert.Contains("levelLabel label=\"Lv", Harness.Run("tree " + row));
@@ -680,6 +680,34 @@ namespace Game.Tests
         }
 
         const string FriendGrid = "UI_Friend/m_FriendList/m_DragPanel/m_FriendItemGrid";
+
+        // The friend window from the social button of the world's personal board.
+        static void OpenFriends()
+        {
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnSocial");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend)));
+        }
+
+        // The message box from its button, the lasting MsgBoxUI_BoxCtrl, which takes a tap in the lobby.
+        static void OpenMsgBox()
+        {
+            if (!UIMgr.IsUIShowing(UIFlag.UI_Lobby))
+            {
+                Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+            }
+            Harness.Run("click MsgBoxUI_BoxCtrl");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_MsgBox)));
+        }
+
+        // Out of the message box and the lobby into the world.
+        static void LeaveLobby()
+        {
+            if (UIMgr.IsUIShowing(UIFlag.UI_MsgBox)) Harness.Run("click UI_MsgBox/m_BtnClose");
+            Harness.Run("click UI_Lobby/m_BackBtn");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+        }
 
         // The friendship with the other role ends on both sides.
         static void Unfriend(OtherRole pal)
@@ -716,7 +744,7 @@ namespace Game.Tests
             {
                 asker.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
                 Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().Exists(i => i.m_strTxt == name)));
-                UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
+                OpenMsgBox();
                 string row = null;
                 Assert.True(Pump(() => (row = ScrolledRow("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
                 Harness.Run("click " + row);
@@ -726,7 +754,7 @@ namespace Game.Tests
                 Assert.True(Pump(() => FriendData.IsInFriendList(asker.Role.m_nRoleID)));
                 Assert.True(Pump(() => asker.Got<GameMsg_S2C_NotifyHasBeenAccepted>() == 1));
 
-                UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
+                OpenMsgBox();
                 Assert.True(Pump(() => (row = ScrolledRow("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", "m_txtContent label=\"" + name + "\"")) != null));
                 Harness.Run("click " + row);
                 Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
@@ -735,6 +763,7 @@ namespace Game.Tests
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Fri_NoApplication"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
             }
+            LeaveLobby();
         }
 
         // The path of the row of the grid (a copy of its m_ItemPreb) that shows that text, if shown.
@@ -791,12 +820,12 @@ namespace Game.Tests
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31024) == held + count));
         }
 
-        // The puzzle window (no screen of the game opens it yet), its cells drawn.
+        // The puzzle window from the world's puzzle button, its cells drawn.
         static void OpenPuzzles()
         {
             Assert.True(s_InWorld.Value);
             Assert.NotEmpty(PuzzleData.m_PuzzleList);
-            UIMgr.ShowUISync(UIFlag.UI_Puzzle, UIFlag.UI_World);
+            Harness.Run("click UI_World/m_BtnPuzzle");
             Assert.True(Pump(() => Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(PuzzleUI_PuzzleItem)), o => ((PuzzleUI_PuzzleItem)o).m_PuzzleInfo != null).Length == PuzzleData.m_PuzzleList.Count));
         }
 
@@ -865,8 +894,8 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             Assert.True(Pump(() => ShareData.GetShareState(ShareUIFlag.None) && ShareData.GetShareState(ShareUIFlag.Mall)));
-            UIMgr.ShowUISync(UIFlag.UI_Mall, UIFlag.UI_World);
-            Harness.Run("wait 0.3");
+            Harness.Run("click UI_World/m_ShortCutBoard/m_BtnMall");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Mall) && Harness.Run("tree " + Tile + "[1]").Contains("m_labelTitle label=")));
             uint bound = NewPlayer.MainPlayer.RoleAttr.PtBind;
             MainLogic.ShareSuc((int)ShareUIFlag.Mall + "&10101");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Reward) && NewPlayer.MainPlayer.RoleAttr.PtBind == bound + 2 * GameServer.Areas.SocialArea.ShareReward));
@@ -877,7 +906,7 @@ namespace Game.Tests
             MainLogic.ShareSuc((int)ShareUIFlag.Mall + "&10101");
             Harness.Run("wait 0.5");
             Assert.Equal(bound + 2 * GameServer.Areas.SocialArea.ShareReward, NewPlayer.MainPlayer.RoleAttr.PtBind);
-            UIMgr.HideUI(UIFlag.UI_Mall);
+            CloseMall();
         }
 
         // The message box's news tab asks for the texts of the news listed at login; opened again, it shows them.
@@ -886,13 +915,13 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             Assert.True(MsgBoxData.NewsCount > 0);
-            UIMgr.ShowUISync(UIFlag.UI_MsgBox, UIFlag.UI_World);
+            OpenMsgBox();
             Harness.Run("click UI_MsgBox/m_NewsTab");
             Assert.True(Pump(() => MsgBoxData.GetNewsInfo(1) != null));
             // Once fetched, the tab shows them from what it keeps.
             Harness.Run("click UI_MsgBox/m_NewsTab");
             Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")));
-            UIMgr.HideUI(UIFlag.UI_MsgBox);
+            LeaveLobby();
         }
 
         // The platform's VIP rewards are not this world's: asking for a level's rewards tells the role it is no such VIP.
@@ -940,10 +969,13 @@ namespace Game.Tests
             using (OtherRole first = new OtherRole("Binder" + Environment.ProcessId))
             using (OtherRole second = new OtherRole("Binder2" + Environment.ProcessId))
             {
-                // The activity center's invitation code page: the code typed, its button binds it.
+                // The activity center (the activity window's gift button) on its invitation code page: the code
+                // typed, its button binds it.
                 AllActivityData.m_AllActList.Clear();
-                UIMgr.ShowUISync(UIFlag.UI_ActivityCenter, new ActCenWndParam { m_UiId = UIFlag.UI_World });
+                Harness.Run("send map_of_World OnNoticeClick");
                 Assert.True(Pump(() => AllActivityData.m_AllActList.Count > 0));
+                Harness.Run("click UI_Activity/m_BtnGift");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter) && Harness.Player.Find("UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)") != null));
                 int nEntry = AllActivityData.m_AllActList.FindIndex(a => a.m_ActivityType == (byte)ActivityType.Activity_BindActivation);
                 Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[" + nEntry + "]");
                 Assert.Contains("m_TitleLabel label=\"Invitation Code\"", Harness.Run("tree UI_ActivityCenter/m_BindActivation"));
@@ -956,6 +988,8 @@ namespace Game.Tests
                 Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("BindInvitation_AlreadyBound"))));
                 Harness.Run("click TipsBoxControl/m_OkButton");
                 UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+                Harness.Run("click UI_Activity/m_BtnReturn");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             }
         }
     }

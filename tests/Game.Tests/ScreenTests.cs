@@ -98,7 +98,8 @@ namespace Game.Tests
         [Fact]
         public void TheLobbyListsARoomAnotherPlayerMade()
         {
-            Assert.True(s_InWorld.Value);
+            // The world's window up (the loop over every window may have left another).
+            Assert.True(EnterWorld("Screens" + Environment.ProcessId));
             string name = OtherRole.NextName("Host");
             using (TcpClient host = new TcpClient())
             {
@@ -109,9 +110,10 @@ namespace Game.Tests
                 Send(host, new GameMsg_C2S_CreateRoom { m_strRoomName = "Screens Room" });
                 Harness.Run("wait 0.5");
 
-                UIMgr.ShowUISync(UIFlag.UI_Lobby, UIFlag.UI_World);
+                Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
                 Assert.True(Pump(() => Harness.Run("tree UI_Lobby").Contains("m_RoomName label=\"Screens Room\"")), Harness.Run("tree UI_Lobby"));
-                UIMgr.HideUI(UIFlag.UI_Lobby);
+                Harness.Run("click UI_Lobby/m_BackBtn");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             }
         }
 
