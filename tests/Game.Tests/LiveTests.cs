@@ -185,12 +185,28 @@ namespace Game.Tests
             Assert.DoesNotContain(Harness.Log.GetRange(logStart, Harness.Log.Count - logStart), l => l.StartsWith("EXCEPTION"));
         }
 
-        // The game's role on the line of that row of the switch-line window (tapped there).
+        // The game's role on the line of that row of the switch-line window (tapped there), unless there already. Off
+        // the audition line the live lobby's join offers the window (the tip's OK); on it no object opens the window
+        // (the join joins the audition there).
         static void MoveToLine(int nRow)
         {
-            UIMgr.ShowUISync(UIFlag.UI_SwitchLine, null);
+            if (OnLine(nRow + 1, null))
+            {
+                return;
+            }
+            if (SwitchLineData.m_IsEnableAudition)
+            {
+                UIMgr.ShowUISync(UIFlag.UI_SwitchLine, null);
+            }
+            else
+            {
+                Harness.Run("send map_of_World OnLivingRoomClick");
+                Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby) && Harness.Run("tree UI_LiveLobby").Contains("m_BtnJoinAudition")));
+                Harness.Run("click UI_LiveLobby/m_BtnJoinAudition");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+            }
             Assert.True(Until(() => Harness.Run("tree UI_SwitchLine").Contains("Local 2")));
-            CSceneBehaviour world = NewPlayer.MainPlayer.RoleAttr.CurLineID != nRow + 1 ? CSceneBehaviour.Current : null;
+            CSceneBehaviour world = CSceneBehaviour.Current;
             Harness.Run("click UI_SwitchLine/m_Grid/m_ItemPrefab(Clone)" + (nRow > 0 ? "[" + nRow + "]" : string.Empty));
             Assert.True(Until(() => OnLine(nRow + 1, world)));
         }

@@ -178,15 +178,18 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
-        // The change-constellation window's date button asks the phone's date picker (no device: the activity's call
-        // does nothing); the picker's answers, played by send, show as the birthday and its sign; confirmed, the
-        // server keeps it and the role's sign is the one the window showed (Pisces, numbered as the game does).
+        // The change-constellation window (the info card's sign opens it): its date button asks the phone's date picker
+        // (no device: the activity's call does nothing); the picker's answers, played by send, show as the birthday and
+        // its sign; confirmed, the server keeps it and the role's sign is the one the window showed (Pisces, numbered as
+        // the game does).
         [Fact]
         public void ABirthdayPickedOnThePhoneChangesTheRolesSign()
         {
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             int nLog = Harness.Log.Count;
-            UIMgr.ShowUISync(UIFlag.UI_ChangeConstellation, null);
+            Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_Constellation");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ChangeConstellation)));
             Harness.Run("click UI_ChangeConstellation/m_BtnChangeDate");
             Harness.Run("send UI_ChangeConstellation GetAndroidMsgDay 7");
             Harness.Run("send UI_ChangeConstellation GetAndroidMsgMonth 3");
@@ -221,13 +224,15 @@ namespace Game.Tests
             NoExceptionSince(nLog);
         }
 
-        // The mission window lists the quests the server sent at world entry; a photo finishes "Meet the Guide", whose
-        // reward the window's button takes; a second tap of a double tap is refused with the game's tip.
+        // The mission window (the info card's quest button) lists the quests the server sent at world entry; a photo
+        // finishes "Meet the Guide", whose reward the window's button takes; a second tap of a double tap is refused with
+        // the game's tip.
         [Fact]
         public void TheMissionListShowsItsQuestsAndAFinishedOnesRewardIsTaken()
         {
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-            UIMgr.ShowUISync(UIFlag.UI_Quest, null);
+            Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnQuest");
             Assert.True(Until(() => Harness.Run("tree UI_Quest/m_ItemList").Contains("m_txtName label=\"First Steps\"")));
             Harness.Run("click PhotoCaptureControl/m_PhotoIcon");
             Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 4));
@@ -258,7 +263,7 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             int nLog = Harness.Log.Count;
             const string day = "UI_Signin/m_ItemList/m_ItemsGrid/m_Preb(Clone)";
-            UIMgr.ShowUISync(UIFlag.UI_Signin, null);
+            Harness.Run("click UI_World/m_BtnSignin");
             Assert.True(Until(() => Harness.Player.Find(day + "[6]") != null));
             Assert.NotNull(Harness.Player.Find(day + "/m_Signin"));
             Harness.Run("click " + day);
@@ -267,7 +272,7 @@ namespace Game.Tests
             Assert.NotNull(Harness.Player.Find(day + "/m_Signed"));
             UIMgr.HideUI(UIFlag.UI_Signin);
 
-            UIMgr.ShowUISync(UIFlag.UI_Signin, null);
+            Harness.Run("click UI_World/m_BtnSignin");
             Assert.True(Until(() => Harness.Player.Find(day + "[6]") != null));
             Assert.NotNull(Harness.Player.Find(day + "/m_Signed"));
             Assert.Equal(SigninState.NotYet, SigninData.m_DailyStates[1]);
@@ -293,7 +298,7 @@ namespace Game.Tests
         {
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             const string days = "UI_FresherQuest/mFresherQuestList/m_SelfGrid/m_ItemPrefab(Clone)";
-            UIMgr.ShowUISync(UIFlag.UI_FresherQuest, null);
+            Harness.Run("click UI_World/m_BtnFresherQuest");
             Assert.True(Until(() => Harness.Player.Find(days + "[6]") != null));
             Harness.Run("click " + days + "[1]");
             string tree = Harness.Run("tree UI_FresherQuest/mFresherQuestList");

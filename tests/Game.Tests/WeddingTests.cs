@@ -2,6 +2,7 @@
 // stand-in (the harness's, in this process), with other roles as plain clients on the wire.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Threading;
 using PrideLor.Client.Common;
@@ -293,8 +294,9 @@ namespace Game.Tests
             NoException(nLogStart);
         }
 
-        // Red envelopes from the game's window for another couple: the M-coins leave the sender and the two share them.
-        // A friend's wish fulfilled: the goods reach it by mail and leave its wish list.
+        // Red envelopes from the game's window for another couple (their room's button, the game's role a guest there):
+        // the M-coins leave the sender and the two share them. A friend's wish fulfilled: the goods reach it by mail and
+        // leave its wish list.
         [Fact]
         public void RedEnvelopesAndAFulfilledWishReachTheirRoles()
         {
@@ -306,7 +308,7 @@ namespace Game.Tests
                 boy.Send(new GameMsg_C2S_SendCoupleApply { m_TargetId = girl.RoleID });
                 girl.Expect<GameMsg_S2C_GetCoupleApply>();
                 girl.Send(new GameMsg_C2S_AcceptCoupleApply { m_RoleId = boy.RoleID });
-                uint nPairID = girl.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>().m_PairId;
+                girl.Expect<GameMsg_S2C_AcceptCoupleRequestSuc>();
 
                 lock (Harness.Server.Lock)
                 {
@@ -315,13 +317,28 @@ namespace Game.Tests
                 }
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 100, "no M-coins");
                 uint nBoyPt = boy.Role.m_nPt;
-                UIMgr.ShowUISync(UIFlag.UI_SendRedEnvelope, nPairID);
+                // The game's role comes into the couple's room from the hall's list; the room's button opens the envelopes.
+                Give(boy.Role, 31018);
+                boy.Send(new GameMsg_C2S_RequestCreateWeddingRoom { m_strRoomName = "Envelopes", m_strRoomPwd = string.Empty, m_nWeddingType = 2 });
+                boy.Expect<GameMsg_S2C_EnterWeddingRoomSuc>();
+                Harness.Run("send map_of_World OnWeddingClick");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
+                Harness.Run("click UI_WeddingHall/m_EnterHallBtn");
+                string room = null;
+                Until(() => (room = RoomRow("Envelopes")) != null, "the room is not listed");
+                Harness.Run("click " + room);
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom), "not in the room");
+                Harness.Run("click UI_WeddingRoom/m_BtnRedEnvelope");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_SendRedEnvelope), "no red envelope window");
                 Harness.Run("type UI_SendRedEnvelope/m_input 3");
                 Harness.Run("click UI_SendRedEnvelope/m_BtnSend");
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Pt == 70, "the envelopes are not paid");
                 Assert.Equal(nBoyPt + 15, boy.Expect<GameMsg_S2C_RefreshPt>().nPt);
                 Assert.Equal(30u, girl.Expect<GameMsg_S2C_GetCoupleRedEnvelopeGiftInfoResult>().m_nRedEnvelopeValue);
+                Harness.Run("click UI_WeddingRoom/m_BtnClose");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Until(() => MyWeddingRoomData.m_WeddingRoomId == 0 && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
 
                 girl.Send(new GameMsg_C2S_MallDesire { nTypeID = 31017 });
                 girl.Expect<GameMsg_S2C_MallDesireResult>();
@@ -366,8 +383,8 @@ namespace Game.Tests
                     Harness.Run("click TipsBoxControl/m_OkButton");
                 }
                 Harness.Run("click UI_WeddingHall/m_EnterHallBtn");
-                string room = "UI_WeddingHall/m_WeddingUI/m_RoomList/m_RoomGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_LeftRoomPrefab(Clone)";
-                Until(() => Harness.Run("tree " + room).Contains("Garden"), "the room is not listed");
+                string room = null;
+                Until(() => (room = RoomRow("Garden")) != null, "the room is not listed");
                 Harness.Run("click " + room);
                 Until(() => Harness.Player.Find("UI_WeddingHall/m_WeddingUI/m_PwdPanel") != null, "no password asked");
                 Harness.Run("click TipsBoxControl/m_OkButton");
@@ -397,6 +414,25 @@ namespace Game.Tests
                     return grid + "/m_itemPreb(Clone)" + (n > 0 ? "[" + n + "]" : "");
                 }
                 n++;
+            }
+            return null;
+        }
+
+        // The path of the hall's listed room of that name, if shown (the rooms take the left and the right template by
+        // turns).
+        static string RoomRow(string name)
+        {
+            string grid = "UI_WeddingHall/m_WeddingUI/m_RoomList/m_RoomGrid/m_CellPrefab(Clone)/m_SimpleGrid";
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (WeddingHallUI_WeddingRoomItem item in Harness.Player.Find(grid)?.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>() ?? new WeddingHallUI_WeddingRoomItem[0])
+            {
+                int n;
+                seen.TryGetValue(item.name, out n);
+                seen[item.name] = n + 1;
+                if (item.transform.Find("m_RoomName").GetComponent<UILabel>().text == name)
+                {
+                    return grid + "/" + item.name + (n > 0 ? "[" + n + "]" : "");
+                }
             }
             return null;
         }
