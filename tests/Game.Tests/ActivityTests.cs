@@ -42,11 +42,22 @@ namespace Game.Tests
             return Harness.Player.Find("UI_ActivityCenter").GetComponent<ActivityCenterUI_Control>();
         }
 
+        // The activity window (the world's building) asks for what runs; its gift button opens the center.
         static void OpenCenter()
         {
             AllActivityData.m_AllActList.Clear();
-            UIMgr.ShowUISync(UIFlag.UI_ActivityCenter, new ActCenWndParam { m_UiId = UIFlag.UI_World });
+            Harness.Run("send map_of_World OnNoticeClick");
             Assert.True(Until(() => AllActivityData.m_AllActList.Count > 0));
+            Harness.Run("click UI_Activity/m_BtnGift");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
+        }
+
+        // The center closed, the activity window leads back to the world.
+        static void CloseCenter()
+        {
+            Harness.Run("click UI_ActivityCenter/m_BtnClose");
+            Harness.Run("click UI_Activity/m_BtnReturn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
         // The center lists what runs; the first online gift, once its minute has passed, comes with its gold and the
@@ -78,7 +89,7 @@ namespace Game.Tests
             Center().RequestGetOnLineTimeReward();
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("OnlineReward_TimeNotReach"))));
             Assert.Equal(2, role.Get<ActivityLog>().m_nOnlineIndex);
-            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            CloseCenter();
         }
 
         // The welcome gift's page takes its gift (gold and a rename card) by its button, once: a second tap is refused.
@@ -99,7 +110,7 @@ namespace Game.Tests
             Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Proprietary_Taken"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
             Assert.Equal(nMoney + 500, NewPlayer.MainPlayer.RoleAttr.Money);
-            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            CloseCenter();
         }
 
         // The online gift's wait counts a part of a second as a whole one, so its button lights only once the server,
@@ -184,7 +195,7 @@ namespace Game.Tests
             Center().RequestGetItemReward(1);
             Assert.True(Until(() => Tips().Contains("That exchange takes Wish Star x2; you have 0.")));
             Assert.Equal(nSpeakers + 1, NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(32001));
-            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            CloseCenter();
             DropSpeakers();
         }
 
@@ -227,7 +238,7 @@ namespace Game.Tests
             Center().RequestGetSpendReward(1);
             Assert.True(Until(() => Tips().Contains("You took that gift already.")));
             TipsBoxControl.HideAllTipsBox();
-            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            CloseCenter();
         }
 
         // Recharging is real money: the first recharge window shows the rules and gifts, and a recharge tier of the
@@ -236,14 +247,20 @@ namespace Game.Tests
         public void TheRechargeRulesShowAndNoRechargeTierIsReached()
         {
             _ = MyRole();
-            UIMgr.ShowUISync(UIFlag.UI_FirstRecharge, null);
+            // The activity window's recharge button opens the first recharge (nothing was recharged yet).
+            Harness.Run("send map_of_World OnNoticeClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Activity)));
+            Harness.Run("click UI_Activity/m_BtnRecharge");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
             Assert.True(Until(() => ChargeData.InitFirstRewardRuleFlag));
             Assert.Equal(2, ChargeData.FirstChargeRewardRuleList.Count);
             Assert.Equal(2, ChargeData.FirstChargeRewardsList.Count);
-            UIMgr.HideUI(UIFlag.UI_FirstRecharge);
+            Harness.Run("click UI_FirstRecharge/m_BtnClose");
+            Harness.Run("click UI_Activity/m_BtnReturn");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 
             // The long-time recharge stages came at the entry; the window asks who took one (nobody could).
-            UIMgr.ShowUISync(UIFlag.UI_ReChargeCumulation, null);
+            Harness.Run("click UI_World/m_BtnReChargeCumulation");
             Assert.True(Until(() => Harness.ServerLog.Exists(l => l.EndsWith("-> GameMsg_S2C_GetLongActingRechargeBroadcast"))));
             Harness.Run("wait 0.3");
             Assert.Equal(3, ReChargeCumulationData.RewardParams.Count);
@@ -256,7 +273,7 @@ namespace Game.Tests
             Center().RequestGetChargeReward(1);
             Assert.True(Until(() => Tips().Contains("Recharge 60 M-coins in all for that gift.")));
             Assert.DoesNotContain(AllActivityData.m_ChargeRewardInfo.m_ListRewardInfo, t => t.m_bAlreadyGet);
-            UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+            CloseCenter();
         }
 
         // The seven-day quests: today's asks for one song; not yet danced, its reward is refused; danced, it is
@@ -266,7 +283,7 @@ namespace Game.Tests
         {
             Role role = MyRole();
             const string days = "UI_FresherQuest/mFresherQuestList/m_SelfGrid/m_ItemPrefab(Clone)";
-            UIMgr.ShowUISync(UIFlag.UI_FresherQuest, null);
+            Harness.Run("click UI_World/m_BtnFresherQuest");
             Assert.True(Until(() => FresherQuestData.GetQuests().Count == 7));
             Assert.Equal(1, FresherQuestData.m_CurrentQuest);
 
@@ -312,8 +329,8 @@ namespace Game.Tests
             AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
             AllActivityData.m_WishInfo = new FestivalWishInfo();
             AllActivityData.m_BlessInfo = new FestivalBlessInfo();
-            UIMgr.HideUI(UIFlag.UI_Festival);
-            UIMgr.ShowUISync(UIFlag.UI_Festival, UIFlag.UI_World);
+            LeaveFestival();
+            Harness.Run("send map_of_World OnXmasTreeClick");
             Assert.True(Until(() => AllActivityData.m_BlessInfo.m_HasSerialize && AllActivityData.m_WishInfo.m_HasSerialize && AllActivityData.m_FreeGiftInfo.m_HasSerialize));
             Harness.Run("wait 0.2");
             return Harness.Player.Find("UI_Festival").GetComponent<FestivalUI_Control>();
@@ -329,14 +346,24 @@ namespace Game.Tests
                 festival.m_Start = s_Season[0];
                 festival.m_End = s_Season[1];
             }
-            UIMgr.HideUI(UIFlag.UI_Festival);
             UIMgr.HideUI(UIFlag.UI_ActivityXuliang);
             UIMgr.HideUI(UIFlag.UI_Reward);
             TipsBoxControl.HideAllTipsBox();
+            LeaveFestival();
             AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
             AllActivityData.m_WishInfo = new FestivalWishInfo();
             AllActivityData.m_BlessInfo = new FestivalBlessInfo();
             ActivityExtraData.m_HasSerialize = false;
+        }
+
+        // The festival's window, if it is up, closed by its button: back to the world.
+        static void LeaveFestival()
+        {
+            if (UIMgr.IsUIShowing(UIFlag.UI_Festival))
+            {
+                Harness.Run("click UI_Festival/m_BtnClose");
+            }
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
         static readonly DateTime[] s_Season = { Harness.Server.Area<FestivalArea>().m_Start, Harness.Server.Area<FestivalArea>().m_End };
@@ -380,8 +407,9 @@ namespace Game.Tests
         {
             Role role = MyRole();
             OpenFestival();
-            UIMgr.HideUI(UIFlag.UI_Festival);
-            UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang, null);
+            LeaveFestival();
+            Harness.Run("send map_of_World OnXuliangClick");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityXuliang)));
             ActivityXuliangUI_Control wnd = Harness.Player.Find("UI_ActivityXuliang").GetComponent<ActivityXuliangUI_Control>();
             Assert.True(Until(() => wnd.ReadyShow));
             if (!role.Get<FestivalLog>().m_GiftsTaken.Contains(2))
@@ -435,10 +463,10 @@ namespace Game.Tests
         public void TheRainbowFestivalWindowLearnsItsAmusementScene()
         {
             OpenFestival();
-            UIMgr.HideUI(UIFlag.UI_Festival);
+            LeaveFestival();
             ActivityExtraData.m_HasSerialize = false;
             ActivityExtraData.m_AmuseSceneID = 0;
-            UIMgr.ShowUISync(UIFlag.UI_ActivityXuliang, null);
+            Harness.Run("send map_of_World OnXuliangClick");
             Assert.True(Until(() => ActivityExtraData.m_HasSerialize));
             Assert.Equal(FestivalArea.AmuseScene, ActivityExtraData.m_AmuseSceneID);
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityXuliang").GetComponent<ActivityXuliangUI_Control>().ReadyShow));
@@ -507,7 +535,7 @@ namespace Game.Tests
         {
             _ = MyRole();
             LuckDrawData.m_LuckDrawVersion = -1;
-            UIMgr.ShowUISync(UIFlag.UI_LuckDraw, UIFlag.UI_World);
+            Harness.Run("click UI_World/m_BtnLuckDraw");
             Assert.True(Until(() => LuckDrawData.m_LuckDrawVersion >= 0));
             return Harness.Player.Find("UI_LuckDraw").GetComponent<LuckDrawUI_Control>();
         }
