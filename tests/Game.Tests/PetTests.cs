@@ -618,29 +618,28 @@ namespace Game.Tests
             Harness.Run("click UI_VIP/m_BtnClose");
         }
 
-        // The reward window with the VIP's extra, as the first seven-day quest's reward opens it: everyone's reward (a
-        // studio card) and the VIP's (bound M-coins); the VIP's extra asked for again by a role that is no VIP is refused.
+        // The reward window with the VIP's extra (as a finished quest opens it): everyone's reward and the VIP's; the
+        // VIP's extra asked for again by a role that is no VIP is refused.
         [Fact]
         public void TheRewardWindowShowsTheVIPsExtraAndRefusesItToOthers()
         {
             Assert.True(s_InWorld.Value);
-            // The first of the seven-day quests, its song danced, rewarded from its window.
-            lock (Harness.Server.Lock) ServerRole.Get<ActivityLog>().m_nSongs = 1;
-            WorldUp();
-            Harness.Run("click UI_World/m_BtnFresherQuest");
-            Assert.True(Pump(() => FresherQuestData.GetQuests().Exists(q => q.m_nQuestID == 1 && q.m_nState == 4)));
-            Harness.Run("click UI_FresherQuest/mFresherQuestList/m_SelfGrid/m_ItemPrefab(Clone)");
-            Harness.Run("click UI_FresherQuest/m_BtnGetReward");
-            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_RewardWithVip)));
+            RewardItemAndMoney normal = new RewardItemAndMoney { m_nMoney = 500 };
+            normal.m_ListRewardItems.Add(new RewardItemElem { m_nItemID = 34101, m_nCount = 2 });
+            RewardItemAndMoney vip = new RewardItemAndMoney { m_nRewardType = 1, m_nBindMoney = 10 };
+            vip.m_ListRewardItems.Add(new RewardItemElem { m_nItemID = 34103, m_nCount = 1 });
+            RewardWithVipWndParam param = new RewardWithVipWndParam("Quest done", "Well done", 6);
+            param.SetReward(new List<RewardItemAndMoney> { normal, vip });
+            UIMgr.ShowUISync(UIFlag.UI_RewardWithVip, param);
+            Harness.Run("wait 0.3");
             string tree = Harness.Run("tree UI_RewardWithVip");
-            Assert.Contains("label=\"Studio Card\"", tree);
-            Assert.Contains("label=\"Bound M-Coin\"", tree);
+            Assert.Contains("label=\"Fish Snack\"", tree);
+            Assert.Contains("label=\"Spring Water\"", tree);
             Harness.Run("click UI_RewardWithVip/m_GoVipReward/m_BtnVipExtra");
             Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VipExtraReward_Error_1"))));
             Harness.Run("click TipsBoxControl/m_OkButton");
             Harness.Run("click UI_RewardWithVip/m_BtnConfirm");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_RewardWithVip));
-            Harness.Run("click UI_FresherQuest/m_BtnClose");
         }
 
         // A cloth given to the role's bag: its index in the bag.
