@@ -129,11 +129,27 @@ namespace Game.Tests
             Assert.True(Pump(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
-        static GameObject Window(UIFlag flag)
+        // A device of the pet room tapped from the world (OnClickFeeding, ...): the camera's move to it ends and its
+        // window opens.
+        static GameObject RoomWindow(string device, UIFlag flag)
         {
-            UIMgr.ShowUISync(flag, null);
-            Harness.Run("wait 0.3");
+            WorldUp();
+            Harness.Run("send map_of_World OnPetsClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_PetRoom)), Trace());
+            Harness.Run("send pet_room OnClick" + device);
+            Harness.Run("send pet_room FinishAnimation" + device);
+            Assert.True(Pump(() => UIMgr.IsUIShowing(flag)), Trace());
             return Harness.Player.Find(flag.ToString());
+        }
+
+        // The pet room's window closed (if still up), the move back to the room, and the room's back to the world.
+        static void BackToWorld(UIFlag flag)
+        {
+            if (UIMgr.IsUIShowing(flag)) Harness.Run("click " + flag + "/m_BtnClose");
+            Harness.Run("send pet_room FinishReturnRoom");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_PetRoom)));
+            Harness.Run("click UI_PetRoom/m_BtnBack");
+            WorldUp();
         }
 
         // The feeding window: an exp food chosen from the Exp tab's list (its count 1), then tapped again for a count of
@@ -146,7 +162,7 @@ namespace Game.Tests
             ushort nLevel = pet.m_nPetLevel;
             Give(34101, 2);
             uint nHeld = Held(34101);
-            Window(UIFlag.UI_PetFeeding);
+            RoomWindow("Feeding", UIFlag.UI_PetFeeding);
             Assert.True(Pump(() => Harness.Run("tree UI_PetFeeding/m_FeedingList").Contains("label=\"Fish Snack\"")));
             Harness.Run("click UI_PetFeeding/m_FeedingList/m_FeedGrid/m_CellPrefab(Clone)/m_SimpleGrid/m_GoItemPrefab(Clone)");
             Harness.Run("click UI_PetFeeding/m_PetInputNumControl/m_BtnConfirm");
@@ -157,7 +173,7 @@ namespace Game.Tests
             Harness.Run("click UI_PetFeeding/m_BtnFeeding");
             Assert.True(Pump(() => Held(34101) == nHeld - 2));
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == nLevel + 1));
-            UIMgr.HideUI(UIFlag.UI_PetFeeding);
+            BackToWorld(UIFlag.UI_PetFeeding);
         }
 
         // Endurance food on a pet whose endurance is full is refused and stays in the bag.
@@ -186,13 +202,13 @@ namespace Game.Tests
 
             Give(34201, 1);
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            GameObject wnd = Window(UIFlag.UI_PetImproveQuality);
+            GameObject wnd = RoomWindow("Quality", UIFlag.UI_PetImproveQuality);
             Assert.True(Pump(() => Harness.Run("tree UI_PetImproveQuality").Contains("m_BtnImprove button=on")));
             wnd.SendMessage("DoImprove");
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetQuality == 2));
             Assert.Equal(0u, Held(34201));
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 1000));
-            UIMgr.HideUI(UIFlag.UI_PetImproveQuality);
+            BackToWorld(UIFlag.UI_PetImproveQuality);
         }
         // The upgrade window: a puppy of the top quality at its cap goes up a stage for the crystal, the bound
         // M-coins and the two charms that make it certain.
@@ -211,14 +227,14 @@ namespace Game.Tests
             Give(34202, 1);
             Give(34203, 2);
             uint nBound = NewPlayer.MainPlayer.RoleAttr.PtBind;
-            GameObject wnd = Window(UIFlag.UI_PetUpgrade);
+            GameObject wnd = RoomWindow("Upgrade", UIFlag.UI_PetUpgrade);
             Assert.True(Pump(() => Harness.Run("tree UI_PetUpgrade").Contains("m_BtnUpgrade button=on")));
             wnd.SendMessage("RequestUseItem", 2);
             wnd.SendMessage("DoUpgrade");
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetUpgradeProgress == 1));
             Assert.Equal(0u, Held(34202) + Held(34203));
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.PtBind == nBound - 50));
-            UIMgr.HideUI(UIFlag.UI_PetUpgrade);
+            BackToWorld(UIFlag.UI_PetUpgrade);
         }
 
         // The skill window: the dance tab's skill and the fight tab's, each tapped in its list, are trained a level for
@@ -227,8 +243,7 @@ namespace Game.Tests
         public void TheSkillWindowTrainsADanceAndAFightSkill()
         {
             PetBaseInfo pet = Hatch(34001);
-            WorldUp();
-            Window(UIFlag.UI_PetSkillTraining);
+            RoomWindow("Skill", UIFlag.UI_PetSkillTraining);
             const string page = "UI_PetSkillTraining/m_SkillTrainingControl/";
             foreach (List<PetSkillInfo> skills in new List<PetSkillInfo>[] { pet.m_listDanceSkill, pet.m_listFightSkill })
             {
@@ -251,6 +266,7 @@ namespace Game.Tests
             Harness.Run("click UI_PetSkillTraining/m_SkillRule/m_BtnClose");
             Harness.Run("click UI_PetSkillTraining/m_BtnClose");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_PetSkillTraining));
+            BackToWorld(UIFlag.UI_PetSkillTraining);
         }
 
         // The skill window's reset: the skill tapped is locked and stays, the other is swapped for one the pet had not
@@ -259,7 +275,7 @@ namespace Game.Tests
         public void AResetKeepsTheLockedSkillAndSwapsTheOther()
         {
             Carry(s_Kitty.Value);
-            Window(UIFlag.UI_PetSkillTraining);
+            RoomWindow("Skill", UIFlag.UI_PetSkillTraining);
             Harness.Run("click UI_PetSkillTraining/m_CheckboxSkillReset");
             const string list = "UI_PetSkillTraining/m_SkillResetControl/m_SkillListControl/m_SimpleGrid/";
             Assert.True(Pump(() => Harness.Player.Find(list + "m_GoSkillPrefab(Clone)[1]") != null));
@@ -271,7 +287,7 @@ namespace Game.Tests
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[1].m_nSkillID != before[1].m_nSkillID), Trace());
             Assert.Equal(before[0].m_nSkillID, PetData.m_PetInfoCurrentCarry.GetAllLearnedSkillList()[0].m_nSkillID);
             Harness.Run("click TipsBoxControl/m_OkButton");
-            UIMgr.HideUI(UIFlag.UI_PetSkillTraining);
+            BackToWorld(UIFlag.UI_PetSkillTraining);
         }
 
         // The library through MainLogic's handlers: every pet kind, the kitty met among its attribute's.
@@ -287,14 +303,14 @@ namespace Game.Tests
         // The pet chooser of the quality, upgrade and skill windows lists the pets a page at a time; a pet tapped is
         // chosen and the chooser closes.
         [Theory]
-        [InlineData("UI_PetImproveQuality")]
-        [InlineData("UI_PetUpgrade")]
-        [InlineData("UI_PetSkillTraining")]
-        public void ThePetChooserListsThePetsAndTakesOne(string window)
+        [InlineData("UI_PetImproveQuality", "Quality")]
+        [InlineData("UI_PetUpgrade", "Upgrade")]
+        [InlineData("UI_PetSkillTraining", "Skill")]
+        public void ThePetChooserListsThePetsAndTakesOne(string window, string device)
         {
             Carry(s_Kitty.Value);
             int nLog = Harness.Log.Count;
-            Window((UIFlag)Enum.Parse(typeof(UIFlag), window));
+            RoomWindow(device, (UIFlag)Enum.Parse(typeof(UIFlag), window));
             Harness.Run("click " + window + "/m_BtnChoosePet");
             string list = window + "/m_PetListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid";
             Assert.True(Pump(() => Harness.Run("tree " + list).Contains("label=\"Kitty\"")), Trace());
@@ -302,17 +318,17 @@ namespace Game.Tests
             Assert.True(Pump(() => Harness.Player.Find(window + "/m_PetListControl") == null));
             List<string> log = Harness.Log;
             Assert.DoesNotContain(log.GetRange(nLog, log.Count - nLog), l => l.Contains("has no UIOverlappedCell"));
-            UIMgr.HideUI((UIFlag)Enum.Parse(typeof(UIFlag), window));
+            BackToWorld((UIFlag)Enum.Parse(typeof(UIFlag), window));
         }
 
-        // The pet window (as the personal board opens it): a pet tapped in its list is shown and carried; carried,
+        // The pet window (as the pet room's device opens it): a pet tapped in its list is shown and carried; carried,
         // its button unloads it. The library page lists the kinds of an attribute, the kitty's among them.
         [Fact]
         public void ThePetWindowCarriesAPetFromItsListAndShowsTheLibrary()
         {
             uint nKitty = s_Kitty.Value;
             PetBaseInfo puppy = Hatch(34002);
-            Window(UIFlag.UI_PetSystem);
+            RoomWindow("PetSystem", UIFlag.UI_PetSystem);
             string list = "UI_PetSystem/m_PetInfoListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid/";
             Assert.True(Pump(() => Harness.Run("tree " + list).Contains("label=\"Kitty\"")));
             int n = 0;
@@ -331,6 +347,7 @@ namespace Game.Tests
             Assert.True(Pump(() => Harness.Run("tree UI_PetSystem/m_PetLibrary/m_PetLibraryList").Contains("label=\"Kitty\"")));
             Harness.Run("click UI_PetSystem/m_BtnClose");
             Assert.False(UIMgr.IsUIShowing(UIFlag.UI_PetSystem));
+            BackToWorld(UIFlag.UI_PetSystem);
         }
 
         // The pet window's list shows the pets and the empty places, no blank template; its unlock place opens the box,
@@ -353,7 +370,7 @@ namespace Game.Tests
                 house.m_nGrids = house.m_Pets.Count + 1;
             }
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            Window(UIFlag.UI_PetSystem);
+            RoomWindow("PetSystem", UIFlag.UI_PetSystem);
             const string box = "UI_PetSystem/m_PetInfoListControl/m_UnlockGrid/";
             string page = "UI_PetSystem/m_PetInfoListControl/m_PetInfoList/m_PetGrid/m_CellPrefab(Clone)/m_SimpleGrid";
             Assert.True(Pump(() => Harness.Player.Find(page + "/m_GoUnlockGrid") != null));
@@ -373,7 +390,7 @@ namespace Game.Tests
             Assert.Equal(house.m_Pets.Count + 3, house.m_nGrids);
             Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 2000));
             Assert.Null(Harness.Player.Find(box));
-            Harness.Run("click UI_PetSystem/m_BtnClose");
+            BackToWorld(UIFlag.UI_PetSystem);
             lock (Harness.Server.Lock)
             {
                 house.m_Pets.Clear();
@@ -425,7 +442,7 @@ namespace Game.Tests
             Assert.True(s_InWorld.Value);
             uint nEggs = Held(34001);
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
-            Window(UIFlag.UI_PetMall);
+            RoomWindow("Mall", UIFlag.UI_PetMall);
             Assert.True(Pump(() => Harness.Run("tree UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)").Contains("label=\"Kitty Egg\"")));
             Harness.Run("click UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)");
             Harness.Run("click UI_PetMall/m_InputNumCtrl/m_checkBoxCount1");
@@ -440,7 +457,7 @@ namespace Game.Tests
             Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Goods_AskForCharge"), Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_NoButton");
             Purse(20000, 5000, 1000);
-            UIMgr.HideUI(UIFlag.UI_PetMall);
+            BackToWorld(UIFlag.UI_PetMall);
         }
 
         // Into the pet room from the world: the pet guide's bubble points at the room's help button; back to the world.
@@ -598,7 +615,10 @@ namespace Game.Tests
         public void TheVIPWindowGivesTheDailyRewardToAVIPOnceADay()
         {
             Assert.True(s_InWorld.Value);
-            Window(UIFlag.UI_VIP);
+            WorldUp();
+            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_btnVIP");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_VIP)));
             Assert.Contains("label=\"" + PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VIP_Symbol", string.Empty, "0") + "\"", Harness.Run("tree UI_VIP/m_LabelLevel"));
             Assert.True(Pump(() => Harness.Run("tree UI_VIP/m_InfoList").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VIP_Privilege_Title", string.Empty, "1"))));
             Harness.Run("click UI_VIP/m_BtnDailyReward");
@@ -699,7 +719,10 @@ namespace Game.Tests
         static GameObject ClothEffectWindow()
         {
             Give(33002, 1);
-            return Window(UIFlag.UI_ClothEffect);
+            WorldUp();
+            Harness.Run("send map_of_World OnClothEffectClick");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
+            return Harness.Player.Find("UI_ClothEffect");
         }
 
         // The level-up page: the suit's effect goes to the next of the level-up table for the table's gold and seal.
@@ -722,7 +745,9 @@ namespace Game.Tests
             MainLogic.SendMsg(new PrideLor.Client.Network.Player.GameMsg_C2S_LevelUpEffect { m_nColumn = (ushort)Item_Column.ItemBagColumn_ClothCapsule, m_nSlot = nIndex });
             Harness.Run("wait 0.5");
             Assert.Equal(4u, BagCloth(nIndex).m_EffectId);
-            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+            Harness.Run("click UI_ClothEffect/m_LevelUpCtrl/m_BtnClose");
+            Harness.Run("click UI_ClothEffect/m_MainUI/m_BtnClose");
+            Assert.True(Pump(() => !UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
         }
 
         // The replace page: the cloth and the seal picked by tap (the suits' tab checked alone), the seal's effect goes
@@ -772,14 +797,17 @@ namespace Game.Tests
             Assert.True(Pump(() => ((CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos((Item_Column)cloth.m_nColumn, cloth.m_nIndex)).m_EffectId == 2), Trace());
             Assert.True(Pump(() => Held(33002) == nSeals - 1));
             Harness.Run("click UI_ClothEffect/m_ReplaceCtrl/m_BtnClose");
-            UIMgr.HideUI(UIFlag.UI_ClothEffect);
+            Harness.Run("click UI_ClothEffect/m_MainUI/m_BtnClose");
+            Assert.True(Pump(() => !UIMgr.IsUIShowing(UIFlag.UI_ClothEffect)));
         }
 
         // Answers the security questions' window by tap: the first question and two more chosen from the list, each
         // answered; the third sends them.
         static void AnswerTheQuiz()
         {
-            Window(UIFlag.UI_SecurityQuiz);
+            WorldUp();
+            Harness.Run("click UI_World/m_BtnSecurityQuiz");
+            Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_SecurityQuiz)));
             for (int nQuiz = 1; nQuiz <= 3; nQuiz++)
             {
                 if (nQuiz > 1)
