@@ -129,7 +129,7 @@ namespace Game.Tests
             if (!UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup))
             {
                 // The personal board's card (open while its medal button shows) holds the group button.
-                if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+                Harness.OpenBoard();
                 Harness.RunOk("click UI_World/m_PersonalBoard/m_Infomation/m_BtnMyDanceGroup");
             }
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));

@@ -152,6 +152,13 @@ namespace Game.Tests
         // Until, under the name some test classes wait with.
         public static bool Pump(Func<bool> done) { return Until(done); }
 
+        // The world's personal board opened on its info card, unless the card shows already (its medal button is the
+        // card's own).
+        public static void OpenBoard()
+        {
+            if (Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+        }
+
         // The game's role in the world scene.
         public static bool InWorld()
         {

@@ -390,7 +390,7 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             int logStart = Harness.Log.Count;
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnChangeImage");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PhotoUpload)));
             Harness.Run("click UI_PhotoUpload/m_BtnUpload");

@@ -146,7 +146,7 @@ namespace Game.Tests
                 Harness.Server.Area<MailArea>().Deliver(me, null, "Note", "See you at nine", 0, null);
                 Harness.Server.Area<MailArea>().Deliver(me, null, "Gift", "For you", 0, new[] { new MailItem { m_nType = 32001, m_nCount = 2 } });
             }
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnMail");
             Assert.True(Until(() => Tree("UI_Mail").Contains("label=\"Gift\"") && Tree("UI_Mail").Contains("label=\"Note\"")));
 
@@ -249,7 +249,7 @@ namespace Game.Tests
 
         static void OpenMedals()
         {
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Run("click UI_World/m_PersonalBoard/m_btnMedalCenter");
         }
 

@@ -684,7 +684,7 @@ namespace Game.Tests
         // The friend window from the social button of the world's personal board.
         static void OpenFriends()
         {
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnSocial");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend)));
         }

@@ -398,7 +398,7 @@ namespace Game.Tests
             PetGuideData.CleanPetGuideData();
             int nLog = Harness.Log.Count;
             // The board's pet button first asks for the guide, and its Yes leads to the pet room.
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnFriendPet");
             Assert.Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("PetGuide_NotFinish"), Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_YesButton");
@@ -450,7 +450,7 @@ namespace Game.Tests
             Harness.Run("send " + scene + " FinishReturnRoom");
             Harness.Run("click UI_PetRoom/m_BtnBack");
             Assert.True(Until(() => InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World)));
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_Infomation") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnFriendPet");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_PetSystem)));
             Harness.Run("click UI_PetSystem/m_BtnClose");

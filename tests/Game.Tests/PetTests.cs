@@ -616,7 +616,7 @@ namespace Game.Tests
         {
             Assert.True(s_InWorld.Value);
             WorldUp();
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_btnVIP");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_VIP)));
             Assert.Contains("label=\"" + PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("VIP_Symbol", string.Empty, "0") + "\"", Harness.Run("tree UI_VIP/m_LabelLevel"));
@@ -701,7 +701,7 @@ namespace Game.Tests
             Assert.True(s_InWorld.Value);
             ushort nIndex = GiveCloth(11701);
             WorldUp();
-            if (Harness.Player.Find("UI_World/m_PersonalBoard/m_btnMedalCenter") == null) Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
+            Harness.OpenBoard();
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnBag");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag)));
             ItemBagControl bag = Harness.Player.Find("UI_ItemBag").GetComponent<ItemBagControl>();
