@@ -53,6 +53,7 @@ public class MyDanceGroupUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_DANCE_GROUP_SAVE_BADGE_RETURN, OnSaveTuanhuiResult);
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_DANCE_GROUP_UNLOCK_BADGE_RETURN, OnUnlockTuanhuiResult);
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_REQUEST_UPGRADE_RESULT, OnUpgradeResult);
+		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_REQUEST_CONTRIBUTE_RESULT, OnContributeResult);
 		NetObserver.AddNetMsgProcessor(6984, OnShopInfoResult);
 		NetObserver.AddNetMsgProcessor(6985, OnShopExchangeResult);
 		NetObserver.AddNetMsgProcessor(6986, OnGetRecordsResult);
@@ -271,6 +272,15 @@ public class MyDanceGroupUI_Control : UIWnd
 	{
 		MainLogic.SendMsg(new GameMsg_C2S_RequestUpgradeGroup());
 	}
+
+	public void RequestContribute(uint resA, uint resB, uint resC)
+	{
+		GameMsg_C2S_RequestContribute msg = new GameMsg_C2S_RequestContribute();
+		msg.m_nResACount = resA;
+		msg.m_nResBCount = resB;
+		msg.m_nResCCount = resC;
+		MainLogic.SendMsg(msg);
+	}
 	#endregion
 
 	#region tuanhui effect
@@ -392,6 +402,19 @@ public class MyDanceGroupUI_Control : UIWnd
 
 	void OnUpgradeResult(GameMsgBase msg)
 	{
+		if (m_Upgrade.gameObject.activeSelf)
+		{
+			m_Upgrade.InitUpgrade();
+		}
+	}
+
+	/// <summary>
+	/// The gift's result with the member's contribution now; the upgrade page shows the group's new counts.
+	/// </summary>
+	void OnContributeResult(GameMsgBase msg)
+	{
+		GameMsg_S2C_RequestContributeResult res = (GameMsg_S2C_RequestContributeResult)msg;
+		TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("DanceGroup_ContributeResult_" + res.m_nResult, string.Empty, MyDanceGroupData.m_MyContribution.ToString()), null);
 		if (m_Upgrade.gameObject.activeSelf)
 		{
 			m_Upgrade.InitUpgrade();

@@ -130,6 +130,15 @@ public class MyDanceGroupUI_Upgrade : MonoBehaviour
         this.gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// Gives the group all the bag holds of the three resource items; the reply draws the page again.
+    /// </summary>
+    void OnClickContributeBtn()
+    {
+        PlayerItem bag = NewPlayer.MainPlayer.RoleItem;
+        m_Control.RequestContribute(bag.GetItemTotalCount(31012), bag.GetItemTotalCount(31013), bag.GetItemTotalCount(31014));
+    }
+
     void OnClickCloseBtn()
     {
         this.gameObject.SetActive(false);

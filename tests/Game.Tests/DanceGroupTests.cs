@@ -400,44 +400,54 @@ namespace Game.Tests
             Assert.Contains(joined, Harness.Run("tree UI_MyDanceGroup/m_Record/m_recrodList"));
         }
 
-        // Another member's resources fill the group's (as its contribution does); the upgrade page's button, off while
-        // they were short, raises the group a level.
+        // The shop lists its goods (the item table's expendables) and refuses one beyond the role's contribution (none
+        // yet). The upgrade page's button is off while the resources are short, and its gift, with none of the resource
+        // items in the bag, is refused. The founder gives the group's lamps and bricks, the role its bag's banners (from
+        // the page's gift): the page tells its contribution and draws the full counts, and its button raises the group a
+        // level. The contribution then buys the shop's first good.
         [Fact]
-        public void TheLeaderUpgradesTheGroupOnceItsResourcesAreFull()
+        public void TheMembersGiftsRaiseTheGroupALevelAndBuyInItsShop()
         {
             Assert.True(s_Leading.Value);
+            Page<MyDanceGroupUI_Shop>("Shop");
+            string exchange = "click UI_MyDanceGroup/m_Shop/m_manageShop/m_shopGrid/m_ItemPreb(Clone)/m_exchangeBtn";
+            Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop").Contains("label=\"Rename Card\"")));
+            Harness.Run(exchange);
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContributionLack"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+
             Page<MyDanceGroupUI_Upgrade>("Upgrade");
             MyDanceGroupInfo info = MyDanceGroupData.m_MyGroupInfo;
             ushort nLevel = info.m_nLevel;
-            GameMsg_C2S_RequestContribute give = new GameMsg_C2S_RequestContribute { m_nResACount = info.m_nResAMax - info.m_nResA, m_nResBCount = info.m_nResBMax - info.m_nResB, m_nResCCount = info.m_nResCMax - info.m_nResC };
             Assert.Contains("error: m_UpgradeBtn is disabled", Harness.Run("click UI_MyDanceGroup/m_Upgrade/m_UpgradeBtn"));
-            uint[] counts = { give.m_nResACount, give.m_nResBCount, give.m_nResCCount };
+            Harness.Run("click UI_MyDanceGroup/m_Upgrade/m_ContributeBtn");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ContributeResult_2"))));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            uint[] counts = { info.m_nResAMax - info.m_nResA, info.m_nResBMax - info.m_nResB, info.m_nResCMax - info.m_nResC };
             lock (Harness.Server.Lock)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < 2; i++)
                 {
                     if (counts[i] > 0) Harness.Server.World.GiveItem(s_Founder.Role, 31012 + (uint)i, (ushort)counts[i], -1);
                 }
+                CItemBase banners = Harness.Server.World.GiveItem(Harness.Server.World.FindRole(MyID), 31014, (ushort)counts[2], -1);
+                ItemsArea.SendSlot(Harness.Server.SessionOf(MyID), (Item_Column)banners.m_nColumn, banners.m_nIndex, banners, 0);
             }
-            s_Founder.Send(give);
-            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nResA >= MyDanceGroupData.m_MyGroupInfo.m_nResAMax && MyDanceGroupData.m_MyGroupInfo.m_nResB >= MyDanceGroupData.m_MyGroupInfo.m_nResBMax
-                && MyDanceGroupData.m_MyGroupInfo.m_nResC >= MyDanceGroupData.m_MyGroupInfo.m_nResCMax));
-            Page<MyDanceGroupUI_Upgrade>("Upgrade");
+            s_Founder.Send(new GameMsg_C2S_RequestContribute { m_nResACount = counts[0], m_nResBCount = counts[1] });
+            Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nResB >= info.m_nResBMax && NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(31014) == counts[2]));
+            uint nContribution = MyDanceGroupData.m_MyContribution + counts[2];
+            Harness.Run("click UI_MyDanceGroup/m_Upgrade/m_ContributeBtn");
+            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ContributeResult_0", string.Empty, nContribution.ToString()))));
+            Assert.Contains("m_ResCCount label=\"" + info.m_nResCMax + "/" + info.m_nResCMax + "\"", Harness.Run("tree UI_MyDanceGroup/m_Upgrade"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
             Harness.RunOk("click UI_MyDanceGroup/m_Upgrade/m_UpgradeBtn");
             Assert.True(Pump(() => MyDanceGroupData.m_MyGroupInfo.m_nLevel == nLevel + 1));
-        }
 
-        // The shop page lists the goods (the item table's expendables) by name; with no contribution yet an
-        // exchange is refused with the shop's tip.
-        [Fact]
-        public void TheShopListsItsGoodsAndRefusesOneBeyondTheContribution()
-        {
-            Assert.True(s_Joined.Value);
             Page<MyDanceGroupUI_Shop>("Shop");
             Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop").Contains("label=\"Rename Card\"")));
-            Harness.Run("click UI_MyDanceGroup/m_Shop/m_manageShop/m_shopGrid/m_ItemPreb(Clone)/m_exchangeBtn");
-            Assert.True(Pump(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_ShopContributionLack"))));
-            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.RunOk(exchange);
+            // The first good needs 10.
+            Assert.True(Pump(() => Harness.Run("tree UI_MyDanceGroup/m_Shop/m_contributionLabel").Contains("label=\"" + (nContribution - 10) + "\"")));
         }
 
         // A locked badge of the logo's chooser is unlocked by its tap and yes (the row tapped twice asks again after the

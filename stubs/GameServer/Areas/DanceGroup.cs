@@ -904,13 +904,14 @@ namespace GameServer.Areas
 
         #region resources, level, shop and log
         // The member gives resource items from its bag: each goes to the group's resource of its kind and counts to
-        // the member's contribution. Results: 0 given, 1 not in a group, 2 the bag lacks them.
+        // the member's contribution. Results: 0 given (sent after the member's and the group's news, which the upgrade
+        // page draws then), 1 not in a group, 2 the bag lacks them (or none is given).
         void OnContribute(Session session, GameMsg_C2S_RequestContribute msg)
         {
             Role role = session.Role;
             Group group = GroupOf(role);
             uint[] counts = { msg.m_nResACount, msg.m_nResBCount, msg.m_nResCCount };
-            ushort nResult = (ushort)(group == null ? 1 : 0);
+            ushort nResult = (ushort)(group == null ? 1 : counts[0] + counts[1] + counts[2] == 0 ? 2 : 0);
             for (int i = 0; i < 3 && nResult == 0; i++)
             {
                 CItemBase item = role.FindItem(s_ResItems[i]);
@@ -919,9 +920,9 @@ namespace GameServer.Areas
                     nResult = 2;
                 }
             }
-            session.Send(new GameMsg_S2C_RequestContributeResult { m_nResult = nResult });
             if (nResult != 0)
             {
+                session.Send(new GameMsg_S2C_RequestContributeResult { m_nResult = nResult });
                 return;
             }
             uint nTotal = 0;
@@ -942,6 +943,7 @@ namespace GameServer.Areas
             member.m_nTotalContibution += nTotal;
             TellMember(group, role.m_nRoleID);
             TellBaseInfo(group);
+            session.Send(new GameMsg_S2C_RequestContributeResult { m_nResult = nResult });
             Record(group, role.m_nRoleID, role.m_strRoleName + " gave " + nTotal + " to the group.");
         }
 
