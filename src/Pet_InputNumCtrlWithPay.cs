@@ -348,17 +348,16 @@ public class Pet_InputNumCtrlWithPay : MonoBehaviour {
     {
         string strRet = string.Empty;
 
-        // Uses Money_Type here while the pay walk uses Pay_Type for the same byte; both must keep
-        // matching values.
-        switch ((Money_Type)nPayType)
+        // The good's pay type is a Pay_Type, as the pay walk reads it.
+        switch ((Pay_Type)nPayType)
         {
-            case Money_Type.GoldCoin:
+            case Pay_Type.GlodCoin:
                 strRet = SystemTips.GetTipsContent("Goods_Pay_Show_Glod", String.Empty, nPayValue.ToString());
                 break;
-            case Money_Type.MB:
+            case Pay_Type.MB:
                 strRet = SystemTips.GetTipsContent("Goods_Pay_Show_MB", String.Empty, nPayValue.ToString());
                 break;
-            case Money_Type.MBbind:
+            case Pay_Type.MBbind:
                 strRet = SystemTips.GetTipsContent("Goods_Pay_Show_MBbind", String.Empty, nPayValue.ToString());
                 break;
             default:

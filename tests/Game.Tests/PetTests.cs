@@ -434,8 +434,8 @@ namespace Game.Tests
             lock (Harness.Server.Lock) house.m_nIncubatorLevel = nLevel;
         }
 
-        // The pet mall: an egg's tile chosen in a bundle of five is bought with gold; without the gold the mall
-        // asks for a recharge.
+        // The pet mall: an egg's tile chosen in a bundle of five shows its price in gold, which is what it is bought
+        // for; without the gold the mall asks for a recharge.
         [Fact]
         public void ThePetMallSellsEggsInBundles()
         {
@@ -446,9 +446,11 @@ namespace Game.Tests
             Assert.True(Pump(() => Harness.Run("tree UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)").Contains("label=\"Kitty Egg\"")));
             Harness.Run("click UI_PetMall/m_GoodsGrid/m_GoodsPrefab(Clone)");
             Harness.Run("click UI_PetMall/m_InputNumCtrl/m_checkBoxCount1");
+            string price = PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Pet_MallPay") + PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Goods_Pay_Show_Glod", string.Empty, "250");
+            Assert.Contains("m_txtPay label=\"" + price + "\"", Harness.Run("tree UI_PetMall/m_InputNumCtrl"));
             Harness.Run("click UI_PetMall/m_InputNumCtrl/m_BtnOK");
             Harness.Run("click TipsBoxControl/m_YesButton");
-            Assert.True(Pump(() => Held(34001) == nEggs + 5 && NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 240), Trace());
+            Assert.True(Pump(() => Held(34001) == nEggs + 5 && NewPlayer.MainPlayer.RoleAttr.Money == nMoney - 250), Trace());
             Harness.Run("click TipsBoxControl/m_OkButton");
 
             Purse(0, 0, 0);

@@ -129,11 +129,12 @@ namespace GameServer.Areas
             }
             else if (info.IsExpandable())
             {
+                // A bundle costs the price of one times its size, as the pet mall's window shows it.
                 good.m_nPayType = PayGoldCoin;
                 good.m_nPrice = 50;
-                good.m_nPrice1 = 240;
-                good.m_nPrice2 = 450;
-                good.m_nPrice3 = 850;
+                good.m_nPrice1 = 250;
+                good.m_nPrice2 = 500;
+                good.m_nPrice3 = 1000;
             }
             else
             {
