@@ -120,9 +120,9 @@ namespace GameServer.Areas
             m_SpendTiers.Add(new SpendRewardInfo { m_nIndex = 2, m_nTarget = 500, m_listItem = { Elem(32002, 1, 0) }, m_nBindMCoin = 50 });
             m_ChargeTiers.Add(new ChargeRewardInfo { m_nIndex = 1, m_nTarget = 60, m_nMoney = 1000, m_nBindMCoin = 20 });
             m_ChargeTiers.Add(new ChargeRewardInfo { m_nIndex = 2, m_nTarget = 300, m_listItem = { Elem(11701, 1, -1) }, m_nBindMCoin = 100 });
-            // M-coins given on a recharge: a tenth more from 60 up, a fifth more from 300 up.
+            // M-coins given on a recharge: a tenth more from 60 up, a fifth more from 300 up (an upper bound of -1 is none).
             m_ChargeRules.Add(new ChargeRuleMsg { m_nChargeRangeLower = 60, m_nChargeRangeUpper = 299, m_nChargeMcoinRatio = 10, m_nChargeMoneyRatio = 100 });
-            m_ChargeRules.Add(new ChargeRuleMsg { m_nChargeRangeLower = 300, m_nChargeRangeUpper = int.MaxValue, m_nChargeMcoinRatio = 20, m_nChargeMoneyRatio = 200 });
+            m_ChargeRules.Add(new ChargeRuleMsg { m_nChargeRangeLower = 300, m_nChargeRangeUpper = -1, m_nChargeMcoinRatio = 20, m_nChargeMoneyRatio = 200 });
             m_FirstChargeGifts.Add(Elem(11701, 1, -1));
             m_FirstChargeGifts.Add(Elem(32002, 2, 0));
             // The long-time recharge stages: M-coins recharged in all.
