@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         // From the world's lantern into the book's main plot (or the themed one), its zones listed.
-        static void OpenMainPlot(string plot = "m_BtnMainPlot", string zone = "Hard Road")
+        static void OpenMainPlot(string plot = "m_BtnMainPlot", string zone = "Normal Road 2")
         {
             Harness.Run("send map_of_World OnLanternClick");
             Until(() => Harness.Player.Find("UI_LanternWorld") != null, "no lantern screen");
@@ -113,7 +113,7 @@ namespace Game.Tests
             // The first zone tells its story the first time, then shows its stages and its current stage's info.
             Harness.Run("click UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone)/m_BtnSection");
             Until(() => Harness.Player.Find("UI_LanternStory") != null, "no story");
-            Assert.Contains("m_StroyLine label=\"Easy Road\"", Harness.Run("tree UI_LanternStory"));
+            Assert.Contains("m_StroyLine label=\"Easy Road 1\"", Harness.Run("tree UI_LanternStory"));
             Harness.Run("click UI_LanternStory/m_BtnSkip");
             Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
             byte nStage = LanternData.m_ChoosedStage;

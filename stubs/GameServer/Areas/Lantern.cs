@@ -1,13 +1,14 @@
-// Stand-in for the game server, magic lantern: stages built from the song table. The main plot has a zone per song
-// level, each with every song that has a classic stage file (its last stage a boss); the themed plot a zone per other
-// mode with such files. A stage opens when the one before is won, a main zone when the last stage of the zone before
-// is. Entering a stage starts its dance in a room of the rooms area; its marks against three targets give the stars
-// (one at least wins), the crystals it needs are used then, and a first win brings the stage's item and gold, star
-// dust and (themed) a piece. Crystals come back one by one; star dust rubs the lantern for a reward; the stars won
-// open star boxes; pieces are exchanged for a cloth with gold; a skip item passes a stage with all its stars. Stories
-// (the lantern NPCs of MagicLamp.bytes, read with the game's LanternDataInfoMgr) are told once each. Crystals are
-// bought with gold by the trades below (a trade adds its crystals, even past the most); the lantern's help props,
-// shown before a stage, are the first two expendable items.
+// Stand-in for the game server, magic lantern: stages built from the song table. The main plot has a zone for each
+// three songs with a classic stage file at each song level, Easy first; the themed plot a zone per other mode with such
+// files, its songs at each level; a zone's last stage is its boss. A stage opens when the one before is won, a main
+// zone when the last stage of the zone before is. Entering a stage starts its dance in a room of the rooms area; its
+// marks against three targets give the stars (one at least wins), the crystals it needs are used then, and a first win
+// brings the stage's item and gold, star dust and (themed) a piece. Crystals come back one by one; star dust rubs the
+// lantern for a reward; the stars won open star boxes; pieces are exchanged for a cloth with gold; a skip item passes a
+// stage with all its stars. Stories (the lantern NPCs of MagicLamp.bytes, read with the game's LanternDataInfoMgr) are
+// told once each. Crystals are bought with gold by the trades below (a trade adds its crystals, even past the most);
+// the lantern's help props, shown before a stage, are the first two expendable items. The lantern's ranking is the
+// world's roles by their stars.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,6 +55,7 @@ namespace GameServer.Areas
         const int StarDustPerStar = 10;
         const int TargetMark = 500;         // the targets: this many marks a level, twice and three times as many
         const int StarsPerBox = 5;
+        const int MainZoneSongs = 3;        // a main zone's songs
         const uint PieceDemanded = 3;
         const int PieceGold = 500;
         const byte PayGold = 2;             // LanternPieceInfo.m_MoneyType: 1 M-coins, 2 gold, 3 bound M-coins
@@ -81,13 +83,12 @@ namespace GameServer.Areas
             public CMusicInfo m_Music;
             public byte m_nMode;
             public byte m_nLevel;
-            public bool m_bBoss;
             public RewardItemElem m_Item;
             public int m_nMoney;
             public int m_nPiece = -1;
 
             public int Key { get { return (m_Zone.m_bMain ? 1 << 16 : 0) | m_Zone.m_nIndex << 8 | m_nIndex; } }
-            public short Crystals { get { return (short)(m_bBoss ? 2 : 1); } }
+            public short Crystals { get { return (short)(Last ? 2 : 1); } }
             public bool Last { get { return m_nIndex == m_Zone.m_Stages.Count; } }
         }
 
@@ -155,29 +156,24 @@ namespace GameServer.Areas
             for (byte nMode = (byte)SongMode.Taiko; nMode < (byte)SongMode.Max; nMode++)
             {
                 List<CMusicInfo> songs = world.Musics.List.FindAll(music => File.Exists(Path.Combine(world.DataFolder, "res", "Music", music.m_strMusicSource + "_" + (SongMode)nMode + ".txt")));
-                if (songs.Count == 0)
-                {
-                    continue;
-                }
+                bool bMain = nMode == (byte)SongMode.Tradition;
+                List<Zone> plot = bMain ? m_Main : m_Themed;
+                Zone zone = null;
                 for (byte nLevel = (byte)SongLevel.Easy; nLevel <= (byte)SongLevel.Hard; nLevel++)
                 {
-                    bool bMain = nMode == (byte)SongMode.Tradition;
-                    if (!bMain && nLevel != (byte)SongLevel.Easy)
+                    for (int i = 0; i < songs.Count; i++)
                     {
-                        break;
-                    }
-                    List<Zone> plot = bMain ? m_Main : m_Themed;
-                    Zone zone = new Zone { m_bMain = bMain, m_nIndex = (byte)(plot.Count + 1), m_strName = bMain ? (SongLevel)nLevel + " Road" : (SongMode)nMode + " Land" };
-                    foreach (CMusicInfo music in songs)
-                    {
-                        Stage stage = new Stage { m_Zone = zone, m_nIndex = (byte)(zone.m_Stages.Count + 1), m_Music = music, m_nMode = nMode, m_nLevel = nLevel };
-                        stage.m_bBoss = stage.m_nIndex == songs.Count;
+                        if (zone == null || bMain && i % MainZoneSongs == 0)
+                        {
+                            zone = new Zone { m_bMain = bMain, m_nIndex = (byte)(plot.Count + 1), m_strName = bMain ? (SongLevel)nLevel + " Road " + (i / MainZoneSongs + 1) : (SongMode)nMode + " Land" };
+                            plot.Add(zone);
+                        }
+                        Stage stage = new Stage { m_Zone = zone, m_nIndex = (byte)(zone.m_Stages.Count + 1), m_Music = songs[i], m_nMode = nMode, m_nLevel = nLevel };
                         stage.m_nMoney = 100 * nLevel * stage.m_nIndex;
                         stage.m_Item = expendables.Count > 0 ? Reward(expendables[(stage.m_nIndex - 1) % expendables.Count]) : null;
                         stage.m_nPiece = bMain || cloths.Count == 0 ? -1 : (zone.m_nIndex + stage.m_nIndex) % cloths.Count;
                         zone.m_Stages.Add(stage);
                     }
-                    plot.Add(zone);
                 }
             }
             // A star box for each five stars of the main plot, a cloth in it.
@@ -309,6 +305,22 @@ namespace GameServer.Areas
                 res.m_MyBestZoneName = best.m_Zone.m_strName;
                 res.m_MyBestStageName = best.m_Music.m_strMusicName;
             }
+            // The ranking board: the role's place among the world's roles, and its friends' in that order.
+            List<Role> ranked = Ranked();
+            res.m_MyRank = (ushort)(ranked.IndexOf(session.Role) + 1);
+            FriendBook book = session.Role.Get<FriendBook>();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                if (book.m_Friends.ContainsKey(ranked[i].m_nRoleID))
+                {
+                    Stage friendBest = Best(ranked[i].Get<LanternState>());
+                    LanternFriendRank rank = new LanternFriendRank { m_FriendID = ranked[i].m_nRoleID, m_FriendName = ranked[i].m_strRoleName, m_FriendRank = (ushort)(i + 1) };
+                    rank.m_FriendStar = ranked[i].Get<LanternState>().Stars;
+                    rank.m_FriendBestZone = friendBest != null ? friendBest.m_Zone.m_strName : string.Empty;
+                    rank.m_FriendBestStage = friendBest != null ? friendBest.m_Music.m_strMusicName : string.Empty;
+                    res.m_FriendRankList.Add(rank);
+                }
+            }
             // The lantern's news board shows the help as sent.
             res.m_strHelpTitle = "The Magic Lantern";
             res.m_strHelpContent = "Win a stage's dance to open the next; its marks against three targets give up to three stars. A stage uses crystals, which come back one by one. "
@@ -327,6 +339,16 @@ namespace GameServer.Areas
             res.m_StageHelpPropList.AddRange(m_HelpProps);
             res.m_CrystalTradeList.AddRange(Trades);
             session.Send(res);
+        }
+
+        /// <summary>
+        /// The world's roles by their stars, most first (a tie by role id).
+        /// </summary>
+        List<Role> Ranked()
+        {
+            List<Role> roles = new List<Role>(m_Server.World.Roles);
+            roles.Sort((a, b) => a.Get<LanternState>().Stars != b.Get<LanternState>().Stars ? b.Get<LanternState>().Stars.CompareTo(a.Get<LanternState>().Stars) : a.m_nRoleID.CompareTo(b.m_nRoleID));
+            return roles;
         }
 
         /// <summary>
@@ -403,7 +425,7 @@ namespace GameServer.Areas
                 {
                     m_StageIndex = stage.m_nIndex,
                     m_StageName = stage.m_Music.m_strMusicName,
-                    m_IsBossStage = stage.m_bBoss,
+                    m_IsBossStage = stage.Last,
                     m_IsActived = Open(state, stage),
                     m_StarGained = nStars,
                     // Along the map, up and down.
@@ -434,7 +456,7 @@ namespace GameServer.Areas
             }
             LanternZoneStageCompleteInfo info = new LanternZoneStageCompleteInfo();
             info.m_StageIndex = stage.m_nIndex;
-            info.m_IsBossStage = stage.m_bBoss;
+            info.m_IsBossStage = stage.Last;
             state.m_Stars.TryGetValue(stage.Key, out info.m_StarGained);
             info.m_CrystalNeed = stage.Crystals;
             info.m_SceneID = 1;
