@@ -212,12 +212,12 @@ public class LanternData
     }
 
     /// <summary>
-    /// The page of the zone list the zone is on, counting from 0.
+    /// The page of the zone list the zone is on, counting from 0 (the first page holds half a page).
     /// </summary>
     public static int GetInstanceZonePage(byte zoneIndex, int perPage)
     {
         int index = m_InstanceZoneList.FindIndex(delegate(LanternInstanceZoneBriefInfo z) { return z.m_ZoneIndex == zoneIndex; });
-        return (index < 0 || perPage <= 0) ? 0 : index / perPage;
+        return (index < perPage / 2 || perPage <= 0) ? 0 : (index - perPage / 2) / perPage + 1;
     }
 
     public static int GetCurZoneStagePageByIndex(byte stageIndex)
