@@ -209,6 +209,11 @@ namespace Game.Tests
             OpenMainPlot("m_BtnThemedArea", "Taiko Land");
             Harness.Run("click UI_LanternWorld/m_LanternSection/m_SectionList/m_SimpleGrid/m_GoSectionPrefab(Clone)/m_BtnSection");
             Until(() => LanternData.m_CurStageInfo != null && Harness.Player.Find("UI_LanternZone/m_StageInfo") != null, "no stage info");
+            // The map's arrows turn its pages (the zone's fifteen stages, six a page).
+            Harness.Run("click UI_LanternZone/m_StagePageList/m_BtnRight");
+            Until(() => Harness.Player.Find("UI_LanternZone/m_StagePageList/m_BtnLeft") != null, "the map not turned");
+            Harness.Run("click UI_LanternZone/m_StagePageList/m_BtnLeft");
+            Until(() => Harness.Player.Find("UI_LanternZone/m_StagePageList/m_BtnLeft") == null, "the map not turned back");
             Harness.Run("click UI_LanternZone/m_StageInfo/m_BtnNext");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_LanternHelpProp), "no help props");
             string props = Harness.Run("tree UI_LanternHelpProp");
@@ -368,8 +373,63 @@ namespace Game.Tests
             Until(() => LanternData.m_StarRewardList[0].m_HasGained, "the box not opened");
             Assert.Equal(nMoney + 500, role.m_nMoney);
             Until(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(LanternData.m_StarRewardList[0].m_Reward[0].m_nItemID) != null, "no cloth");
+            // The last box, not earned, tapped comes to the dock with the stars it needs, and the game's tip says too few;
+            // its detail shows its reward.
+            LanternStarRewardInfo last = LanternData.m_StarRewardList[LanternData.m_StarRewardList.Count - 1];
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_StarReward/m_RewardList/m_SimpleGrid/m_GoRewardPrefab(Clone)[" + (LanternData.m_StarRewardList.Count - 1) + "]");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains("You have too few stars for this reward."), "no tip");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Assert.Contains("m_LabelRewardTips label=\"Collect " + last.m_StarDemanded + " stars for this reward.\"", Harness.Run("tree UI_LanternWorld/m_LanternInfo/m_StarReward"));
+            Harness.Run("click UI_LanternWorld/m_LanternInfo/m_StarReward/m_BtnRewardDetial");
+            Until(() => Harness.Run("tree UI_Reward").Contains("m_OtherLabel label=\"x" + last.m_Money + "\""), "no reward shown");
+            Harness.Run("click UI_Reward/m_BtnClose");
 
             BackToWorld();
+        }
+
+        // The lantern screen's ranking board lists the role's two friends; its help shows and closes; the main plot's
+        // zones turn a page down and the mark turns back to the page of the role's best zone.
+        [Fact]
+        public void TheRankingBoardTheHelpAndTheZonePagesAnswerTheLanternScreensButtons()
+        {
+            EnterWorld();
+            Role role = Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleName);
+            using (OtherRole a = new OtherRole(OtherRole.NextName("Lamp")))
+            using (OtherRole b = new OtherRole(OtherRole.NextName("Lamp")))
+            {
+                lock (Harness.Server.Lock)
+                {
+                    // As made friends before.
+                    foreach (OtherRole friend in new[] { a, b })
+                    {
+                        role.Get<FriendBook>().m_Friends[friend.RoleID] = new FriendBook.Link();
+                        friend.Role.Get<FriendBook>().m_Friends[role.m_nRoleID] = new FriendBook.Link();
+                    }
+                }
+                OpenMainPlot();
+                Harness.Run("click UI_LanternWorld/m_BtnLanternBoard");
+                string board = Harness.Run("tree UI_LanternWorld/m_LanternBoard");
+                Assert.Matches("m_FriendRank0 label=\"\\d+\\. " + a.Name + " 0\"", board);
+                Assert.Matches("m_FriendRank1 label=\"\\d+\\. " + b.Name + " 0\"", board);
+                Harness.Run("click UI_LanternWorld/m_BtnLanternNews");
+                Assert.Contains("m_LabelNewsTitle label=\"The Magic Lantern\"", Harness.Run("tree UI_LanternWorld/m_LanternNews"));
+                Harness.Run("click UI_LanternWorld/m_LanternNews/m_BtnClose");
+                Assert.Null(Harness.Player.Find("UI_LanternWorld/m_LanternNews"));
+
+                Harness.Run("click UI_LanternWorld/m_LanternSection/m_BtnPageDown");
+                Harness.Run("send map_of_Lantern FinishPlayAnimation");
+                Until(() => Harness.Run("tree UI_LanternWorld/m_LanternSection").Contains("label=\"Hard Road 2\""), "no next page");
+                Harness.Run("click UI_LanternWorld/m_LanternSection/m_BtnMark");
+                Harness.Run("send map_of_Lantern FinishPlayAnimation");
+                Until(() => Harness.Run("tree UI_LanternWorld/m_LanternSection").Contains("label=\"Easy Road 1\""), "not at the best zone's page");
+
+                BackToWorld();
+                lock (Harness.Server.Lock)
+                {
+                    role.Get<FriendBook>().m_Friends.Remove(a.RoleID);
+                    role.Get<FriendBook>().m_Friends.Remove(b.RoleID);
+                }
+            }
         }
 
         // Pieces won in the themed stages are exchanged on the themed page for their cloth, the gold paid.
