@@ -188,7 +188,7 @@ public partial class MainLogic : NetMonoBehaviour
     }
 
     /// <summary>
-    /// A line of the game's own in the chat, on the given channel.
+    /// A line of the game's own in the chat, on the given channel; an open chat window shows it at once.
     /// </summary>
     public static void AddChatHint(ChatChannel channel, string text)
     {
@@ -198,6 +198,10 @@ public partial class MainLogic : NetMonoBehaviour
         chat.m_strSenderName = string.Empty;
         chat.m_strRecivRoleName = string.Empty;
         ChatData.AddChat(chat);
+        if (ChatUI_Ctrl.Singletion != null)
+        {
+            ChatUI_Ctrl.Singletion.ShowChatContent();
+        }
     }
     #endregion
 

@@ -80,9 +80,10 @@ namespace Game.Tests
             RunOk("click TipsBoxControl/m_OkButton");
         }
 
-        // A line sent by the button reaches the other role, and the last-line button brings it back; a small and a
-        // big horn line each take the speaker that their send asked to buy (the line is not said without it) and reach
-        // it too; the horn tab shows the horn lines, the other role's too, and no other line.
+        // An empty line's send tells at once that it needs a text; a line sent by the button reaches the other role, and
+        // the last-line button brings it back; a small and a big horn line each take the speaker that their send asked
+        // to buy (the line is not said without it) and reach it too; the horn tab shows the horn lines, the other role's
+        // too, and no other line.
         [Fact]
         public void LinesAndHornLinesReachTheOtherRoleAndTheHornTabShowsTheHornLines()
         {
@@ -90,8 +91,12 @@ namespace Game.Tests
             {
                 OpenChat();
                 int nLog = Harness.Log.Count;
-                // The window goes on in the channel of the last line said; this one is said in the current scene.
+                // The window goes on in the channel and tab of the last line said; this one is said in the current
+                // scene, seen on the complex tab.
                 RunOk("click UI_Chat/pFSMChannelBtn/m_BtnCurrent");
+                RunOk("click UI_Chat/m_ScreenTabs/complexCheckBox");
+                RunOk("click UI_Chat/m_BtnSend");
+                Assert.NotNull(Row(SystemTips.GetTipsContent("Chat_EmptyChat")));
                 RunOk("type UI_Chat/m_TxtInput Hello pal");
                 RunOk("click UI_Chat/m_BtnSend");
                 pal.Expect<GameMsg_S2C_Chat>(c => c.m_nChannel == (byte)ChatChannel.Current && c.m_strText == "Hello pal");
