@@ -121,6 +121,14 @@ public class ChatUI_ScreenList : MonoBehaviour
         if (m_MotionIDList == null)
         {
             m_MotionIDList = StaticData.ChatMotionMgr.GetMotionIDs();
+            // The emotes' atlases are loaded with their list, at once, for AddMotion to draw them.
+            foreach (short motionID in m_MotionIDList)
+            {
+                System.Collections.IEnumerator itor = UIAtlasLoader.LoadUIAtlasAsync(StaticData.ChatMotionMgr.GetMotionByID(motionID).AtlasName);
+                while (itor.MoveNext())
+                {
+                }
+            }
         }
 
         // Keeps only the newest 20 messages by dropping the oldest from the front of the list it

@@ -132,8 +132,8 @@ namespace Game.Tests
             }
         }
 
-        // The other role's line tapped offers its options; the private one turns the input to a whisper to that role,
-        // which it alone gets (a third role does not), and which the window shows as said to it.
+        // The other role's line shows its emote; tapped, it offers its options; the private one turns the input to a
+        // whisper to that role, which it alone gets (a third role does not), and which the window shows as said to it.
         [Fact]
         public void AnotherRolesLineTappedTurnsTheInputToAWhisperToIt()
         {
@@ -141,9 +141,10 @@ namespace Game.Tests
             using (OtherRole third = new OtherRole(OtherRole.NextName("Third")))
             {
                 OpenChat();
-                pal.Send(Line((byte)ChatChannel.Current, "Psst"));
+                pal.Send(Line((byte)ChatChannel.Current, "Psst #1#"));
                 string row = null;
                 Until(() => (row = Row("Psst")) != null, "the other role's line not shown");
+                Assert.Contains("sprite=motion_smile", Run("tree " + row));
                 RunOk("click " + row);
                 RunOk("click UI_Chat/optionChat/OptionPrivate");
                 Assert.Contains("channelLabel label=\"" + SystemTips.GetTipsContent("Chat_SiLiao") + "\"", Run("tree UI_Chat"));
