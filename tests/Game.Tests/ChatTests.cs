@@ -132,8 +132,9 @@ namespace Game.Tests
             }
         }
 
-        // The other role's line shows its emote; tapped, it offers its options; the private one turns the input to a
-        // whisper to that role, which it alone gets (a third role does not), and which the window shows as said to it.
+        // The other role's line shows its emote; tapped, it offers its options (a tap on their block closes them); the
+        // private one turns the input to a whisper to that role, which it alone gets (a third role does not), which the
+        // window shows as said to it, and after which the chat mates' tab lists that role, whose row offers its options.
         [Fact]
         public void AnotherRolesLineTappedTurnsTheInputToAWhisperToIt()
         {
@@ -141,10 +142,14 @@ namespace Game.Tests
             using (OtherRole third = new OtherRole(OtherRole.NextName("Third")))
             {
                 OpenChat();
+                int nLog = Harness.Log.Count;
                 pal.Send(Line((byte)ChatChannel.Current, "Psst #1#"));
                 string row = null;
                 Until(() => (row = Row("Psst")) != null, "the other role's line not shown");
                 Assert.Contains("sprite=motion_smile", Run("tree " + row));
+                RunOk("click " + row);
+                RunOk("click UI_Chat/optionChat/block");
+                Assert.Null(Harness.Player.Find("UI_Chat/optionChat"));
                 RunOk("click " + row);
                 RunOk("click UI_Chat/optionChat/OptionPrivate");
                 Assert.Contains("channelLabel label=\"" + SystemTips.GetTipsContent("Chat_SiLiao") + "\"", Run("tree UI_Chat"));
@@ -152,8 +157,44 @@ namespace Game.Tests
                 pal.Expect<GameMsg_S2C_Chat>(c => c.m_nChannel == (byte)ChatChannel.Private && c.m_strText == "Just you");
                 Until(() => Row("To " + pal.Name) != null, "the whisper not shown");
                 Assert.Equal(1, third.Got<GameMsg_S2C_Chat>());
+                RunOk("click UI_Chat/m_ChatPlayerCheckBox");
+                string mate = null;
+                Until(() => !(mate = RowWith("UI_Chat/chatUI_PlayerList", pal.Name)).EndsWith("/none"), "the role talked with not listed");
+                RunOk("click " + mate);
+                RunOk("click UI_Chat/optionSocial/block");
+                Assert.Null(Harness.Player.Find("UI_Chat/optionSocial"));
+                NoExceptionSince(nLog);
                 CloseChat();
             }
+        }
+
+        // The horn repeat panel asks for a line first; with a line and a count it asks for a big speaker (bought in the
+        // cart), then asks and starts the repeat; its pause holds it, its cancel asks and ends it.
+        [Fact]
+        public void TheHornRepeatPanelStartsHoldsAndEndsARepeat()
+        {
+            const string Brush = "UI_Chat/m_BrushCtrl";
+            OpenChat();
+            int nLog = Harness.Log.Count;
+            RunOk("click " + Brush + "/m_BtnPlay");
+            Assert.Contains(SystemTips.GetTipsContent("AutoChat_EmptyContent"), Run("tree TipsBoxControl"));
+            RunOk("click TipsBoxControl/m_OkButton");
+            RunOk("type " + Brush + "/m_InputChatContent Dance with me");
+            RunOk("type " + Brush + "/m_InputChatCount 1");
+            RunOk("click " + Brush + "/m_BtnPlay");
+            BuySpeaker("Chat_HasNoBigSpeaker", 32002);
+            RunOk("click " + Brush + "/m_BtnPlay");
+            Assert.Contains(SystemTips.GetTipsContent("AutoChat_ConfirmTips", string.Empty, "Dance with me", "1"), Run("tree TipsBoxControl"));
+            RunOk("click TipsBoxControl/m_YesButton");
+            Assert.DoesNotContain("m_BtnPlay", Run("tree " + Brush));
+            RunOk("click " + Brush + "/m_BtnPause");
+            Assert.Matches("m_BtnPlay button=on(.|\n)*m_CancelBtn button=on", Run("tree " + Brush));
+            RunOk("click " + Brush + "/m_CancelBtn");
+            Assert.Contains(SystemTips.GetTipsContent("AutoChat_ConfirmCancel"), Run("tree TipsBoxControl"));
+            RunOk("click TipsBoxControl/m_YesButton");
+            Assert.Contains("m_InputChatContent input=\"\"", Run("tree " + Brush));
+            NoExceptionSince(nLog);
+            CloseChat();
         }
 
         // The lobby's chat panel shows the lines that came while the chat window was up, once it is closed, and those
