@@ -25,6 +25,7 @@ public class WeddingHallUI_Wedding : NetMonoBehaviour
     {
         NetObserver.AddNetMsgProcessor(5405, OnRoomListRes);
         NetObserver.AddNetMsgProcessor(5409, OnTryEnterFail);
+        NetObserver.AddNetMsgProcessor(5414, OnMyRoomFail);
     }
 
     public void Init()
@@ -117,6 +118,11 @@ public class WeddingHallUI_Wedding : NetMonoBehaviour
     void OnClickMyRoomBtn()
     {
         MainLogic.SendMsg(new GameMsg_C2S_RequestEnterMyOwnWeddingRoom());
+    }
+
+    void OnMyRoomFail(GameMsgBase msg)
+    {
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(((GameMsg_S2C_RequestEnterMyOwnWeddingRoomFail)msg).m_strError), null);
     }
 
     void OnClickCloseBtn()

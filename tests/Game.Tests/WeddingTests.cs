@@ -135,6 +135,12 @@ namespace Game.Tests
             Give(me, 31018);
             Harness.Run("send map_of_World OnWeddingClick");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall), "no hall");
+            // The rooms' "my room" before the couple has one: the server's refusal shows.
+            Harness.Run("click UI_WeddingHall/m_EnterHallBtn");
+            Harness.Run("click UI_WeddingHall/m_WeddingUI/m_BtnMyRoom");
+            Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Wedding_NoOwnRoom")), "no tip of no room");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            Harness.Run("click UI_WeddingHall/m_WeddingUI/m_BtnClose");
             Harness.Run("click UI_WeddingHall/m_CreateRoom");
             Harness.Run("click UI_WeddingHall/m_RoomCreateUI/m_TypeList/m_TypeGrid/m_ItemPreb(Clone)");
             Harness.Run("type UI_WeddingHall/m_RoomCreateUI/m_RoomName Our day");
