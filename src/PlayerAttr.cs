@@ -693,7 +693,10 @@ public class PlayerAttr : NetMonoBehaviour
         {
             this.m_strRoleName = res.m_str;
             NewPlayer curPlayer = gameObject.GetComponent<NewPlayer>();
-            curPlayer.RoleTitle.SetPlayerName(m_strRoleName, curPlayer.IsMainRole);
+            if (curPlayer.RoleTitle != null)
+            {
+                curPlayer.RoleTitle.SetPlayerName(m_strRoleName, curPlayer.IsMainRole);
+            }
 
             // 房间的玩家信息
             RoomPlayer player = RoomData.GetPlayerInfoByID(RoleRoomType.Dancer, res.m_nRoleId);

@@ -177,6 +177,22 @@ namespace Game.Tests
             Harness.Run("click " + board + "/m_Infomation/m_ChangeName/m_BtnOK");
             Assert.Contains(SystemTips.GetTipsContent("World_NoChangeNameCard"), Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_OkButton");
+            // With the card in the bag the name changes and the tip says so; the card's model copy, which has no title,
+            // throws nothing.
+            int nLog = Harness.Log.Count;
+            lock (Harness.Server.Lock)
+            {
+                GameServer.Areas.ActivitiesArea.Give(Harness.Server.SessionOf(NewPlayer.MainPlayer.RoleAttr.RoleID), new List<RewardItemElem> { new RewardItemElem { m_nItemID = 31003, m_nCount = 1 } }, 0, 0);
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleItem.GetItemByType(31003) != null));
+            Assert.NotNull(Harness.Player.Find("Copy_" + NewPlayer.MainPlayer.RoleAttr.RoleID));
+            Harness.Run("click " + board + "/m_Infomation/m_BtnName");
+            Harness.Run("type " + board + "/m_Infomation/m_ChangeName/m_PlayerNewName Renamed" + Environment.ProcessId);
+            Harness.Run("click " + board + "/m_Infomation/m_ChangeName/m_BtnOK");
+            Assert.True(Pump(() => Harness.Run("tree " + board + "/m_PlayerName").Contains("\"Renamed" + Environment.ProcessId + "\"")));
+            Assert.Contains(SystemTips.GetTipsContent("World_ChangeNameSuc"), Harness.Run("tree TipsBoxControl"));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            NoExceptionSince(nLog);
 
             Harness.Run("click UI_World/m_BtnRecruit");
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Recruit)), "no recruiting window");
