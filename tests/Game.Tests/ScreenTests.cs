@@ -213,6 +213,67 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World) && Harness.Player.Find("UI_World/m_ShortCutBoard") != null), "not back in the world");
         }
 
+        // Another role's card (the friend search's row, its card option): its first wish given at the tier tapped in
+        // the give panel is paid for and reaches the role by mail, leaving its wish list; its second is wished for too;
+        // find says the role is in no room; the card asks its friendship and opens a whisper to it.
+        [Fact]
+        public void AnotherRolesCardGivesAWishAsksFriendshipAndWhispers()
+        {
+            Assert.True(s_InWorld.Value);
+            int nLog = Harness.Log.Count;
+            using (OtherRole pal = new OtherRole(OtherRole.NextName("Card")))
+            {
+                List<MallGood> gifts = MallGoodsData.GetGoodsListByTypeArray(new List<GoodsType>(GoodsCategory.All.GoodsTypes).ToArray(), GoodsCoinCategory.ALL)
+                    .FindAll(g => g.m_nPayType == (byte)Pay_Type.GlodCoin && g.m_nPrice1 > 0 && g.m_ItemInfo.m_SexNeed != Sex_Type.Female);
+                for (int i = 0; i < 2; i++)
+                {
+                    pal.Send(new GameMsg_C2S_MallDesire { nTypeID = gifts[i].m_nType });
+                    pal.Expect<GameMsg_S2C_MallDesireResult>();
+                }
+                Harness.OpenBoard();
+                Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnSocial");
+                Harness.Run("click UI_Friend/m_FindPlayerTab");
+                Harness.Run("send UI_Friend SetSearchType Name");
+                Harness.Run("type UI_Friend/m_FindPlayerText " + pal.Name);
+                Harness.Run("click UI_Friend/m_BtnFindPlayer");
+                string found = "UI_Friend/resultUI_Ctrl/m_ItemList/m_DragPanel/m_FriendItemGrid/m_ItemPreb(Clone)";
+                Assert.True(Pump(() => Harness.Run("tree " + found).Contains("\"" + pal.Name + "\"")));
+                Harness.Run("click " + found);
+                Harness.Run("click UI_Friend/friendUI_OptionList/OptionScan");
+                string wish = "UI_InfoCard/m_WishList/m_WishGrid/m_Preb(Clone)";
+                Assert.True(Pump(() => Harness.Run("tree " + wish + "[1]").Contains("\"" + gifts[1].m_ItemInfo.m_strName + "\"")));
+
+                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+                Harness.Run("click " + wish + "/m_BtnGroup/m_BtnSend");
+                Assert.True(Pump(() => Harness.Run("tree UI_InfoCard/m_SendWish").Contains("\"" + gifts[0].m_ItemInfo.m_strName + "\"")));
+                Harness.Run("click UI_InfoCard/m_SendWish/m_ExpTypes1");
+                uint nPrice = gifts[0].m_nPrice1 * gifts[0].m_nDiscount / 100;
+                Assert.Contains("m_ItemPrice label=\"" + nPrice + "\"", Harness.Run("tree UI_InfoCard/m_SendWish"));
+                Harness.Run("click UI_InfoCard/m_SendWish/m_BtnSend");
+                Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney - nPrice));
+                Harness.Run("click " + wish + "[1]/m_BtnGroup/m_BtnWish");
+                Assert.True(Pump(() => { lock (Harness.Server.Lock) return new List<PrideLor.Client.Network.Item.CItemBase>(Harness.Server.World.FindRole(NewPlayer.MainPlayer.RoleAttr.RoleID).Column(Item_Column.ItemBagColumn_Desire).Values).Exists(i => i.m_ItemInfo.m_nType == gifts[1].m_nType); }));
+                lock (Harness.Server.Lock)
+                {
+                    Assert.Contains(pal.Role.Get<GameServer.Areas.MailBox>().m_Mails, m => m.m_mapItems.Contains(gifts[0].m_nType));
+                    Assert.Single(pal.Role.Column(Item_Column.ItemBagColumn_Desire));
+                }
+
+                Harness.Run("click UI_InfoCard/m_Infomation/m_BtnFind");
+                Assert.Contains(SystemTips.GetTipsContent("Infocard_NotInRoom"), Harness.Run("tree TipsBoxControl"));
+                Harness.Run("click TipsBoxControl/m_OkButton");
+                Harness.Run("click UI_InfoCard/m_BtnAddFriend");
+                Harness.Run("click UI_Friend_Apply/m_BtnSubmit");
+                Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
+                Harness.Run("click UI_InfoCard/m_BtnChat");
+                Assert.Contains("m_PrivateNameLabel label=\"" + pal.Name + ": \"", Harness.Run("tree UI_Chat"));
+                Harness.Run("click UI_Chat/m_BtnClose");
+                Harness.Run("click UI_InfoCard/m_BtnClose");
+                UIMgr.HideUI(UIFlag.UI_Friend);
+            }
+            NoExceptionSince(nLog);
+        }
+
         // The phone's back key asks whether to quit; No keeps the game, Yes ends it.
         [Fact]
         public void TheBackKeyAsksToQuitAndYesEndsTheGame()
