@@ -119,22 +119,24 @@ public class EncounterData
     }
 
     /// <summary>
-    /// The role's own photo at the index.
+    /// The picture of the moment at the index (the stage's own, or the one the role took): it counts as the
+    /// role's photo only once the server answers the role's request.
     /// </summary>
     public static void AddPhotoData(int index, CaptureData data)
     {
         m_EncounterPhotoDataDic[index] = data;
-        bool bBoy = NewPlayer.MainPlayer == null || NewPlayer.MainPlayer.RoleAttr.IsBoy;
-        SetPhoto(index, bBoy);
     }
 
     /// <summary>
-    /// The server tells that the other took a photo at the index.
+    /// The server's answer to the role's photo at the index; a second answer for it tells that the other took
+    /// it too.
     /// </summary>
     public static void OnTakePhotoSuc(int index)
     {
         bool bBoy = NewPlayer.MainPlayer == null || NewPlayer.MainPlayer.RoleAttr.IsBoy;
-        SetPhoto(index, !bBoy);
+        EncounterPhotoInfo info = GetEncounterPhotoInfo(index);
+        bool bMine = info != null && (bBoy ? info.m_bMalePhoto : info.m_bFemalePhoto);
+        SetPhoto(index, bMine ? !bBoy : bBoy);
     }
 
     private static void SetPhoto(int index, bool bMale)

@@ -306,6 +306,10 @@ public class UI_EncounterReward_Ctrl : UIWnd
     /// </summary>
     private void OnShowSign()
     {
+        m_SpriteSignBoy.gameObject.SetActive(true);
+        m_SpriteSignGril.gameObject.SetActive(true);
+        m_LabelStageName.gameObject.SetActive(true);
+        m_PhotoUITogetherPhotoCount.gameObject.SetActive(true);
         m_TweenScaleBoy.Reset();
         m_TweenScaleGirl.Reset();
         m_TweenScaleBoy.Play(true);

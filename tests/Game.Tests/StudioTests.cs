@@ -2,6 +2,7 @@
 // the harness's server, another role plays along on the wire; and the rules the server keeps for them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using GameServer;
@@ -324,8 +325,8 @@ namespace Game.Tests
 
         // From the festival window's encounter button: the match panel's close cancels the wait; nobody comes to the
         // next (the server's wait made short), and the rematch finds another role asking. On the stage the start window
-        // is up; its photo button takes the photo the stage asks for, the other takes the same, and the end pays each
-        // one for it; the reward's continue goes on into an amusement room of the two.
+        // is up; its photo button takes the photos the stage asks for, and the end pays each one for those both took,
+        // which the reward's show counts; the reward's continue goes on into an amusement room of the two.
         [Fact]
         public void TwoRolesAskingForAnEncounterAreMatchedTakePhotosAndArePaid()
         {
@@ -360,23 +361,43 @@ namespace Game.Tests
                     && UIMgr.IsUIShowing(UIFlag.UI_EncounterStart), "not on the stage");
                 Assert.Equal(2, EncounterData.m_GuestList.Count);
 
-                // The stage's machine asks for the first photo; the role takes it.
+                // The stage's machine asks for three photos (the moment's picture kept under its index): both take the
+                // first; the other takes the second and the role a moment later; the other alone takes the third.
                 string stage = CSceneBehaviour.Current.gameObject.name;
-                Harness.Run("send " + stage + " OnShowPhoto true");
-                Harness.Run("click UI_EncounterStart/m_PhotoBtn");
-                int nIndex = other.Expect<GameMsg_S2C_SendEncounterTakePhotoSuc>().m_PhotoIndex;
-                other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = nIndex });
-                Until(() => EncounterData.GetEncounterPhotoInfo(nIndex) != null && EncounterData.GetEncounterPhotoInfo(nIndex).m_bMalePhoto && EncounterData.GetEncounterPhotoInfo(nIndex).m_bFemalePhoto, "the photo is not both's");
+                Func<int, int> moment = n =>
+                {
+                    Harness.Run("send " + stage + " OnShowPhoto true");
+                    Until(() => EncounterData.m_EncounterPhotoDataDic.Count == n, "no picture of the moment");
+                    return EncounterData.m_EncounterPhotoDataDic.Keys.Max();
+                };
+                int nFirst = moment(1);
+                Harness.RunOk("click UI_EncounterStart/m_PhotoBtn");
+                other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = nFirst });
+                Until(() => EncounterData.GetEncounterPhotoInfo(nFirst) != null && EncounterData.GetEncounterPhotoInfo(nFirst).m_bMalePhoto && EncounterData.GetEncounterPhotoInfo(nFirst).m_bFemalePhoto, "the photo is not both's");
+                int nSecond = moment(2);
+                other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = nSecond });
+                other.Expect<GameMsg_S2C_SendEncounterTakePhotoSuc>(m => m.m_PhotoIndex == nSecond);
+                Harness.RunOk("click UI_EncounterStart/m_PhotoBtn");
+                other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = moment(3) });
 
                 uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
                 Harness.Run("send " + stage + " OnEncounterEndEvent");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward), "no reward");
-                Assert.Equal(100, EncounterData.m_nMoney);
-                Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100, "no gold");
+                Assert.Equal(200, EncounterData.m_nMoney);
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200, "no gold");
+                // The reward's show: after each photo its machine tells the window to show the marks; then the main page
+                // counts the two photos of both.
+                for (int i = 1; i <= 3; i++)
+                {
+                    Until(() => Harness.Run("tree UI_EncounterReward/m_PhotoFsm").Contains("fsm=photochange_" + i), "no photo " + i);
+                    Harness.RunOk("send UI_EncounterReward OnShowSign");
+                }
+                Until(() => Harness.Player.Find("UI_EncounterReward/m_PhotoUI") == null, "no main page");
+                Assert.Contains("label=\"2\"", Harness.Run("tree UI_EncounterReward/m_LabelTogetherPhotoCount"));
 
                 // Both go on talking from the reward window: into an amusement room of the two.
                 other.Send(new GameMsg_C2S_EndEncounter());
-                Assert.Equal(100, other.Expect<GameMsg_S2C_GetEncounterReward>().m_Money);
+                Assert.Equal(200, other.Expect<GameMsg_S2C_GetEncounterReward>().m_Money);
                 Harness.Run("click UI_EncounterReward/m_BtnContinue");
                 other.Send(new GameMsg_C2S_EnterEncounterRoom());
                 uint nRoom = other.Expect<GameMsg_S2C_RequestCreateAmusementRoomSuc>().m_RoomInfo.m_RoomID;

@@ -1,7 +1,7 @@
 // Stand-in for the game server, encounter area: a boy and a girl asking for an encounter are matched (one alone
-// waits a while, then hears that nobody came) and put on a photo stage together; each photo one takes is told to
-// the other; at the end each gets gold for every photo both took; then the pair may go on talking in an
-// amusement room, or leave.
+// waits a while, then hears that nobody came) and put on a photo stage together; each photo one takes is answered
+// to the one who took it, and once both took it, each one is answered for it again; at the end each gets gold for
+// every photo both took; then the pair may go on talking in an amusement room, or leave.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -141,10 +141,16 @@ namespace GameServer.Areas
                 session.Send(new GameMsg_S2C_SendEncounterTakePhotoFail { m_strError = "Encounter_NotInStage" });
                 return;
             }
-            stage.m_Photos[session].Add(msg.m_PhotoIndex);
-            Session other = stage.Other(session);
-            if (other != null)
+            if (!stage.m_Photos[session].Add(msg.m_PhotoIndex))
             {
+                return;
+            }
+            session.Send(new GameMsg_S2C_SendEncounterTakePhotoSuc { m_PhotoIndex = msg.m_PhotoIndex });
+            // The other took it already: the photo is both's, which each one is told by a second answer for it.
+            Session other = stage.Other(session);
+            if (other != null && stage.m_Photos[other].Contains(msg.m_PhotoIndex))
+            {
+                session.Send(new GameMsg_S2C_SendEncounterTakePhotoSuc { m_PhotoIndex = msg.m_PhotoIndex });
                 other.Send(new GameMsg_S2C_SendEncounterTakePhotoSuc { m_PhotoIndex = msg.m_PhotoIndex });
             }
         }
