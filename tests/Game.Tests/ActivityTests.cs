@@ -11,6 +11,7 @@ using PrideLor.Client.Logic.LuckDraw;
 using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Activity;
+using PrideLor.Client.Network.Friend;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Network.Quest;
@@ -513,6 +514,45 @@ namespace Game.Tests
                 wnd.RequestGetBlessReward(2);
                 Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_BlessReward_Error_2"))));
                 TipsBoxControl.HideAllTipsBox();
+            }
+            CloseFestival();
+        }
+
+        // The role blesses two friends from the festival window's friend picker, each with the phrase it picks of the
+        // list; blessing one of them again today is refused.
+        [Fact]
+        public void TheRoleBlessesTwoFriendsWithThePhrasesItPicks()
+        {
+            Role role = MyRole();
+            using (OtherRole a = new OtherRole("BlessedA" + Environment.ProcessId))
+            using (OtherRole b = new OtherRole("BlessedB" + Environment.ProcessId))
+            {
+                foreach (OtherRole pal in new[] { a, b })
+                {
+                    MainLogic.SendMsg(new GameMsg_C2S_FriendApplication { m_nRoleID = pal.RoleID, m_callTo = 1, m_callBy = 1 });
+                    Assert.True(Until(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
+                    pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = role.m_nRoleID, m_nCallBy = 1, m_nCallTo = 1 });
+                    Assert.True(Until(() => FriendData.IsInFriendList(pal.RoleID)));
+                }
+                lock (Harness.Server.Lock) Harness.Server.World.GiveItem(role, FestivalArea.BlessCard, 2, -1);
+                OpenFestival();
+                Harness.Run("click UI_Festival/m_BlessFriendBtn");
+                const string Friends = "UI_Festival/m_BlessFriend/m_FriendGrid";
+                const string Words = "UI_Festival/m_BlessWord/m_WordGrid/m_WordPrefab(Clone)";
+                Harness.Run("click " + RowWith(Friends, a.Name));
+                Harness.Run("click " + Words + "[1]");
+                Harness.Run("click UI_Festival/m_BlessWord/m_BtnSend");
+                Harness.Run("click " + RowWith(Friends, b.Name));
+                Harness.Run("click " + Words + "[2]");
+                Harness.Run("click UI_Festival/m_BlessWord/m_BtnSend");
+                Assert.True(Until(() =>
+                {
+                    lock (Harness.Server.Lock) return a.Role.Get<FestivalLog>().m_Blessings.Exists(x => x.m_BlessWord == 2) && b.Role.Get<FestivalLog>().m_Blessings.Exists(x => x.m_BlessWord == 3);
+                }));
+
+                Harness.Run("click " + RowWith(Friends, a.Name));
+                Harness.Run("click UI_Festival/m_BlessWord/m_BtnSend");
+                Assert.True(Until(() => Tips().Contains(SystemTips.GetTipsContent("Festival_BlessFriend_Error_3"))));
             }
             CloseFestival();
         }
