@@ -606,8 +606,8 @@ namespace Game.Tests
         }
 
         // A role found by name in the friend window's search shows in the result row and is applied to from there
-        // (no one is found for a name nobody has); once it accepts, it is the player's friend, listed by name, and a
-        // note is written for it from its row.
+        // (no one is found for a name nobody has); once it accepts, it is the player's friend, listed by name and
+        // online at once, and a note is written for it from its row.
         [Fact]
         public void ARoleFoundByNameIsAppliedToFromTheSearchAndBecomesAFriend()
         {
@@ -640,6 +640,8 @@ namespace Game.Tests
                 Harness.Run("click UI_Friend/myFriendCheckBox");
                 string friend = null;
                 Assert.True(Pump(() => (friend = ScrolledRow(FriendGrid, "nameUILabel label=\"" + name + "\"")) != null));
+                // Shown online at once, on its line.
+                Assert.Contains("locationLabel label=\"Line 1\"", Harness.Run("tree " + friend));
                 Harness.Run("click " + friend);
                 Harness.Run("click UI_Friend/friendUI_OptionList/OptionReworkNotes");
                 Harness.Run("type UI_Friend/ReworkNotes/FriendNotes Dance buddy");

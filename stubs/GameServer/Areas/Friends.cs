@@ -2,7 +2,7 @@
 // world, else kept for its next login's "Notification" packet), accepting makes both friends, and friends and the
 // blacklist come with each login (the blacklist is one of the three things world entry waits for), and a role coming
 // into the world or leaving it is told to its friends there (its entry online or offline), as is a new friend's
-// entry to the role that accepted it; finding roles
+// entry to both roles; finding roles
 // by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby;
 // the roles recommended as friends (roles in the world that are neither friends nor blacklisted, as many as the
 // window asks for (its refresh count), in turn: refresh type 0 shows the list as it stands, type 1 moves on to the
@@ -315,6 +315,7 @@ namespace GameServer.Areas
             if (otherSession != null)
             {
                 otherSession.Send(new GameMsg_S2C_NotifyHasBeenAccepted { m_FriendInfo = MsgInfo(other, role.m_nRoleID) });
+                otherSession.Send(new GameMsg_S2C_UpdateFriendInfo { m_FriendInfo = OnlineInfo(other, role.m_nRoleID) });
             }
         }
 
