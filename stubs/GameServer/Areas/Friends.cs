@@ -3,7 +3,8 @@
 // blacklist come with each login (the blacklist is one of the three things world entry waits for), and a role coming
 // into the world or leaving it is told to its friends there (its entry online or offline), as is a new friend's
 // entry to both roles; finding roles
-// by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby;
+// by id or name, a role's card, notes on friends, the roles met lately (danced or whispered with) and those nearby
+// (the nearby setting on at entry);
 // the roles recommended as friends (roles in the world that are neither friends nor blacklisted, as many as the
 // window asks for (its refresh count), in turn: refresh type 0 shows the list as it stands, type 1 moves on to the
 // next roles, at most five times a day and ten seconds apart).
@@ -13,6 +14,7 @@ using PrideLor.Client.Common;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Player;
 
 namespace GameServer.Areas
 {
@@ -32,8 +34,7 @@ namespace GameServer.Areas
         public readonly List<uint> m_Black = new List<uint>();
         // The roles met lately: danced with in a room (FriendTempType.PlayMate 0) and whispered with (ChatMate 1).
         public readonly List<uint>[] m_Mates = { new List<uint>(), new List<uint>() };
-        // Where the role's device last said it is (longitude, latitude).
-        public bool m_bHasPlace;
+        // Where the role's device last said it is (longitude, latitude); 0, 0 until it says.
         public float m_fX;
         public float m_fY;
 
@@ -111,7 +112,6 @@ namespace GameServer.Areas
             server.On<GameMsg_C2S_UpdateLBSPositon>((session, msg) =>
             {
                 FriendBook book = session.Role.Get<FriendBook>();
-                book.m_bHasPlace = true;
                 book.m_fX = msg.m_fX;
                 book.m_fY = msg.m_fY;
             });
@@ -184,6 +184,10 @@ namespace GameServer.Areas
             }
             session.Send(friends);
             TellFriends(session.Role, true);
+            // The role's settings: the nearby page's (GameSettingType.LBS) on, as no request of the game changes it.
+            GameMSG_S2C_SendPlayerSetting setting = new GameMSG_S2C_SendPlayerSetting();
+            setting.m_data.m_SomePlayerSetting[(byte)GameSettingType.LBS] = 1;
+            session.Send(setting);
         }
 
         /// <summary>
@@ -363,8 +367,8 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// The roles in the world that told where they are, nearest first (km on the earth from longitude x and
-        /// latitude y).
+        /// The roles in the world, nearest first (km on the earth from longitude x and latitude y; a role whose device
+        /// told no place, as none here does, stands at 0, 0).
         /// </summary>
         void OnNearby(Session session, GameMsg_C2S_GetNearbyPlayers msg)
         {
@@ -373,7 +377,7 @@ namespace GameServer.Areas
             foreach (Session other in m_Server.InWorld())
             {
                 FriendBook book = other.Role.Get<FriendBook>();
-                if (other == session || !book.m_bHasPlace || !mine.m_bHasPlace)
+                if (other == session)
                 {
                     continue;
                 }
