@@ -606,8 +606,9 @@ namespace Game.Tests
         }
 
         // A role found by name in the friend window's search shows in the result row and is applied to from there
-        // (no one is found for a name nobody has); once it accepts, it is the player's friend, listed by name and
-        // online at once, and a note is written for it from its row.
+        // (no one is found for a name nobody has), as teacher and pupil chosen from the relation list (its block
+        // closes it through its machine) and swapped; the result closes. Once it accepts, it is the player's friend,
+        // listed by name and online at once, and a note is written for it from its row.
         [Fact]
         public void ARoleFoundByNameIsAppliedToFromTheSearchAndBecomesAFriend()
         {
@@ -632,8 +633,18 @@ namespace Game.Tests
                 Harness.Run("click " + found);
                 Harness.Run("click UI_Friend/friendUI_OptionList/OptionAdd");
                 Assert.True(Pump(() => Harness.Run("tree UI_Friend_Apply").Contains("targetName label=\"" + name + "\"")));
+                Harness.Run("click UI_Friend_Apply/friendApplyRelList/playMakerFSM");
+                Harness.Run("click UI_Friend_Apply/friendApplyRelList/m_Blocking");
+                Assert.Contains("playMakerFSM fsm=OnClick", Harness.Run("tree UI_Friend_Apply/friendApplyRelList"));
+                Harness.Run("click UI_Friend_Apply/friendApplyRelList/playMakerFSM");
+                Harness.Run("click " + Harness.RowWith("UI_Friend_Apply/friendApplyRelList", SystemTips.GetTipsContent("FriRelation_Teacher")));
+                Harness.Run("click UI_Friend_Apply/m_BtnChangeRel");
+                Assert.Contains("targetRel label=\"" + SystemTips.GetTipsContent("Fri_Teacher2") + "\"", Harness.Run("tree UI_Friend_Apply"));
                 Harness.Run("click UI_Friend_Apply/m_BtnSubmit");
                 Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
+                lock (Harness.Server.Lock) Assert.Equal((byte)9, pal.Role.Get<GameServer.Areas.FriendBook>().m_Applications[Me.m_nRoleID].m_nCallBy);
+                Harness.Run("click UI_Friend/resultUI_Ctrl/m_BtnClose");
+                Assert.Null(Harness.Player.Find("UI_Friend/resultUI_Ctrl"));
 
                 pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
                 Assert.True(Pump(() => FriendData.IsInFriendList(pal.Role.m_nRoleID)));
@@ -679,6 +690,43 @@ namespace Game.Tests
             Assert.Contains("stateLabel label=\"**\"", Harness.Run("tree " + row));
             UIMgr.HideUI(UIFlag.UI_Friend);
             Unfriend(pal);
+        }
+
+        // The nearby page lists the roles in the world, a friend and a stranger; its filters hide friends or men (the
+        // strangers' filter stays on while the friends' is off); a row tapped offers its options, a tap outside closes them.
+        [Fact]
+        public void TheNearbyPageListsTheRolesAroundByItsFilters()
+        {
+            Assert.True(s_InWorld.Value);
+            string name = "Near" + Environment.ProcessId;
+            using (OtherRole pal = new OtherRole(name, Sex_Type.Female))
+            using (OtherRole man = new OtherRole(name + "m"))
+            {
+                MainLogic.SendMsg(new GameMsg_C2S_FriendApplication { m_nRoleID = pal.RoleID, m_callTo = 1, m_callBy = 1 });
+                Assert.True(Pump(() => pal.Got<GameMsg_S2C_FriendApplication>() == 1));
+                pal.Send(new GameMsg_C2S_AcceptApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_nCallBy = 1, m_nCallTo = 1 });
+                Assert.True(Pump(() => FriendData.IsInFriendList(pal.RoleID)));
+                OpenFriends();
+                Harness.Run("click UI_Friend/nearbyPlayerCheckBox");
+                const string page = "UI_Friend/m_NearbyPlayers", grid = page + "/m_NearPlayerListDragPanel/recordNearPlayerGrid";
+                Assert.True(Pump(() => Harness.Run("tree " + grid).Contains("label=\"" + name + "m\"")));
+                Assert.Contains("label=\"" + name + "\"", Harness.Run("tree " + grid));
+                Harness.Run("click " + page + "/m_BtnShowFriends");
+                Harness.Run("click " + page + "/m_BtnShowStrangers");
+                Assert.DoesNotContain("label=\"" + name + "\"", Harness.Run("tree " + grid));
+                Assert.Contains("showStrangerBG", Harness.Run("tree " + page));
+                Harness.Run("click " + page + "/m_BtnShowFriends");
+                Harness.Run("click " + page + "/m_BtnShowMen");
+                Assert.DoesNotContain("label=\"" + name + "m\"", Harness.Run("tree " + grid));
+                Assert.Contains("label=\"" + name + "\"", Harness.Run("tree " + grid));
+                Harness.Run("click " + page + "/m_BtnShowMen");
+                Harness.Run("click " + Harness.RowWith(grid, name + "m"));
+                Assert.NotNull(Harness.Player.Find("UI_Friend/friendUI_OptionList/OptionAdd"));
+                Harness.Run("click UI_Friend/friendUI_OptionList/m_Block");
+                Assert.Null(Harness.Player.Find("UI_Friend/friendUI_OptionList"));
+                UIMgr.HideUI(UIFlag.UI_Friend);
+                Unfriend(pal);
+            }
         }
 
         const string FriendGrid = "UI_Friend/m_FriendList/m_DragPanel/m_FriendItemGrid";
