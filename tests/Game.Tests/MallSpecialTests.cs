@@ -722,7 +722,7 @@ namespace Game.Tests
                 Harness.Run("click " + page + "/m_BtnShowMen");
                 Harness.Run("click " + Harness.RowWith(grid, name + "m"));
                 Assert.NotNull(Harness.Player.Find("UI_Friend/friendUI_OptionList/OptionAdd"));
-                Harness.Run("click UI_Friend/friendUI_OptionList/m_Block");
+                Harness.Run("click UI_Friend/friendUI_OptionList/block");
                 Assert.Null(Harness.Player.Find("UI_Friend/friendUI_OptionList"));
                 UIMgr.HideUI(UIFlag.UI_Friend);
                 Unfriend(pal);
