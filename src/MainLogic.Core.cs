@@ -148,6 +148,7 @@ public partial class MainLogic : NetMonoBehaviour
         FriendUIApplyData data = new FriendUIApplyData();
         data.m_nRoleId = info.m_nRoleID;
         data.m_strRoleName = info.m_strRoleName;
+        data.m_bSex = info.m_nSex;
         data.m_bIsVIP = info.m_bIsVIP;
         data.m_nVIPLevel = info.m_nVIPLevel;
         UIMgr.ShowUISync(UIFlag.UI_Friend_Apply, data);

@@ -481,6 +481,13 @@ namespace GameServer.Areas
             bool bOnline = m_Server.SessionOf(other.m_nRoleID) != null;
             card.m_nLineId = bOnline ? 1 : -1;
             card.m_strLineName = bOnline ? "Line 1" : string.Empty;
+            // The room the role is in (3 while its match plays, else waiting), which the card's find enters.
+            DanceRoom room = bOnline ? m_Server.Area<RoomsArea>().RoomOf(m_Server.SessionOf(other.m_nRoleID)) : null;
+            if (room != null)
+            {
+                card.m_nRoomId = (ushort)room.m_nRoomID;
+                card.m_nState = (byte)(room.m_bPlaying ? 3 : 1);
+            }
             foreach (Item_Column column in new[] { Item_Column.ItemPlayerColumn_DefaultCloth, Item_Column.ItemPlayerColumn_ClothCapsule })
             {
                 foreach (CItemBase item in other.Column(column).Values)
