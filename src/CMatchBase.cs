@@ -377,7 +377,9 @@ public abstract class CMatchBase : UIWnd
     }
 
     /// <summary>
-    /// An audience member leaves the match's room.
+    /// An audience member leaves the match's room: each mode's quit button (m_btnQuitRoom, shown to the audience
+    /// only) calls OnQuitRoom from its OnClick_QuitRoom. The match plays on to its end, then sees RoomData.HasQuit
+    /// and goes back to the lobby.
     /// </summary>
     protected void OnQuitRoom()
     {
