@@ -2,9 +2,10 @@
 // lists its dancers and audience to whoever comes in, and tells those inside of each coming and going); its host
 // chooses the song; the dancers get ready; the host starts the dance: every player gets the song's stage file
 // (data/res/Music/<song source>_<mode>.txt), reports its loading, and when all dancers have loaded the dance
-// starts; each dancer's round marks and combos are relayed to the others with its total, and when every dancer has
-// ended, the result gives each seat its mark, place (by total), grade and counts, and experience (100 for the dance,
-// a tenth of the mark, 10 for each place above the last), which raises the level by LevExp.bytes.
+// starts (a spectator, also one who comes in during the dance, is given the stage and starts once it has loaded);
+// each dancer's round marks and combos are relayed to the others with its total, and when every dancer has ended, the
+// result gives each seat its mark, place (by total), grade and counts, and experience (100 for the dance, a tenth of
+// the mark, 10 for each place above the last), which raises the level by LevExp.bytes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +47,8 @@ namespace GameServer.Areas
         public byte m_nLevel = 1;
         public byte m_nTeamMode;       // RoomDanceMode: a team room while any dancer is in a team
         public bool m_bPlaying;
+        public bool m_bStarted;        // every dancer has loaded: the dance runs
+        public GameMsgBase m_Prepare;  // the dance's stage, for a spectator who comes in during it
         public Session m_Host;
         public readonly Seat[] m_Seats = new Seat[SeatCount];
         public readonly RoomPosState[] m_PosState = new RoomPosState[SeatCount];
@@ -438,6 +441,10 @@ namespace GameServer.Areas
             }
             m_RoomOf[session] = room;
             session.Send(new GameMsg_S2C_CreateRoomSuc { m_RoomInfo = WholeInfo(room, session) });
+            if (bAudience && room.m_bPlaying)
+            {
+                session.Send(room.m_Prepare);
+            }
             GameMsg_S2C_EnterPlayer enter = new GameMsg_S2C_EnterPlayer { m_PlayerInfo = PlayerInfo(room, session) };
             foreach (Session other in room.Everyone())
             {
@@ -679,6 +686,7 @@ namespace GameServer.Areas
         void Begin(DanceRoom room, CMusicInfo music, byte[] stage, Func<Session, GameMsgBase> matched)
         {
             room.m_bPlaying = true;
+            room.m_bStarted = false;
             room.m_nPlayMusic = (short)music.m_nMusicID;
             GameMsg_S2C_PrepareRoom prepare = new GameMsg_S2C_PrepareRoom();
             prepare.m_nScene = room.m_nScene;
@@ -689,6 +697,7 @@ namespace GameServer.Areas
             prepare.m_strCheckKey = Guid.NewGuid().ToString("N");
             prepare.m_CountDownTime = CountDownSeconds;
             room.m_strCheckKey = prepare.m_strCheckKey;
+            room.m_Prepare = prepare;
             foreach (DanceRoom.Seat seat in room.m_Seats)
             {
                 if (seat != null)
@@ -845,6 +854,11 @@ namespace GameServer.Areas
             {
                 room.m_Seats[nSeat].m_nRate = msg.m_nRate;
             }
+            else if (msg.m_nRate >= 100 && room.m_bStarted)
+            {
+                // A spectator whose match has loaded after the dance started starts it now.
+                session.Send(new GameMsg_S2C_StartRoomSuc());
+            }
             GameMsg_S2C_LoadingStartRoomProgress progress = new GameMsg_S2C_LoadingStartRoomProgress { m_nRoleID = session.Role.m_nRoleID, m_nRate = msg.m_nRate };
             foreach (Session other in room.Everyone())
             {
@@ -872,6 +886,7 @@ namespace GameServer.Areas
                     seat.m_State = RoleRoomState.Start;
                 }
             }
+            room.m_bStarted = true;
             foreach (Session other in room.Everyone())
             {
                 other.Send(new GameMsg_S2C_StartRoomSuc());
