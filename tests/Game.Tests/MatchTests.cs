@@ -1,6 +1,7 @@
 // The dance matches: each mode played from a room of the server stand-in to its result, each mode's stage as the
 // data folder ships it, and the rating rules its scoring rests on.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -361,6 +362,118 @@ namespace Game.Tests
                 LeaveRoom();
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
+        }
+
+        // Another role dances in its room: the lobby's find dialog lists the rooms of its mode, the in-waiting box hides
+        // it (it is dancing), and a dancer may not come in; one with the spectator box checked watches the match,
+        // whose quit button (a spectator's only) takes it out of the room, back in the lobby as the match ends.
+        [Theory]
+        [InlineData(SongMode.Taiko)]
+        [InlineData(SongMode.Tradition)]
+        [InlineData(SongMode.Osu)]
+        [InlineData(SongMode.Rhythm)]
+        [InlineData(SongMode.HeartBeat)]
+        [InlineData(SongMode.Audition)]
+        [InlineData(SongMode.Rainbow)]
+        [InlineData(SongMode.SuperOsu)]
+        public void ASpectatorWatchesAnotherRolesMatchAndLeavesItByItsQuitButton(SongMode mode)
+        {
+            EnterWorld();
+            using (ServerTests.Client host = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                host.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = "Watched" + host.RoleID, m_nRoomType = (byte)CreateRoomType.Normal });
+                host.Expect<GameMsg_S2C_CreateRoomSuc>();
+                host.Send(new GameMsg_C2S_ChangeMusicInfo { m_nMusic = 101, m_nMode = (byte)mode, m_nLevel = 1 });
+                host.Expect<GameMsg_S2C_ChangeMusicInfoSuc>();
+                host.Send(new GameMsg_C2S_StartRoom());
+                host.Expect<GameMsg_S2C_PrepareRoom>();
+                host.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                host.Expect<GameMsg_S2C_StartRoomSuc>();
+
+                Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "no lobby");
+                Harness.Run("click UI_Lobby/m_FindRoomBtn");
+                Harness.Run("send UI_Lobby/m_FindRoomUI OnChooseMode " + (int)mode);
+                Harness.Run("click UI_Lobby/m_FindRoomUI/m_ModeFindBtn");
+                string label = "m_RoomName label=\"Watched" + host.RoleID + "\"";
+                Until(() => Harness.Run("tree UI_Lobby/m_RoomList").Contains(label), "the mode's rooms are not listed");
+                Assert.Contains("m_ModeLabel label=\"" + SystemTips.GetTipsContent("All_" + mode + "Mode") + "\"", Harness.Run("tree UI_Lobby"));
+                Harness.Run("click UI_Lobby/m_InWaiting");
+                Until(() => Harness.Player.Find("UI_Lobby/m_RoomList/m_LoadingAni") == null, "the list did not load");
+                Assert.DoesNotContain(label, Harness.Run("tree UI_Lobby/m_RoomList"));
+                Harness.Run("click UI_Lobby/m_InWaiting");
+                Until(() => Harness.Run("tree UI_Lobby/m_RoomList").Contains(label), "the room is not listed again");
+                string row = RowWith("UI_Lobby/m_RoomList/m_RoomGrid/m_CellPrefab(Clone)", "Watched" + host.RoleID);
+                Harness.Run("click " + row);
+                Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Room_Playing")), "a dancer came in");
+                Harness.Run("click TipsBoxControl/m_OkButton");
+
+                Harness.Run("click UI_Lobby/m_Spectator");
+                Harness.Run("click " + row);
+                string match = CMatchBase.GetMatchUIFlag(mode).ToString();
+                Until(() => CMatchBase.Current != null && CMatchBase.Current.IsStart && Harness.Player.Find(match + "/m_btnQuitRoom") != null, "the match is not watched");
+                Harness.Run("click " + match + "/m_btnQuitRoom");
+                Assert.Equal((byte)RoleRoomType.Audience, host.Expect<GameMsg_S2C_QuitPlayer>().m_nRoleRoomType);
+                // The match keeps its own clock: its frames need not wait for real time.
+                Harness.Player.RealTime = false;
+                try
+                {
+                    Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "not back in the lobby");
+                }
+                finally
+                {
+                    Harness.Player.RealTime = true;
+                }
+                Assert.Equal(0u, RoomData.RoomID);
+            }
+        }
+
+        // The room's bag and mall open over the room, each closed back to it (the mall tells the room the dancer changes
+        // until back).
+        [Fact]
+        public void TheRoomsBagAndMallCloseBackToTheRoom()
+        {
+            EnterRoom();
+            Harness.Run("click UI_Room/m_BagBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag) && !UIMgr.IsUIShowing(UIFlag.UI_Room), "no bag");
+            Harness.Run("click UI_ItemBag/m_BtnClose");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Room) && !UIMgr.IsUIShowing(UIFlag.UI_ItemBag), "not back in the room from the bag");
+            Harness.Run("click UI_Room/m_MallBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall) && Harness.ServerLog.Exists(l => l.EndsWith("<- GameMsg_C2S_InEquip")), "no mall");
+            Harness.Run("click UI_Mall/m_BtnClose");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Room) && !UIMgr.IsUIShowing(UIFlag.UI_Mall), "not back in the room from the mall");
+            Until(() => Harness.ServerLog.Exists(l => l.EndsWith("<- GameMsg_C2S_OutEquip")), "still changing");
+        }
+
+        // The music player docked in the lobby plays the server's song list: next and previous step through it, pause
+        // and play swap their buttons.
+        [Fact]
+        public void TheLobbysMusicPlayerPlaysTheServersSongs()
+        {
+            EnterWorld();
+            Harness.Run("click UI_World/m_ShortCutBoard/m_BtnLobby");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby), "no lobby");
+            const string panel = "MediaPlayerControl/m_MediaParentTran/playerPanel";
+            List<CMusicInfo> songs = Harness.Server.World.Musics.List;
+            // The song shown, once loaded (the buttons take no tap while a song loads).
+            Func<CMusicInfo, bool> shows = m =>
+            {
+                string tree = Harness.Run("tree " + panel);
+                return tree.Contains("musicName label=\"" + m.m_strMusicName + " - " + m.m_strSingerName + "\"") && tree.Contains("btnNext button=on");
+            };
+            int nPlaying = -1;
+            Until(() => (nPlaying = songs.FindIndex(m => shows(m))) >= 0, "no song played");
+            Harness.Run("click " + panel + "/btnNext");
+            Until(() => shows(songs[(nPlaying + 1) % songs.Count]), "not the next song");
+            Harness.Run("click " + panel + "/btnPrevious");
+            Until(() => shows(songs[nPlaying]), "not the previous song");
+            Harness.Run("click " + panel + "/btnPause");
+            Assert.NotNull(Harness.Player.Find(panel + "/btnPlay"));
+            Assert.Null(Harness.Player.Find(panel + "/btnPause"));
+            Harness.Run("click " + panel + "/btnPlay");
+            Until(() => Harness.Player.Find(panel + "/btnPause") != null && Harness.Player.Find(panel + "/btnPlay") == null, "not playing again");
+            Harness.Run("click UI_Lobby/m_ShortCutBoard/m_BtnWorld");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
         }
 
         static string FindRow(string name)
