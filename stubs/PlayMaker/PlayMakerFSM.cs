@@ -2,20 +2,27 @@
 // machines' state graphs and declared variables lived in the missing prefabs, so a machine here keeps
 // its variables by name (a variable is declared on first use), takes events by name while it runs,
 // and goes to the state that each event names, which it records as its active state. An event sent
-// before the machine's Start starts it there and is kept: Start does not set it back.
+// before the machine's Start starts it there and is kept: Start does not set it back. A layout line gives a variable
+// the value the prefab declared: "PATH PlayMakerFSM.variables NAME=VALUE ...".
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using HutongGames.PlayMaker;
 
 public class PlayMakerFSM : MonoBehaviour
 {
 	[System.NonSerialized] Fsm mFsm;
+	// The variables' declared values, "NAME=VALUE" each, separated by spaces.
+	public string variables;
 
 	public Fsm Fsm
 	{
 		get
 		{
 			if (mFsm == null) mFsm = new Fsm();
+			mFsm.Variables.Declared = variables;
 			return mFsm;
 		}
 	}
@@ -104,6 +111,7 @@ namespace HutongGames.PlayMaker
 	public class FsmVariables
 	{
 		Dictionary<string, NamedVariable> mVars = new Dictionary<string, NamedVariable>();
+		internal string Declared;
 
 		T Get<T>(string name) where T : NamedVariable, new()
 		{
@@ -111,6 +119,9 @@ namespace HutongGames.PlayMaker
 			if (mVars.TryGetValue(name, out v) && v is T) return (T)v;
 			T nv = new T();
 			nv.Name = name;
+			FieldInfo f = typeof(T).GetField("Value");
+			foreach (string d in (Declared ?? "").Split(' '))
+				if (d.StartsWith(name + "=")) f.SetValue(nv, Convert.ChangeType(d.Substring(name.Length + 1), f.FieldType, CultureInfo.InvariantCulture));
 			mVars[name] = nv;
 			return nv;
 		}
