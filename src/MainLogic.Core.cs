@@ -54,6 +54,16 @@ public partial class MainLogic : NetMonoBehaviour
     void Update()
     {
         m_NetConn.Update();
+        // The horn repeat: its next line goes at the send space once the last is answered, and a run (held too) ends
+        // once its done space has passed.
+        if (ChatData.CurrentState == AutoSpeechState.Speeching && ChatData.SendNextSpeech)
+        {
+            ChatData.SendAutoSpeech(Time.deltaTime);
+        }
+        if (ChatData.CurrentState != AutoSpeechState.Stop)
+        {
+            ChatData.AccumlateAutoSpeech(Time.deltaTime);
+        }
     }
 
     public override void OnDestroyEx()

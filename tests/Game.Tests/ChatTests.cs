@@ -168,33 +168,48 @@ namespace Game.Tests
             }
         }
 
-        // The horn repeat panel asks for a line first; with a line and a count it asks for a big speaker (bought in the
-        // cart), then asks and starts the repeat; its pause holds it, its cancel asks and ends it.
+        // The horn repeat panel (shown by the auto button) asks for a line first; with a line and a count it asks for a
+        // big speaker (bought in the cart) and refuses a count above the speakers held; it asks and starts the repeat, its
+        // pause holds it; started again, it shouts the line to the other role till the count is down, and its cancel
+        // asks and ends it.
         [Fact]
         public void TheHornRepeatPanelStartsHoldsAndEndsARepeat()
         {
             const string Brush = "UI_Chat/m_BrushCtrl";
-            OpenChat();
-            int nLog = Harness.Log.Count;
-            RunOk("click " + Brush + "/m_BtnPlay");
-            Assert.Contains(SystemTips.GetTipsContent("AutoChat_EmptyContent"), Run("tree TipsBoxControl"));
-            RunOk("click TipsBoxControl/m_OkButton");
-            RunOk("type " + Brush + "/m_InputChatContent Dance with me");
-            RunOk("type " + Brush + "/m_InputChatCount 1");
-            RunOk("click " + Brush + "/m_BtnPlay");
-            BuySpeaker("Chat_HasNoBigSpeaker", 32002);
-            RunOk("click " + Brush + "/m_BtnPlay");
-            Assert.Contains(SystemTips.GetTipsContent("AutoChat_ConfirmTips", string.Empty, "Dance with me", "1"), Run("tree TipsBoxControl"));
-            RunOk("click TipsBoxControl/m_YesButton");
-            Assert.DoesNotContain("m_BtnPlay", Run("tree " + Brush));
-            RunOk("click " + Brush + "/m_BtnPause");
-            Assert.Matches("m_BtnPlay button=on(.|\n)*m_CancelBtn button=on", Run("tree " + Brush));
-            RunOk("click " + Brush + "/m_CancelBtn");
-            Assert.Contains(SystemTips.GetTipsContent("AutoChat_ConfirmCancel"), Run("tree TipsBoxControl"));
-            RunOk("click TipsBoxControl/m_YesButton");
-            Assert.Contains("m_InputChatContent input=\"\"", Run("tree " + Brush));
-            NoExceptionSince(nLog);
-            CloseChat();
+            using (OtherRole pal = new OtherRole(OtherRole.NextName("Crowd")))
+            {
+                OpenChat();
+                int nLog = Harness.Log.Count;
+                RunOk("click UI_Chat/m_SelectFsm");
+                RunOk("click " + Brush + "/m_BtnPlay");
+                Assert.Contains(SystemTips.GetTipsContent("AutoChat_EmptyContent"), Run("tree TipsBoxControl"));
+                RunOk("click TipsBoxControl/m_OkButton");
+                RunOk("type " + Brush + "/m_InputChatContent Dance with me");
+                RunOk("type " + Brush + "/m_InputChatCount 2");
+                RunOk("click " + Brush + "/m_BtnPlay");
+                BuySpeaker("Chat_HasNoBigSpeaker", 32002);
+                RunOk("click " + Brush + "/m_BtnPlay");
+                RunOk("click TipsBoxControl/m_YesButton");
+                Assert.Contains(SystemTips.GetTipsContent("AutoChat_HornNotEnough", string.Empty, "2"), Run("tree TipsBoxControl"));
+                RunOk("click TipsBoxControl/m_OkButton");
+                RunOk("click " + Brush + "/m_BtnPlay");
+                Assert.Contains(SystemTips.GetTipsContent("AutoChat_ConfirmTips", string.Empty, "Dance with me", "1"), Run("tree TipsBoxControl"));
+                RunOk("click TipsBoxControl/m_YesButton");
+                Assert.DoesNotContain("m_BtnPlay", Run("tree " + Brush));
+                RunOk("click " + Brush + "/m_BtnPause");
+                Assert.Matches("m_BtnPlay button=on(.|\n)*m_CancelBtn button=on", Run("tree " + Brush));
+                RunOk("click " + Brush + "/m_BtnPlay");
+                RunOk("click TipsBoxControl/m_YesButton");
+                string line = SystemTips.GetTipsContent("AutoChat_Content", string.Empty, "Dance with me", "1");
+                pal.Expect<GameMsg_S2C_Chat>(c => c.m_nChannel == (byte)ChatChannel.World && c.m_strText == line);
+                Until(() => Shows(Brush, "m_BtnPlay button=on") && Shows(Brush, "m_HornNumber label=\"0\""), "the count not down");
+                RunOk("click " + Brush + "/m_CancelBtn");
+                Assert.Contains(SystemTips.GetTipsContent("AutoChat_ConfirmCancel"), Run("tree TipsBoxControl"));
+                RunOk("click TipsBoxControl/m_YesButton");
+                Assert.Contains("m_InputChatContent input=\"\"", Run("tree " + Brush));
+                NoExceptionSince(nLog);
+                CloseChat();
+            }
         }
 
         // The lobby's chat panel shows the lines that came while the chat window was up, once it is closed, and those

@@ -3,7 +3,10 @@
 // the same place, the global and world channels everyone in the world (a speaker item is used up, as the game's
 // chat window asks for one: the small speaker for the global channel, for the world channel the item of the horn
 // style chosen, from EffectInfo.bytes' horn table, or the big speaker for the classic horn), the dance group
-// channel the group's members.
+// channel the group's members. A role coming in is told the horn repeat's spaces (no table holds them): a line every
+// AutoSendSpace seconds, a run done after AutoDoneSpace; each repeated line is a world line that takes a big speaker
+// (whose holding the game checks before each, whatever horn style it names), answered (GameMsg_S2C_AutoSpeechResponse)
+// by whether it had one, and said only if it had.
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.ClothEffect;
@@ -24,6 +27,8 @@ namespace GameServer.Areas
 
         const uint SmallSpeaker = 32001;
         const uint BigSpeaker = 32002;
+        const float AutoSendSpace = 2;
+        const float AutoDoneSpace = 3600;
 
         Server m_Server;
         readonly StaticDataTable<ChatHornInfo> m_Horns = new StaticDataTable<ChatHornInfo>();
@@ -43,6 +48,7 @@ namespace GameServer.Areas
                 file.Close();
             }
             server.On<GameMsg_C2S_Chat>(OnChat);
+            server.RoleEntered += session => session.Send(new GameMsg_S2C_SyncAutoChatInfo { m_nAutoSpeechSendSpace = AutoSendSpace, m_nAutoSpeechDoneSpace = AutoDoneSpace });
         }
 
         const int ChatMate = 1;
@@ -111,7 +117,12 @@ namespace GameServer.Areas
                 case World:
                     {
                         ChatHornInfo horn = m_Horns.Get(msg.m_nHornType);
-                        UseSpeaker(session, horn != null ? horn.m_HornItemID : BigSpeaker);
+                        bool bUsed = UseSpeaker(session, horn != null && !msg.m_bIsAutoSpeech ? horn.m_HornItemID : BigSpeaker);
+                        if (msg.m_bIsAutoSpeech)
+                        {
+                            session.Send(new GameMsg_S2C_AutoSpeechResponse { m_bSendSuc = bUsed });
+                            if (!bUsed) return;
+                        }
                         to.AddRange(m_Server.InWorld());
                         break;
                     }
@@ -143,7 +154,7 @@ namespace GameServer.Areas
             }
         }
 
-        void UseSpeaker(Session session, uint nType)
+        bool UseSpeaker(Session session, uint nType)
         {
             foreach (KeyValuePair<PrideLor.Client.Common.Item_Column, SortedDictionary<ushort, PrideLor.Client.Network.Item.CItemBase>> column in session.Role.m_Items)
             {
@@ -161,10 +172,11 @@ namespace GameServer.Areas
                         {
                             ItemsArea.SendSlot(session, column.Key, slot.Key, slot.Value, 0);
                         }
-                        return;
+                        return true;
                     }
                 }
             }
+            return false;
         }
     }
 }
