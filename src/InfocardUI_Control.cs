@@ -107,8 +107,13 @@ public class InfocardUI_Control : UIWnd
 		MainLogic.SendMsg(msg);
 	}
 
+	/// <summary>
+	/// Shows the player's dance group: its card is the group hall's, which opens over this card
+	/// and shows it as the answer comes.
+	/// </summary>
 	public void RequestShowDanceGroup(uint groupID)
 	{
+		UIMgr.ShowUISync(UIFlag.UI_DanceGroupHall, UIID);
 		GameMsg_C2S_GetDanceGroupInfo msg = new GameMsg_C2S_GetDanceGroupInfo();
 		msg.m_nGroupID = groupID;
 		MainLogic.SendMsg(msg);
