@@ -213,9 +213,10 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World) && Harness.Player.Find("UI_World/m_ShortCutBoard") != null), "not back in the world");
         }
 
-        // Another role's card (the friend search's row, its card option): its first wish given at the tier tapped in
-        // the give panel is paid for and reaches the role by mail, leaving its wish list; its second is wished for too;
-        // find says the role is in no room; the card asks its friendship and opens a whisper to it.
+        // Another role's card (the friend search's row, its card option): its group's name shows the group's card; its
+        // first wish given at the tier tapped in the give panel is paid for and reaches the role by mail, leaving its
+        // wish list; its second is wished for too; find says the role is in no room; the card asks its friendship and
+        // opens a whisper to it; once the role is in a room, find enters that room.
         [Fact]
         public void AnotherRolesCardGivesAWishAsksFriendshipAndWhispers()
         {
@@ -230,6 +231,8 @@ namespace Game.Tests
                     pal.Send(new GameMsg_C2S_MallDesire { nTypeID = gifts[i].m_nType });
                     pal.Expect<GameMsg_S2C_MallDesireResult>();
                 }
+                pal.Send(new PrideLor.Client.Network.DanceGroup.GameMsg_C2S_CreateDanceGroup { m_strGroupName = "Crew" + pal.RoleID });
+                pal.Expect<PrideLor.Client.Network.DanceGroup.GameMsg_S2C_CreateDanceGroupResult>();
                 Harness.OpenBoard();
                 Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnSocial");
                 Harness.Run("click UI_Friend/m_FindPlayerTab");
@@ -242,6 +245,11 @@ namespace Game.Tests
                 Harness.Run("click UI_Friend/friendUI_OptionList/OptionScan");
                 string wish = "UI_InfoCard/m_WishList/m_WishGrid/m_Preb(Clone)";
                 Assert.True(Pump(() => Harness.Run("tree " + wish + "[1]").Contains("\"" + gifts[1].m_ItemInfo.m_strName + "\"")));
+                Harness.Run("click UI_InfoCard/m_Infomation/m_DanceGroup");
+                string group = null;
+                Assert.True(Pump(() => (group = Harness.Run("tree UI_DanceGroupHall/m_GroupCard")).Contains("m_CardName label=\"Crew" + pal.RoleID + "\"")));
+                Assert.Contains("m_CardLeader label=\"" + pal.Name + "\"", group);
+                Harness.Run("click UI_DanceGroupHall/m_BackBtn");
 
                 uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
                 Harness.Run("click " + wish + "/m_BtnGroup/m_BtnSend");
@@ -269,6 +277,18 @@ namespace Game.Tests
                 Assert.Contains("m_PrivateNameLabel label=\"" + pal.Name + ": \"", Harness.Run("tree UI_Chat"));
                 Harness.Run("click UI_Chat/m_BtnClose");
                 Harness.Run("click UI_InfoCard/m_BtnClose");
+                pal.Send(new GameMsg_C2S_CreateRoom { m_strRoomName = pal.Name });
+                uint nRoom = pal.Expect<GameMsg_S2C_CreateRoomSuc>().m_RoomInfo.m_nRoomID;
+                Harness.Run("click " + found);
+                Harness.Run("click UI_Friend/friendUI_OptionList/OptionScan");
+                Assert.True(Pump(() => Harness.Run("tree UI_InfoCard/m_Infomation/m_PlayerLoc").Contains(nRoom.ToString("D3"))));
+                Harness.Run("click UI_InfoCard/m_Infomation/m_BtnFind");
+                Assert.True(Pump(() => RoomData.RoomID == nRoom && Harness.Player.Find("UI_Room") != null));
+                Harness.Run("click UI_Room/m_BackBtn");
+                Harness.Run("click TipsBoxControl/m_YesButton");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
+                Harness.Run("click UI_Lobby/m_ShortCutBoard/m_BtnWorld");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
                 UIMgr.HideUI(UIFlag.UI_Friend);
             }
             NoExceptionSince(nLog);
