@@ -637,6 +637,8 @@ namespace Game.Tests
                 Harness.Run("click UI_Friend_Apply/friendApplyRelList/m_Blocking");
                 Assert.Contains("playMakerFSM fsm=OnClick", Harness.Run("tree UI_Friend_Apply/friendApplyRelList"));
                 Harness.Run("click UI_Friend_Apply/friendApplyRelList/playMakerFSM");
+                // The role, a girl, is offered the relations of a girl and a boy.
+                Assert.Contains("modeLabel label=\"" + SystemTips.GetTipsContent("FriRelation_BrotherAndSister") + "\"", Harness.Run("tree UI_Friend_Apply/friendApplyRelList"));
                 Harness.Run("click " + Harness.RowWith("UI_Friend_Apply/friendApplyRelList", SystemTips.GetTipsContent("FriRelation_Teacher")));
                 Harness.Run("click UI_Friend_Apply/m_BtnChangeRel");
                 Assert.Contains("targetRel label=\"" + SystemTips.GetTipsContent("Fri_Teacher2") + "\"", Harness.Run("tree UI_Friend_Apply"));
