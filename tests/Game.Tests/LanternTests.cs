@@ -3,6 +3,7 @@
 // skipped from the result into the zone with the next stage open, which, struck as README says, is won. On the wire: a won stage's stars and rewards, the
 // rubbing of the lantern, a star box and a piece exchange, with their rules.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using GameServer;
 using GameServer.Areas;
@@ -397,8 +398,12 @@ namespace Game.Tests
             using (OtherRole a = new OtherRole(OtherRole.NextName("Lamp")))
             using (OtherRole b = new OtherRole(OtherRole.NextName("Lamp")))
             {
+                // The role's friends from earlier tests are put aside, so that the board shows these two.
+                Dictionary<uint, FriendBook.Link> earlier;
                 lock (Harness.Server.Lock)
                 {
+                    earlier = new Dictionary<uint, FriendBook.Link>(role.Get<FriendBook>().m_Friends);
+                    role.Get<FriendBook>().m_Friends.Clear();
                     // As made friends before.
                     foreach (OtherRole friend in new[] { a, b })
                     {
@@ -426,8 +431,8 @@ namespace Game.Tests
                 BackToWorld();
                 lock (Harness.Server.Lock)
                 {
-                    role.Get<FriendBook>().m_Friends.Remove(a.RoleID);
-                    role.Get<FriendBook>().m_Friends.Remove(b.RoleID);
+                    role.Get<FriendBook>().m_Friends.Clear();
+                    foreach (var link in earlier) role.Get<FriendBook>().m_Friends[link.Key] = link.Value;
                 }
             }
         }
