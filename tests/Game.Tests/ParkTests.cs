@@ -155,10 +155,13 @@ namespace Game.Tests
             Until(() => PetData.GetPlayerEquipedPet(NewPlayer.MainPlayer.RoleAttr.RoleID) == null || PetData.GetPlayerEquipedPet(NewPlayer.MainPlayer.RoleAttr.RoleID).MovementMotor != null, "the pet not in");
             using (ServerTests.Client partner = new ServerTests.Client(Sex_Type.Male, Harness.Server))
             {
-                // Alone on the egg the game's role is told it takes two; it gets off.
+                // The device's buttons show only on a device. Alone on the egg the game's role is told it takes two; it
+                // gets off.
+                Assert.DoesNotMatch(@"\b(m_DeviceInviteBtn|m_RequestCoupleBtn|m_RequestOpenSelfTimeEggBtn)\b", Harness.Run("tree UI_AmusementRoom"));
                 Harness.Run("click Stage_amusement/m_TimeEgg");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains("Make a time egg together with a friend or your partner."), "no tip");
                 Harness.Run("click TipsBoxControl/m_OkButton");
+                Assert.NotNull(Harness.Player.Find("UI_AmusementRoom/m_OnDeviceUI/m_DeviceInviteBtn"));
                 Harness.Run("click UI_AmusementRoom/m_OnDeviceUI/m_StopBtn");
                 Until(() => AmusementData.m_MeItemIndex < 0 && Harness.Player.Find("UI_AmusementRoom/m_OnDeviceUI") == null, "still on the egg");
 
@@ -171,6 +174,20 @@ namespace Game.Tests
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementInvite), "no invitation");
                 Harness.Run("click UI_AmusementInvite/m_BtnConfirm");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting), "no egg to write");
+
+                // Of the two gifts offered one is chosen, then the other instead, which the cart's delete takes out.
+                const string gift = "UI_TimeEggSetting/m_GiftCtrl/m_RecommendGrid/m_DragPanel/m_DragGrid/m_ItemPreb(Clone)";
+                for (int i = 0; i < 2; i++)
+                {
+                    Harness.Run("click UI_TimeEggSetting/m_GiftBtns0");
+                    Func<string> name = () => MallGoodsData.GetMallGoods(TimeEggData.GetGiftList()[i]).m_ItemInfo.m_strName;
+                    Until(() => TimeEggData.GetGiftList().Count == 2 && Harness.Run("tree " + gift + "[" + i + "]").Contains("m_labelTitle label=\"" + name() + "\""), "no gifts");
+                    Harness.Run("click " + gift + "[" + i + "]");
+                    Harness.Run("click UI_TimeEggSetting/m_GiftCtrl/m_BtnConfirm");
+                    Until(() => Harness.Run("tree UI_TimeEggSetting/m_CartUnit").Contains("goodsName label=\"" + name() + "\""), "the gift not chosen");
+                }
+                Harness.Run("click UI_TimeEggSetting/m_CartUnit/m_DeleteBtn");
+                Assert.Contains("goodsName label=\"\"", Harness.Run("tree UI_TimeEggSetting/m_CartUnit"));
 
                 // Without a message the egg is not written; with one it is, and the partner seals it.
                 Harness.Run("click UI_TimeEggSetting/m_BtnConfirm");
@@ -196,8 +213,8 @@ namespace Game.Tests
                 // On the egg again the role opens it alone: the partner's message, gold and an item.
                 uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
                 Harness.Run("click Stage_amusement/m_TimeEgg");
-                Until(() => Harness.Player.Find("UI_AmusementRoom/m_RequestOpenSelfTimeEggBtn") != null, "no open button");
-                Harness.Run("click UI_AmusementRoom/m_RequestOpenSelfTimeEggBtn");
+                Until(() => Harness.Player.Find("UI_AmusementRoom/m_OnDeviceUI/m_RequestOpenSelfTimeEggBtn") != null, "no open button");
+                Harness.Run("click UI_AmusementRoom/m_OnDeviceUI/m_RequestOpenSelfTimeEggBtn");
                 Harness.Run("click TipsBoxControl/m_YesButton");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggReward), "no reward");
                 Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 200, "no gold");
@@ -240,6 +257,9 @@ namespace Game.Tests
                 string rows = Harness.Run("tree UI_AmusementRoom/m_GuestList");
                 Assert.Contains("m_Guest label=\"" + guest.Name + "\"", rows);
                 Assert.Contains("m_Guest label=\"" + other.Name + "\"", rows);
+                // A tap on the guests' block tells the window's machine.
+                Harness.Run("click UI_AmusementRoom/m_GuestBlock");
+                Assert.Contains("fsm=OnClick", Harness.Run("tree UI_AmusementRoom/m_FSM"));
 
                 Harness.Run("click " + GuestRow(guest.Name));
                 Harness.Run("click UI_AmusementRoom/m_OptionList/m_DanceGroupBtn");
@@ -251,6 +271,11 @@ namespace Game.Tests
                 Harness.Run("click UI_AmusementRoom/m_OptionList/m_DanceGroupBtn");
                 Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("DanceGroup_InviteMemberResult_InviteeHasGroup")), "no tip");
                 Harness.Run("click TipsBoxControl/m_OkButton");
+                // The leave's question closed by the box's close: the role stays.
+                Harness.Run("click UI_AmusementRoom/m_BackBtn");
+                Harness.Run("click TipsBoxControl/m_BtnClose");
+                Harness.Run("wait 1");
+                Assert.True(Harness.Player.Find("TipsBoxControl") == null && UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && AmusementData.m_RoomId != 0);
                 LeaveRoom(logStart);
             }
         }
