@@ -146,8 +146,8 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
         }
 
-        // A picture of the activity window's banner opens the event center on its event's page; an entry of the
-        // center tapped opens its own.
+        // A picture of the activity window's banner, swiped, puts the banner on it, and tapped opens the event center on
+        // its event's page; an entry of the center tapped opens its own.
         [Fact]
         public void TheBannerOpensTheCenterWhereAnEntryOpensItsPage()
         {
@@ -158,6 +158,12 @@ namespace Game.Tests
             // The banner's dots stand in reverse order; the third picture's dot moves the banner to it.
             Harness.Run("click UI_Activity/m_SpotList/m_SimpleGrid/m_GoSpotPrefab(Clone)[" + (AllActivityData.m_AllActList.Count - 3) + "]");
             Assert.Equal(2, Harness.Player.Find("UI_Activity/m_PicList").GetComponent<ActivityUI_PictureList>().m_index);
+            // A swipe let go on the first picture puts the banner's index and its dot there.
+            Harness.Run("send " + picture + " OnPress true");
+            Harness.Run("send " + picture + " OnDrag 100,0");
+            Harness.Run("send " + picture + " OnPress false");
+            Assert.Equal(0, Harness.Player.Find("UI_Activity/m_PicList").GetComponent<ActivityUI_PictureList>().m_index);
+            Assert.Contains("checkbox=on", Harness.Run("tree UI_Activity/m_SpotList/m_SimpleGrid/m_GoSpotPrefab(Clone)[" + (AllActivityData.m_AllActList.Count - 1) + "]"));
             Harness.Run("click " + picture + "[1]");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
             Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_ItemReward") != null));
