@@ -126,6 +126,7 @@ public class MsgBoxUI_ItemList : MonoBehaviour
         {
             MsgBoxData.DelMsg(delMsgList[i]);
         }
+        m_CurMsgBoxInfoList.Clear();
 
         // This leaves the grid empty but does not show the tip; the delete-all caller does that.
         m_ItemGrid.ClearData();

@@ -766,6 +766,32 @@ namespace Game.Tests
             LeaveLobby();
         }
 
+        // Two friend requests in the message box: its delete all refuses both and empties the box, which shows its tip;
+        // a second delete all on the empty box sends nothing (no refusal refused).
+        [Fact]
+        public void TheMessageBoxsDeleteAllRefusesItsTwoRequests()
+        {
+            Assert.True(s_InWorld.Value);
+            using (OtherRole a = new OtherRole(OtherRole.NextName("AskerA")))
+            using (OtherRole b = new OtherRole(OtherRole.NextName("AskerB")))
+            {
+                a.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
+                b.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
+                Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == a.Name || i.m_strTxt == b.Name).Count == 2));
+                OpenMsgBox();
+                for (int i = 0; i < 2; i++)
+                {
+                    Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
+                    Assert.Empty(MsgBoxData.GetMsgBoxList());
+                    Assert.Contains("m_TipLabel label=\"" + SystemTips.GetTipsContent("MsgBox_Tip") + "\"", Harness.Run("tree UI_MsgBox/m_Normal"));
+                }
+                Assert.True(Pump(() => { lock (Harness.Server.Lock) return !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(a.Role.m_nRoleID) && !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(b.Role.m_nRoleID); }));
+                Harness.Run("wait 1");
+                Assert.DoesNotContain(SystemTips.GetTipsContent("Fri_NoApplication"), Harness.Run("tree TipsBoxControl"));
+            }
+            LeaveLobby();
+        }
+
         // The path of the row of the grid (a copy of its m_ItemPreb) that shows that text, if shown.
         static string Row(string grid, string text)
         {
