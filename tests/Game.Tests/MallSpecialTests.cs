@@ -767,7 +767,7 @@ namespace Game.Tests
         }
 
         // Two friend requests in the message box: its delete all refuses both and empties the box, which shows its tip;
-        // a second delete all on the empty box sends nothing (no refusal refused).
+        // a second delete all on the empty box refuses nothing again.
         [Fact]
         public void TheMessageBoxsDeleteAllRefusesItsTwoRequests()
         {
@@ -779,15 +779,17 @@ namespace Game.Tests
                 b.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
                 Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == a.Name || i.m_strTxt == b.Name).Count == 2));
                 OpenMsgBox();
-                for (int i = 0; i < 2; i++)
-                {
-                    Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
-                    Assert.Empty(MsgBoxData.GetMsgBoxList());
-                    Assert.Contains("m_TipLabel label=\"" + SystemTips.GetTipsContent("MsgBox_Tip") + "\"", Harness.Run("tree UI_MsgBox/m_Normal"));
-                }
+                Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
+                Assert.Empty(MsgBoxData.GetMsgBoxList());
+                Assert.Contains("m_TipLabel label=\"" + SystemTips.GetTipsContent("MsgBox_Tip") + "\"", Harness.Run("tree UI_MsgBox/m_Normal"));
                 Assert.True(Pump(() => { lock (Harness.Server.Lock) return !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(a.Role.m_nRoleID) && !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(b.Role.m_nRoleID); }));
+                Func<int> refusals = () => Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_RefuseApplication")).Count;
+                int nRefusals = refusals();
+                Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
                 Harness.Run("wait 1");
-                Assert.DoesNotContain(SystemTips.GetTipsContent("Fri_NoApplication"), Harness.Run("tree TipsBoxControl"));
+                Assert.Equal(nRefusals, refusals());
+                // Older requests of the box already answered are told gone.
+                for (int i = 0; i < 9 && Harness.Player.Find("TipsBoxControl") != null; i++) Harness.Run("click TipsBoxControl/m_BtnClose");
             }
             LeaveLobby();
         }
