@@ -10,6 +10,7 @@ using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.DanceGroup;
 using PrideLor.Client.Network.Friend;
+using PrideLor.Client.Network.Player;
 using PrideLor.Client.Network.TimeEgg;
 using UnityEngine;
 using Xunit;
@@ -231,9 +232,9 @@ namespace Game.Tests
             client.Send(new GameMsg_C2S_DoAmusementAction { m_ActionType = param.ActionType, m_Param = param });
         }
 
-        // Two guests in the role's room: the guest button lists them; a guest's row opens its option list, whose group
-        // button invites the guest to the role's dance group, and the guest accepts; invited again, the role is told
-        // the guest has a group.
+        // Two guests in the role's room: the guest button lists them; the fly toggle turns the role's move; a guest's row
+        // opens its option list, whose group button invites the guest to the role's dance group, and the guest accepts;
+        // invited again, the role is told the guest has a group.
         [Fact]
         public void TheRoomListsItsGuestsAndInvitesOneToTheDanceGroup()
         {
@@ -260,6 +261,15 @@ namespace Game.Tests
                 // A tap on the guests' block tells the window's machine.
                 Harness.Run("click UI_AmusementRoom/m_GuestBlock");
                 Assert.Contains("fsm=OnClick", Harness.Run("tree UI_AmusementRoom/m_FSM"));
+                // The fly toggle, tapped twice, turns the role's move (labelled "Close" while it flies, "Open" while it
+                // walks), which a guest hears.
+                for (int i = 0; i < 2; i++)
+                {
+                    PlayerMoveType move = NewPlayer.MainPlayer.PlayerMoveType == PlayerMoveType.Fly ? PlayerMoveType.Walk : PlayerMoveType.Fly;
+                    Harness.Run("click UI_AmusementRoom/m_FlyStateCtrl");
+                    Assert.Contains("m_FlyStateLabel label=\"" + (move == PlayerMoveType.Fly ? "Close" : "Open") + "\"", Harness.Run("tree UI_AmusementRoom/m_FlyStateCtrl"));
+                    Assert.Equal((byte)move, guest.Expect<GameMsg_S2C_PlayerMoveType>().m_nMoveType);
+                }
 
                 Harness.Run("click " + GuestRow(guest.Name));
                 Harness.Run("click UI_AmusementRoom/m_OptionList/m_DanceGroupBtn");

@@ -122,7 +122,7 @@ namespace GameServer.Areas
             DataOut.PutInt(0);                      // studio activity (0: the studio is open, WorldScene.OnStudioClick)
             DataOut.PutBool(true);                  // invitations
             DataOut.PutString(world.Musics.List.Count > 0 ? world.Musics.List[0].m_strMusicSource : string.Empty);
-            DataOut.PutByte(1);                     // walking
+            DataOut.PutByte(2);                     // flying
             DataOut.PutUShort(0);                   // loading adverts
             DataOut.PutInt(LiveRoomArea.RequiredLevel);   // level to go live
             DataOut.PutUInt(LiveRoomArea.VoteCard);       // vote card
