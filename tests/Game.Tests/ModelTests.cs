@@ -224,9 +224,9 @@ namespace Game.Tests
             NoExceptionSince(nLog);
         }
 
-        // The mission window (the info card's quest button) lists the quests the server sent at world entry; a photo
-        // finishes "Meet the Guide", whose reward the window's button takes; a second tap of a double tap is refused with
-        // the game's tip.
+        // The mission window (the info card's quest button) lists the quests the server sent at world entry, a row's check
+        // box lighting its name; a photo finishes "Meet the Guide", whose reward the window's button takes; a second tap
+        // of a double tap is refused with the game's tip.
         [Fact]
         public void TheMissionListShowsItsQuestsAndAFinishedOnesRewardIsTaken()
         {
@@ -234,6 +234,13 @@ namespace Game.Tests
             Harness.Run("click UI_World/m_PersonalBoard/m_BoardBtn");
             Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_BtnQuest");
             Assert.True(Until(() => Harness.Run("tree UI_Quest/m_ItemList").Contains("m_txtName label=\"First Steps\"")));
+            // The main tab's two rows: a row's check box lights its name and dims the other's.
+            foreach (int id in new[] { 4, 1 })
+            {
+                Harness.Run("click UI_Quest/m_ItemList/m_selfGrid/" + id + "/m_CheckBoxEx");
+                Assert.Equal(UnityEngine.Color.white, Harness.Player.Find("UI_Quest/m_ItemList/m_selfGrid/" + id + "/m_txtName").GetComponent<UILabel>().color);
+                Assert.NotEqual(UnityEngine.Color.white, Harness.Player.Find("UI_Quest/m_ItemList/m_selfGrid/" + (5 - id) + "/m_txtName").GetComponent<UILabel>().color);
+            }
             Harness.Run("click PhotoCaptureControl/m_PhotoIcon");
             Assert.True(Until(() => QuestData.GetQuestByID(3) != null && QuestData.GetQuestByID(3).m_nState == 4));
             Harness.Run("click UI_CommunitySharing/m_BtnClose");

@@ -134,7 +134,7 @@ namespace Game.Tests
             {
                 // The list comes at world entry, unasked: the game's mission list is filled from it alone.
                 GameMsg_S2C_GetQuestList list = a.Expect<GameMsg_S2C_GetQuestList>();
-                Assert.Equal(new ushort[] { 1, 3 }, list.m_questList.ConvertAll(q => q.m_nQuestID).ToArray());   // quest 2 waits for quest 1
+                Assert.Equal(new ushort[] { 1, 3, 4 }, list.m_questList.ConvertAll(q => q.m_nQuestID).ToArray());   // quest 2 waits for quest 1
                 a.Send(new GameMsg_C2S_GetReward { m_nQuestID = 3 });
                 Assert.Equal(1, a.Expect<GameMsg_S2C_GetQuestRewardResult>().m_nResult);
                 a.Send(new GameMsg_C2S_ClientCompleteQuest { m_QuestID = 3, m_QuestType = Quest_Complete_Type.Quest_Complete_UseFunction });

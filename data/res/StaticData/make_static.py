@@ -231,6 +231,7 @@ QUESTS = [
      [(1, lambda w: w.u32(200)), (7, items([(31020, 1, 0)], [(31020, 1, 0)]))], None),
     (3, "Meet the Guide", 2, 2, 1, "Take a photo once.", [], [(15, lambda w: w.u8(16).u16(1).i32(0))],
      [(2, lambda w: w.u32(300)), (10, lambda w: w.i32(150))], (1, 11, 0, "Tap Dance to pick a song.", "Welcome! Let us dance.", "Well done!")),
+    (4, "Warm Up", 1, 1, 1, "Reach level 5 by dancing.", [], [(1, lambda w: w.u16(5))], [(2, lambda w: w.u32(100))], None),
 ]
 w.u16(len(QUESTS))
 for q in QUESTS: quest(w, *q)
