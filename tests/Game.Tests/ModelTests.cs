@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Tips;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
@@ -352,7 +353,7 @@ namespace Game.Tests
         }
 
         // Recharging is on: the mall's recharge button opens the first recharge's window, whose details show the
-        // tiers; a payment goes to the platform's billing, which answers unpaid: no M-coins come.
+        // tiers (the open one from its lower bound); a payment goes to the platform's billing, which answers unpaid: no M-coins come.
         [Fact]
         public void TheRechargeScreensShowTheirTiersAndAPaymentStaysUnpaid()
         {
@@ -365,6 +366,9 @@ namespace Game.Tests
             Harness.Run("click UI_FirstRecharge/m_BtnDetail");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ReCharge)));
             Assert.Equal(2, PrideLor.Client.Logic.Charge.ChargeData.FirstChargeRewardRuleList.Count);
+            // The last tier, with no upper bound, shows from its lower bound.
+            string open = SystemTips.GetTipsContent("Recharge_Reward_Range") + SystemTips.GetTipsContent("Recharge_RewardRuleRange", string.Empty, "300" + SystemTips.GetTipsContent("Goods_Mcoin"));
+            Assert.True(Until(() => Harness.Run("tree UI_ReCharge/m_RewardRuleList/m_SimpleGride/m_RuleItemPrefab(Clone)[1]").Contains("m_RangeDesLabel label=\"" + open + "\"")));
             int nLog = Harness.Log.Count;
             Harness.Run("click UI_ReCharge/m_BtnRecharge");
             Assert.Contains("PlatformSDK: Recharge not available", Harness.Log.GetRange(nLog, Harness.Log.Count - nLog));

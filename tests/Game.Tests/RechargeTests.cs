@@ -1,8 +1,7 @@
 // The world's windows that rest on money that is never paid here and on other roles' deeds, played by tap from the
 // world's window: the recharge cumulation (nothing recharged, its award sends the player to the platform's billing,
-// which answers unpaid), the recharge rules' tiers (from the mall), the recruiting rewards once other roles bound the
-// player's code, the security questions' refusal of an empty answer, and a photo shared from the community screen (no
-// share service here).
+// which answers unpaid), the recruiting rewards once other roles bound the player's code, the security questions'
+// refusal of an empty answer, and a photo shared from the community screen (no share service here).
 using System;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
@@ -50,27 +49,6 @@ namespace Game.Tests
             Harness.Run("wait 0.5");
             Assert.Equal(nPt, NewPlayer.MainPlayer.RoleAttr.Pt);
             Assert.Equal(0u, NewPlayer.MainPlayer.RoleAttr.PtTotal);
-            NoExceptionSince(nLog);
-        }
-
-        // The recharge rules (the mall's recharge button, then the first recharge's details) show each tier's range of
-        // M-coins; the last, with no upper bound, from its lower bound.
-        [Fact]
-        public void TheRechargeRulesShowTheOpenTierFromItsLowerBound()
-        {
-            Assert.True(s_InWorld.Value);
-            int nLog = Harness.Log.Count;
-            Harness.Run("send map_of_World OnShopClick");
-            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
-            Harness.Run("click UI_Mall/m_RechargeBtn");
-            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge)));
-            Harness.Run("click UI_FirstRecharge/m_BtnDetail");
-            string open = SystemTips.GetTipsContent("Recharge_Reward_Range") + SystemTips.GetTipsContent("Recharge_RewardRuleRange", string.Empty, "300" + SystemTips.GetTipsContent("Goods_Mcoin"));
-            Assert.True(Until(() => Tree("UI_ReCharge/m_RewardRuleList/m_SimpleGride/m_RuleItemPrefab(Clone)[1]").Contains("m_RangeDesLabel label=\"" + open + "\"")), Tree("UI_ReCharge"));
-            Harness.Run("click UI_ReCharge/m_BtnClose");
-            Harness.Run("click UI_FirstRecharge/m_BtnClose");
-            Harness.Run("click UI_Mall/m_BtnClose");
-            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
             NoExceptionSince(nLog);
         }
 
