@@ -74,7 +74,7 @@ namespace Game.Tests
             }
             OpenCenter();
             byte[] running = Array.ConvertAll(AllActivityData.m_AllActList.ToArray(), a => a.m_ActivityType);
-            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_HourlyOnline, (byte)ActivityType.Activity_PlainText, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_BindActivation, (byte)ActivityType.Activity_Proprietary, (byte)ActivityType.Activity_MallShare, (byte)ActivityType.Activity_SpendReward, (byte)ActivityType.Activity_SpendMedalReward, (byte)ActivityType.Activity_MedalBuyPackage }, running);
+            Assert.Equal(new[] { (byte)ActivityType.Activity_ChargeReward, (byte)ActivityType.Activity_ItemReward, (byte)ActivityType.Activity_HourlyOnline, (byte)ActivityType.Activity_PlainText, (byte)ActivityType.Activity_OnLineTime, (byte)ActivityType.Activity_BindActivation, (byte)ActivityType.Activity_Proprietary, (byte)ActivityType.Activity_MallShare, (byte)ActivityType.Activity_StudioShare, (byte)ActivityType.Activity_SpendReward, (byte)ActivityType.Activity_SpendMedalReward, (byte)ActivityType.Activity_MedalBuyPackage }, running);
             Assert.True(AllActivityData.m_OnLineTimeInfo.CanGetReward());
 
             uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
@@ -112,6 +112,31 @@ namespace Game.Tests
             Harness.Run("click TipsBoxControl/m_OkButton");
             Assert.Equal(nMoney + 500, NewPlayer.MainPlayer.RoleAttr.Money);
             CloseCenter();
+        }
+
+        // The studio share's page lists its two rewards (the first shares' bound M-coins); its VIP button opens the VIP
+        // window over the center, and its studio button leaves the center for the studio building.
+        [Fact]
+        public void TheStudioSharePageListsItsRewardsAndOpensTheVIPWindowAndTheStudio()
+        {
+            _ = MyRole();
+            int nLog = Harness.Log.Count;
+            OpenCenter();
+            int nEntry = AllActivityData.m_AllActList.FindIndex(a => a.m_ActivityType == (byte)ActivityType.Activity_StudioShare);
+            Harness.RunOk("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[" + nEntry + "]");
+            string rows = "UI_ActivityCenter/m_StudioShare/m_Parent/m_RewardLevPrefab(Clone)";
+            Assert.True(Until(() => Harness.Run("tree " + rows + "[1]").Contains("m_RewardTarget label=\"Your first share of all\"")));
+            Assert.Contains("m_RewardTarget label=\"Your first studio photo shared\"", Harness.Run("tree " + rows));
+            Assert.Contains("m_OtherLabel label=\"x" + SocialArea.ShareReward + "\"", Harness.Run("tree " + rows + "/m_RewardsGrid"));
+
+            Harness.RunOk("click UI_ActivityCenter/m_StudioShare/m_BtnOpenVip");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_VIP)));
+            Harness.RunOk("click UI_VIP/m_BtnClose");
+            Harness.RunOk("click UI_ActivityCenter/m_StudioShare/m_BtnGoToStudio");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create) && !UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
+            Harness.RunOk("click UI_Studio_Create/m_BtnClose");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+            Harness.NoExceptionSince(nLog);
         }
 
         // The online gift's wait counts a part of a second as a whole one, so its button lights only once the server,
@@ -500,6 +525,9 @@ namespace Game.Tests
                 friend.Send(new GameMsg_C2S_BlessFriend { m_FriendId = role.m_nRoleID, m_BlessWord = 1 });
                 Assert.True(Until(() => AllActivityData.m_BlessInfo.m_BeBlessed == nBefore + 1));
                 Assert.Contains(AllActivityData.m_BlessInfo.m_BlessItemList, b => b.m_RoleName == friend.Role.m_strRoleName && b.m_BlessWord == 1);
+                // The window's list shows it: who blessed and the words.
+                string sender = SystemTips.GetTipsContent("Festival_BlessWord", string.Empty, friend.Role.m_strRoleName);
+                Assert.True(Until(() => Harness.Run("tree " + RowWith("UI_Festival/m_BlessList/m_BlessGrid", sender)).Contains("m_BlessWord label=\"       " + AllActivityData.GetBlessWordByIndex(1) + "\"")));
                 Assert.Equal(nFriendMoney + 50, friend.Role.m_nMoney);
                 Assert.Equal(1, ActivitiesArea.Held(friend.Role, FestivalArea.BlessCard));
 

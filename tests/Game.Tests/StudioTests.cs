@@ -380,7 +380,7 @@ namespace Game.Tests
                 Harness.RunOk("click UI_EncounterStart/m_PhotoBtn");
                 other.Send(new GameMsg_C2S_SendEncounterTakePhoto { m_PhotoIndex = moment(3) });
 
-                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+                uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money, nCards = Count(StudioCard);
                 Harness.Run("send " + stage + " OnEncounterEndEvent");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward), "no reward");
                 Assert.Equal(200, EncounterData.m_nMoney);
@@ -394,6 +394,10 @@ namespace Game.Tests
                 }
                 Until(() => Harness.Player.Find("UI_EncounterReward/m_PhotoUI") == null, "no main page");
                 Assert.Contains("label=\"2\"", Harness.Run("tree UI_EncounterReward/m_LabelTogetherPhotoCount"));
+                // Its list shows the items given with the gold (into the bag): a Studio Card for each of the two, a Love Letter.
+                Until(() => Harness.Run("tree UI_EncounterReward/m_RewardList").Contains("label=\"Love Letter\""), "no reward listed");
+                Assert.Contains("label=\"Studio Card\"", Harness.Run("tree UI_EncounterReward/m_RewardList"));
+                Assert.Equal(nCards + 2, Count(StudioCard));
 
                 // Both go on talking from the reward window: into an amusement room of the two.
                 other.Send(new GameMsg_C2S_EndEncounter());

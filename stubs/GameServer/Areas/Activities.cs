@@ -2,7 +2,8 @@
 // told so), the activity center's activities and their rules (written here, as only the server holds them: the
 // online-time gifts, the hourly gifts (at 12:00 and 20:00 each day, to every role in the world), a notice of plain
 // text, the invitation code page, the Wish Star exchange, the M-coin spending tiers, the recharge tiers, the mall share (a share of a cloth
-// of any position the mall sells; its reward is the social area's first share), the medals and their two
+// of any position the mall sells; its reward is the social area's first share), the studio share (its rewards are the
+// social area's first shares), the medals and their two
 // activities (M-coins spent and goods bought in the mall each earn medals, tier by tier, once)), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
 // so no recharge reward is reached), the seven-day quests of a new role (fresherquest.bytes: day N asks for N
 // songs danced) and the role's buffs (none are given here).
@@ -270,6 +271,17 @@ namespace GameServer.Areas
             share.m_strActionName = "Share";
             share.m_strShareText = "Look what I found in the mall!";
             share.m_RewordList.Add(new RewardItemMall { m_nRewardDescription = "Your first share", m_RewordShareStr = SocialArea.ShareReward + " bound M-coins" });
+
+            // The studio share: a photo studio's photo shared; its rewards are the social area's first shares (that of a
+            // studio photo, and a role's first share of any kind, which that share may be).
+            res.m_StudioShareActivitiInfo.m_ActivityType = (byte)ActivityType.Activity_StudioShare;
+            res.m_StudioShareActivitiInfo.m_ActivityOpen = true;
+            CStudioShareActivity studio = res.m_StudioShareActivitiInfo.m_StudioShareInfo;
+            studio.m_strTitle = "Studio Snapshots";
+            studio.m_strContent = "Share a photo you take in a photo studio.";
+            studio.m_strShareText = "A photo from my studio!";
+            studio.m_RewordList.Add(new RewardItemStudio { m_nRewardDescription = "Your first studio photo shared", m_ListStudioReward = { new RewardItemAndMoney { m_nBindMoney = SocialArea.ShareReward } } });
+            studio.m_RewordList.Add(new RewardItemStudio { m_nRewardDescription = "Your first share of all", m_ListStudioReward = { new RewardItemAndMoney { m_nBindMoney = SocialArea.ShareReward } } });
 
             res.m_proprietaryInfo.m_ActivityType = (byte)ActivityType.Activity_Proprietary;
             res.m_proprietaryInfo.m_strTitle = "Welcome Gift";

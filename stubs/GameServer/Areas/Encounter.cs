@@ -1,7 +1,7 @@
 // Stand-in for the game server, encounter area: a boy and a girl asking for an encounter are matched (one alone
 // waits a while, then hears that nobody came) and put on a photo stage together; each photo one takes is answered
-// to the one who took it, and once both took it, each one is answered for it again; at the end each gets gold for
-// every photo both took; then the pair may go on talking in an amusement room, or leave.
+// to the one who took it, and once both took it, each one is answered for it again; at the end each gets gold and a
+// Studio Card for every photo both took, and a Love Letter once they took one together; then the pair may go on talking in an amusement room, or leave.
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -33,8 +33,10 @@ namespace GameServer.Areas
     public sealed class EncounterArea : IArea
     {
         public static double WaitSeconds = 60;
-        // Gold for each photo both took.
+        // Gold and a Studio Card for each photo both took, a Love Letter for any.
         const int PhotoGold = 100;
+        const uint StudioCard = 31020;
+        const uint LoveLetter = 31017;
         // The amusement scene where the pair goes on.
         const byte ChatScene = 1;
 
@@ -156,7 +158,7 @@ namespace GameServer.Areas
         }
 
         /// <summary>
-        /// The stage is over for the role: gold for each photo both took.
+        /// The stage is over for the role: gold and a Studio Card for each photo both took, a Love Letter for any.
         /// </summary>
         void OnEnd(Session session, GameMsg_C2S_EndEncounter msg)
         {
@@ -172,9 +174,14 @@ namespace GameServer.Areas
                 nTogether += other != null && stage.m_Photos[other].Contains(nIndex) ? 1 : 0;
             }
             int nMoney = nTogether * PhotoGold;
-            session.Role.m_nMoney += (uint)nMoney;
-            session.Send(new GameMsg_S2C_RefreshMoney { nMoney = session.Role.m_nMoney });
-            session.Send(new GameMsg_S2C_GetEncounterReward { m_Money = nMoney });
+            List<RewardItemElem> items = new List<RewardItemElem>();
+            if (nTogether > 0)
+            {
+                items.Add(new RewardItemElem { m_nItemID = StudioCard, m_nCount = (ushort)nTogether });
+                items.Add(new RewardItemElem { m_nItemID = LoveLetter, m_nCount = 1 });
+            }
+            ActivitiesArea.Give(session, items, nMoney, 0);
+            session.Send(new GameMsg_S2C_GetEncounterReward { m_Money = nMoney, m_RewardList = items });
         }
 
         /// <summary>

@@ -18,6 +18,16 @@ namespace PrideLor.Client.Network.Activity
             }
         }
 
+        public override void doEncode(NetWriteBuffer DataOut)
+        {
+            base.doEncode(DataOut);
+            if (CheckSelfActivityType())
+            {
+                DataOut.PutBool(m_ActivityOpen);
+                m_StudioShareInfo.doEncode(DataOut);
+            }
+        }
+
         public override bool CheckSelfActivityType()
         {
             return m_ActivityType == (byte)PrideLor.Client.Common.ActivityType.Activity_StudioShare;

@@ -91,6 +91,16 @@ namespace PrideLor.Client.Network.Activity
                 m_ListStudioReward.Add(reward);
             }
         }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_nRewardDescription);
+            DataOut.PutUShort((UInt16)m_ListStudioReward.Count);
+            for (int i = 0; i < m_ListStudioReward.Count; i++)
+            {
+                RewardWire.EncodeItemAndMoney(DataOut, m_ListStudioReward[i]);
+            }
+        }
     }
 
     /// <summary>
@@ -115,6 +125,18 @@ namespace PrideLor.Client.Network.Activity
                 RewardItemStudio item = new RewardItemStudio();
                 item.doDecode(DataIn);
                 m_RewordList.Add(item);
+            }
+        }
+
+        public void doEncode(NetWriteBuffer DataOut)
+        {
+            DataOut.PutString(m_strTitle);
+            DataOut.PutString(m_strContent);
+            DataOut.PutString(m_strShareText);
+            DataOut.PutUShort((UInt16)m_RewordList.Count);
+            for (int i = 0; i < m_RewordList.Count; i++)
+            {
+                m_RewordList[i].doEncode(DataOut);
             }
         }
     }
