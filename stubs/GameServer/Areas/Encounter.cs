@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Network;
 using PrideLor.Client.Network.Encounter;
-using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Lantern;
 using PrideLor.Client.Network.Room;
 
