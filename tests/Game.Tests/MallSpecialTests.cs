@@ -1004,6 +1004,23 @@ namespace Game.Tests
             LeaveLobby();
         }
 
+        // The link buttons of the news' and the friends' notices' rows that have a link (the special mall's news, the
+        // invitation codes' notice) open their addresses.
+        [Fact]
+        public void TheNewsAndFriendsNoticesOpenTheirLinks()
+        {
+            Assert.True(s_InWorld.Value);
+            OpenMsgBox();
+            foreach (string[] page in new[] { new[] { "m_NewsTab", "m_News/m_NewsList", "http://example.org/mall" }, new[] { "m_SnsTab", "m_Sns/m_SnsList", "http://example.org/invite" } })
+            {
+                string link = "UI_MsgBox/" + page[1] + "/m_Grid/m_CellPrefab(Clone)/m_selfGrid/m_preItem(Clone)/m_BtnObj";
+                // The tab's first tap fetches the texts, a later one shows them.
+                Assert.True(Pump(() => Harness.Run("click UI_MsgBox/" + page[0]) != null && Harness.Player.Find(link) != null));
+                Assert.Contains("OpenURL " + page[2], Harness.Run("click " + link));
+            }
+            LeaveLobby();
+        }
+
         // The platform's VIP rewards are not this world's: asking for a level's rewards tells the role it is no such VIP.
         [Fact]
         public void APlatformVIPRewardIsRefusedToARoleThatIsNoSuchVIP()

@@ -1,8 +1,8 @@
 // Stand-in for the game server, social and other requests: shares (a role's first share of each kind earns bound
-// M-coins, and it is told which first shares it has left), the info center's news (listed at login, their texts
-// sent on request), compensations (none are held in this world), the platform's own VIP and event (outside
-// services: no role here is such a VIP), the welcome gift of the activity center's proprietary activity (once a
-// role), and invitation codes (each role's code is made from
+// M-coins, and it is told which first shares it has left), the info center's news and friends' notice (the
+// invitation codes', below; listed at login, their texts sent on request), compensations (none are held in this
+// world), the platform's own VIP and event (outside services: no role here is such a VIP), the welcome gift of the
+// activity center's proprietary activity (once a role), and invitation codes (each role's code is made from
 // its id; a new role binds another's code once, and the inviter takes a reward for each count of roles it
 // brought in).
 using System;
@@ -56,8 +56,9 @@ namespace GameServer.Areas
         {
             m_Server = server;
             uint nNow = WorldArea.Seconds(DateTime.UtcNow);
-            m_News.Add(new InfoCenterTranFull { m_nID = 1, m_nType = (byte)MsgInfoType.News, m_nTime = nNow, m_strTitle = "The special mall is open", m_strContent = "Group buying, limited editions and an auction are on for a week." });
+            m_News.Add(new InfoCenterTranFull { m_nID = 1, m_nType = (byte)MsgInfoType.News, m_nTime = nNow, m_strTitle = "The special mall is open", m_strContent = "Group buying, limited editions and an auction are on for a week.", m_strUrl = "http://example.org/mall" });
             m_News.Add(new InfoCenterTranFull { m_nID = 2, m_nType = (byte)MsgInfoType.News, m_nTime = nNow, m_strTitle = "Puzzles", m_strContent = "Fill a puzzle piece by piece with Wish Stars to win its reward." });
+            m_News.Add(new InfoCenterTranFull { m_nID = 3, m_nType = (byte)MsgInfoType.Sns, m_nTime = nNow, m_strContent = "Bring your friends in: each friend who binds your invitation code earns you a reward.", m_strUrl = "http://example.org/invite" });
 
             server.RoleEntered += session =>
             {
