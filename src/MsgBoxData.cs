@@ -122,11 +122,12 @@ public class MsgBoxData
     }
 
     /// <summary>
-    /// A request dropped from the box unanswered is declined, so that the sender hears of it.
+    /// A request dropped from the box unanswered is declined, so that the sender hears of it (a friend request
+    /// opened from the box was answered in its window).
     /// </summary>
     public static void RequestMsgToServer(MsgBoxInfo info)
     {
-        if (info.m_UIFlag == UIFlag.UI_Friend_Accept)
+        if (info.m_UIFlag == UIFlag.UI_Friend_Accept && !info.m_bRead)
         {
             FriendUIAcceptData data = info.m_WndData as FriendUIAcceptData;
             if (data != null)

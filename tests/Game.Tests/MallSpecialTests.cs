@@ -818,30 +818,43 @@ namespace Game.Tests
             LeaveLobby();
         }
 
-        // Two friend requests in the message box: its delete all refuses both and empties the box, which shows its tip;
-        // a second delete all on the empty box refuses nothing again.
+        // Two friend requests in the message box, and a third accepted from there before: its delete all refuses the
+        // two (not the answered one: no tip that it is gone) and empties the box, which shows its tip; a second delete
+        // all on the empty box refuses nothing again.
         [Fact]
         public void TheMessageBoxsDeleteAllRefusesItsTwoRequests()
         {
             Assert.True(s_InWorld.Value);
             using (OtherRole a = new OtherRole(OtherRole.NextName("AskerA")))
             using (OtherRole b = new OtherRole(OtherRole.NextName("AskerB")))
+            using (OtherRole pal = new OtherRole(OtherRole.NextName("AskerC")))
             {
+                pal.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
+                Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().Exists(i => i.m_strTxt == pal.Name)));
+                OpenMsgBox();
+                string row = null;
+                Assert.True(Pump(() => (row = ScrolledRow("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", "m_txtContent label=\"" + pal.Name + "\"")) != null));
+                Harness.Run("click " + row);
+                Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept)));
+                Harness.Run("click UI_Friend_Accept/m_BtnAccept");
+                Assert.True(Pump(() => FriendData.IsInFriendList(pal.Role.m_nRoleID)));
+
                 a.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
                 b.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
                 Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == a.Name || i.m_strTxt == b.Name).Count == 2));
                 OpenMsgBox();
+                Func<int> refusals = () => Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_RefuseApplication")).Count;
+                int nRefusals = refusals();
                 Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
                 Assert.Empty(MsgBoxData.GetMsgBoxList());
                 Assert.Contains("m_TipLabel label=\"" + SystemTips.GetTipsContent("MsgBox_Tip") + "\"", Harness.Run("tree UI_MsgBox/m_Normal"));
                 Assert.True(Pump(() => { lock (Harness.Server.Lock) return !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(a.Role.m_nRoleID) && !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(b.Role.m_nRoleID); }));
-                Func<int> refusals = () => Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_RefuseApplication")).Count;
-                int nRefusals = refusals();
                 Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
                 Harness.Run("wait 1");
-                Assert.Equal(nRefusals, refusals());
-                // Older requests of the box already answered are told gone.
-                for (int i = 0; i < 9 && Harness.Player.Find("TipsBoxControl") != null; i++) Harness.Run("click TipsBoxControl/m_BtnClose");
+                Assert.Equal(nRefusals + 2, refusals());
+                Assert.Null(Harness.Player.Find("TipsBoxControl"));
+                Unfriend(pal);
             }
             LeaveLobby();
         }
