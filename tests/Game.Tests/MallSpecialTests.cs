@@ -818,30 +818,43 @@ namespace Game.Tests
             LeaveLobby();
         }
 
-        // Two friend requests in the message box: its delete all refuses both and empties the box, which shows its tip;
-        // a second delete all on the empty box refuses nothing again.
+        // Two friend requests in the message box, and a third accepted from there before: its delete all refuses the
+        // two (not the answered one: no tip that it is gone) and empties the box, which shows its tip; a second delete
+        // all on the empty box refuses nothing again.
         [Fact]
         public void TheMessageBoxsDeleteAllRefusesItsTwoRequests()
         {
             Assert.True(s_InWorld.Value);
             using (OtherRole a = new OtherRole(OtherRole.NextName("AskerA")))
             using (OtherRole b = new OtherRole(OtherRole.NextName("AskerB")))
+            using (OtherRole pal = new OtherRole(OtherRole.NextName("AskerC")))
             {
+                pal.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
+                Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().Exists(i => i.m_strTxt == pal.Name)));
+                OpenMsgBox();
+                string row = null;
+                Assert.True(Pump(() => (row = ScrolledRow("UI_MsgBox/m_Normal/m_MsgBoxList/m_DraggablePanel/m_ItemGrid", "m_txtContent label=\"" + pal.Name + "\"")) != null));
+                Harness.Run("click " + row);
+                Harness.Run("click UI_MsgBox/m_Normal/m_MsgBoxList/m_MsgBoxOptionList/m_OptionOpenObj");
+                Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept)));
+                Harness.Run("click UI_Friend_Accept/m_BtnAccept");
+                Assert.True(Pump(() => FriendData.IsInFriendList(pal.Role.m_nRoleID)));
+
                 a.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
                 b.Send(new GameMsg_C2S_FriendApplication { m_nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID, m_callBy = 1, m_callTo = 1 });
                 Assert.True(Pump(() => MsgBoxData.GetMsgBoxList().FindAll(i => i.m_strTxt == a.Name || i.m_strTxt == b.Name).Count == 2));
                 OpenMsgBox();
+                Func<int> refusals = () => Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_RefuseApplication")).Count;
+                int nRefusals = refusals();
                 Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
                 Assert.Empty(MsgBoxData.GetMsgBoxList());
                 Assert.Contains("m_TipLabel label=\"" + SystemTips.GetTipsContent("MsgBox_Tip") + "\"", Harness.Run("tree UI_MsgBox/m_Normal"));
                 Assert.True(Pump(() => { lock (Harness.Server.Lock) return !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(a.Role.m_nRoleID) && !Me.Get<GameServer.Areas.FriendBook>().m_Applications.ContainsKey(b.Role.m_nRoleID); }));
-                Func<int> refusals = () => Harness.ServerLog.FindAll(l => l.EndsWith("<- GameMsg_C2S_RefuseApplication")).Count;
-                int nRefusals = refusals();
                 Harness.Run("click UI_MsgBox/m_Normal/m_BtnDelAll");
                 Harness.Run("wait 1");
-                Assert.Equal(nRefusals, refusals());
-                // Older requests of the box already answered are told gone.
-                for (int i = 0; i < 9 && Harness.Player.Find("TipsBoxControl") != null; i++) Harness.Run("click TipsBoxControl/m_BtnClose");
+                Assert.Equal(nRefusals + 2, refusals());
+                Assert.Null(Harness.Player.Find("TipsBoxControl"));
+                Unfriend(pal);
             }
             LeaveLobby();
         }
@@ -1001,6 +1014,23 @@ namespace Game.Tests
             // Once fetched, the tab shows them from what it keeps.
             Harness.Run("click UI_MsgBox/m_NewsTab");
             Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")));
+            LeaveLobby();
+        }
+
+        // The link buttons of the news' and the friends' notices' rows that have a link (the special mall's news, the
+        // invitation codes' notice) open their addresses.
+        [Fact]
+        public void TheNewsAndFriendsNoticesOpenTheirLinks()
+        {
+            Assert.True(s_InWorld.Value);
+            OpenMsgBox();
+            foreach (string[] page in new[] { new[] { "m_NewsTab", "m_News/m_NewsList", "http://example.org/mall" }, new[] { "m_SnsTab", "m_Sns/m_SnsList", "http://example.org/invite" } })
+            {
+                string link = "UI_MsgBox/" + page[1] + "/m_Grid/m_CellPrefab(Clone)/m_selfGrid/m_preItem(Clone)/m_BtnObj";
+                // The tab's first tap fetches the texts, a later one shows them.
+                Assert.True(Pump(() => Harness.Run("click UI_MsgBox/" + page[0]) != null && Harness.Player.Find(link) != null));
+                Assert.Contains("OpenURL " + page[2], Harness.Run("click " + link));
+            }
             LeaveLobby();
         }
 
