@@ -61,6 +61,14 @@ public class MsgBoxUI_SnsList : NetMonoBehaviour
     {
         // Nothing is loading at start.
         Loading = false;
+        // The texts asked for below are drawn once the server's answer is kept.
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.Msg_S2C_InfoCenterGetIDRes, OnGetIDRes);
+    }
+
+    private void OnGetIDRes(GameMsgBase msg)
+    {
+        if (m_curSnsUnit != null)
+            RefreshSnsList();
     }
 
     /// <summary>

@@ -1002,16 +1002,13 @@ namespace Game.Tests
             CloseMall();
         }
 
-        // The message box's news tab asks for the texts of the news listed at login; opened again, it shows them.
+        // The message box's news tab asks for the texts of the news listed at login and shows them as they come.
         [Fact]
         public void TheNewsTabFetchesTheNewsTexts()
         {
             Assert.True(s_InWorld.Value);
             Assert.True(MsgBoxData.NewsCount > 0);
             OpenMsgBox();
-            Harness.Run("click UI_MsgBox/m_NewsTab");
-            Assert.True(Pump(() => MsgBoxData.GetNewsInfo(1) != null));
-            // Once fetched, the tab shows them from what it keeps.
             Harness.Run("click UI_MsgBox/m_NewsTab");
             Assert.True(Pump(() => Harness.Run("tree UI_MsgBox/m_News").Contains("m_txtTitle label=\"The special mall is open\"")));
             LeaveLobby();
@@ -1027,8 +1024,8 @@ namespace Game.Tests
             foreach (string[] page in new[] { new[] { "m_NewsTab", "m_News/m_NewsList", "http://example.org/mall" }, new[] { "m_SnsTab", "m_Sns/m_SnsList", "http://example.org/invite" } })
             {
                 string link = "UI_MsgBox/" + page[1] + "/m_Grid/m_CellPrefab(Clone)/m_selfGrid/m_preItem(Clone)/m_BtnObj";
-                // The tab's first tap fetches the texts, a later one shows them.
-                Assert.True(Pump(() => Harness.Run("click UI_MsgBox/" + page[0]) != null && Harness.Player.Find(link) != null));
+                Harness.Run("click UI_MsgBox/" + page[0]);
+                Assert.True(Pump(() => Harness.Player.Find(link) != null));
                 Assert.Contains("OpenURL " + page[2], Harness.Run("click " + link));
             }
             LeaveLobby();
