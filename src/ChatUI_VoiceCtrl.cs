@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Voice recording of the chat window: the hold-to-talk button, shown in voice mode and only on
-/// channels and scenes that allow voice. Recording goes through the device; with none, holding
-/// the button records nothing.
+/// channels and scenes that allow voice. Held, it records through the device, which tells the
+/// chat window the clip's seconds and address when it is let go (or at the longest time).
 /// </summary>
 public class ChatUI_VoiceCtrl : MonoBehaviour
 {
@@ -61,5 +61,14 @@ public class ChatUI_VoiceCtrl : MonoBehaviour
 		}
 		m_bRecording = isPressed;
 		m_RecordingTips.SetActive(isPressed);
+		if (isPressed)
+		{
+			ChatUI_Ctrl.Singletion.PauseMusic();
+			PSpeechLogic.StartRecord();
+		}
+		else
+		{
+			PSpeechLogic.StopRecord();
+		}
 	}
 }

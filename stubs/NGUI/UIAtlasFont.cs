@@ -1,5 +1,6 @@
-// Stand-in for NGUI's UIAtlas and UIFont: the art is missing, so an atlas holds no sprites and a font
-// has no glyphs; a font measures text plainly, one unit per character and per line.
+// Stand-in for NGUI's UIAtlas and UIFont: the art is missing, so an atlas holds only the sprites its
+// placeholder's layout names (PATH UIAtlas.spriteNames NAME ...), each one unit square, and a font has
+// no glyphs; a font measures text plainly, one unit per character and per line.
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
@@ -10,10 +11,11 @@ public class UIAtlas : MonoBehaviour
 		public float paddingRight = 0f;
 	}
 
-	// A blank atlas has no sprite of any name.
+	[SerializeField] string[] spriteNames = new string[0];
+
 	public Sprite GetSprite(string name)
 	{
-		return null;
+		return System.Array.IndexOf(spriteNames, name) >= 0 ? new Sprite() : null;
 	}
 }
 

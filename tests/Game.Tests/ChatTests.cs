@@ -3,6 +3,7 @@
 using System;
 using GameServer.Areas;
 using PrideLor.Client.Data.Tips;
+using PrideLor.Client.Network.Amusement;
 using PrideLor.Client.Network.Chat;
 using Xunit;
 using static Game.Tests.Harness;
@@ -168,7 +169,7 @@ namespace Game.Tests
             }
         }
 
-        // The horn repeat panel (shown by the auto button) asks for a line first; with a line and a count it asks for a
+        // The horn repeat panel starts stopped (play, no pause, cancel off); shown by the auto button, it asks for a line first; with a line and a count it asks for a
         // big speaker (bought in the cart) and refuses a count above the speakers held; it asks and starts the repeat, its
         // pause holds it; started again, it shouts the line to the other role till the count is down, and its cancel
         // asks and ends it.
@@ -180,6 +181,9 @@ namespace Game.Tests
             {
                 OpenChat();
                 int nLog = Harness.Log.Count;
+                string panel = Run("tree " + Brush);
+                Assert.DoesNotContain("m_BtnPause", panel);
+                Assert.Matches("m_BtnPlay button=on(.|\n)*m_CancelBtn button=off", panel);
                 RunOk("click UI_Chat/m_SelectFsm");
                 RunOk("click " + Brush + "/m_BtnPlay");
                 Assert.Contains(SystemTips.GetTipsContent("AutoChat_EmptyContent"), Run("tree TipsBoxControl"));
@@ -209,6 +213,47 @@ namespace Game.Tests
                 Assert.Contains("m_InputChatContent input=\"\"", Run("tree " + Brush));
                 NoExceptionSince(nLog);
                 CloseChat();
+            }
+        }
+
+        // In the park's room, where voice is allowed, the voice button turns the input into the record button: a tap is
+        // too short and refused; a press held three seconds records a clip through the device, whose line reaches the
+        // other role in the room and shows in the window, whose play button plays it to its end.
+        [Fact]
+        public void AVoiceLineRecordedInTheParkReachesTheRoomAndPlaysToItsEnd()
+        {
+            Assert.True(s_InWorld.Value);
+            RunOk("send map_of_World OnAmusementClick");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementHall), "no hall");
+            RunOk("click UI_AmusementHall/m_CreateBtn");
+            RunOk("click UI_AmusementHall/m_CreatePanel/m_CreateOkBtn");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom) && !AmusementData.m_IsCreatingRoom, "not in the room");
+            using (OtherRole pal = new OtherRole(OtherRole.NextName("Listener")))
+            {
+                pal.Send(new GameMsg_C2S_TryEnterAmusementRoom { m_RoomId = AmusementData.m_RoomId });
+                Until(() => AmusementData.GetAmusementPlayerById(pal.RoleID) != null, "the other role not in");
+                int nLog = Harness.Log.Count;
+                RunOk("click UI_AmusementRoom/chatUI_HSCtrl");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_Chat), "no chat window");
+                RunOk("click UI_Chat/pFSMChannelBtn/m_BtnCurrent");
+                RunOk("click UI_Chat/m_ScreenTabs/complexCheckBox");
+                RunOk("click UI_Chat/m_BtnVoice");
+                RunOk("click UI_Chat/m_VoiceRecord");
+                Until(() => Harness.Log.Contains(SystemTips.GetTipsContent("Chat_TooShortVoice")), "the tap not refused");
+                RunOk("send UI_Chat/m_VoiceRecord OnPress true");
+                RunOk("wait 3");
+                RunOk("send UI_Chat/m_VoiceRecord OnPress false");
+                pal.Expect<GameMsg_S2C_Chat>(c => c.m_bIsVoice && c.m_strText.StartsWith("@12345@") && c.m_strText.EndsWith("&voiceSecond=3"));
+                string row = null;
+                Until(() => (row = Row("3''")) != null, "the voice line not shown");
+                RunOk("click " + row + "/m_Voice/m_VoiceBg");
+                Assert.Contains("m_VocieAnimation", Run("tree " + row));
+                Until(() => Harness.Log.Contains(SystemTips.GetTipsContent("Chat_PlayVoiceEnd")), "the clip not played to its end");
+                NoExceptionSince(nLog);
+                RunOk("click UI_Chat/m_BtnClose");
+                RunOk("click UI_AmusementRoom/m_BackBtn");
+                RunOk("click TipsBoxControl/m_YesButton");
+                Until(() => AmusementData.m_RoomId == 0 && InWorld() && UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             }
         }
 

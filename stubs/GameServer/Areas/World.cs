@@ -97,10 +97,11 @@ namespace GameServer.Areas
 
         public const uint RedEnvelopeValue = 10;
 
-        // The game's functions this world offers (FunctionSwitch values): all but the iOS hiding, voice (a device),
-        // same-sex weddings and the ranking's relations. Recharging is on: its screens show the tiers, and a payment
-        // goes to the platform's billing, which answers unpaid.
-        static readonly ushort[] s_FunctionsOn = { 1, 2, 3, 5, 6, 7, 8, 10, 11, 12, 14, 16, 17, 18, 19 };
+        // The game's functions this world offers (FunctionSwitch values): all but the iOS hiding, same-sex weddings
+        // and the ranking's relations. Voice is on: it records and plays through the platform's speech stand-in.
+        // Recharging is on: its screens show the tiers, and a payment goes to the platform's billing, which answers
+        // unpaid.
+        static readonly ushort[] s_FunctionsOn = { 1, 2, 3, 5, 6, 7, 8, 9, 10, 11, 12, 14, 16, 17, 18, 19 };
 
         /// <summary>
         /// The world's settings (SystemManager.LoadSystemSetInfo's order): function switches, the couple and
