@@ -174,7 +174,6 @@ namespace GameServer.Areas
                 session.Send(BindActivity());
                 session.Send(AllActivities(session.Role));
             });
-            server.On<GameMsg_C2S_GetAllBuff>((session, msg) => session.Send(new GameMsg_S2C_GetAllBuff()));
             server.On<GameMsg_C2S_GetOnlineReward>(OnOnlineReward);
             server.On<GameMsg_C2S_ExchangeItem>(OnExchange);
             server.On<GameMsg_C2S_GetCumulativeSpendReward>(OnSpendReward);

@@ -4,8 +4,18 @@
 // GameMsg_S2C_RefreshItem, the bag's slots before the worn column's; a change of the bag's cloths is followed by the
 // suits' progress it changed (ClothEffect.cs). A cloth of the other sex is refused as an equip failure, which the game
 // tells (Item_EquipFail_N).
+// Buffs, by the stand-in's rule (the game ships no table of what a gene does): a used item's gene 1001 or 7001
+// (experience, its first figure the percent more), 7002 (the transform, its first figure the transform id) or 7003-7005
+// (special) puts that gene and its buff on the role for its second figure's seconds (a gene put on again starts again;
+// the transform is told as the role's transform id). The list of buffs tells each one's time left; a buff whose time is
+// up is taken off as the list is asked for. Only the transform may be taken off (its id back to 0); another is refused.
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
+using PrideLor.Client.Data.Item;
+using PrideLor.Client.Network;
+using PrideLor.Client.Network.Gene;
 using PrideLor.Client.Network.Item;
 
 namespace GameServer.Areas
@@ -17,6 +27,17 @@ namespace GameServer.Areas
         const byte ErrExpired = 3;
         // GameMSG_S2C_ChangeEquipItemFail codes, as the game's tips Item_EquipFail_N tell them (2: a condition is not met).
         const byte ErrEquipCondition = 2;
+        const ushort GeneTransform = 7002;
+
+        /// <summary>
+        /// A buff on a role (the role's Get<List<Buff>>()): the gene, the item that put it on, when it ends.
+        /// </summary>
+        public sealed class Buff
+        {
+            public GeneData m_Gene;
+            public uint m_nItemType;
+            public DateTime m_End;
+        }
 
         Server m_Server;
 
@@ -25,8 +46,8 @@ namespace GameServer.Areas
             m_Server = server;
             server.On<GameMsg_C2S_UseItem>(OnUseItem);
             server.On<GameMsg_C2S_ItemRemove>(OnRemove);
-            // No item of this world gives a buff (none has a duration gene), so there is none to take off.
-            server.On<GameMsg_C2S_UnApplyBuff>((session, msg) => session.Send(new GameMsg_S2C_UnApplyBuff { m_GeneId = msg.m_GeneId, m_strError = "No such buff." }));
+            server.On<GameMsg_C2S_GetAllBuff>(OnGetAllBuff);
+            server.On<GameMsg_C2S_UnApplyBuff>(OnUnApplyBuff);
         }
 
         /// <summary>
@@ -83,6 +104,105 @@ namespace GameServer.Areas
                 return;
             }
             UseUp(session, item);
+            PutOnBuffs(session, item.m_ItemInfo);
+        }
+
+        static bool IsBuffGene(ushort nGene)
+        {
+            return GlobalFunc.IsExpGene(nGene) || GlobalFunc.IsSpecialGene(nGene) || nGene == GeneTransform;
+        }
+
+        void PutOnBuffs(Session session, CItemInfo info)
+        {
+            List<Buff> buffs = session.Role.Get<List<Buff>>();
+            foreach (DictionaryEntry de in info.m_aGeneMap)
+            {
+                GeneInfo gene = (GeneInfo)de.Value;
+                if (!IsBuffGene(gene.m_nGeneID))
+                {
+                    continue;
+                }
+                buffs.RemoveAll(b => b.m_Gene.nGeneID == gene.m_nGeneID);
+                Buff buff = new Buff { m_nItemType = info.m_nType, m_End = DateTime.UtcNow.AddSeconds(gene.m_nParam2) };
+                buff.m_Gene = new GeneData { nGeneID = gene.m_nGeneID, nType = (byte)Gene_Type.Duration, nParam1 = gene.m_nParam1, nParam2 = gene.m_nParam2, strCmdParam = gene.m_strParam };
+                buffs.Add(buff);
+                if (gene.m_nGeneID == GeneTransform)
+                {
+                    session.Send(new GameMsg_S2C_RefreshTransformID { m_TransformID = gene.m_nParam1 });
+                }
+                session.Send(new GameMsg_S2C_AddGene { m_nRoleID = session.Role.m_nRoleID, m_GeneData = buff.m_Gene });
+            }
+        }
+
+        /// <summary>
+        /// The role's buffs whose time is not up (those that are up are taken off, and the role told).
+        /// </summary>
+        static List<Buff> LiveBuffs(Session session)
+        {
+            List<Buff> buffs = session.Role.Get<List<Buff>>();
+            foreach (Buff buff in buffs.FindAll(b => b.m_End <= DateTime.UtcNow))
+            {
+                TakeOff(session, buff);
+            }
+            return buffs;
+        }
+
+        static void TakeOff(Session session, Buff buff)
+        {
+            session.Role.Get<List<Buff>>().Remove(buff);
+            if (buff.m_Gene.nGeneID == GeneTransform)
+            {
+                session.Send(new GameMsg_S2C_RefreshTransformID { m_TransformID = 0 });
+            }
+            session.Send(new GameMsg_S2C_DelGene { m_nRoleID = session.Role.m_nRoleID, m_nGeneID = buff.m_Gene.nGeneID });
+        }
+
+        void OnGetAllBuff(Session session, GameMsg_C2S_GetAllBuff msg)
+        {
+            GameMsg_S2C_GetAllBuff res = new GameMsg_S2C_GetAllBuff();
+            foreach (Buff buff in LiveBuffs(session))
+            {
+                ushort nGene = buff.m_Gene.nGeneID;
+                BuffInfo info = new BuffInfo { m_nBuffSrcType = (byte)BuffSrcType.Gene, m_nGeneID = nGene, m_strItemType = buff.m_nItemType, m_bCanRemove = nGene == GeneTransform };
+                info.m_nBuffType = (byte)(GlobalFunc.IsExpGene(nGene) ? BuffType.Exp : nGene == GeneTransform ? BuffType.Transform : BuffType.Other);
+                info.m_nPercent = GlobalFunc.IsExpGene(nGene) ? buff.m_Gene.nParam1 : 0;
+                info.m_nLeftTime = (int)(buff.m_End - DateTime.UtcNow).TotalSeconds;
+                res.m_ListBuffData.Add(info);
+            }
+            session.Send(res);
+        }
+
+        void OnUnApplyBuff(Session session, GameMsg_C2S_UnApplyBuff msg)
+        {
+            Buff buff = LiveBuffs(session).Find(b => b.m_Gene.nGeneID == msg.m_GeneId);
+            string strError = buff == null ? "No such buff." : msg.m_GeneId != GeneTransform ? "This buff can't be taken off." : string.Empty;
+            if (strError.Length == 0)
+            {
+                TakeOff(session, buff);
+            }
+            session.Send(new GameMsg_S2C_UnApplyBuff { m_GeneId = msg.m_GeneId, m_strError = strError });
+        }
+
+        /// <summary>
+        /// The role's genes as the login answer's "Gene" packet holds them: a count, then each gene.
+        /// </summary>
+        public static void WriteGenes(NetWriteBuffer DataOut, Role role)
+        {
+            List<Buff> buffs = role.Get<List<Buff>>().FindAll(b => b.m_End > DateTime.UtcNow);
+            DataOut.PutUShort((ushort)buffs.Count);
+            foreach (Buff buff in buffs)
+            {
+                buff.m_Gene.doEncode(DataOut);
+            }
+        }
+
+        /// <summary>
+        /// The role's transform id: its transform buff's, or 0.
+        /// </summary>
+        public static int TransformOf(Role role)
+        {
+            Buff buff = role.Get<List<Buff>>().Find(b => b.m_Gene.nGeneID == GeneTransform && b.m_End > DateTime.UtcNow);
+            return buff != null ? buff.m_Gene.nParam1 : 0;
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace GameServer.Areas
             {
                 packets["Attr"] = Packet(DataOut => WriteAttr(DataOut, role, Line(role), IsAuditionLine(Line(role))));
                 packets["Item"] = Packet(DataOut => WriteItems(DataOut, role));
-                packets["Gene"] = Packet(DataOut => DataOut.PutUShort(0));
+                packets["Gene"] = Packet(DataOut => ItemsArea.WriteGenes(DataOut, role));
             };
         }
 
@@ -399,7 +399,7 @@ namespace GameServer.Areas
             DataOut.PutString(line.m_ServerName);
             DataOut.PutBool(bAuditionLine);          // may join the live rooms' auditions
             DataOut.PutBool(false);                  // has recharged once: nothing is paid here
-            DataOut.PutInt(0);                       // no transform
+            DataOut.PutInt(ItemsArea.TransformOf(role)); // its transform (Items.cs)
             DataOut.PutBool(!role.m_bSignChanged);   // may change the sign once
         }
 
