@@ -6,7 +6,7 @@ using PrideLor.Client.Network.Item;
 /// <summary>
 /// The window listing the buffs on the role (UI_PlayerBuff, from the personal board): it asks the
 /// server for them when shown and lists one PlayerBuffUI_Item each; an item's button takes a
-/// removable buff off (RequestUnApply), after which the list is shown again.
+/// removable buff off (RequestUnApply), after which the list is asked for again.
 /// </summary>
 public class PlayerBuffUI_Ctrl : UIWnd
 {
@@ -124,7 +124,8 @@ public class PlayerBuffUI_Ctrl : UIWnd
 		}
 		else if (gameObject.activeSelf)
 		{
-			RefreshList();
+			// Asked again: the rows' times left are the server's as it answers, not those of the first list.
+			MainLogic.SendMsg(new GameMsg_C2S_GetAllBuff());
 		}
 	}
 }

@@ -1,4 +1,5 @@
-// The item bag opened from the personal board: a cloth the role can't wear is refused, and the game says why.
+// The item bag opened from the personal board: a cloth the role can't wear is refused, and the game says why; cards
+// used from it put buffs on the role, which the board and its buff window show.
 using System;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Item;
@@ -41,6 +42,65 @@ namespace Game.Tests
             Assert.False(((CEquipItem)item).IsEquiped);
             RunOk("click TipsBoxControl/m_OkButton");
             RunOk("click UI_ItemBag/m_BtnClose");
+            NoExceptionSince(nLog);
+        }
+
+        // An experience card and a cat card used from the bag put their buffs on the role: the board's card shows the
+        // experience and the transform icons, and its buff button lists both rows (the percent and the time left; only the
+        // transform has a remove button). A request for the experience buff, which has no button, is refused with the
+        // server's word. The transform's button asks first and takes it off: the role's transform ends, its icon and row go.
+        [Fact]
+        public void TwoCardsUsedFromTheBagShowTheirBuffsAndTheTransformIsTakenOffByItsButton()
+        {
+            EnterWorld("Bag" + Environment.ProcessId);
+            int nLog = Log.Count;
+            NewPlayer player = NewPlayer.MainPlayer;
+            GameServer.Role role = Server.World.FindRole(player.RoleAttr.RoleID);
+            CItemInfo[] cards = { Server.World.Items.Get(31031), Server.World.Items.Get(31032) };
+            foreach (CItemInfo card in cards)
+            {
+                lock (Server.Lock)
+                {
+                    CItemBase given = Server.World.GiveItem(role, card.m_nType, 1, -1);
+                    GameServer.Areas.ItemsArea.SendSlot(Server.SessionOf(role.m_nRoleID), (Item_Column)given.m_nColumn, given.m_nIndex, given, 0);
+                }
+            }
+            Until(() => player.RoleItem.GetItemByType(cards[1].m_nType) != null, "the cards not in the bag");
+            OpenBoard();
+            RunOk("click UI_World/m_PersonalBoard/m_Infomation/m_BtnBag");
+            Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag), "no bag");
+            foreach (CItemInfo card in cards)
+            {
+                string tile = null;
+                Until(() => (tile = TileOf(card.m_strName)) != null, "no tile of " + card.m_strName);
+                RunOk("click " + tile);
+                RunOk("click UI_ItemBag/m_BtnUse");
+                Until(() => player.RoleItem.GetItemByType(card.m_nType) == null && player.RoleGene.AllGene.Count == Array.IndexOf(cards, card) + 1, card.m_strName + " not used");
+            }
+            Assert.Equal(1, player.RoleAttr.TransformID);
+            RunOk("click UI_ItemBag/m_BtnClose");
+            OpenBoard();
+            string board = Run("tree UI_World/m_PersonalBoard");
+            Assert.Contains("m_BuffIcon sprite=buff_exp", board);
+            Assert.Contains("m_BuffIcon0 sprite=buff_exp", board);
+            Assert.Contains("m_BuffIcon1 sprite=buff_transform", board);
+
+            RunOk("click UI_World/m_PersonalBoard/m_Infomation/m_BtnBuff");
+            string row = "UI_PlayerBuff/m_Grid/m_ItemPrefab(Clone)";
+            Until(() => Run("tree " + row + "[1]").Contains("m_LabelTime label=\"23:59:"), "no transform row");
+            Assert.Contains("m_LabelExpPercent label=\"50%\"", Run("tree " + row));
+            Assert.Contains("m_LabelTime label=\"59:", Run("tree " + row));
+            Assert.DoesNotContain("m_BtnUnapply", Run("tree " + row));
+            MainLogic.SendMsg(new GameMsg_C2S_UnApplyBuff { m_GeneId = 1001 });
+            Until(() => Run("tree TipsBoxControl").Contains("This buff can't be taken off."), "no refusal");
+            RunOk("click TipsBoxControl/m_OkButton");
+            RunOk("click " + row + "[1]/m_BtnUnapply");
+            Until(() => Run("tree TipsBoxControl").Contains(PrideLor.Client.Data.Tips.SystemTips.GetTipsContent("Transform_UnapplyBuffTips")), "no question");
+            RunOk("click TipsBoxControl/m_YesButton");
+            Until(() => player.RoleAttr.TransformID == 0 && Player.Find(row + "[1]") == null, "the transform not taken off");
+            Assert.NotNull(Player.Find(row));
+            Assert.DoesNotContain("m_BuffIcon1", Run("tree UI_World/m_PersonalBoard"));
+            RunOk("click UI_PlayerBuff/m_BtnClose");
             NoExceptionSince(nLog);
         }
 
