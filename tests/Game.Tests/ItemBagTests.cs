@@ -1,4 +1,4 @@
-// The item bag opened from the personal board: a cloth the role can't wear is refused, and the game says why; cards
+// The item bag opened from the personal board: a cloth the role can't wear is refused, and the game says why; potions
 // used from it put buffs on the role, which the board and its buff window show.
 using System;
 using PrideLor.Client.Common;
@@ -45,37 +45,38 @@ namespace Game.Tests
             NoExceptionSince(nLog);
         }
 
-        // An experience card and a cat card used from the bag put their buffs on the role: the board's card shows the
-        // experience and the transform icons, and its buff button lists both rows (the percent and the time left; only the
-        // transform has a remove button). A request for the experience buff, which has no button, is refused with the
-        // server's word. The transform's button asks first and takes it off: the role's transform ends, its icon and row go.
+        // An experience potion and a cat potion used from the bag put their buffs on the role: the board's card shows
+        // the experience and the transform icons, and its buff button lists both rows (the percent and the time left;
+        // only the transform has a remove button). A request for the experience buff, which has no button, is refused
+        // with the server's word. The transform's button asks first and takes it off: the role's transform ends, its
+        // icon and row go.
         [Fact]
-        public void TwoCardsUsedFromTheBagShowTheirBuffsAndTheTransformIsTakenOffByItsButton()
+        public void TwoPotionsUsedFromTheBagShowTheirBuffsAndTheTransformIsTakenOffByItsButton()
         {
             EnterWorld("Bag" + Environment.ProcessId);
             int nLog = Log.Count;
             NewPlayer player = NewPlayer.MainPlayer;
             GameServer.Role role = Server.World.FindRole(player.RoleAttr.RoleID);
-            CItemInfo[] cards = { Server.World.Items.Get(31031), Server.World.Items.Get(31032) };
-            foreach (CItemInfo card in cards)
+            CItemInfo[] potions = { Server.World.Items.Get(31031), Server.World.Items.Get(31032) };
+            foreach (CItemInfo potion in potions)
             {
                 lock (Server.Lock)
                 {
-                    CItemBase given = Server.World.GiveItem(role, card.m_nType, 1, -1);
+                    CItemBase given = Server.World.GiveItem(role, potion.m_nType, 1, -1);
                     GameServer.Areas.ItemsArea.SendSlot(Server.SessionOf(role.m_nRoleID), (Item_Column)given.m_nColumn, given.m_nIndex, given, 0);
                 }
             }
-            Until(() => player.RoleItem.GetItemByType(cards[1].m_nType) != null, "the cards not in the bag");
+            Until(() => player.RoleItem.GetItemByType(potions[1].m_nType) != null, "the potions not in the bag");
             OpenBoard();
             RunOk("click UI_World/m_PersonalBoard/m_Infomation/m_BtnBag");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag), "no bag");
-            foreach (CItemInfo card in cards)
+            foreach (CItemInfo potion in potions)
             {
                 string tile = null;
-                Until(() => (tile = TileOf(card.m_strName)) != null, "no tile of " + card.m_strName);
+                Until(() => (tile = TileOf(potion.m_strName)) != null, "no tile of " + potion.m_strName);
                 RunOk("click " + tile);
                 RunOk("click UI_ItemBag/m_BtnUse");
-                Until(() => player.RoleItem.GetItemByType(card.m_nType) == null && player.RoleGene.AllGene.Count == Array.IndexOf(cards, card) + 1, card.m_strName + " not used");
+                Until(() => player.RoleItem.GetItemByType(potion.m_nType) == null && player.RoleGene.AllGene.Count == Array.IndexOf(potions, potion) + 1, potion.m_strName + " not used");
             }
             Assert.Equal(1, player.RoleAttr.TransformID);
             RunOk("click UI_ItemBag/m_BtnClose");

@@ -64,10 +64,10 @@ ITEMS = [
     (31026, (2, 1, 0), "Lucky Card", "Draws once at the luck draw.", "Icon_Item", "item_31026", 0, 0, 0, 0, False, False, [], []),
     (31027, (2, 1, 0), "Lucky Coin", "Trades for prizes at the luck draw.", "Icon_Item", "item_31027", 0, 0, 0, 0, False, False, [], []),
     (31030, (2, 1, 0), "Vote Card", "One vote for a live room's dancer.", "Icon_Item", "item_31030", 0, 0, 0, 0, False, False, [], []),
-    # Cards that put a buff on the role, used from the bag (genes: 1001 experience, percent more, for seconds; 7002 the
+    # Potions that put a buff on the role, used from the bag (genes: 1001 experience, percent more, for seconds; 7002 the
     # transform, the transform id of TransformAni.bytes, for seconds).
-    (31031, (2, 1, 0), "Exp Card", "Half again as much experience for an hour.", "Icon_Item", "item_31031", 0, 0, 0, 0, False, False, [], [(1001, 50, 3600, "")]),
-    (31032, (2, 1, 0), "Cat Card", "Turns you into a cat for a day.", "Icon_Item", "item_31032", 0, 0, 0, 0, False, False, [], [(7002, 1, 86400, "")]),
+    (31031, (2, 1, 0), "Exp Potion", "Half again as much experience for an hour.", "Icon_Item", "item_31031", 0, 0, 0, 0, False, False, [], [(1001, 50, 3600, "")]),
+    (31032, (2, 1, 0), "Cat Potion", "Turns you into a cat for a day.", "Icon_Item", "item_31032", 0, 0, 0, 0, False, False, [], [(7002, 1, 86400, "")]),
     (32001, (2, 1, 0), "Small Speaker", "Speaks on the global channel.", "Icon_Item", "item_32001", 0, 0, 0, 0, False, False, [], []),
     (32002, (2, 1, 0), "Big Speaker", "Speaks to the whole server.", "Icon_Item", "item_32002", 0, 0, 0, 0, False, False, [], []),
     (32003, (2, 1, 0), "Star Speaker", "A big speaker with a starry line.", "Icon_Item", "item_32003", 0, 0, 0, 0, False, False, [], []),
