@@ -6,7 +6,7 @@
 // social area's first shares), the medals and their two
 // activities (M-coins spent and goods bought in the mall each earn medals, tier by tier, once)), the recharge rules and the long-time recharge stages (real money: a role here has recharged nothing,
 // so no recharge reward is reached), the seven-day quests of a new role (fresherquest.bytes: day N asks for N
-// songs danced) and the role's buffs (none are given here).
+// songs danced).
 using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
@@ -175,7 +175,6 @@ namespace GameServer.Areas
                 session.Send(BindActivity());
                 session.Send(AllActivities(session.Role));
             });
-            server.On<GameMsg_C2S_GetAllBuff>((session, msg) => session.Send(new GameMsg_S2C_GetAllBuff()));
             server.On<GameMsg_C2S_GetOnlineReward>(OnOnlineReward);
             server.On<GameMsg_C2S_ExchangeItem>(OnExchange);
             server.On<GameMsg_C2S_GetCumulativeSpendReward>(OnSpendReward);
