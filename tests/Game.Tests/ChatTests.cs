@@ -258,7 +258,7 @@ namespace Game.Tests
         }
 
         // The lobby's chat panel shows the lines that came while the chat window was up, once it is closed, and those
-        // that come after (the horn lines in its horn list).
+        // that come after (the horn lines in its horn list, in their style's frame).
         [Fact]
         public void TheLobbysChatPanelShowsTheLinesThatCome()
         {
@@ -269,10 +269,12 @@ namespace Game.Tests
                 Until(() => Row("While open") != null, "the line not in the window");
                 RunOk("click UI_Chat/m_BtnClose");
                 Assert.True(Shows("UI_Lobby/chatUI_HSCtrl/smallChatRecord", "While open"));
+                int nLog = Harness.Log.Count;
                 pal.Send(Line((byte)ChatChannel.Current, "While closed"));
-                pal.Send(Line((byte)ChatChannel.World, "Loud"));
+                pal.Send(new GameMsg_C2S_Chat { m_nChannel = (byte)ChatChannel.World, m_strText = "Loud", m_nHornType = 1 });
                 Until(() => Shows("UI_Lobby/chatUI_HSCtrl/smallChatRecord", "While closed"), "the line not in the panel");
                 Until(() => Shows("UI_Lobby/chatUI_HSCtrl/hornChatRecord", "Loud"), "the horn line not in the panel");
+                Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.Contains("not exist in atlas"));
                 RunOk("click UI_Lobby/m_ShortCutBoard/m_BtnWorld");
                 Until(() => UIMgr.IsUIShowing(UIFlag.UI_World), "not back in the world");
             }
