@@ -18,9 +18,10 @@ public class FestivalUI_BlessList : MonoBehaviour
 
     /// <summary>
     /// Attach order sets the indices that cells read in OnCellCreate, so the control must stay
-    /// first and the panel second.
+    /// first and the panel second. Attached on Awake: a window shown again fills the list in the
+    /// frame it is made, before any Start.
     /// </summary>
-    void Start()
+    void Awake()
     {
         m_BlessGrid.InitOffset(m_Shifting);
         m_BlessGrid.AttachData(m_Control);
