@@ -70,6 +70,8 @@ namespace Game.Tests
             OpenBoard();
             RunOk("click UI_World/m_PersonalBoard/m_Infomation/m_BtnBag");
             Until(() => UIMgr.IsUIShowing(UIFlag.UI_ItemBag), "no bag");
+            // The props tab: the first page of all the role's items holds only eight, which earlier gifts may fill.
+            RunOk("click UI_ItemBag/m_Filters/PROPS");
             foreach (CItemInfo potion in potions)
             {
                 string tile = null;
