@@ -574,7 +574,8 @@ namespace Game.Tests
         }
 
         // The game's role asks for a park room by the festival window's button and comes into the park;
-        // it invites another role, who comes in; its pose reaches the room; it leaves for the world.
+        // it invites another role (the tip that the invitation was sent answered), who comes in; its pose reaches the
+        // room; it leaves for the world.
         [Fact]
         public void TheGamesRoleOpensAParkRoomWhereItsGuestAndPoseArrive()
         {
@@ -589,7 +590,8 @@ namespace Game.Tests
                 Assert.True(AmusementData.m_IsHost);
 
                 AmusementUI_Control.amusementcontrol.RequestInvitePlayer(new List<uint> { guest.RoleID });
-                Harness.Run("wait 1");
+                Assert.True(Until(() => Harness.Run("tree TipsBoxControl").Contains(SystemTips.GetTipsContent("Amusement_InviteSuc"))));
+                Harness.Run("click TipsBoxControl/m_OkButton");
                 guest.Send(new GameMsg_C2S_AmusementInviteResponse { m_bAccept = true, m_nRoomID = AmusementData.m_RoomId });
                 Assert.True(Until(() => AmusementData.GetAmusementPlayerById(guest.RoleID) != null));
 
