@@ -10,4 +10,6 @@ public class FriendUIAcceptData
 	public bool m_bIsVIP = false;
 	public ushort m_nVIPLevel = 0;
 	public bool m_bInsertMsgBox = false;
+	// Accepted or refused in its window.
+	public bool m_bAnswered = false;
 }

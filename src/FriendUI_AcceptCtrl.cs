@@ -74,6 +74,7 @@ public class FriendUI_AcceptCtrl : UIWnd
             msg.m_nCallBy = m_ApplicationInfo.m_CallBy;
             msg.m_nCallTo = m_ApplicationInfo.m_CallTo;
             MainLogic.SendMsg(msg);
+            m_ApplicationInfo.m_bAnswered = true;
 
             UIMgr.HideUI(UIID);
         }
@@ -104,6 +105,7 @@ public class FriendUI_AcceptCtrl : UIWnd
             msg.m_nCallBy = m_ApplicationInfo.m_CallBy;
             msg.m_nCallTo = m_ApplicationInfo.m_CallTo;
             MainLogic.SendMsg(msg);
+            m_ApplicationInfo.m_bAnswered = true;
 
             UIMgr.HideUI(UIID);
         }

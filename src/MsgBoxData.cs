@@ -123,14 +123,14 @@ public class MsgBoxData
 
     /// <summary>
     /// A request dropped from the box unanswered is declined, so that the sender hears of it (a friend request
-    /// opened from the box was answered in its window).
+    /// answered in its window is not declined again).
     /// </summary>
     public static void RequestMsgToServer(MsgBoxInfo info)
     {
-        if (info.m_UIFlag == UIFlag.UI_Friend_Accept && !info.m_bRead)
+        if (info.m_UIFlag == UIFlag.UI_Friend_Accept)
         {
             FriendUIAcceptData data = info.m_WndData as FriendUIAcceptData;
-            if (data != null)
+            if (data != null && !data.m_bAnswered)
             {
                 GameMsg_C2S_RefuseApplication msg = new GameMsg_C2S_RefuseApplication();
                 msg.m_nRoleId = data.m_nRoleId;
