@@ -384,7 +384,7 @@ namespace GameServer.Areas
             // Side by side, a step apart.
             player.m_fPosX = guest.m_nSlot;
             player.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-            player.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            player.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
             return player;
         }
 

@@ -495,7 +495,7 @@ namespace GameServer.Areas
             {
                 RoomPlayerInfo info = new RoomPlayerInfo { m_nRoleID = role.m_nRoleID, m_strRoleName = role.m_strRoleName, m_nSex = (byte)role.m_Sex, m_nSkin = role.m_nSkin, m_nLevel = role.m_nLevel, m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel };
                 info.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-                info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+                info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
                 suc.m_DivorceRoom.m_Players.Add(info);
             }
             session.Send(suc);

@@ -1082,7 +1082,7 @@ namespace GameServer.Areas
                 m_bIsVIP = role.m_nVIPLevel > 0, m_nVIPLevel = (ushort)role.m_nVIPLevel, m_nMoveType = 1,
                 m_nDanceGroupProperty = (byte)(bLeader ? DanceGroupProperty.Founder : bNewcomer ? DanceGroupProperty.NewComer : DanceGroupProperty.SeniorMember),
                 m_ItemBytes = RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)),
-                m_GeneBytes = RoleArea.Packet(DataOut => DataOut.PutUShort(0)),
+                m_GeneBytes = RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)),
             };
             if (bLeader)
             {

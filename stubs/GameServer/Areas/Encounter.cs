@@ -128,7 +128,7 @@ namespace GameServer.Areas
                 player.m_bIsVIP = role.m_nVIPLevel > 0;
                 player.m_nVIPLevel = (ushort)role.m_nVIPLevel;
                 player.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-                player.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+                player.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
                 info.m_Dancers.Add(player);
             }
             return info;

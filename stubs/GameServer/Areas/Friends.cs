@@ -504,7 +504,7 @@ namespace GameServer.Areas
             card.m_nDanceGroupId = other.Get<GroupMembership>().m_nGroupID;
             card.m_strDanceGroup = m_Server.Area<DanceGroupArea>().Title(other, out nPos, out nBadge, out nEffect);
             card.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, other)));
-            card.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            card.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, other)));
             CoupleState couple = other.Get<CoupleState>();
             if (couple.m_Partner != null)
             {

@@ -280,7 +280,7 @@ namespace GameServer.Areas
             info.m_bIsVIP = role.m_nVIPLevel > 0;
             info.m_nVIPLevel = (ushort)role.m_nVIPLevel;
             info.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
             return info;
         }
 

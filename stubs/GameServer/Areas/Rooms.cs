@@ -506,7 +506,7 @@ namespace GameServer.Areas
             info.m_nVIPLevel = (ushort)role.m_nVIPLevel;
             info.m_strDanceGroupName = m_Server.Area<DanceGroupArea>().Title(role, out info.m_nDanceGroupPos, out info.m_nDanceGroupBadgeId, out info.m_nDanceGroupEffectId);
             info.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
             return info;
         }
 

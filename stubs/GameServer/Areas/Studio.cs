@@ -298,7 +298,7 @@ namespace GameServer.Areas
             player.m_bIsVip = role.m_nVIPLevel > 0;
             player.m_VipLevel = (ushort)role.m_nVIPLevel;
             player.m_ItemPacket = new PrideLor.Client.Network.NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-            player.m_GenePacket = new PrideLor.Client.Network.NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            player.m_GenePacket = new PrideLor.Client.Network.NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
             return player;
         }
 

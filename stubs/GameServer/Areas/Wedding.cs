@@ -169,7 +169,7 @@ namespace GameServer.Areas
                 }
                 PersonInfo info = new PersonInfo { m_nRoleId = role.m_nRoleID, m_roleName = role.m_strRoleName, m_cSex = (byte)role.m_Sex, m_cSkin = role.m_nSkin };
                 info.m_ItemBytes = RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role));
-                info.m_GeneBytes = RoleArea.Packet(DataOut => DataOut.PutUShort(0));
+                info.m_GeneBytes = RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role));
                 session.Send(new GameMsg_S2C_GetPersonInfoResult { personInfo = info });
             });
         }
@@ -354,7 +354,7 @@ namespace GameServer.Areas
         {
             WeddingRoomPlayer info = new WeddingRoomPlayer { m_RoleId = role.m_nRoleID, m_RoleName = role.m_strRoleName, m_PlayerType = TypeOf(room, role), m_RoleSex = (byte)role.m_Sex, m_RoleSkin = role.m_nSkin, m_IsVIP = role.m_nVIPLevel > 0, m_VIPLevel = (ushort)role.m_nVIPLevel, m_nMoveType = 1 };
             info.m_ItemPacket = new NetReadBuffer(RoleArea.Packet(DataOut => RoleArea.WriteItems(DataOut, role)));
-            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => DataOut.PutUShort(0)));
+            info.m_GenePacket = new NetReadBuffer(RoleArea.Packet(DataOut => ItemsArea.WriteGenes(DataOut, role)));
             return info;
         }
 
