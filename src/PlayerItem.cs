@@ -79,7 +79,8 @@ public partial class PlayerItem : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Puts item at the place; a null item or one with no count empties it.
+    /// Puts item at the place; a null item or one with no count empties it, and the item dropped
+    /// from it has no count left (it is no longer valid where it is still held, e.g. a chosen item).
     /// </summary>
     private void SetItem(Item_Column column, ushort nIndex, CItemBase item)
     {
@@ -91,6 +92,11 @@ public partial class PlayerItem : NetMonoBehaviour
         }
         if (item == null || item.m_nCount == 0)
         {
+            CItemBase dropped;
+            if (items.TryGetValue(nIndex, out dropped))
+            {
+                dropped.m_nCount = 0;
+            }
             items.Remove(nIndex);
         }
         else

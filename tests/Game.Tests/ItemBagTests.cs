@@ -79,6 +79,8 @@ namespace Game.Tests
                 RunOk("click " + tile);
                 RunOk("click UI_ItemBag/m_BtnUse");
                 Until(() => player.RoleItem.GetItemByType(potion.m_nType) == null && player.RoleGene.AllGene.Count == Array.IndexOf(potions, potion) + 1, potion.m_strName + " not used");
+                // Its last piece gone, the bag no longer names it.
+                Assert.Contains("m_ItemName label=\"\"", Run("tree UI_ItemBag"));
             }
             Assert.Equal(1, player.RoleAttr.TransformID);
             RunOk("click UI_ItemBag/m_BtnClose");
