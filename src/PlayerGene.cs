@@ -59,6 +59,7 @@ public class PlayerGene : NetMonoBehaviour
         if (addGene.m_nRoleID == RoleID)
         {
             m_AllGene[addGene.m_GeneData.nGeneID] = addGene.m_GeneData;
+            StartCoroutine(GetComponent<NewPlayer>().LoadEffectPartAsync(addGene.m_GeneData.nGeneID, addGene.m_GeneData.nParam1, addGene.m_GeneData.nParam2, false));
         }
     }
 
@@ -68,6 +69,7 @@ public class PlayerGene : NetMonoBehaviour
         if (delGene.m_nRoleID == RoleID)
         {
             m_AllGene.Remove(delGene.m_nGeneID);
+            StartCoroutine(GetComponent<NewPlayer>().UnloadEffectPartAsync(delGene.m_nGeneID, false));
         }
     }
 
