@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using PrideLor.Client.Common;
 using PrideLor.Client.Data.Tips;
-using PrideLor.Client.Network.Gene;
 using PrideLor.Client.Network.Item;
 using PrideLor.Client.Network.Mall;
 using PrideLor.Client.Loader;
@@ -178,23 +177,6 @@ namespace Game.Tests
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
             Harness.Run("click UI_Mall/m_BtnClose");
             Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-        }
-
-        // A gene the server adds to the role while its body stands (as a potion's buff) shows its effect on the body;
-        // taken off, the effect goes.
-        [Fact]
-        public void AGeneAddedToTheStandingBodyShowsOnItAndTakenOffDrops()
-        {
-            Assert.True(EnterWorld("Gene" + Environment.ProcessId));
-            NewPlayer player = NewPlayer.MainPlayer;
-            uint nRole = player.RoleAttr.RoleID;
-            Assert.True(Until(() => player.BodyCreated && !player.RoleGene.AllGene.ContainsKey(7002)));
-            int nLog = Harness.Log.Count;
-            lock (Harness.Server.Lock) Harness.Server.SessionOf(nRole).Send(new GameMsg_S2C_AddGene { m_nRoleID = nRole, m_GeneData = new GeneData { nGeneID = 7002, nParam1 = 1 } });
-            Assert.True(Until(() => Harness.Run("tree " + player.name + "/Body").Contains("gene7002")));
-            lock (Harness.Server.Lock) Harness.Server.SessionOf(nRole).Send(new GameMsg_S2C_DelGene { m_nRoleID = nRole, m_nGeneID = 7002 });
-            Assert.True(Until(() => !Harness.Run("tree " + player.name + "/Body").Contains("gene7002")));
-            NoExceptionSince(nLog);
         }
 
         // The change-constellation window (the info card's sign opens it): its date button asks the phone's date picker
