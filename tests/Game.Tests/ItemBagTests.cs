@@ -83,9 +83,9 @@ namespace Game.Tests
                 Assert.Contains("m_ItemName label=\"\"", Run("tree UI_ItemBag"));
             }
             Assert.Equal(1, player.RoleAttr.TransformID);
-            // Each gene's effect shows on the standing body, and the transform's goes with it.
-            string body = "tree " + player.name + "/Body";
-            Until(() => Run(body).Contains("gene1001") && Run(body).Contains("gene7002"), "the genes not on the body");
+            // Each gene's effect is on the standing body (hidden or not while a window is open), and the transform's goes with it.
+            Func<string, bool> onBody = part => { foreach (UnityEngine.Transform t in player.RoleBody.transform) if (t.name == part) return true; return false; };
+            Until(() => onBody("gene1001") && onBody("gene7002"), "the genes not on the body");
             RunOk("click UI_ItemBag/m_BtnClose");
             OpenBoard();
             string board = Run("tree UI_World/m_PersonalBoard");
@@ -108,7 +108,7 @@ namespace Game.Tests
             Until(() => player.RoleAttr.TransformID == 0 && Player.Find(row + "[1]") == null, "the transform not taken off");
             Assert.NotNull(Player.Find(row));
             Assert.DoesNotContain("m_BuffIcon1", Run("tree UI_World/m_PersonalBoard"));
-            Until(() => !Run(body).Contains("gene7002") && Run(body).Contains("gene1001"), "the transform's gene left on the body");
+            Until(() => !onBody("gene7002") && onBody("gene1001"), "the transform's gene left on the body");
             RunOk("click UI_PlayerBuff/m_BtnClose");
             NoExceptionSince(nLog);
         }
