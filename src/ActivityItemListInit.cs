@@ -72,9 +72,8 @@ public class ActivityItemListInit : MonoBehaviour
 	/// </summary>
 	public void RefreshActivityItemList()
 	{
-		// This also rebinds hidden entries, so m_AllActList must hold at least m_ActList.Count
-		// items or indexing throws.
-		for (int i = 0; i < m_ActList.Count; i++)
+		// Only occupied entries are rebound, and no more than m_AllActList holds.
+		for (int i = 0; i < mOccupyCount && i < AllActivityData.m_AllActList.Count; i++)
 		{
 			m_ActList[i].SetActItem(AllActivityData.m_AllActList[i]);
 		}
