@@ -76,7 +76,8 @@ public class AnnounTab : MonoBehaviour
             // Must run before the pictures and the link button are placed, because both take their
             // positions from the values it sets.
             SetOrgPosition(pInfo.m_strAnnounceContent);
-            StartCoroutine(SetAnnouncePic(pInfo.m_listIcon));
+            StopCoroutine("SetAnnouncePic");
+            StartCoroutine("SetAnnouncePic", pInfo.m_listIcon);
             // Link type 1 shows the mall button and 2 the recharge button. Any other value hides
             // both.
             if (pInfo.m_nHyperlinkType == 1)
