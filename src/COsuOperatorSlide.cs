@@ -143,9 +143,10 @@ public class COsuOperatorSlide : COsuOperator
         sli.ArrowMeshFilter.sharedMesh = mesh0;
 
         // The facing comes from the side edge at the last point, which lies across the path, so
-        // the angle tracks the end direction.
+        // the angle tracks the end direction. Angle is unsigned; an edge to the right of up turns
+        // the other way, or paths ending up and down would get the same rotation.
         Vector3 fwdVec = _vertices0[_vertices0.Length - 2] - _vertices0[_vertices0.Length - 1];
-        float angle = Vector2.Angle(Vector2.up, (Vector2)fwdVec) - 180;
+        float angle = (fwdVec.x > 0 ? -1 : 1) * Vector2.Angle(Vector2.up, (Vector2)fwdVec) - 180;
 
         sli.Arrows.transform.localScale = new Vector3(4, 4, 0);
         sli.Arrows.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle));
