@@ -260,9 +260,9 @@ public class COsuStageInfo : CMatchStageInfo {
 
 			float fLenth = 0;
 			float.TryParse(strResult[5], out fLenth);
-			// Field 5 is an end time in milliseconds, so the duration is that end in seconds minus
-			// the adjusted begin time.
-			tag.m_Duration = fLenth / 1000f - tag.BeginTime;
+			// Field 5 is an end time in milliseconds, so the duration is that end minus the raw
+			// begin time, in seconds.
+			tag.m_Duration = (fLenth - endTimeAdjust) / 1000f;
 
             AddOperatorToList(tag);
             m_nRoundCount++;
