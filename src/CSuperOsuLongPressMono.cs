@@ -163,7 +163,7 @@ public class CSuperOsuLongPressMono : CSuperOsuOpBaseMono
         m_bPress = false;
         m_bStartSetTime = false;
         m_TimeRoot.SetActive(false);
-        SetEffect(true);
+        SetEffect(false);
     }
 
     void SetTime(float t)
