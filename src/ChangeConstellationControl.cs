@@ -114,8 +114,8 @@ public class ChangeConstellationControl : UIWnd
         // Encodes the date as month.day with a two-digit day, e.g. March 7 becomes 3.07. January
         // days before the 20th become 13.xx, so they fall into the last range, which wraps from
         // 12.22 to 13.2.
-        if (Month == 1 && Day < 20) date = float.Parse(string.Format("13.{0:D2}", Day));
-        else date = float.Parse(string.Format("{0}.{1:D2}", Month, Day));
+        if (Month == 1 && Day < 20) date = float.Parse(string.Format("13.{0:D2}", Day), System.Globalization.CultureInfo.InvariantCulture);
+        else date = float.Parse(string.Format("{0}.{1:D2}", Month, Day), System.Globalization.CultureInfo.InvariantCulture);
         // Each entry is the first month.day of a sign. E.g. 1.25 gives i 0 and "xingzuo_2"; 12.25
         // and 13.15 both give i 11 and "xingzuo_13".
         float[] zodiac = { 1.2f, 2.19f, 3.21f, 4.2f, 5.21f, 6.22f, 7.23f, 8.23f, 9.23f, 10.24f, 11.23f, 12.22f, 13.2f };
