@@ -737,9 +737,9 @@ public class ChatUI_ScreenList : MonoBehaviour
             {
                 item.VoiceBg.gameObject.SetActive(true);
                 item.VoiceBg.transform.localPosition = new Vector3(
-                    posX + GetVoiceBgWidth(int.Parse(strCodeTxt) ) * scale / 2f + item.ContentLabel.transform.localPosition.x, 
+                    posX + GetVoiceBgWidth(second) * scale / 2f + item.ContentLabel.transform.localPosition.x, 
                     (lineContents.Count - 1) * fontScale / 2f - lineid * fontScale, 0);
-                item.VoiceBg.transform.localScale = new Vector3(GetVoiceBgWidth(int.Parse(strCodeTxt) ) * scale, 26f * scale, 1);
+                item.VoiceBg.transform.localScale = new Vector3(GetVoiceBgWidth(second) * scale, 26f * scale, 1);
                 item.VoiceBg.pivot = UIWidget.Pivot.Center;
 
                 Vector3 v = item.VoiceBg.transform.localPosition;
