@@ -215,7 +215,7 @@ public class ClothEffect_DetailPreview : MonoBehaviour
 	{
 		List<ClothEffectInfo> listClothEffect = o as List<ClothEffectInfo>;
 		IEnumerator itor = null;
-		if (m_Player != null)
+		if (m_Player != null && listClothEffect != null)
 		{
 			for (int i = 0; i < listClothEffect.Count; i++)
 			{
