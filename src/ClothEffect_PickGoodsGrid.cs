@@ -147,7 +147,8 @@ public class ClothEffect_PickGoodsGrid : MonoBehaviour
     #region 数据功能函数
     void _RefreshList()
     {
-        StartCoroutine(InitUnitGoods(m_CurPage));
+        StopCoroutine("InitUnitGoods");
+        StartCoroutine("InitUnitGoods", m_CurPage);
     }
 
     /// <summary>
