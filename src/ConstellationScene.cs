@@ -40,7 +40,7 @@ public class ConstellationScene : MonoBehaviour
 			// foreach over it would throw.
 			foreach (int key in new List<int>(m_dicCoolTime.Keys))
 			{
-				if (m_dicCoolTime[key].m_nCoolDownTime >= ctime)
+				if (m_dicCoolTime[key].m_nCoolDownTime <= ctime)
 				{
 					m_Fsm.FsmVariables.GetFsmBool("select_" + (key + 1).ToString()).Value = true;
 					m_Fsm.SendEvent("select_star");
@@ -122,16 +122,16 @@ public class ConstellationScene : MonoBehaviour
             ConstellationCardInfo info = ConstellationLobbyData.ListCard[i];
             m_Fsm.FsmVariables.GetFsmBool("select_" + (i + 1).ToString()).Value = info.m_nCoolDownTime > 0 ? false : true;
             //设置星座入口上显示哪一个星座
-            if (i < ConstellationLobbyData.ListCard.Count - 1)
+            if (i < ConstellationLobbyData.ListCard.Count)
             {
                 m_Fsm.FsmVariables.GetFsmInt("star" + (i + 1).ToString()).Value = MatchConstellationIndex(info.m_nConstellation);
             }
         }
     }
 
-    //服务器星座卡信息：0：巨蟹 1：狮子 2：处女 3：天秤 4：天蝎 5：射手
-    // 6：摩羯 7：水瓶 8：双鱼 9：白羊 10：金牛 11：双子
-    //场景里星座排列：1 射手 2 摩羯 3 水瓶 4 双鱼 5 白羊 6 金牛 7 双子 8 巨蟹 9 狮子 10 处女 11 天秤 12 天蝎
+    // The server numbers the signs as the rest of the game does (All_Constell_1..12, the
+    // server's birthday signs): 0 Aquarius, 1 Pisces, 2 Aries ... 11 Capricorn. The scene's gate
+    // is that index minus 1, with 0 and 1 wrapping to 11 and 12, which puts Aries at gate 1.
     int MatchConstellationIndex(int serverConstellationIndex)
     {
         int constellationIndex = 0;
