@@ -492,7 +492,7 @@ public class CreateRoleControl : UIWnd
 		if(m_AudioSourceBg != null)
 		{
 			m_AudioSourceBg.Stop();
-			m_AudioSourceBg = null;
+			m_AudioSourceBg.clip = null;
 		}
     }
 
