@@ -78,6 +78,7 @@ public class DivorceUI_GiftInfo : MonoBehaviour
     {
         if (check)
         {
+            StopAllCoroutines();
             StartCoroutine(m_GiftList.InitDivorceGiftList());
         }
     }
@@ -87,6 +88,7 @@ public class DivorceUI_GiftInfo : MonoBehaviour
         // The wish list is null after closing, so a check arriving then builds nothing.
         if (check && m_WishList != null)
         {
+            StopAllCoroutines();
             StartCoroutine(m_GiftList.InitWishList(m_WishList));
         }
     }
