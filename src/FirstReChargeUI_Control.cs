@@ -141,31 +141,35 @@ public class FirstReChargeUI_Control : UIWnd
     {
         
         // Starts from the main player's dress, and the reward items are loaded on top.
-        mModelPlayer = NewPlayer.CopyLogicDress(NewPlayer.MainPlayer,false);
+        NewPlayer model = NewPlayer.CopyLogicDress(NewPlayer.MainPlayer,false);
+        mModelPlayer = model;
 
-        mModelPlayer.gameObject.name = "UI_FirstReChargeModel";
-        mModelPlayer.transform.position = new Vector3(0f, -10f, 0f);
+        model.gameObject.name = "UI_FirstReChargeModel";
+        model.transform.position = new Vector3(0f, -10f, 0f);
 
-        IEnumerator itor = mModelPlayer.CreatePhysics(false,PhysicsType.Player);
+        IEnumerator itor = model.CreatePhysics(false,PhysicsType.Player);
         while(itor.MoveNext()){ yield return null; }
         
-        mModelPlayer.CurrentStyle = PlayerStyleType.World;
+        // Stops when the window was hidden, or shown again with a newer model, while loading.
+        if (m_bNeedDestroyModel || mModelPlayer != model) yield break;
+        model.CurrentStyle = PlayerStyleType.World;
 
         // Only clothing, and badges that have genes, change the model. Other rewards appear only
         // in the item list.
         int length = rewardList.Count;
         for (int i = 0; i < length; ++i)
         {
+            if (m_bNeedDestroyModel || mModelPlayer != model) yield break;
             CItemInfo itemInfo = ItemDataMgr.GetByID(rewardList[i].m_nItemID);
             if (itemInfo != null)
             {
                 if (itemInfo.IsCloth())
                 {
-                    itor = mModelPlayer.LoadBodyPartAsync(itemInfo.m_nType, (PrideLor.Client.Common.ItemCloth_Type)itemInfo.GetClothPos(),
+                    itor = model.LoadBodyPartAsync(itemInfo.m_nType, (PrideLor.Client.Common.ItemCloth_Type)itemInfo.GetClothPos(),
                         itemInfo.m_strIcon + ".clh", itemInfo.ExcludeItems,false);
 
                     while (itor.MoveNext()) { yield return null; }
-                    itor = mModelPlayer.LoadClothEffect(itemInfo.m_nClothEffect, (PrideLor.Client.Common.ItemCloth_Type)itemInfo.GetClothPos(), 
+                    itor = model.LoadClothEffect(itemInfo.m_nClothEffect, (PrideLor.Client.Common.ItemCloth_Type)itemInfo.GetClothPos(), 
                         itemInfo.m_ClothColor);
                     while (itor.MoveNext()) { yield return null; }
                 }
@@ -175,19 +179,19 @@ public class FirstReChargeUI_Control : UIWnd
                     {
                         GeneInfo geneInfo = (GeneInfo)de.Value;
 
-                        itor = mModelPlayer.LoadEffectPartAsync(geneInfo.m_nGeneID, geneInfo.m_nParam1, geneInfo.m_nParam2, false);
+                        itor = model.LoadEffectPartAsync(geneInfo.m_nGeneID, geneInfo.m_nParam1, geneInfo.m_nParam2, false);
                         while (itor.MoveNext()) { yield return null; }
                     }
                 }
             }
         }
 
-        // Skipped when the window was hidden while the parts were loading.
-        if (!m_bNeedDestroyModel)
+        // Skipped when the window was hidden, or shown again with a newer model, while the parts were loading.
+        if (!m_bNeedDestroyModel && mModelPlayer == model)
         {
-            mModelPlayer.CreateUIRoleCamera(m_DockTL.position, m_DockBR.position, m_DockCamera,
+            model.CreateUIRoleCamera(m_DockTL.position, m_DockBR.position, m_DockCamera,
                 new CameraLevel(CameraLevel.UICross), GameLayer.Player_UI_Secnod);
-            m_PlayerScrutinizeCtrl.TargetPlayer = mModelPlayer;
+            m_PlayerScrutinizeCtrl.TargetPlayer = model;
         }
     }
     #endregion
