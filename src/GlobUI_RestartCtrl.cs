@@ -45,6 +45,7 @@ public class GlobUI_RestartCtrl : MonoBehaviour {
 			RoomData.DestroyRoom();
 			// back to the lobby
 			MainGame.maingame.StartCoroutine(MainLogic.BackToWorld(UIFlag.UI_Lobby, backToWorldData));
+			return;
 		}
 		else
 		{
