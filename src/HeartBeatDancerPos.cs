@@ -92,8 +92,7 @@ public class HeartBeatDancerPos
                 NewPlayer player = RoomData.GetRoomPlayerByPos(i);
                 if (player != null)
                 {
-                    // Zero speed means this dancer is not moving, so it is left out of the
-                    // finished count this frame.
+                    // Zero speed means this dancer is not moving, so it counts as finished.
                     if (!Mathf.Approximately(mSwitchSpeed[i].magnitude, 0))
                     {
                         Vector3 target = mStageScene.GetStandPosition(mStandPos[i]);
@@ -112,6 +111,10 @@ public class HeartBeatDancerPos
                             mSwitchSpeed[i] = Vector3.zero;
                             ++finished;
                         }
+                    }
+                    else
+                    {
+                        ++finished;
                     }
 
                     Pet pet = PetData.GetPlayerEquipedPet(player.RoleAttr.RoleID);
@@ -136,14 +139,16 @@ public class HeartBeatDancerPos
                 }
             }
 
-            // A dancer counts as finished only in the frame it arrives, so the callback fires when
-            // all of them arrive in the same frame.
+            // A dancer counts as finished once it has stopped, so the callback fires once all of
+            // them stand on their points.
             if (finished >= RoomData.DancerCount())
             {
                 // invoke onFinished
                 if (onFinished != null)
                 {
-                    onFinished.Invoke();
+                    OnFinished callback = onFinished;
+                    onFinished = null;
+                    callback.Invoke();
                 }
             }
         }
