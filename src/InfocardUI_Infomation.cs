@@ -122,6 +122,7 @@ public class InfocardUI_Infomation : MonoBehaviour
 		}
 		else
 		{
+			m_ExpBar.gameObject.SetActive(true);
 			if (totalExp > 0)
 			{
 				if (exp > totalExp)
