@@ -97,6 +97,7 @@ public class ItemBagBadge : MonoBehaviour
             {
                 this.SetToDefaultItemBadegeIcon();
                 PrideLor.Client.Loader.UIAtlasLoader.ReleaseUIAtlas(m_BadgeItem.m_ItemInfo.m_strAtlas);
+                m_LoadedItemName = null;
                 m_BadgeItem = null;
             }
 
@@ -112,6 +113,7 @@ public class ItemBagBadge : MonoBehaviour
         {
             PrideLor.Client.Loader.UIAtlasLoader.ReleaseUIAtlas(m_BadgeItem.m_ItemInfo.m_strAtlas);
             m_BadgeItem = null;
+            m_LoadedItemName = null;
             this.SetToDefaultItemBadegeIcon();
             m_BadgeIcon.gameObject.SetActive(false);
         }
@@ -120,7 +122,10 @@ public class ItemBagBadge : MonoBehaviour
             // With no worn item, a sheet whose load began but was never recorded in m_BadgeItem is
             // still released by name.
             if (null != m_LoadedItemName)
+            {
                 PrideLor.Client.Loader.UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
+                m_LoadedItemName = null;
+            }
         }
     }
 
