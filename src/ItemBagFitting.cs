@@ -220,7 +220,7 @@ public class ItemBagFitting
                 for (int i = 0; i < 18; ++i)
                 {
                     ItemCloth_Type part = (ItemCloth_Type)i;
-                    if (part != ItemCloth_Type.ItemCloth_Type_Transform && partType != ItemCloth_Type.ItemCloth_Type_Skin && part != partType)
+                    if (part != ItemCloth_Type.ItemCloth_Type_Transform && part != ItemCloth_Type.ItemCloth_Type_Skin && part != partType)
                     {
                         m_FittingCloths[part] = m_OwnerPlayer.RoleItem.GetRelatedEquip(part);
                         m_ItemBagControl.ClothTryOn(m_FittingCloths[part]);
