@@ -71,6 +71,11 @@ public class ItemBagGrid : MonoBehaviour
         {
             if (itemBase != null)
             {
+                if (m_RequestUnit == null)
+                {
+                    return;
+                }
+
                 List<CItemBase> filterItems = GetFilterItems(m_CurFilterType);
 
                 int itemPage = 0;
