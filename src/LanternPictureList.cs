@@ -65,6 +65,7 @@ public class LanternPictureList : MonoBehaviour
         {
             UIAtlasLoader.ReleaseUIAtlas(m_ListAtlasNames[i]);
         }
+        m_ListAtlasNames.Clear();
     }
     
     private void Start() 
@@ -105,6 +106,7 @@ public class LanternPictureList : MonoBehaviour
         m_DragGrid.RefreshGrid();
         m_DragPanel.ResetPosition();
         
+        m_ListAtlasNames.Clear();
         int tempCount = m_ListPictureInfos.Count;
         // A null entry is logged and skipped, so the grid can hold fewer cells than the dot count
         // taken from the same list.
