@@ -660,7 +660,7 @@ public partial class MainLogic : NetMonoBehaviour
 
         // The member name is looked up before RemoveMemberInfo, so the quit hint can still find
         // it. No hint is shown when the main player is the one leaving.
-        if (recvMsg.m_nRoleID != NewPlayer.MainPlayer.RoleAttr.RoleID)
+        if (NewPlayer.MainPlayer != null && recvMsg.m_nRoleID != NewPlayer.MainPlayer.RoleAttr.RoleID)
         {
             string[] param0 = new string[2];
             param0[1] = MyDanceGroupData.GetMemberNameById(recvMsg.m_nRoleID);
