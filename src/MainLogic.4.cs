@@ -420,7 +420,10 @@ public partial class MainLogic : NetMonoBehaviour
         if (sceneType == SceneMove.WeddingOut)
         {
             player = MyWeddingRoomData.GetWeddingPlayerById(arrayMsg.m_nRoleID);
-            player.RoleAttr.RolePosition = new Vector3(arrayMsg.m_fPosX, arrayMsg.m_fPosY, arrayMsg.m_fPosZ);
+            if (player != null)
+            {
+                player.RoleAttr.RolePosition = new Vector3(arrayMsg.m_fPosX, arrayMsg.m_fPosY, arrayMsg.m_fPosZ);
+            }
         }
         else if (sceneType == SceneMove.Amusement)
         {
@@ -430,7 +433,10 @@ public partial class MainLogic : NetMonoBehaviour
             if(amusement != null && amusement.m_ItemIndex == 0 && amusement.m_PoseAniID == 0)
             {
                 player = AmusementData.GetAmusementPlayerById(arrayMsg.m_nRoleID);
-                player.RoleAttr.RolePosition = new Vector3(arrayMsg.m_fPosX, arrayMsg.m_fPosY, arrayMsg.m_fPosZ);
+                if (player != null)
+                {
+                    player.RoleAttr.RolePosition = new Vector3(arrayMsg.m_fPosX, arrayMsg.m_fPosY, arrayMsg.m_fPosZ);
+                }
             }            
         }
         else if(sceneType == SceneMove.CeremonyOut)
