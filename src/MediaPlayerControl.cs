@@ -374,9 +374,13 @@ public class MediaPlayerControl : MonoBehaviour
             // StopMusic. In that case no clip is assigned.
             if (m_MusicLoader != null)
             {
-                while (!m_MusicLoader.audioClip.isReadyToPlay)
+                while (m_MusicLoader != null && !m_MusicLoader.audioClip.isReadyToPlay)
                 {
                     yield return null;
+                }
+                if (m_MusicLoader == null)
+                {
+                    yield break;
                 }
                 m_Audio.clip = m_MusicLoader.audioClip;
                 // m_CurPlayMusic is set only once the clip is ready, so a load that failed or was
@@ -408,15 +412,20 @@ public class MediaPlayerControl : MonoBehaviour
         CMusicInfo musicInfo = MediaPlayerData.Previous();
         if (musicInfo != null)
         {
-            StartCoroutine(this.PlayMusic(musicInfo));
+            StartPlayRoutine(musicInfo);
         }
+    }
+    private void StartPlayRoutine(CMusicInfo musicInfo)
+    {
+        StopCoroutine("PlayMusic");
+        StartCoroutine("PlayMusic", musicInfo);
     }
     private void PlayNext()
     {
         CMusicInfo musicInfo = MediaPlayerData.Next();
         if (musicInfo != null)
         {
-            StartCoroutine(this.PlayMusic(musicInfo));
+            StartPlayRoutine(musicInfo);
         }
     }
 
