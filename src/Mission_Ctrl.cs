@@ -70,6 +70,9 @@ public class Mission_Ctrl : UIWnd
 	/// </summary>
 	private QuestData.EKindType	m_eCurOpenKind				= QuestData.EKindType.MAX;	// 当前打开的任务种类
 
+	// Raised each time a reward rebuild starts; an older rebuild stops when it no longer matches.
+	private int					m_nRewardRefreshSerial		= 0;
+
 	// Use this for initialization
 	void Start ()
 	{
@@ -236,6 +239,8 @@ public class Mission_Ctrl : UIWnd
 	// 刷新奖励数据
 	IEnumerator Refresh_RewardPart( ushort nMissionID )
 	{
+		int nSerial = ++m_nRewardRefreshSerial;
+
 		( m_RewardPart as Mission_RewardList ).gameObject.SetActive( true );
 
 		// Reward nodes are freed down to zero before each rebuild, so nodes from the previously
@@ -261,7 +266,11 @@ public class Mission_Ctrl : UIWnd
 			// The item enumerator is stepped by hand and each step waits one frame, so one node is
 			// made per frame.
 			while( itor.MoveNext() )
+			{
 				yield return null;
+				if ( nSerial != m_nRewardRefreshSerial )
+					yield break;
+			}
 		}
 
 		List< Quest_Reward_Type >	listRewardVipTypes	= null;
@@ -278,7 +287,11 @@ public class Mission_Ctrl : UIWnd
 		{
 			IEnumerator itor = m_RewardPart.Create_Item( listRewardVipItems, true );
 			while( itor.MoveNext() )
+			{
 				yield return null;
+				if ( nSerial != m_nRewardRefreshSerial )
+					yield break;
+			}
 		}
 
 	}
