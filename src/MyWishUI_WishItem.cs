@@ -109,10 +109,12 @@ public class MyWishUI_WishItem : MonoBehaviour
             SetToDefaultWishIcon();
             UIAtlasLoader.ReleaseUIAtlas(m_ItemInfo.m_strAtlas);
             m_ItemInfo = null;
+            mLoadedItemName = null;
         }
         else if (mLoadedItemName != null)
         {
             UIAtlasLoader.ReleaseUIAtlas(mLoadedItemName);
+            mLoadedItemName = null;
         }
     }
 
