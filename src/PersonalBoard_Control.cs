@@ -203,6 +203,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
         }
         else
         {
+            m_ExpBar.gameObject.SetActive(true);
             // The required total comes from the level in RoleAttr, not from any level carried by
             // the message, so the bar is measured against RoleAttr's current level.
             float totalExp = m_Player.RoleAttr.GetTotalExpByLev(m_Player.RoleAttr.Level);
