@@ -399,6 +399,7 @@ public class PersonalBoard_Information : MonoBehaviour
         }
         else if (totalExp > 0)
         {
+            m_ExpBar.gameObject.SetActive(true);
             if (exp > totalExp)
             {
                 exp = totalExp;
