@@ -552,12 +552,14 @@ public class PersonalBoard_ShowBodyCtrl : NetMonoBehaviour
             // Destruction runs on MainGame.maingame so it finishes even while this panel is
             // inactive.
             MainGame.maingame.StartCoroutine(originPlayer.DestroyPlayer());
+            m_MainPlayer = null;
         }
 
         if (m_CouplePlayer != null)
         {
             NewPlayer originPlayer = m_CouplePlayer;
             MainGame.maingame.StartCoroutine(originPlayer.DestroyPlayer());
+            m_CouplePlayer = null;
         }
 
         if (m_curPet != null)
@@ -565,6 +567,7 @@ public class PersonalBoard_ShowBodyCtrl : NetMonoBehaviour
             m_curPet.DestroyUIPetCamera(m_nPetCameraKey);
             m_nPetCameraKey = 0;
             MainGame.maingame.StartCoroutine(m_curPet.DestroyPet());
+            m_curPet = null;
         }
 
         if (m_CouplePetModel != null)
@@ -572,6 +575,7 @@ public class PersonalBoard_ShowBodyCtrl : NetMonoBehaviour
             m_CouplePetModel.DestroyUIPetCamera(m_nPetCameraKey);
             m_nPetCameraKey = 0;
             MainGame.maingame.StartCoroutine(m_CouplePetModel.DestroyPet());
+            m_CouplePetModel = null;
         }
     }
 
