@@ -828,6 +828,7 @@ public class Pet : MonoBehaviour
         IEnumerator itor = null;
 
         UnloadPetEffect(m_EffectPetUpgrade);
+        m_EffectPetUpgrade = null;
 
         if (this.PetAttr != null && PetAttr.Upgrade > 0)
         {
@@ -981,12 +982,13 @@ public class Pet : MonoBehaviour
             // Picks one of four shoulder slots from the last two characters. A second-to-last 'r'
             // selects slot 2 or 3, and a trailing '2' adds one. For example, "..._r2" gives 3,
             // "..._l1" gives 0 and "..._l2" gives 1.
-            if (clothName[clothName.Length - 2] == 'r')
+            string shoulderName = clothName.Replace(@".clh", string.Empty);
+            if (shoulderName[shoulderName.Length - 2] == 'r')
             {
                 nIndex = 2;
             }
 
-            if (clothName[clothName.Length - 1] == '2')
+            if (shoulderName[shoulderName.Length - 1] == '2')
             {
                 nIndex += 1;
             }
@@ -1068,7 +1070,7 @@ public class Pet : MonoBehaviour
 
                         // The bones array is replaced only when at least one named bone was found
                         // under the body. Names with no match are skipped.
-                        if (iMainCount < boneNames.Count && boneNames[iMainCount] != null)
+                        if (index < boneNames.Count && boneNames[index] != null)
                         {
                             List<Transform> boneList = new List<Transform>();
 
