@@ -28,7 +28,7 @@ public class PetModelPartInfo
 		bool bRes3 = true;
 		if (string.IsNullOrEmpty(ModelName))
 		{
-			bRes1 = otherModelName == null;
+			bRes1 = string.IsNullOrEmpty(otherModelName);
 		}
 		else
 		{
@@ -67,11 +67,14 @@ public class PetModelPartInfo
 	}
 
 	/// <summary>
-	/// 默认获取HashCode的方法。
+	/// 根据部件内容获取HashCode的方法。
 	/// </summary>
 	/// <returns>HashCode.</returns>
 	public override int GetHashCode()
 	{
-		return base.GetHashCode ();
+		int hash = string.IsNullOrEmpty(ModelName) ? 0 : ModelName.GetHashCode();
+		hash = hash * 31 + ClothType.GetHashCode();
+		hash = hash * 31 + (MatMap == null ? 0 : MatMap.Count);
+		return hash;
 	}
 }
