@@ -745,7 +745,7 @@ public class PetScene : NetMonoBehaviour
                 {
                     long dlt = m_nTargetTime - System.DateTime.Now.Ticks;
                     TimeSpan ts = new TimeSpan( dlt );
-                    int nSpendTime = ts.Days * 3600 + ts.Hours * 60 + ts.Minutes;
+                    int nSpendTime = ts.Days * 1440 + ts.Hours * 60 + ts.Minutes;
                     strSpendMoney = SwitchPayStringByType( m_curEggInfo.m_nSpeedupMoneyType, m_curEggInfo.m_nSpeedupMoneyCount * (uint)nSpendTime );
                 }
                 

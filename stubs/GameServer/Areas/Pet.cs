@@ -189,7 +189,7 @@ namespace GameServer.Areas
 
         /// <summary>
         /// What the game's tip asks for a speed-up (PetScene.OnClickHatchSpeedUp): the egg's speed-up price times the
-        /// figure it makes of the time left (days * 3600 + hours * 60 + minutes); nothing while the pet guide stands at
+        /// whole minutes left; nothing while the pet guide stands at
         /// the egg's shaking (its last step saved the speed-up click), where the tip shows 0.
         /// </summary>
         static uint SpeedUpPrice(PetHouse house, PetEggBaseInfo egg)
@@ -199,7 +199,7 @@ namespace GameServer.Areas
                 return 0;
             }
             TimeSpan left = house.m_HatchAt - DateTime.UtcNow;
-            return egg.m_nSpeedupMoneyCount * (uint)Math.Max(0, left.Days * 3600 + left.Hours * 60 + left.Minutes);
+            return egg.m_nSpeedupMoneyCount * (uint)Math.Max(0, left.Days * 1440 + left.Hours * 60 + left.Minutes);
         }
 
         /// <summary>
