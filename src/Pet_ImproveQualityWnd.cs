@@ -40,6 +40,7 @@ public class Pet_ImproveQualityWnd : UIWnd
 
     int                                    m_nPetCameraKey;
     Pet                                    m_PetModel;
+    bool                                   m_bLoadingShown;
 
     // improve information
     PetBaseInfo                            m_PetInfo;
@@ -279,6 +280,7 @@ public class Pet_ImproveQualityWnd : UIWnd
     IEnumerator ShowPet()
     {
         LoadingControl.ShowLoading(true);
+        m_bLoadingShown = true;
 
         IEnumerator itor = null;
         if (m_PetModel != null)
@@ -318,6 +320,7 @@ public class Pet_ImproveQualityWnd : UIWnd
         m_PetScrutinizeControl.InitControl(m_PetModel, m_nPetCameraKey);
 
         LoadingControl.ShowLoading(false);
+        m_bLoadingShown = false;
     }
 
     /// <summary>
@@ -327,6 +330,7 @@ public class Pet_ImproveQualityWnd : UIWnd
     IEnumerator RefreshPet()
     {
         LoadingControl.ShowLoading(true);
+        m_bLoadingShown = true;
 
         IEnumerator itor = null;
         if (m_PetModel != null && m_PetModel.PetAttr != null)
@@ -363,6 +367,7 @@ public class Pet_ImproveQualityWnd : UIWnd
         }
 
         LoadingControl.ShowLoading(false);
+        m_bLoadingShown = false;
     }
 
     /// <summary>
@@ -380,6 +385,12 @@ public class Pet_ImproveQualityWnd : UIWnd
             m_PetModel = null;
 
             StopAllCoroutines();
+            // Hides only the overlay that a stopped ShowPet or RefreshPet had shown.
+            if (m_bLoadingShown)
+            {
+                LoadingControl.ShowLoading(false);
+                m_bLoadingShown = false;
+            }
             MainGame.maingame.StartCoroutine(tempPet.DestroyPet());
         }
     }
