@@ -106,6 +106,7 @@ public class Pet_InfomationControl : UIWnd
 	private bool m_bNeedRecovery = false;
 	private bool m_bUnloadCurPet = false;
 	private float m_nCurRecoveryTime = 0;
+	private bool m_bLoadingShown = false;
 	#endregion
 
 
@@ -386,6 +387,7 @@ public class Pet_InfomationControl : UIWnd
 	IEnumerator ShowPetModel()
 	{
 		LoadingControl.ShowLoading(true);
+		m_bLoadingShown = true;
 
 		IEnumerator itor = null;
 
@@ -428,10 +430,20 @@ public class Pet_InfomationControl : UIWnd
 		m_PetScrutinizeControl.InitControl(m_PetModel, m_nPetCameraKey);
 
 		LoadingControl.ShowLoading(false);
+		m_bLoadingShown = false;
 	}
 
 	void HidePetModel()
 	{
+		// Stops any pending load first, since that load would read m_PetInfo and the nulled model,
+		// and closes its loading overlay.
+		StopAllCoroutines();
+		if(m_bLoadingShown)
+		{
+			LoadingControl.ShowLoading(false);
+			m_bLoadingShown = false;
+		}
+
 		if(null != m_PetModel)
 		{
 			// delete Camera
@@ -443,10 +455,8 @@ public class Pet_InfomationControl : UIWnd
 			m_PetModel = null;
 			m_PetPos = ObjectPositionData.UnRegistModelPosition(m_PetPos);
 
-			// Stops any pending load before destroying, since that load would read m_PetInfo and
-			// the nulled model. Destruction runs on MainGame so it still finishes if this object
+			// Destruction runs on MainGame so it still finishes if this object
 			// is disabled.
-			StopAllCoroutines();
 			// destroy
 			MainGame.maingame.StartCoroutine(tempPet.DestroyPet());
 		}
