@@ -174,14 +174,14 @@ public class Pet_Library : NetMonoBehaviour
 	}
 
 	/// <summary>
-	/// Example: 8 pets with 4 per page gives (8+4)/4 = 3 pages, one more than the 2 needed when the
-	/// count is an exact multiple; 7 gives 2. An m_nItemCount of 0 throws.
+	/// Example: 8 pets with 4 per page gives (8+4-1)/4 = 2 pages; 7 gives 2; no pets still gives
+	/// 1 page. An m_nItemCount of 0 throws.
 	/// </summary>
 	public int MathMaxPage(byte petAttType)
 	{
 		int nCount = PetData.GetPetCountByAtt(petAttType);
 		
-		nCount = (nCount + m_nItemCount) / m_nItemCount;
+		nCount = Mathf.Max(1, (nCount + m_nItemCount - 1) / m_nItemCount);
 		
 		return nCount;
 	}
