@@ -177,10 +177,10 @@ public class Pet_RoomCtrl : UIWnd
 
     IEnumerator DoClearAndBackToWorld()
     {
-        // The pet scene is fully cleared before the world is loaded; m_petScene must be set, so
-        // this assumes the window opened inside a pet scene.
-        IEnumerator itor = m_petScene.ClearPetScene();
-        while (itor.MoveNext())
+        // The pet scene is fully cleared before the world is loaded; the clear is skipped when
+        // the window was not opened inside a pet scene.
+        IEnumerator itor = m_petScene != null ? m_petScene.ClearPetScene() : null;
+        while (itor != null && itor.MoveNext())
         {
             yield return null;
         }
