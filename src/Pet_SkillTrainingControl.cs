@@ -213,10 +213,10 @@ public class Pet_SkillTrainingControl : NetMonoBehaviour
     {
         if (m_PetSkillInfo != null)
         {
-            // Example: level 4 with max 5 gives next level 5, which counts as reaching the cap and
-            // hides the upgrade panel, so the last level shown as next is max minus one.
+            // Example: level 4 with max 5 gives next level 5, which is still shown; only when the
+            // next level passes the cap is the upgrade panel hidden.
             ushort nextLevel = (ushort)(m_PetSkillInfo.m_nSkillCurLevel + 1);
-            if (nextLevel >= m_PetSkillInfo.m_nSkillMaxLevel)
+            if (nextLevel > m_PetSkillInfo.m_nSkillMaxLevel)
             {
                 m_GoNextLevelInfo.SetActive(false);
                 m_GoMoneyCost.SetActive(false);
