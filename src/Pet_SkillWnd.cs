@@ -42,6 +42,7 @@ public class Pet_SkillWnd : UIWnd
 
     private int m_nPetCameraKey;
     private Pet m_PetModel;
+    private bool m_bLoadingShown;
     private PetBaseInfo m_PetInfo;
 
     public override void OnShowWnd(WndData wndData)
@@ -116,6 +117,7 @@ public class Pet_SkillWnd : UIWnd
     private IEnumerator ShowPet()
     {
         LoadingControl.ShowLoading(true);
+        m_bLoadingShown = true;
         IEnumerator itor = null;
         if (m_PetModel != null)
         {
@@ -150,6 +152,7 @@ public class Pet_SkillWnd : UIWnd
         m_nPetCameraKey = m_PetModel.CreateUIPetCamera(m_TransTopLeft.position, m_TransButtomRight.position, m_Camera, new CameraLevel(CameraLevel.Default), GameLayer.Pet);
         m_PetScrutinizeControl.InitControl(m_PetModel, m_nPetCameraKey);
         LoadingControl.ShowLoading(false);
+        m_bLoadingShown = false;
     }
 
     private void HidePet()
@@ -160,9 +163,14 @@ public class Pet_SkillWnd : UIWnd
             m_nPetCameraKey = 0;
             Pet tempPet = m_PetModel;
             m_PetModel = null;
-            // Stops a ShowPet still loading; the destroy is run on MainGame so it continues after
-            // this window is hidden or disabled.
+            // Stops a ShowPet still loading and hides the overlay it showed; the destroy is run on
+            // MainGame so it continues after this window is hidden or disabled.
             StopAllCoroutines();
+            if (m_bLoadingShown)
+            {
+                LoadingControl.ShowLoading(false);
+                m_bLoadingShown = false;
+            }
             MainGame.maingame.StartCoroutine(tempPet.DestroyPet());
         }
     }
