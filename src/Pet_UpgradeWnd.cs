@@ -211,6 +211,11 @@ public class Pet_UpgradeWnd : UIWnd
     private Pet m_PetModel = null;
 
     /// <summary>
+    /// ShowPet or RefreshPet has shown the loading overlay and not yet hidden it.
+    /// </summary>
+    private bool m_bLoadingShown = false;
+
+    /// <summary>
     /// 宠物信息.
     /// </summary>
     private PetBaseInfo m_PetInfo = null;
@@ -561,6 +566,7 @@ public class Pet_UpgradeWnd : UIWnd
     private IEnumerator ShowPet()
     {
         LoadingControl.ShowLoading(true);
+        m_bLoadingShown = true;
 
         IEnumerator itor = null;
 
@@ -598,6 +604,7 @@ public class Pet_UpgradeWnd : UIWnd
         m_PetScrutinizeControl.InitControl(m_PetModel, m_nPetCameraKey);
 
         LoadingControl.ShowLoading(false);
+        m_bLoadingShown = false;
     }
 
     /// <summary>
@@ -607,6 +614,7 @@ public class Pet_UpgradeWnd : UIWnd
     private IEnumerator RefreshPet()
     {
         LoadingControl.ShowLoading(true);
+        m_bLoadingShown = true;
         IEnumerator itor = null;
 
         // An existing model is reused by re-serializing the new attributes and rebuilding its
@@ -642,6 +650,7 @@ public class Pet_UpgradeWnd : UIWnd
         }
 
         LoadingControl.ShowLoading(false);
+        m_bLoadingShown = false;
     }
 
     /// <summary>
@@ -659,6 +668,12 @@ public class Pet_UpgradeWnd : UIWnd
             // going inactive, which would halt its own coroutines. Stopping them first keeps a
             // pending ShowPet from recreating a model.
             StopAllCoroutines();
+            // Hides only the overlay that a stopped ShowPet or RefreshPet had shown.
+            if (m_bLoadingShown)
+            {
+                LoadingControl.ShowLoading(false);
+                m_bLoadingShown = false;
+            }
             MainGame.maingame.StartCoroutine(tempPet.DestroyPet());
         }
     }
