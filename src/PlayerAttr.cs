@@ -713,6 +713,11 @@ public class PlayerAttr : NetMonoBehaviour
 
         // On result 0 the constellation, birthday and change permission are all updated. Result 3
         // only clears the permission, and any other result changes nothing.
+        if (RoleID != NewPlayer.MainPlayer.RoleAttr.RoleID)
+        {
+            return;
+        }
+
         if (res.m_nRes == 0)
         {
             m_IsCanChangeXingzuo = false;
@@ -797,7 +802,7 @@ public class PlayerAttr : NetMonoBehaviour
         GameMsg_S2C_ChangeSignature res = (GameMsg_S2C_ChangeSignature)msg;
 
         // Only result 0 changes the stored signature.
-        if (res.m_nRes == 0)
+        if (res.m_nRes == 0 && RoleID == NewPlayer.MainPlayer.RoleAttr.RoleID)
         {
             this.m_strSignature = res.m_str;
         }
@@ -806,6 +811,11 @@ public class PlayerAttr : NetMonoBehaviour
     void OnRefreshLevel(GameMsgBase msg)
     {
         GameMsg_S2C_RefreshLevel res = (GameMsg_S2C_RefreshLevel)msg;
+
+        if (RoleID != NewPlayer.MainPlayer.RoleAttr.RoleID)
+        {
+            return;
+        }
 
         // Level, experience and the unlock ID always arrive together and are all replaced at once.
         m_nLev = res.nLevel;
@@ -842,14 +852,20 @@ public class PlayerAttr : NetMonoBehaviour
     {
         GameMsg_S2C_RefreshExp res = (GameMsg_S2C_RefreshExp)msg;
 
-        m_nExp = res.nExp;
+        if (RoleID == NewPlayer.MainPlayer.RoleAttr.RoleID)
+        {
+            m_nExp = res.nExp;
+        }
     }
 
     void OnRefreshHot(GameMsgBase msg)
     {
         GameMsg_S2C_RefreshHot res = (GameMsg_S2C_RefreshHot)msg;
 
-        m_nHot = res.m_nHot;
+        if (RoleID == NewPlayer.MainPlayer.RoleAttr.RoleID)
+        {
+            m_nHot = res.m_nHot;
+        }
     }
 
     // 获取头衔名称
