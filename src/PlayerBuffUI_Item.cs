@@ -100,6 +100,7 @@ public class PlayerBuffUI_Item : MonoBehaviour
 
             m_ItemInfo = itemInfo;
             m_ItemID   = itemID;
+            m_LoadedItemName = null;
         }
     }
 
@@ -207,7 +208,7 @@ public class PlayerBuffUI_Item : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases whichever atlas this item holds: the loaded one via m_ItemInfo, otherwise the name
+    /// Releases every atlas this item holds: the loaded one via m_ItemInfo, and the name
     /// of one still loading. Both fields are cleared, so a later OnDestroy releases nothing a
     /// second time.
     /// </summary>
@@ -218,7 +219,7 @@ public class PlayerBuffUI_Item : MonoBehaviour
             SetToDefaultBufferIcon();
             UIAtlasLoader.ReleaseUIAtlas(m_ItemInfo.m_strAtlas);
         }
-        else if (m_LoadedItemName != null)
+        if (m_LoadedItemName != null)
         {
             UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
         }
@@ -234,7 +235,7 @@ public class PlayerBuffUI_Item : MonoBehaviour
             SetToDefaultBufferIcon();
             UIAtlasLoader.ReleaseUIAtlas(m_ItemInfo.m_strAtlas);
         }
-        else if (m_LoadedItemName != null)
+        if (m_LoadedItemName != null)
         {
             UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
         }
