@@ -133,7 +133,7 @@ public class PlayerStudioStyle : PlayerStyle
         {
             // The name is a sex-specific prefix plus the action id from the list. The same string
             // is used as the loader key and as the animation state name.
-            string singleDance = NewPlayer.MainPlayer.RoleAttr.IsBoy ? AnimationLoader.StudioSingleBoy : AnimationLoader.StudioSingleGirl;
+            string singleDance = OwnerPlayer.RoleAttr.IsBoy ? AnimationLoader.StudioSingleBoy : AnimationLoader.StudioSingleGirl;
             string boyName = singleDance + individualActionList[i];
             AddAnimation(boyName, boyName, StudioActionType.Individual);
         }
