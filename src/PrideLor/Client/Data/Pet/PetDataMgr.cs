@@ -607,6 +607,8 @@ namespace PrideLor.Client.Data.Pet
             this.m_DicPetQualityInfo.Clear();
             this.m_DicPetUpgradeInfo.Clear();
             this.m_DicPetPotentialInfo.Clear();
+            this.m_DicPetIcons.Clear();
+            this.m_nIncubatorMaxLevel = 0;
         }
 
         #endregion
