@@ -296,7 +296,7 @@ namespace PrideLor.Client.Data.Quest
         public override object Value
         {
             get { return m_ComponentID; }
-            set { m_ComponentID = (ushort)value; }
+            set { m_ComponentID = Convert.ToUInt32(value); }
         }
         public string GetComponentString()
         {
