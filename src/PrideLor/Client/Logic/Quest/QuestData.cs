@@ -1017,9 +1017,13 @@ namespace PrideLor.Client.Logic.Quest
 			m_UseClothQuestDic.Clear();
 			m_FunctionQuestDic.Clear();
 			m_LocaltionQuestDic.Clear();
+			m_FriendQuestList.Clear();
+			m_AddDanceGroupQuestList.Clear();
 			RemoveQuestEvent<uint>("ChangeCloth", OnClothChangedCall);
 			RemoveQuestEvent<uint>("QuestFunction", OnUseFunctionCall);
 			RemoveQuestEvent<uint>("ChangeLocaltion", OnLocaltionChangedCall);
+			RemoveQuestEvent<uint>("QuestFriend", OnAddFriendCountCall);
+			RemoveQuestEvent<uint>("QuestAddDanceGroup", OnAddDanceGroupCall);
 			m_EventList.Clear();
 		}
 		#endregion
