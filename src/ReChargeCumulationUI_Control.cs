@@ -428,13 +428,15 @@ public class ReChargeCumulationUI_Control : UIWnd
             // The model is a copy of the player's own appearance with the reward clothes put on
             // top. It is placed at y = -20, away from the scene, and seen only through its own UI
             // camera.
-            m_ModelPlayer = NewPlayer.CopyLogicDress(NewPlayer.MainPlayer, true);
+            NewPlayer player = NewPlayer.CopyLogicDress(NewPlayer.MainPlayer, true);
+            m_ModelPlayer = player;
             m_ModelPlayer.gameObject.name    = MODEL_PLAYER_NAME;
             m_ModelPlayer.transform.position = new Vector3(0,-20,0);
             IEnumerator itor = m_ModelPlayer.CreatePhysics(false, PhysicsType.Player);
             while (itor.MoveNext())
             {
                 yield return null;
+                if (m_ModelPlayer != player) yield break;
             }
             m_ModelPlayer.CurrentStyle = PlayerStyleType.World;
             if (rewardList != null)
@@ -459,11 +461,13 @@ public class ReChargeCumulationUI_Control : UIWnd
                                 while (itor.MoveNext())
                                 {
                                     yield return null;
+                                    if (m_ModelPlayer != player) yield break;
                                 }
                                 itor = m_ModelPlayer.LoadClothEffect(itemInfo.m_nClothEffect, (ItemCloth_Type)itemInfo.GetClothPos(),itemInfo.m_ClothColor);
                                 while (itor.MoveNext())
                                 {
                                     yield return null;
+                                    if (m_ModelPlayer != player) yield break;
                                 }
                             }
                             if (itemInfo.IsBadge())
@@ -479,6 +483,7 @@ public class ReChargeCumulationUI_Control : UIWnd
                                         while (itor.MoveNext())
                                         {
                                             yield return null;
+                                            if (m_ModelPlayer != player) yield break;
                                         }
                                     }
                                 }
