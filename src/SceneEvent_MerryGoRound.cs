@@ -137,7 +137,10 @@ public class SceneEvent_MerryGoRound : MonoBehaviour
                 if (!NeedPlayMusic())
                 {
                     m_IsMusic = false;
+                    MediaPlayerControl.StartMusic();
+                    string musicName = m_MusicName;
                     ReleaseMusic();
+                    m_MusicName = musicName;
                 }
             }
             else
