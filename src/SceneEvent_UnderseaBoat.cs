@@ -209,10 +209,10 @@ public class SceneEvent_UnderseaBoat : MonoBehaviour
 
 					m_UnderseaBoatFsm.SendEvent(fsmEvent);
 
-					// With a duration of zero or less the clip is not started. m_IsRunning is
+					// With a negative duration the clip is not started. m_IsRunning is
 					// still set, so Update finishes the trip on its next check as soon as nothing
 					// is playing.
-					if (duration > 0.0f)
+					if (duration >= 0.0f)
 					{
 						// A duration that passes the clip length is clamped to it, so a late
 						// joiner sees the boat already at the end.
