@@ -46,6 +46,7 @@ public class SelfPopLable : MonoBehaviour
 	void Show ()
 	{
 		this.lable.gameObject.SetActive (true);
+		timer = 0.0f;
 		iTween.ScaleTo (lable.gameObject, orginScale, scaleTime);
 	}
 	//隐藏
