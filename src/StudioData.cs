@@ -182,7 +182,7 @@ public class StudioData
         if (m_StudioType == StudioType.Star && m_Me != null)
         {
             bool hostSex = m_Me.m_Player.RoleAttr.IsBoy;
-            if (hostSex)
+            if (!hostSex)
             {
                 StudioPlayerInfo tempInfo = GetFirstOppositeSexNPC(hostSex);
                 if (tempInfo != null)
