@@ -175,10 +175,10 @@ public class StudioUI_CreateCtrl : UIWnd
         }
         else
         {
-            // An open theme blocks creation unless it equals m_TempType.
+            // An open theme blocks creation unless it equals the clicked theme.
             if (m_StudioType != StudioType.None)
             {
-                if (m_StudioType != m_TempType)
+                if (m_StudioType != type)
                 {
                     TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Studio_HasOpenOther"));
                     return;
