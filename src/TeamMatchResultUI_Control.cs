@@ -122,9 +122,6 @@ public class TeamMatchResultUI_Control : MonoBehaviour
 
         //设置我方的位置
         RoomTeamColor rankTeamColor = RoomTeamColor.NONE;
-        // Colour values 1 and 2 map to slots 0 and 1. The marker goes to whichever team sorted
-        // first.
-        mOwnGo.transform.localPosition = mOwnPos[teamMarkInfoList[0].m_eRoomTeamColor - 1];
         // A team missing from the server list is appended with mark 0 after the sort, so it always
         // ranks last. Example: only BLUE with 5000 gives BLUE 5000 "zudui_1st" and RED 0
         // "zudui_2nd".
@@ -142,6 +139,9 @@ public class TeamMatchResultUI_Control : MonoBehaviour
                 }
             }
         }
+        // Colour values 1 and 2 map to slots 0 and 1. The marker goes to whichever team sorted
+        // first.
+        mOwnGo.transform.localPosition = mOwnPos[teamMarkInfoList[0].m_eRoomTeamColor - 1];
         int teamRank = 0;
         for (int i = 0; i < teamMarkInfoList.Count; i++)
         {
