@@ -96,6 +96,10 @@ public class ThirdLoginControl : NetMonoBehaviour
     void OnMessageDownjoy(string strParam)
     {
         ThirdPlatformFlag.s_bSwitchPlayer = false;
+        if (string.IsNullOrEmpty(strParam))
+        {
+            return;
+        }
         // Verbatim '&' as a pattern; unlike the other handlers this one never receives "&@&".
         string[] strParams = Regex.Split(strParam, @"\&");
         string strUID = strParams[0];
@@ -103,8 +107,8 @@ public class ThirdLoginControl : NetMonoBehaviour
         string strUserName = strParams[2];
         string strPhoneNumber = strParams[3];
 
-        // Here the emptiness check is on the session field, not on the whole parameter, so the
-        // flag above is cleared even when nothing is sent.
+        // Here the session field is checked as well as the whole parameter, and the flag above is
+        // cleared even when nothing is sent.
         if (string.IsNullOrEmpty(strSessionID))
         {
             return;
