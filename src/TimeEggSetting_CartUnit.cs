@@ -155,10 +155,10 @@ public class TimeEggSetting_CartUnit : MonoBehaviour
         {
             if (m_mallGoods != mallGoods)
             {
-                // Init is started by name so this string overload can stop it. If its atlas load
-                // was still running, that atlas is released here.
+                // Init is started by name so this string overload can stop it. The previous atlas,
+                // whether loaded or still loading, is released here.
                 StopCoroutine("Init");
-                if (!m_isCoroutineDone && m_AssetName != null)
+                if (m_AssetName != null)
                     UIAtlasLoader.ReleaseUIAtlas(m_AssetName);
                 StartCoroutine("Init", mallGoods);
             }
