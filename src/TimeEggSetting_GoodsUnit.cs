@@ -115,10 +115,11 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour {
             {
                 // Stopping by name works because the coroutine is started by name below.
                 StopCoroutine("InitGoodUnit");
-                // A load still in flight for the old goods has its atlas released here, since its
-                // coroutine will never finish.
-                if (!m_isCoroutineDone && m_AssetName != null) 
+                // The atlas of the old goods is released here, whether it finished loading or its
+                // coroutine was still in flight and will never finish.
+                if (m_AssetName != null) 
                 {
+                    SetToDefaultTimeEggGoodIcon();
                     UIAtlasLoader.ReleaseUIAtlas(m_AssetName);
                     m_AssetName = null;
                 }
@@ -187,14 +188,10 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour {
     //到格子消失的时候
     void OnDisable()
     {
-        // The icon is cleared and the atlas released. The fields are nulled, so the next
-        // OnCellShow always reloads.
+        // The icon is cleared and the atlas of the last load started, finished or not, is
+        // released. The fields are nulled, so the next OnCellShow always reloads.
         SetToDefaultTimeEggGoodIcon();
-        if (m_mallGood != null)
-        {
-            UIAtlasLoader.ReleaseUIAtlas(m_mallGood.m_ItemInfo.m_strAtlas);
-        }
-        else if (m_AssetName != null)
+        if (m_AssetName != null)
         {
             UIAtlasLoader.ReleaseUIAtlas(m_AssetName);
         }
@@ -233,6 +230,7 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour {
             m_price2.SetActive(true);
             m_iconMCoin2.SetActive(true);
             m_iconMoney2.SetActive(false);
+            m_iconRebate.SetActive(false);
 
             m_iconMCoin2.transform.localPosition = inTheMiddle;
             m_labelValue2.text = "--";
