@@ -28,6 +28,7 @@ public class TimeEggStateRoom_Ctrl : MonoBehaviour
 
     public void Init(TimeEggInfo eggInfo)
     {
+        RemoveEvent();
         m_EggInfo = eggInfo;
 
         if (m_EggInfo != null)
