@@ -12,6 +12,7 @@ public class UIGridElemAdjust : MonoBehaviour
     public Vector3 GetDockOffset()
     {
         Vector3 tRet = Vector3.zero;
+        bool tSeeded = false;
 
         if (m_DockPos != null)
         {
@@ -26,10 +27,10 @@ public class UIGridElemAdjust : MonoBehaviour
                 if (tCollider != null)
                 {
                     Vector3 tColliderCenter = tMember.TransformPoint(tCollider.center);
-                    // Only child 0 seeds the result; if child 0 has no collider, the seed stays
-                    // zero, and no other child can beat a zero distance.
-                    if (i == 0)
+                    // The first child with a collider seeds the result.
+                    if (!tSeeded)
                     {
+                        tSeeded = true;
                         tRet = tDockPos - tColliderCenter;
                     }
                     else
@@ -54,8 +55,8 @@ public class UIGridElemAdjust : MonoBehaviour
         {
             Vector3 tDockPos = m_DockPos.transform.position;
 
-            // Same seeding rule as GetDockOffset: with no collider on child 0, the distance starts
-            // at 0 and null is returned.
+            // Same seeding rule as GetDockOffset: the first child with a collider seeds the
+            // distance.
             float tRetDis = 0f;
             for (int i = 0; i < this.transform.childCount; ++i)
             {
@@ -66,7 +67,7 @@ public class UIGridElemAdjust : MonoBehaviour
                 if (tCollider != null)
                 {
                     Vector3 tColliderCenter = tMember.TransformPoint(tCollider.center);
-                    if (i == 0)
+                    if (tRet == null)
                     {
                         tRet = tObj;
                         tRetDis = Vector3.Distance(tColliderCenter, tDockPos);
