@@ -39,7 +39,7 @@ public class UIImageButtonEx : MonoBehaviour
             if (pressed)
                 target.spriteName = pressedSprite;
             else
-                target.spriteName = disabledSprite;
+                target.spriteName = UICamera.IsHighlighted(gameObject) ? hoverSprite : normalSprite;
 
             target.MakePixelPerfect();
         }
