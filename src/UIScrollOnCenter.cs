@@ -68,7 +68,7 @@ public class UIScrollOnCenter : MonoBehaviour
         m_nCurIndex++;
         if (m_nCurIndex > m_nHideCount)
         {
-            m_nCurIndex = m_nHideCount;
+            m_nCurIndex = Mathf.Max(m_nHideCount, 0);
         }
         ScrollToIndex(m_nCurIndex);
     }
@@ -81,7 +81,7 @@ public class UIScrollOnCenter : MonoBehaviour
     /// </summary>
     private void ScrollToIndex(int nIndex)
     {
-        float nMoveValue = 1.0f / m_nHideCount;
+        float nMoveValue = m_nHideCount > 0 ? 1.0f / m_nHideCount : 0.0f;
 
         m_BtnNext.SetActive(nIndex != m_nHideCount);
         m_BtnLast.SetActive(nIndex != 0);
@@ -131,7 +131,7 @@ public class UIScrollOnCenter : MonoBehaviour
         }
 
         float nMoveValue = 1.0f / m_nHideCount;
-        if (nMoveValue == -1.0f)
+        if (m_nHideCount <= 0)
         { 
             return;
         }
