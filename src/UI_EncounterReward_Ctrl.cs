@@ -157,6 +157,7 @@ public class UI_EncounterReward_Ctrl : UIWnd
         // With no photos, playback is skipped and the main UI and its countdown start at once.
         if (EncounterData.m_EncounterPhotoDataDic.Count > 0)
         {
+            mInQuiting = true;
             m_PhotoIndex = 1;
             InitPhoto();
         }
@@ -243,8 +244,8 @@ public class UI_EncounterReward_Ctrl : UIWnd
     }
     
     /// <summary>
-    /// The countdown already runs during photo playback because mInQuiting starts false; ShowMainUI
-    /// restarts it at 20 seconds.
+    /// The countdown is held during photo playback because OnShowWnd sets mInQuiting; ShowMainUI
+    /// starts it at 20 seconds.
     /// </summary>
     private void Update()
     {
@@ -441,6 +442,7 @@ public class UI_EncounterReward_Ctrl : UIWnd
                 // slots left over are hidden below.
                 m_ShowTex[_Index].mainTexture = mShowTextureDic[_Val.Key];
             }
+            m_ShowTex[_Index].gameObject.SetActive(true);
             _Index++;
         }
         for (; _Index < m_ShowTex.Length; _Index++)
