@@ -298,6 +298,9 @@ public class WeddingBlessCard_Control : UIWnd {
 
 	void OnGetPersonInfoResult(GameMsgBase msg) {
 		GameMsg_S2C_GetPersonInfoResult info = msg as GameMsg_S2C_GetPersonInfoResult;
+		if(m_cardInfo == null) {
+			return;
+		}
 
 		// Any person-info result received while this window exists is routed here. The resolved
 		// sex decides whether it fills the groom slot or the bride slot.
