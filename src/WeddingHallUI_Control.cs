@@ -199,7 +199,9 @@ public class WeddingHallUI_Control : UIWnd {
 
 	void OnBlessingRankListResponse(GameMsgBase msg) {
 		GameMsg_S2C_GetBlessingRankListResult info = (GameMsg_S2C_GetBlessingRankListResult)msg;
-		m_RankUnit.InitList(info.m_pageIndex, info.m_nTotalCount, info.m_RankInfoList);
+		if(m_RankUnit != null) {
+			m_RankUnit.InitList(info.m_pageIndex, info.m_nTotalCount, info.m_RankInfoList);
+		}
 
         int total = info.m_nTotalCount;
         // Six entries per page, rounded up. For example, 13 entries gives 3 pages, and 0 entries
