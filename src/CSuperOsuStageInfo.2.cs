@@ -179,9 +179,11 @@ public class CSuperOsuStageInfo : CMatchStageInfo
                 tag.m_bShowTime = System.Array.IndexOf(mShowtimeRound, m_nRoundCount) >= 0;
             }
             AddOperator(tag, fields);
+            float begin = 0f;
             float end = 0f;
+            float.TryParse(fields[2], out begin);
             float.TryParse(fields[5], out end);
-            tag.m_Duration = end / 1000f - tag.BeginTime;
+            tag.m_Duration = (end - begin) / 1000f;
             ++m_nRoundCount;
             m_nCurrentRoundOperatorCount = 0;
         }
