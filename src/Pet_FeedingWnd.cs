@@ -144,6 +144,10 @@ public class Pet_FeedingWnd : UIWnd
     /// </summary>
     Pet m_PetModel;
     /// <summary>
+    /// ShowPet has shown the loading overlay and not yet hidden it.
+    /// </summary>
+    bool m_bLoadingShown;
+    /// <summary>
     /// 展示的寵物狀態
     /// </summary>
     PetBaseInfo m_PetInfo;
@@ -436,6 +440,7 @@ public class Pet_FeedingWnd : UIWnd
     IEnumerator ShowPet()
     {
         LoadingControl.ShowLoading(true);
+        m_bLoadingShown = true;
 
         System.Collections.IEnumerator itor = null;
         // The previous pet and its camera are torn down before loading, so switching pets leaves
@@ -474,6 +479,7 @@ public class Pet_FeedingWnd : UIWnd
         m_PetScrutinizeControl.InitControl(m_PetModel, m_nPetCameraKey);
 
         LoadingControl.ShowLoading(false);
+        m_bLoadingShown = false;
     }
 
     /// <summary>
@@ -493,6 +499,11 @@ public class Pet_FeedingWnd : UIWnd
 
             // 停止所有的协程
             StopAllCoroutines();
+            if (m_bLoadingShown)
+            {
+                LoadingControl.ShowLoading(false);
+                m_bLoadingShown = false;
+            }
 
 			// The destroy coroutine runs on MainGame.maingame because StopAllCoroutines has just
 			// stopped this window's coroutines. Unity also stops coroutines on a deactivated
