@@ -545,6 +545,15 @@ public class StudioData
         {
             yield return null;
         }
+        // A Star NPC of the other sex dances the single clips of its own sex.
+        if (m_StudioType == StudioType.Star && GetFirstOppositeSexNPC(NewPlayer.MainPlayer.RoleAttr.IsBoy) != null)
+        {
+            itor = AnimationLoader.LoadStudioSceneSingleAnimation(singleAction, !NewPlayer.MainPlayer.RoleAttr.IsBoy);
+            while (itor.MoveNext())
+            {
+                yield return null;
+            }
+        }
 
         AddSingleAction();
         if (mGroupActionIndex != 0)
