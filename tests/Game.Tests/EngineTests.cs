@@ -42,11 +42,11 @@ namespace Game.Tests
             Assert.Null(Harness.Player.Find("TipsBoxControl"));
         }
 
-        // The create-role window (shown once: it keeps no music source for a second show) opens on the girl; a tap on
-        // the boy's select button chooses the boy (his button takes no more taps, the girl's does), the random-name
-        // button draws another name, the girl's button goes back. Its birthday button asks the phone's date picker (no
-        // device: the activity's call does nothing); the picker's answers, played by send, show as the birthday the
-        // create button sends. Without a nickname the window says so and sends nothing.
+        // The create-role window opens on the girl; a tap on the boy's select button chooses the boy (his button takes
+        // no more taps, the girl's does), the random-name button draws another name, the girl's button goes back. Its
+        // birthday button asks the phone's date picker (no device: the activity's call does nothing); the picker's
+        // answers, played by send, show as the birthday the create button sends. Without a nickname the window says so
+        // and sends nothing. Hidden, the window is kept: shown again, it loads its music and parts anew and is ready.
         [Fact]
         public void TheCreateRoleWindowTakesTheSexANameAndThePhonesBirthday()
         {
@@ -75,6 +75,12 @@ namespace Game.Tests
             Harness.Run("click UI_CreateRole/m_BtnCreate");
             Assert.Contains("Enter a nickname.", Harness.Run("tree TipsBoxControl"));
             Harness.Run("click TipsBoxControl/m_OkButton");
+            CreateRoleControl wnd = Harness.Player.Find("UI_CreateRole").GetComponent<CreateRoleControl>();
+            UIMgr.HideUI(UIFlag.UI_CreateRole);
+            UIMgr.ShowUISync(UIFlag.UI_CreateRole, null);
+            Assert.Same(wnd, Harness.Player.Find("UI_CreateRole").GetComponent<CreateRoleControl>());
+            Assert.True(Harness.Until(() => wnd.ReadyShow, 10));
+            Assert.Contains("m_BtnSelect button=off", Harness.Run("tree UI_CreateRole/m_FemaleRole"));
             UIMgr.HideUI(UIFlag.UI_CreateRole);
             Assert.DoesNotContain(Harness.Log.GetRange(nLog, Harness.Log.Count - nLog), l => l.StartsWith("EXCEPTION"));
         }
