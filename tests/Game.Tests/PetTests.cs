@@ -269,6 +269,35 @@ namespace Game.Tests
             BackToWorld(UIFlag.UI_PetSkillTraining);
         }
 
+        // The skill window: a dance skill one level below its top (level 4 of 5) may still be trained; the button is on
+        // and a click takes it to the top, where the window shows level 5.
+        [Fact]
+        public void ASkillOneLevelBelowItsTopIsTrainedToTheTop()
+        {
+            PetBaseInfo pet = Hatch(34001);
+            ushort nSkillID = pet.m_listDanceSkill[0].m_nSkillID;
+            lock (Harness.Server.Lock)
+            {
+                PetSkillInfo skill = ServerRole.Get<PetHouse>().m_Pets.Find(p => p.m_nPetID == pet.m_nPetID).GetSkillInfoByID(nSkillID);
+                skill.m_nSkillCurLevel = (ushort)(skill.m_nSkillMaxLevel - 1);
+                skill.m_nUpdateMoneyCount = 200u * skill.m_nSkillCurLevel;
+            }
+            Carry(pet.m_nPetID);
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetSkillInfoByID(nSkillID).m_nSkillCurLevel == 4));
+            RoomWindow("Skill", UIFlag.UI_PetSkillTraining);
+            const string page = "UI_PetSkillTraining/m_SkillTrainingControl/";
+            Harness.Run("click " + page + "m_CheckboxDanceSkill");
+            Assert.True(Pump(() => Harness.Run("tree " + page + "m_SkillListControl").Contains("label=\"" + pet.m_listDanceSkill[0].m_strSkillName + "\"")));
+            Harness.Run("click " + page + "m_SkillListControl/m_SimpleGrid/m_GoSkillPrefab(Clone)");
+            Assert.True(Pump(() => Harness.Run("tree " + page + "m_LabelCurLevel").Contains("label=\"Level 4\"")));
+            Assert.Contains("m_BtnTraining button=on", Harness.Run("tree " + page + "m_BtnTraining"));
+            Harness.Run("click " + page + "m_BtnTraining");
+            Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.GetSkillInfoByID(nSkillID).m_nSkillCurLevel == 5), Trace());
+            Assert.True(Pump(() => Harness.Run("tree " + page + "m_LabelCurLevel").Contains("label=\"Level 5\"")));
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            BackToWorld(UIFlag.UI_PetSkillTraining);
+        }
+
         // The skill window's reset: the skill tapped is locked and stays, the other is swapped for one the pet had not
         // learned.
         [Fact]
