@@ -296,8 +296,18 @@ namespace Game.Tests
                 other.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
                 other.Expect<GameMsg_S2C_StartRoomSuc>();
                 other.Send(new GameMsg_C2S_EndRoom());
+                // The other dancer as the game holds it: the level and experience the server sends the game's role after
+                // the match are its own, and leave the other's as they were.
+                NewPlayer dancer = null;
+                Until(() => (dancer = RoomData.GetRoomPlayerByID(other.RoleID)) != null, "the other dancer is not in the scene");
+                ushort nLevel = dancer.RoleAttr.Level;
+                uint nExp = dancer.RoleAttr.Exp, nMyExp = NewPlayer.MainPlayer.RoleAttr.Exp;
                 Assert.True(Tap(SongMode.Rhythm, "touch Began", "UI_Rhythm/m_Animation/m_Blocking", "touch Ended", "UI_Rhythm/m_Animation/m_Blocking") > 0);
                 Assert.Contains("label=\"" + other.Name + "\"", Harness.Run("tree UI_Room"));
+                Until(() => NewPlayer.MainPlayer.RoleAttr.Exp != nMyExp, "no experience");
+                Assert.Same(dancer, RoomData.GetRoomPlayerByID(other.RoleID));
+                Assert.Equal(nLevel, dancer.RoleAttr.Level);
+                Assert.Equal(nExp, dancer.RoleAttr.Exp);
                 LeaveRoom();
                 Until(() => RoomData.RoomID == 0, "still in the room");
             }
