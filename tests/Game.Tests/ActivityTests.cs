@@ -114,6 +114,47 @@ namespace Game.Tests
             CloseCenter();
         }
 
+        // Opened again when fewer activities run (the server's list is shorter than the center's entries), the center
+        // lists only those, and the online gift taken there redraws the list without a fault.
+        [Fact]
+        public void TheCenterOpenedAgainOnAShorterListGivesTheOnlineGift()
+        {
+            Role role = MyRole();
+            OpenCenter();
+            CloseCenter();
+            lock (Harness.Server.Lock)
+            {
+                role.Get<ActivityLog>().m_nOnlineIndex = 1;
+                role.Get<ActivityLog>().m_OnlineSince = DateTime.UtcNow.AddMinutes(-2);
+            }
+            int nLog = Harness.Log.Count;
+            AllActivityData.m_AllActList.Clear();
+            Harness.Run("send map_of_World OnNoticeClick");
+            Assert.True(Until(() => AllActivityData.m_AllActList.Count > 3));
+            // The server's list now holds the online gifts and the week's notice (the invitation code page comes apart).
+            GameMsg_S2C_GetAllActivitiesInfoSuc running = new GameMsg_S2C_GetAllActivitiesInfoSuc();
+            running.m_OnLineTime.m_ActivityType = (byte)ActivityType.Activity_OnLineTime;
+            running.m_OnLineTime.m_ListReward.Add(new RewardItemAndMoney { m_nMoney = 100 });
+            running.m_OnLineTime.m_CurIndex = 1;
+            running.m_PlainText.m_ActivityType = (byte)ActivityType.Activity_PlainText;
+            lock (Harness.Server.Lock) Harness.Server.SessionOf(role.m_nRoleID).Send(running);
+            Assert.True(Until(() => AllActivityData.m_AllActList.Count == 3));
+            Harness.Run("click UI_Activity/m_BtnGift");
+            Assert.True(Until(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter)));
+
+            uint nMoney = NewPlayer.MainPlayer.RoleAttr.Money;
+            int nEntry = AllActivityData.m_AllActList.FindIndex(a => a.m_ActivityType == (byte)ActivityType.Activity_OnLineTime);
+            Harness.Run("click UI_ActivityCenter/m_ActList/m_ActGrid/m_Preb(Clone)[" + nEntry + "]");
+            Assert.True(Until(() => Harness.Player.Find("UI_ActivityCenter/m_OnLineTime") != null));
+            Harness.Run("click UI_ActivityCenter/m_OnLineTime/m_GetBtn");
+            Assert.True(Until(() => AllActivityData.m_OnLineTimeInfo.m_CurIndex == 2));
+            Assert.True(Until(() => NewPlayer.MainPlayer.RoleAttr.Money == nMoney + 100));
+            Harness.Run("wait 0.2");
+            Harness.NoExceptionSince(nLog);
+            Assert.Equal(3, Harness.Player.Find("UI_ActivityCenter/m_ActList/m_ActGrid").GetComponentsInChildren<ActivityItem>().Length);
+            CloseCenter();
+        }
+
         // The studio share's page lists its two rewards (the first shares' bound M-coins); its VIP button opens the VIP
         // window over the center, and its studio button leaves the center for the studio building.
         [Fact]
