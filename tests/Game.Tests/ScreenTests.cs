@@ -213,6 +213,38 @@ namespace Game.Tests
             Assert.True(Pump(() => UIMgr.IsUIShowing(UIFlag.UI_World) && Harness.Player.Find("UI_World/m_ShortCutBoard") != null), "not back in the world");
         }
 
+        // A role without experience (as a new role is) shows no exp bar on the world's board nor on its info card; the
+        // first experience the server gives (as a quest's reward or a dance gives it) shows both bars.
+        [Fact]
+        public void TheBoardsExpBarsShowOnceTheFirstExperienceComes()
+        {
+            Assert.True(EnterWorld("Screens" + Environment.ProcessId));
+            Harness.OpenBoard();
+            string board = "UI_World/m_PersonalBoard";
+            uint nRoleID = NewPlayer.MainPlayer.RoleAttr.RoleID;
+            // A new role's experience: none (earlier tests may have given the role some).
+            lock (Harness.Server.Lock)
+            {
+                Harness.Server.World.FindRole(nRoleID).m_nExp = 0;
+                Harness.Server.SessionOf(nRoleID).Send(new PrideLor.Client.Network.Item.GameMsg_S2C_RefreshExp { nExp = 0 });
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Exp == 0));
+            Assert.Null(Harness.Player.Find(board + "/m_ExpBar"));
+            Assert.Null(Harness.Player.Find(board + "/m_Infomation/m_ExpBar"));
+
+            lock (Harness.Server.Lock)
+            {
+                GameServer.Role me = Harness.Server.World.FindRole(nRoleID);
+                me.m_nExp += 50;
+                Harness.Server.SessionOf(nRoleID).Send(new PrideLor.Client.Network.Item.GameMsg_S2C_RefreshExp { nExp = me.m_nExp });
+            }
+            Assert.True(Pump(() => NewPlayer.MainPlayer.RoleAttr.Exp == 50));
+            Assert.NotNull(Harness.Player.Find(board + "/m_ExpBar"));
+            Assert.NotNull(Harness.Player.Find(board + "/m_Infomation/m_ExpBar"));
+            Assert.Contains("m_PlayerExp label=\"50/", Harness.Run("tree " + board + "/m_Infomation"));
+            Harness.Run("click " + board + "/m_BoardBtn");
+        }
+
         // Another role's card (the friend search's row, its card option): its group's name shows the group's card; its
         // first wish given at the tier tapped in the give panel is paid for and reaches the role by mail, leaving its
         // wish list; its second is wished for too; find says the role is in no room; the card asks its friendship and
