@@ -81,13 +81,13 @@ public class COsuStageInfo : CMatchStageInfo {
                             if (splitResult.Length >= 3)
                             {
                                 float nTime = 0;
-                                float.TryParse(splitResult[0], out nTime);
+                                float.TryParse(splitResult[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out nTime);
                                 // Offset is converted from milliseconds to seconds; when several
                                 // timing lines exist, the last one wins.
                                 mOffset = nTime / 1000;
 
                                 float nBpm = 0;
-                                float.TryParse(splitResult[1], out nBpm);
+                                float.TryParse(splitResult[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out nBpm);
                                 // The stored value is milliseconds per beat, e.g. 120 gives 60000
                                 // / 120 = 500; a zero or unparsed value gives infinity.
                                 mBPM = 60000 / nBpm;
@@ -114,7 +114,7 @@ public class COsuStageInfo : CMatchStageInfo {
                             // round numbers, separated by commas, that get show time.
                             if(key == "Tags") {
                                 float nMatchTime = 0;
-                                float.TryParse(value, out nMatchTime);
+                                float.TryParse(value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out nMatchTime);
                                 mMatchTime = nMatchTime;
                             }
                             else if (key == "Source")
@@ -255,11 +255,11 @@ public class COsuStageInfo : CMatchStageInfo {
 			tag.m_bShowTime = bShowTime;
 
             float endTimeAdjust = 0f;
-            float.TryParse(strResult[2], out endTimeAdjust);
+            float.TryParse(strResult[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out endTimeAdjust);
 			tag.BeginTime = AdjustBeginTime(endTimeAdjust);
 
 			float fLenth = 0;
-			float.TryParse(strResult[5], out fLenth);
+			float.TryParse(strResult[5], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out fLenth);
 			// Field 5 is an end time in milliseconds, so the duration is that end minus the raw
 			// begin time, in seconds.
 			tag.m_Duration = (fLenth - endTimeAdjust) / 1000f;
@@ -281,7 +281,7 @@ public class COsuStageInfo : CMatchStageInfo {
                     Vector2 curPos = _GetPositionFromHitObjects(strResult);
 
                     float nLong = 0;
-                    float.TryParse(strResult[7], out nLong);
+                    float.TryParse(strResult[7], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out nLong);
                     
                     // A path of 36 units or less becomes a short slide; a longer path becomes a
                     // press-on whose length is rounded up.
@@ -303,7 +303,7 @@ public class COsuStageInfo : CMatchStageInfo {
             else if (subResult[0] == "B")// slide
             {
                 float fLenth = 0;
-                float.TryParse(strResult[7], out fLenth);
+                float.TryParse(strResult[7], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out fLenth);
 
                 COsuOperatorSlide o1 = _CreateSlide(strResult, subResult, fLenth);
                  AddOperatorToList(o1);
@@ -319,8 +319,8 @@ public class COsuStageInfo : CMatchStageInfo {
     {
         float tryResult = 0f;
         Vector2 tagPos = new Vector2();
-        float.TryParse(splitResult[0], out tryResult); tagPos.x = tryResult;
-        float.TryParse(splitResult[1], out tryResult); tagPos.y = tryResult;
+        float.TryParse(splitResult[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out tryResult); tagPos.x = tryResult;
+        float.TryParse(splitResult[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out tryResult); tagPos.y = tryResult;
         return tagPos;
     }
 
@@ -328,11 +328,11 @@ public class COsuStageInfo : CMatchStageInfo {
     {
 		float tryResult = 0f;
 		Vector2 curPos = new Vector2();
-		float.TryParse(splitResult[0], out tryResult); curPos.x = tryResult;
-		float.TryParse(splitResult[1], out tryResult); curPos.y = tryResult;
+		float.TryParse(splitResult[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out tryResult); curPos.x = tryResult;
+		float.TryParse(splitResult[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out tryResult); curPos.y = tryResult;
         OsuOpt.Position = curPos;
 
-        float.TryParse(splitResult[2], out tryResult);
+        float.TryParse(splitResult[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out tryResult);
 		OsuOpt.BeginTime = AdjustBeginTime(tryResult);
     }
 
@@ -443,8 +443,8 @@ public class COsuStageInfo : CMatchStageInfo {
         for (int i = 1; i < subsplitResult.Length; ++i)
         {
             SeparateString(subsplitResult[i], ':', ref strX, ref strY);
-            float.TryParse(strX, out slidePointx);
-            float.TryParse(strY, out slidePointy);
+            float.TryParse(strX, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out slidePointx);
+            float.TryParse(strY, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out slidePointy);
             subPos.x = slidePointx;
             subPos.y = slidePointy;
             slidePointList.Add(subPos);
