@@ -74,9 +74,9 @@ public class CSuperOsuStageInfo : CMatchStageInfo
                         float f = 0f;
                         if (fields.Length >= 3)
                         {
-                            float.TryParse(fields[0], out f);
+                            float.TryParse(fields[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out f);
                             mOffset = f / 1000f;
-                            if (float.TryParse(fields[1], out f) && f > 0f)
+                            if (float.TryParse(fields[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out f) && f > 0f)
                             {
                                 mBPM = 60000f / f;
                             }
@@ -92,7 +92,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
                         SeparateString(strLine, ':', ref key, ref value);
                         if (key == "Tags")
                         {
-                            float.TryParse(value, out mMatchTime);
+                            float.TryParse(value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out mMatchTime);
                         }
                         else if (key == "Source")
                         {
@@ -118,7 +118,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
                         }
                         else if (key == "SliderMultiplier")
                         {
-                            float.TryParse(value, out m_fSliderMultiplier);
+                            float.TryParse(value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out m_fSliderMultiplier);
                         }
                     }
                 }
@@ -141,8 +141,8 @@ public class CSuperOsuStageInfo : CMatchStageInfo
     {
         Vector2 pos = new Vector2();
         float f = 0f;
-        float.TryParse(x, out f); pos.x = f;
-        float.TryParse(y, out f); pos.y = f;
+        float.TryParse(x, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out f); pos.x = f;
+        float.TryParse(y, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out f); pos.y = f;
         return pos;
     }
 
@@ -150,7 +150,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
     {
         op.Position = GetPosition(fields[0], fields[1]);
         float time = 0f;
-        float.TryParse(fields[2], out time);
+        float.TryParse(fields[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out time);
         op.BeginTime = AdjustBeginTime(time);
         op.Round = m_nRoundCount;
         op.Index = m_nCurrentRoundOperatorCount++;
@@ -160,7 +160,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
     private float SliderTime(string length)
     {
         float len = 0f;
-        float.TryParse(length, out len);
+        float.TryParse(length, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out len);
         return len / (100f * m_fSliderMultiplier) * BeatTime;
     }
 
@@ -181,8 +181,8 @@ public class CSuperOsuStageInfo : CMatchStageInfo
             AddOperator(tag, fields);
             float begin = 0f;
             float end = 0f;
-            float.TryParse(fields[2], out begin);
-            float.TryParse(fields[5], out end);
+            float.TryParse(fields[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out begin);
+            float.TryParse(fields[5], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out end);
             tag.m_Duration = (end - begin) / 1000f;
             ++m_nRoundCount;
             m_nCurrentRoundOperatorCount = 0;
@@ -191,7 +191,7 @@ public class CSuperOsuStageInfo : CMatchStageInfo
         {
             string[] path = fields[5].Split('|');
             float len = 0f;
-            float.TryParse(fields[7], out len);
+            float.TryParse(fields[7], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out len);
             if (path[0] == "L" && path.Length == 2)
             {
                 string[] target = path[1].Split(':');
