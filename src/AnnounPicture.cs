@@ -33,7 +33,7 @@ public class AnnounPicture : MonoBehaviour
 			while (itor.MoveNext())
 				yield return null;
 			
-			UIAtlas picAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas (itemInfo.m_strAtlas);
+			UIAtlas picAtlas = UIAtlasLoader.GetUIAtlas (itemInfo.m_strAtlas);
 			if (picAtlas == null) {
 				Debug.LogError ("Atlas: " + itemInfo.m_strAtlas + " not exist");
 			} else {

@@ -95,7 +95,7 @@ public class ClothEffect_ItemBagDetailCtrl : MonoBehaviour
 			{
 				yield return null;
 			}
-			atlas = UIAtlasLoader.GetUIAtlas(equipItem.ItemInfo.m_strAtlas) as UIAtlas;
+			atlas = UIAtlasLoader.GetUIAtlas(equipItem.ItemInfo.m_strAtlas);
 			if (atlas != null)
 			{
 				m_SpriteIcon.atlas = atlas;
@@ -111,7 +111,7 @@ public class ClothEffect_ItemBagDetailCtrl : MonoBehaviour
 			{
 				yield return null;
 			}
-			atlas = UIAtlasLoader.GetUIAtlas(sealItemInfo.m_strAtlas) as UIAtlas;
+			atlas = UIAtlasLoader.GetUIAtlas(sealItemInfo.m_strAtlas);
 			if (atlas != null)
 			{
 				m_SpriteSealIcon.atlas = atlas;

@@ -57,7 +57,7 @@ class ClothEffect_PickBtn
                     yield return null;
                 }
 
-                UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas) as UIAtlas;
+                UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
                 if (null != goodAtlas)
                 {
                     m_SpriteIcon.atlas = goodAtlas;

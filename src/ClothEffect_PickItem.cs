@@ -101,7 +101,7 @@ public class ClothEffect_PickItem : MonoBehaviour
                 yield return null;
             }
 
-            UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(itemBase.m_ItemInfo.m_strAtlas) as UIAtlas;
+            UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(itemBase.m_ItemInfo.m_strAtlas);
             if (null != goodAtlas)
             {
                 m_iconGoods.atlas = goodAtlas;

@@ -34,7 +34,7 @@ public class DivorceUI_GiftSend : MonoBehaviour
         m_SendItem = MallBase.GetFirstGood(m_SendItemMap);
         if (m_SendItem != null && m_SendItem.IsValid() && m_SendItemMap != null && m_SendItemMap.Count > 0)
         {
-            UIAtlas atlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(m_SendItem.m_ItemInfo.m_strAtlas);
+            UIAtlas atlas = UIAtlasLoader.GetUIAtlas(m_SendItem.m_ItemInfo.m_strAtlas);
             if (atlas != null)
             {
                 m_ItemIcon.atlas = atlas;

@@ -267,7 +267,7 @@ public class GlobUI_GoodsItem : MonoBehaviour
 			{
 				yield return null;
 			}
-			m_CurAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
+			m_CurAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
 			SetAtlas(m_CurAtlas, itemInfo.m_strIcon);
 			SetName(itemInfo.m_strName);
 			// Stackable items show a count plus unit; all other items show remaining time.
@@ -357,7 +357,7 @@ public class GlobUI_GoodsItem : MonoBehaviour
 		{
 			yield return null;
 		}
-		m_CurAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(atlasName);
+		m_CurAtlas = UIAtlasLoader.GetUIAtlas(atlasName);
 		if (null != m_CurAtlas)
 		{
 			SetIcon(m_CurAtlas, iconName);

@@ -49,7 +49,7 @@ public class InfocardUI_EquiptItem : MonoBehaviour
 				// object is disabled before the item is assigned.
 				m_LoadedItemName = info.m_strAtlas;
 				while(itor.MoveNext()) yield return null;
-				UIAtlas itemAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(info.m_strAtlas);
+				UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(info.m_strAtlas);
 				
 				if(itemAtlas != null)
 				{

@@ -40,7 +40,7 @@ public class InfocardUI_SendWish : MonoBehaviour {
 		// what it showed before.
 		if (m_SendItem != null && m_SendItem.IsValid() && m_SendItemMap != null && m_SendItemMap.Count > 0)
 		{		
-			UIAtlas itemAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(m_SendItem.m_ItemInfo.m_strAtlas);
+			UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(m_SendItem.m_ItemInfo.m_strAtlas);
 			if(itemAtlas != null)
 			{
 				m_ItemIcon.atlas = itemAtlas;

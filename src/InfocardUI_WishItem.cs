@@ -46,7 +46,7 @@ public class InfocardUI_WishItem : MonoBehaviour
 				// disabled before m_ItemInfo is assigned.
 				m_LoadedItemName = info.m_strAtlas;
 				while(itor.MoveNext()) yield return null;
-				UIAtlas itemAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(info.m_strAtlas);
+				UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(info.m_strAtlas);
 				
 				if(itemAtlas != null)
 				{

@@ -123,7 +123,7 @@ public class LanternPiece : MonoBehaviour
                 yield return null;
             }
             
-            UIAtlas tempAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas (tempInfo.m_PieceAtlasName);
+            UIAtlas tempAtlas = UIAtlasLoader.GetUIAtlas (tempInfo.m_PieceAtlasName);
             if (tempAtlas != null)
             {
                 m_SpritePieceIcon.gameObject.SetActive(true);

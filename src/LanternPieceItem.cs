@@ -69,7 +69,7 @@ public class LanternPieceItem : MonoBehaviour
                 yield return null;
             }
             
-            UIAtlas tempAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas (pieceInfo.m_PieceAtlasName);
+            UIAtlas tempAtlas = UIAtlasLoader.GetUIAtlas (pieceInfo.m_PieceAtlasName);
             if (tempAtlas != null)
             {
                 m_SpritePieceIcon.gameObject.SetActive(true);

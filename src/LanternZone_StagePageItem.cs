@@ -30,7 +30,7 @@ public class LanternZone_StagePageItem : MonoBehaviour
         IEnumerator itor = null;
 
         m_MapAtlasName = LanternData.m_CurZoneInfo.m_ZoneMapAtlas;
-        UIAtlas mapAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(m_MapAtlasName);
+        UIAtlas mapAtlas = UIAtlasLoader.GetUIAtlas(m_MapAtlasName);
         if (mapAtlas == null)
         {
             itor = UIAtlasLoader.LoadUIAtlasAsync(m_MapAtlasName);
@@ -38,7 +38,7 @@ public class LanternZone_StagePageItem : MonoBehaviour
             {
                 yield return null;
             }
-            mapAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(m_MapAtlasName);
+            mapAtlas = UIAtlasLoader.GetUIAtlas(m_MapAtlasName);
             // If loading fails, the background keeps its previous atlas but still gets the new
             // sprite name.
             if (mapAtlas != null)

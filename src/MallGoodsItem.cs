@@ -175,7 +175,7 @@ public class MallGoodsItem : MonoBehaviour
 				yield return null;
 			}
 					
-			UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(mg.m_ItemInfo.m_strAtlas) as UIAtlas;
+			UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(mg.m_ItemInfo.m_strAtlas);
 			if (goodAtlas != null)
 			{
 				m_iconGoods.atlas = goodAtlas;

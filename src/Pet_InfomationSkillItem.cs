@@ -59,7 +59,7 @@ public class Pet_InfomationSkillItem : MonoBehaviour
 					yield return null;
 				}
 				
-				UIAtlas ExistAtlas = (UIAtlas)PrideLor.Client.Loader.UIAtlasLoader.GetUIAtlas(skillInfo.m_strSkillAtlasName);
+				UIAtlas ExistAtlas = PrideLor.Client.Loader.UIAtlasLoader.GetUIAtlas(skillInfo.m_strSkillAtlasName);
 				if(ExistAtlas != null)
 				{
 					SetIcon(ExistAtlas, skillInfo.m_strSkillSpriteName);

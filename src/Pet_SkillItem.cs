@@ -89,7 +89,7 @@ public class Pet_SkillItem : MonoBehaviour
                     yield return null;
                 }
 
-                UIAtlas tempAtlas = UIAtlasLoader.GetUIAtlas(skillInfo.m_strSkillAtlasName) as UIAtlas;
+                UIAtlas tempAtlas = UIAtlasLoader.GetUIAtlas(skillInfo.m_strSkillAtlasName);
                 if (tempAtlas != null)
                 {
                     SetIcon(tempAtlas, skillInfo.m_strSkillSpriteName);

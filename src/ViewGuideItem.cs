@@ -69,7 +69,7 @@ public class ViewGuideItem : MonoBehaviour
 	private void SetSpriteIcon(CModelInfo modeInfo)
 	{
 		// modeInfo is not null-checked here; the list only passes modes that have model data.
-		UIAtlas uiAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(modeInfo.m_strChooseMusicAtlas);
+		UIAtlas uiAtlas = UIAtlasLoader.GetUIAtlas(modeInfo.m_strChooseMusicAtlas);
 		if (null != uiAtlas)
 		{
 			m_SpriteMode.atlas = uiAtlas;
