@@ -214,7 +214,7 @@ public class TipsBoxControl : MonoBehaviour
 	
 	public static void ShowOKTipsBox(string strTips)
 	{
-		ShowOKTipsBox(strTips, (CallBKNoData)null);
+		ShowOKTipsBox(strTips, null);
 	}
 
 	public static void ShowOKTipsBox(string strTips, CallBKNoData okCallback)
@@ -255,12 +255,12 @@ public class TipsBoxControl : MonoBehaviour
 	
 	public static void ShowYesNoTipsBox(string strTips, CallBKNoData yesCallback)
 	{
-		ShowYesNoTipsBox(strTips, yesCallback, (CallBKNoData)null);
+		ShowYesNoTipsBox(strTips, yesCallback, null);
 	}
 
 	public static void ShowYesNoTipsBox(string strTips, string strYes, CallBKNoData yesCallback)
 	{
-		ShowYesNoTipsBox(strTips, strYes, yesCallback, (CallBKNoData)null);
+		ShowYesNoTipsBox(strTips, strYes, yesCallback, null);
 	}
 
 	public static void ShowYesNoTipsBox(string strTips, CallBKWithData yesCallback, object yesData)

@@ -46,7 +46,7 @@ public class WeddingHallUI_Create : MonoBehaviour
     {
         if (GlobalFunc.HasChinese(m_RoomPwd.text))
         {
-            TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Login_RegChinesePwd"), (TipsBoxControl.CallBKNoData)null);
+            TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Login_RegChinesePwd"), null);
             return;
         }
         GameMsg_C2S_RequestCreateWeddingRoom msg = new GameMsg_C2S_RequestCreateWeddingRoom();

@@ -23,7 +23,7 @@ public class WeddingRoomUI_ChangePwd : MonoBehaviour
         else
         {
             string errorChinese = SystemTips.GetTipsContent("Login_RegChinesePwd");
-            TipsBoxControl.ShowOKTipsBox(errorChinese, (TipsBoxControl.CallBKNoData)null);
+            TipsBoxControl.ShowOKTipsBox(errorChinese, null);
         }
     }
 
