@@ -57,7 +57,7 @@ public class CaptureCameraData : CaptureDataBase {
         }
         #endregion
         Texture2D captured = new Texture2D(width, height, TextureFormat.RGB24, false);
-        captured.ReadPixels(new Rect(0f, 0f, (float) width, (float) height), 0, 0, false);
+        captured.ReadPixels(new Rect(0f, 0f, width, height), 0, 0, false);
         #region for(i = 0; (i < count); i++)
         // The targets are reset so the cameras render to the screen again.
         for (i = 0; i < count; i++) {

@@ -56,7 +56,7 @@ public class CaptureData : CaptureDataBase {
         // for end of frame.
         yield return new WaitForEndOfFrame();
         this.m_Texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
-        this.m_Texture.ReadPixels(new Rect(0f, 0f, (float) Screen.width, (float) Screen.height), 0, 0, true);
+        this.m_Texture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0, true);
         // This runs after ReadPixels, so the photo effect does not appear in the captured image.
         PhotoCaptureControl.ShowPhotoEffect();
         this.m_Texture.Apply();

@@ -97,7 +97,7 @@ public class ClothEffect_LibraryItem : MonoBehaviour
 	{
 		m_LabelProcess.text = process.ToString() + '%';
 		
-		m_SpriteProcess.fillAmount = (float)process / 100.0f;
+		m_SpriteProcess.fillAmount = process / 100.0f;
 	}
 
 	private void SetToDefaultMallItem()

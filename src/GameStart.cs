@@ -70,13 +70,13 @@ public class GameStart : MonoBehaviour
 		jvalue jvalue2 = new jvalue();
 		jvalue2.l = AndroidJNI.NewStringUTF(CommonFunc.GetCharsetType());
 		jvalue jvalue3 = new jvalue();
-		jvalue3.i = (int)atlasTexture.GetNativeTextureID();
+		jvalue3.i = atlasTexture.GetNativeTextureID();
 		jvalue jvalue4 = new jvalue();
-		jvalue4.i = (int)atlasTexture.width;
+		jvalue4.i = atlasTexture.width;
 		jvalue jvalue5 = new jvalue();
-		jvalue5.i = (int)atlasTexture.height;
+		jvalue5.i = atlasTexture.height;
 		jvalue jvalue6 = new jvalue();
-		jvalue6.i = (int)GlobalValue.s_UIFont.dynamicFontSize;
+		jvalue6.i = GlobalValue.s_UIFont.dynamicFontSize;
 		AndroidJNI.CallStaticVoidMethod(GlobalValue.s_DBitmapClazz, joinMethod, new jvalue[] { jvalue1, jvalue2, jvalue3, jvalue4, jvalue5, jvalue6 });
 		// The string is the only local reference created here, so it is the one released.
 		AndroidJNI.DeleteLocalRef(jvalue2.l);

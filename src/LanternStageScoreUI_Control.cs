@@ -107,7 +107,7 @@ public class LanternStageScoreUI_Control : UIWnd	// UIWnd
             // Set before Win or Lose is sent, so the state those events enter reads this stage's
             // star count.
             var starCount = m_ResFsm.FsmVariables.GetFsmInt("StarCount");
-            starCount.Value = (int)LanternData.m_Star;
+            starCount.Value = LanternData.m_Star;
 
             if (LanternData.m_IsSuc)
             {

@@ -134,7 +134,7 @@ public class LuckDrawUI_RewardList : MonoBehaviour
 			int row = 0;
 			title.localPosition = Vector3.zero;
 			title.localPosition += initPos;
-			initPos.y -= (float)this.m_TitleHeight;
+			initPos.y -= this.m_TitleHeight;
 			for (int i = 0; i < itemList.Count; i++)
 			{
 				column = i;
@@ -144,13 +144,13 @@ public class LuckDrawUI_RewardList : MonoBehaviour
 					column = i % this.m_MaxPerline;
 					row = i / this.m_MaxPerline;
 				}
-				itemList[i].localPosition = new Vector3((float)(this.m_ItemWidth * column), (float)(-(float)this.m_ItemHeight * row), 0f);
+				itemList[i].localPosition = new Vector3(this.m_ItemWidth * column, (float)(-(float)this.m_ItemHeight * row), 0f);
 				itemList[i].localPosition += initPos;
 				// The last item is on the lowest row, so its y is the bottom of the section. With
 				// no items, the result starts from initPos.y.
 				result.y = itemList[i].localPosition.y;
 			}
-			result.y -= (float)this.m_TitleHeight;
+			result.y -= this.m_TitleHeight;
 			result.y += (this.m_ItemHeight - this.m_TitleHeight) / 2f;
 			return result;
 		}

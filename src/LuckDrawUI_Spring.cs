@@ -132,8 +132,8 @@ public class LuckDrawUI_Spring : MonoBehaviour
 		this.m_TotalStep = this.m_DrawIndexQueue.Count;
 		// Example: 50 steps speed up over steps 0-19, run at full speed over 20-35, and slow down
 		// over 36-49.
-		this.m_EndAccelerateStep = (float)this.m_TotalStep * 0.4f;
-		this.m_StartSlowDownStep = (float)this.m_TotalStep * 0.7f;
+		this.m_EndAccelerateStep = this.m_TotalStep * 0.4f;
+		this.m_StartSlowDownStep = this.m_TotalStep * 0.7f;
 		// The first step waits the slow interval.
 		this.m_GapTime = this.m_DrawSlowSpeed;
 		this.m_CurTime = Time.time;
@@ -146,14 +146,14 @@ public class LuckDrawUI_Spring : MonoBehaviour
 
 	private float GetGapSpeed(int step)
 	{
-		if ((float)step < this.m_EndAccelerateStep)
+		if (step < this.m_EndAccelerateStep)
 		{
-			this.m_LerpTime = (float)this.m_Step / this.m_EndAccelerateStep;
+			this.m_LerpTime = this.m_Step / this.m_EndAccelerateStep;
 			this.m_GapTime = Mathf.Lerp(this.m_DrawSlowSpeed, this.m_DrawFastSpeed, this.m_LerpTime);
 		}
-		else if ((float)step > this.m_StartSlowDownStep)
+		else if (step > this.m_StartSlowDownStep)
 		{
-			this.m_LerpTime = ((float)this.m_Step - this.m_StartSlowDownStep) / ((float)this.m_TotalStep - this.m_StartSlowDownStep);
+			this.m_LerpTime = (this.m_Step - this.m_StartSlowDownStep) / (this.m_TotalStep - this.m_StartSlowDownStep);
 			this.m_GapTime = Mathf.Lerp(this.m_DrawFastSpeed, this.m_DrawSlowSpeed, this.m_LerpTime);
 		}
 		return this.m_GapTime;

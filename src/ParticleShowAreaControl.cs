@@ -12,7 +12,7 @@ public class ParticleShowAreaControl : MonoBehaviour
             float uiW = 800;
             float uiH = 480;
             float uiAspectRatio = uiW / uiH;
-            float screenAspectRatio = (float)sW / (float)sH;
+            float screenAspectRatio = (float)sW / sH;
             float contentScale = 1f;
             // The reference layout is 800×480. A narrower screen gives a factor above 1 that the
             // bounds are divided by; 4:3, for example, gives 1.667 / 1.333 = 1.25. Wider screens
