@@ -193,7 +193,7 @@ public class ActivityUI_MedalBuyPackageItem : MonoBehaviour
 		for (int i = 0; i < m_curRewardData.m_listReward.Count; i++)
 		{
 			MedalInfo medalInfo = MedalData.GetMedalInfo(m_curRewardData.m_listReward[i]);
-			uint useMedalID = MedalData.GetMedalIDOnUsingPos((byte)medalInfo.m_nType);
+			uint useMedalID = MedalData.GetMedalIDOnUsingPos(medalInfo.m_nType);
 			if ( useMedalID != 0 )
 			{
 				isReplaceEquip = true;

@@ -90,7 +90,7 @@ public class CMallCommendData
 		{
 			CHotCommend goodsInfo = new CHotCommend();
 			goodsInfo.doDecode(DataIn);
-			dicHotEve_Male.Add((uint)i, goodsInfo);
+			dicHotEve_Male.Add(i, goodsInfo);
 		}
 		s_dicHotCommendGoods.Add (Sex_Type.Male, dicHotEve_Male);
 
@@ -101,7 +101,7 @@ public class CMallCommendData
 		{
 			CHotCommend goodsInfo = new CHotCommend();
 			goodsInfo.doDecode(DataIn);
-			dicHotEve_Female.Add((uint)i, goodsInfo);
+			dicHotEve_Female.Add(i, goodsInfo);
 		}
 		s_dicHotCommendGoods.Add (Sex_Type.Female, dicHotEve_Female);	
 	}

@@ -561,7 +561,7 @@ public class COsuMatch : CMatchBase
         // A rank above 1 plays the all-combo animation and ends with Celebrate on the pet.
         if (msg.m_nRank > 1)
         {
-            m_Ani.PlayAllCombo((int)msg.m_nDancerPos);
+            m_Ani.PlayAllCombo(msg.m_nDancerPos);
         }
 
         NewPlayer player = RoomData.GetRoomPlayerByPos(msg.m_nDancerPos);

@@ -34,11 +34,11 @@ public class ConstellationUI_MatchSucUI : MonoBehaviour {
             m_otherName.text = info.m_strRoleName;
             m_otherLevel.text = info.m_nLevel.ToString();
             // The constellation value indexes the 12-entry key table, so it must be 0 to 11.
-            m_otherConstellation.text = SystemTips.GetTipsContent(constell[(int)info.m_nConstellation]);
+            m_otherConstellation.text = SystemTips.GetTipsContent(constell[info.m_nConstellation]);
 
             m_selfName.text = player.RoleAttr.RoleName;
             m_selfLevel.text = player.RoleAttr.Level.ToString();
-            m_selfConstellation.text = SystemTips.GetTipsContent(constell[(int)player.RoleAttr.Constellation]);
+            m_selfConstellation.text = SystemTips.GetTipsContent(constell[player.RoleAttr.Constellation]);
 
             // The rate is a percent drawn with digit sprites, and the hundreds digit appears only
             // at exactly 100. Above 100 only an error is logged and the sprites keep their

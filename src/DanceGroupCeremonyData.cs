@@ -743,7 +743,7 @@ public class DanceGroupCeremonyData
 				Dictionary<ushort, PrideLor.Client.Network.Gene.GeneData> allGene = tempPlayer.RoleGene.AllGene;
 				foreach (KeyValuePair<ushort, PrideLor.Client.Network.Gene.GeneData> kvp in allGene)
 				{
-					itor = tempPlayer.UnloadEffectPartAsync((ushort)kvp.Key, false);
+					itor = tempPlayer.UnloadEffectPartAsync(kvp.Key, false);
 					while (itor.MoveNext())
 					{
 						yield return null;

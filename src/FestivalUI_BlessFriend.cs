@@ -80,7 +80,7 @@ public class FestivalUI_BlessFriend : MonoBehaviour
     {
         FestivalUI_BlessFriendItem item = null;
 
-        if (mOccupyCount < (int)m_FriendList.Count)
+        if (mOccupyCount < m_FriendList.Count)
         {
             item = m_FriendList[mOccupyCount];
             item.gameObject.SetActive(true);

@@ -110,7 +110,7 @@ public class FestivalUI_BlessReward : MonoBehaviour
     {
         FestivalUI_BlessRewardItem item = null;
 
-        if (mOccupyCount < (int)m_RewardList.Count)
+        if (mOccupyCount < m_RewardList.Count)
         {
             item = m_RewardList[mOccupyCount];
             item.gameObject.SetActive(true);

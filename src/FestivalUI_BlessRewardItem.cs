@@ -121,7 +121,7 @@ public class FestivalUI_BlessRewardItem : MonoBehaviour
     {
         GlobUI_GoodsItem item = null;
 
-        if (mOccupyCount < (int)m_ItemList.Count)
+        if (mOccupyCount < m_ItemList.Count)
         {
             item = m_ItemList[mOccupyCount];
             item.gameObject.SetActive(true);

@@ -60,7 +60,7 @@ public class FestivalUI_BlessWord : MonoBehaviour
     {
         FestivalUI_BlessWordItem item = null;
 
-        if (mOccupyCount < (int)m_WordList.Count)
+        if (mOccupyCount < m_WordList.Count)
         {
             item = m_WordList[mOccupyCount];
             item.gameObject.SetActive(true);

@@ -33,7 +33,7 @@ public class GuideScene : MonoBehaviour
         if (nIndex < 0 || nIndex >= this.m_DanceEffects.Length)
             return;
 
-        var effect = this.m_DanceEffects[(int)nIndex];
+        var effect = this.m_DanceEffects[nIndex];
         if (effect != null)
         {
             effect.transform.parent = dancerPlayer.RolePivot.PivotLookCamera;

@@ -80,7 +80,7 @@ using UnityEngine;
                     if (byID != null)
                     {
                         itemName = byID.m_strName;
-                        text = this.GetItemCount(byID, (ushort)luckDrawItemPrize.m_ItemElem.m_nCount, (int)luckDrawItemPrize.m_ItemElem.m_nMatune);
+                        text = this.GetItemCount(byID, luckDrawItemPrize.m_ItemElem.m_nCount, luckDrawItemPrize.m_ItemElem.m_nMatune);
                     }
                 }
                 else if (recordInfo.m_PrizeItem.m_nType == ELuckDrawPrizeType.Money)

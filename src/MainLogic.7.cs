@@ -753,7 +753,7 @@ public partial class MainLogic : NetMonoBehaviour
 			{
 				// Indexed by medal type, so a later key of the same type overwrites an earlier
 				// one.
-				NewPlayer.MainPlayer.RoleAttr.DicMedalIcon[(byte)t_msg.m_listKeys[i].m_nType] = t_msg.m_listKeys[i].m_strIcon;
+				NewPlayer.MainPlayer.RoleAttr.DicMedalIcon[t_msg.m_listKeys[i].m_nType] = t_msg.m_listKeys[i].m_strIcon;
 			}
 			if( NewPlayer.MainPlayer.RoleTitle != null )
 			{

@@ -307,7 +307,7 @@ public class MallGoodsItem : MonoBehaviour
 	{
 		get
 		{
-			return (uint)m_mallGood.ShowPrice;
+			return m_mallGood.ShowPrice;
 		}
 	}
 	public void ShowSmallIcon()
@@ -579,7 +579,7 @@ public class MallGoodsItem : MonoBehaviour
                 && mallGood.m_ItemInfo.m_bIsOldEffectCloth == false
                 )
             {//新特效
-                infoData = EffectInfoMgr.m_ClothEffectStaticDataMgr.GetClothEffectInfoByEffectId((ushort)mallGood.m_ItemInfo.m_nClothEffect);
+                infoData = EffectInfoMgr.m_ClothEffectStaticDataMgr.GetClothEffectInfoByEffectId(mallGood.m_ItemInfo.m_nClothEffect);
                 if (infoData != null)
                 {
                     effectLevel = infoData.m_Level;

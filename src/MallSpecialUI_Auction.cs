@@ -246,7 +246,7 @@ public class MallSpecialUI_Auction : MonoBehaviour
 		{
 			++m_TotlePage;
 		}
-		if (((int)page + 1) > m_TotlePage)
+		if ((page + 1) > m_TotlePage)
 		{
 			page = (ushort)(m_TotlePage - 1);
 		}

@@ -366,7 +366,7 @@ public class MallSpecialUI_GroupBuying : MonoBehaviour
         }
 
         // A page past the end is clamped to the last page. The label shows pages 1-based.
-        if(((int)page + 1) > m_TotlePage)
+        if((page + 1) > m_TotlePage)
         {
             page = (ushort)(m_TotlePage - 1);
         }

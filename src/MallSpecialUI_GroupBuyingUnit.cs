@@ -34,7 +34,7 @@ public class MallSpecialUI_GroupBuyingUnit : UIOverlappedCell
     {
         get
         {
-            return (int)mCellIndex;
+            return mCellIndex;
         }
     }
 

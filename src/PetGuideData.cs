@@ -87,7 +87,7 @@ public class PetGuideData
         SendSavePetGuideStep(guideStep);
         if (m_curStep <= guideStep)
         {
-            m_curStep   = (PetGuideStep)guideStep + 1;
+            m_curStep   = guideStep + 1;
         }
     }
 

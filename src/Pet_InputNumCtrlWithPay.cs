@@ -131,13 +131,13 @@ public class Pet_InputNumCtrlWithPay : MonoBehaviour {
             case Pay_Type.GlodCoin:
                 // A negative result is the shortfall still owed in this currency; zero or more
                 // means it covers the cost.
-                checkValue = (long)NewPlayer.MainPlayer.RoleAttr.Money - needValue;
+                checkValue = NewPlayer.MainPlayer.RoleAttr.Money - needValue;
                 break;
             case Pay_Type.MBbind:
-                checkValue = (long)NewPlayer.MainPlayer.RoleAttr.PtBind - needValue;
+                checkValue = NewPlayer.MainPlayer.RoleAttr.PtBind - needValue;
                 break;
             case Pay_Type.MB:
-                checkValue = (long)NewPlayer.MainPlayer.RoleAttr.Pt - needValue;
+                checkValue = NewPlayer.MainPlayer.RoleAttr.Pt - needValue;
                 break;
             default:
                 break;

@@ -209,7 +209,7 @@ public class Pet_PetInfoListUnlockGrid : MonoBehaviour
     {
         // The product is taken in 64 bits before the cast to uint. For example, a unit cost of 50
         // with 6 slots shows 300.
-        uint nTotalCost = (uint)((ulong)m_nUnitCost * (ulong)m_nInputNum);
+        uint nTotalCost = (uint)(m_nUnitCost * (ulong)m_nInputNum);
         string strCostPayTypeName = string.Empty;
         // A pay type outside these three leaves the currency name empty.
         if (m_nPayType == (byte)Money_Type.MB)
@@ -257,7 +257,7 @@ public class Pet_PetInfoListUnlockGrid : MonoBehaviour
             }
         }
 
-        uint nTotalCost = (uint)((ulong)m_nUnitCost * (ulong)m_nInputNum);
+        uint nTotalCost = (uint)(m_nUnitCost * (ulong)m_nInputNum);
         if (nCurCessencePt >= nTotalCost)
         {
             DoConfirm();

@@ -912,7 +912,7 @@ public class StudioUI_InteriorCtrl : UIWnd
 	{
 		uint itemId = (uint)idObj;
 		int cartType = 4;
-		List<uint> shopItemList = new List<uint> { (uint)itemId };
+		List<uint> shopItemList = new List<uint> { itemId };
 
 		CartControl.CallMallCart((CartControl.CartType)cartType, shopItemList);
 	}
