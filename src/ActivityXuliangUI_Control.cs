@@ -389,7 +389,7 @@ public class ActivityXuliangUI_Control : UIWnd
         // data requested on show.
         msg.m_bCreate = true;
         msg.m_strRoomName = SystemTips.GetTipsContent("CreateRoom_DefaultName");
-        msg.m_intTitleID = (byte)1;
+        msg.m_intTitleID = 1;
         msg.m_intSceneID = ActivityExtraData.m_AmuseSceneID;
         MainLogic.SendMsg(msg);
     }

@@ -1052,7 +1052,7 @@ public class CHeartBeatMatch : CMatchBase {
                         
 
                         // Rank 1 adds an extra Upset emotion on top of the interval reaction.
-                        if (v_Msg_Round.m_nRank == (byte)1)
+                        if (v_Msg_Round.m_nRank == 1)
                         {
                             v_PetStyle.SetPetEmotion(PetDanceEmotion.Upset, false, true);
                         }
@@ -1338,7 +1338,7 @@ public class CHeartBeatMatch : CMatchBase {
                         }
                     }
 
-                    if (keyRank.Value == (byte)1)
+                    if (keyRank.Value == 1)
                     {
                         v_PetStyle.SetPetEmotion(PetDanceEmotion.Upset, false, true);
                     }
@@ -1407,7 +1407,7 @@ public class CHeartBeatMatch : CMatchBase {
                         }
                     }
 
-                    if (rank.Value == (byte)1)
+                    if (rank.Value == 1)
                     {
                         v_PetStyle.SetPetEmotion(PetDanceEmotion.Upset, false, true);
                     }

@@ -77,7 +77,7 @@ public class FriendUI_ApplyCtrl : UIWnd
         friendApplyRelList.SetPanelState(false);
 
         // 任务相关 任务ID 23
-        Messenger<uint>.Broadcast("QuestFunction", (uint)23, MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger<uint>.Broadcast("QuestFunction", 23, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     private void OnChangeRelClickEvent()

@@ -72,7 +72,7 @@ public class InfocardUI_SendWish : MonoBehaviour {
 			if (good.m_nPrice > 0 && useCount < 3)
 			{
 				m_ExpTypes[useCount].gameObject.SetActive(true);
-				m_ExpTypes[useCount].Type = (byte)0;
+				m_ExpTypes[useCount].Type = 0;
 				m_ExpTypes[useCount].SetLabel(numLabels[0]);
 				++useCount;
 			}
@@ -80,7 +80,7 @@ public class InfocardUI_SendWish : MonoBehaviour {
 			if (good.m_nPrice1 > 0 && useCount < 3)
 			{
 				m_ExpTypes[useCount].gameObject.SetActive(true);
-				m_ExpTypes[useCount].Type = (byte)1;
+				m_ExpTypes[useCount].Type = 1;
 				m_ExpTypes[useCount].SetLabel(numLabels[1]);
 				++useCount;
 			}
@@ -88,7 +88,7 @@ public class InfocardUI_SendWish : MonoBehaviour {
 			if (good.m_nPrice2 > 0 && useCount < 3)
 			{
 				m_ExpTypes[useCount].gameObject.SetActive(true);
-				m_ExpTypes[useCount].Type = (byte)2;
+				m_ExpTypes[useCount].Type = 2;
 				m_ExpTypes[useCount].SetLabel(numLabels[2]);
 				++useCount;
 			}
@@ -96,7 +96,7 @@ public class InfocardUI_SendWish : MonoBehaviour {
 			if (good.m_nPrice3 > 0 && useCount < 3)
 			{
 				m_ExpTypes[useCount].gameObject.SetActive(true);
-				m_ExpTypes[useCount].Type = (byte)3;
+				m_ExpTypes[useCount].Type = 3;
 				m_ExpTypes[useCount].SetLabel(numLabels[3]);
 				++useCount;
 			}

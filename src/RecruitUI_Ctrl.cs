@@ -98,7 +98,7 @@ public class RecruitUI_Ctrl : UIWnd
 		{
 			// Passes platform 0. Started on MainGame.maingame, so the coroutine keeps running
 			// after this window is deactivated.
-			MainGame.maingame.StartCoroutine(OnSharePhoto(bgCamera, m_SharePhotoCtrl.GetRoleCamTopLeftDock(), m_SharePhotoCtrl.GetRoleCamBottomRightDock(), (byte)0));
+			MainGame.maingame.StartCoroutine(OnSharePhoto(bgCamera, m_SharePhotoCtrl.GetRoleCamTopLeftDock(), m_SharePhotoCtrl.GetRoleCamBottomRightDock(), 0));
 		}
 		else
 		{
@@ -107,17 +107,17 @@ public class RecruitUI_Ctrl : UIWnd
 	}
 
     void OnClickQzone() {
-        byte _platformType = (byte)0;
+        byte _platformType = 0;
         SharePhoto(_platformType);
     }
 
     void OnClickSina() {
-        byte _platformType = (byte)1;
+        byte _platformType = 1;
         SharePhoto(_platformType);
     }
 
     void OnClickWeChat() {
-        byte _platformType = (byte)2;
+        byte _platformType = 2;
         SharePhoto(_platformType);
     }
 

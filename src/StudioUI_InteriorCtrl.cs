@@ -556,11 +556,11 @@ public class StudioUI_InteriorCtrl : UIWnd
 			GameMsg_C2S_StudioChangeState msg = new GameMsg_C2S_StudioChangeState();
 			if (state == StudioState.Ready)
 			{
-				msg.m_StudioState = (byte)1; // 主持人点击开始
+				msg.m_StudioState = 1; // 主持人点击开始
 			}
 			else
 			{
-				msg.m_StudioState = (byte)2; // 主持人取消点击开始
+				msg.m_StudioState = 2; // 主持人取消点击开始
 			}
 			MainLogic.SendMsg(msg);
 
@@ -571,11 +571,11 @@ public class StudioUI_InteriorCtrl : UIWnd
 			GameMsg_C2S_StudioChangePlayerState msg = new GameMsg_C2S_StudioChangePlayerState();
 			if (state == 0)
 			{
-				msg.m_State = (byte)1; //嘉宾点击准备
+				msg.m_State = 1; //嘉宾点击准备
 			}
 			else
 			{
-				msg.m_State = (byte)0;//嘉宾点击取消准备
+				msg.m_State = 0;//嘉宾点击取消准备
 			}
 			MainLogic.SendMsg(msg);
 		}

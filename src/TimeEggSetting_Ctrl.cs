@@ -120,7 +120,7 @@ public class TimeEggSetting_Ctrl : UIWnd
         // Only the list is requested here. The gift panel opens when the server's reply reaches
         // OnDoActionSuc.
         AmusementActionParam_GetTimeEggGiftList giftList = new AmusementActionParam_GetTimeEggGiftList();
-        MainLogic.SendMsg(new GameMsg_C2S_DoAmusementAction() { m_ActionType = (byte)giftList.ActionType, m_Param = giftList});
+        MainLogic.SendMsg(new GameMsg_C2S_DoAmusementAction() { m_ActionType = giftList.ActionType, m_Param = giftList});
     }
 
     //点击关闭按钮
@@ -128,7 +128,7 @@ public class TimeEggSetting_Ctrl : UIWnd
     {
         AmusementActionParam_StopUseItem stopUseItem = new AmusementActionParam_StopUseItem();
         // The window hides right after sending, without waiting for the server's reply.
-        MainLogic.SendMsg(new GameMsg_C2S_DoAmusementAction() { m_ActionType = (byte)stopUseItem.ActionType, m_Param = stopUseItem });
+        MainLogic.SendMsg(new GameMsg_C2S_DoAmusementAction() { m_ActionType = stopUseItem.ActionType, m_Param = stopUseItem });
         UIMgr.HideUI(UIID);
     }
 
@@ -400,7 +400,7 @@ public class TimeEggSetting_Ctrl : UIWnd
         }
         GameMsg_C2S_DoAmusementAction amusementMsg = new GameMsg_C2S_DoAmusementAction();
         amusementMsg.m_Param = commitMsg;
-        amusementMsg.m_ActionType = (byte)commitMsg.ActionType;
+        amusementMsg.m_ActionType = commitMsg.ActionType;
         MainLogic.SendMsg(amusementMsg);
 
         // The commit is sent first. The inviter then also sends CreateEgg.
@@ -409,7 +409,7 @@ public class TimeEggSetting_Ctrl : UIWnd
             AmusementActionParam_CreateEgg createEggMsg = new AmusementActionParam_CreateEgg();
             GameMsg_C2S_DoAmusementAction createEggAction = new GameMsg_C2S_DoAmusementAction();
             createEggAction.m_Param = createEggMsg;
-            createEggAction.m_ActionType = (byte)createEggMsg.ActionType;
+            createEggAction.m_ActionType = createEggMsg.ActionType;
             MainLogic.SendMsg(createEggAction);
         }
     }
