@@ -128,7 +128,7 @@ namespace PrideLor.Client.Loader
             string path = "http://" + downloadIP + ":" + downloadPort + "/AndroidServer/servlet/HttpDownLoadServlet";
             WWWForm form = new WWWForm();
             form.AddField("roleId", roleId.ToString());
-            form.AddField("textureType", (int)((byte)photoType));
+            form.AddField("textureType", (byte)photoType);
             form.AddField("textureMD5", textureMD5);
             form.AddField("serverid",serverId);
             using (m_WWW = new WWW(path, form))

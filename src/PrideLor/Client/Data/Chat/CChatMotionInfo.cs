@@ -13,7 +13,7 @@ namespace PrideLor.Client.Data.Chat
 
         public uint ID
         {
-            get { return (uint)(ushort)m_nMotionID; }
+            get { return (ushort)m_nMotionID; }
         }
 
         public bool Load(XQFileStream file)

@@ -57,7 +57,7 @@ namespace PrideLor.Client.Data.StaticData
 
         public static CChatMotionInfo GetMotionByID(short nID)
         {
-            return s_Motions.Get((uint)(ushort)nID);
+            return s_Motions.Get((ushort)nID);
         }
     }
 

@@ -105,7 +105,7 @@ namespace PrideLor.Client.Network.Amusement
             // The duration arrives as a whole number of seconds in an int, so fractions cannot be
             // carried. For example, 45 becomes 45.0f.
             int tmp = DataIn.GetInt();
-            m_Duration = (float)tmp;
+            m_Duration = tmp;
             // The music name follows the duration.
             m_MusicName = DataIn.GetPerfixString();
         }
@@ -210,7 +210,7 @@ namespace PrideLor.Client.Network.Amusement
             // as in the other events.
             m_PowerLev = DataIn.GetByte();
             int tmp = DataIn.GetInt();
-            m_Duration = (float)tmp;
+            m_Duration = tmp;
         }
 
         public override void DoEncode(NetWriteBuffer DataOut)
@@ -259,7 +259,7 @@ namespace PrideLor.Client.Network.Amusement
             // The dock byte comes before the duration, which is again whole seconds in an int.
             m_DesDock = DataIn.GetByte();
             int tmp = DataIn.GetInt();
-            m_Duration = (float)tmp;
+            m_Duration = tmp;
         }
 
         public override void DoEncode(NetWriteBuffer DataOut)

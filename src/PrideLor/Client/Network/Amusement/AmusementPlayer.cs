@@ -210,7 +210,7 @@ namespace PrideLor.Client.Network.Amusement
             player.m_nTransformId = m_nTransformId;
             for (int i = 0; i < m_listMedalInfo.Count; i++)
             {
-                byte mType = (byte)m_listMedalInfo[i].m_nType;
+                byte mType = m_listMedalInfo[i].m_nType;
                 // The brief keys medals by type, so when two medals share a type the first icon is
                 // kept and later ones are only logged.
                 if (!player.m_dicMedals.ContainsKey(mType))

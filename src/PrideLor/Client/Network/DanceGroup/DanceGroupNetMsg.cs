@@ -71,9 +71,9 @@ namespace PrideLor.Client.Network.DanceGroup
             // integers only up to 16777216, so larger values lose precision.
             uint time;
             time = DataIn.GetUInt();
-			m_nLastDismissTime = (float)time;
+			m_nLastDismissTime = time;
             time = DataIn.GetUInt();
-            m_nLastCancelDismissTime = (float)time;
+            m_nLastCancelDismissTime = time;
 
             //职位名称
             m_nTitleName1 = DataIn.GetPerfixString();
@@ -112,9 +112,9 @@ namespace PrideLor.Client.Network.DanceGroup
             m_bCanRequestEnter = DataIn.GetBool();
 			uint time;
 			time = DataIn.GetUInt();
-			m_nLastDismissTime = (float)time;
+			m_nLastDismissTime = time;
             time = DataIn.GetUInt();
-            m_nLastCancelDismissTime = (float)time;
+            m_nLastCancelDismissTime = time;
 
             //职位名称
             m_nTitleName1 = DataIn.GetPerfixString();

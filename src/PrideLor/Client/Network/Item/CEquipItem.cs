@@ -22,7 +22,7 @@ namespace PrideLor.Client.Network.Item
 
         public byte GetClothPos()
         {
-            return (byte)m_ItemInfo.GetClothPos();
+            return m_ItemInfo.GetClothPos();
         }
     }
 }

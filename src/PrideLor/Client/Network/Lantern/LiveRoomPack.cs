@@ -41,7 +41,7 @@ namespace PrideLor.Client.Network.Lantern
 			// The name count is a ushort, so a room lists at most 65535 names. A count of zero
 			// leaves the list empty.
 			ushort num = DataIn.GetUShort();
-			for (int i = 0; i < (int)num; i++)
+			for (int i = 0; i < num; i++)
 			{
 				this.m_szPlayerName.Add(DataIn.GetPerfixString());
 			}
@@ -173,14 +173,14 @@ namespace PrideLor.Client.Network.Lantern
             this.mLiveRoomRule = DataIn.GetPerfixString();
             ushort num = DataIn.GetUShort();
             int i = 0;
-            while (i < (int)num)
+            while (i < num)
             {
                 this.m_MaleDefaultCloth.Add(DataIn.GetUInt());
                 i++;
             }
             num = DataIn.GetUShort();
             int j = 0;
-            while (j < (int)num)
+            while (j < num)
             {
                 this.m_FemaleDefaultCloth.Add(DataIn.GetUInt());
                 j++;
@@ -269,7 +269,7 @@ namespace PrideLor.Client.Network.Lantern
             this.m_nTotalCount = DataIn.GetUShort();
             ushort num = DataIn.GetUShort();
             int i = 0;
-            while (i < (int)num)
+            while (i < num)
             {
                 LiveRoomBriefInfo liveRoomBriefInfo = new LiveRoomBriefInfo();
                 liveRoomBriefInfo.doDecode(DataIn);
@@ -447,7 +447,7 @@ namespace PrideLor.Client.Network.Lantern
 			mLiveRoomHotList.Clear();
 			ushort num = DataIn.GetUShort();
 			int i = 0;
-			while (i < (int)num)
+			while (i < num)
 			{
 				LiveRoomHotInfo liveRoomHotInfo = new LiveRoomHotInfo();
 				liveRoomHotInfo.doDecode(DataIn);
@@ -534,7 +534,7 @@ namespace PrideLor.Client.Network.Lantern
 			mLiveRoomHotList.Clear();
 			ushort num = DataIn.GetUShort();
 			int i = 0;
-			while (i < (int)num)
+			while (i < num)
 			{
 				LiveRoomAuditionScoreInfo liveRoomHotInfo = new LiveRoomAuditionScoreInfo();
                 liveRoomHotInfo.doDecode(DataIn);

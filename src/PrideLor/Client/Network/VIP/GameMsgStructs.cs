@@ -49,7 +49,7 @@ namespace PrideLor.Client.Network.VIP
         }
         public override bool doEncode(NetWriteBuffer DataOut)
         {
-            DataOut.PutInt((int)ucvipMsgs.Count);
+            DataOut.PutInt(ucvipMsgs.Count);
             for (int i = 0; i < ucvipMsgs.Count; ++i)
             {
                 ucvipMsgs[i].doEncode(DataOut);
