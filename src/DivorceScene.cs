@@ -449,7 +449,7 @@ public class DivorceScene : MonoBehaviour
     {
         IEnumerator itor = null;
 
-        NewPlayer malePlayer = (NewPlayer)DivorceData.m_MalePlayer.m_Player;
+        NewPlayer malePlayer = DivorceData.m_MalePlayer.m_Player;
         if (malePlayer != null)
         {
             Transform standTran = m_Scene.StandBoyPlayer;
@@ -474,7 +474,7 @@ public class DivorceScene : MonoBehaviour
             }
         }
 
-        NewPlayer femalePlayer = (NewPlayer)DivorceData.m_FemalePlayer.m_Player;
+        NewPlayer femalePlayer = DivorceData.m_FemalePlayer.m_Player;
         if (femalePlayer != null)
         {
             Transform standTran = m_Scene.StandGirlPlayer;
@@ -501,7 +501,7 @@ public class DivorceScene : MonoBehaviour
         // The third character is placed only when DivorceData asks for one.
         if (DivorceData.m_NeedThirdPlayer)
         {
-            NewPlayer thirdPlayer = (NewPlayer)DivorceData.m_ThirdPlayer.m_Player;
+            NewPlayer thirdPlayer = DivorceData.m_ThirdPlayer.m_Player;
             if (thirdPlayer != null)
             {
                 Transform standTran = m_Scene.StandThirdPlayer;

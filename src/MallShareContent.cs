@@ -16,7 +16,7 @@ public class MallShareContent : IShareContent
         string strShareText = SystemManager.SysMgr.m_strSocialShareText;
         if (CanShare())
         {
-            CMallShareActivityInfo MallShareActivitiInfo = AllActivityData.m_MallShareActivitiInfo as CMallShareActivityInfo;
+            CMallShareActivityInfo MallShareActivitiInfo = AllActivityData.m_MallShareActivitiInfo;
             if (MallShareActivitiInfo != null)
             {
                 strShareText = MallShareActivitiInfo.m_MallShareInfo.m_strShareText;

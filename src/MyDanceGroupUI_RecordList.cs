@@ -42,7 +42,7 @@ public class MyDanceGroupUI_RecordList : MonoBehaviour
         m_dragPanel.ResetPosition();
         foreach (uint shopItemKey in itemList.Keys)
         {
-            DanceGroupRecordInfo tmpInfo = itemList[shopItemKey] as DanceGroupRecordInfo;
+            DanceGroupRecordInfo tmpInfo = itemList[shopItemKey];
             if (tmpInfo != null)
             {
                 m_recordGrid.AddData(tmpInfo);

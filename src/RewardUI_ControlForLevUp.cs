@@ -68,7 +68,7 @@ public class RewardUI_ControlForLevUp : UIWnd
 		m_Remind.text = SystemTips.GetTipsContent("Reward_Remind");
 		
 		// Only this level's items, money and bind coin go into the list.
-		StartCoroutine(InitRewardItemList((List<RewardItemElem>)m_RewardParam.m_ThisLevReward, m_RewardParam.m_ThisLevMoney, m_RewardParam.m_ThisLevBindMCoin));
+		StartCoroutine(InitRewardItemList(m_RewardParam.m_ThisLevReward, m_RewardParam.m_ThisLevMoney, m_RewardParam.m_ThisLevBindMCoin));
 	}
 	
 	IEnumerator InitRewardItemList(List<RewardItemElem> rewardList, int money, int bindMCoin)
@@ -90,7 +90,7 @@ public class RewardUI_ControlForLevUp : UIWnd
 			{
 				m_type = RewardWndType.LevelUp,
 				m_str = m_RewardParam.m_NextLev.ToString(),
-				m_rewards = (List<RewardItemElem>)m_RewardParam.m_NextLevReward,
+				m_rewards = m_RewardParam.m_NextLevReward,
 			};
 
 			// A negative amount wraps when cast to uint, so -1 becomes 4294967295.

@@ -14,7 +14,7 @@ public class StudioShareContent : IShareContent
         string strShareText = SystemManager.SysMgr.m_strSocialShareText;
         if (CanShare())
         {
-            CStudioShareActivityInfo StuShareActivitiInfo =  AllActivityData.m_StudioShareActivitiInfo as CStudioShareActivityInfo;
+            CStudioShareActivityInfo StuShareActivitiInfo =  AllActivityData.m_StudioShareActivitiInfo;
             if (StuShareActivitiInfo != null)
             {
                 strShareText = StuShareActivitiInfo.m_StudioShareInfo.m_strShareText;

@@ -89,7 +89,7 @@ public class WeddingHallUI_WeddingRoomItem : MonoBehaviour
         int guestCount = m_GuestSprite.Length;
         for (int i = 0; i < guestCount; ++i)
         {
-            UISprite guestSprite = m_GuestSprite[i] as UISprite;
+            UISprite guestSprite = m_GuestSprite[i];
             if(guestSprite != null)
                 guestSprite.gameObject.SetActive(false);
             else

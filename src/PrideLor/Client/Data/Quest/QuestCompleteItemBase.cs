@@ -48,7 +48,7 @@ namespace PrideLor.Client.Data.Quest
             xFs.WriteUShort((UInt16)Items.Count);
             for (int i = Items.Count, j = 0; j < i; j++)
             {
-                IQuestComplete item = Items[j] as IQuestComplete;
+                IQuestComplete item = Items[j];
                 if (null != item)
                 {
                     item.Save(xFs);
@@ -110,7 +110,7 @@ namespace PrideLor.Client.Data.Quest
 
                 for (int i = Items.Count, j = 0; j < i; j++)
                 {
-                    CQuestItem item = Items[j] as CQuestItem;
+                    CQuestItem item = Items[j];
                     if (null != item)
                     {
                         QuestCompleteItem complete = GetCompleteByItemID(item.ItemID);

@@ -49,7 +49,7 @@ namespace PrideLor.Client.Data.Quest
                 CQuestItem condition = value as CQuestItem;
                 if (null != condition)
                 {
-                    m_QuestItem = (CQuestItem)condition;
+                    m_QuestItem = condition;
                 }
             }
         }

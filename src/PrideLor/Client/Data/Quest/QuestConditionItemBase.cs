@@ -41,7 +41,7 @@ namespace PrideLor.Client.Data.Quest
             int count = Items.Count;
             for (int i = 0; i < count; i++)
             {
-                IQuestCondition item = Items[i]as IQuestCondition;
+                IQuestCondition item = Items[i];
                 if (null != item)
                 {
                     item.Save(xFs);
@@ -104,7 +104,7 @@ namespace PrideLor.Client.Data.Quest
                 int count = Items.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    CQuestItem item = Items[i] as CQuestItem;
+                    CQuestItem item = Items[i];
                     if (null != item)
                     {
                         QuestConditionItem condition = GetCompleteByItemID(item.ItemID);
