@@ -428,7 +428,7 @@ public class FriendUI_Ctrl : UIWnd
 		// In ID mode the text must parse as a uint. Anything non-numeric, negative or above
 		// uint.MaxValue clears the box and shows an input error. The player's own ID is rejected
 		// as well.
-		if((int)FriendData.m_searchCurrentType == (int)FindFriendType.ID)
+		if(FriendData.m_searchCurrentType == FindFriendType.ID)
 	    {
             uint id = 0;
 		    if (uint.TryParse(m_FindPlayerText.text, out id))

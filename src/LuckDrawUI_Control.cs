@@ -250,7 +250,7 @@ public class LuckDrawUI_Control : UIWnd
                 List<RewardItemElem> itemRewardList = new List<RewardItemElem>();
                 for (int i = 0; i < rewardCount; i++)
                 {
-                    if ((int)rewardList[i].m_PrizeBase.m_nType == (int)ELuckDrawPrizeType.Item)
+                    if (rewardList[i].m_PrizeBase.m_nType == ELuckDrawPrizeType.Item)
                     {
                         LuckDrawItemPrize itemReward = (LuckDrawItemPrize)rewardList[i].m_PrizeBase;
                         itemRewardList.Add(itemReward.m_ItemElem);
