@@ -116,7 +116,7 @@ namespace Game.Tests
         static void FeedToTheCap()
         {
             PetBaseInfo pet = PetData.m_PetInfoCurrentCarry;
-            int nFood = (int)((pet.m_nPetMaxLevel * (pet.m_nPetMaxLevel + 1) / 2) * 100 / 50 + 1);
+            int nFood = (pet.m_nPetMaxLevel * (pet.m_nPetMaxLevel + 1) / 2) * 100 / 50 + 1;
             Give(34101, nFood);
             MainLogic.SendMsg(new GameMsg_C2S_RequestFeeding { m_nFeedPetID = pet.m_nPetID, m_nFeedItemID = 34101, m_nFeedItemCount = nFood });
             Assert.True(Pump(() => PetData.m_PetInfoCurrentCarry.m_nPetLevel == PetData.m_PetInfoCurrentCarry.m_nPetMaxLevel));
