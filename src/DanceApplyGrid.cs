@@ -98,15 +98,13 @@ public class DanceApplyGrid : MonoBehaviour
     // 返回当前页面page
     public int CurPageCount()
     {
-        int curPage = m_DanceUseCases.CurPageNumber;
-        return curPage;
+        return m_DanceUseCases.CurPageNumber;
     }
 
     // 返回页数总量 - 用来设置SpringPanel的最大值
     public int PageCount()
     {
-        int pageCount = m_DanceUseCases.PageCount;
-        return pageCount;
+        return m_DanceUseCases.PageCount;
     }
 
     // 刷新当前的页面item

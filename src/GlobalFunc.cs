@@ -113,8 +113,7 @@ public partial class GlobalFunc
         }
         // E.g. ancestor scales 2 and 0.5 give a product of 1, so 1 is returned. An ancestor scale
         // of 0 makes that component infinite.
-        Vector3 retScale = new Vector3(1 / scale.x, 1 / scale.y, 1 / scale.z);
-        return retScale;
+        return new Vector3(1 / scale.x, 1 / scale.y, 1 / scale.z);
     }
 
     /// <summary>
@@ -303,8 +302,7 @@ public partial class GlobalFunc
             // The + means an empty string fails, as does null. Only ASCII letters and digits pass.
             string strPattern = @"^[A-Za-z0-9]+$";
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(strPattern);
-            bool bIsMatch = regex.IsMatch(strValue);
-            return bIsMatch;
+            return regex.IsMatch(strValue);
         }
         return false;
     }
@@ -442,8 +440,7 @@ public partial class GlobalFunc
     public static Phone_OS GetPhoneOS()
     {
         // Always reports Android.
-        Phone_OS ePhoneOS = Phone_OS.Android;
-        return ePhoneOS;
+        return Phone_OS.Android;
     }
     /// <summary>
     /// 获取根存储目录
@@ -565,8 +562,7 @@ public partial class GlobalFunc
     public static string GetCaptureAbsoluteDir()
     {
         // Ends with a slash, since the relative part does.
-        string absoluteCapturePath = GlobalValue.StorageRootDir + "/" + GetCaptureRelativeDir();
-        return absoluteCapturePath;
+        return GlobalValue.StorageRootDir + "/" + GetCaptureRelativeDir();
     }
 
     /// <summary>

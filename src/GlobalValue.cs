@@ -282,8 +282,7 @@ public class GlobalValue
         get
         {
             // Always Free.
-            Version_Type ret = Version_Type.Free;
-            return ret;
+            return Version_Type.Free;
         }
     }
     // 模拟运行
@@ -292,8 +291,7 @@ public class GlobalValue
         get
         {
             // Always false.
-            bool ret = false;
-            return ret;
+            return false;
         }
     }
     #endregion

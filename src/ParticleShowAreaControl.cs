@@ -85,7 +85,6 @@ public class ParticleShowAreaControl : MonoBehaviour
         // This is the inverse of the product of all ancestor scales, not counting this object's
         // own. Dividing by it multiplies by that product, and a zero ancestor scale gives
         // infinity.
-        Vector3 rootScaleInv = new Vector3(1 / rootScale.x, 1 / rootScale.y, 1 / rootScale.z);
-        return rootScaleInv;
+        return new Vector3(1 / rootScale.x, 1 / rootScale.y, 1 / rootScale.z);
     }
 }

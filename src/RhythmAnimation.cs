@@ -651,8 +651,7 @@ public class RhythmAnimation : MonoBehaviour
 
     public Vector3 ConvertOperatorToUI( Vector3 pos )
     {
-        Vector3 posUI = cameraUI.ScreenToWorldPoint( pos );
-        return posUI;
+        return cameraUI.ScreenToWorldPoint( pos );
     }
 
 	// -----------------------------------------------------------------------
@@ -777,8 +776,7 @@ public class RhythmAnimation : MonoBehaviour
 		newRankObject.transform.localScale = Vector3.one;
 		newRankObject.transform.localPosition = Vector3.zero;
 
-		RhythmRankFx prefabRankFx = newRankObject.GetComponent< RhythmRankFx > ( );
-        return prefabRankFx;
+		return newRankObject.GetComponent< RhythmRankFx > ( );
     }
 
     IEnumerator PlayRankFx( BeatResultRank rank )

@@ -43,8 +43,7 @@ namespace PrideLor.Client.Loader
         /// </summary>
         public static PetBodyLoader GetPetBodyLoader(string strFileName, PetCloth_Type Type, PetCloth_Type[] excludeTypes, string childPath)
         {
-            PetBodyLoader LoaderPetBody = new PetBodyLoader(strFileName, Type, excludeTypes, childPath);
-            return LoaderPetBody;
+            return new PetBodyLoader(strFileName, Type, excludeTypes, childPath);
         }
 
         /// <summary>
