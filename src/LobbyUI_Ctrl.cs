@@ -425,8 +425,8 @@ public class LobbyUI_Ctrl : UIWnd
     {
         // The dialog is activated before Prepare so that it is live when the room ID is set.
         m_RoomPwdUI.gameObject.SetActive(true);
-        GameMsg_S2C_RoomRequriePwd c2s = (GameMsg_S2C_RoomRequriePwd)msg;
-        m_RoomPwdUI.Prepare(c2s.m_nRoomID);
+        GameMsg_S2C_RoomRequriePwd s2c = (GameMsg_S2C_RoomRequriePwd)msg;
+        m_RoomPwdUI.Prepare(s2c.m_nRoomID);
     }
 
     /// <summary>
