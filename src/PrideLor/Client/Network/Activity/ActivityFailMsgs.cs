@@ -4,7 +4,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_BindInvitationCodeFail() : base(6718)
+        public GameMsg_S2C_BindInvitationCodeFail() : base((ushort)CMD.CMD_BIND_INVITATION_INFO_FAIL)
         {
         }
 
@@ -30,7 +30,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_ExchangeItemFail() : base(6692)
+        public GameMsg_S2C_ExchangeItemFail() : base((ushort)GameMsgType.MSG_S2C_ExchangeItemFail)
         {
         }
 
@@ -56,7 +56,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetCumulativeSpendForMedalRewardFail() : base(6689)
+        public GameMsg_S2C_GetCumulativeSpendForMedalRewardFail() : base((ushort)GameMsgType.MSG_S2C_GetCumulativeSpendForMedalRewardFail)
         {
         }
 
@@ -108,7 +108,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetInvitationInviterInfoFail() : base(6721)
+        public GameMsg_S2C_GetInvitationInviterInfoFail() : base((ushort)CMD.CMD_GET_INVITATION_INFO_FAIL)
         {
         }
 
@@ -134,7 +134,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetInvitationInviterRewardFail() : base(6724)
+        public GameMsg_S2C_GetInvitationInviterRewardFail() : base((ushort)CMD.CMD_GET_INVITATION_REWARD_FAIL)
         {
         }
 
@@ -160,7 +160,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetRecompenstateFail() : base(6734)
+        public GameMsg_S2C_GetRecompenstateFail() : base((ushort)CMD.CMD_GET_RECOMPENSTATE_FAIL)
         {
         }
 
@@ -186,7 +186,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_RequestBuyItemGotMedalRewardFail() : base(6762)
+        public GameMsg_S2C_RequestBuyItemGotMedalRewardFail() : base((ushort)GameMsgType.MSG_S2C_RequestBuyItemGotMedalRewardFail)
         {
         }
 

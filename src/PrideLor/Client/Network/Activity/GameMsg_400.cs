@@ -28,7 +28,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_ExchangeItemSuc : GameMsgBase
     {
         public byte n_nLevel;
-        public GameMsg_S2C_ExchangeItemSuc() : base(6691) { }
+        public GameMsg_S2C_ExchangeItemSuc() : base((ushort)GameMsgType.MSG_S2C_ExchangeItemSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             n_nLevel = DataIn.GetByte();
@@ -70,7 +70,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetFestivalFreeGiftInfoSuc : GameMsgBase
     {
         public FestivalFreeGiftInfo m_FreeGift = new FestivalFreeGiftInfo();
-        public GameMsg_S2C_GetFestivalFreeGiftInfoSuc() : base(6694) { }
+        public GameMsg_S2C_GetFestivalFreeGiftInfoSuc() : base((ushort)CMD.CMD_GET_FESTIVAL_FREE_GIFT) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             // The nested decoder consumes this message's whole payload, so nothing may be read
@@ -109,7 +109,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetFestivalWishInfoSuc : GameMsgBase
     {
         public FestivalWishInfo m_Wish = new FestivalWishInfo();
-        public GameMsg_S2C_GetFestivalWishInfoSuc() : base(6696) { }
+        public GameMsg_S2C_GetFestivalWishInfoSuc() : base((ushort)CMD.CMD_GET_FESTIVAL_WISH) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Wish.doDecode(DataIn);
@@ -146,7 +146,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetFestivalBlessInfoSuc : GameMsgBase
     {
         public FestivalBlessInfo m_Bless = new FestivalBlessInfo();
-        public GameMsg_S2C_GetFestivalBlessInfoSuc() : base(6698) { }
+        public GameMsg_S2C_GetFestivalBlessInfoSuc() : base((ushort)GameMsgType.MSG_S2C_GetFestivalBlessInfoSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Bless.doDecode(DataIn);
@@ -191,7 +191,7 @@ namespace PrideLor.Client.Network.Activity
         public byte m_Index;
         public List<RewardItemElem> m_GiftList = new List<RewardItemElem>();
         public int m_GiftMoney;
-        public GameMsg_S2C_GetFestivalGiftSuc() : base(6700) { }
+        public GameMsg_S2C_GetFestivalGiftSuc() : base((ushort)GameMsgType.MSG_S2C_GetFestivalGiftSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             // The index comes back first so the client can match the reply to the slot it clicked.
@@ -231,7 +231,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetFestivalGiftFail : GameMsgBase
     {
         public byte m_ErrorType;
-        public GameMsg_S2C_GetFestivalGiftFail() : base(6701) { }
+        public GameMsg_S2C_GetFestivalGiftFail() : base((ushort)GameMsgType.MSG_S2C_GetFestivalGiftFail) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
@@ -278,7 +278,7 @@ namespace PrideLor.Client.Network.Activity
         public bool m_NextMysterious;
         public ushort m_NextCount;
         public ushort m_NextCard;
-        public GameMsg_S2C_FestivalWishSuc() : base(6703) { }
+        public GameMsg_S2C_FestivalWishSuc() : base((ushort)GameMsgType.MSG_S2C_FestivalWishSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             // Two count-prefixed lists share the same layout, so each must be followed by its own
@@ -330,7 +330,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_FestivalWishFail : GameMsgBase
     {
         public byte m_ErrorType;
-        public GameMsg_S2C_FestivalWishFail() : base(6704) { }
+        public GameMsg_S2C_FestivalWishFail() : base((ushort)GameMsgType.MSG_S2C_FestivalWishFail) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
@@ -374,7 +374,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetFestivalBlessRewardSuc : GameMsgBase
     {
         public byte m_Index;
-        public GameMsg_S2C_GetFestivalBlessRewardSuc() : base(6706) { }
+        public GameMsg_S2C_GetFestivalBlessRewardSuc() : base((ushort)GameMsgType.MSG_S2C_GetFestivalBlessRewardSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_Index = DataIn.GetByte();
@@ -394,7 +394,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetFestivalBlessRewardFail : GameMsgBase
     {
         public byte m_ErrorType;
-        public GameMsg_S2C_GetFestivalBlessRewardFail() : base(6707) { }
+        public GameMsg_S2C_GetFestivalBlessRewardFail() : base((ushort)GameMsgType.MSG_S2C_GetFestivalBlessRewardFail) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
@@ -430,7 +430,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_GetExtraActivityInfoSuc : GameMsgBase
     {
         public byte	m_AmuseSceneID;
-        public GameMsg_S2C_GetExtraActivityInfoSuc() : base(6730) { }
+        public GameMsg_S2C_GetExtraActivityInfoSuc() : base((ushort)CMD.CMD_GET_ACTIVITY_EXTRA_DATA_SUC) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_AmuseSceneID = DataIn.GetByte();
@@ -478,7 +478,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
         public int m_RewardMoney; 
-        public GameMsg_S2C_BlessFriendSuc() : base(6709) { }
+        public GameMsg_S2C_BlessFriendSuc() : base((ushort)GameMsgType.MSG_S2C_BlessFriendSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             ushort i_size = DataIn.GetUShort();
@@ -510,7 +510,7 @@ namespace PrideLor.Client.Network.Activity
     public class GameMsg_S2C_BlessFriendFail : GameMsgBase
     {
         public byte m_ErrorType;
-        public GameMsg_S2C_BlessFriendFail() : base(6710) { }
+        public GameMsg_S2C_BlessFriendFail() : base((ushort)GameMsgType.MSG_S2C_BlessFriendFail) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_ErrorType = DataIn.GetByte();
@@ -534,7 +534,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public byte m_BlessType;
         public string m_FriendName = string.Empty;
-        public GameMsg_S2C_GetBlessFromFriend() : base(6711) { }
+        public GameMsg_S2C_GetBlessFromFriend() : base((ushort)CMD.CMD_GET_BLESS_FROM_FRIEND) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             // The name is read before the type, the opposite of the field order above, so keep
@@ -580,7 +580,7 @@ namespace PrideLor.Client.Network.Activity
     /// </summary>
     public class GameMsg_S2C_BindInvitationCodeSuc : GameMsgBase
     {
-        public GameMsg_S2C_BindInvitationCodeSuc() : base(6717) { }
+        public GameMsg_S2C_BindInvitationCodeSuc() : base((ushort)CMD.CMD_BIND_INVITATION_INFO_SUC) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
@@ -622,7 +622,7 @@ namespace PrideLor.Client.Network.Activity
         /// <summary>
         /// A new list is already empty, so this Clear has no effect.
         /// </summary>
-        public GameMsg_S2C_GetInvitationInviterInfoSuc() : base(6720) 
+        public GameMsg_S2C_GetInvitationInviterInfoSuc() : base((ushort)CMD.CMD_GET_INVITATION_INFO_SUC) 
         {
             m_AccumulateRewardList.Clear();
         }
@@ -697,7 +697,7 @@ namespace PrideLor.Client.Network.Activity
         public byte m_nLevel;
         public int m_Cmulation;
 
-        public GameMsg_S2C_GetInvitationInviterRewardSuc() : base(6723) { }
+        public GameMsg_S2C_GetInvitationInviterRewardSuc() : base((ushort)CMD.CMD_GET_INVITATION_REWARD_SUC) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nType = DataIn.GetByte();
@@ -742,7 +742,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public byte m_nID;
 
-        public GameMsg_S2C_GetFresherRewardSuc() : base(6726) { }
+        public GameMsg_S2C_GetFresherRewardSuc() : base((ushort)CMD.CMD_GET_FRESHER_SINGLE_REWARD_SUC) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nID = DataIn.GetByte();
@@ -764,7 +764,7 @@ namespace PrideLor.Client.Network.Activity
     /// </summary>
     public class GameMsg_S2C_GetFresherAllSignReward : GameMsgBase
     {
-        public GameMsg_S2C_GetFresherAllSignReward() : base(6728) { }
+        public GameMsg_S2C_GetFresherAllSignReward() : base((ushort)CMD.CMD_FRESHER_ALL_SIGN_REWARD) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
@@ -784,7 +784,7 @@ namespace PrideLor.Client.Network.Activity
     /// </summary>
     public class GameMsg_S2C_SyncRecompenstateData : GameMsgBase
     {
-        public GameMsg_S2C_SyncRecompenstateData() : base(6731) { }
+        public GameMsg_S2C_SyncRecompenstateData() : base((ushort)CMD.CMD_SYNC_RECOMPENSTATE_DATA) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             return true;
@@ -822,7 +822,7 @@ namespace PrideLor.Client.Network.Activity
         public List<RewardItemElem> mListReward = new List<RewardItemElem>();
         public int m_nMoney;
 
-        public GameMsg_S2C_GetRecompenstateSuc() : base(6733) { }
+        public GameMsg_S2C_GetRecompenstateSuc() : base((ushort)CMD.CMD_GET_RECOMPENSTATE_RES) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_strTitle       = DataIn.GetPerfixString();
@@ -891,7 +891,7 @@ namespace PrideLor.Client.Network.Activity
 
         public List<RewardItemAndMoney> m_ListStudioReward = new List<RewardItemAndMoney>();
 
-        public GameMsg_S2C_RequestVipExtraRewardRes() : base(6752) { }
+        public GameMsg_S2C_RequestVipExtraRewardRes() : base((ushort)CMD.CMD_GET_VIP_EXTRA_REWARD) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nErrorType = DataIn.GetByte();
@@ -1166,7 +1166,7 @@ namespace PrideLor.Client.Network.Activity
     {
         public byte m_nIndex;
 
-        public GameMsg_S2C_RequestBuyItemGotMedalRewardSuc() : base(6761) { }
+        public GameMsg_S2C_RequestBuyItemGotMedalRewardSuc() : base((ushort)GameMsgType.MSG_S2C_RequestBuyItemGotMedalRewardSuc) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nIndex = DataIn.GetByte();
@@ -1191,7 +1191,7 @@ namespace PrideLor.Client.Network.Activity
         public byte m_nIndex;
         public ushort m_nCurrentCount;
 
-        public GameMsg_S2C_UpdateBuyItemGotMedalCurrentCount() : base(6763) { }
+        public GameMsg_S2C_UpdateBuyItemGotMedalCurrentCount() : base((ushort)CMD.CMD_UPDATE_BUY_ITEM_GOT_MEDAL_NMSC) { }
         public override bool doDecode(NetReadBuffer DataIn)
         {
             m_nIndex = DataIn.GetByte();
