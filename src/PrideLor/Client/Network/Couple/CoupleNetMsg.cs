@@ -41,7 +41,7 @@ namespace PrideLor.Client.Network.Couple
          public uint m_nSmallRoleId;
 
          public GameMsg_S2C_AcceptCoupleRequestSuc()
-            : base(5382)
+            : base((ushort)GameMsgType.MSG_S2C_AcceptCoupleRequestSuc)
         {
         }
 
@@ -80,7 +80,7 @@ namespace PrideLor.Client.Network.Couple
     public class GameMsg_S2C_AcceptCoupleRequestFail : GameMsgBase
     {
         public string m_strError = string.Empty;
-            public GameMsg_S2C_AcceptCoupleRequestFail()  : base(5383)
+            public GameMsg_S2C_AcceptCoupleRequestFail()  : base((ushort)GameMsgType.MSG_S2C_AcceptCoupleRequestFail)
         {
         }
         public override bool doDecode(NetReadBuffer DataIn)
@@ -141,7 +141,7 @@ namespace PrideLor.Client.Network.Couple
          public uint m_nSmallRoleId;
 
          public GameMsg_S2C_GetCoupleReply()
-            : base(5385)
+            : base((ushort)GameMsgType.MSG_S2C_GetCoupleReply)
         {
         }
 
@@ -207,7 +207,7 @@ namespace PrideLor.Client.Network.Couple
         /// <summary>
         /// Success reply with an empty body; decode reads nothing and always succeeds.
         /// </summary>
-        public GameMsg_S2C_RequestSeparateSuc() : base(5387)
+        public GameMsg_S2C_RequestSeparateSuc() : base((ushort)GameMsgType.MSG_S2C_RequestSeparateSuc)
         {
         }
 
@@ -231,7 +231,7 @@ namespace PrideLor.Client.Network.Couple
         public string m_Error = string.Empty;
 
         public GameMsg_S2C_RequestSeparateFail()
-            : base(5388)
+            : base((ushort)GameMsgType.MSG_S2C_RequestSeparateFail)
         {
         }
 
@@ -261,7 +261,7 @@ namespace PrideLor.Client.Network.Couple
         public string m_RoleName = string.Empty;
 
         public GameMsg_S2C_NotifyBeSeparated()
-            : base(5389)
+            : base((ushort)CMD.CMD_NOTIFY_BE_SEPERATED)
         {
         }
 
@@ -314,7 +314,7 @@ namespace PrideLor.Client.Network.Couple
     public class GameMsg_S2C_RequestDivorceSuc : GameMsgBase
     {
         public uint m_bSmallRoleId;
-        public GameMsg_S2C_RequestDivorceSuc() : base(5394)
+        public GameMsg_S2C_RequestDivorceSuc() : base((ushort)GameMsgType.MSG_S2C_RequestDivorceSuc)
         {
         }
 
@@ -345,7 +345,7 @@ namespace PrideLor.Client.Network.Couple
         public string m_Error = string.Empty;
 
         public GameMsg_S2C_RequestDivorceFail()
-            : base(5395)
+            : base((ushort)GameMsgType.MSG_S2C_RequestDivorceFail)
         {
         }
 
@@ -374,7 +374,7 @@ namespace PrideLor.Client.Network.Couple
         public uint m_RoleId;
         public string m_RoleName = string.Empty;
         public GameMsg_S2C_NotifyBeDivorced()
-            : base(5396)
+            : base((ushort)CMD.CMD_NOTIFY_BE_DIVORCED)
         {
         }
 
@@ -401,7 +401,7 @@ namespace PrideLor.Client.Network.Couple
     {
         public uint m_NewIntimacy;
         public GameMsg_S2C_UpdateCoupleIntimacy()
-            : base(5397)
+            : base((ushort)CMD.CMD_REFRESH_COUPLE_INTIMACY)
         {
         }
 
@@ -430,7 +430,7 @@ namespace PrideLor.Client.Network.Couple
         public byte m_NewTitle;
         public uint m_NewIntimacy;
         public GameMsg_S2C_UpdateCoupleTitle()
-            : base(5398)
+            : base((ushort)CMD.CMD_REFRESH_COUPLE_TITLE)
         {
         }
 
@@ -457,7 +457,7 @@ namespace PrideLor.Client.Network.Couple
     {
         public string m_NewName = string.Empty;
         public GameMsg_S2C_UpdateCoupleName()
-            : base(5399)
+            : base((ushort)CMD.CMD_REFRESH_COUPLE_NAME)
         {
         }
 

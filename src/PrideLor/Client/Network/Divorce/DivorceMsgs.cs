@@ -8,7 +8,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public byte m_ErrorType = 0;
 
-        public GameMsg_S2C_AgreeDivorceFail() : base(5459)
+        public GameMsg_S2C_AgreeDivorceFail() : base((ushort)GameMsgType.MSG_S2C_AgreeDivorceFail)
         {
         }
 
@@ -32,7 +32,7 @@ namespace PrideLor.Client.Network.Divorce
 
     public class GameMsg_S2C_AgreeDivorceSuc : GameMsgBase
     {
-        public GameMsg_S2C_AgreeDivorceSuc() : base(5458)
+        public GameMsg_S2C_AgreeDivorceSuc() : base((ushort)GameMsgType.MSG_S2C_AgreeDivorceSuc)
         {
         }
 
@@ -46,7 +46,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public byte m_ErrorType = 0;
 
-        public GameMsg_S2C_DivorceChatFail() : base(5462)
+        public GameMsg_S2C_DivorceChatFail() : base((ushort)GameMsgType.MSG_S2C_DivorceChatFail)
         {
         }
 
@@ -70,7 +70,7 @@ namespace PrideLor.Client.Network.Divorce
 
     public class GameMsg_S2C_DivorceChatSuc : GameMsgBase
     {
-        public GameMsg_S2C_DivorceChatSuc() : base(5461)
+        public GameMsg_S2C_DivorceChatSuc() : base((ushort)GameMsgType.MSG_S2C_DivorceChatSuc)
         {
         }
 
@@ -82,7 +82,7 @@ namespace PrideLor.Client.Network.Divorce
 
     public class GameMsg_S2C_DivorceHaveNewCouple : GameMsgBase
     {
-        public GameMsg_S2C_DivorceHaveNewCouple() : base(5472)
+        public GameMsg_S2C_DivorceHaveNewCouple() : base((ushort)CMD.CMD_DIVORCE_HAVE_NEWCOUPLE)
         {
         }
 
@@ -96,7 +96,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public byte m_ErrorType = 0;
 
-        public GameMsg_S2C_DivorceSendGiftFail() : base(5465)
+        public GameMsg_S2C_DivorceSendGiftFail() : base((ushort)GameMsgType.MSG_S2C_DivorceSendGiftFail)
         {
         }
 
@@ -120,7 +120,7 @@ namespace PrideLor.Client.Network.Divorce
 
     public class GameMsg_S2C_DivorceSendGiftSuc : GameMsgBase
     {
-        public GameMsg_S2C_DivorceSendGiftSuc() : base(5464)
+        public GameMsg_S2C_DivorceSendGiftSuc() : base((ushort)GameMsgType.MSG_S2C_DivorceSendGiftSuc)
         {
         }
 
@@ -134,7 +134,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public byte m_ErrorType = 0;
 
-        public GameMsg_S2C_EnterDivorceAnimationFail() : base(5471)
+        public GameMsg_S2C_EnterDivorceAnimationFail() : base((ushort)GameMsgType.MSG_S2C_EnterDivorceAnimationFail)
         {
         }
 
@@ -163,7 +163,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public DivorceRoomInfo m_DivorceRoom = new DivorceRoomInfo();
 
-        public GameMsg_S2C_EnterDivorceAnimationSuc() : base(5470)
+        public GameMsg_S2C_EnterDivorceAnimationSuc() : base((ushort)GameMsgType.MSG_S2C_EnterDivorceAnimationSuc)
         {
         }
 
@@ -192,7 +192,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public DivorceActionInfo m_ActInfo = new DivorceActionInfo();
 
-        public GameMsg_S2C_ReciveDivorceAction() : base(5466)
+        public GameMsg_S2C_ReciveDivorceAction() : base((ushort)GameMsgType.MSG_S2C_ReciveDivorceAction)
         {
         }
 
@@ -218,7 +218,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public byte m_ErrorType = 0;
 
-        public GameMsg_S2C_RequestCancelDivorceFail() : base(5453)
+        public GameMsg_S2C_RequestCancelDivorceFail() : base((ushort)GameMsgType.MSG_S2C_RequestCancelDivorceFail)
         {
         }
 
@@ -242,7 +242,7 @@ namespace PrideLor.Client.Network.Divorce
 
     public class GameMsg_S2C_RequestCancelDivorceSuc : GameMsgBase
     {
-        public GameMsg_S2C_RequestCancelDivorceSuc() : base(5452)
+        public GameMsg_S2C_RequestCancelDivorceSuc() : base((ushort)GameMsgType.MSG_S2C_RequestCancelDivorceSuc)
         {
         }
 
@@ -256,7 +256,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public byte m_ErrorType = 0;
 
-        public GameMsg_S2C_RequestCompulsoryDivorceFail() : base(5456)
+        public GameMsg_S2C_RequestCompulsoryDivorceFail() : base((ushort)GameMsgType.MSG_S2C_RequestCompulsoryDivorceFail)
         {
         }
 
@@ -280,7 +280,7 @@ namespace PrideLor.Client.Network.Divorce
 
     public class GameMsg_S2C_RequestCompulsoryDivorceSuc : GameMsgBase
     {
-        public GameMsg_S2C_RequestCompulsoryDivorceSuc() : base(5455)
+        public GameMsg_S2C_RequestCompulsoryDivorceSuc() : base((ushort)GameMsgType.MSG_S2C_RequestCompulsoryDivorceSuc)
         {
         }
 
@@ -297,7 +297,7 @@ namespace PrideLor.Client.Network.Divorce
     {
         public List<uint> m_WishList = new List<uint>();
 
-        public GameMsg_S2C_RequestCoupleWishRes() : base(5468)
+        public GameMsg_S2C_RequestCoupleWishRes() : base((ushort)GameMsgType.MSG_S2C_RequestCoupleWishRes)
         {
         }
 

@@ -90,7 +90,7 @@ namespace PrideLor.Client.Network.Wedding
         public uint m_BlessValue;
 
         public GameMsg_S2C_NotifyWeddingStart()
-            : base(5392)
+            : base((ushort)CMD.CMD_START_WEDDING)
         {
 
         }
@@ -130,7 +130,7 @@ namespace PrideLor.Client.Network.Wedding
         public uint m_Time;
 
         public GameMsg_S2C_NotifyWeddingPerpare()
-            : base(5427)
+            : base((ushort)CMD.CMD_PERPARE_WEDDING_REMIND)
         {
 
         }
@@ -189,7 +189,7 @@ namespace PrideLor.Client.Network.Wedding
     public class GameMsg_S2C_QuitWeddingRoomSuc : GameMsgBase
     {
         public GameMsg_S2C_QuitWeddingRoomSuc()
-            : base(5416)
+            : base((ushort)CMD.CMD_QUIT_WEDDING_ROOM)
         {
 
         }
@@ -248,7 +248,7 @@ namespace PrideLor.Client.Network.Wedding
         public WeddingRoomPlayer m_PlayerInfo = new WeddingRoomPlayer();
 
         public GameMsg_S2C_EnterWeddingPlayer()
-            : base(5418)
+            : base((ushort)CMD.CMD_ENTER_WEDDING_PLAYER)
         {
 
         }
@@ -275,7 +275,7 @@ namespace PrideLor.Client.Network.Wedding
         public uint m_QuitPlayerId;
 
         public GameMsg_S2C_QuitWeddingPlayer()
-            : base(5419)
+            : base((ushort)CMD.CMD_QUIT_WEDDING_PLAYER)
         {
 
         }
@@ -332,7 +332,7 @@ namespace PrideLor.Client.Network.Wedding
         public string m_NewPwd = string.Empty;
 
         public GameMsg_S2C_ChangeWeddingRoomPwdSuc()
-            : base(5421)
+            : base((ushort)CMD.CMD_CHANGE_WEDDING_ROOM_PWD)
         {
 
         }
@@ -422,7 +422,7 @@ namespace PrideLor.Client.Network.Wedding
         public byte m_PlayerType;
 
         public GameMsg_S2C_SetWeddingPlayerTypeSuc()
-            : base(5424)
+            : base((ushort)CMD.CMD_SET_WEDDING_PLAYER_TYPE)
         {
 
         }
@@ -485,7 +485,7 @@ namespace PrideLor.Client.Network.Wedding
         public byte m_PlayerType;
 
         public GameMsg_S2C_NotifyChangeWeddingPlayerType()
-            : base(5426)
+            : base((ushort)CMD.CMD_CHANGE_WEDDING_PLAYER_TYPE)
         {
 
         }
@@ -539,7 +539,7 @@ namespace PrideLor.Client.Network.Wedding
         public uint m_RoleId;
 
         public GameMsg_S2C_KickWeddingPlayerSuc()
-            : base(5430)
+            : base((ushort)CMD.CMD_KICK_WEDDING_PLAYER_SUC)
         {
 
         }
@@ -602,7 +602,7 @@ namespace PrideLor.Client.Network.Wedding
         public bool m_IsValid;
 
         public GameMsg_S2C_WeddingRoomStateChanged()
-            : base(5432)
+            : base((ushort)CMD.CMD_WEDDING_ROOM_STATE_CHANGE)
         {
 
         }

@@ -10,7 +10,7 @@ namespace PrideLor.Client.Network.Wedding
     {
         public string m_errorCode = string.Empty;
 
-        public GameMsg_S2C_BlessingError() : base(5446)
+        public GameMsg_S2C_BlessingError() : base((ushort)GameMsgType.MSG_S2C_BlessingError)
         {
         }
 
@@ -41,7 +41,7 @@ namespace PrideLor.Client.Network.Wedding
         public string m_SecondPeople = string.Empty;
         public int m_line = 0;
 
-        public GameMsg_S2C_BlessingNotify() : base(5433)
+        public GameMsg_S2C_BlessingNotify() : base((ushort)CMD.CMD_BLESSING_NOTIFY)
         {
         }
 
@@ -112,7 +112,7 @@ namespace PrideLor.Client.Network.Wedding
     {
         public WeddingRoomInfo m_RoomInfo = new WeddingRoomInfo();
 
-        public GameMsg_S2C_EnterWeddingRoomSuc() : base(5411)
+        public GameMsg_S2C_EnterWeddingRoomSuc() : base((ushort)CMD.CMD_ENTER_WEDDING_ROOM)
         {
         }
 
@@ -143,7 +143,7 @@ namespace PrideLor.Client.Network.Wedding
         public ushort m_nTotalCount = 0;
         public List<WeddingBlessingRankInfo> m_RankInfoList = new List<WeddingBlessingRankInfo>();
 
-        public GameMsg_S2C_GetBlessingRankListResult() : base(5435)
+        public GameMsg_S2C_GetBlessingRankListResult() : base((ushort)GameMsgType.MSG_S2C_GetBlessingRankListResult)
         {
         }
 
@@ -188,7 +188,7 @@ namespace PrideLor.Client.Network.Wedding
         public int m_nCurrentLine = 0;
         public uint m_nBlessingValue = 0;
 
-        public GameMsg_S2C_GetBlessingValueResult() : base(5441)
+        public GameMsg_S2C_GetBlessingValueResult() : base((ushort)GameMsgType.MSG_S2C_GetBlessingValueResult)
         {
         }
 
@@ -219,7 +219,7 @@ namespace PrideLor.Client.Network.Wedding
     {
         public WeddingBlessCardInfo m_BlessCardInfo = new WeddingBlessCardInfo();
 
-        public GameMsg_S2C_GetCoupleInfoResult() : base(5439)
+        public GameMsg_S2C_GetCoupleInfoResult() : base((ushort)GameMsgType.MSG_S2C_GetCoupleInfoResult)
         {
         }
 
@@ -280,7 +280,7 @@ namespace PrideLor.Client.Network.Wedding
     {
         public PersonInfo personInfo = new PersonInfo();
 
-        public GameMsg_S2C_GetPersonInfoResult() : base(5448)
+        public GameMsg_S2C_GetPersonInfoResult() : base((ushort)GameMsgType.MSG_S2C_GetPersonInfoResult)
         {
         }
 
@@ -309,7 +309,7 @@ namespace PrideLor.Client.Network.Wedding
     {
         public List<WeddingStatusItemInfo> m_WeddingInfoList = new List<WeddingStatusItemInfo>();
 
-        public GameMsg_S2C_GetWeddingRecordListResult() : base(5437)
+        public GameMsg_S2C_GetWeddingRecordListResult() : base((ushort)GameMsgType.MSG_S2C_GetWeddingRecordListResult)
         {
         }
 
@@ -344,7 +344,7 @@ namespace PrideLor.Client.Network.Wedding
 
     public class GameMsg_S2C_MoneyBlessingPairSuc : GameMsgBase
     {
-        public GameMsg_S2C_MoneyBlessingPairSuc() : base(5445)
+        public GameMsg_S2C_MoneyBlessingPairSuc() : base((ushort)GameMsgType.MSG_S2C_MoneyBlessingPairSuc)
         {
         }
 
@@ -363,7 +363,7 @@ namespace PrideLor.Client.Network.Wedding
         public string m_strError = string.Empty;
         public int m_ItemNum = 0;
 
-        public GameMsg_S2C_RequestCreateWeddingRoomFail() : base(5407)
+        public GameMsg_S2C_RequestCreateWeddingRoomFail() : base((ushort)GameMsgType.MSG_S2C_RequestCreateWeddingRoomFail)
         {
         }
 
