@@ -11,7 +11,7 @@ namespace PrideLor.Client.Network.DanceGroup
         public ushort m_nStarLevel = 0;
         public uint m_nCurrentPowerValue = 0;
 
-        public GameMg_S2C_DanceGroupActivityAddPowerResult() : base(6979)
+        public GameMg_S2C_DanceGroupActivityAddPowerResult() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_ADD_POWER_RESULT)
         {
         }
 
@@ -44,7 +44,7 @@ namespace PrideLor.Client.Network.DanceGroup
     {
         public ushort m_nError = 0;
 
-        public GameMsg_S2C_AcceptDanceGroupMemberInvitationResult() : base(7003)
+        public GameMsg_S2C_AcceptDanceGroupMemberInvitationResult() : base((ushort)CMD.CMD_DANCEGROUP_ACCEPT_MEMBER_INVITATION_RES)
         {
         }
 
@@ -75,7 +75,7 @@ namespace PrideLor.Client.Network.DanceGroup
         public uint m_DanceGroupId = 0;
         public string m_DanceGroupName = string.Empty;
 
-        public GameMsg_S2C_BeInvitedAsDanceGroupMember() : base(7001)
+        public GameMsg_S2C_BeInvitedAsDanceGroupMember() : base((ushort)CMD.CMD_DANCEGROUP_BE_INVITED_NOTIFY)
         {
         }
 
@@ -150,7 +150,7 @@ namespace PrideLor.Client.Network.DanceGroup
         public ushort m_nStarLevel = 0;
         public uint m_nCurrentPowerValue = 0;
 
-        public GameMsg_S2C_DanceGroupActivityStarAddPowerNotify() : base(6981)
+        public GameMsg_S2C_DanceGroupActivityStarAddPowerNotify() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_ADD_POWER_NOTIFY)
         {
         }
 
@@ -183,7 +183,7 @@ namespace PrideLor.Client.Network.DanceGroup
         public ushort m_nStarLevel = 0;
         public List<RewardItemElem> m_rewardList = new List<RewardItemElem>();
 
-        public GameMsg_S2C_DanceGroupActivityStarOpenPacketResult() : base(6982)
+        public GameMsg_S2C_DanceGroupActivityStarOpenPacketResult() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_OPENPACKET_RESULT)
         {
         }
 
@@ -227,7 +227,7 @@ namespace PrideLor.Client.Network.DanceGroup
     {
         public DanceGroupRecordInfo m_Record = new DanceGroupRecordInfo();
 
-        public GameMsg_S2C_DanceGroupAddRecrodsNotify() : base(6987)
+        public GameMsg_S2C_DanceGroupAddRecrodsNotify() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_ADD_RECORD_NOTIFY)
         {
         }
 
@@ -288,7 +288,7 @@ namespace PrideLor.Client.Network.DanceGroup
 
     public class GameMsg_S2C_DanceGroupChangeDayNotify : GameMsgBase
     {
-        public GameMsg_S2C_DanceGroupChangeDayNotify() : base(6988)
+        public GameMsg_S2C_DanceGroupChangeDayNotify() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_CHANGE_DAY_NOTIFY)
         {
         }
 
@@ -305,7 +305,7 @@ namespace PrideLor.Client.Network.DanceGroup
     {
         public List<DanceGroupRecordInfo> m_RecordList = new List<DanceGroupRecordInfo>();
 
-        public GameMsg_S2C_DanceGroupGetRecrodsResult() : base(6986)
+        public GameMsg_S2C_DanceGroupGetRecrodsResult() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_GETRECORDS_RESULT)
         {
         }
 
@@ -394,7 +394,7 @@ namespace PrideLor.Client.Network.DanceGroup
     {
         public ushort m_nError = 0;
 
-        public GameMsg_S2C_InviteDanceGroupMemberResult() : base(7000)
+        public GameMsg_S2C_InviteDanceGroupMemberResult() : base((ushort)CMD.CMD_DANCEGROUP_INVITE_MEMBER_FUI_RES)
         {
         }
 
@@ -516,7 +516,7 @@ namespace PrideLor.Client.Network.DanceGroup
     {
         public DanceGroupActivityInfo m_ActivityInfo = new DanceGroupActivityInfo();
 
-        public GameMsg_S2C_DanceGroupActivityStarGetInfoResult() : base(6977)
+        public GameMsg_S2C_DanceGroupActivityStarGetInfoResult() : base((ushort)CMD.CMD_DANCEGROUPACTIVITY_STAR_GET_INFO_RESULT)
         {
         }
 

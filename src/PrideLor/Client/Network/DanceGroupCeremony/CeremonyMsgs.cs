@@ -22,7 +22,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public byte m_nErrorType = 0;
         public CeremonyRoomInfo m_CeremonyRoomInfo = new CeremonyRoomInfo();
 
-        public GameMsg_S2C_EnterCeremonyRes() : base(7010)
+        public GameMsg_S2C_EnterCeremonyRes() : base((ushort)CMD.CMD_ENTER_CEREMONY_RES)
         {
         }
 
@@ -65,7 +65,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
     {
         public CeremonyPlayerShowInfo m_PlayerInfo = new CeremonyPlayerShowInfo();
 
-        public GameMsg_S2C_OtherPlayerEnterCeremony() : base(7018)
+        public GameMsg_S2C_OtherPlayerEnterCeremony() : base((ushort)CMD.CMD_NMSC_OTHER_PLAYER_ENTER_CEREMONY)
         {
         }
 
@@ -94,7 +94,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
     {
         public uint m_nPlayerID = 0;
 
-        public GameMsg_S2C_OtherPlayerQuitCeremony() : base(7019)
+        public GameMsg_S2C_OtherPlayerQuitCeremony() : base((ushort)CMD.CMD_NMSC_OTHER_PLAYER_QUIT_CEREMONY)
         {
         }
 
@@ -125,7 +125,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public byte m_nQuitType = 0;
         public uint m_nKickerID = 0;
 
-        public GameMsg_S2C_QuitCeremonyRes() : base(7012)
+        public GameMsg_S2C_QuitCeremonyRes() : base((ushort)CMD.CMD_QUIT_CEREMONY_RES)
         {
         }
 
@@ -159,7 +159,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public byte m_nErrorType = 0;
         public CeremonyRoomInfo m_CeremonyRoomInfo = new CeremonyRoomInfo();
 
-        public GameMsg_S2C_RefreshCeremonyRes() : base(7014)
+        public GameMsg_S2C_RefreshCeremonyRes() : base((ushort)CMD.CMD_REFRESH_CEREMONY_RES)
         {
         }
 
@@ -262,7 +262,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
     {
         public byte m_nErrorType = 0;
 
-        public GameMsg_S2C_StartCeremonyFail() : base(7017)
+        public GameMsg_S2C_StartCeremonyFail() : base((ushort)CMD.CMD_START_CEREMONY_FAIL)
         {
         }
 
@@ -292,7 +292,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public byte m_nErrorType = 0;
         public List<CeremonyRookieInfo> m_ListRookieInfos = new List<CeremonyRookieInfo>();
 
-        public GameMsg_S2C_StartCeremonyRes() : base(7016)
+        public GameMsg_S2C_StartCeremonyRes() : base((ushort)CMD.CMD_START_CEREMONY_RES)
         {
         }
 
@@ -340,7 +340,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public uint m_nPraiseMoneyCount = 0;
         public float m_nPraiseDuration = 0f;
 
-        public GameMsg_S2C_SyncCeremonyConfig() : base(7004)
+        public GameMsg_S2C_SyncCeremonyConfig() : base((ushort)CMD.CMD_SYNC_CEREMONY_CONFIG)
         {
         }
 
@@ -383,7 +383,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public bool m_bIsRookie = false;
         public CeremonyPlayerShowInfo m_PlayerInfo = new CeremonyPlayerShowInfo();
 
-        public GameMsg_S2C_SyncCeremonyRookie() : base(7024)
+        public GameMsg_S2C_SyncCeremonyRookie() : base((ushort)CMD.CMD_NMSC_SYNC_X_ROOKIE)
         {
         }
 
@@ -418,7 +418,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
         public int m_nLineID = 0;
         public string m_strLineName = string.Empty;
 
-        public GameMsg_S2C_SyncCeremonyState() : base(7008)
+        public GameMsg_S2C_SyncCeremonyState() : base((ushort)CMD.CMD_SYNC_CEREMONY_STATE)
         {
         }
 
@@ -451,7 +451,7 @@ namespace PrideLor.Client.Network.DanceGroupCeremony
     {
         public int m_nCeremonyApplyCount = 0;
 
-        public GameMsg_S2C_SyncCermonyApplyTimes() : base(7005)
+        public GameMsg_S2C_SyncCermonyApplyTimes() : base((ushort)CMD.CMD_SYNC_CEREMONY_APPLY_COUNT)
         {
         }
 
