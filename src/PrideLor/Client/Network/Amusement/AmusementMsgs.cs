@@ -10,7 +10,7 @@ namespace PrideLor.Client.Network.Amusement
         public uint m_RoomID = 0;
         public string m_RoomName = string.Empty;
 
-        public GameMsg_S2C_AmusementInviteNotice() : base(7452)
+        public GameMsg_S2C_AmusementInviteNotice() : base((ushort)CMD.CMD_BE_INVITED_AMUSEMENT)
         {
         }
 
@@ -42,7 +42,7 @@ namespace PrideLor.Client.Network.Amusement
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_AmusementInviteResponseFail() : base(7451)
+        public GameMsg_S2C_AmusementInviteResponseFail() : base((ushort)CMD.CMD_RESPONSE_INVIT_FAIL)
         {
         }
 
@@ -146,7 +146,7 @@ namespace PrideLor.Client.Network.Amusement
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_EnterAmusementRoomFail() : base(7433)
+        public GameMsg_S2C_EnterAmusementRoomFail() : base((ushort)GameMsgType.MSG_S2C_EnterAmusementRoomFail)
         {
         }
 

@@ -10,7 +10,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_AnswerLanternRequestFail() : base(8212)
+        public GameMsg_S2C_AnswerLanternRequestFail() : base((ushort)CMD.CMD_ANSWER_LANTERN_REQUEST_FAIL)
         {
         }
 
@@ -51,7 +51,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public short m_CurCrystal = 0;
 
-        public GameMsg_S2C_BuyCrystalSuc() : base(8217)
+        public GameMsg_S2C_BuyCrystalSuc() : base((ushort)GameMsgType.MSG_S2C_BuyCrystalSuc)
         {
         }
 
@@ -80,7 +80,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public RoomWholeInfo m_RoomInfo = new RoomWholeInfo();
 
-        public GameMsg_S2C_CreateLiveRoomSuc() : base(7687)
+        public GameMsg_S2C_CreateLiveRoomSuc() : base((ushort)CMD.CMD_CREATE_LIVEROOM_SUCC)
         {
         }
 
@@ -138,7 +138,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public RoomWholeInfo m_RoomInfo = new RoomWholeInfo();
 
-        public GameMsg_S2C_CreateRoomSuc() : base(5126)
+        public GameMsg_S2C_CreateRoomSuc() : base((ushort)CMD.CMD_CREATE_ROOM_SUCC)
         {
         }
 
@@ -168,7 +168,7 @@ namespace PrideLor.Client.Network.Lantern
         public short m_CurCrystal = 0;
         public float m_Countdown = 0f;
 
-        public GameMsg_S2C_CrystalRecover() : base(8219)
+        public GameMsg_S2C_CrystalRecover() : base((ushort)GameMsgType.MSG_S2C_CrystalRecover)
         {
         }
 
@@ -229,7 +229,7 @@ namespace PrideLor.Client.Network.Lantern
         public uint m_ErrorType = 0;
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_EnterStageFail() : base(8225)
+        public GameMsg_S2C_EnterStageFail() : base((ushort)GameMsgType.MSG_S2C_EnterStageFail)
         {
         }
 
@@ -264,7 +264,7 @@ namespace PrideLor.Client.Network.Lantern
         public string m_strCheckKey = string.Empty;
         public byte[] m_szStage = null;
 
-        public GameMsg_S2C_EnterStageSuc() : base(8224)
+        public GameMsg_S2C_EnterStageSuc() : base((ushort)GameMsgType.MSG_S2C_EnterStageSuc)
         {
         }
 
@@ -324,7 +324,7 @@ namespace PrideLor.Client.Network.Lantern
         public List<LanternCrystalTradeInfo> m_CrystalTradeList = new List<LanternCrystalTradeInfo>();
         public List<LanternFriendRank> m_FriendRankList = new List<LanternFriendRank>();
 
-        public GameMsg_S2C_GetLanternBaseInfoResult() : base(8194)
+        public GameMsg_S2C_GetLanternBaseInfoResult() : base((ushort)GameMsgType.MSG_S2C_GetLanternBaseInfoResult)
         {
         }
 
@@ -470,7 +470,7 @@ namespace PrideLor.Client.Network.Lantern
         public byte m_ZoneIndex = 0;
         public byte m_StageIndex = 0;
 
-        public GameMsg_S2C_GetLanternRequest() : base(8210)
+        public GameMsg_S2C_GetLanternRequest() : base((ushort)CMD.CMD_GET_LANTERN_REQUEST)
         {
         }
 
@@ -556,7 +556,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetStarRewardFail() : base(8206)
+        public GameMsg_S2C_GetStarRewardFail() : base((ushort)GameMsgType.MSG_S2C_GetStarRewardFail)
         {
         }
 
@@ -587,7 +587,7 @@ namespace PrideLor.Client.Network.Lantern
         public int m_Money = 0;
         public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 
-        public GameMsg_S2C_GetStarRewardSuc() : base(8205)
+        public GameMsg_S2C_GetStarRewardSuc() : base((ushort)GameMsgType.MSG_S2C_GetStarRewardSuc)
         {
         }
 
@@ -631,7 +631,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_InviteeFail() : base(5157)
+        public GameMsg_S2C_InviteeFail() : base((ushort)CMD.CMD_INVITEE_FAIL)
         {
         }
 
@@ -665,7 +665,7 @@ namespace PrideLor.Client.Network.Lantern
         public uint m_nRoomID = 0;
         public byte m_nSongMode = 0;
 
-        public GameMsg_S2C_InviteeNotice() : base(5158)
+        public GameMsg_S2C_InviteeNotice() : base((ushort)CMD.CMD_INVITEE_NOTICE)
         {
         }
 
@@ -712,7 +712,7 @@ namespace PrideLor.Client.Network.Lantern
         public List<LanternTargetInfo> m_TargetInfo = new List<LanternTargetInfo>();
         public List<LanternPieceRewardInfo> m_PieceRewardList = new List<LanternPieceRewardInfo>();
 
-        public GameMsg_S2C_LanternStageEnd() : base(8226)
+        public GameMsg_S2C_LanternStageEnd() : base((ushort)CMD.CMD_LANTERN_STAGE_END)
         {
         }
 
@@ -861,7 +861,7 @@ namespace PrideLor.Client.Network.Lantern
         public int m_nInviteCount = 0;
         public List<uint> m_ListInvalidFriendID = new List<uint>();
 
-        public GameMsg_S2C_RefreshFriendInviteInfo() : base(8234)
+        public GameMsg_S2C_RefreshFriendInviteInfo() : base((ushort)CMD.CMD_GET_INVITE_PLAYER_LIST_SUC)
         {
         }
 
@@ -903,7 +903,7 @@ namespace PrideLor.Client.Network.Lantern
         public byte m_MyBestZone = 0;
         public byte m_MyBestStage = 0;
 
-        public GameMsg_S2C_RefreshMyLanternRank() : base(8215)
+        public GameMsg_S2C_RefreshMyLanternRank() : base((ushort)CMD.CMD_REFRESH_MY_LANTERN_RANK)
         {
         }
 
@@ -992,7 +992,7 @@ namespace PrideLor.Client.Network.Lantern
         public byte m_StoryType = 0;
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_RequestLanternStoryFail() : base(8197)
+        public GameMsg_S2C_RequestLanternStoryFail() : base((ushort)GameMsgType.MSG_S2C_RequestLanternStoryFail)
         {
         }
 
@@ -1027,7 +1027,7 @@ namespace PrideLor.Client.Network.Lantern
         public List<byte> m_NpcList = new List<byte>();
         public List<LanternStroyInfo> m_LineList = new List<LanternStroyInfo>();
 
-        public GameMsg_S2C_RequestLanternStoryRes() : base(8196)
+        public GameMsg_S2C_RequestLanternStoryRes() : base((ushort)GameMsgType.MSG_S2C_RequestLanternStoryRes)
         {
         }
 
@@ -1085,7 +1085,7 @@ namespace PrideLor.Client.Network.Lantern
         public List<LanternPictureInfo> m_MainPicNameList = new List<LanternPictureInfo>();
         public List<LanternInstanceZoneBriefInfo> m_MainStageList = new List<LanternInstanceZoneBriefInfo>();
 
-        public GameMsg_S2C_RequestMainStageListRes() : base(8228)
+        public GameMsg_S2C_RequestMainStageListRes() : base((ushort)GameMsgType.MSG_S2C_RequestMainStageListRes)
         {
         }
 
@@ -1139,7 +1139,7 @@ namespace PrideLor.Client.Network.Lantern
         public List<LanternPictureInfo> m_ThemedPicNameList = new List<LanternPictureInfo>();
         public List<LanternInstanceZoneBriefInfo> m_ThemedStageList = new List<LanternInstanceZoneBriefInfo>();
 
-        public GameMsg_S2C_RequestThemedStageListRes() : base(8230)
+        public GameMsg_S2C_RequestThemedStageListRes() : base((ushort)GameMsgType.MSG_S2C_RequestThemedStageListRes)
         {
         }
 
@@ -1218,7 +1218,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_RubLanternFail() : base(8209)
+        public GameMsg_S2C_RubLanternFail() : base((ushort)GameMsgType.MSG_S2C_RubLanternFail)
         {
         }
 
@@ -1249,7 +1249,7 @@ namespace PrideLor.Client.Network.Lantern
         public int m_Money = 0;
         public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 
-        public GameMsg_S2C_RubLanternSuc() : base(8208)
+        public GameMsg_S2C_RubLanternSuc() : base((ushort)GameMsgType.MSG_S2C_RubLanternSuc)
         {
         }
 
@@ -1293,7 +1293,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public LanternInstanceZoneCompleteInfo m_ZoneInfo = new LanternInstanceZoneCompleteInfo();
 
-        public GameMsg_S2C_SendInstanceZoneInfo() : base(8199)
+        public GameMsg_S2C_SendInstanceZoneInfo() : base((ushort)GameMsgType.MSG_S2C_SendInstanceZoneInfo)
         {
         }
 
@@ -1319,7 +1319,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_SendInstanceZoneInfoFail() : base(8200)
+        public GameMsg_S2C_SendInstanceZoneInfoFail() : base((ushort)GameMsgType.MSG_S2C_SendInstanceZoneInfoFail)
         {
         }
 
@@ -1348,7 +1348,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public LanternZoneStageCompleteInfo m_StageInfo = new LanternZoneStageCompleteInfo();
 
-        public GameMsg_S2C_SendZoneStageInfo() : base(8202)
+        public GameMsg_S2C_SendZoneStageInfo() : base((ushort)GameMsgType.MSG_S2C_SendZoneStageInfo)
         {
         }
 
@@ -1374,7 +1374,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_SendZoneStageInfoFail() : base(8203)
+        public GameMsg_S2C_SendZoneStageInfoFail() : base((ushort)GameMsgType.MSG_S2C_SendZoneStageInfoFail)
         {
         }
 
@@ -1400,7 +1400,7 @@ namespace PrideLor.Client.Network.Lantern
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_SkipStageFail() : base(8222)
+        public GameMsg_S2C_SkipStageFail() : base((ushort)GameMsgType.MSG_S2C_UpLanternStageFail)
         {
         }
 
@@ -1432,7 +1432,7 @@ namespace PrideLor.Client.Network.Lantern
         public byte m_NewActivedZone = 0;
         public byte m_NewActivedStage = 0;
 
-        public GameMsg_S2C_SkipStageSuc() : base(8221)
+        public GameMsg_S2C_SkipStageSuc() : base((ushort)CMD.CMD_SKIP_STAGE_SUC)
         {
         }
 

@@ -158,7 +158,7 @@ namespace PrideLor.Client.Network.Lantern
         public List<uint> m_MaleDefaultCloth = new List<uint>();
         public List<uint> m_FemaleDefaultCloth = new List<uint>();
         public string m_strError = string.Empty;
-        public GameMsg_S2C_EnterLiveLobbyRes(): base(7682)
+        public GameMsg_S2C_EnterLiveLobbyRes(): base((ushort)CMD.CMD_ENTER_LIVE_LOBBY_SUC)
         {
         }
         /// <summary>
@@ -342,7 +342,7 @@ namespace PrideLor.Client.Network.Lantern
     public class GameMsg_S2C_CreateLiveRoomFail : GameMsgBase
     {
         public string mErrorString = string.Empty;
-        public GameMsg_S2C_CreateLiveRoomFail(): base(7688)
+        public GameMsg_S2C_CreateLiveRoomFail(): base((ushort)EMessage.PT_IC_RETURN_CREATE_LIVE_ROOM_FAIL)
         {
         }
         public override bool doDecode(NetReadBuffer DataIn)
@@ -388,7 +388,7 @@ namespace PrideLor.Client.Network.Lantern
     public class GameMsg_S2C_EnterLiveRoomFail : GameMsgBase
     {
         public string mErrorString = string.Empty;
-        public GameMsg_S2C_EnterLiveRoomFail(): base(7690)
+        public GameMsg_S2C_EnterLiveRoomFail(): base((ushort)EMessage.PT_MP_FC_RESP_HJOIN_ROOM_FAIL)
         {
         }
         public override bool doDecode(NetReadBuffer DataIn)
@@ -600,7 +600,7 @@ namespace PrideLor.Client.Network.Lantern
         public uint m_Score = 0;
         public int m_Place = 0;
         public int m_ScoreRefreshTime = 0;//下次更新时间
-        public GameMsg_S2C_GetMyAuditionScore(): base(7720)
+        public GameMsg_S2C_GetMyAuditionScore(): base((ushort)CMD.CMD_GET_MY_AUDITIONSCORE)
         {
         }
         /// <summary>
@@ -650,7 +650,7 @@ namespace PrideLor.Client.Network.Lantern
 	{
         public string m_strError = string.Empty;
 		public uint m_WaitTime = 0;
-		public GameMsg_S2C_LiveRoomJoinAutitionFail() : base(7722)
+		public GameMsg_S2C_LiveRoomJoinAutitionFail() : base((ushort)EMessage.PT_MP_ACK_JOIN_AUDITION_FAIL)
 		{
 		}
 

@@ -235,7 +235,7 @@ namespace PrideLor.Client.Network.Room
         public byte m_nMode = 0;
         public byte m_nLevel = 0;
         public GameMsg_S2C_ChangeMusicInfoSuc()
-            : base(5168)
+            : base((ushort)CMD.CMD_NOTIFY_MUSIC_INFOS_SUCC)
         { }
     
         public override bool doDecode(NetReadBuffer DataIn)
@@ -503,7 +503,7 @@ namespace PrideLor.Client.Network.Room
         public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
     
         public GameMsg_S2C_RoomReward()
-            : base(5186)
+            : base((ushort)CMD.CMD_GET_ROOM_END_REWARD)
         {
                 
         }
@@ -563,7 +563,7 @@ namespace PrideLor.Client.Network.Room
         public List<RoleRoomTeamInfo> m_ListRoleRoomTeamInfo = new List<RoleRoomTeamInfo>();       //房间人员信息
 
         public GameMsg_S2C_UpdateWholeRoomTeamInfo()
-            : base(5194)
+            : base((ushort)CMD.CMD_NOTIFY_UPDATE_WHOLE_ROOMTEAM_INFO)
         {            
         }
 
@@ -658,7 +658,7 @@ namespace PrideLor.Client.Network.Room
         public List<HeartBeatMarkInfo> m_HeartBeatMarkInfo = new List<HeartBeatMarkInfo>();
 
         public GameMsg_S2C_UpdateHeartBeatMark()
-            : base(5200)
+            : base((ushort)CMD.CMD_SET_HEARTBEAT_MARK)
         {            
         }
         public override bool doDecode(NetReadBuffer DataIn)

@@ -11,7 +11,7 @@ namespace PrideLor.Client.Network.Room
         public byte m_nRoleRoomPos = 0;
         public byte m_nRoleRoomState = 0;
 
-        public GameMsg_S2C_ChangeRoleRoomStateSuc() : base(5174)
+        public GameMsg_S2C_ChangeRoleRoomStateSuc() : base((ushort)CMD.CMD_NOTIFY_CHANGE_STATE_SUCC)
         {
         }
 
@@ -129,7 +129,7 @@ namespace PrideLor.Client.Network.Room
         public byte m_nRoleRoomPos = 0;
         public byte m_nRoomPosState = 0;
 
-        public GameMsg_S2C_ChangeRoomPosStateSuc() : base(5162)
+        public GameMsg_S2C_ChangeRoomPosStateSuc() : base((ushort)CMD.CMD_NOTIFY_OPEN_CLOSE_SLOT_SUCC)
         {
         }
 
@@ -174,7 +174,7 @@ namespace PrideLor.Client.Network.Room
     {
         public byte m_nColor = 0;
 
-        public GameMsg_S2C_ChangeRoomColor() : base(5201)
+        public GameMsg_S2C_ChangeRoomColor() : base((ushort)CMD.CMD_CHANGE_ROOM_COLOR_SUC)
         {
         }
 
@@ -226,7 +226,7 @@ namespace PrideLor.Client.Network.Room
         public uint[] m_szDanceTeamMark = new uint[0];
         public List<HeartBeatMarkInfo> m_HeartBeatMarkInfo = new List<HeartBeatMarkInfo>();
 
-        public GameMsg_S2C_EndRoomSuc() : base(5144)
+        public GameMsg_S2C_EndRoomSuc() : base((ushort)S2CRoomMsgId.RoomEnd)
         {
         }
 
@@ -423,7 +423,7 @@ namespace PrideLor.Client.Network.Room
     {
         public byte m_TeamType = 0;
 
-        public GameMsg_S2C_JoinRoomTeamSuc() : base(5191)
+        public GameMsg_S2C_JoinRoomTeamSuc() : base((ushort)CMD.CMD_JOIN_ROOM_TEAM_RESULT)
         {
         }
 
@@ -526,7 +526,7 @@ namespace PrideLor.Client.Network.Room
         public byte m_nOldHostState = 0;
         public string m_strRoomPwd = string.Empty;
 
-        public GameMsg_S2C_PromoteRoomOwnerSuc() : base(5181)
+        public GameMsg_S2C_PromoteRoomOwnerSuc() : base((ushort)CMD.CMD_SET_HOST_SUCC)
         {
         }
 
@@ -666,7 +666,7 @@ namespace PrideLor.Client.Network.Room
 
     public class GameMsg_S2C_StartRoomSuc : GameMsgBase
     {
-        public GameMsg_S2C_StartRoomSuc() : base(5141)
+        public GameMsg_S2C_StartRoomSuc() : base((ushort)CMD.CMD_NOTIFY_START_SUCC)
         {
         }
 
@@ -695,7 +695,7 @@ namespace PrideLor.Client.Network.Room
     {
         public byte m_TeamType = 0;
 
-        public GameMsg_S2C_SwitchRoomTeamModeSuc() : base(5188)
+        public GameMsg_S2C_SwitchRoomTeamModeSuc() : base((ushort)CMD.CMD_SWITCH_ROOMTEAM_MODE_RES)
         {
         }
 
@@ -740,7 +740,7 @@ namespace PrideLor.Client.Network.Room
         public uint m_nMark = 0;
         public int m_nSpecial = 0;
 
-        public GameMsg_S2C_SyncRoundMark() : base(5177)
+        public GameMsg_S2C_SyncRoundMark() : base((ushort)S2CRoomMsgId.SyncRoundMark)
         {
         }
 
@@ -780,7 +780,7 @@ namespace PrideLor.Client.Network.Room
         public uint m_nMark = 0;
         public int m_nSpecial = 0;
 
-        public GameMsg_S2C_SyncEffectState() : base(5183)
+        public GameMsg_S2C_SyncEffectState() : base((ushort)S2CRoomMsgId.SyncEffectState)
         {
         }
 
@@ -827,7 +827,7 @@ namespace PrideLor.Client.Network.Room
     {
         public RoleRoomTeamInfo m_RoleTeamInfo = new RoleRoomTeamInfo();
 
-        public GameMsg_S2C_UpdateRoleRoomTeamInfo() : base(5193)
+        public GameMsg_S2C_UpdateRoleRoomTeamInfo() : base((ushort)CMD.CMD_NOTIFY_UPDATE_ROLE_ROOMTEAM_INFO)
         {
         }
 
