@@ -10,7 +10,7 @@ namespace PrideLor.Client.Network.Medal
     {
         public List<MedalConditionInfo> m_listConditionInfo = new List<MedalConditionInfo>();
 
-        public GameMSg_S2C_GetMedalConditionInfo() : base(9476)
+        public GameMSg_S2C_GetMedalConditionInfo() : base((ushort)CMD.CMD_GET_MEDAL_CONDITION_PROTOCOL)
         {
         }
 
@@ -50,7 +50,7 @@ namespace PrideLor.Client.Network.Medal
     {
         public List<int> m_listIDs = new List<int>();
 
-        public GameMSg_S2C_SetMedalShow() : base(9482)
+        public GameMSg_S2C_SetMedalShow() : base((ushort)CMD.CMD_GET_MEDALCOMMON_PROTOCOL_SHOW)
         {
         }
 
@@ -88,7 +88,7 @@ namespace PrideLor.Client.Network.Medal
     {
         public List<MedalInfo> m_listInfos = new List<MedalInfo>();
 
-        public GameMsg_S2C_GetMedalInfo() : base(9474)
+        public GameMsg_S2C_GetMedalInfo() : base((ushort)CMD.CMD_GET_MEDALINFO_PROTOCOL)
         {
         }
 
@@ -136,7 +136,7 @@ namespace PrideLor.Client.Network.Medal
     {
         public List<MedalExchangeItemInfo> m_listExchangeInfos = new List<MedalExchangeItemInfo>();
 
-        public GameMsg_S2C_MedalExchangeInfo() : base(9480)
+        public GameMsg_S2C_MedalExchangeInfo() : base((ushort)CMD.CMD_GET_MEDALCOMMON_PROTOCOL_EXCHANGE)
         {
         }
 
@@ -176,7 +176,7 @@ namespace PrideLor.Client.Network.Medal
     {
         public List<MedalInfoCardKeys> m_listKeys = new List<MedalInfoCardKeys>();
 
-        public GameMsg_S2C_MedalHandBook() : base(9478)
+        public GameMsg_S2C_MedalHandBook() : base((ushort)CMD.CMD_GET_MEDALCOMMON_PROTOCOL_LIBRARY)
         {
         }
 
@@ -258,7 +258,7 @@ namespace PrideLor.Client.Network.Medal
         public byte m_nMedalType = 0;
         public int m_nMedalID = 0;
 
-        public GameMsg_S2C_Medal_Exchange() : base(9484)
+        public GameMsg_S2C_Medal_Exchange() : base((ushort)MEDAL_NetMessages.MSG_MEDAL_EXCHANGE)
         {
         }
 
@@ -293,7 +293,7 @@ namespace PrideLor.Client.Network.Medal
         public byte m_nMedalType = 0;
         public int m_nMedalID = 0;
 
-        public GameMsg_S2C_Medal_GetConditionReward() : base(9488)
+        public GameMsg_S2C_Medal_GetConditionReward() : base((ushort)MEDAL_NetMessages.MSG_MEDAL_GET_CONDITION_REWARD)
         {
         }
 
@@ -326,7 +326,7 @@ namespace PrideLor.Client.Network.Medal
     {
         public List<int> m_listOnShow = new List<int>();
 
-        public GameMsg_S2C_Medal_Init() : base(9489)
+        public GameMsg_S2C_Medal_Init() : base((ushort)CMD.CMD_PROTOCOL_INIT)
         {
         }
 
@@ -365,7 +365,7 @@ namespace PrideLor.Client.Network.Medal
         public uint m_nRoleID = 0;
         public MedalDisplayInfo m_displayInfo = new MedalDisplayInfo();
 
-        public GameMsg_S2C_SyncMedalInfoToOthers() : base(9490)
+        public GameMsg_S2C_SyncMedalInfoToOthers() : base((ushort)MEDAL_NetMessages.MSG_S2C_SyncMedalInfoToOthers)
         {
         }
 

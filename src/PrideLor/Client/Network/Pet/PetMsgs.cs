@@ -10,7 +10,7 @@ namespace PrideLor.Client.Network.Pet
         public uint m_nRoleID = 0;
         public List<ushort> m_ListPetSkillID = new List<ushort>();
 
-        public GameMsg_S2C_CastPetDanceSkill() : base(9266)
+        public GameMsg_S2C_CastPetDanceSkill() : base((ushort)CMD.CMD_REQ_CAST_PET_DANCESKILL)
         {
         }
 
@@ -50,7 +50,7 @@ namespace PrideLor.Client.Network.Pet
     {
         public List<PetBaseInfo> m_listPet = new List<PetBaseInfo>();
 
-        public GameMsg_S2C_GetPetLibraryListRes() : base(9261)
+        public GameMsg_S2C_GetPetLibraryListRes() : base((ushort)NetMsgID.PetGetLibraryBaseInfoRes)
         {
         }
 
@@ -91,7 +91,7 @@ namespace PrideLor.Client.Network.Pet
         public uint m_nRoleID = 0;
         public List<ushort> m_listPetType = new List<ushort>();
 
-        public GameMsg_S2C_GetPetLibraryTypeListRes() : base(9259)
+        public GameMsg_S2C_GetPetLibraryTypeListRes() : base((ushort)GameMsgType.MSG_S2C_Pet_GetPetLibraryTypeListRes)
         {
         }
 
@@ -131,7 +131,7 @@ namespace PrideLor.Client.Network.Pet
     {
         public int m_nErrorCode = 0;
 
-        public GameMsg_S2C_PetExchangeRes() : base(9257)
+        public GameMsg_S2C_PetExchangeRes() : base((ushort)CMD.CMD_MERGE_EXCHANGERESULT_RES)
         {
         }
 
@@ -161,7 +161,7 @@ namespace PrideLor.Client.Network.Pet
         public ushort m_nPetCount = 0;
         public List<PetExchangeMsgInfos> m_listExchangeInfos = new List<PetExchangeMsgInfos>();
 
-        public GameMsg_S2C_PetGetExchangeListRes() : base(9255)
+        public GameMsg_S2C_PetGetExchangeListRes() : base((ushort)CMD.CMD_GET_EXCHANGE_CURPAGE_RES)
         {
         }
 
@@ -232,7 +232,7 @@ namespace PrideLor.Client.Network.Pet
     {
         public PlayerPetSkill m_nPetSkillInfo = null;
 
-        public GameMsg_S2C_RefreshPetSkillList() : base(9269)
+        public GameMsg_S2C_RefreshPetSkillList() : base((ushort)CMD.SYNC_SKILL_INFO)
         {
         }
 
@@ -277,7 +277,7 @@ namespace PrideLor.Client.Network.Pet
         public byte m_nResetMoneyType = 0;
         public uint m_nResetMoneyCount = 0;
 
-        public GameMsg_S2C_RequestResetSkillsRes() : base(9253)
+        public GameMsg_S2C_RequestResetSkillsRes() : base((ushort)CMD.CMD_GET_RESET_RES)
         {
         }
 
@@ -345,7 +345,7 @@ namespace PrideLor.Client.Network.Pet
         public ushort m_nTrainingSkillID = 0;
         public PetSkillInfo m_NewSkillInfo = new PetSkillInfo();
 
-        public GameMsg_S2C_RequestTrainingSkillRes() : base(9251)
+        public GameMsg_S2C_RequestTrainingSkillRes() : base((ushort)NetMsgID.PetRequestTrainingSkillRes)
         {
         }
 
@@ -437,7 +437,7 @@ namespace PrideLor.Client.Network.Pet
         public uint m_nRoleID = 0;
         public byte m_nPetEmotionType = 0;
 
-        public GameMsg_S2C_SyncPetDanceEmotion() : base(9265)
+        public GameMsg_S2C_SyncPetDanceEmotion() : base((ushort)S2CPetMsgId.SyncPetDanceEmotion)
         {
         }
 
