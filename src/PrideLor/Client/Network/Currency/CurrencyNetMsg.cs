@@ -14,7 +14,7 @@ namespace PrideLor.Client.Network.Currency
         /// </summary>
         public List<byte> m_ListCurrency = new List<byte>();
 
-        public GameMsg_S2C_AllowCurrencyList() : base(280)
+        public GameMsg_S2C_AllowCurrencyList() : base((ushort)CMD.CMD_GET_ALLOW_CURRENCY_LIST)
         {
         }
 
@@ -99,7 +99,7 @@ namespace PrideLor.Client.Network.Currency
         public bool m_RechargeBlacklist= true;        // true 可以充值    false 不可以充值
 
         public GameMsg_S2C_ValidChargeDevice()
-            : base(282)
+            : base((ushort)CMD.CMD_VALID_CHARGE_DEVICE)
         {
         }
 

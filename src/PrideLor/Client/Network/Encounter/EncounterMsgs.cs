@@ -11,7 +11,7 @@ namespace PrideLor.Client.Network.Encounter
         public int m_Money = 0;
         public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 
-        public GameMsg_S2C_GetEncounterReward() : base(6744)
+        public GameMsg_S2C_GetEncounterReward() : base((ushort)CMD.CMD_GET_ENCOUNTER_REWARD)
         {
         }
 
@@ -79,7 +79,7 @@ namespace PrideLor.Client.Network.Encounter
     {
         public RoomWholeInfo m_RoomInfo = new RoomWholeInfo();
 
-        public GameMsg_S2C_RequestEncounterMatchSuc() : base(6736)
+        public GameMsg_S2C_RequestEncounterMatchSuc() : base((ushort)CMD.CMD_ENTER_ENCOUNTER_SUC)
         {
         }
 
@@ -134,7 +134,7 @@ namespace PrideLor.Client.Network.Encounter
     {
         public int m_PhotoIndex = 0;
 
-        public GameMsg_S2C_SendEncounterTakePhotoSuc() : base(6741)
+        public GameMsg_S2C_SendEncounterTakePhotoSuc() : base((ushort)CMD.CMD_ENCOUNTER_TAKE_PHOTO_SUC)
         {
         }
 

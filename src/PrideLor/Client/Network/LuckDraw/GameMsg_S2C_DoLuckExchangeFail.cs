@@ -7,7 +7,7 @@ namespace PrideLor.Client.Network.LuckDraw
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_DoLuckExchangeFail() : base(1396)
+        public GameMsg_S2C_DoLuckExchangeFail() : base((ushort)GameMsgType.MSG_S2C_DoLuckExchangeFail)
         {
         }
 

@@ -7,7 +7,7 @@ namespace PrideLor.Client.Network.MonthCard
     {
         public byte m_errorTypes = 0;
 
-        public GameMsg_S2C_DredgeMonthCardFail() : base(8712)
+        public GameMsg_S2C_DredgeMonthCardFail() : base((ushort)CMD.CMD_DREDGE_MONTH_CARD_FAIL)
         {
         }
 
@@ -36,7 +36,7 @@ namespace PrideLor.Client.Network.MonthCard
     {
         public uint m_nRemainDays = 0;
 
-        public GameMsg_S2C_DredgeMonthCardSuc() : base(8711)
+        public GameMsg_S2C_DredgeMonthCardSuc() : base((ushort)CMD.CMD_DREDGE_MONTH_CARD_SUC)
         {
         }
 
@@ -62,7 +62,7 @@ namespace PrideLor.Client.Network.MonthCard
     {
         public byte m_errorTypes = 0;
 
-        public GameMsg_S2C_GetMonthCardRewardsFail() : base(8709)
+        public GameMsg_S2C_GetMonthCardRewardsFail() : base((ushort)CMD.CMD_GET_REWARD_NOTIFY_MONTH_CARD_FAIL)
         {
         }
 
@@ -91,7 +91,7 @@ namespace PrideLor.Client.Network.MonthCard
     {
         public bool m_GetGift = false;
 
-        public GameMsg_S2C_GetMonthCardRewardsSuc() : base(8708)
+        public GameMsg_S2C_GetMonthCardRewardsSuc() : base((ushort)CMD.CMD_GET_REWARD_NOTIFY_MONTH_CARD_SUC)
         {
         }
 
@@ -117,7 +117,7 @@ namespace PrideLor.Client.Network.MonthCard
     {
         public byte m_errorTypes = 0;
 
-        public GameMsg_S2C_RenewMonthCardFail() : base(8715)
+        public GameMsg_S2C_RenewMonthCardFail() : base((ushort)CMD.CMD_RENEW_MONTH_CARD_FAIL)
         {
         }
 
@@ -146,7 +146,7 @@ namespace PrideLor.Client.Network.MonthCard
     {
         public uint m_nRemainDays = 0;
 
-        public GameMsg_S2C_RenewMonthCardSuc() : base(8714)
+        public GameMsg_S2C_RenewMonthCardSuc() : base((ushort)CMD.CMD_RENEW_MONTH_CARD_SUC)
         {
         }
 

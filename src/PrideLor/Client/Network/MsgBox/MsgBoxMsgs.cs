@@ -10,7 +10,7 @@ namespace PrideLor.Client.Network.MsgBox
         public byte m_nMsgType = 0;
         public InfoCenterTranFull m_keyInfo = new InfoCenterTranFull();
 
-        public GameMsg_S2C_InfoCenterChange() : base(8451)
+        public GameMsg_S2C_InfoCenterChange() : base((ushort)CMD.CMD_INFORMATION_CENTER_CHANGE)
         {
         }
 
@@ -42,7 +42,7 @@ namespace PrideLor.Client.Network.MsgBox
         public int m_nError = 0;
         public List<InfoCenterTranFull> m_listInfos = new List<InfoCenterTranFull>();
 
-        public GameMsg_S2C_InfoCenterGetIDRes() : base(8453)
+        public GameMsg_S2C_InfoCenterGetIDRes() : base((ushort)GameMsgType.Msg_S2C_InfoCenterGetIDRes)
         {
         }
 

@@ -40,7 +40,7 @@ namespace PrideLor.Client.Network.Puzzle
         public int m_PieceIndex = 0;
         public uint m_CompleteTime = 0;
 
-        public GameMsg_S2C_FillPuzzleSuc() : base(6714)
+        public GameMsg_S2C_FillPuzzleSuc() : base((ushort)CMD.CMD_FILL_PUZZLE_SUC)
         {
         }
 
@@ -73,7 +73,7 @@ namespace PrideLor.Client.Network.Puzzle
     {
         public List<PuzzleInfo> m_PuzzleList = new List<PuzzleInfo>();
 
-        public GameMsg_S2C_SyncPuzzleData() : base(6712)
+        public GameMsg_S2C_SyncPuzzleData() : base((ushort)CMD.CMD_GET_PUZZLE_DATA)
         {
         }
 

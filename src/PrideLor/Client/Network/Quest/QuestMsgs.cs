@@ -12,7 +12,7 @@ namespace PrideLor.Client.Network.Quest
         public byte m_nState = 0;
         public List<QuestTargetSend> m_listTarget = new List<QuestTargetSend>();
 
-        public GameMsg_S2C_AcceptQuestResult() : base(1545)
+        public GameMsg_S2C_AcceptQuestResult() : base((ushort)GameMsgType.MSG_S2C_AcceptQuestResult)
         {
         }
 
@@ -88,7 +88,7 @@ namespace PrideLor.Client.Network.Quest
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetFresherQuestRewardFail() : base(1552)
+        public GameMsg_S2C_GetFresherQuestRewardFail() : base((ushort)GameMsgType.MSG_S2C_GetFresherQuestRewardFail)
         {
         }
 
@@ -117,7 +117,7 @@ namespace PrideLor.Client.Network.Quest
     {
         public ushort m_nQuestID = 0;
 
-        public GameMsg_S2C_GetFresherQuestRewardSuc() : base(1551)
+        public GameMsg_S2C_GetFresherQuestRewardSuc() : base((ushort)GameMsgType.MSG_S2C_GetFresherQuestRewardSuc)
         {
         }
 
@@ -147,7 +147,7 @@ namespace PrideLor.Client.Network.Quest
         public ushort m_nCount = 0;
         public List<QuestInfo> m_questList = new List<QuestInfo>();
 
-        public GameMsg_S2C_GetQuestList() : base(1543)
+        public GameMsg_S2C_GetQuestList() : base((ushort)GameMsgType.MSG_S2C_GetQuestListResult)
         {
         }
 
@@ -190,7 +190,7 @@ namespace PrideLor.Client.Network.Quest
         public int m_nResult = 0;
         public ushort m_nQuestID = 0;
 
-        public GameMsg_S2C_GetQuestRewardResult() : base(1544)
+        public GameMsg_S2C_GetQuestRewardResult() : base((ushort)GameMsgType.MSG_S2C_GetQuestRewardResult)
         {
         }
 
@@ -221,7 +221,7 @@ namespace PrideLor.Client.Network.Quest
     {
         public Dictionary<ushort,ushort> m_QuestState = new Dictionary<ushort,ushort>();
 
-        public GameMsg_S2C_GetQuestStateRes() : base(1557)
+        public GameMsg_S2C_GetQuestStateRes() : base((ushort)GameMsgType.MSG_S2C_GetQuestStateRes)
         {
         }
 
@@ -262,7 +262,7 @@ namespace PrideLor.Client.Network.Quest
         public ushort m_nQuestID = 0;
         public byte m_nState = 0;
 
-        public GameMsg_S2C_QuestStateChange() : base(1542)
+        public GameMsg_S2C_QuestStateChange() : base((ushort)CMD.CMD_QUEST_STATE_CHANGED)
         {
         }
 
@@ -294,7 +294,7 @@ namespace PrideLor.Client.Network.Quest
         public ushort m_CurrentQuest = 0;
         public List<QuestInfo> m_questList = new List<QuestInfo>();
 
-        public GameMsg_S2C_SendFresherQuest() : base(1549)
+        public GameMsg_S2C_SendFresherQuest() : base((ushort)GameMsgType.MSG_S2C_SendFresherQuest)
         {
         }
 
@@ -336,7 +336,7 @@ namespace PrideLor.Client.Network.Quest
     {
         public byte[] m_szQuestBinData = null;
 
-        public GameMsg_S2C_SendQuestNewStaticBinData() : base(1554)
+        public GameMsg_S2C_SendQuestNewStaticBinData() : base((ushort)CMD.CMD_REV_QUEST_NEW_BIN_DATA)
         {
         }
 
@@ -365,7 +365,7 @@ namespace PrideLor.Client.Network.Quest
     {
         public byte[] m_szQuestBinData = null;
 
-        public GameMsg_S2C_SendQuestStaticBinData() : base(1546)
+        public GameMsg_S2C_SendQuestStaticBinData() : base((ushort)CMD.CMD_REV_QUEST_BIN_DATA)
         {
         }
 
@@ -394,7 +394,7 @@ namespace PrideLor.Client.Network.Quest
     {
         public ushort m_nCount = 0;
 
-        public GameMsg_S2C_UnRewardFresherQuest() : base(1553)
+        public GameMsg_S2C_UnRewardFresherQuest() : base((ushort)CMD.CMD_UNREWARD_FRESHER_QUEST)
         {
         }
 

@@ -11,7 +11,7 @@ namespace PrideLor.Client.Network.Ranking
         public ushort CurrentPage = 0;
         public List<CRankingTypeInfo> RankingTypeInfos = new List<CRankingTypeInfo>();
 
-        public GameMsg_S2C_GetRankingTypesSuc() : base(5634)
+        public GameMsg_S2C_GetRankingTypesSuc() : base((ushort)GameMsgType.MSG_S2C_GetRankingTypesSuc)
         {
         }
 

@@ -47,7 +47,7 @@ namespace PrideLor.Client.Network.Share
         public string m_strTip = string.Empty;
 
         public GameMsg_S2C_SocialShare()
-            : base(6747)
+            : base((ushort)CMD.CMD_SOCIAL_SHARE)
         {
         }
 
@@ -132,7 +132,7 @@ namespace PrideLor.Client.Network.Share
             = new List<RewardItemAndMoney>();
 
         public GameMsg_S2C_ActivitySocialShare()
-            : base(6749)
+            : base((ushort)CMD.NMSC_ACTIVITY_SOCIALSHARE)
         {
         }
 
@@ -175,7 +175,7 @@ namespace PrideLor.Client.Network.Share
         public bool m_bCanDoFirstShare;
 
         public GameMsg_S2C_CanSocialShareFirst()
-            : base(6750)
+            : base((ushort)GameMsgType.MSG_S2C_CAN_SOCIALSHARE_FIRST)
         {
         }
 

@@ -61,7 +61,7 @@ namespace PrideLor.Client.Network.SignIn
         public ushort m_nDays;
 
         public GameMsg_S2C_GetCheckInInfoResult()
-            : base(6403)
+            : base((ushort)GameMsgType.MSG_S2C_GetCheckInInfoResult)
         { }
 
 
@@ -119,7 +119,7 @@ namespace PrideLor.Client.Network.SignIn
         public uint m_nBindCoin;
 
         public GameMsg_S2C_CheckInSuc()
-            : base(6404)
+            : base((ushort)GameMsgType.MSG_S2C_CheckInSuc)
         { }
 
 
@@ -158,7 +158,7 @@ namespace PrideLor.Client.Network.SignIn
         public uint m_ErrorId;
 
         public GameMsg_S2C_CheckInFail()
-            : base(6405)
+            : base((ushort)GameMsgType.MSG_S2C_CheckInFail)
         { }
 
 
@@ -185,7 +185,7 @@ namespace PrideLor.Client.Network.SignIn
 	public class GameMsg_S2C_GetCheckInVipReissue : GameMsgBase
 	{
 		public GameMsg_S2C_GetCheckInVipReissue()
-			: base(6406)
+			: base((ushort)CMD.CMD_CHECKIN_REISSUE)
 		{ }
 		
 		

@@ -9,7 +9,7 @@ namespace PrideLor.Client.Network.VIP
         public bool m_bIsVIP = false;
         public ushort m_nVIPLevel = 0;
 
-        public GameMSG_S2C_NotifyRoleVIPInfoChanged() : base(6159)
+        public GameMSG_S2C_NotifyRoleVIPInfoChanged() : base((ushort)CMD.CMD_NOTIFY_ROLE_VIP_INFO_CHANGED)
         {
         }
 
@@ -42,7 +42,7 @@ namespace PrideLor.Client.Network.VIP
     {
         public byte m_nFrom = 0;
 
-        public GameMsg_S2C_GetOpenVipFrom() : base(6163)
+        public GameMsg_S2C_GetOpenVipFrom() : base((ushort)CMD.NMSC_GET_OPEN_VIP_FROM)
         {
         }
 
