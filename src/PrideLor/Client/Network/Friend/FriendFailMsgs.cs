@@ -4,7 +4,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_AcceptApplicationFail() : base(2321)
+        public GameMsg_S2C_AcceptApplicationFail() : base((ushort)CMD.CMD_FRIEND_ACCEPT_FAIL)
         {
         }
 
@@ -56,7 +56,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_AddBlackListFail() : base(2328)
+        public GameMsg_S2C_AddBlackListFail() : base((ushort)CMD.CMD_BLACK_ADD_FAIL)
         {
         }
 
@@ -82,7 +82,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_GetBlackOnlineInfoFai() : base(2338)
+        public GameMsg_S2C_GetBlackOnlineInfoFai() : base((ushort)GameMsgType.MSG_S2C_GetBlackListOnlineInfoFail)
         {
         }
 
@@ -108,7 +108,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_RefuseApplicaionFail() : base(2323)
+        public GameMsg_S2C_RefuseApplicaionFail() : base((ushort)CMD.CMD_FRIEND_REFUSE_FAIL)
         {
         }
 
@@ -134,7 +134,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_RemoveBlackListFail() : base(2330)
+        public GameMsg_S2C_RemoveBlackListFail() : base((ushort)CMD.CMD_BLACK_REMOVE_FAIL)
         {
         }
 
@@ -160,7 +160,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_RemoveFriendFail() : base(2326)
+        public GameMsg_S2C_RemoveFriendFail() : base((ushort)CMD.CMD_FRIEND_REMOVE_FAIL)
         {
         }
 
@@ -186,7 +186,7 @@ namespace PrideLor.Client.Network.Friend
     {
         public string m_strError = string.Empty;
 
-        public GameMsg_S2C_SendFriendApplyFail() : base(2318)
+        public GameMsg_S2C_SendFriendApplyFail() : base((ushort)CMD.CMD_FRIEND_APPLY_FAIL)
         {
         }
 

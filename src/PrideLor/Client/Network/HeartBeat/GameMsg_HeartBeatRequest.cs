@@ -5,7 +5,7 @@ namespace PrideLor.Client.Network.HeartBeat
     /// </summary>
     public class GameMsg_HeartBeatRequest : GameMsgBase
     {
-        public GameMsg_HeartBeatRequest() : base(275)
+        public GameMsg_HeartBeatRequest() : base((ushort)CMD.CMD_HEARTBEAT_REQUEST)
         {
         }
 

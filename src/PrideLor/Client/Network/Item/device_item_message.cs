@@ -479,9 +479,9 @@ namespace PrideLor.Client.Network.Item
         public byte[] m_szExtendItemBinData;
 
         /// <summary>
-        /// This message passes a literal ID to the base instead of an MSGID_GAMESERVER member.
+        /// MSGID_GAMESERVER has no member for this message's id, so the CMD name is used.
         /// </summary>
-        public GameMsg_S2C_SynExtendItemBinData() : base((ushort)1397)
+        public GameMsg_S2C_SynExtendItemBinData() : base((ushort)CMD.CMD_REV_ITEM_SATTIC_DATA)
         {
         }
 

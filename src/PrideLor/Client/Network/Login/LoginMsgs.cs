@@ -56,7 +56,7 @@ namespace PrideLor.Client.Network.Login
         public int nResult = 0;
         public string m_strError = string.Empty;
 
-        public GameMsg_LoginResult() : base(258)
+        public GameMsg_LoginResult() : base((ushort)GameMsgType.MSG_ACCOUNT_LoginResult)
         {
         }
 

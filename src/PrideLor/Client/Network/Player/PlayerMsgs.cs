@@ -23,7 +23,7 @@ namespace PrideLor.Client.Network.Player
         public byte m_nOption = 0;
         public int m_bState = 0;
 
-        public GameMSG_S2C_OptionSettingSuc() : base(1373)
+        public GameMSG_S2C_OptionSettingSuc() : base((ushort)CMD.CMD_OPTION_SETTING_SUC)
         {
         }
 
@@ -54,7 +54,7 @@ namespace PrideLor.Client.Network.Player
     {
         public PlayerSettingInfo m_data = new PlayerSettingInfo();
 
-        public GameMSG_S2C_SendPlayerSetting() : base(1371)
+        public GameMSG_S2C_SendPlayerSetting() : base((ushort)CMD.CMD_GET_PLAYER_SETTING_SUC)
         {
         }
 
@@ -85,7 +85,7 @@ namespace PrideLor.Client.Network.Player
         public byte m_constellation = 0;
         public string m_birthday = string.Empty;
 
-        public GameMsg_S2C_ChangeConstellationRes() : base(1429)
+        public GameMsg_S2C_ChangeConstellationRes() : base((ushort)GameMsgType.MSG_S2C_ChangeConstellationRes)
         {
         }
 
@@ -120,7 +120,7 @@ namespace PrideLor.Client.Network.Player
         public uint m_nRoleId = 0;
         public string m_str = string.Empty;
 
-        public GameMsg_S2C_ChangeRoleName() : base(1350)
+        public GameMsg_S2C_ChangeRoleName() : base((ushort)GameMsgType.MSG_S2C_RefreshChangeRoleName)
         {
         }
 
@@ -155,7 +155,7 @@ namespace PrideLor.Client.Network.Player
         public uint m_nRoleId = 0;
         public string m_str = string.Empty;
 
-        public GameMsg_S2C_ChangeSignature() : base(1352)
+        public GameMsg_S2C_ChangeSignature() : base((ushort)GameMsgType.MSG_S2C_ChangeSignature)
         {
         }
 
@@ -218,7 +218,7 @@ namespace PrideLor.Client.Network.Player
         public byte m_ItemType = 0;
         public uint m_EffectId = 0;
 
-        public GameMsg_S2C_LevelUpEffectResult() : base(1437)
+        public GameMsg_S2C_LevelUpEffectResult() : base((ushort)CMD.CMD_CLOTH_EFFECT_LEVEL_UP_RESULT)
         {
         }
 
@@ -250,7 +250,7 @@ namespace PrideLor.Client.Network.Player
         public uint RoleId = 0;
         public ushort TransformId = 0;
 
-        public GameMsg_S2C_PlayerMotion() : base(1381)
+        public GameMsg_S2C_PlayerMotion() : base((ushort)NetMessages.MSG_PLAYER_MOTION_RESULT)
         {
         }
 
@@ -287,7 +287,7 @@ namespace PrideLor.Client.Network.Player
         public float m_fDirectionX = 0f;
         public float m_fDirectionZ = 0f;
 
-        public GameMsg_S2C_PlayerMoveTo() : base(1377)
+        public GameMsg_S2C_PlayerMoveTo() : base((ushort)CMD.CMD_PLAYER_MOVE_RESULT)
         {
         }
 
@@ -330,7 +330,7 @@ namespace PrideLor.Client.Network.Player
         public uint m_nRoleID = 0;
         public byte m_nMoveType = 0;
 
-        public GameMsg_S2C_PlayerMoveType() : base(1379)
+        public GameMsg_S2C_PlayerMoveType() : base((ushort)CMD.CMD_PLAYER_MOVE_TYPE_RESULT)
         {
         }
 

@@ -47,7 +47,7 @@ namespace PrideLor.Client.Network.SecurityQuiz
         public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
     
         public GameMsg_S2C_SetSecurityQuizSuc()
-            : base(1401)
+            : base((ushort)GameMsgType.MSG_S2C_SetSecurityQuizSuc)
         { }
     
         public override bool doDecode(NetReadBuffer DataIn)
@@ -86,7 +86,7 @@ namespace PrideLor.Client.Network.SecurityQuiz
         public string m_ErrorString = string.Empty;
     
         public GameMsg_S2C_SetSecurityQuizFail()
-            : base(1402)
+            : base((ushort)GameMsgType.MSG_S2C_SetSecurityQuizFail)
         { }
     
         public override bool doDecode(NetReadBuffer DataIn)

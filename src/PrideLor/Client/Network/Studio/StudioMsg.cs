@@ -359,7 +359,7 @@ namespace PrideLor.Client.Network.Studio
 	public class GameMsg_S2C_CreateStudioFail : GameMsgBase {
 		public byte m_ErrorType;
         public GameMsg_S2C_CreateStudioFail()
-            : base(7170)
+            : base((ushort)GameMsgType.MSG_S2C_CreateStudioFail)
         { }
 
 
@@ -447,7 +447,7 @@ namespace PrideLor.Client.Network.Studio
 	{
 		public byte m_ErrorType;
 		public GameMsg_S2C_TryEnterMyStudioFail()
-			:base(7174)
+			:base((ushort)GameMsgType.MSG_S2C_TryEnterMyStudioFail)
 		{ }
 		
 		public override bool doDecode(NetReadBuffer DataIn)
@@ -471,7 +471,7 @@ namespace PrideLor.Client.Network.Studio
 	public class GameMsg_S2C_EnterStudioSuc : GameMsgBase {
 		public StudioMsgInfo m_StudioMsgInfo = new StudioMsgInfo();
 		public GameMsg_S2C_EnterStudioSuc()
-			:base(7176)
+			:base((ushort)CMD.CMD_ENTER_STUDIO_SUC)
         { }
 			
 		/// <summary>
@@ -501,7 +501,7 @@ namespace PrideLor.Client.Network.Studio
 		public StudioMsgPlayer m_PlayerInfo = new StudioMsgPlayer();
 
 		public GameMsg_S2C_EnterStudioPlayer()
-			:base(7178)
+			:base((ushort)CMD.CMD_ENTER_STUDIO_PLAYER)
         { }
 
         /// <summary>
@@ -545,7 +545,7 @@ namespace PrideLor.Client.Network.Studio
 	{
 		public uint m_nRoleID;
 		public GameMsg_S2C_QuitStudioSuc()
-			:base(7180)
+			:base((ushort)CMD.CMD_QUIT_STUDIO_SUC)
 		{ }
 		
 		/// <summary>
@@ -596,7 +596,7 @@ namespace PrideLor.Client.Network.Studio
 	public class GameMsg_S2C_QuitStudioPlayer : GameMsgBase {
 		public uint m_QuitPlayerId;
 		public GameMsg_S2C_QuitStudioPlayer()
-			:base(7182)
+			:base((ushort)CMD.CMD_QUIT_STUDIO_PLAYER)
 		{ }
 		
 		
@@ -705,7 +705,7 @@ namespace PrideLor.Client.Network.Studio
 		public uint m_nInviterId;
 		public string m_strInviterName = string.Empty;
 		public GameMsg_S2C_InviteeStudioNotice()
-			:base(7186)
+			:base((ushort)CMD.CMD_INVITEE_STUDIO_NOTICE)
 		{ }
 		
 		
@@ -762,7 +762,7 @@ namespace PrideLor.Client.Network.Studio
 	public class GameMsg_S2C_InviteeStudioResponseFail : GameMsgBase {
 		public byte m_ErrorType;
 		public GameMsg_S2C_InviteeStudioResponseFail()
-			:base(7188)
+			:base((ushort)CMD.CMD_INVITEE_RESPONSE_FAIL)
 		{ }
 		
 		
