@@ -35,8 +35,8 @@ public partial class MainLogic : NetMonoBehaviour
         //login
         NetObserver.AddNetMsgProcessor(CMD.CMD_CREATE_ROLE_RESULT, new NetMsgProcessor(OnCreateRole));
         NetObserver.AddNetMsgProcessor(CMD.CMD_ENSURE_NICKNAME_RESULT, new NetMsgProcessor(OnRequireRole));
-        // This is the only CMD value cast to int before registering, so AddNetMsgProcessor accepts
-        // a plain int key. The raw ids further down rely on that.
+        // This is the only CMD value cast to int before registering; the int overload it takes gives
+        // the same key as the Enum one. The raw id 2319 further down takes the int overload too.
         NetObserver.AddNetMsgProcessor((int)CMD.CMD_BE_ASKED_FOR, new NetMsgProcessor(OnBeAskedFor));
         NetObserver.AddNetMsgProcessor(CMD.CMD_HEARTBEAT_REQUEST, new NetMsgProcessor(OnHeartBeatRequest));
         //user
@@ -261,9 +261,8 @@ public partial class MainLogic : NetMonoBehaviour
         NetObserver.AddNetMsgProcessor(CMD.CMD_GET_INVITATION_REWARD_SUC, new NetMsgProcessor(OnGetInvitationRewardSuc));
         NetObserver.AddNetMsgProcessor(CMD.CMD_GET_INVITATION_REWARD_FAIL, new NetMsgProcessor(OnGetInvitationRewardFail));
         NetObserver.AddNetMsgProcessor(CMD.CMD_NMSC_UPGRADE_INSTANLLER, new NetMsgProcessor(OnUpgradeInstanller));
-        // Raw numeric id like the one in the friend block above. It is kept apart from the CMD
-        // table, so it must be matched to the server by hand.
-        NetObserver.AddNetMsgProcessor(2339, new NetMsgProcessor(OnGetBlackList));
+        // The black list's id is named in the friend table, PrideLor_MsgId, not in CMD.
+        NetObserver.AddNetMsgProcessor(PrideLor.Client.Network.Friend.PrideLor_MsgId.ID_LD_S2C_BLACK_LIST, new NetMsgProcessor(OnGetBlackList));
 
         //MyDanceGroup
         NetObserver.AddNetMsgProcessor(CMD.CMD_GET_MY_DANCEGROUP_INFO, new NetMsgProcessor(OnGetMyDanceGroupInfo));
