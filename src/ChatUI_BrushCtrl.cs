@@ -44,8 +44,8 @@ public class ChatUI_BrushCtrl : NetMonoBehaviour
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor(784, OnRecvAutoChat);
-		NetObserver.AddNetMsgProcessor(4877, RefreshAfterBuy);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_AUTO_SPEECH_RESPONSE, OnRecvAutoChat);
+		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_MALL_BUYRESULT, RefreshAfterBuy);
 	}
 
 	/// <summary>

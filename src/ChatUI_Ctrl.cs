@@ -139,18 +139,18 @@ public class ChatUI_Ctrl : UIWnd {
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor(776, OnRecvChat);
-        NetObserver.AddNetMsgProcessor(778, OnRecvWhisper);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_RECV_CHAT, OnRecvChat);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_RECV_WHISPER, OnRecvWhisper);
 
-        NetObserver.AddNetMsgProcessor(2327, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2325, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2320, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2332, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2331, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2333, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2334, OnUpdateFriendResult);
-        NetObserver.AddNetMsgProcessor(2335, OnTempPlayerSuc);
-        NetObserver.AddNetMsgProcessor(2336, OnTempPlayerFail);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_BLACK_ADD_SUCC, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_FRIEND_REMOVE_SUC, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_FRIEND_ACCEPT_SUC, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_NOTIFY_HAS_BEEN_ACCEPTED, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_NOTIFY_FRIEND_INFO_CHANGE, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_NOTIFY_FRIEND_REMOVE_PLAYER, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_NOTIFY_BLACK_REMOVE_PLAYER, OnUpdateFriendResult);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_TEMP_PLAYER_SUC, OnTempPlayerSuc);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_TEMP_PLAYER_FAIL, OnTempPlayerFail);
 
         NetObserver.AddNetMsgProcessor(2, OnDisconnect);
 
