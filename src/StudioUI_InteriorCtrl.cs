@@ -65,26 +65,26 @@ public class StudioUI_InteriorCtrl : UIWnd
 		NetObserver.AddNetMsgProcessor(7172, OnCloseStudioFail);
 		NetObserver.AddNetMsgProcessor(7184, OnInviteStudioPlayerSuc);
 		NetObserver.AddNetMsgProcessor(7185, OnInviteStudioPlayerFail);
-		NetObserver.AddNetMsgProcessor(7178, OnEnterPlayer);
-		NetObserver.AddNetMsgProcessor(7182, OnQuitPlayer);
-		NetObserver.AddNetMsgProcessor(7195, OnNotifyPlayerState);
-		NetObserver.AddNetMsgProcessor(7199, OnNotifyChangeStudioState);
-		NetObserver.AddNetMsgProcessor(7208, OnNotifyStudioSoonClose);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_ENTER_STUDIO_PLAYER, OnEnterPlayer);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_QUIT_STUDIO_PLAYER, OnQuitPlayer);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_NotifyStudioPlayerState, OnNotifyPlayerState);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_NotifyChangeStudioState, OnNotifyChangeStudioState);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_NotifyStudioSoonClose, OnNotifyStudioSoonClose);
 		NetObserver.AddNetMsgProcessor(7190, OnKickOutPlayerSuc);
 		NetObserver.AddNetMsgProcessor(7191, OnKickOutPlayerFail);
-		NetObserver.AddNetMsgProcessor(7205, OnChangeCurtainSuc);
-		NetObserver.AddNetMsgProcessor(7206, OnChangeCurtainFail);
-		NetObserver.AddNetMsgProcessor(7207, OnNotifyChangeCurtain);
-		NetObserver.AddNetMsgProcessor(7201, OnChangeMovementSuc);
-		NetObserver.AddNetMsgProcessor(7202, OnChangeMovementFail);
-		NetObserver.AddNetMsgProcessor(7203, OnNotifyChangeMovement);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_ChangeCurtainSuc, OnChangeCurtainSuc);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_ChangeCurtainFail, OnChangeCurtainFail);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_NotifyChangeCurtain, OnNotifyChangeCurtain);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_ChangeMovementSuc, OnChangeMovementSuc);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_ChangeMovementFail, OnChangeMovementFail);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_NotifyChangeMovement, OnNotifyChangeMovement);
 		NetObserver.AddNetMsgProcessor(7193, OnChangePlayerStateSuc);
-		NetObserver.AddNetMsgProcessor(7194, OnChangePlayerStateFail);
-		NetObserver.AddNetMsgProcessor(7197, OnChangeStateSuc);
-		NetObserver.AddNetMsgProcessor(7198, OnChangeStateFail);
-		NetObserver.AddNetMsgProcessor(7214, OnRenewSuc);
-		NetObserver.AddNetMsgProcessor(7215, OnRenewFail);
-		NetObserver.AddNetMsgProcessor(1310, OnGetOtherPlayerInfo);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_StudioChangePlayerStateFail, OnChangePlayerStateFail);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_StudioChangeStateSuc, OnChangeStateSuc);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_StudioChangeStateFail, OnChangeStateFail);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_StudioRenewSuc, OnRenewSuc);
+		NetObserver.AddNetMsgProcessor((int)GameMsgI.S2C_StudioRenewFail, OnRenewFail);
+		NetObserver.AddNetMsgProcessor((int)PrideLor_MsgId.ID_LD_S2C_ASK_PLAYINFO, OnGetOtherPlayerInfo);
 	}
 
 	/// <summary>
