@@ -185,15 +185,15 @@ public class CHeartBeatMatch : CMatchBase {
     {
         // Each server message id is bound to one handler here, and the handlers cast the message
         // to that id's concrete type.
-        NetObserver.AddNetMsgProcessor(5177, OnSyncRoundMark);
-        NetObserver.AddNetMsgProcessor(5144, OnRoomEnd);
-        NetObserver.AddNetMsgProcessor(5183, OnEffectState);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.S2CRoomMsgId.SyncRoundMark, OnSyncRoundMark);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.S2CRoomMsgId.RoomEnd, OnRoomEnd);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.S2CRoomMsgId.SyncEffectState, OnEffectState);
         NetObserver.AddNetMsgProcessor(5195, OnStartSelectTime);
         NetObserver.AddNetMsgProcessor(5196, OnEndSelectTime);
         NetObserver.AddNetMsgProcessor(5197, OnSelectPartner);
-        NetObserver.AddNetMsgProcessor(5200, OnRefreshHeartBeatMark);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.CMD.CMD_SET_HEARTBEAT_MARK, OnRefreshHeartBeatMark);
 
-        NetObserver.AddNetMsgProcessor(9265, OnSyncPetEmotion);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.S2CPetMsgId.SyncPetDanceEmotion, OnSyncPetEmotion);
     }
 
     private void SetMatchEvent()
