@@ -356,7 +356,7 @@ public class Pet_FeedingWnd : UIWnd
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor(9249, OnGetFeedingRes);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_FEEDING_RES, OnGetFeedingRes);
     }
 
     void Update()

@@ -32,8 +32,8 @@ public class Pet_PetInfoListControl : NetMonoBehaviour
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor(9231, OnMsg_PetListRes);
-		NetObserver.AddNetMsgProcessor(9233, OnMsg_UnlockGridRes);
+		NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.Protocol.MSG_REQUEST_MY_PET_LIST_RESPONSE, OnMsg_PetListRes);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_UNLOCK_PET_GRID, OnMsg_UnlockGridRes);
 	}
 
 	// A hidden list waits for no page: the answer to another window's list is not its own.

@@ -117,7 +117,7 @@ public class Pet_SkillResetControl : NetMonoBehaviour
     private void Start()
     {
         // Handler for the reset-skills reply, registered by message ID.
-        NetObserver.AddNetMsgProcessor(9253, OnGetResetSkillRes);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_RESET_RES, OnGetResetSkillRes);
     }
 
     //收到重置技能的回复
