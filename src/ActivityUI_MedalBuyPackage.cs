@@ -44,8 +44,8 @@ public class ActivityUI_MedalBuyPackage : NetMonoBehaviour
 	void Start()
 	{
 		// Handlers are registered in Start, so messages arriving before then are not handled here.
-		NetObserver.AddNetMsgProcessor(9474, OnMsg_GetMedalInfo);
-		NetObserver.AddNetMsgProcessor(6761, OnMsg_BuyItemGotMedalRewardSuc);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_MEDALINFO_PROTOCOL, OnMsg_GetMedalInfo);
+		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequestBuyItemGotMedalRewardSuc, OnMsg_BuyItemGotMedalRewardSuc);
 	}
 
 	void OnMsg_BuyItemGotMedalRewardSuc(GameMsgBase msg)

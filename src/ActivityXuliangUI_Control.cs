@@ -40,13 +40,13 @@ public class ActivityXuliangUI_Control : UIWnd
     {
         // Start runs once per component, so these handlers are added once even though OnShowWnd
         // can run on every show.
-        NetObserver.AddNetMsgProcessor(6700, OnGetGiftSuc);
-        NetObserver.AddNetMsgProcessor(6701, OnGetGiftFail);
-        NetObserver.AddNetMsgProcessor(6703, OnWishSuc);
-        NetObserver.AddNetMsgProcessor(6704, OnWishFail);
-        NetObserver.AddNetMsgProcessor(7170, OnStudioCreateFail);
-        NetObserver.AddNetMsgProcessor(7174, OnTryEnterMyStudioFail);
-        NetObserver.AddNetMsgProcessor(6736, OnEncounterMatchSuc);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetFestivalGiftSuc, OnGetGiftSuc);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetFestivalGiftFail, OnGetGiftFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_FestivalWishSuc, OnWishSuc);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_FestivalWishFail, OnWishFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_CreateStudioFail, OnStudioCreateFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_TryEnterMyStudioFail, OnTryEnterMyStudioFail);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_ENTER_ENCOUNTER_SUC, OnEncounterMatchSuc);
         NetObserver.AddNetMsgProcessor(6737, OnEncounterMatchFail);
     }
 

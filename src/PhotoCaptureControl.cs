@@ -86,8 +86,8 @@ public class PhotoCaptureControl : NetMonoBehaviour
         }
 
         // Either of these server messages refreshes the share row and the reward label.
-        NetObserver.AddNetMsgProcessor(6750, OnSocialShare);
-        NetObserver.AddNetMsgProcessor(6747, OnSocialShare);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_CAN_SOCIALSHARE_FIRST, OnSocialShare);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_SOCIAL_SHARE, OnSocialShare);
         AddNoticer();
     }
 

@@ -141,7 +141,7 @@ public class PuzzleUI_Control : UIWnd
     {
         // Handlers for the fill-puzzle success and failure replies. They are registered in Start,
         // which runs once per component.
-        NetObserver.AddNetMsgProcessor(6714, OnOpenPieceSuc);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_FILL_PUZZLE_SUC, OnOpenPieceSuc);
         NetObserver.AddNetMsgProcessor(6715, OnOpenPieceFail);
     }
 

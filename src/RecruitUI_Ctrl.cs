@@ -24,7 +24,7 @@ public class RecruitUI_Ctrl : UIWnd
 		GlobalFunc.SetFont(gameObject);
 		// The server's result for a reward claim is routed here. It refreshes the matching reward
 		// row.
-		NetObserver.AddNetMsgProcessor(6723, OnGetInvitationRewardSuc);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_INVITATION_REWARD_SUC, OnGetInvitationRewardSuc);
 	}
 
 	public override void OnShowWnd(WndData wndData)

@@ -58,7 +58,7 @@ public class UI_EncounterStart_Ctrl : UIWnd
     {
         // These handlers are registered when the window starts. IDs 2 and 772 both go to the same
         // disconnect handler.
-        NetObserver.AddNetMsgProcessor(6741, OnTakePhotoSuc);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_ENCOUNTER_TAKE_PHOTO_SUC, OnTakePhotoSuc);
         NetObserver.AddNetMsgProcessor(6742, OnTakePhotoFail);
         NetObserver.AddNetMsgProcessor(2, OnDisconnect);
         NetObserver.AddNetMsgProcessor(772, OnDisconnect);
