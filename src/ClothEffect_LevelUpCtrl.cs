@@ -89,7 +89,7 @@ public class ClothEffect_LevelUpCtrl : NetMonoBehaviour,IClothEffectPickItemList
 
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor(1437, OnLevelUpResult);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_CLOTH_EFFECT_LEVEL_UP_RESULT, OnLevelUpResult);
 		NetObserver.AddNetMsgProcessor(1436, OnLevelupEffectFail);
 	}
 

@@ -44,7 +44,7 @@ public class LiveRoomAuditionScore_Ctrl : UIWnd
     void Start()
     {
         NetObserver.AddNetMsgProcessor(7714, OnSearchResponse);
-        NetObserver.AddNetMsgProcessor(7720, OnGetMyScore);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_MY_AUDITIONSCORE, OnGetMyScore);
     }
 
     /// <summary>

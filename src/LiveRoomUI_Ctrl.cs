@@ -65,7 +65,7 @@ public class LiveRoomUI_Ctrl : UIWnd
 		NetObserver.AddNetMsgProcessor(CMD.CMD_QUIT_LIVEROOM, OnRoomChanged);
 		NetObserver.AddNetMsgProcessor(CMD.CMD_LIVE_ROOM_UPDATE_DANCER, OnRoomChanged);
 		// A card asked for from the room (the option list's, the vote's role view) opens on its answer.
-		NetObserver.AddNetMsgProcessor(1310, GlobalFunc.GetOtherPlayerInfo);
+		NetObserver.AddNetMsgProcessor(PrideLor.Client.Network.Friend.PrideLor_MsgId.ID_LD_S2C_ASK_PLAYINFO, GlobalFunc.GetOtherPlayerInfo);
 	}
 
 	public override void OnShowWnd(WndData wndData)

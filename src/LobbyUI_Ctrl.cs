@@ -112,7 +112,7 @@ public class LobbyUI_Ctrl : UIWnd
         NetObserver.AddNetMsgProcessor(5127, OnCreateRoomFail);
         NetObserver.AddNetMsgProcessor(5131, OnEnterRoomFail);
         NetObserver.AddNetMsgProcessor(5129, OnRoomRequirePwd);
-        NetObserver.AddNetMsgProcessor(1310, OnGetOtherPlayerInfo);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.Friend.PrideLor_MsgId.ID_LD_S2C_ASK_PLAYINFO, OnGetOtherPlayerInfo);
     }
 
     public override void OnShowWnd(WndData wndData)

@@ -26,7 +26,7 @@ public class LuckDrawUI_RecordList : NetMonoBehaviour
     {
         // Message 1391 goes to OnGetRecordList, which ignores anything that is not a record-list
         // response.
-        NetObserver.AddNetMsgProcessor(1391, new NetMsgProcessor(this.OnGetRecordList));
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequestRecordListRes, new NetMsgProcessor(this.OnGetRecordList));
         this.m_BelongUI.AddHideWndHanlder(new PrideLor.Client.Common.Messenger.Callback(this.OnHideUI));
     }
 

@@ -56,8 +56,8 @@ public class MyDanceGroupUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_REQUEST_CONTRIBUTE_RESULT, OnContributeResult);
 		NetObserver.AddNetMsgProcessor(6984, OnShopInfoResult);
 		NetObserver.AddNetMsgProcessor(6985, OnShopExchangeResult);
-		NetObserver.AddNetMsgProcessor(6986, OnGetRecordsResult);
-		NetObserver.AddNetMsgProcessor(6987, OnAddRecordNotify);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_DANCEGROUPACTIVITY_STAR_GETRECORDS_RESULT, OnGetRecordsResult);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_DANCEGROUPACTIVITY_STAR_ADD_RECORD_NOTIFY, OnAddRecordNotify);
 		NetObserver.AddNetMsgProcessor((int)MsgId.MSGID_S2C_REPLY_REQUEST_ENTER_GROUP_LIST, OnReplyApplyResult);
 	}
 

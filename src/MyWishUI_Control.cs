@@ -24,7 +24,7 @@ public class MyWishUI_Control : UIWnd
 	void Start () 
     {
         NetObserver.AddNetMsgProcessor(1291, OnRemoveDesireSuc);
-        NetObserver.AddNetMsgProcessor(4872, OnRemoveDesireFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_MALL_REMOVE_DESIRE_FAIL, OnRemoveDesireFail);
 	}
 
     //Show and Hide

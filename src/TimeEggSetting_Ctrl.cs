@@ -57,8 +57,8 @@ public class TimeEggSetting_Ctrl : UIWnd
     {
         // OnDoActionSuc handles the gift-list, stop-use, commit and quit-device replies.
         // OnPlayerQuitAmusement handles another player leaving.
-        NetObserver.AddNetMsgProcessor(7454, OnDoActionSuc);
-        NetObserver.AddNetMsgProcessor(7443, OnPlayerQuitAmusement);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_DO_ACTION_SUC, OnDoActionSuc);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_PLAYER_QUIT_AMUSEMENT, OnPlayerQuitAmusement);
 	}
 
     public override void OnShowWnd(WndData wndData)

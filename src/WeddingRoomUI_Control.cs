@@ -32,7 +32,7 @@ public class WeddingRoomUI_Control : UIWnd
 		NetObserver.AddNetMsgProcessor(5422, OnChangePwdFail);
 		NetObserver.AddNetMsgProcessor(5425, OnSetPlayerTypeFail);
 		NetObserver.AddNetMsgProcessor(5431, OnKickPlayerFail);
-		NetObserver.AddNetMsgProcessor(5421, OnChangePwdSuc);
+		NetObserver.AddNetMsgProcessor(CMD.CMD_CHANGE_WEDDING_ROOM_PWD, OnChangePwdSuc);
 		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetWeddingRecordListResult, OnWeddingRecordList);
 	}
 

@@ -25,7 +25,7 @@ public class WorldUI_Ctrl : UIWnd
     void Start()
     {
         // A role's card asked for from the world (the personal board's couple, the friend window) opens on its answer.
-        NetObserver.AddNetMsgProcessor(1310, GlobalFunc.GetOtherPlayerInfo);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.Friend.PrideLor_MsgId.ID_LD_S2C_ASK_PLAYINFO, GlobalFunc.GetOtherPlayerInfo);
     }
 
     private static WorldScene GetWorldScene()
