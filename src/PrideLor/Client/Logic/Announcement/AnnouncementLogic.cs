@@ -14,7 +14,7 @@ namespace PrideLor.Client.Logic.Announcement
 		public override void RegistNetMessage ()
 		{
 			base.RegistNetMessage ();
-			NetObserver.AddNetMsgProcessor(1364, OnGetNewAnnounce);
+			NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_UpdateAnnouncement, OnGetNewAnnounce);
 		}
 
 		public static AnnouncementLogic CreateLogic(NetMsgObserver netObserver)

@@ -17,8 +17,8 @@ namespace PrideLor.Client.Logic.Mail
         public override void RegistNetMessage()
         {
             base.RegistNetMessage();
-            NetObserver.AddNetMsgProcessor(4620, OnUnReadMail);
-            NetObserver.AddNetMsgProcessor(4619, OnReceiveMail);
+            NetObserver.AddNetMsgProcessor((int)NetMsgType.EUnReadMail, OnUnReadMail);
+            NetObserver.AddNetMsgProcessor((int)NetMsgType.EReceiveMailFromServer, OnReceiveMail);
         }
 
         public static MailLogic CreateLogic(NetMsgObserver netObserver)
