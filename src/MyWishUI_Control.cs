@@ -23,7 +23,7 @@ public class MyWishUI_Control : UIWnd
 	// Use this for initialization
 	void Start () 
     {
-        NetObserver.AddNetMsgProcessor(1291, OnRemoveDesireSuc);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RefreshItem, OnRemoveDesireSuc);
         NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_MALL_REMOVE_DESIRE_FAIL, OnRemoveDesireFail);
 	}
 
