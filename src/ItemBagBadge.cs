@@ -65,7 +65,7 @@ public class ItemBagBadge : MonoBehaviour
                     yield return null;
                 }
 
-                UIAtlas badgeAtlas = PrideLor.Client.Loader.UIAtlasLoader.GetUIAtlas(badgeItem.m_ItemInfo.m_strAtlas) as UIAtlas;
+                UIAtlas badgeAtlas = PrideLor.Client.Loader.UIAtlasLoader.GetUIAtlas(badgeItem.m_ItemInfo.m_strAtlas);
                 if (badgeAtlas != null)
                 {
                     m_BadgeIcon.atlas = badgeAtlas;

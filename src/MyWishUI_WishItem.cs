@@ -61,7 +61,7 @@ public class MyWishUI_WishItem : MonoBehaviour
                     yield return null;
                 }
 
-                UIAtlas itemAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
+                UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
                 if (itemAtlas != null)
                 {
                     m_ItemIcon.atlas = itemAtlas;

@@ -77,7 +77,7 @@ public class PlayerBuffUI_Item : MonoBehaviour
                     yield return null;
                 }
 
-                UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas) as UIAtlas;
+                UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
                 if (itemAtlas != null)
                 {
                     m_SpriteIcon.atlas               = itemAtlas;

@@ -197,7 +197,7 @@ public class TimeEggSetting_CartUnit : MonoBehaviour
         }
         m_isCoroutineDone = true;
 
-        UIAtlas goodAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
+        UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(itemInfo.m_strAtlas);
         if (goodAtlas != null)
         {
             goodsIcon.atlas = goodAtlas;

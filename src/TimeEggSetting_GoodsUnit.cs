@@ -146,7 +146,7 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour {
                 yield return null;
             }
             m_isCoroutineDone = true;
-            UIAtlas goodAtlas = (UIAtlas)UIAtlasLoader.GetUIAtlas(mg.m_ItemInfo.m_strAtlas);
+            UIAtlas goodAtlas = UIAtlasLoader.GetUIAtlas(mg.m_ItemInfo.m_strAtlas);
             if (null != goodAtlas)
             {
                 m_iconGoods.atlas = goodAtlas;
