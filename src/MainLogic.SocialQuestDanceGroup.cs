@@ -54,7 +54,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_RefuseApplicaionFail recvMsg = pMsg as GameMsg_S2C_RefuseApplicaionFail;
         // m_strError is passed to GetTipsContent and its result is shown in an OK box with no
         // callback.
-        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), (TipsBoxControl.CallBKNoData)null);
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), null);
     }
 
     private void GetFriendOnLineInfoResult(GameMsgBase msg)
@@ -84,13 +84,13 @@ public partial class MainLogic : NetMonoBehaviour
     private void OnSendFriendApplyFail(GameMsgBase msg)
     {
         GameMsg_S2C_SendFriendApplyFail recvMsg = msg as GameMsg_S2C_SendFriendApplyFail;
-        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), (TipsBoxControl.CallBKNoData)null);
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), null);
     }
 
     private void OnBlackFriendAddFail(GameMsgBase pMsg)
     {
         GameMsg_S2C_AddBlackFriendFail recvMsg = pMsg as GameMsg_S2C_AddBlackFriendFail;
-        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), (TipsBoxControl.CallBKNoData)null);
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), null);
     }
 
     private void OnOtherFriendRemove(GameMsgBase pMsg)
@@ -415,7 +415,7 @@ public partial class MainLogic : NetMonoBehaviour
     private void OnInviteeFail(GameMsgBase msg)
     {
         GameMsg_S2C_InviteeFail recvMsg = msg as GameMsg_S2C_InviteeFail;
-        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), (TipsBoxControl.CallBKNoData)null);
+        TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent(recvMsg.m_strError), null);
     }
 
     private void OnGetHourlyBasisReward(GameMsgBase msg)
@@ -484,7 +484,7 @@ public partial class MainLogic : NetMonoBehaviour
 
             if (!LevelUpRewardData.m_IsLevUpEffectPlaying)
             {
-                UIMgr.ShowUISync(UIFlag.UI_RewardLevUp, (object)null);
+                UIMgr.ShowUISync(UIFlag.UI_RewardLevUp, null);
             }
         }
 
@@ -522,7 +522,7 @@ public partial class MainLogic : NetMonoBehaviour
             content += itemText;
         }
 
-        TipsBoxControl.ShowOKTipsBox(content, (TipsBoxControl.CallBKNoData)null);
+        TipsBoxControl.ShowOKTipsBox(content, null);
     }
     #endregion
 
