@@ -241,7 +241,7 @@ public class Mission_Ctrl : UIWnd
 	{
 		int nSerial = ++m_nRewardRefreshSerial;
 
-		( m_RewardPart as Mission_RewardList ).gameObject.SetActive( true );
+		m_RewardPart.gameObject.SetActive( true );
 
 		// Reward nodes are freed down to zero before each rebuild, so nodes from the previously
 		// selected quest do not stay on screen.
@@ -339,7 +339,7 @@ public class Mission_Ctrl : UIWnd
 		
 		
 		m_DataPart.Set_DataPart( questDocNew.BaseInfo.Name, questDocNew.BaseInfo.Description, GetQuestConditionString( questDocNew, questItem ), nRate, (QuestState)questItem.m_nState );
-		( m_DataPart as Mission_DataPart ).gameObject.SetActive( true );
+		m_DataPart.gameObject.SetActive( true );
 	}
 
 	// 刷新左边列表状态 关闭打开高亮
@@ -363,9 +363,9 @@ public class Mission_Ctrl : UIWnd
 	// 打开关闭界面所有子组件
 	public void EnableAll(bool isEnable)
 	{
-		( m_DataPart as Mission_DataPart ).gameObject.SetActive( isEnable );
-		( m_RewardPart as Mission_RewardList ).gameObject.SetActive( isEnable );
-		( m_ItemList as Mission_ItemList ).gameObject.SetActive( isEnable );
+		m_DataPart.gameObject.SetActive( isEnable );
+		m_RewardPart.gameObject.SetActive( isEnable );
+		m_ItemList.gameObject.SetActive( isEnable );
 	}
 
 	//	接受任务
