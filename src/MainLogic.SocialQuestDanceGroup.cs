@@ -327,7 +327,7 @@ public partial class MainLogic : NetMonoBehaviour
         // Only result 0 changes the quest state; any other result leaves it as it was.
         if (recvMsg.m_nResult == 0)
         {
-            QuestData.SetQuestState(recvMsg.m_nQuestID, (byte)5);
+            QuestData.SetQuestState(recvMsg.m_nQuestID, 5);
         }
     }
     #endregion

@@ -340,7 +340,7 @@ public class PersonalBoard_Control : NetMonoBehaviour
             }
             else
             {
-                MainLogic.SendMsg(new PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = (byte)1 });
+                MainLogic.SendMsg(new PrideLor.Client.Network.DanceGroup.GameMsg_C2S_RequestMyDanceGroup() { m_ClickPlace = 1 });
                 MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_DanceGroupInfo);
             }
         }
