@@ -620,7 +620,7 @@ public class AuditionMatch : CMatchBase
         // The round and rank are sent as bytes, so values above 255 wrap.
         reportMark.m_nRound = (byte)round;
         // The rank is sent both as the key rank and as the single entry of the rank list.
-        reportMark.m_nKeyRank = (byte)(int)rank.Value;
+        reportMark.m_nKeyRank = (byte)rank.Value;
         reportMark.m_nMark = (uint)roundMark.Value;
         reportMark.m_lstRoundRank.Add((byte)rank.Value);
         reportMark.m_strMD5Code = RoomData.CheckKey;

@@ -35,7 +35,7 @@ public class CMatchLeadDance
     public void InitLead()
     {
         mStageScene = CSceneBehaviour.Current.GetComponent<StageScene>();
-        m_DancerCount = (int)RoomData.DancerCount();
+        m_DancerCount = RoomData.DancerCount();
         // With 2 or fewer dancers solo mode stays invalid and never swaps.
         if (mStageScene != null && mStageScene.DancerCount > 2)
         {

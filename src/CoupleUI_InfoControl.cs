@@ -98,7 +98,7 @@ public class CoupleUI_InfoControl : UIWnd
 		else
 		{
 			// The bar reaches 136 at the full total; e.g. 50 of 200 gives 34.
-			len = (float)intimacy / (float)totalInti * 136;
+			len = (float)intimacy / totalInti * 136;
 			m_IntimacyExp.gameObject.SetActive(true);
 		}
 		m_IntimacyExp.transform.localScale = new Vector3(len, 4, 1);

@@ -76,13 +76,13 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
 
         for (int i = 0; i < MusicShowList.Count; i++)
         {
-            CMusicInfo musicInfo = CMusicInfoManager.MusicDataMgr.GetMusicByID((ushort)MusicShowList[i].m_nMusicID);
+            CMusicInfo musicInfo = CMusicInfoManager.MusicDataMgr.GetMusicByID(MusicShowList[i].m_nMusicID);
             if (musicInfo == null)
             {
                 continue;
             }
 
-            CMusicBoard board = CMusicInfoManager.MusicDataMgr.GetMusicBoard((ushort)MusicShowList[i].m_nMusicID);
+            CMusicBoard board = CMusicInfoManager.MusicDataMgr.GetMusicBoard(MusicShowList[i].m_nMusicID);
             if (board != null)
             {
                 // SortedDictionary.Add throws on a duplicate key, so two songs with the same name
@@ -108,7 +108,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
                     {
                         continue;
                     }
-                    CMusicInfo musicInfo = CMusicInfoManager.MusicDataMgr.GetMusicByID((ushort)dic.Value.m_nMusicID);
+                    CMusicInfo musicInfo = CMusicInfoManager.MusicDataMgr.GetMusicByID(dic.Value.m_nMusicID);
                     if (musicInfo != null)
                     {
                         AddSongItem(musicInfo.m_nMusicID, musicInfo.m_strMusicName, musicInfo.m_strSingerName, musicInfo.m_nTime, musicInfo.m_nBpm, level, (SongStar)dic.Value.m_nStar, musicInfo.m_strIcon, musicInfo.m_strAtlas);
@@ -147,7 +147,7 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
                     {
                         continue;
                     }
-                    CMusicInfo musicInfo = CMusicInfoManager.MusicDataMgr.GetMusicByID((ushort)dic.Value.m_nMusicID);
+                    CMusicInfo musicInfo = CMusicInfoManager.MusicDataMgr.GetMusicByID(dic.Value.m_nMusicID);
                     if(musicInfo == null)
                     {
                         continue;

@@ -134,7 +134,7 @@ public class PersonalBoard_Information : MonoBehaviour
 
             float totalExp = roleArrt.GetTotalExpByLev(roleArrt.Level);
             m_PlayerExp.text = roleArrt.Exp.ToString() + "/" + totalExp.ToString();
-            SetExpBarLength((float)roleArrt.Exp, totalExp);
+            SetExpBarLength(roleArrt.Exp, totalExp);
 
             SetBuffInfo(roleGene);
 
@@ -216,7 +216,7 @@ public class PersonalBoard_Information : MonoBehaviour
         m_PlayerLevel.text = "Lv " + lev;
         float totalExp = NewPlayer.MainPlayer.RoleAttr.GetTotalExpByLev(lev);
         m_PlayerExp.text = exp.ToString() + "/" + totalExp.ToString();
-        SetExpBarLength((float)exp, totalExp);
+        SetExpBarLength(exp, totalExp);
     }
 
     public void UpdateCoupleName()

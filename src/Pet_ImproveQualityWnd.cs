@@ -418,11 +418,11 @@ public class Pet_ImproveQualityWnd : UIWnd
             {
                 // The bar is clamped at the required count. Example: need 5, bar max 200. Having 3
                 // gives 3/5*200 = 120; having 7 clamps to 5 and gives 200.
-                float tempItemCount = (float)havingItemCount;
+                float tempItemCount = havingItemCount;
                 if (tempItemCount >= m_nItemCount)
                 {
                     m_bItemEnough = true;
-                    tempItemCount = (float)m_nItemCount;
+                    tempItemCount = m_nItemCount;
                 }
                 else
                 {

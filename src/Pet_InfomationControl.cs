@@ -261,12 +261,12 @@ public class Pet_InfomationControl : UIWnd
 				// the numeric label is blanked.
 				if(petInfo.m_nPetLevel >= petInfo.m_nPetMaxLevel)
 				{
-					SetExpBar((float)petInfo.m_nPetCurExp, (float)petInfo.m_nPetCurExp);
+					SetExpBar(petInfo.m_nPetCurExp, petInfo.m_nPetCurExp);
 					m_LabelExp.text = string.Empty;
 				}
 				else
 				{
-					SetExpBar((float)petInfo.m_nPetCurExp, (float)petInfo.m_nPetMaxExpCurLevel);
+					SetExpBar(petInfo.m_nPetCurExp, petInfo.m_nPetMaxExpCurLevel);
 					m_LabelExp.text = petInfo.m_nPetCurExp.ToString() + "/" + petInfo.m_nPetMaxExpCurLevel.ToString();
 				}
 

@@ -569,13 +569,13 @@ public class PlayerAttr : NetMonoBehaviour
         {
             // Keeps one icon per medal type: a new type is added and an existing type is
             // overwritten. The type is cast to byte to match the key type.
-            if (!m_dicMedalIcon.ContainsKey((byte)recvMsg.m_displayInfo.m_nType))
+            if (!m_dicMedalIcon.ContainsKey(recvMsg.m_displayInfo.m_nType))
             {
-                m_dicMedalIcon.Add((byte)recvMsg.m_displayInfo.m_nType, recvMsg.m_displayInfo.m_strIcon);
+                m_dicMedalIcon.Add(recvMsg.m_displayInfo.m_nType, recvMsg.m_displayInfo.m_strIcon);
             }
             else
             {
-                m_dicMedalIcon[(byte)recvMsg.m_displayInfo.m_nType] = recvMsg.m_displayInfo.m_strIcon;
+                m_dicMedalIcon[recvMsg.m_displayInfo.m_nType] = recvMsg.m_displayInfo.m_strIcon;
             }
 
             NewPlayer curPlayer = gameObject.GetComponent<NewPlayer>();
@@ -619,13 +619,13 @@ public class PlayerAttr : NetMonoBehaviour
         }
 
         // Keyed by medal type, so a newer medal of the same type replaces the earlier icon.
-        if (!m_dicMedalIcon.ContainsKey((byte)recvMsg.m_nMedalType))
+        if (!m_dicMedalIcon.ContainsKey(recvMsg.m_nMedalType))
         {
-            m_dicMedalIcon.Add((byte)recvMsg.m_nMedalType, sMedalInfo.m_strIcon);
+            m_dicMedalIcon.Add(recvMsg.m_nMedalType, sMedalInfo.m_strIcon);
         }
         else
         {
-            m_dicMedalIcon[(byte)recvMsg.m_nMedalType] = sMedalInfo.m_strIcon;
+            m_dicMedalIcon[recvMsg.m_nMedalType] = sMedalInfo.m_strIcon;
         }
 
         NewPlayer curPlayer = gameObject.GetComponent<NewPlayer>();
@@ -664,13 +664,13 @@ public class PlayerAttr : NetMonoBehaviour
             return;
         }
 
-        if (!m_dicMedalIcon.ContainsKey((byte)recvMsg.m_nMedalType))
+        if (!m_dicMedalIcon.ContainsKey(recvMsg.m_nMedalType))
         {
-            m_dicMedalIcon.Add((byte)recvMsg.m_nMedalType, sMedalInfo.m_strIcon);
+            m_dicMedalIcon.Add(recvMsg.m_nMedalType, sMedalInfo.m_strIcon);
         }
         else
         {
-            m_dicMedalIcon[(byte)recvMsg.m_nMedalType] = sMedalInfo.m_strIcon;
+            m_dicMedalIcon[recvMsg.m_nMedalType] = sMedalInfo.m_strIcon;
         }
 
         NewPlayer curPlayer = gameObject.GetComponent<NewPlayer>();

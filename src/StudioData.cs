@@ -332,9 +332,9 @@ public class StudioData
                     MainGame.maingame.StartCoroutine(player.CreatePhysics(true, PhysicsType.Player));
 					MainGame.maingame.StartCoroutine(PetData.CreatePlayerPetPhysics(player.RoleAttr.RoleID,GameLayer.Player));
                 }
-                else { mCachePlayer.Add((int)info.m_Position, info); }
+                else { mCachePlayer.Add(info.m_Position, info); }
             }
-            else { mCachePlayer.Add((int)info.m_Position, info); }
+            else { mCachePlayer.Add(info.m_Position, info); }
         }
         ResetMulitCamera();
     }
@@ -594,7 +594,7 @@ public class StudioData
         if (m_StudioType == StudioType.Lover && CoupleData.m_HasCouple)
         {
             CoupleInfo info = CoupleData.m_MyCoupleInfo;
-            if (info != null && info.m_nSmallRoleId != (uint)0)
+            if (info != null && info.m_nSmallRoleId != 0)
             {
                 if (info.m_nSmallRoleId == player.RoleAttr.RoleID)
                 {

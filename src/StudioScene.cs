@@ -190,7 +190,7 @@ public class StudioScene : MonoBehaviour
 			nCurIndex = 0;
 		}
 
-		return (ushort)mListBgInfo[nCurIndex].m_nBGID;
+		return mListBgInfo[nCurIndex].m_nBGID;
 	}
 
 	//data中的窗帘ID和一般的Sequence的idex是不同的，需要这里转换一下

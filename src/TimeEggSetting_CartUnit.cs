@@ -335,13 +335,13 @@ public class TimeEggSetting_CartUnit : MonoBehaviour
             // 72, so a price of 500 becomes 360. Without the goods discount, only the gift rebate
             // applies: 500 becomes 400, and the origin price is 0.
             rebatePercent = (uint)((float)rebatePercent * Rebate / 100.0f);
-            nActualPrice = (uint)((float)(nActualPrice * rebatePercent) / 100.0f);
+            nActualPrice = (uint)((nActualPrice * rebatePercent) / 100.0f);
             actualGP = new CartUnit.GoodsPrice(nActualPrice, 0, 0, true);
             originGP = new CartUnit.GoodsPrice(nOriginPrice, 0, 0, true);
         }
         else
         {
-            nActualPrice = (uint)((float)(nActualPrice * rebatePercent) / 100.0f);
+            nActualPrice = (uint)((nActualPrice * rebatePercent) / 100.0f);
             actualGP = new CartUnit.GoodsPrice(nActualPrice, 0, 0);
             originGP = new CartUnit.GoodsPrice(0, 0, 0);
         }

@@ -823,7 +823,7 @@ namespace PrideLor.Client.Logic.Quest
 				PrideLor.Client.Data.Quest.CompleteUseFunction function = qDoc.GetCompleteFunction();
 				// A function value of 0 means the quest has no use-function goal, so nothing is
 				// indexed or registered for it.
-				if ((int)function != 0)
+				if (function != 0)
 				{
 					if (!m_FunctionQuestDic.ContainsKey(function))
 					{
@@ -1191,9 +1191,9 @@ namespace PrideLor.Client.Logic.Quest
 		/// </summary>
 		public static System.Collections.Generic.List<ushort> GetUseClothQuest(ushort nItemType)
 		{
-			if (m_UseClothQuestDic.ContainsKey((uint)nItemType))
+			if (m_UseClothQuestDic.ContainsKey(nItemType))
 			{
-				return m_UseClothQuestDic[(uint)nItemType];
+				return m_UseClothQuestDic[nItemType];
 			}
 			return null;
 		}
