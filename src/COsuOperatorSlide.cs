@@ -186,8 +186,7 @@ public class COsuOperatorSlide : COsuOperator
         {
             return m_points[m_points.Length - 1];
         }
-        Vector2 ret = Vector2.Lerp(m_points[i], m_points[i + 1], f - i);
-        return ret;
+        return Vector2.Lerp(m_points[i], m_points[i + 1], f - i);
     }
 
     float m_t;

@@ -532,8 +532,7 @@ public class ChatData
     public static bool IsBlackChatInfo(uint SenderRoleId, byte channel)
     {
         bool blackUser = FriendData.IsInBlackList(SenderRoleId);
-        bool result = blackUser && (channel == (byte)ChatChannel.Private || channel == (byte)ChatChannel.Current);
-        return result;
+        return blackUser && (channel == (byte)ChatChannel.Private || channel == (byte)ChatChannel.Current);
     }
 
     static void AddCurChat(ChatInfo info)

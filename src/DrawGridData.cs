@@ -366,8 +366,7 @@ public class DrawGridData
     {
         MoveToNext();
         // Row-major index of the new cell, e.g. row 2, column 3 in a 5-column grid gives 13.
-        int index = m_CurPoint.x * m_Column + m_CurPoint.y;
-        return index;
+        return m_CurPoint.x * m_Column + m_CurPoint.y;
     }
 
     /// <summary>
