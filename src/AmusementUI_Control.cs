@@ -46,21 +46,21 @@ public class AmusementUI_Control : UIWnd
     void Start()
     {
         NetObserver.AddNetMsgProcessor(7436, OnQuitRoomFail);
-        NetObserver.AddNetMsgProcessor(7438, OnRefreshRoomInfo);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_CHANGE_AMUSEMENT_INFO, OnRefreshRoomInfo);
         NetObserver.AddNetMsgProcessor(7439, OnChangeInfoFail);
         NetObserver.AddNetMsgProcessor(7441, OnKickPlayerFail);
-        NetObserver.AddNetMsgProcessor(7446, OnRefreshRoomHost);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_CHANGE_AMUSEMENT_HOST, OnRefreshRoomHost);
         NetObserver.AddNetMsgProcessor(7445, OnChangeHostFail);
         NetObserver.AddNetMsgProcessor(7448, OnInvitePlayerSuc);
         NetObserver.AddNetMsgProcessor(7449, OnInvitePlayerFail);
-        NetObserver.AddNetMsgProcessor(7442, OnPlayerEnter);
-        NetObserver.AddNetMsgProcessor(7443, OnPlayerQuit);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_PLAYER_ENTER_AMUSEMENT, OnPlayerEnter);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_PLAYER_QUIT_AMUSEMENT, OnPlayerQuit);
         NetObserver.AddNetMsgProcessor(7455, OnDoActionFail);
-        NetObserver.AddNetMsgProcessor(7454, OnDoActionSuc);
-        NetObserver.AddNetMsgProcessor(7456, OnAmusementEvent);
-        NetObserver.AddNetMsgProcessor(7460, OnSyncRoleTimeEggInfo);
-        NetObserver.AddNetMsgProcessor(1350, OnChangeName);
-        NetObserver.AddNetMsgProcessor(1310, OnGetOtherPlayerInfo);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_DO_ACTION_SUC, OnDoActionSuc);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_AMUSEMENT_EVENT, OnAmusementEvent);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_SYNC_ROLE_TIME_EGG_INFO, OnSyncRoleTimeEggInfo);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RefreshChangeRoleName, OnChangeName);
+        NetObserver.AddNetMsgProcessor((int)PrideLor.Client.Network.Friend.PrideLor_MsgId.ID_LD_S2C_ASK_PLAYINFO, OnGetOtherPlayerInfo);
 
         Messenger<bool>.AddListener("ShowAllUI", OnShowAllUI);
     }

@@ -88,10 +88,10 @@ public class CTranditionalMatch : CMatchBase
 
     private void RegistTranditionalMsg()
     {
-        NetObserver.AddNetMsgProcessor(5177, OnSyncRoundMark);
-        NetObserver.AddNetMsgProcessor(5144, OnRoomEnd);
-        NetObserver.AddNetMsgProcessor(8226, OnRoomEnd);
-        NetObserver.AddNetMsgProcessor(9265, OnSyncPetEmotion);
+        NetObserver.AddNetMsgProcessor((int)S2CRoomMsgId.SyncRoundMark, OnSyncRoundMark);
+        NetObserver.AddNetMsgProcessor((int)S2CRoomMsgId.RoomEnd, OnRoomEnd);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_LANTERN_STAGE_END, OnRoomEnd);
+        NetObserver.AddNetMsgProcessor((int)S2CPetMsgId.SyncPetDanceEmotion, OnSyncPetEmotion);
     }
 
     private void SetMatchEvent()

@@ -106,7 +106,7 @@ public class CreateRoleControl : UIWnd
 		CreateSkyBoxCamera();
 
 		// Failure replies are shown as a tips box by OnCreateRoleFail.
-		NetObserver.AddNetMsgProcessor(1283, OnCreateRoleFail);
+		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_CreateRoleFail, OnCreateRoleFail);
 
 		// Random names use the input's own maxChars, so the generated length and the field limit
 		// stay the same.

@@ -116,8 +116,8 @@ public class Pet_ImproveQualityWnd : UIWnd
     {
         // The handlers are added in Start, so replies are handled only after this component has
         // started once.
-        NetObserver.AddNetMsgProcessor(9241, OnGetImproveCondition);
-        NetObserver.AddNetMsgProcessor(9243, OnGetImproveRes);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequestImproveQualityConditionRes, OnGetImproveCondition);
+        NetObserver.AddNetMsgProcessor((int)CMD.CMD_GET_IMPROVE_RES, OnGetImproveRes);
         UIEventListener.Get(m_BtnTips.gameObject).onPress += OnPressTipsBtn;
     }
 

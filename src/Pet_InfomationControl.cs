@@ -624,9 +624,9 @@ public class Pet_InfomationControl : UIWnd
 	void Start()
 	{
 		// These handlers are registered on Start with no matching removal shown here.
-		NetObserver.AddNetMsgProcessor(9235, OnChangeNameRes);
-		NetObserver.AddNetMsgProcessor(9239, OnUnloadCarryPet);
-		NetObserver.AddNetMsgProcessor(9237, OnChangeCarryPet);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_CHANGE_PET_NAME, OnChangeNameRes);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_UNLOAD_CARRY_PET, OnUnloadCarryPet);
+		NetObserver.AddNetMsgProcessor((int)CMD.CMD_CHANGE_CARRY_PET, OnChangeCarryPet);
 	}
 	
 	void Update()
