@@ -26,8 +26,8 @@ public class ThirdLoginControl : NetMonoBehaviour
 	new void Start ()
     {
         // These processors are only added here; OnDestroyEx removes only the Messenger listeners.
-        NetObserver.AddNetMsgProcessor(258, OnRoleLoginRes);
-        NetObserver.AddNetMsgProcessor(1348, OnRequireRole);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_ACCOUNT_LoginResult, OnRoleLoginRes);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequireCreateRole, OnRequireRole);
         NetObserver.AddNetMsgProcessor(1, OnConnected);
 
         // Opens the login flow as soon as the component starts, before any platform callback can
