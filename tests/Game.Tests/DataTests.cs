@@ -110,6 +110,11 @@ namespace Game.Tests
                 foreach (uint itemID in items.MaleItem.Keys) Assert.NotNull(ItemDataMgr.GetByID(itemID));
                 foreach (uint itemID in items.FemaleItem.Keys) Assert.NotNull(ItemDataMgr.GetByID(itemID));
             }
+            // Each reward kind reports the type it is made and stored under, the VIP ones their own.
+            for (Quest_Reward_Type t = Quest_Reward_Type.Quest_Reward_Exp; t < Quest_Reward_Type.Quest_Reward_MAX; ++t)
+            {
+                Assert.Equal(t, IQuestReward.Create(t).RewardType);
+            }
 
             Assert.True(FresherQuestMgr.LoadQuest(File.ReadAllBytes(s_StaDir + "fresherquest.bytes")));
             CFresherQuestDoc day3 = FresherQuestMgr.GetByID(3);

@@ -823,14 +823,14 @@ namespace PrideLor.Client.Data.Quest
         { }
 
         /// <summary>
-        /// Reports Quest_Reward_VipValue, the same type as QuestRewardVipValue, so code that
-        /// switches on RewardType treats both alike.
+        /// Reports Quest_VipReward_VipValue, the type it is created and stored under, like the
+        /// other VIP rewards.
         /// </summary>
         public override Quest_Reward_Type RewardType
         {
             get
             {
-                return Quest_Reward_Type.Quest_Reward_VipValue;
+                return Quest_Reward_Type.Quest_VipReward_VipValue;
             }
         }
 
