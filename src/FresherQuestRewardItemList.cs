@@ -90,7 +90,7 @@ public class FresherQuestRewardItemList : MonoBehaviour
 					GlobUI_GoodsItem globGoodsItem = OccupyItem();
 					if (null != globGoodsItem)
 					{
-						globGoodsItem.InitMoney(bindMCoin);
+						globGoodsItem.InitMbindcoin(bindMCoin);
 						globGoodsItem.IsVipReward = isVipList;
 						globGoodsItem.gameObject.SetActive(true);
 					}

@@ -359,6 +359,10 @@ namespace Game.Tests
             Harness.Run("click UI_World/m_BtnFresherQuest");
             Assert.True(Until(() => FresherQuestData.GetQuests().Count == 7));
             Assert.Equal(1, FresherQuestData.m_CurrentQuest);
+            // Today's VIP reward, 10 bound M-coins, shows in the reward list as bound M-coins.
+            string bound = SystemTips.GetTipsContent(PrideLor.Client.Data.StaticData.ItemDataMgr.GetByNumType(ItemNumerical_Type.MBCoin).m_strName);
+            Assert.True(Until(() => Harness.Run("tree UI_FresherQuest/m_FresherQuestRewardItemList/m_SelfGrid/m_ItemPrefab(Clone)[2]").Contains("m_NameLabel label=\"" + bound + "\"")));
+            Assert.Contains("m_OtherLabel label=\"x10\"", Harness.Run("tree UI_FresherQuest/m_FresherQuestRewardItemList/m_SelfGrid/m_ItemPrefab(Clone)[2]"));
 
             // A day's button is off until its reward is due; the claim it would send is refused.
             Harness.Run("click " + days + "[1]");
