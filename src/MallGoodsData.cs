@@ -152,9 +152,9 @@ public class MallGoodsData
 
 		if (MallGenderFilter.GenderFilter == Sex_Type.None)
 		{
-			// With no gender filter the stored category list itself is returned, not a copy; Clear
-			// empties it in place.
-			return lstGoodss;
+			// With no gender filter and every coin type the stored category list itself is returned,
+			// not a copy (Clear empties it in place); a coin type asked for gives a new list of its goods.
+			return coinType == GoodsCoinCategory.ALL ? lstGoodss : lstGoodss.FindAll(good => CheckGoodsCoinType(coinType, (Pay_Type)good.m_nPayType));
 		}
 
 		List<MallGood> listFilterGoods = new List<MallGood>();
