@@ -41,6 +41,7 @@ public class MyWishUI_WishItem : MonoBehaviour
     public IEnumerator SetWishItemInfo(uint itemID)
     {
 		bool hasRes = true;
+        m_BuyBtn.SetActive(true);
         if ((m_ItemInfo == null)
             || (m_ItemID == 0) || (m_ItemID != itemID))
         {
@@ -124,7 +125,7 @@ public class MyWishUI_WishItem : MonoBehaviour
         {
            m_EventReciv.RequestBuyItem(m_ItemID);
         }
-        // The buy button is hidden after one click, whether or not a receiver is set.
+        // The buy button is hidden after one click, whether or not a receiver is set, until the item is set again.
         m_BuyBtn.SetActive(false);
     }
 

@@ -357,6 +357,32 @@ namespace Game.Tests
             }
         }
 
+        // The role's own wish list (the card's wish button): a wish's buy puts it into the cart and hides its button; the
+        // cart closed unpaid and the list shown again, the wish's row has its buy button back.
+        [Fact]
+        public void AWishLeftUnboughtInTheCartCanBeBoughtAgainFromTheWishList()
+        {
+            EnterWorld();
+            int nLogStart = Harness.Log.Count;
+            MainLogic.SendMsg(new GameMsg_C2S_MallDesire { nTypeID = 10102 });
+            Until(() => NewPlayer.MainPlayer.RoleItem.GetItemList(Item_Column.ItemBagColumn_Desire).Exists(i => i != null && i.m_ItemInfo.m_nType == 10102), "no wish");
+            Harness.Run("click TipsBoxControl/m_OkButton");
+            string row = null;
+            for (int i = 0; i < 2; i++)
+            {
+                OpenBoard();
+                Harness.Run("click UI_World/m_PersonalBoard/m_Infomation/m_btnWish");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_MyWish) && !(row = RowWith("UI_MyWish/m_WishList/m_WishGrid", "Long Curls")).EndsWith("/none"), "no wish's row");
+                Assert.NotNull(Harness.Player.Find(row + "/m_BuyBtn"));
+                Harness.Run("send " + row + " OnClickBuyBtn");
+                Until(() => UIMgr.IsUIShowing(UIFlag.UI_MallCart), "no cart");
+                Harness.Run("click UI_MallCart/m_BtnClose");
+                Harness.Run("click UI_MyWish/m_BtnClose");
+                Until(() => !UIMgr.IsUIShowing(UIFlag.UI_MyWish), "the wish list stays");
+            }
+            NoException(nLogStart);
+        }
+
         // A guest finds a couple's locked room in the hall's list, is asked its password and comes in, sees the groom
         // there, and leaves by the room's back button for the world.
         [Fact]
