@@ -35,6 +35,7 @@ public class InfocardUI_EquiptItem : MonoBehaviour
 	public IEnumerator SetEquiptItemInfo(uint itemID)
 	{
 		bool hasRes = true;
+		m_BuyBtn.SetActive(true);
 
 		if (m_ItemInfo == null || m_ItemID == 0 || m_ItemID != itemID)
 		{
@@ -109,7 +110,8 @@ public class InfocardUI_EquiptItem : MonoBehaviour
 	{
 		if (m_EventReciv != null) m_EventReciv.RequestBuyItem(m_ItemID);
 		
-		// The buy button hides after the request is sent, so one click sends at most one request.
+		// The buy button hides after the request is sent, so one click sends at most one request,
+		// until the item is set again.
 		m_BuyBtn.SetActive(false);
 	}
 	
