@@ -131,8 +131,8 @@ public class SigninUI_ItemList : MonoBehaviour
 
     public void DestroyAllItem()
     {
-        HideAllItem();
         RecycleOccupyItem();
+        HideAllItem();
     }
 
     void RecycleOccupyItem()

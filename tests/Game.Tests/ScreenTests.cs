@@ -245,6 +245,22 @@ namespace Game.Tests
             Harness.Run("click " + board + "/m_BoardBtn");
         }
 
+        // The sign-in window hides its days as it hides: shown again, it shows no day until the server's answer
+        // builds them.
+        [Fact]
+        public void TheSigninWindowShownAgainShowsNoDayBeforeTheServersAnswer()
+        {
+            Assert.True(EnterWorld("Screens" + Environment.ProcessId));
+            const string day = "UI_Signin/m_ItemList/m_ItemsGrid/m_Preb(Clone)";
+            Harness.Run("click UI_World/m_BtnSignin");
+            Assert.True(Pump(() => Harness.Player.Find(day + "[6]") != null));
+            Harness.Run("click UI_Signin/m_BtnClose");
+            UIMgr.ShowUISync(UIFlag.UI_Signin);
+            Assert.Null(Harness.Player.Find(day));
+            Assert.True(Pump(() => Harness.Player.Find(day + "[6]") != null));
+            Harness.Run("click UI_Signin/m_BtnClose");
+        }
+
         // Another role's card (the friend search's row, its card option): its group's name shows the group's card; its
         // first wish given at the tier tapped in the give panel is paid for and reaches the role by mail, leaving its
         // wish list; its second is wished for too; find says the role is in no room; the card asks its friendship and
