@@ -139,9 +139,15 @@ public class TeamMatchResultUI_Control : MonoBehaviour
                 }
             }
         }
-        // Colour values 1 and 2 map to slots 0 and 1. The marker goes to whichever team sorted
-        // first.
-        mOwnGo.transform.localPosition = mOwnPos[teamMarkInfoList[0].m_eRoomTeamColor - 1];
+        // Colour values 1 and 2 map to slots 0 and 1. The marker goes to the local role's own team;
+        // a role in no team (a spectator) has none, so the marker is hidden.
+        RoomPlayer me = RoomData.Me;
+        bool hasOwnTeam = me != null && me.TeamColor != RoomTeamColor.NONE;
+        mOwnGo.SetActive(hasOwnTeam);
+        if (hasOwnTeam)
+        {
+            mOwnGo.transform.localPosition = mOwnPos[(int)me.TeamColor - 1];
+        }
         int teamRank = 0;
         for (int i = 0; i < teamMarkInfoList.Count; i++)
         {

@@ -374,6 +374,50 @@ namespace Game.Tests
             }
         }
 
+        // A team match the other team leads: the team result's own-team mark stands at the role's own team (red), not
+        // at the leading team (blue).
+        [Fact]
+        public void TheTeamResultMarksTheOwnTeamWhenTheOtherTeamLeads()
+        {
+            EnterRoom();
+            using (ServerTests.Client friend = new ServerTests.Client(Sex_Type.Male, Harness.Server))
+            {
+                friend.Send(new GameMsg_C2S_TryEnterRoom { m_nRoomID = RoomData.RoomID });
+                friend.Expect<GameMsg_S2C_CreateRoomSuc>();
+                friend.Send(new GameMsg_C2S_JoinRoomTeam { m_TeamType = (byte)RoomTeamColor.BLUE });
+                Harness.Run("click UI_Room/m_RedTeamBtn");
+                Until(() => RoomData.DanceMode == RoomDanceMode.TEAM && RoomData.Me.TeamColor == RoomTeamColor.RED, "not in the red team");
+                ChooseSong(SongMode.Tradition, 101);
+                friend.Send(new GameMsg_C2S_ReadyRoom());
+                friend.Expect<GameMsg_S2C_ChangeRoleRoomStateSuc>(m => m.m_nRoleRoomState == (byte)RoleRoomState.Ready);
+                Harness.Run("click UI_Room/m_StartBtn");
+                friend.Expect<GameMsg_S2C_PrepareRoom>();
+                friend.Send(new GameMsg_C2S_LoadingStartRoomProgress { m_nRate = 100 });
+                friend.Expect<GameMsg_S2C_StartRoomSuc>();
+                friend.Send(new GameMsg_C2S_ReportRoundMark { m_nRound = 1, m_nMark = 5000 });
+                friend.Send(new GameMsg_C2S_EndRoom());
+                // The game's role taps nothing: its match plays to its end on the match's own clock.
+                Harness.Player.RealTime = false;
+                try
+                {
+                    Until(() => Harness.Player.Find("UI_Score") != null, "no result");
+                }
+                finally
+                {
+                    Harness.Player.RealTime = true;
+                }
+                Assert.Equal(2, RoomData.Me.MarkInfo.Place);
+                TeamMatchResultUI_Control team = Harness.Player.Find("UI_Score/m_TeamResult").GetComponent<TeamMatchResultUI_Control>();
+                GameObject own = (GameObject)typeof(TeamMatchResultUI_Control).GetField("mOwnGo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(team);
+                Assert.Equal(new Vector3(-200, 0, 0), own.transform.localPosition);
+                Harness.Run("click UI_Score/m_CloseBtn");
+                Until(() => Harness.Player.Find("UI_Room") != null, "not back in the room");
+                friend.Send(new GameMsg_C2S_QuitRoom());
+                LeaveRoom();
+                Until(() => RoomData.RoomID == 0, "still in the room");
+            }
+        }
+
         // Another role dances in its room: the lobby's find dialog lists the rooms of its mode, the in-waiting box hides
         // it (it is dancing), and a dancer may not come in; one with the spectator box checked watches the match,
         // whose quit button (a spectator's only) takes it out of the room, back in the lobby as the match ends.
