@@ -142,7 +142,7 @@ public class TeamMatchResultUI_Control : MonoBehaviour
         // Colour values 1 and 2 map to slots 0 and 1. The marker goes to the local role's own team;
         // a role in no team (a spectator) has none, so the marker is hidden.
         RoomPlayer me = RoomData.Me;
-        bool hasOwnTeam = me != null && me.TeamColor != RoomTeamColor.NONE;
+        bool hasOwnTeam = me.TeamColor != RoomTeamColor.NONE;
         mOwnGo.SetActive(hasOwnTeam);
         if (hasOwnTeam)
         {
